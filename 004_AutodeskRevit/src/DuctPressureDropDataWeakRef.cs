@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.InteropServices;
+namespace Autodesk.Revit
+{
+	/// <summary>
+	/// Holds a weak link to native duct pressure-drop data. getValidPtr validates the link before
+	/// resolving it and validates the result afterwards.
+	/// </summary>
+	internal class DuctPressureDropDataWeakRef : IDisposable
+	{
+		private unsafe global::DuctPressureDropDataWeakLink* m_weakPtr;
+
+		internal unsafe global::DuctPressureDropData* getValidPtr()
+		{
+			Module1.validateManagedInstance(m_weakPtr);
+			global::DuctPressureDropData* ptr = (global::DuctPressureDropData*)Module1.tsp((global::ProxyLink*)m_weakPtr);
+			Module1.validateNativeInstance(ptr);
+			GC.KeepAlive(this);
+			return ptr;
+		}
+
+		/// <summary>
+		/// The field is cleared in the finally block, so the link is released at most once, even
+		/// when the release call throws.
+		/// </summary>
+		private unsafe void deleteWeakPointer()
+		{
+			try
+			{
+				global::DuctPressureDropDataWeakLink* link = m_weakPtr;
+				if (link != null)
+				{
+					Module1.prb(link, 1u);
+				}
+			}
+			finally
+			{
+				m_weakPtr = null;
+			}
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			deleteWeakPointer();
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+}

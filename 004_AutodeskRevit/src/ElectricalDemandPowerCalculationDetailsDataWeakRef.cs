@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.InteropServices;
+namespace Autodesk.Revit
+{
+	/// <summary>
+	/// Holds a weak link to native demand power calculation details data. Both the link and the
+	/// resolved pointer are validated before the pointer is returned.
+	/// </summary>
+	internal class ElectricalDemandPowerCalculationDetailsDataWeakRef : IDisposable
+	{
+		private unsafe global::ElectricalDemandPowerCalculationDetailsDataWeakLink* m_weakPtr;
+
+		internal unsafe global::ElectricalDemandPowerCalculationDetailsData* getValidPtr()
+		{
+			Module1.validateManagedInstance(m_weakPtr);
+			global::ElectricalDemandPowerCalculationDetailsData* ptr = (global::ElectricalDemandPowerCalculationDetailsData*)Module1.tsp((global::ProxyLink*)m_weakPtr);
+			Module1.validateNativeInstance(ptr);
+			GC.KeepAlive(this);
+			return ptr;
+		}
+
+		/// <summary>
+		/// The field is nulled in finally, so a throwing release call still cannot lead to a second
+		/// release.
+		/// </summary>
+		private unsafe void deleteWeakPointer()
+		{
+			try
+			{
+				global::ElectricalDemandPowerCalculationDetailsDataWeakLink* link = m_weakPtr;
+				if (link != null)
+				{
+					Module1.pra(link, 1u);
+				}
+			}
+			finally
+			{
+				m_weakPtr = null;
+			}
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			deleteWeakPointer();
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+}

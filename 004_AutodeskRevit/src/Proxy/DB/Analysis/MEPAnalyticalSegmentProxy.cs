@@ -1,0 +1,108 @@
+using System;
+using System.Runtime.InteropServices;
+using Autodesk.Revit.Proxy.Exceptions;
+
+namespace Autodesk.Revit.Proxy.DB.Analysis;
+
+/// <summary>
+/// Owned pointer first, weak reference second; release touches only the owned pointer.
+/// </summary>
+internal class MEPAnalyticalSegmentProxy : IDisposable
+{
+	protected readonly MEPAnalyticalSegmentWeakRef m_wpRefObject;
+
+	protected unsafe MEPAnalyticalSegment* m_pOwnedObject;
+
+	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		MEPAnalyticalSegment* ptr = m_pOwnedObject;
+		if (ptr == null)
+		{
+			return;
+		}
+		// Only explicit disposal frees inline without conditions; finalization goes through the
+		// hospice or the Module1.wrq() check.
+		if (disposing)
+		{
+			MEPAnalyticalSegment* ptr2 = ptr;
+			Module1.ugw(ptr2);
+			Module1.udf(ptr2);
+		}
+		else if (Module1.wrr() != null)
+		{
+			DiscardedObjectsHospice* hospice = Module1.twb(Module1.wrr());
+			ptr = m_pOwnedObject;
+			Module1.qlu(hospice, ptr);
+		}
+		else if (Module1.wrq())
+		{
+			ptr = m_pOwnedObject;
+			MEPAnalyticalSegment* ptr3 = ptr;
+			if (ptr3 != null)
+			{
+				Module1.ugw(ptr3);
+				Module1.udf(ptr3);
+			}
+		}
+		// Nulling here keeps IsValidObject accurate and stops a double free.
+		m_pOwnedObject = null;
+	}
+
+	public unsafe bool IsValidObject
+	{
+		[return: MarshalAs(UnmanagedType.U1)]
+		get
+		{
+			bool flag = ((m_pOwnedObject != null) ? true : (m_wpRefObject.isValid() ? true : false));
+			GC.KeepAlive(this);
+			return flag;
+		}
+	}
+
+	protected unsafe MEPAnalyticalSegment* getValidObject()
+	{
+		MEPAnalyticalSegment* ptr = m_pOwnedObject;
+		// A disposed owned pointer falls back to the weak reference, so the proxy can stay valid
+		// after release.
+		MEPAnalyticalSegment* ptr2 = ((ptr != null) ? ptr : m_wpRefObject.getValidPtr());
+		if (ptr2 == null)
+		{
+			throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIMEPAnalyticalSegmentProxy.cpp", 484, "Autodesk::Revit::Proxy::DB::Analysis::MEPAnalyticalSegmentProxy::getValidObject"), "Cannot access disposed object of type MEPAnalyticalSegment.");
+		}
+		GC.KeepAlive(this);
+		return ptr2;
+	}
+
+	internal unsafe MEPAnalyticalSegment* getNativeObjectAsMEPAnalyticalSegment()
+	{
+		return getValidObject();
+	}
+
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			try
+			{
+				ReleaseUnmanagedResources(disposing: true);
+			}
+			finally
+			{
+				// The weak reference is disposed only on explicit disposal, never from the
+				// finalizer.
+				m_wpRefObject.Dispose();
+			}
+		}
+		else
+		{
+			ReleaseUnmanagedResources(disposing: false);
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(disposing: true);
+		GC.SuppressFinalize(this);
+		GC.KeepAlive(this);
+	}
+}

@@ -1,0 +1,60 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.DB.Electrical;
+using Autodesk.Revit.Proxy.Exceptions;
+using Autodesk.Revit.Proxy;
+using Autodesk.Revit.Proxy.DB.Electrical;
+namespace Autodesk.Revit.Proxy.DB.Electrical
+{
+	/// <summary>
+	/// This class adds no native state of its own. The empty release hook runs first, and
+	/// ElementProxy cleanup always follows.
+	/// </summary>
+	internal class ElectricalLoadClassificationProxy : ElementProxy
+	{
+		private void RunDestructor()
+		{
+			ReleaseUnmanagedResources(disposing: true);
+		}
+
+		private void RunFinalizer()
+		{
+			ReleaseUnmanagedResources(disposing: false);
+		}
+
+		internal virtual void ReleaseUnmanagedResources(bool disposing)
+		{
+		}
+
+		/// <summary>
+		/// Base disposal sits in finally, so it runs even if an overridden release hook throws.
+		/// </summary>
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					RunDestructor();
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				try
+				{
+					RunFinalizer();
+				}
+				finally
+				{
+					base.Dispose(false);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.DB.Electrical;
+using Autodesk.Revit.Proxy.Exceptions;
+using Autodesk.Revit.Proxy;
+using Autodesk.Revit.Proxy.DB.Electrical;
+namespace Autodesk.Revit.Proxy.DB.Electrical
+{
+	/// <summary>
+	/// Wraps load classifications data, which it either owns directly or reaches through a weak
+	/// link.
+	/// </summary>
+	internal class ElectricalLoadClassificationsDataProxy : IDisposable
+	{
+		protected readonly ElectricalLoadClassificationsDataWeakRef m_wpRefObject;
+
+		protected unsafe global::ElectricalLoadClassificationsData* m_pOwnedObject;
+
+		/// <summary>
+		/// Explicit disposal destroys the object at once. The finalizer defers to the hospice when
+		/// one exists. In both cases the field is cleared, so later calls do nothing.
+		/// </summary>
+		internal unsafe virtual void ReleaseUnmanagedResources(bool disposing)
+		{
+			global::ElectricalLoadClassificationsData* ptr = m_pOwnedObject;
+			if (ptr != null)
+			{
+				global::ElectricalLoadClassificationsData* ptr2;
+				if (disposing)
+				{
+					global::ElectricalLoadClassificationsData* ptr3 = ptr;
+					Module1.uch(ptr3);
+					Module1.uce(ptr3);
+				}
+				else if (Module1.wrr() != null)
+				{
+					global::DiscardedObjectsHospice* ownerHospice = Module1.twb(Module1.wrr());
+					ptr = m_pOwnedObject;
+					Module1.qfc(ownerHospice, ptr);
+				}
+				else if (Module1.wrq())
+				{
+					ptr = m_pOwnedObject;
+					ptr2 = ptr;
+					if (ptr2 != null)
+					{
+						Module1.uch(ptr2);
+						Module1.uce(ptr2);
+					}
+				}
+				m_pOwnedObject = null;
+			}
+		}
+
+		/// <summary>
+		/// A borrowed object is valid only while its weak link reports it valid.
+		/// </summary>
+		public unsafe bool IsValidObject
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				bool result;
+				if (m_pOwnedObject != null)
+				{
+					result = true;
+				}
+				else
+				{
+					result = m_wpRefObject.isValid();
+				}
+				GC.KeepAlive(this);
+				return result;
+			}
+		}
+
+		/// <summary>
+		/// The owned pointer is checked first. If neither the owned pointer nor the weak link
+		/// yields an object, the method throws.
+		/// </summary>
+		protected unsafe global::ElectricalLoadClassificationsData* getValidObject()
+		{
+			global::ElectricalLoadClassificationsData* ptr;
+			global::ElectricalLoadClassificationsData* ptr2 = m_pOwnedObject;
+			if (ptr2 != null)
+			{
+				ptr = ptr2;
+			}
+			else
+			{
+				ptr = m_wpRefObject.getValidPtr();
+			}
+			if (ptr == null)
+			{
+				throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIElectricalLoadClassificationsDataProxy.cpp", 371, "Autodesk::Revit::Proxy::DB::Electrical::ElectricalLoadClassificationsDataProxy::getValidObject"), "Cannot access disposed object of type ElectricalLoadClassificationsData.");
+			}
+			GC.KeepAlive(this);
+			return ptr;
+		}
+
+		internal unsafe global::ElectricalLoadClassificationsData* getNativeObjectAsElectricalLoadClassificationsData()
+		{
+			return getValidObject();
+		}
+
+		/// <summary>
+		/// The finally block guarantees the weak link is disposed even if releasing the owned
+		/// object throws.
+		/// </summary>
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					ReleaseUnmanagedResources(disposing: true);
+				}
+				finally
+				{
+					m_wpRefObject.Dispose();
+				}
+			}
+			else
+			{
+				ReleaseUnmanagedResources(disposing: false);
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+}

@@ -1,0 +1,59 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.DB.Electrical;
+using Autodesk.Revit.Proxy.Exceptions;
+using Autodesk.Revit.Proxy;
+using Autodesk.Revit.Proxy.DB.Electrical;
+namespace Autodesk.Revit.Proxy.DB.Electrical
+{
+	/// <summary>
+	/// This class adds no native state of its own. The empty release hook runs first, and
+	/// MEPSystemProxy cleanup always follows.
+	/// </summary>
+	internal class ElectricalSystemProxy : MEPSystemProxy
+	{
+		private void RunDestructor()
+		{
+			ReleaseUnmanagedResources(disposing: true);
+		}
+
+		private void RunFinalizer()
+		{
+			ReleaseUnmanagedResources(disposing: false);
+		}
+
+		internal virtual void ReleaseUnmanagedResources(bool disposing)
+		{
+		}
+
+		/// <summary>
+		/// Base disposal is placed in finally, so it still runs when the release hook throws.
+		/// </summary>
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					RunDestructor();
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				try
+				{
+					RunFinalizer();
+				}
+				finally
+				{
+					base.Dispose(false);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.Exceptions;
+using Autodesk.Revit.Proxy;
+namespace Autodesk.Revit.Proxy.DB
+{
+	internal partial class FabricationItemFileProxy : IDisposable
+	{
+		protected readonly FabricationItemFileWeakRef m_wpRefObject;
+
+		protected unsafe global::FabricationItemFile* m_pOwnedObject;
+
+		/// <summary>
+		/// An owned item file always counts as valid. Otherwise the result depends on the weak
+		/// link.
+		/// </summary>
+		public unsafe bool IsValidObject
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				bool result;
+				if (m_pOwnedObject != null)
+				{
+					result = true;
+				}
+				else
+				{
+					result = m_wpRefObject.isValid();
+				}
+				GC.KeepAlive(this);
+				return result;
+			}
+		}
+
+		/// <summary>
+		/// The owned pointer takes precedence over the weak link, and a missing object throws.
+		/// </summary>
+		protected unsafe global::FabricationItemFile* getValidObject()
+		{
+			global::FabricationItemFile* ptr;
+			global::FabricationItemFile* ptr2 = m_pOwnedObject;
+			if (ptr2 != null)
+			{
+				ptr = ptr2;
+			}
+			else
+			{
+				ptr = m_wpRefObject.getValidPtr();
+			}
+			if (ptr == null)
+			{
+				throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIFabricationItemFileProxy.cpp", 162, "Autodesk::Revit::Proxy::DB::FabricationItemFileProxy::getValidObject"), "Cannot access disposed object of type FabricationItemFile.");
+			}
+			GC.KeepAlive(this);
+			return ptr;
+		}
+
+		internal unsafe global::FabricationItemFile* getNativeObjectAsFabricationItemFile()
+		{
+			return getValidObject();
+		}
+
+		/// <summary>
+		/// The weak link is released in finally, and only on explicit dispose. The finalizer path
+		/// only releases the owned object.
+		/// </summary>
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					ReleaseUnmanagedResources(disposing: true);
+				}
+				finally
+				{
+					m_wpRefObject.Dispose();
+				}
+			}
+			else
+			{
+				ReleaseUnmanagedResources(disposing: false);
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+}

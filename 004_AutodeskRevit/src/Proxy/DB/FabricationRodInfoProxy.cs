@@ -1,0 +1,114 @@
+using System;
+using System.Runtime.InteropServices;
+using Autodesk.Revit.Proxy.Exceptions;
+
+namespace Autodesk.Revit.Proxy.DB;
+
+/// <summary>
+/// Wraps a native FabricationRodInfo that is either owned outright (m_pOwnedObject) or reached
+/// through a weak reference; the owned pointer wins when both are set.
+/// </summary>
+internal class FabricationRodInfoProxy : IDisposable
+{
+	protected readonly WeakObjectRef m_wpRefObject;
+
+	protected unsafe FabricationRodInfo* m_pOwnedObject;
+
+	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		FabricationRodInfo* ptr = m_pOwnedObject;
+		if (ptr == null)
+		{
+			return;
+		}
+		// An explicit Dispose frees the native object right away; on the finalizer thread it is
+		// handed to the hospice when one exists, freed in place only when Module1.wrq() allows it,
+		// and otherwise left alone.
+		if (disposing)
+		{
+			FabricationRodInfo* ptr2 = ptr;
+			Module1.ucy(ptr2);
+			Module1.ucw(ptr2);
+		}
+		else if (Module1.wrr() != null)
+		{
+			DiscardedObjectsHospice* hospice = Module1.twb(Module1.wrr());
+			ptr = m_pOwnedObject;
+			Module1.qjq(hospice, ptr);
+		}
+		else if (Module1.wrq())
+		{
+			ptr = m_pOwnedObject;
+			FabricationRodInfo* ptr3 = ptr;
+			if (ptr3 != null)
+			{
+				Module1.ucy(ptr3);
+				Module1.ucw(ptr3);
+			}
+		}
+		// Cleared on every path, so a second release returns early and never frees the same
+		// pointer twice.
+		m_pOwnedObject = null;
+	}
+
+	public unsafe bool IsValidObject
+	{
+		[return: MarshalAs(UnmanagedType.U1)]
+		get
+		{
+			bool flag = ((m_pOwnedObject != null) ? true : (m_wpRefObject.isValid() ? true : false));
+			// Keeps this proxy reachable until the check is done, so the finalizer cannot release
+			// the pointer being tested.
+			GC.KeepAlive(this);
+			return flag;
+		}
+	}
+
+	protected unsafe FabricationRodInfo* getValidObject()
+	{
+		FabricationRodInfo* ptr = m_pOwnedObject;
+		// Falls back to the weak reference only when nothing is owned; a null from either path
+		// means the object is gone.
+		FabricationRodInfo* ptr2 = ((ptr != null) ? ptr : m_wpRefObject.getValidPtr());
+		if (ptr2 == null)
+		{
+			throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIFabricationRodInfoProxy.cpp", 406, "Autodesk::Revit::Proxy::DB::FabricationRodInfoProxy::getValidObject"), "Cannot access disposed object of type FabricationRodInfo.");
+		}
+		GC.KeepAlive(this);
+		return ptr2;
+	}
+
+	internal unsafe FabricationRodInfo* getNativeObjectAsFabricationRodInfo()
+	{
+		return getValidObject();
+	}
+
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			try
+			{
+				ReleaseUnmanagedResources(disposing: true);
+			}
+			finally
+			{
+				// The weak reference is disposed even when the release throws; on finalization it
+				// is left untouched.
+				m_wpRefObject.Dispose();
+			}
+		}
+		else
+		{
+			ReleaseUnmanagedResources(disposing: false);
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(disposing: true);
+		// After an explicit release the finalizer has nothing left to do.
+		GC.SuppressFinalize(this);
+		GC.KeepAlive(this);
+	}
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.DB.Mechanical;
+using Autodesk.Revit.Proxy.Exceptions;
+using Autodesk.Revit.Proxy;
+using Autodesk.Revit.Proxy.DB.Mechanical;
+namespace Autodesk.Revit.Proxy.DB.Mechanical
+{
+	/// <summary>
+	/// Wraps a native duct fitting and accessory pressure-drop data object, either owned directly
+	/// through m_pOwnedObject or reached through a weak link that can expire.
+	/// </summary>
+	internal class DuctFittingAndAccessoryPressureDropDataProxy : IDisposable
+	{
+		protected readonly DuctFittingAndAccessoryPressureDropDataWeakRef m_wpRefObject;
+
+		protected unsafe global::DuctFittingAndAccessoryPressureDropData* m_pOwnedObject;
+
+		/// <summary>
+		/// When disposing, the native object is destroyed at once. On the finalizer path it is
+		/// handed to the owner's discarded-objects hospice if one exists, and is destroyed inline
+		/// only when wrq() allows it. The pointer is cleared in every case, so a second call does
+		/// nothing.
+		/// </summary>
+		internal unsafe virtual void ReleaseUnmanagedResources(bool disposing)
+		{
+			global::DuctFittingAndAccessoryPressureDropData* ptr = m_pOwnedObject;
+			if (ptr != null)
+			{
+				global::DuctFittingAndAccessoryPressureDropData* ptr2;
+				if (disposing)
+				{
+					global::DuctFittingAndAccessoryPressureDropData* ptr3 = ptr;
+					Module1.uaq(ptr3);
+					Module1.delete(ptr3, 56uL);
+				}
+				else if (Module1.wrr() != null)
+				{
+					// The pointer is reread from the field here instead of reusing the local copy,
+					// and it is the field's current value that is handed over.
+					global::DiscardedObjectsHospice* ownerHospice = Module1.twb(Module1.wrr());
+					ptr = m_pOwnedObject;
+					Module1.qdy(ownerHospice, ptr);
+				}
+				else if (Module1.wrq())
+				{
+					ptr = m_pOwnedObject;
+					ptr2 = ptr;
+					if (ptr2 != null)
+					{
+						Module1.uaq(ptr2);
+						Module1.delete(ptr2, 56uL);
+					}
+				}
+				m_pOwnedObject = null;
+			}
+		}
+
+		/// <summary>
+		/// An owned pointer counts as valid without asking the native side. Otherwise the answer
+		/// comes from the weak link.
+		/// </summary>
+		public unsafe bool IsValidObject
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				bool result;
+				if (m_pOwnedObject != null)
+				{
+					result = true;
+				}
+				else
+				{
+					result = m_wpRefObject.isValid();
+				}
+				// This keeps the wrapper reachable until the check is done, so a finalizer cannot
+				// release the native object part way through.
+				GC.KeepAlive(this);
+				return result;
+			}
+		}
+
+		/// <summary>
+		/// The owned pointer takes precedence over the weak link. A null result from either source
+		/// throws instead of returning a dangling pointer.
+		/// </summary>
+		protected unsafe global::DuctFittingAndAccessoryPressureDropData* getValidObject()
+		{
+			global::DuctFittingAndAccessoryPressureDropData* ptr;
+			global::DuctFittingAndAccessoryPressureDropData* ptr2 = m_pOwnedObject;
+			if (ptr2 != null)
+			{
+				ptr = ptr2;
+			}
+			else
+			{
+				ptr = m_wpRefObject.getValidPtr();
+			}
+			if (ptr == null)
+			{
+				throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIDuctFittingAndAccessoryPressureDropDataProxy.cpp", 357, "Autodesk::Revit::Proxy::DB::Mechanical::DuctFittingAndAccessoryPressureDropDataProxy::getValidObject"), "Cannot access disposed object of type DuctFittingAndAccessoryPressureDropData.");
+			}
+			GC.KeepAlive(this);
+			return ptr;
+		}
+
+		internal unsafe global::DuctFittingAndAccessoryPressureDropData* getNativeObjectAsDuctFittingAndAccessoryPressureDropData()
+		{
+			return getValidObject();
+		}
+
+		/// <summary>
+		/// The weak link is disposed in the finally block, so it is released even if destroying the
+		/// owned object throws. It is only disposed on the explicit dispose path, never from the
+		/// finalizer.
+		/// </summary>
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					ReleaseUnmanagedResources(disposing: true);
+				}
+				finally
+				{
+					m_wpRefObject.Dispose();
+				}
+			}
+			else
+			{
+				ReleaseUnmanagedResources(disposing: false);
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.DB.Mechanical;
+using Autodesk.Revit.Proxy.Exceptions;
+using Autodesk.Revit.Proxy;
+using Autodesk.Revit.Proxy.DB.Mechanical;
+namespace Autodesk.Revit.Proxy.DB.Mechanical
+{
+	/// <summary>
+	/// Wraps native duct pressure-drop data as an owned pointer or through a weak link. Its release
+	/// and lookup rules match the fitting-and-accessory wrapper.
+	/// </summary>
+	internal class DuctPressureDropDataProxy : IDisposable
+	{
+		protected readonly DuctPressureDropDataWeakRef m_wpRefObject;
+
+		protected unsafe global::DuctPressureDropData* m_pOwnedObject;
+
+		/// <summary>
+		/// Disposing destroys the object directly. The finalizer path defers to the hospice when
+		/// one exists. The field is nulled afterwards, which makes repeated calls harmless.
+		/// </summary>
+		internal unsafe virtual void ReleaseUnmanagedResources(bool disposing)
+		{
+			global::DuctPressureDropData* ptr = m_pOwnedObject;
+			if (ptr != null)
+			{
+				global::DuctPressureDropData* ptr2;
+				if (disposing)
+				{
+					global::DuctPressureDropData* ptr3 = ptr;
+					Module1.ubo(ptr3);
+					Module1.delete(ptr3, 152uL);
+				}
+				else if (Module1.wrr() != null)
+				{
+					global::DiscardedObjectsHospice* ownerHospice = Module1.twb(Module1.wrr());
+					ptr = m_pOwnedObject;
+					Module1.qed(ownerHospice, ptr);
+				}
+				else if (Module1.wrq())
+				{
+					ptr = m_pOwnedObject;
+					ptr2 = ptr;
+					if (ptr2 != null)
+					{
+						Module1.ubo(ptr2);
+						Module1.delete(ptr2, 152uL);
+					}
+				}
+				m_pOwnedObject = null;
+			}
+		}
+
+		/// <summary>
+		/// An owned object always reports valid. A borrowed one is only as valid as its weak link.
+		/// </summary>
+		public unsafe bool IsValidObject
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				bool result;
+				if (m_pOwnedObject != null)
+				{
+					result = true;
+				}
+				else
+				{
+					result = m_wpRefObject.isValid();
+				}
+				GC.KeepAlive(this);
+				return result;
+			}
+		}
+
+		/// <summary>
+		/// The owned pointer is preferred. The method throws when neither source yields an object,
+		/// so callers never get null.
+		/// </summary>
+		protected unsafe global::DuctPressureDropData* getValidObject()
+		{
+			global::DuctPressureDropData* ptr;
+			global::DuctPressureDropData* ptr2 = m_pOwnedObject;
+			if (ptr2 != null)
+			{
+				ptr = ptr2;
+			}
+			else
+			{
+				ptr = m_wpRefObject.getValidPtr();
+			}
+			if (ptr == null)
+			{
+				throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIDuctPressureDropDataProxy.cpp", 501, "Autodesk::Revit::Proxy::DB::Mechanical::DuctPressureDropDataProxy::getValidObject"), "Cannot access disposed object of type DuctPressureDropData.");
+			}
+			GC.KeepAlive(this);
+			return ptr;
+		}
+
+		internal unsafe global::DuctPressureDropData* getNativeObjectAsDuctPressureDropData()
+		{
+			return getValidObject();
+		}
+
+		/// <summary>
+		/// The weak link is released in finally, so it still happens if native teardown throws. The
+		/// finalizer path leaves the weak link alone.
+		/// </summary>
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					ReleaseUnmanagedResources(disposing: true);
+				}
+				finally
+				{
+					m_wpRefObject.Dispose();
+				}
+			}
+			else
+			{
+				ReleaseUnmanagedResources(disposing: false);
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
+		}
+	}
+}

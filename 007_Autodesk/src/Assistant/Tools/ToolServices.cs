@@ -1,0 +1,9 @@
+using UserInterfaceUtility.Framework;
+
+namespace Autodesk.Assistant.Tools
+{
+    static class ToolServices
+    {
+        internal static ApiContextAccessor ApiContextAccessor { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Autodesk.Revit.Addin.Support.ViewModel
+{
+    public interface IModalWindowResultVm
+    {
+        /// <summary>
+        /// Nullable to match Window.DialogResult.
+        /// </summary>
+        bool? DialogResult { get; set; }
+    }
+}

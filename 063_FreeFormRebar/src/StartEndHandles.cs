@@ -1,0 +1,8 @@
+namespace FreeFormRebar
+{
+    internal static class StartEndHandles
+    {
+        public const int StartHandle = 0;
+        public const int EndHandle = 1;
+    }
+}

@@ -1,0 +1,11 @@
+namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model {
+    /// <summary>
+    /// This enum has no DataContract attribute. None is 0 and is the default value.
+    /// </summary>
+    public enum AecdmResourceType {
+        None = 0,
+        ElementGroup = 1,
+        ElementGroupChunk = 2,
+        GeometryBinaryData = 3,
+    }
+}

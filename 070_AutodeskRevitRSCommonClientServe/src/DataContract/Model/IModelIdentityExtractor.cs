@@ -1,0 +1,8 @@
+namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model {
+    /// <summary>
+    /// The lowercase name is part of the interface. Renaming it breaks every implementer.
+    /// </summary>
+    public interface IModelIdentityExtractor {
+        ModelIdentity extractModelIdentity();
+    }
+}

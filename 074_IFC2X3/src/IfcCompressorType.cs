@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+
+using EbInstanceModel;
+
+namespace IFC2X3
+{
+	public class IfcCompressorType : IfcFlowMovingDeviceType
+	{
+		[Immediate ]		public IfcCompressorTypeEnum PredefinedType;
+
+
+		public IfcCompressorType() {}
+
+		/// <summary>
+		/// Writes the nine inherited attributes in base-class order, then PredefinedType as the
+		/// tenth; the record matches the base record with one extra trailing field.
+		/// </summary>
+		public override void WriteToP21(StreamWriter p21File)
+		{
+			p21File.Write(this.GetType().Name.ToUpper());
+			p21File.Write("(");
+			if(GlobalId == null) p21File.Write("$");
+			else if(GlobalId.IsDerived) p21File.Write("*");
+			else GlobalId.WriteToP21(p21File);
+			p21File.Write(",");
+			if(OwnerHistory == null) p21File.Write("$");
+			else if(OwnerHistory.IsDerived) p21File.Write("*");
+			else p21File.Write("#" + OwnerHistory.EIN.ToString());
+			p21File.Write(",");
+			if(Name == null) p21File.Write("$");
+			else if(Name.IsDerived) p21File.Write("*");
+			else Name.WriteToP21(p21File);
+			p21File.Write(",");
+			if(Description == null) p21File.Write("$");
+			else if(Description.IsDerived) p21File.Write("*");
+			else Description.WriteToP21(p21File);
+			p21File.Write(",");
+			if(ApplicableOccurrence == null) p21File.Write("$");
+			else if(ApplicableOccurrence.IsDerived) p21File.Write("*");
+			else ApplicableOccurrence.WriteToP21(p21File);
+			p21File.Write(",");
+			// HasPropertySets and RepresentationMaps have no null check and are written directly,
+			// so both must be set before writing.
+			HasPropertySets.WriteToP21(p21File);
+			p21File.Write(",");
+			RepresentationMaps.WriteToP21(p21File);
+			p21File.Write(",");
+			if(Tag == null) p21File.Write("$");
+			else if(Tag.IsDerived) p21File.Write("*");
+			else Tag.WriteToP21(p21File);
+			p21File.Write(",");
+			if(ElementType == null) p21File.Write("$");
+			else if(ElementType.IsDerived) p21File.Write("*");
+			else ElementType.WriteToP21(p21File);
+			p21File.Write(",");
+			// PredefinedType is last because it is this class's only own attribute.
+			if(PredefinedType == null) p21File.Write("$");
+			else if(PredefinedType.IsDerived) p21File.Write("*");
+			else PredefinedType.WriteToP21(p21File);
+			p21File.Write(")");
+		}
+
+	}
+}

@@ -1,0 +1,44 @@
+using System.IO;
+using EbInstanceModel;
+using System.Collections.Generic;
+
+namespace IFC2X3
+{
+    /// <summary>
+    /// An opening feature; the record lists the eight inherited object attributes only.
+    /// </summary>
+    public class IfcOpeningElement : IfcFeatureElementSubtraction
+    {
+        /// <summary>
+        /// HasFillings is an inverse list and is not written, so its contents have no effect on the
+        /// output record.
+        /// </summary>
+        [InverseAttribute()]
+        public List<IfcRelFillsElement> HasFillings;
+    
+        public override void WriteToP21(StreamWriter p21File)
+        {
+            // The field list matches other feature elements, so only the keyword tells a reader
+            // which entity this is.
+            p21File.Write(GetType().Name.ToUpper());
+            p21File.Write("(");
+            if (GlobalId == null) p21File.Write("$"); else if (GlobalId.IsDerived) p21File.Write("*"); else GlobalId.WriteToP21(p21File);
+            p21File.Write(",");
+            if (OwnerHistory == null) p21File.Write("$"); else if (OwnerHistory.IsDerived) p21File.Write("*"); else p21File.Write("#" + OwnerHistory.EIN.ToString());
+            p21File.Write(",");
+            if (Name == null) p21File.Write("$"); else if (Name.IsDerived) p21File.Write("*"); else Name.WriteToP21(p21File);
+            p21File.Write(",");
+            if (Description == null) p21File.Write("$"); else if (Description.IsDerived) p21File.Write("*"); else Description.WriteToP21(p21File);
+            p21File.Write(",");
+            if (ObjectType == null) p21File.Write("$"); else if (ObjectType.IsDerived) p21File.Write("*"); else ObjectType.WriteToP21(p21File);
+            p21File.Write(",");
+            if (ObjectPlacement == null) p21File.Write("$"); else if (ObjectPlacement.IsDerived) p21File.Write("*"); else p21File.Write("#" + ObjectPlacement.EIN.ToString());
+            p21File.Write(",");
+            if (Representation == null) p21File.Write("$"); else if (Representation.IsDerived) p21File.Write("*"); else p21File.Write("#" + Representation.EIN.ToString());
+            p21File.Write(",");
+            if (Tag == null) p21File.Write("$"); else if (Tag.IsDerived) p21File.Write("*"); else Tag.WriteToP21(p21File);
+            p21File.Write(")");
+        }
+
+    }
+}

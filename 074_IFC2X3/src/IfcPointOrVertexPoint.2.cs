@@ -1,0 +1,4 @@
+using EbInstanceModel;
+
+namespace IFC2X3 {
+}

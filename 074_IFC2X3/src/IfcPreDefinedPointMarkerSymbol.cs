@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+using EbInstanceModel;
+namespace IFC2X3
+{
+    public class IfcPreDefinedPointMarkerSymbol : IfcPreDefinedSymbol
+    {
+        // Constructors
+        public IfcPreDefinedPointMarkerSymbol() { }
+
+        // IFC Methods
+        override public void WriteToP21(StreamWriter p21File)
+        {
+            // Only Name is written. For example, the record is IFCPREDEFINEDPOINTMARKERSYMBOL($)
+            // when Name is null.
+            p21File.Write(GetType().Name.ToUpper());
+            p21File.Write("(");
+            if (Name == null)
+                p21File.Write("$");
+            else if (Name.IsDerived)
+                p21File.Write("*");
+            else
+                Name.WriteToP21(p21File);
+            p21File.Write(")");
+        } // WriteToP21
+
+    } // IfcPreDefinedPointMarkerSymbol
+}

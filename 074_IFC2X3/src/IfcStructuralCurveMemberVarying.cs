@@ -1,0 +1,81 @@
+namespace IFC2X3
+{
+	using System;
+	using System.IO;
+	using EbInstanceModel;
+
+	/// <summary>
+	/// Writes the same eight attributes as IfcStructuralCurveMember. Only the record name differs.
+	/// </summary>
+	public class IfcStructuralCurveMemberVarying: IfcStructuralCurveMember
+	{
+		public IfcStructuralCurveMemberVarying() : base () { }
+
+		
+		/// <summary>
+		/// The body matches the base method exactly, so the two must be changed together to keep
+		/// the records alike.
+		/// </summary>
+		public override void WriteToP21(StreamWriter p21File)//override
+		{
+			//type
+			p21File.Write(this.GetType().Name.ToUpper());
+
+			//write start
+			p21File.Write("(");
+
+			//write out attribute list
+			//attribute 0
+			if (this.GlobalId == null) p21File.Write("$");
+			else if (this.GlobalId.IsDerived) p21File.Write("*");
+			else {this.GlobalId.WriteToP21(p21File);}
+			p21File.Write(",");
+
+			//attribute 1
+			if (this.OwnerHistory == null) p21File.Write("$");
+			else if (this.OwnerHistory.IsDerived) p21File.Write("*");
+			else {p21File.Write("#");p21File.Write(this.OwnerHistory.EIN);}
+			p21File.Write(",");
+
+			//attribute 2
+			if (this.Name == null) p21File.Write("$");
+			else if (this.Name.IsDerived) p21File.Write("*");
+			else {this.Name.WriteToP21(p21File);}
+			p21File.Write(",");
+
+			//attribute 3
+			if (this.Description == null) p21File.Write("$");
+			else if (this.Description.IsDerived) p21File.Write("*");
+			else {this.Description.WriteToP21(p21File);}
+			p21File.Write(",");
+
+			//attribute 4
+			if (this.ObjectType == null) p21File.Write("$");
+			else if (this.ObjectType.IsDerived) p21File.Write("*");
+			else {this.ObjectType.WriteToP21(p21File);}
+			p21File.Write(",");
+
+			//attribute 5
+			if (this.ObjectPlacement == null) p21File.Write("$");
+			else if (this.ObjectPlacement.IsDerived) p21File.Write("*");
+			else {p21File.Write("#");p21File.Write(this.ObjectPlacement.EIN);}
+			p21File.Write(",");
+
+			//attribute 6
+			if (this.Representation == null) p21File.Write("$");
+			else if (this.Representation.IsDerived) p21File.Write("*");
+			else {p21File.Write("#");p21File.Write(this.Representation.EIN);}
+			// PredefinedType is written inline as a value, not as a "#" reference.
+			p21File.Write(",");
+
+			//attribute 7
+			if (this.PredefinedType == null) p21File.Write("$");
+			else if (this.PredefinedType.IsDerived) p21File.Write("*");
+			else {this.PredefinedType.WriteToP21(p21File);}
+
+			//end attribute list
+			//write end
+			p21File.Write(")");
+		}
+	}
+}

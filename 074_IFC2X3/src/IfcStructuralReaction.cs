@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using EbInstanceModel;
+
+namespace IFC2X3 {     public class IfcStructuralReaction : IfcStructuralActivity {         [InverseAttribute]
+        public List<IfcStructuralAction> Causes;
+        /// <summary>
+        /// Causes is an inverse attribute, so it is never written here. The record stops after
+        /// GlobalOrLocal and has nine fields, two fewer than the action records: DestabilizingLoad
+        /// and CausedBy are not declared on this branch of the hierarchy. Keep the field count in
+        /// step with the entity definition, or readers will misalign every field after the change.
+        /// Referenced entities appear only as "#" plus the EIN, so those entities must be written
+        /// under the same numbers.
+        /// </summary>
+        public IfcStructuralReaction() {         }         public override void WriteToP21(StreamWriter p21File)         {             p21File.Write(this.GetType().Name.ToUpper());             p21File.Write("(");             if(GlobalId == null)                  p21File.Write("$");             else if(GlobalId.IsDerived)                  p21File.Write("*");             else GlobalId.WriteToP21(p21File);             p21File.Write(",");             if(OwnerHistory == null)                  p21File.Write("$");             else if(OwnerHistory.IsDerived)                  p21File.Write("*");             else p21File.Write("#" + OwnerHistory.EIN.ToString());             p21File.Write(",");             if(Name == null)                  p21File.Write("$");             else if(Name.IsDerived)                  p21File.Write("*");             else Name.WriteToP21(p21File);             p21File.Write(",");             if(Description == null)                  p21File.Write("$");             else if(Description.IsDerived)                  p21File.Write("*");             else Description.WriteToP21(p21File);             p21File.Write(",");             if(ObjectType == null)                  p21File.Write("$");             else if(ObjectType.IsDerived)                  p21File.Write("*");             else ObjectType.WriteToP21(p21File);             p21File.Write(",");             if(ObjectPlacement == null)                  p21File.Write("$");             else if(ObjectPlacement.IsDerived)                  p21File.Write("*");             else p21File.Write("#" + ObjectPlacement.EIN.ToString());             p21File.Write(",");             if(Representation == null)                  p21File.Write("$");             else if(Representation.IsDerived)                  p21File.Write("*");             else p21File.Write("#" + Representation.EIN.ToString());             p21File.Write(",");             if(AppliedLoad == null)                  p21File.Write("$");             else if(AppliedLoad.IsDerived)                  p21File.Write("*");             else p21File.Write("#" + AppliedLoad.EIN.ToString());             p21File.Write(",");             if(GlobalOrLocal == null)                  p21File.Write("$");             else if(GlobalOrLocal.IsDerived)                  p21File.Write("*");             else GlobalOrLocal.WriteToP21(p21File);             p21File.Write(")");         }     } }

@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// Opaque native type, 288 bytes; its size must match the native definition.
+/// </summary>
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 288)]
+internal struct CEFHtmlViewInterop
+{
+}

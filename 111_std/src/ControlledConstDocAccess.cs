@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// Opaque native type, 8 bytes; it has no managed fields.
+/// </summary>
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct ControlledConstDocAccess
+{
+}

@@ -1,0 +1,12 @@
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+
+
+/// <summary>
+/// Opaque native type, 16 bytes; it is sized storage only.
+/// </summary>
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 16)]
+internal struct IdSDKUIWrapper
+{
+}

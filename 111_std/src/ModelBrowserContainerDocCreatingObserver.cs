@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// Opaque native type, 16 bytes; its size must match the native definition.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 16)]
+[NativeCppClass]
+internal struct ModelBrowserContainerDocCreatingObserver
+{
+}

@@ -1,0 +1,10 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+[NativeCppClass]
+[StructLayout(LayoutKind.Sequential, Size = 128)]
+[UnsafeValueType]
+internal struct SecondaryDataCalculation
+{
+	private long _data;
+}

@@ -1,0 +1,16 @@
+namespace Autodesk.Revit.APIUI.Wrappers.Selection
+{
+    public enum ObjectType
+    {
+        /// <summary>
+        /// The kind of object a pick targets.
+        /// </summary>
+        Nothing,
+        WholeElement,
+        PointOnElement,
+        Edge,
+        Face,
+        LinkedElement,
+        Subelement
+    }
+}

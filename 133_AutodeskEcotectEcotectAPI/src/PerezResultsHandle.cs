@@ -1,0 +1,77 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using Autodesk.Ecotect.EcotectAPI;
+
+namespace Autodesk.Ecotect.EcotectAPI
+{
+	public abstract partial class PerezResultsHandle : IDisposable
+	{
+		protected unsafe EPerezResults* m_pImpl;
+		private bool m_bAutoDelete;
+        public unsafe PerezResultsHandle()
+		{
+			// The native block is 56 bytes, and the same size is passed back to delete when
+			// construction fails.
+			EPerezResults* pr = (EPerezResults*)Module1.@new(56ul);
+			EPerezResults* pr2;
+			bool flag = false;
+			try
+			{
+				bool flag2 = pr != null;
+				if (flag2)
+				{
+					pr2 = Module1.bij(pr);
+					flag = true;
+				}
+				else
+				{
+					pr2 = null;
+					flag = true;
+				}
+			}
+			finally
+			{
+				// Frees the raw block only if the native constructor did not complete.
+				bool flag3 = !flag;
+				if (flag3)
+				{
+                    Module1.delete((void*)pr, 56ul);
+				}
+			}
+			m_pImpl = pr2;
+            m_bAutoDelete = true;
+		}
+
+		private void Destroy()
+		{
+			ReleaseNative();
+		}
+
+		public unsafe EPerezResults* getNativeType()
+		{
+			return m_pImpl;
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			// The disposing flag makes no difference here, because both paths call ReleaseNative.
+			bool flag = disposing;
+			if (flag)
+			{
+                ReleaseNative();
+			}
+			else
+			{
+                ReleaseNative();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Autodesk.Revit.Issues.Management.Browsing
+{
+    /// <summary>
+    /// Address of the view settings pane.
+    /// </summary>
+    public interface IViewSettingsWebBrowserOptions
+    {
+        string ViewSettingsUri { get; }
+    }
+}

@@ -1,0 +1,31 @@
+namespace Autodesk.Revit.Issues.Management.Browsing
+{
+    using System.IO;
+
+    /// <summary>
+    /// Provides web page templates.
+    /// </summary>
+    public class TemplateProvider : ITemplateProvider
+    {
+
+        /// <inheritdoc/>
+        public string LoadTemplate(string templateName)
+        {
+            // Templates are found relative to the directory this assembly was loaded from, not the
+            // working directory.
+            var assemblyDir = Path.GetDirectoryName(typeof(TemplateProvider).Assembly.Location);
+
+            if(assemblyDir == null)
+            {
+                throw new DirectoryNotFoundException("Cannot find assembly directory.");
+            }
+
+            // The path always uses the offline template, whatever name is passed; for example it
+            // resolves to <assembly dir>\Browsing\templates\<offline template>.
+            var templatePath = Path.Combine(assemblyDir, nameof(Browsing), "templates", KnownTemplates.Offline);
+
+            // Throws if the template file is missing or cannot be read.
+            return File.ReadAllText(templatePath);
+        }
+    }
+}

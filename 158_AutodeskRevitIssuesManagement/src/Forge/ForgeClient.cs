@@ -1,0 +1,297 @@
+using Autodesk.AccIssuesV1.Generated.Client;
+using Autodesk.Extensions;
+using Autodesk.Forge.Dm.Client;
+using Autodesk.Forge.Dm.Client.Entities.Requests;
+using Autodesk.Forge.Dm.Client.Entities.Responses;
+using Autodesk.Http.JsonApi;
+using Autodesk.JsonApi;
+using Autodesk.JsonApi.Model;
+using Autodesk.Nucleus.CoordinationApp.Client.V1;
+using Microsoft.Extensions.Logging;
+using Autodesk.Revit.Issues.Management.Forge.Entities;
+using AccItemType = Autodesk.AccIssuesV1.Generated.Client.ItemType;
+using AccUser = Autodesk.AccIssuesV1.Generated.Client.User;
+
+namespace Autodesk.Revit.Issues.Management.Forge;
+
+/// <summary>
+/// Provides access to the Forge API endpoints related to issues management.
+/// </summary>
+public sealed class ForgeClient : IForgeClient
+{
+    private readonly IForgeDmClient _forgeDmClient;
+    private readonly ICoordinationAppClientV1 _coordinationAppClient;
+    private readonly IAccIssuesV1Client _issuesClient;
+    private readonly IIssueSnapshotUploader _snapshotUploader;
+    private readonly ILogger<ForgeClient> _logger;
+
+    private const string Start = $"Start";
+    private const string End = $"End";
+
+    public ForgeClient(ILogger<ForgeClient> logger,
+        IForgeDmClient forgeDmClient,
+        ICoordinationAppClientV1 coordinationAppClient,
+        IAccIssuesV1Client issuesClient,
+        IIssueSnapshotUploader snapshotUploader)
+    {
+        // Every dependency is required. A null argument fails here at construction time rather
+        // than on first use.
+        Check.IsNotNull(logger, nameof(logger));
+        Check.IsNotNull(forgeDmClient, nameof(forgeDmClient));
+        Check.IsNotNull(coordinationAppClient, nameof(coordinationAppClient));
+        Check.IsNotNull(issuesClient, nameof(issuesClient));
+        Check.IsNotNull(snapshotUploader, nameof(snapshotUploader));
+        _logger = logger;
+        _forgeDmClient = forgeDmClient;
+        _coordinationAppClient = coordinationAppClient;
+        _issuesClient = issuesClient;
+        _snapshotUploader = snapshotUploader;
+    }
+
+    public async Task<string> UploadIssueSnapshot(Guid projectId, Guid issueId, byte[] snapshot, CancellationToken cancellationToken)
+    {
+        // Empty GUIDs and a null snapshot are rejected before anything is uploaded.
+        Check.IsNotEqual(projectId, Guid.Empty, nameof(projectId));
+        Check.IsNotEqual(issueId, Guid.Empty, nameof(issueId));
+        Check.IsNotNull(snapshot, nameof(snapshot));
+
+        string snapshotUrn = await _snapshotUploader.UploadIssueSnapshot(projectId, issueId, snapshot, cancellationToken)
+            .ConfigureAwait(false);
+
+        return snapshotUrn;
+    }
+
+    public async Task<Entities.Region> GetRegion(string hubId, CancellationToken cancellationToken)
+    {
+        GetHubResponse hub = await _forgeDmClient.GetHubAsync(hubId, cancellationToken)
+            .ConfigureAwait(false);
+
+        // The match against the enum names ignores case, so any casing of a known region name
+        // works.
+        if (Enum.TryParse(hub.Attributes.Region, ignoreCase: true, out Entities.Region region))
+        {
+            return region;
+        }
+
+        // An unknown or unparsable region name returns the enum's default value instead of
+        // throwing, so callers cannot tell it apart from a real value that equals the default.
+        return default;
+    }
+
+    public async Task<Entities.Acc2DIssuesPositionsResponse> GetAcc2DIssuesPositions(Guid projectId,
+        IReadOnlyCollection<Acc2DIssueItem> requestedIssues, CancellationToken cancellationToken)
+    {
+        // Each requested issue keeps only its issue id and lineage URN in the outgoing request.
+        Autodesk.Nucleus.CoordinationApp.Entities.V1.Acc2dIssuesPositionsResponse response = await _coordinationAppClient
+            .Get2DIssuesPosition(
+                projectId,
+                requestedIssues.Select(ri => new Autodesk.Nucleus.CoordinationApp.Entities.V1.Acc2dIssueItem()
+                {
+                    IssueId = ri.IssueId, LineageUrn = ri.LineageUrn
+                }),
+                cancellationToken)
+            .ConfigureAwait(false);
+
+        // Positions and errors are copied into this module's own types. A single call can return
+        // both successful placements and errors for different issues.
+        return new Entities.Acc2DIssuesPositionsResponse()
+        {
+            Data = response.Data.Select(r => new Entities.Acc2DIssuePosition()
+            {
+                IssueId = r.IssueId,
+                PlacementTransform = r.PlacementTransform.ToArray()
+            }).ToArray(),
+            Errors = response.Errors.Select(e => new Entities.Acc2DIssuePositionError()
+            {
+                IssueId = e.IssueId,
+                Title = e.Title,
+                Type = e.Type,
+                Detail = e.Detail,
+            }).ToArray()
+        };
+    }
+
+    public async Task<TwoDimensionalViewableTransforms> GetTwoDimensionalViewableTransforms(Guid projectId,
+        string versionUrn, string viewableId, CancellationToken cancellationToken)
+    {
+        Autodesk.Nucleus.CoordinationApp.Entities.V1.TwoDimensionalViewableResponse response =
+            await _coordinationAppClient.GetTwoDimensionalViewableTransforms(projectId,
+                    versionUrn, viewableId, cancellationToken)
+                .ConfigureAwait(false);
+
+        // The try-file transforms and the reference-sheet try-file transform are optional and stay
+        // null when absent. The reference-file transform is always copied.
+        return new TwoDimensionalViewableTransforms()
+        {
+            TryFileTransform = response.Data.TryFtwoDTransform?.ToArray(),
+            TryFileScaleFactor = response.Data.TryFtwoDScaleFactor,
+            ReferenceFileTransform = response.Data.ReferenceFtwoDTransform.ToArray(),
+            ReferenceFileScaleFactor = response.Data.ReferenceFtwoDScaleFactor,
+            RefSheetTryFileTransform = response.Data.RefSheetTryFtwoDTransform?.ToArray(),
+        };
+    }
+
+    public async Task<IReadOnlyCollection<string>> FilterDeletedFolders(string projectId,
+        IReadOnlyCollection<string> folderUrns, CancellationToken cancellationToken)
+    {
+        // Each command request carries at most 3000 folder URNs. For example, 7000 URNs are sent
+        // as three requests of 3000, 3000 and 1000.
+        const int maxBatch = 3000;
+        var result = new List<string>();
+
+        // Batches are sent through ProcessBatches and their responses are awaited together as one
+        // array before any result is read.
+        JsonApiResponse[] batchResponse = await folderUrns
+            .Split(maxBatch)
+            .ProcessBatches(batch => _forgeDmClient.ExecuteCommand(CreateCommandRequest(batch), cancellationToken))
+            .ConfigureAwait(false);
+
+        // Each batch response adds exactly one entry, read from data.isDeleted in its System
+        // attributes and converted to a string. A response without that path throws rather than
+        // being skipped.
+        result.AddRange(batchResponse.Select(r => r
+            .System
+            .Attributes["data"]["isDeleted"]
+            .ToObject<string>()!));
+
+        return result;
+
+        // This is a local function so it can use projectId from the enclosing method without
+        // passing it in.
+        CommandRequest CreateCommandRequest(IEnumerable<string> folderUrnsBatch)
+        {
+            CommandRequest request = new CommandRequest
+            {
+                Project = projectId,
+                Document = new ApiDocument
+                {
+                    Resources = new[]
+                    {
+                        new ApiResource
+                        {
+                            // The command type and its extension version together tell the data
+                            // management service which command to run. The folders it checks go in
+                            // the "resources" relationship, each tagged with the "folders" type.
+                            Type = "commands",
+                            Attributes = new Newtonsoft.Json.Linq.JObject
+                            {
+                                { "extension", new Newtonsoft.Json.Linq.JObject
+                                {
+                                    { "type", "commands:autodesk.core:CheckDeletedFolder" },
+                                    { "version", "1.0.0" }
+                                }
+                                }
+                            },
+                            Relationships = new Dictionary<string, ApiRelationship>
+                            {
+                                {
+                                    "resources", new ApiRelationship
+                                    {
+                                        Data = folderUrnsBatch.Select(folderUrn => new ApiResourceIdentifier(folderUrn, "folders"))
+                                            .ToArray(),
+                                        IsCollection = true
+                                    }
+                                }
+                            }
+                        }
+                    },
+                    IsCollection = false
+                }
+            };
+
+            return request;
+        }
+    }
+
+    public async Task<ModelVersion> GetItem(string hubId, string projectId,
+        string itemId, CancellationToken cancellationToken)
+    {
+        GetItemResponse item = await _forgeDmClient.GetItemAsync(hubId, projectId, itemId, cancellationToken)
+            .ConfigureAwait(false);
+
+        return new ModelVersion
+        {
+            Id = item.ResourceId
+        };
+    }
+
+    public async Task<IReadOnlyDictionary<string, IReadOnlyCollection<ViewableIdentifier>>>
+        GetViewableIdentifiers(Guid projectId,
+            IReadOnlyCollection<string> versionUrns,
+            CancellationToken cancellationToken)
+    {
+        Autodesk.Nucleus.CoordinationApp.Entities.V1.TipBubbleMetadataResponse response = await _coordinationAppClient
+            .GetTipBubbleMetadata(projectId, versionUrns, cancellationToken)
+            .ConfigureAwait(false);
+
+        // Version URNs with no viewables, or with a null entry, are left out of the dictionary
+        // entirely rather than mapped to an empty list.
+        var data = response.Data
+            .Where(x => x.Value?.Viewables != null && x.Value.Viewables.Any())
+            .ToDictionary(
+                x => x.Key,
+                x => (IReadOnlyCollection<ViewableIdentifier>)x.Value!.Viewables!
+                    .Select(v => new ViewableIdentifier(v.ViewableGuid,
+                        v.ViewableId,
+                        v.ViewableName,
+                        v.IsRevitPhase))
+                    .ToList());
+
+        return data;
+    }
+
+    /// <summary>
+    /// Assignees must not be null, because it is dereferenced directly.
+    /// </summary>
+    public async Task<Guid> CreateIssue(string region, Guid projectId, AccIssuePushpin pushpin, AccIssuePushpinCamera view,
+        AccNewIssueAttributes newIssueAttributes, CancellationToken cancellationToken)
+    {
+        var request = new CreateIssueMinimalDefinition
+        {
+            Data = new CreateIssueMinimalRequestDefinition()
+            {
+                Attributes = new CreateIssueMinimalAttributesDefinition
+                {
+                    Title = newIssueAttributes.Title,
+                    IssueSubtypeId = newIssueAttributes.Subtype,
+                    Description = newIssueAttributes.Description,
+                    CommentAttributes = newIssueAttributes.Comment,
+                    PushpinAttributes = new CreateIssuePushpinAttributesDefinition
+                    {
+                        ObjectId = pushpin.ObjectId,
+                        ObjectName = pushpin.ObjectName,
+                        Type = (AccItemType)pushpin.Type,
+                        Location = new ThreeDimensionalLocationDefinition
+                        {
+                            Position = pushpin.Position,
+                            CameraPosition = pushpin.CameraPosition,
+                            TargetPosition = pushpin.TargetPosition,
+                            FieldOfView = pushpin.FieldOfView,
+                            ViewableId = pushpin.ViewableId
+                        }
+                    },
+                    RootCauseId = newIssueAttributes.RootCauseId,
+                    Status = (CreateIssueMinimalAttributesDefinitionStatus?)newIssueAttributes.Status,
+                    SnapshotUrn = newIssueAttributes.SnapshotUrn,
+                    OriginatingSystemId = new System.Guid("00000000-0000-0000-0000-000000000000"),
+                    OriginatingSystemItemId = newIssueAttributes.OriginatingSystemItemId,
+                    LocationDetails = newIssueAttributes.LocationDetails,
+                    Assignees = newIssueAttributes.Assignees!
+                        .Select(a => new IssueAssigneeRequestDefinition
+                        {
+                            Id = a.UserId, Type = (AccUser)a.Type, NotificationType = null
+                        })
+                        .ToArray()
+                }
+            }
+        };
+
+        // The view name is passed to the client as its own argument, apart from the request body.
+        var issue = await _issuesClient
+            .AddIssueAsync(region, projectId, request, view.Name, cancellationToken)
+            .ConfigureAwait(false);
+
+        // Only the new issue's id is returned. The rest of the created issue is discarded.
+        return issue.Data.Id;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Autodesk.Revit.Issues.Management.Helpers;
+
+/// <summary>
+/// Call Initialize before resolving the dispatcher.
+/// </summary>
+public interface IDispatcherProvider
+{
+    void Initialize();
+    IDispatcherAdapter ResolveDispatcher();
+}

@@ -1,0 +1,43 @@
+using System;
+
+namespace GenerativeDesignServer
+{
+    public record Resumable(SubmittedStudy Task, BaseStudy BatchType, ResumeData Data) : MaybeResumable(Task);
+}
+namespace GenerativeDesignServer
+{
+    public record NotResumable(SubmittedStudy Task, string Reason) : MaybeResumable(Task);
+}
+namespace GenerativeDesignServer
+{
+    public record GenerationInfo(Guid TaskId, int PopulationSize, int Generation)
+    {
+        /// <summary>
+        /// A null size keeps the current population size.
+        /// </summary>
+        public GenerationInfo NextGeneration(int? generationSize = null) => new(TaskId, generationSize ?? PopulationSize, Generation + 1);
+    }
+}
+namespace GenerativeDesignServer
+{
+    public record SolutionInfo(Guid TaskId, int PopulationSize, int Generation, int SolutionId) : GenerationInfo(TaskId, PopulationSize, Generation)
+    {
+        public static SolutionInfo Create(GenerationInfo generation, int id = 1) => new(generation.TaskId, generation.PopulationSize, generation.Generation, id);
+        public SolutionInfo NextSolution()
+        {
+            return this with { SolutionId = SolutionId + 1 };
+        }
+        /// <summary>
+        /// The ID is derived from TaskId plus generation and solution numbers, so the same solution
+        /// always maps to the same result Guid.
+        /// </summary>
+        public Guid ResultGuid => Util.GuidUtil.Create(TaskId, $"gen{Generation}sid{SolutionId}");
+        public long GetPriority(short taskPriority)
+        {
+            // Fields are ORed into overlapping bits: Generation is shifted only 4 bits, so a
+            // SolutionId of 16 or more overlaps it, and taskPriority overlaps Generation from 4
+            // up. Example: SolutionId 3, Generation 2, taskPriority 1 gives 3 | 32 | 64 = 99.
+            return SolutionId | ((short)Generation << 4) | (taskPriority << 6);
+        }
+    }
+}

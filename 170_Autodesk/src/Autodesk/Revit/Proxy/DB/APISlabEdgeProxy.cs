@@ -1,0 +1,28 @@
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+using System.CodeDom.Compiler;
+namespace Autodesk.Revit.Proxy.DB
+{
+    /// <summary>
+    /// Proxy class for <see cref="global::SlabEdge"/>.
+    /// </summary>
+    internal unsafe class SlabEdgeProxy : HostedSweepProxy
+    {
+        /// <summary>
+        /// Creates an owning instance of this class, wrapping an existing native object.
+        /// The native object is owned by this proxy and will be destroyed when this proxy is disposed.
+        /// </summary>
+        internal SlabEdgeProxy(global::SweepHost* @object, [MarshalAs(UnmanagedType.U1)] bool owned): base(@object, owned)
+        {
+        }
+        /// <summary>
+        /// Creates a non-owning instance of this class, wrapping an existing native object.
+        /// The object must have a non-zero reference count to ensure it does not get deleted before this constructor returns.
+        /// The native object is NOT owned by this proxy and will NOT be directly destroyed when this proxy is disposed.
+        /// Caution is advised since the proxy maintains a weak pointer to the native object and several operations on the proxy will fail if the object is destroyed during the proxy's lifetime.
+        /// </summary>
+        internal SlabEdgeProxy(global::SweepHost* @object): base(@object)
+        {
+        }
+    }
+}

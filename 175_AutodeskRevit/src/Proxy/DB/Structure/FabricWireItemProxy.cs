@@ -1,0 +1,127 @@
+namespace Autodesk.Revit.Proxy.DB.Structure
+{
+    using System;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    ///    Represents the properties for a given fabric wire item.
+    /// </summary>
+    internal class FabricWireItemProxy : IDisposable
+    {
+        /// <summary>
+        /// Used only when this proxy does not own the wire item itself.
+        /// </summary>
+        protected readonly Autodesk.Revit.FabricWireWeakPointer m_wpRefObject;
+        protected unsafe FabricWireItem* m_pOwnedObject;
+        private void WrapperFinalizer()
+        {
+            this.ReleaseUnmanagedResources(true);
+        }
+
+        private void WrapperDestructor()
+        {
+            this.ReleaseUnmanagedResources(false);
+        }
+
+        /// <summary>
+        /// The item is released through ocw followed by mhl rather than a sized delete, and in that
+        /// order on both delete paths.
+        /// </summary>
+        internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            FabricWireItem* pOwnedObject = this.m_pOwnedObject;
+            if (pOwnedObject != null) {
+                if (disposing) {
+                    FabricWireItem* ptr = pOwnedObject;
+                    global::Module1.ocw(ptr);
+                    global::Module1.mhl((void*)ptr);
+                }
+                else if (global::Module1.ojr() != null) {
+                    DiscardedObjectsHospice* pDiscardedObjectsHospice = global::Module1.mdq(global::Module1.ojr());
+                    pOwnedObject = this.m_pOwnedObject;
+                    global::Module1.keg(pDiscardedObjectsHospice, pOwnedObject);
+                }
+                else if (global::Module1.ojq()) {
+                    pOwnedObject = this.m_pOwnedObject;
+                    if (pOwnedObject != null) {
+                        global::Module1.ocw(pOwnedObject);
+                        global::Module1.mhl((void*)pOwnedObject);
+                    }
+                }
+                // Cleared on every branch, so any later access through getValidObject throws.
+                this.m_pOwnedObject = null;
+            }
+        }
+
+        public unsafe bool IsValidObject
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get
+            {
+                bool flag;
+                if (this.m_pOwnedObject != null) {
+                    flag = true;
+                }
+                else {
+                    flag = this.m_wpRefObject.isValid();
+                }
+                GC.KeepAlive(this);
+                return flag;
+            }
+        }
+
+        /// <summary>
+        /// The owned pointer comes first, then the validated weak target; if neither yields an
+        /// item, it throws.
+        /// </summary>
+        protected unsafe FabricWireItem* getValidObject()
+        {
+            FabricWireItem* ptr = this.m_pOwnedObject;
+            FabricWireItem* ptr3;
+            if (ptr != null) {
+                ptr3 = ptr;
+            }
+            else {
+                ptr3 = this.m_wpRefObject.getValidPtr();
+            }
+            if (ptr3 == null) {
+                var _pFunctionId = new global::Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Rebar\\RebarDBAPI\\gensrc\\APIFabricWireItemProxy.cpp", 237, "Autodesk::Revit::Proxy::DB::Structure::FabricWireItemProxy::getValidObject");
+                throw new global::Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(_pFunctionId, "Cannot access disposed object of type FabricWireItem.");
+            }
+            GC.KeepAlive(this);
+            return ptr3;
+        }
+
+        internal unsafe FabricWireItem* getNativeObjectAsFabricWireItem()
+        {
+            return this.getValidObject();
+        }
+
+        /// <summary>
+        ///      Explicit dispose
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        {
+            // The weak pointer is disposed in finally, so it is released even if releasing the
+            // owned item throws.
+            if (A_0) {
+                try {
+                    this.ReleaseUnmanagedResources(true);
+                }
+                finally {
+                    ((IDisposable)this.m_wpRefObject).Dispose();
+                }
+            }
+            else {
+                this.ReleaseUnmanagedResources(false);
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
+        }
+    }
+}

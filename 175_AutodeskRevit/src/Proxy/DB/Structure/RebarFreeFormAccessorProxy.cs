@@ -1,0 +1,144 @@
+using System;
+using Autodesk.Revit.Proxy.Exceptions;
+
+using Autodesk.Revit;
+using System.Runtime.InteropServices;
+
+// This is a generated file, please do not edit.
+
+namespace Autodesk.Revit.Proxy.DB.Structure
+{
+/// <summary>
+/// Provides access to native Revit objects.
+/// </summary>
+internal class RebarFreeFormAccessorProxy : System.IDisposable
+{
+	//! Weak pointer to local ref object.
+	protected readonly Autodesk.Revit.RebarFreeFormAccessorWeakReference m_wpRefObject = null;
+	//! Owned data stuff.
+	protected unsafe global::RebarFreeFormAccessor* m_pOwnedObject = null;
+	/// <summary>
+	/// Finalizes an instance of the <see cref="RebarFreeFormAccessorProxy"/> class.
+	/// </summary>
+	/// <remarks>Allows an object to try to free resources and perform other cleanup operations before it is reclaimed by garbage collection. </remarks>
+	~RebarFreeFormAccessorProxy()
+	{
+		ReleaseUnmanagedResources(false);
+	}
+	//! Releases the unmanaged resources used by the RebarFreeFormAccessorProxy and optionally releases the managed resources.
+	internal virtual void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		unsafe
+		{
+			global::RebarFreeFormAccessor* pNativeList = m_pOwnedObject;
+			if (null != pNativeList)
+			{
+				if(disposing)
+				{
+					// Dispose method call: delete owned object now.
+					global::RebarFreeFormAccessor* pNativeLoc = pNativeList;
+					Module1.deleteRebarFreeFormAccessor((global::RebarFreeFormAccessor*)pNativeLoc);
+					Module1.@delete((void*)pNativeLoc, (ulong) 24);
+				}
+				else
+				{
+					// If in API context, add to hospice to protect against GC issue during API commit:
+					// If not in API context, this will be True and object will be deleted.
+					if (Module1.hospiceForCurrentAPIContext() != null)
+					{
+						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
+						pNativeList = m_pOwnedObject;
+						Module1.addNativeObjectToHospice(pHospice, (global::RebarFreeFormAccessor*)pNativeList);
+					}
+					else if (Module1.destructorIsForced())
+					{
+						// We're in context with no hospice, but we're still being invoked from the destructor
+						// so go ahead and free the underlying resources:
+						pNativeList = m_pOwnedObject;
+						global::RebarFreeFormAccessor* pNativeLoc = pNativeList;
+						if (null != pNativeLoc)
+						{
+							Module1.deleteRebarFreeFormAccessor((global::RebarFreeFormAccessor*)pNativeLoc);
+							Module1.@delete((void*)pNativeLoc, (ulong) 24);
+						}
+					}
+				}
+				m_pOwnedObject = null;
+			}
+		}
+	}
+	/// <summary>
+	/// True if the C++ object has not been destroyed yet. This is not the same as the managed object being alive.
+	/// </summary>
+	public unsafe bool IsValidObject
+	{
+		[return: MarshalAs(UnmanagedType.U1)]
+		get
+		{
+			bool bRet;
+			
+			if (null !=  m_pOwnedObject)
+				bRet = true;
+			else
+				bRet = m_wpRefObject.isValid();
+			GC.KeepAlive(this);
+			return bRet;
+		}
+	}
+	//! The "get" access to the native pointer. If underlying pointer is null, throws an exception.
+	protected unsafe global::RebarFreeFormAccessor* getValidObject()
+	{
+		global::RebarFreeFormAccessor* pRetPtr;
+		global::RebarFreeFormAccessor* pTPtr = m_pOwnedObject;
+		if (null != pTPtr)
+		{
+			pRetPtr = (global::RebarFreeFormAccessor*)pTPtr;
+		}
+		else
+			pRetPtr = (global::RebarFreeFormAccessor*)m_wpRefObject.getValidPtr();
+		if (null == pRetPtr)
+		{
+			throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy(@"F:\Ship\2026_px64\Source\Rebar\RebarDBAPI\gensrc\APIRebarFreeFormAccessorProxy.cpp", 963, "Autodesk::Revit::Proxy::DB::Structure::RebarFreeFormAccessorProxy::getValidObject"), "Cannot access disposed object of type RebarFreeFormAccessor.");
+		}
+		GC.KeepAlive(this);
+		return pRetPtr;
+	}
+	//! Returns the underlying native object as an RebarFreeFormAccessor.
+	internal unsafe global::RebarFreeFormAccessor* getNativeObjectAsRebarFreeFormAccessor()
+	{
+		return getValidObject();
+	}
+	/// <summary>
+	/// Implements the non-public virtual Dispose method.
+	/// </summary>
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			try
+			{
+				ReleaseUnmanagedResources(true);
+			}
+			finally
+			{
+				m_wpRefObject.Dispose();
+			}
+		}
+		else
+		{
+			ReleaseUnmanagedResources(false);
+		}
+	}
+	/// <summary>
+	/// Releases resources of the RebarFreeFormAccessorProxy.
+	/// </summary>
+	public void Dispose()
+	{
+		Dispose(true);
+		System.GC.SuppressFinalize(this);
+		GC.KeepAlive(this);
+	}
+
+}
+
+}

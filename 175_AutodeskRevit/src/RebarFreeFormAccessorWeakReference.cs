@@ -1,0 +1,74 @@
+using System;
+using Autodesk.Revit.Proxy.Exceptions;
+
+using Autodesk.Revit;
+using System.Runtime.InteropServices;
+
+// This is a generated file, please do not edit.
+
+namespace Autodesk.Revit
+{
+internal class RebarFreeFormAccessorWeakReference : System.IDisposable
+{
+	//! Finalizes an instance of the <see cref="RebarFreeFormAccessorWeakReference"/> class.
+	/// <remarks>Allows an object to try to free resources and perform other cleanup operations before it is reclaimed by garbage collection. </remarks>
+	~RebarFreeFormAccessorWeakReference()
+	{
+		deleteWeakPointer();
+	}
+	internal unsafe RebarFreeFormAccessor* getValidPtr()
+	{
+			unsafe
+			{
+				Module1.validateManagedInstance((void*)m_weakPtr);
+				RebarFreeFormAccessor* ret = (RebarFreeFormAccessor*)(Module1.getRealProxy((ProxyLink*)m_weakPtr));
+				Module1.validateNativeInstance((void*)ret);
+				GC.KeepAlive(this);
+				return ret;
+			}
+	}
+	//! Releases the native weak pointer held by the RebarFreeFormAccessorWeakReference.
+	private unsafe void deleteWeakPointer()
+	{
+		try
+		{
+			unsafe
+			{			
+				RebarFreeFormAccessorWeakHandle* toDelete = m_weakPtr;
+				if(null != toDelete)
+				{
+					// invoke the native destructor:
+					Module1.weakpointer_RebarFreeFormAccessor_Delete(toDelete, 1u);
+				
+				}
+			}
+		}
+		finally
+		{			
+			unsafe
+			{
+				m_weakPtr = (RebarFreeFormAccessorWeakHandle*)null;
+			}
+		}
+	}
+	//! Implements the non-public virtual Dispose method.
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)		{
+		if (disposing)
+			deleteWeakPointer();
+		else
+		{
+			deleteWeakPointer();
+		}
+	}
+	/// <summary>
+	/// Releases resources of the RebarFreeFormAccessorWeakReference.
+	/// </summary>
+	public void Dispose()
+	{
+		Dispose(true);
+		System.GC.SuppressFinalize(this);
+		GC.KeepAlive(this);
+	}
+	private unsafe RebarFreeFormAccessorWeakHandle* m_weakPtr = null;
+}
+}
