@@ -23,6 +23,16 @@ namespace DbConnDiagnosticsCli
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
         }
 
+        /// <summary>
+        /// Compiling Main already loads DbConnDiagnostics, so the static constructor runs when the
+        /// module loads, before Main is compiled.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void RegisterAssemblyResolve()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Program).TypeHandle);
+        }
+
         private static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
             // Check for the assembly name.

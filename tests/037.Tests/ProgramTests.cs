@@ -1,0 +1,28 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace MdbConverter.Tests
+{
+    public class ProgramTests
+    {
+        [Fact]
+        public void BadArgumentsExitMinusOne()
+        {
+            Assert.Equal(-1, Run("/format:sqlite no-such-file.mdb"));
+        }
+
+        static int Run(string args)
+        {
+            string dll = typeof(DbFactory).Assembly.Location;
+            var psi = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + args) { RedirectStandardOutput = true, UseShellExecute = false };
+            using (var p = Process.Start(psi))
+            {
+                p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return p.ExitCode == 255 ? -1 : p.ExitCode;
+            }
+        }
+    }
+}
