@@ -2,6 +2,7 @@ using Autodesk.Revit.API.Wrappers.DB;
 using Autodesk.Revit.API.Wrappers.DB.DirectContext3D;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using BuiltInCategory = Autodesk.Revit.API.Wrappers.DB.BuiltInCategory;
 
 namespace Autodesk.Revit.API.Wrappers.Factories
 {

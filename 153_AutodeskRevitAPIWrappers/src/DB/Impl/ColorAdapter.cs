@@ -10,11 +10,11 @@ public class ColorAdapter : RevitAdapter<Autodesk.Revit.DB.Color>, IColor
     }
 
     /// <inheritdoc/>
-    public byte Red { get; set; }
+    public byte Red { get => Instance.Red; set => Instance.Red = value; }
 
     /// <inheritdoc/>
-    public byte Green { get; set; }
+    public byte Green { get => Instance.Green; set => Instance.Green = value; }
 
     /// <inheritdoc/>
-    public byte Blue { get; set; }
+    public byte Blue { get => Instance.Blue; set => Instance.Blue = value; }
 }

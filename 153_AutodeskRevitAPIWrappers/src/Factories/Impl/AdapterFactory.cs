@@ -6,6 +6,7 @@ using Autodesk.Revit.API.Wrappers.DB.DirectContext3D.Impl;
 using Autodesk.Revit.API.Wrappers.DB.Impl;
 using Autodesk.Revit.API.Wrappers.Helpers;
 using View = Autodesk.Revit.DB.View;
+using BuiltInCategory = Autodesk.Revit.API.Wrappers.DB.BuiltInCategory;
 
 namespace Autodesk.Revit.API.Wrappers.Factories.Impl;
 
@@ -139,11 +140,9 @@ public class AdapterFactory : IAdapterFactory
     /// <param name="categoryId">The built in category value for which to create an ElementId.</param>
     public IElementId CreateElementId(BuiltInCategory categoryId)
     {
-        // Converts by member name and then casts numerically to the Revit enum. Wrapper values
-        // must therefore equal the Revit numbers of their like-named members.
+        // Converts by member name to the Revit enum, so the wrapper's numbering does not matter.
         string concreteCategoryId = Enum<BuiltInCategory>.ToString(categoryId, true);
-        Wrappers.DB.BuiltInCategory wrapperCategoryId = Enum<BuiltInCategory>.Parse(concreteCategoryId);
-        global::Autodesk.Revit.DB.BuiltInCategory oldCategoryId = (global::Autodesk.Revit.DB.BuiltInCategory)wrapperCategoryId;
+        global::Autodesk.Revit.DB.BuiltInCategory oldCategoryId = Enum<global::Autodesk.Revit.DB.BuiltInCategory>.Parse(concreteCategoryId);
         global::Autodesk.Revit.DB.ElementId elementId = new(oldCategoryId);
         return new ElementIdAdapter(elementId);
     }

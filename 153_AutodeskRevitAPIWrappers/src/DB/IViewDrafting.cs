@@ -1,0 +1,8 @@
+namespace Autodesk.Revit.API.Wrappers.DB;
+
+/// <summary>
+///     This is an adapter for <see cref="Autodesk.Revit.DB.ViewDrafting" />
+/// </summary>
+public interface IViewDrafting : IView
+{
+}

@@ -1,0 +1,36 @@
+// Stand-in for the CAD host's data-model API: ControlledApplication, the session as an application sees it at start-up.
+using System;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Events;
+
+namespace Autodesk.Revit.ApplicationServices
+{
+    public class ControlledApplication : APIObject
+    {
+        private readonly Application m_application;
+
+        public ControlledApplication(Application application) => m_application = application;
+
+        public string VersionNumber => m_application.VersionNumber;
+
+        public void WriteJournalComment(string comment, bool timeStamp) => m_application.WriteJournalComment(comment, timeStamp);
+
+        public event EventHandler<DocumentOpenedEventArgs> DocumentOpened
+        {
+            add => m_application.DocumentOpened += value;
+            remove => m_application.DocumentOpened -= value;
+        }
+
+        public event EventHandler<DocumentSynchronizingWithCentralEventArgs> DocumentSynchronizingWithCentral
+        {
+            add => m_application.DocumentSynchronizingWithCentral += value;
+            remove => m_application.DocumentSynchronizingWithCentral -= value;
+        }
+
+        public event EventHandler<DocumentSynchronizedWithCentralEventArgs> DocumentSynchronizedWithCentral
+        {
+            add => m_application.DocumentSynchronizedWithCentral += value;
+            remove => m_application.DocumentSynchronizedWithCentral -= value;
+        }
+    }
+}

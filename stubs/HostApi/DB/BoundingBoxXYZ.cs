@@ -1,0 +1,12 @@
+// Stand-in for the CAD host's data-model API: BoundingBoxXYZ.
+namespace Autodesk.Revit.DB
+{
+    public class BoundingBoxXYZ : APIObject
+    {
+        public XYZ Min { get; set; } = XYZ.Zero;
+
+        public XYZ Max { get; set; } = XYZ.Zero;
+
+        public Transform Transform { get; set; } = Transform.Identity;
+    }
+}

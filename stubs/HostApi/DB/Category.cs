@@ -1,0 +1,16 @@
+// Stand-in for the CAD host's data-model API: Category.
+namespace Autodesk.Revit.DB
+{
+    public class Category : APIObject
+    {
+        public Category(ElementId id, string name)
+        {
+            Id = id;
+            Name = name;
+        }
+
+        public ElementId Id { get; }
+
+        public string Name { get; }
+    }
+}

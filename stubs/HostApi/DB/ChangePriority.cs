@@ -1,0 +1,7 @@
+// Stand-in for the CAD host's data-model API: ChangePriority (members come with the parts that name them).
+namespace Autodesk.Revit.DB
+{
+    public enum ChangePriority
+    {
+    }
+}

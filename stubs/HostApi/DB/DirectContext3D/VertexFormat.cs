@@ -1,0 +1,16 @@
+// Stand-in for the CAD host's direct 3D drawing API: VertexFormat.
+namespace Autodesk.Revit.DB.DirectContext3D
+{
+    public class VertexFormat : APIObject
+    {
+        private bool m_valid = true;
+
+        public VertexFormat(VertexFormatBits vertexFormatBits) => VertexFormatBits = vertexFormatBits;
+
+        public VertexFormatBits VertexFormatBits { get; }
+
+        public bool IsValid() => m_valid;
+
+        protected override void Dispose(bool disposing) => m_valid = false;
+    }
+}

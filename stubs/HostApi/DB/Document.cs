@@ -1,0 +1,211 @@
+// Stand-in for the CAD host's data-model API: Document, an in-memory model of elements by id.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB.Events;
+
+namespace Autodesk.Revit.DB
+{
+    public class Document : APIObject
+    {
+        private readonly SortedDictionary<long, Element> m_elements = new SortedDictionary<long, Element>();
+        private readonly List<Action> m_undo = new List<Action>();
+        private readonly Units m_units = new Units();
+        private long m_nextId = 1;
+
+        /// <summary>Changes of the open transaction, handed to the updaters when it commits.</summary>
+        internal readonly HashSet<Element> m_added = new HashSet<Element>(), m_modified = new HashSet<Element>(), m_deleted = new HashSet<Element>();
+        internal Transaction m_transaction;
+        internal int m_openGroups;
+
+        public Document(Application application = null) => Application = application;
+
+        public Application Application { get; }
+
+        public string Title { get; set; } = "Untitled";
+
+        public string PathName { get; set; } = "";
+
+        public bool IsValidObject { get; private set; } = true;
+
+        public bool IsDetached { get; set; }
+
+        public bool IsLinked { get; set; }
+
+        public bool IsWorkshared { get; set; }
+
+        /// <summary>Set when the document is a cloud model, with the ids below.</summary>
+        public ModelPath CloudModelPath { get; set; }
+
+        public string HubId { get; set; } = "";
+
+        public string ProjectId { get; set; } = "";
+
+        public string CloudModelUrn { get; set; } = "";
+
+        public bool IsModelInCloud => CloudModelPath != null;
+
+        public bool IsModifiable => m_transaction != null;
+
+        public View ActiveView { get; set; }
+
+        public PhaseArray Phases => new PhaseArray(m_elements.Values.OfType<Phase>());
+
+        public event EventHandler<DocumentClosingEventArgs> DocumentClosing;
+        public event EventHandler<DocumentSavingEventArgs> DocumentSaving;
+        public event EventHandler<DocumentSavingAsEventArgs> DocumentSavingAs;
+        public event EventHandler<DocumentSavedEventArgs> DocumentSaved;
+        public event EventHandler<DocumentSavedAsEventArgs> DocumentSavedAs;
+
+        internal IEnumerable<Element> Elements => m_elements.Values;
+
+        public Element GetElement(ElementId id) => id != null && m_elements.TryGetValue(id.Value, out Element e) ? e : null;
+
+        public Element GetElement(string uniqueId) => m_elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);
+
+        public Units GetUnits() => m_units;
+
+        public ModelPath GetCloudModelPath() =>
+            CloudModelPath ?? throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The document is not a cloud model.");
+
+        public string GetHubId() => IsModelInCloud ? HubId : "";
+
+        public string GetProjectId() => IsModelInCloud ? ProjectId : "";
+
+        public string GetCloudModelUrn() => IsModelInCloud ? CloudModelUrn : "";
+
+        /// <summary>
+        /// Adds an element under the given id (or the next free one): the stand-in's way to fill a model. Inside a
+        /// transaction the addition is recorded and undone on roll-back.
+        /// </summary>
+        public ElementId AddElement(Element element, long id = 0)
+        {
+            if (id <= 0) id = m_nextId;
+            if (m_elements.ContainsKey(id))
+            {
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "An element with this id exists already.", "id");
+            }
+
+            m_nextId = Math.Max(m_nextId, id + 1);
+            element.Document = this;
+            element.Id = new ElementId(id);
+            element.UniqueId = $"{Guid.NewGuid()}-{id:x8}";
+            m_elements[id] = element;
+            if (m_transaction != null)
+            {
+                m_undo.Add(() => { m_elements.Remove(id); m_added.Remove(element); });
+                m_added.Add(element);
+            }
+
+            return element.Id;
+        }
+
+        /// <summary>Adds an element created through the API, which needs an open transaction.</summary>
+        internal T Create<T>(T element) where T : Element
+        {
+            RequireTransaction();
+            AddElement(element);
+            return element;
+        }
+
+        public ICollection<ElementId> Delete(ElementId elementId)
+        {
+            RequireTransaction();
+            Element element = GetElement(elementId) ??
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The element does not exist in the document.", "elementId");
+            m_elements.Remove(elementId.Value);
+            m_undo.Add(() => { m_elements[elementId.Value] = element; m_deleted.Remove(element); });
+            m_deleted.Add(element);
+            return new List<ElementId> { elementId };
+        }
+
+        public void ExportImage(ImageExportOptions options)
+        {
+            if (options.ExportRange == ExportRange.VisibleRegionOfCurrentView && options.ZoomType != ZoomFitType.FitToPage)
+            {
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The visible region of the view is exported fit to page only.", "options");
+            }
+
+            ImageExportOptions.WriteBlankImage(options.FilePath, options.PixelSize);
+        }
+
+        public void Save()
+        {
+            DocumentSaving?.Invoke(this, new DocumentSavingEventArgs(this));
+            ModelFile.Write(this, PathName);
+            DocumentSaved?.Invoke(this, new DocumentSavedEventArgs(this));
+        }
+
+        public void SaveAs(string filepath)
+        {
+            DocumentSavingAs?.Invoke(this, new DocumentSavingAsEventArgs(this));
+            PathName = filepath;
+            Title = Path.GetFileNameWithoutExtension(filepath);
+            ModelFile.Write(this, filepath);
+            DocumentSavedAs?.Invoke(this, new DocumentSavedAsEventArgs(this));
+        }
+
+        public void SynchronizeWithCentral(TransactWithCentralOptions transactOptions, SynchronizeWithCentralOptions syncOptions)
+        {
+            if (!IsWorkshared)
+            {
+                throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The document is not workshared.");
+            }
+
+            Application?.RaiseDocumentSynchronizingWithCentral(this);
+            Save();
+            Application?.RaiseDocumentSynchronizedWithCentral(this);
+        }
+
+        public bool Close(bool saveModified = false)
+        {
+            DocumentClosing?.Invoke(this, new DocumentClosingEventArgs(this));
+            if (saveModified && PathName.Length > 0) Save();
+            Application?.Documents.Items.Remove(this);
+            IsValidObject = false;
+            return true;
+        }
+
+        internal void RequireTransaction()
+        {
+            if (m_transaction == null)
+            {
+                throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "Modifying the document is forbidden: no transaction is open.");
+            }
+        }
+
+        internal void Record(Element element, Action undo)
+        {
+            RequireTransaction();
+            m_undo.Add(undo);
+            if (!m_added.Contains(element)) m_modified.Add(element);
+        }
+
+        internal int UndoMark => m_undo.Count;
+
+        /// <summary>Undoes the recorded changes back to the mark, newest first.</summary>
+        internal void UndoTo(int mark)
+        {
+            for (int i = m_undo.Count - 1; i >= mark; i--)
+            {
+                m_undo[i]();
+            }
+
+            m_undo.RemoveRange(mark, m_undo.Count - mark);
+        }
+
+        /// <summary>Closes the open transaction; its changes stay undoable while a transaction group is open.</summary>
+        internal void EndTransaction()
+        {
+            m_transaction = null;
+            m_added.Clear();
+            m_modified.Clear();
+            m_deleted.Clear();
+            if (m_openGroups == 0) ForgetUndo();
+        }
+
+        internal void ForgetUndo() => m_undo.Clear();
+    }
+}

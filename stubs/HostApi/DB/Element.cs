@@ -1,0 +1,123 @@
+// Stand-in for the CAD host's data-model API: Element.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB.ExtensibleStorage;
+
+namespace Autodesk.Revit.DB
+{
+    public class Element : APIObject
+    {
+        private readonly List<Parameter> m_parameters = new List<Parameter>();
+        private readonly Dictionary<Guid, Entity> m_entities = new Dictionary<Guid, Entity>();
+        private string m_name = "";
+        private ElementId m_createdPhaseId = ElementId.InvalidElementId;
+        private ElementId m_demolishedPhaseId = ElementId.InvalidElementId;
+
+        public Element()
+        {
+        }
+
+        public Document Document { get; internal set; }
+
+        public ElementId Id { get; internal set; } = ElementId.InvalidElementId;
+
+        public string UniqueId { get; internal set; } = "";
+
+        public Category Category { get; internal set; }
+
+        public bool IsValidObject => Document != null && Document.GetElement(Id) == this;
+
+        public virtual string Name
+        {
+            get => m_name;
+            set
+            {
+                string old = m_name;
+                Modify(() => m_name = old);
+                m_name = value;
+            }
+        }
+
+        internal ElementId TypeId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId GetTypeId() => TypeId;
+
+        public ElementId CreatedPhaseId
+        {
+            get => m_createdPhaseId;
+            set
+            {
+                ElementId old = m_createdPhaseId;
+                Modify(() => m_createdPhaseId = old);
+                m_createdPhaseId = value;
+            }
+        }
+
+        public ElementId DemolishedPhaseId
+        {
+            get => m_demolishedPhaseId;
+            set
+            {
+                ElementId old = m_demolishedPhaseId;
+                Modify(() => m_demolishedPhaseId = old);
+                m_demolishedPhaseId = value;
+            }
+        }
+
+        /// <summary>An element takes part in phasing once it has a phase it was created in.</summary>
+        public bool HasPhases() => m_createdPhaseId != ElementId.InvalidElementId;
+
+        public virtual BoundingBoxXYZ get_BoundingBox(View view) => null;
+
+        public Parameter get_Parameter(BuiltInParameter parameterId) =>
+            m_parameters.FirstOrDefault(p => p.Id.Value == (long)parameterId);
+
+        public IList<Parameter> GetOrderedParameters() => m_parameters.ToList();
+
+        /// <summary>Gives the element a parameter (the stand-in's way to fill a model).</summary>
+        public void AddParameter(Parameter parameter)
+        {
+            parameter.Element = this;
+            m_parameters.Add(parameter);
+        }
+
+        /// <summary>Returns a copy of the stored entity of the schema, or an invalid entity when none is stored.</summary>
+        public Entity GetEntity(Schema schema)
+        {
+            if (schema == null)
+            {
+                throw new Exceptions.ArgumentNullException(new Exceptions.FunctionId(), "schema");
+            }
+
+            return m_entities.TryGetValue(schema.GUID, out Entity entity) ? new Entity(entity) : new Entity();
+        }
+
+        /// <summary>Stores a copy of the entity, replacing the element's entity of the same schema.</summary>
+        public void SetEntity(Entity entity)
+        {
+            if (entity == null || !entity.IsValid())
+            {
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The entity is not valid.", "entity");
+            }
+
+            Guid key = entity.SchemaGUID;
+            bool had = m_entities.TryGetValue(key, out Entity old);
+            Modify(() =>
+            {
+                if (had) m_entities[key] = old;
+                else m_entities.Remove(key);
+            });
+            m_entities[key] = new Entity(entity);
+        }
+
+        public static ChangeType GetChangeTypeAny() => new ChangeType(ChangeType.Modification);
+
+        public static ChangeType GetChangeTypeElementAddition() => new ChangeType(ChangeType.Addition);
+
+        public static ChangeType GetChangeTypeElementDeletion() => new ChangeType(ChangeType.Deletion);
+
+        /// <summary>Records a change of this element in its document's open transaction, with the action that undoes it.</summary>
+        internal void Modify(Action undo) => Document?.Record(this, undo);
+    }
+}

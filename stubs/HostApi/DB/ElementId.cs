@@ -1,0 +1,36 @@
+// Stand-in for the CAD host's data-model API: ElementId.
+using System;
+
+namespace Autodesk.Revit.DB
+{
+    public class ElementId : IEquatable<ElementId>, IComparable<ElementId>
+    {
+        public ElementId(long id) => Value = id;
+
+        public ElementId(BuiltInCategory category) : this((long)category)
+        {
+        }
+
+        public ElementId(BuiltInParameter parameter) : this((long)parameter)
+        {
+        }
+
+        public static ElementId InvalidElementId => new ElementId(-1L);
+
+        public long Value { get; }
+
+        public bool Equals(ElementId other) => other is not null && other.Value == Value;
+
+        public override bool Equals(object obj) => Equals(obj as ElementId);
+
+        public override int GetHashCode() => Value.GetHashCode();
+
+        public int CompareTo(ElementId other) => other is null ? 1 : Value.CompareTo(other.Value);
+
+        public override string ToString() => Value.ToString();
+
+        public static bool operator ==(ElementId a, ElementId b) => a is null ? b is null : a.Equals(b);
+
+        public static bool operator !=(ElementId a, ElementId b) => !(a == b);
+    }
+}

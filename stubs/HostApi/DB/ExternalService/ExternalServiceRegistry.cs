@@ -1,0 +1,17 @@
+// Stand-in for the CAD host's external services: ExternalServiceRegistry, the session's services by id.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB.ExternalService
+{
+    public static class ExternalServiceRegistry
+    {
+        private static readonly Dictionary<ExternalServiceId, ExternalService> s_services = new Dictionary<ExternalServiceId, ExternalService>
+        {
+            [ExternalServices.BuiltInExternalServices.TemporaryGraphicsHandlerService] =
+                new MultiServerService(ExternalServices.BuiltInExternalServices.TemporaryGraphicsHandlerService)
+        };
+
+        public static ExternalService GetService(ExternalServiceId serviceId) =>
+            s_services.TryGetValue(serviceId, out ExternalService service) ? service : null;
+    }
+}

@@ -1,0 +1,32 @@
+// Stand-in for the CAD host's data-model API: FilteredElementCollector over a document's elements.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class FilteredElementCollector : IEnumerable<Element>
+    {
+        private readonly Document m_document;
+        private readonly List<ElementFilter> m_filters = new List<ElementFilter>();
+
+        public FilteredElementCollector(Document document) =>
+            m_document = document ?? throw new Exceptions.ArgumentNullException(new Exceptions.FunctionId(), "document");
+
+        public FilteredElementCollector OfClass(Type type) => WherePasses(new ElementClassFilter(type));
+
+        public FilteredElementCollector WherePasses(ElementFilter filter)
+        {
+            m_filters.Add(filter);
+            return this;
+        }
+
+        public Element FirstElement() => this.FirstOrDefault();
+
+        public IEnumerator<Element> GetEnumerator() =>
+            m_document.Elements.Where(e => m_filters.All(f => f.PassesFilter(e))).ToList().GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}

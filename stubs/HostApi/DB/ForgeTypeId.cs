@@ -1,0 +1,23 @@
+// Stand-in for the CAD host's data-model API: ForgeTypeId, a versioned type id such as "prefix:name-1.0.0".
+namespace Autodesk.Revit.DB
+{
+    public class ForgeTypeId : APIObject
+    {
+        public ForgeTypeId(string typeId) => TypeId = typeId ?? "";
+
+        public string TypeId { get; }
+
+        /// <summary>Compares the ids without their version suffixes.</summary>
+        public bool NameEquals(ForgeTypeId other) => Unversioned(TypeId) == Unversioned(other.TypeId);
+
+        public override bool Equals(object obj) => obj is ForgeTypeId other && other.TypeId == TypeId;
+
+        public override int GetHashCode() => TypeId.GetHashCode();
+
+        private static string Unversioned(string id)
+        {
+            int dash = id.LastIndexOf('-');
+            return dash < 0 ? id : id.Substring(0, dash);
+        }
+    }
+}

@@ -1,0 +1,61 @@
+// Stand-in for the CAD host's data-model API: Parameter, one value of an element.
+namespace Autodesk.Revit.DB
+{
+    public class Parameter : APIObject
+    {
+        private object m_value;
+
+        /// <summary>A parameter holding an int, double, string or ElementId; its storage type follows the value.</summary>
+        public Parameter(string name, object value, BuiltInParameter builtIn = BuiltInParameter.INVALID)
+        {
+            Definition = new Definition(name);
+            Id = new ElementId(builtIn);
+            m_value = value;
+            StorageType = value switch
+            {
+                int => StorageType.Integer,
+                double => StorageType.Double,
+                string => StorageType.String,
+                ElementId => StorageType.ElementId,
+                _ => StorageType.None
+            };
+        }
+
+        public Definition Definition { get; }
+
+        public ElementId Id { get; }
+
+        public StorageType StorageType { get; }
+
+        public Element Element { get; internal set; }
+
+        public int AsInteger() => m_value is int i ? i : 0;
+
+        public double AsDouble() => m_value is double d ? d : 0.0;
+
+        public string AsString() => m_value as string;
+
+        public ElementId AsElementId() => m_value as ElementId ?? ElementId.InvalidElementId;
+
+        public bool Set(int value) => SetValue(StorageType.Integer, value);
+
+        public bool Set(double value) => SetValue(StorageType.Double, value);
+
+        public bool Set(string value) => SetValue(StorageType.String, value);
+
+        public bool Set(ElementId value) => SetValue(StorageType.ElementId, value);
+
+        private bool SetValue(StorageType type, object value)
+        {
+            if (type != StorageType)
+            {
+                return false;
+            }
+
+            object old = m_value;
+            Element?.Modify(() => m_value = old);
+            m_value = value;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the CAD host's data-model API: SpecTypeId, the ids of measurable specs.
+namespace Autodesk.Revit.DB
+{
+    public static class SpecTypeId
+    {
+        public static ForgeTypeId Length => new ForgeTypeId("autodesk.spec.aec:length-2.0.0");
+    }
+}

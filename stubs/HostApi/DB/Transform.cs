@@ -1,0 +1,101 @@
+// Stand-in for the CAD host's data-model API: Transform, an affine transform in 3D (basis columns and origin).
+using System;
+
+namespace Autodesk.Revit.DB
+{
+    public class Transform : APIObject
+    {
+        private const double Tolerance = 1.0e-9;
+
+        public Transform(Transform source)
+        {
+            Origin = source.Origin;
+            BasisX = source.BasisX;
+            BasisY = source.BasisY;
+            BasisZ = source.BasisZ;
+        }
+
+        private Transform()
+        {
+        }
+
+        public static Transform Identity => new Transform { Origin = XYZ.Zero, BasisX = XYZ.BasisX, BasisY = XYZ.BasisY, BasisZ = XYZ.BasisZ };
+
+        public XYZ Origin { get; set; }
+
+        public XYZ BasisX { get; set; }
+
+        public XYZ BasisY { get; set; }
+
+        public XYZ BasisZ { get; set; }
+
+        public double Determinant => BasisX.TripleProduct(BasisY, BasisZ);
+
+        public bool HasReflection => Determinant < 0;
+
+        public bool IsTranslation =>
+            BasisX.IsAlmostEqualTo(XYZ.BasisX) && BasisY.IsAlmostEqualTo(XYZ.BasisY) && BasisZ.IsAlmostEqualTo(XYZ.BasisZ);
+
+        public bool IsIdentity => IsTranslation && Origin.IsZeroLength();
+
+        /// <summary>True when the basis vectors are mutually perpendicular and of one length.</summary>
+        public bool IsConformal =>
+            Math.Abs(BasisX.DotProduct(BasisY)) < Tolerance && Math.Abs(BasisY.DotProduct(BasisZ)) < Tolerance &&
+            Math.Abs(BasisZ.DotProduct(BasisX)) < Tolerance &&
+            Math.Abs(BasisX.GetLength() - BasisY.GetLength()) < Tolerance && Math.Abs(BasisY.GetLength() - BasisZ.GetLength()) < Tolerance;
+
+        public double Scale => IsConformal
+            ? BasisX.GetLength()
+            : throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The transform is not conformal.");
+
+        public Transform Inverse
+        {
+            get
+            {
+                double det = Determinant;
+                if (Math.Abs(det) < Tolerance)
+                {
+                    throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The transform cannot be inverted.");
+                }
+
+                // The rows of the inverse of [X Y Z] are (Y x Z, Z x X, X x Y) / det.
+                XYZ r0 = BasisY.CrossProduct(BasisZ).Divide(det);
+                XYZ r1 = BasisZ.CrossProduct(BasisX).Divide(det);
+                XYZ r2 = BasisX.CrossProduct(BasisY).Divide(det);
+                var inverse = new Transform
+                {
+                    BasisX = new XYZ(r0.X, r1.X, r2.X),
+                    BasisY = new XYZ(r0.Y, r1.Y, r2.Y),
+                    BasisZ = new XYZ(r0.Z, r1.Z, r2.Z),
+                    Origin = XYZ.Zero
+                };
+                inverse.Origin = inverse.OfVector(Origin).Negate();
+                return inverse;
+            }
+        }
+
+        public XYZ OfVector(XYZ vector) => BasisX.Multiply(vector.X).Add(BasisY.Multiply(vector.Y)).Add(BasisZ.Multiply(vector.Z));
+
+        public XYZ OfPoint(XYZ point) => Origin.Add(OfVector(point));
+
+        /// <summary>This transform applied after the right one.</summary>
+        public Transform Multiply(Transform right) => new Transform
+        {
+            BasisX = OfVector(right.BasisX),
+            BasisY = OfVector(right.BasisY),
+            BasisZ = OfVector(right.BasisZ),
+            Origin = OfPoint(right.Origin)
+        };
+
+        public Transform ScaleBasis(double scale) => new Transform
+        {
+            Origin = Origin, BasisX = BasisX.Multiply(scale), BasisY = BasisY.Multiply(scale), BasisZ = BasisZ.Multiply(scale)
+        };
+
+        public Transform ScaleBasisAndOrigin(double scale) => new Transform(ScaleBasis(scale)) { Origin = Origin.Multiply(scale) };
+
+        public bool AlmostEqual(Transform right) =>
+            Origin.IsAlmostEqualTo(right.Origin) && BasisX.IsAlmostEqualTo(right.BasisX) &&
+            BasisY.IsAlmostEqualTo(right.BasisY) && BasisZ.IsAlmostEqualTo(right.BasisZ);
+    }
+}

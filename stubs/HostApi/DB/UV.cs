@@ -1,0 +1,20 @@
+// Stand-in for the CAD host's data-model API: UV, a point or vector in 2D.
+namespace Autodesk.Revit.DB
+{
+    public class UV : APIObject
+    {
+        public UV(double u, double v)
+        {
+            U = u;
+            V = v;
+        }
+
+        public double U { get; }
+
+        public double V { get; }
+
+        public UV Add(UV source) => new UV(U + source.U, V + source.V);
+
+        public UV Multiply(double value) => new UV(U * value, V * value);
+    }
+}

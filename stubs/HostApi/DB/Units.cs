@@ -1,0 +1,17 @@
+// Stand-in for the CAD host's data-model API: Units, a document's display units by spec.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class Units : APIObject
+    {
+        private readonly Dictionary<ForgeTypeId, FormatOptions> m_formats = new Dictionary<ForgeTypeId, FormatOptions>
+        {
+            [SpecTypeId.Length] = new FormatOptions(UnitTypeId.Feet)
+        };
+
+        public FormatOptions GetFormatOptions(ForgeTypeId specTypeId) =>
+            m_formats.TryGetValue(specTypeId, out FormatOptions options) ? options
+                : throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The spec is not a measurable spec.", "specTypeId");
+    }
+}

@@ -1,0 +1,55 @@
+// Stand-in for the CAD host's data-model API: UpdaterRegistry, the updaters run when a transaction commits.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public static class UpdaterRegistry
+    {
+        private sealed class Registration
+        {
+            public IUpdater Updater;
+            public readonly List<(ElementFilter Filter, ChangeType Change)> Triggers = new List<(ElementFilter, ChangeType)>();
+        }
+
+        private static readonly List<Registration> s_updaters = new List<Registration>();
+
+        public static void RegisterUpdater(IUpdater updater, bool isOptional = false)
+        {
+            if (IsUpdaterRegistered(updater.GetUpdaterId()))
+            {
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The updater is registered already.", "updater");
+            }
+
+            s_updaters.Add(new Registration { Updater = updater });
+        }
+
+        public static void UnregisterUpdater(UpdaterId id) => s_updaters.RemoveAll(r => r.Updater.GetUpdaterId().Equals(id));
+
+        public static bool IsUpdaterRegistered(UpdaterId id) => s_updaters.Any(r => r.Updater.GetUpdaterId().Equals(id));
+
+        public static void AddTrigger(UpdaterId id, ElementFilter filter, ChangeType change)
+        {
+            Registration registration = s_updaters.FirstOrDefault(r => r.Updater.GetUpdaterId().Equals(id)) ??
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The updater is not registered.", "id");
+            registration.Triggers.Add((filter, change));
+        }
+
+        /// <summary>Runs each updater whose triggers match the document's changes in the open transaction.</summary>
+        internal static void Execute(Document document)
+        {
+            foreach (Registration registration in s_updaters.ToList())
+            {
+                List<ElementId> Matching(IEnumerable<Element> changed, int kind) => changed
+                    .Where(e => registration.Triggers.Any(t => (t.Change.Kinds & kind) != 0 && t.Filter.PassesFilter(e)))
+                    .Select(e => e.Id).ToList();
+
+                var data = new UpdaterData(document,
+                    Matching(document.m_added, ChangeType.Addition),
+                    Matching(document.m_modified, ChangeType.Modification),
+                    Matching(document.m_deleted, ChangeType.Deletion));
+                if (data.HasChanges) registration.Updater.Execute(data);
+            }
+        }
+    }
+}

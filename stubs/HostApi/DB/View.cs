@@ -1,0 +1,65 @@
+// Stand-in for the CAD host's data-model API: View.
+namespace Autodesk.Revit.DB
+{
+    public class View : Element
+    {
+        private BoundingBoxXYZ m_cropBox = new BoundingBoxXYZ();
+        private int m_scale = 100;
+        private DisplayStyle m_displayStyle = DisplayStyle.Wireframe;
+        private ElementId m_viewTemplateId = ElementId.InvalidElementId;
+
+        public XYZ Origin { get; protected set; } = XYZ.Zero;
+
+        public XYZ RightDirection { get; protected set; } = XYZ.BasisX;
+
+        public XYZ UpDirection { get; protected set; } = XYZ.BasisY;
+
+        public XYZ ViewDirection { get; protected set; } = XYZ.BasisZ;
+
+        public BoundingBoxUV Outline => new BoundingBoxUV(m_cropBox.Min.X / m_scale, m_cropBox.Min.Y / m_scale, m_cropBox.Max.X / m_scale, m_cropBox.Max.Y / m_scale);
+
+        public BoundingBoxXYZ CropBox
+        {
+            get => m_cropBox;
+            set
+            {
+                BoundingBoxXYZ old = m_cropBox;
+                Modify(() => m_cropBox = old);
+                m_cropBox = value;
+            }
+        }
+
+        public int Scale
+        {
+            get => m_scale;
+            set
+            {
+                int old = m_scale;
+                Modify(() => m_scale = old);
+                m_scale = value;
+            }
+        }
+
+        public DisplayStyle DisplayStyle
+        {
+            get => m_displayStyle;
+            set
+            {
+                DisplayStyle old = m_displayStyle;
+                Modify(() => m_displayStyle = old);
+                m_displayStyle = value;
+            }
+        }
+
+        public ElementId ViewTemplateId
+        {
+            get => m_viewTemplateId;
+            set
+            {
+                ElementId old = m_viewTemplateId;
+                Modify(() => m_viewTemplateId = old);
+                m_viewTemplateId = value;
+            }
+        }
+    }
+}

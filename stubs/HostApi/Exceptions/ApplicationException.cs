@@ -1,0 +1,10 @@
+// Stand-in for the CAD host's exceptions: ApplicationException, the base of the host's exceptions.
+namespace Autodesk.Revit.Exceptions
+{
+    public class ApplicationException : System.ApplicationException
+    {
+        public ApplicationException(FunctionId id, string message) : base(message) => FunctionId = id;
+
+        public FunctionId FunctionId { get; }
+    }
+}

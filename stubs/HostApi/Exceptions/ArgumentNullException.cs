@@ -1,0 +1,10 @@
+// Stand-in for the CAD host's exceptions: ArgumentNullException.
+namespace Autodesk.Revit.Exceptions
+{
+    public class ArgumentNullException : ArgumentException
+    {
+        public ArgumentNullException(FunctionId id, string paramName) : base(id, "The argument is null.", paramName)
+        {
+        }
+    }
+}

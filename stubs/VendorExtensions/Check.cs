@@ -1,0 +1,17 @@
+// Stand-in for the vendor's helper library: Check, argument guards.
+using System;
+using System.Runtime.CompilerServices;
+
+namespace Autodesk.Extensions
+{
+    public static class Check
+    {
+        public static void IsNotNull(object value, [CallerArgumentExpression(nameof(value))] string name = null)
+        {
+            if (value == null)
+            {
+                throw new ArgumentNullException(name);
+            }
+        }
+    }
+}
