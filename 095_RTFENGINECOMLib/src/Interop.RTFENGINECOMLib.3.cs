@@ -93,10 +93,10 @@ namespace RTFENGINECOMLib {
     public struct tagAdvRTFEngineDocumentProperties {
         
         [System.Runtime.InteropServices.ComAliasNameAttribute("RTFENGINECOMLib.AdvRTFEnginePaperInfo")]
-        public RTFENGINECOMLib.AdvRTFEnginePaperInfo PaperInfo;
+        public RTFENGINECOMLib.tagAdvRTFEnginePaperInfo PaperInfo;
         
         [System.Runtime.InteropServices.ComAliasNameAttribute("RTFENGINECOMLib.AdvRTFEngineMarginInfo")]
-        public RTFENGINECOMLib.AdvRTFEngineMarginInfo MarginInfo;
+        public RTFENGINECOMLib.tagAdvRTFEngineMarginInfo MarginInfo;
         
         public short PgNoStart;
         
@@ -127,7 +127,7 @@ namespace RTFENGINECOMLib {
         public short PageBorderSurroundFooter;
         
         [System.Runtime.InteropServices.ComAliasNameAttribute("RTFENGINECOMLib.AdvRTFEngineBorderInfo")]
-        public RTFENGINECOMLib.AdvRTFEngineBorderInfo BorderInfo;
+        public RTFENGINECOMLib.tagAdvRTFEngineBorderInfo BorderInfo;
     }
     
     /// <summary>
@@ -174,10 +174,10 @@ namespace RTFENGINECOMLib {
         public RTFENGINECOMLib.AdvRtfEngineBitmapInfoConstants BitmapInfo;
         
         [System.Runtime.InteropServices.ComAliasNameAttribute("RTFENGINECOMLib.AdvRTFEngineImageDimensions")]
-        public RTFENGINECOMLib.AdvRTFEngineImageDimensions PictureDimensions;
+        public RTFENGINECOMLib.tagAdvRTFEngineImageDimensions PictureDimensions;
         
         [System.Runtime.InteropServices.ComAliasNameAttribute("RTFENGINECOMLib.AdvRTFEngineShapePosition")]
-        public RTFENGINECOMLib.AdvRTFEngineShapePosition ShapePosition;
+        public RTFENGINECOMLib.tagAdvRTFEngineShapePosition ShapePosition;
     }
     
     [System.Runtime.InteropServices.StructLayoutAttribute(System.Runtime.InteropServices.LayoutKind.Sequential, Pack=8)]
@@ -267,7 +267,7 @@ namespace RTFENGINECOMLib {
         /// to be described in the type library for marshaling to succeed.
         /// </summary>
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.SafeArray, SafeArraySubType=System.Runtime.InteropServices.VarEnum.VT_RECORD)]
-        public RTFENGINECOMLib.AdvRTFEngineTabInfo[] TabInfo;
+        public RTFENGINECOMLib.tagAdvRTFEngineTabInfo[] TabInfo;
         
         /// <summary>
         /// BorderInfoCount is set by the caller, in the same way as TabInfoCount, and must agree
@@ -276,7 +276,7 @@ namespace RTFENGINECOMLib {
         public short BorderInfoCount;
         
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.SafeArray, SafeArraySubType=System.Runtime.InteropServices.VarEnum.VT_RECORD)]
-        public RTFENGINECOMLib.AdvRTFEngineBorderInfo[] BorderInfo;
+        public RTFENGINECOMLib.tagAdvRTFEngineBorderInfo[] BorderInfo;
         
         public short KeepLinesTogether;
         
@@ -381,10 +381,10 @@ namespace RTFENGINECOMLib {
         public string StyleRTFSpecs;
         
         [System.Runtime.InteropServices.ComAliasNameAttribute("RTFENGINECOMLib.AdvRTFEngineCharacterProperties")]
-        public RTFENGINECOMLib.AdvRTFEngineCharacterProperties CharProp;
+        public RTFENGINECOMLib.tagAdvRTFEngineCharacterProperties CharProp;
         
         [System.Runtime.InteropServices.ComAliasNameAttribute("RTFENGINECOMLib.AdvRTFEngineParagraphProperties")]
-        public RTFENGINECOMLib.AdvRTFEngineParagraphProperties ParProp;
+        public RTFENGINECOMLib.tagAdvRTFEngineParagraphProperties ParProp;
     }
     
     /// <summary>
@@ -424,7 +424,7 @@ namespace RTFENGINECOMLib {
         public short StyleIndex;
         
         [System.Runtime.InteropServices.ComAliasNameAttribute("RTFENGINECOMLib.AdvRTFEngineStyleSheet")]
-        public RTFENGINECOMLib.AdvRTFEngineStyleSheet CellStyle;
+        public RTFENGINECOMLib.tagAdvRTFEngineStyleSheet CellStyle;
         
         public RTFENGINECOMLib.AdvRtfEngineCellVertTextAlignConstants VertAlign;
     }
@@ -437,7 +437,7 @@ namespace RTFENGINECOMLib {
         public short StyleIndex;
         
         [System.Runtime.InteropServices.ComAliasNameAttribute("RTFENGINECOMLib.AdvRTFEngineStyleSheet")]
-        public RTFENGINECOMLib.AdvRTFEngineStyleSheet ColumnStyle;
+        public RTFENGINECOMLib.tagAdvRTFEngineStyleSheet ColumnStyle;
         
         public short RowsNo;
         
@@ -445,7 +445,7 @@ namespace RTFENGINECOMLib {
         /// Cell is a SAFEARRAY of records, and RowsNo is set independently of its length.
         /// </summary>
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.SafeArray, SafeArraySubType=System.Runtime.InteropServices.VarEnum.VT_RECORD)]
-        public RTFENGINECOMLib.AdvRTFEngineTableCellInfo[] Cell;
+        public AdvRTFEngineTableCellInfo[] Cell;
         
         public int NumericFormats;
     }
@@ -462,7 +462,7 @@ namespace RTFENGINECOMLib {
         /// marshaler does not check against the length of ColumnInfo.
         /// </summary>
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.SafeArray, SafeArraySubType=System.Runtime.InteropServices.VarEnum.VT_RECORD)]
-        public RTFENGINECOMLib.AdvRTFEngineTableColumnInfo[] ColumnInfo;
+        public RTFENGINECOMLib.tagAdvRTFEngineTableColumnInfo[] ColumnInfo;
         
         public short DisplayedColumnsNo;
         

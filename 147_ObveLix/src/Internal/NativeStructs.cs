@@ -45,4 +45,20 @@ namespace ObveLix.Internal
         public double CombinedScaleFactor;
         public double EllipsoidHeight;
     }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 4)]
+    public struct InternalCoordinate
+    {
+        public double X;
+        public double Y;
+        public double Z;
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 4)]
+    public struct InternalVector3d
+    {
+        public double X;
+        public double Y;
+        public double Z;
+    }
 }

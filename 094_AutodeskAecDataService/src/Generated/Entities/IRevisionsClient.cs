@@ -1,8 +1,6 @@
-using System = global::System;
 using System.CodeDom.Compiler;
 using System.Threading;
 using System.Threading.Tasks;
-using Autodesk.AecDataService.Generated.Entities.Models;
 using Autodesk.AecDataService.Sdk;
 
 namespace Autodesk.AecDataService.Generated.Entities

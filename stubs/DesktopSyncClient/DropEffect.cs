@@ -1,0 +1,7 @@
+// Stand-in for the desktop sync service's client proxies: the drop effect the service answers.
+namespace ValvaVel.API.Proxies
+{
+    public enum DropEffect
+    {
+    }
+}
