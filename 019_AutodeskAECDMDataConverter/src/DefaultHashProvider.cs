@@ -59,9 +59,8 @@ namespace Autodesk.AECDM.DataConverter
             {
                 return null;
             }
-            // Only the brief description is hashed, so fields outside that mode do not change the
-            // hash.
-            var compositionResult = composer.Compose(element, JsonComposition.Mode.BriefDescription);
+            // Composed in hash mode, where binary data is hashed instead of stored.
+            var compositionResult = composer.Compose(element, JsonComposition.Mode.Hash);
             return GetHash(compositionResult);
         }
 

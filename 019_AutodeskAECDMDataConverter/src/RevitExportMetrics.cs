@@ -70,7 +70,7 @@ namespace Autodesk.AECDM.DataConverter
             {
                 // Sums distinct elements over every parameter and reason, so one element skipped
                 // under two reasons counts twice.
-                return _skippedParameters?.Values.Select(dict => dict.Values).Select(set => set.Count).Sum() ?? 0;
+                return _skippedParameters?.Values.SelectMany(dict => dict.Values).Select(set => set.Count).Sum() ?? 0;
             }
         }
 

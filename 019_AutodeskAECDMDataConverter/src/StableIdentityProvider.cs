@@ -62,7 +62,7 @@ namespace Autodesk.AECDM.DataConverter
         {
             // Element ids hash the group id with the element id, so the same element under two
             // lineage URNs gets two different ids.
-            Uuid uuid = Uuid.NewNameBased(IdentityNamespaces.RevitUUIDv5Namespace,
+            Guid uuid = Uuid.NewNameBased(IdentityNamespaces.RevitUUIDv5Namespace,
                                           $"{_elementGroupId}:{revitElementId}");
 
             string element_id = uuid.ToString();
@@ -95,7 +95,7 @@ namespace Autodesk.AECDM.DataConverter
             // The provider namespace and custom identifier are part of the hashed name, so
             // sub-objects of one parent get ids distinct from each other and from the parent's own
             // id.
-            Uuid uuid = Uuid.NewNameBased(IdentityNamespaces.RevitUUIDv5Namespace,
+            Guid uuid = Uuid.NewNameBased(IdentityNamespaces.RevitUUIDv5Namespace,
                                           $"{_elementGroupId}:{providerNamespace}:{parentElementId}:{customIdentifier}");
 
             return uuid.ToString();

@@ -280,7 +280,7 @@ namespace Autodesk.AECDM.Schema
 			// Primitive status comes only from the typeid, so a schema whose typeid names a
 			// primitive type or an enum is marked primitive.
 			tempSchemaProperty.PrimitiveDataType = GetPrimitiveDataType(tempSchemaProperty);
-			if(tempSchemaProperty.PrimitiveDataType != PrimitiveDataType.NA)
+			if(tempSchemaProperty.PrimitiveDataType != PrimitiveDataType.None)
 			{
                 tempSchemaProperty.IsPrimitive = true;
 
@@ -296,8 +296,8 @@ namespace Autodesk.AECDM.Schema
 					// id replaces an earlier one.
 					var id = property["id"].Value<string>();
 					var typeIds = new List<string>();
-					CONTEXT_TYPE contextType = CONTEXT_TYPE.NA;
-					PolymorphismType idType = PolymorphismType.Concreate;
+					CONTEXT_TYPE contextType = CONTEXT_TYPE.CONTEXT_SINGLE;
+					PolymorphismType idType = PolymorphismType.Concrete;
 
 					var _typeid = property["typeid"]?.Value<string>();
 					if (_typeid != null)
@@ -335,24 +335,24 @@ namespace Autodesk.AECDM.Schema
 						}
 					}
 
-					contextType = CONTEXT_TYPE.NA;
+					contextType = CONTEXT_TYPE.CONTEXT_SINGLE;
 					var context = property["context"]?.Value<string>();
 					if (!string.IsNullOrEmpty(context))
 					{
-						// Any context other than "array" or "map" stays NA.
+						// Any context other than "array" or "map" stays single.
 						if (context == "array")
 						{
-							contextType = CONTEXT_TYPE.Array;
+							contextType = CONTEXT_TYPE.CONTEXT_ARRAY;
 						}
 						if (context == "map")
 						{
-							contextType = CONTEXT_TYPE.Map;
+							contextType = CONTEXT_TYPE.CONTEXT_MAP;
 						}
 					}
 
 					var schemaProperty = new SchemaProperty(idType, contextType, typeIds);
                     schemaProperty.PrimitiveDataType = GetPrimitiveDataType(schemaProperty);
-                    if (schemaProperty.PrimitiveDataType != PrimitiveDataType.NA)
+                    if (schemaProperty.PrimitiveDataType != PrimitiveDataType.None)
                     {
                         schemaProperty.IsPrimitive = true;
 
@@ -394,23 +394,23 @@ namespace Autodesk.AECDM.Schema
         /// <returns></returns>
         private bool IsPolymorphic(SchemaProperty schemaProperty)
         {
-            // Only more-than-one or zero typeids with the Concreate kind count; AnyOf and OneOf
+            // Only more-than-one or zero typeids with the Concrete kind count; AnyOf and OneOf
             // lists are not treated as polymorphic here.
-            return (schemaProperty.Typeids.Count != 1 && schemaProperty.IdType == PolymorphismType.Concreate) ? true : false;
+            return (schemaProperty.Typeids.Count != 1 && schemaProperty.IdType == PolymorphismType.Concrete) ? true : false;
         }
 
        private PrimitiveDataType GetPrimitiveDataType(SchemaProperty schemaProperty)
         {
             if(IsPolymorphic(schemaProperty))
             {
-                return PrimitiveDataType.NA;
+                return PrimitiveDataType.None;
             }
             var typeid = schemaProperty.Typeids[0];
-            // An enum typeid is mapped to Int only if its repository schema declares schemaType
+            // An enum typeid is mapped to Enum only if its repository schema declares schemaType
             // "enum"; the schema is parsed on each check.
             if(typeid != null && typeid.Contains(".enum:") && JObject.Parse(_schemaRepo.GetSchema(typeid)).GetValue("schemaType")?.Value<string>() == "enum")
             {
-                return PrimitiveDataType.Int;
+                return PrimitiveDataType.Enum;
             }
             // Any other typeid is primitive only when it parses as a PrimitiveDataType member
             // name, such as "String".
@@ -418,7 +418,7 @@ namespace Autodesk.AECDM.Schema
             {
                 return dataType;
             }
-            return PrimitiveDataType.NA;
+            return PrimitiveDataType.None;
         }
 		#endregion
 	}

@@ -30,9 +30,9 @@ namespace Autodesk.AECDM.Schema
 		/// </summary>
 		public SchemaProperty(string typeid)
 		{
-			IdType = PolymorphismType.Concreate;
+			IdType = PolymorphismType.Concrete;
 			Typeids.Add(typeid);
-			Context = CONTEXT_TYPE.NA;
+			Context = CONTEXT_TYPE.CONTEXT_SINGLE;
 			IsPrimitive = false;
 		}
 

@@ -48,7 +48,7 @@ namespace Autodesk.AECDM.Schema
             {
                 var property1 = q.Dequeue();
                 //not poly property
-                if (property1.Typeids.Count == 1 && property1.IdType == PolymorphismType.Concreate)
+                if (property1.Typeids.Count == 1 && property1.IdType == PolymorphismType.Concrete)
                 {
                     string typeId = property1.Typeids[0];
                     if (s_schemaPrunePattern.TryGetValue(typeId, out var path))

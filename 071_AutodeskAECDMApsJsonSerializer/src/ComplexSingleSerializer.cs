@@ -48,8 +48,8 @@ public class ComplexSingleSerializer : ComplexValueSerializer
             if (element is ComplexSingleBase)
             {
                 var singleBase = element as ComplexSingleBase;
-                // Nested properties have no container type info, so a concrete value gets Single
-                // scope and an abstract one gets None.
+                // Nested properties have no container type info, so a polymorphic value gets Single
+                // scope and a concrete one gets None.
                 serializer = new ComplexSingleSerializer(DetermineInformationObjectScope(null, singleBase),
                     BinaryStore);
             }

@@ -37,13 +37,13 @@ public abstract class ComplexValueSerializer : IAECDMSerializer
     protected InfoObjectScope DetermineInformationObjectScope(PropertyTypeInfo? collectionTypeInfo,
         IComplexValue containedValue)
     {
-        if (containedValue.GetTypeInfo().Polymorphism != PolymorphismType.Abstract) // concrete type
+        if (containedValue.GetTypeInfo().Polymorphism != PolymorphismType.Concrete) // polymorphic type
         {
-            // A concrete value inside a container is rejected, so the array and map serializers
-            // only accept abstract elements.
+            // A polymorphic value inside a container is rejected, so the array and map serializers
+            // only accept concrete elements.
             if (collectionTypeInfo != null)
                 throw new ArgumentException(
-                    "Polymorphic collection can only contain concrete value!"); // this should not happen - because when concrete type value is serialized it writes it's typeid
+                    "Polymorphic collection can only contain concrete value!"); // this should not happen - because a polymorphic value is serialized with its own typeid
             return InfoObjectScope.Single;
         }
 
@@ -54,10 +54,10 @@ public abstract class ComplexValueSerializer : IAECDMSerializer
 
         var result = InfoObjectScope.None;
 
-        if (collectionTypeInfo.Polymorphism != PolymorphismType.Abstract)
+        if (collectionTypeInfo.Polymorphism != PolymorphismType.Concrete)
         {
             result = InfoObjectScope.Collection;
-            if (collectionTypeInfo.Polymorphism == PolymorphismType.FixedType)
+            if (collectionTypeInfo.Polymorphism == PolymorphismType.OneOf)
             {
                 if (collectionTypeInfo.Typeids.FirstOrDefault()?
                         .Equals(containedValue.GetTypeid()) == true)

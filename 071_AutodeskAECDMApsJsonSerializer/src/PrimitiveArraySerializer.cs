@@ -28,7 +28,7 @@ public class PrimitiveArraySerializer : IAECDMSerializer
                 AddItems(result, primitiveValue.GetValue<sbyte>(), arrayType, typeid);
                 break;
             }
-            case PrimitiveDataType.UInt8:
+            case PrimitiveDataType.Uint8:
             {
                 AddItems(result, primitiveValue.GetValue<byte>(), arrayType, typeid);
                 break;
@@ -40,7 +40,7 @@ public class PrimitiveArraySerializer : IAECDMSerializer
                 break;
             }
 
-            case PrimitiveDataType.UInt16:
+            case PrimitiveDataType.Uint16:
             {
                 AddItems(result, primitiveValue.GetValue<ushort>(), arrayType, typeid);
                 break;
@@ -52,7 +52,7 @@ public class PrimitiveArraySerializer : IAECDMSerializer
                 break;
             }
 
-            case PrimitiveDataType.UInt32:
+            case PrimitiveDataType.Uint32:
             {
                 AddItems(result, primitiveValue.GetValue<uint>(), arrayType, typeid);
                 break;
@@ -63,19 +63,19 @@ public class PrimitiveArraySerializer : IAECDMSerializer
                 AddItems(result, primitiveValue.GetValue<long>(), arrayType, typeid);
                 break;
             }
-            case PrimitiveDataType.UInt64:
+            case PrimitiveDataType.Uint64:
             {
                 AddItems(result, primitiveValue.GetValue<ulong>(), arrayType,typeid);
                 break;
             }
 
-            case PrimitiveDataType.Single:
+            case PrimitiveDataType.Float32:
             {
                 AddItems(result, primitiveValue.GetValue<float>(), arrayType, typeid);
                 break;
             }
 
-            case PrimitiveDataType.Double:
+            case PrimitiveDataType.Float64:
             {
                 AddItems(result, primitiveValue.GetValue<double>(), arrayType, typeid);
                 break;
@@ -87,7 +87,7 @@ public class PrimitiveArraySerializer : IAECDMSerializer
                 break;
             }
 
-            case PrimitiveDataType.Boolean:
+            case PrimitiveDataType.Bool:
             {
                 AddItems(result, primitiveValue.GetValue<bool>(), arrayType, typeid);
                 break;

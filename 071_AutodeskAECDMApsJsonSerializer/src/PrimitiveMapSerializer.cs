@@ -30,7 +30,7 @@ public class PrimitiveMapSerializer : IAECDMSerializer
                     AddItems(primitiveValue.GetValue<sbyte>(), mapType, altTypeId, result);
                     break;
                 }
-                case PrimitiveDataType.UInt8:
+                case PrimitiveDataType.Uint8:
                 {
                     AddItems(primitiveValue.GetValue<byte>(), mapType, altTypeId, result);
                     break;
@@ -42,7 +42,7 @@ public class PrimitiveMapSerializer : IAECDMSerializer
                     break;
                 }
 
-                case PrimitiveDataType.UInt16:
+                case PrimitiveDataType.Uint16:
                 {
                     AddItems(primitiveValue.GetValue<ushort>(), mapType, altTypeId, result);
                     break;
@@ -54,7 +54,7 @@ public class PrimitiveMapSerializer : IAECDMSerializer
                     break;
                 }
 
-                case PrimitiveDataType.UInt32:
+                case PrimitiveDataType.Uint32:
                 {
                     AddItems(primitiveValue.GetValue<uint>(), mapType, altTypeId, result);
                     break;
@@ -65,19 +65,19 @@ public class PrimitiveMapSerializer : IAECDMSerializer
                     AddItems(primitiveValue.GetValue<long>(), mapType, altTypeId,result);
                     break;
                 }
-                case PrimitiveDataType.UInt64:
+                case PrimitiveDataType.Uint64:
                 {
                     AddItems(primitiveValue.GetValue<ulong>(), mapType, altTypeId,result);
                     break;
                 }
 
-                case PrimitiveDataType.Single:
+                case PrimitiveDataType.Float32:
                 {
                     AddItems(primitiveValue.GetValue<float>(), mapType, altTypeId, result);
                     break;
                 }
 
-                case PrimitiveDataType.Double:
+                case PrimitiveDataType.Float64:
                 {
                     AddItems(primitiveValue.GetValue<double>(), mapType, altTypeId, result);
                     break;
@@ -89,7 +89,7 @@ public class PrimitiveMapSerializer : IAECDMSerializer
                     break;
                 }
 
-                case PrimitiveDataType.Boolean:
+                case PrimitiveDataType.Bool:
                 {
                     AddItems(primitiveValue.GetValue<bool>(), mapType, altTypeId, result);
                     break;

@@ -21,27 +21,27 @@ public class PrimitiveSerializer : IAECDMSerializer
         {
             case PrimitiveDataType.Int8:
                 return SerializeValue(primitiveValue.GetValue<sbyte>(), primitiveType, typeid);
-            case PrimitiveDataType.UInt8:
+            case PrimitiveDataType.Uint8:
                 return SerializeValue(primitiveValue.GetValue<byte>(), primitiveType, typeid);
             case PrimitiveDataType.Int16:
                 return SerializeValue(primitiveValue.GetValue<short>(), primitiveType, typeid);
-            case PrimitiveDataType.UInt16:
+            case PrimitiveDataType.Uint16:
                 return SerializeValue(primitiveValue.GetValue<ushort>(), primitiveType, typeid);
             case PrimitiveDataType.Int32:
                 return SerializeValue(primitiveValue.GetValue<int>(), primitiveType, typeid);
-            case PrimitiveDataType.UInt32:
+            case PrimitiveDataType.Uint32:
                 return SerializeValue(primitiveValue.GetValue<uint>(), primitiveType, typeid);
             case PrimitiveDataType.Int64:
                 return SerializeValue(primitiveValue.GetValue<long>(), primitiveType, typeid);
-            case PrimitiveDataType.UInt64:
+            case PrimitiveDataType.Uint64:
                 return SerializeValue(primitiveValue.GetValue<ulong>(), primitiveType, typeid);
-            case PrimitiveDataType.Single:
+            case PrimitiveDataType.Float32:
                 return SerializeValue(primitiveValue.GetValue<float>(), primitiveType, typeid);
-            case PrimitiveDataType.Double:
+            case PrimitiveDataType.Float64:
                 return SerializeValue(primitiveValue.GetValue<double>(), primitiveType, typeid);
             case PrimitiveDataType.String:
                 return SerializeValue(primitiveValue.GetValue<string>(), primitiveType, typeid);
-            case PrimitiveDataType.Boolean:
+            case PrimitiveDataType.Bool:
                 return SerializeValue(primitiveValue.GetValue<bool>(), primitiveType, typeid);
             case PrimitiveDataType.DateTime:
                 return SerializeValue(primitiveValue.GetValue<DateTime>(), primitiveType, typeid);
@@ -68,7 +68,7 @@ public class PrimitiveSerializer : IAECDMSerializer
                 var intValue = (long)(object)value!;
                 return new JValue(intValue.ToString());
             }
-            case PrimitiveDataType.UInt64:
+            case PrimitiveDataType.Uint64:
             {
                 var uintValue = (ulong)(object)value!;
                 return new JValue(uintValue.ToString());

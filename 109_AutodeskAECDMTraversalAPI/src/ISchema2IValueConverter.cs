@@ -10,6 +10,6 @@ namespace Autodesk.AECDM.TraversalAPI
     /// </summary>
     public interface ISchema2IValueConverter
     {
-        IComplexValue SchemaToIValue(ISchemaComponent schemaComp, IDictionary<string, IPrimitiveParameterProxy>? parameters);
+        IComplexValue SchemaToIValue(ISchemaComponent schemaComp, IDictionary<string, IPrimitiveParameterProxy>? parameters = null);
     }
 }

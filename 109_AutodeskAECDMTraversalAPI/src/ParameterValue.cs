@@ -14,26 +14,26 @@ namespace Autodesk.AECDM.TraversalAPI
         {
             switch (schemaProperty.PrimitiveDataType)
             {
-                case PrimitiveDataType.INT:
+                case PrimitiveDataType.Int32:
                     return new PrimitiveSingle<int>(value.AsValue<int>());
-                case PrimitiveDataType.LONG:
-                    // LONG is read as an int and widened, so the proxy must supply an
+                case PrimitiveDataType.Int64:
+                    // Int64 is read as an int and widened, so the proxy must supply an
                     // int-compatible value; values outside int range cannot arrive through this
                     // path.
                     return new PrimitiveSingle<long>((long)value.AsValue<int>());
-                case PrimitiveDataType.UINT:
+                case PrimitiveDataType.Uint32:
                     return new PrimitiveSingle<uint>(value.AsValue<uint>());
-                case PrimitiveDataType.DOUBLE:
+                case PrimitiveDataType.Float64:
                     return new PrimitiveSingle<double>(value.AsValue<double>());
-                case PrimitiveDataType.DATE_TIME:
+                case PrimitiveDataType.DateTime:
                     // Dates stay strings, but the typeid "DateTime" marks them as dates for
                     // consumers.
                     return new PrimitiveSingle<string>("DateTime", value.AsValue<string>());
-                case PrimitiveDataType.STRING:
+                case PrimitiveDataType.String:
                     return new PrimitiveSingle<string>(value.AsValue<string>());
-                case PrimitiveDataType.BOOLEAN:
+                case PrimitiveDataType.Bool:
                     return new PrimitiveSingle<bool>(value.AsValue<bool>());
-                case PrimitiveDataType.ENUM:
+                case PrimitiveDataType.Enum:
                     // An enum is stored as its int value under its single schema typeid, so more
                     // or fewer typeids leave the name ambiguous.
                     if (schemaProperty.Typeids.Count != 1)

@@ -8,7 +8,7 @@ namespace Autodesk.AECDM.TraversalAPI
     public class Schema2IValueConverter : ISchema2IValueConverter
     {
         /// <summary>
-        /// Builds the root component; its type info is abstract and lists only its own typeid.
+        /// Builds the root component; its type info is concrete and lists only its own typeid.
         /// </summary>
         public IComplexValue SchemaToIValue(ISchemaComponent schemaComp, IDictionary<string, IPrimitiveParameterProxy>? parameters)
         {
@@ -20,7 +20,7 @@ namespace Autodesk.AECDM.TraversalAPI
             var properties = ProcessSchemaProperties(schemaComp.GetProperties(), parameters);
 
             var component = new ComponentValueSingle(schemaComp.GetTypeId(),
-                new PropertyTypeInfo(PolymorphismType.ABSTRACT, new List<string> { schemaComp.GetTypeId() })
+                new PropertyTypeInfo(PolymorphismType.Concrete, new List<string> { schemaComp.GetTypeId() })
             );
 
             component.SetProperties(properties);
@@ -69,7 +69,7 @@ namespace Autodesk.AECDM.TraversalAPI
                 }
 
                 // skip processing any strings that are null (e.g string?)
-                if (p.Value.IsPrimitive && p.Value.PrimitiveDataType == PrimitiveDataType.STRING && parameter?.AsValue<string>() == null)
+                if (p.Value.IsPrimitive && p.Value.PrimitiveDataType == PrimitiveDataType.String && parameter?.AsValue<string>() == null)
                 {
                     continue; // skip this property and move to the next
                 }
@@ -128,11 +128,11 @@ namespace Autodesk.AECDM.TraversalAPI
                 var propertyTypeInfo = new Abstractions.PropertyTypeInfo(schemaProperty.IdType, schemaProperty.Typeids);
                 switch (schemaProperty.Context)
                 {
-                    case CONTEXT_TYPE.SINGLE:
+                    case CONTEXT_TYPE.CONTEXT_SINGLE:
                         // Initialize ComponentValue
                         value = new ComponentValueSingle(schemaProperty.Typeids[0], propertyTypeInfo);
                         break;
-                    case CONTEXT_TYPE.MAP:
+                    case CONTEXT_TYPE.CONTEXT_MAP:
                         // Initialize MapValue
                         value = new ComponentValueMap("", propertyTypeInfo);
                         break;

@@ -77,9 +77,9 @@ namespace Autodesk.AECDM.DataConverter.Composer
         /// <returns>A JSObject.</returns>
         public JObject Compose(IEntity element, JsonComposition.Mode mode)
         {
-            // Evaluation mode hashes binary data instead of storing it, so comparing versions adds
+            // Hash mode hashes binary data instead of storing it, so comparing versions adds
             // no blobs to the shared store.
-            IBinaryDataStore store = mode == JsonComposition.Mode.ForEvaluation ? new BinaryHasher() : _binaryStore;
+            IBinaryDataStore store = mode == JsonComposition.Mode.Hash ? new BinaryHasher() : _binaryStore;
             //binaryStore will be BinaryDataStore is using this.BinaryStore which has data in it
             //or BinaryHasher if simply computing values
 

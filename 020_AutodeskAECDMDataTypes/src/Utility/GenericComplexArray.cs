@@ -61,7 +61,7 @@ namespace Autodesk.AECDM.DataTypes.Utility
         {
             // Whether elements are counted with their type ids depends on this array's own type
             // info, not on each element's.
-            var assumeAllSameTemplateType = (PolymorphismType.Disabled != GetTypeInfo().Polymorphism);
+            var assumeAllSameTemplateType = (PolymorphismType.Concrete != GetTypeInfo().Polymorphism);
             
             // Some initial bytes to account for the delimiters.
             int size = _values.Count;

@@ -61,7 +61,7 @@ namespace Autodesk.AECDM.DataTypes.Utility
         public int EstimateSize()
         {
             // The map's own type info decides whether each value's type id is counted.
-            var assumeAllSameTemplateType = (PolymorphismType.Disabled != GetTypeInfo().Polymorphism);
+            var assumeAllSameTemplateType = (PolymorphismType.Concrete != GetTypeInfo().Polymorphism);
             int size = 0;
 
             foreach (var each in _values)

@@ -105,7 +105,7 @@ namespace Autodesk.AECDM.DataTypes.Utility
                     var complexValue = each.Value as IComplexValue;
                     // A type id is counted only when polymorphism is enabled. For example, an id
                     // of 30 characters adds 26 + 30 = 56 bytes.
-                    if (complexValue != null && PolymorphismType.Disabled != complexValue.GetTypeInfo().Polymorphism)
+                    if (complexValue != null && PolymorphismType.Concrete != complexValue.GetTypeInfo().Polymorphism)
                     {
                         size += 26 + complexValue.GetTypeid().Length;
                     }

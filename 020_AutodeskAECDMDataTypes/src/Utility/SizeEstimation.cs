@@ -23,7 +23,7 @@ namespace Autodesk.AECDM.DataTypes.Utility
         {
             switch (primitiveSingle.GetPrimitiveType())
             {
-                case PrimitiveDataType.STRING:
+                case PrimitiveDataType.String:
                     {
                         var value = primitiveSingle.GetValue<String>();
                         // Uses the character count rather than the UTF-8 byte count, so non-ASCII
@@ -39,65 +39,65 @@ namespace Autodesk.AECDM.DataTypes.Utility
         {
             switch (primitiveArray.GetPrimitiveType())
             {
-                case PrimitiveDataType.BOOLEAN:
+                case PrimitiveDataType.Bool:
                     {
                         var array = primitiveArray.GetValue<Boolean>();
                         // Each element is a fixed multiple, so an empty array costs 0. For
                         // example, 4 booleans are 4 * 5 = 20 bytes.
                         return array.Count() * 5;
                     }
-                case PrimitiveDataType.U8:
+                case PrimitiveDataType.Uint8:
                     {
                         var array = primitiveArray.GetValue<Byte>();
                         return array.Count() * 2;  // 1 byte per element + 1 byte separator
                     }
-                case PrimitiveDataType.I8:
+                case PrimitiveDataType.Int8:
                     {
                         var array = primitiveArray.GetValue<sbyte>();
                         return array.Count() * 3; // Unknown byte 1, element 1 byte, separator 1 byte
                     }
-                case PrimitiveDataType.U16:
+                case PrimitiveDataType.Uint16:
                     {
                         var array = primitiveArray.GetValue<ushort>();
                         return array.Count() * 6;   // Separator 1 byte + element 3 bytes (varint) + 2 unknown bytes
                     }
-                case PrimitiveDataType.I16:
+                case PrimitiveDataType.Int16:
                     {
                         var array = primitiveArray.GetValue<short>();
                         return array.Count() * 7;   // Separator 1 byte + element 5 bytes (varint) + 1 unknown byte
                     }
-                case PrimitiveDataType.U32:
+                case PrimitiveDataType.Uint32:
                     {
                         var array = primitiveArray.GetValue<uint>();
                         return array.Count() * 11;  // Separator 1 byte + element 5 bytes (varint) + 5 unknown bytes
                     }
-                case PrimitiveDataType.I32:
+                case PrimitiveDataType.Int32:
                     {
                         var array = primitiveArray.GetValue<int>();
                         // 100 ints are estimated at 100 * 12 = 1200 bytes.
                         return array.Count() * 12;  // Separator 1 byte + element 10 bytes (varint) + 1 unknown byte
                     }
-                case PrimitiveDataType.U64:
+                case PrimitiveDataType.Uint64:
                     {
-                        var array = primitiveArray.GetValue<uint>();
-                        return array.Count() * 20;  // Separator 1 byte + element 4 bytes + 15 unknown bytes
+                        var array = primitiveArray.GetValue<ulong>();
+                        return array.Count() * 20;  // Separator 1 byte + element 8 bytes + 11 unknown bytes
                     }
-                case PrimitiveDataType.I64:
+                case PrimitiveDataType.Int64:
                     {
                         var array = primitiveArray.GetValue<long>();
                         return array.Count() * 21;  // Separator 1 byte + element 10 bytes (varint) + 10 unknown bytes
                     }
-                case PrimitiveDataType.F32:
+                case PrimitiveDataType.Float32:
                     {
                         var array = primitiveArray.GetValue<float>();
                         return array.Count() * 9;  // Separator 1 byte + element 4 bytes + 4 unknown bytes
                     }
-                case PrimitiveDataType.F64:
+                case PrimitiveDataType.Float64:
                     {
                         var array = primitiveArray.GetValue<double>();
                         return array.Count() * 20;  // Separator 1 byte + element 3 bytes + 16 unknown bytes
                     }
-                case PrimitiveDataType.STRING:
+                case PrimitiveDataType.String:
                     {
                         int estimate = 0;
                         var array = primitiveArray.GetValue<String>();
@@ -119,65 +119,65 @@ namespace Autodesk.AECDM.DataTypes.Utility
         public static int EstimateSize(PrimitiveMapBase primitiveMap)
         {
             // Each map case is the key overhead from KeySize plus the same per-element factor as
-            // the matching array case, except F64 uses 17 instead of 20.
+            // the matching array case, except Float64 uses 17 instead of 20.
             switch (primitiveMap.GetPrimitiveType())
             {
-                case PrimitiveDataType.BOOLEAN:
+                case PrimitiveDataType.Bool:
                     {
                         var elements = primitiveMap.GetValue<Boolean>();
                         return KeySize(elements) + elements.Count * 5;
                     }
-                case PrimitiveDataType.U8:
+                case PrimitiveDataType.Uint8:
                     {
                         var elements = primitiveMap.GetValue<Byte>();
                         return KeySize(elements) + elements.Count * 2;  // 1 byte per element + 1 byte separator
                     }
-                case PrimitiveDataType.I8:
+                case PrimitiveDataType.Int8:
                     {
                         var elements = primitiveMap.GetValue<sbyte>();
                         return KeySize(elements) + elements.Count() * 3; //  Unknown byte 1, element 1 byte, separator 1 byte
                     }
-                case PrimitiveDataType.U16:
+                case PrimitiveDataType.Uint16:
                     {
                         var elements = primitiveMap.GetValue<ushort>();
                         return KeySize(elements) + elements.Count() * 6;   // Separator 1 byte + element 3 bytes (varint) + 2 unknown bytes
                     }
-                case PrimitiveDataType.I16:
+                case PrimitiveDataType.Int16:
                     {
                         var elements = primitiveMap.GetValue<short>();
                         return KeySize(elements) + elements.Count() * 7;   // Separator 1 byte + element 5 bytes (varint) + 1 unknown byte
                     }
-                case PrimitiveDataType.U32:
+                case PrimitiveDataType.Uint32:
                     {
                         var elements = primitiveMap.GetValue<uint>();
                         return KeySize(elements) + elements.Count() * 11;  // Separator 1 byte + element 5 bytes (varint) + 5 unknown bytes
                     }
-                case PrimitiveDataType.I32:
+                case PrimitiveDataType.Int32:
                     {
                         var elements = primitiveMap.GetValue<int>();
                         return KeySize(elements) + elements.Count() * 12;  // Separator 1 byte + element 10 bytes (varint) + 1 unknown byte
                     }
-                case PrimitiveDataType.U64:
+                case PrimitiveDataType.Uint64:
                     {
                         var elements = primitiveMap.GetValue<ulong>();
                         return KeySize(elements) + elements.Count() * 20;
                     }
-                case PrimitiveDataType.I64:
+                case PrimitiveDataType.Int64:
                     {
                         var elements = primitiveMap.GetValue<long>();
                         return KeySize(elements) + elements.Count * 21;  // Separator 1 byte + element 10 bytes (varint) + 10 unknown bytes
                     }
-                case PrimitiveDataType.F32:
+                case PrimitiveDataType.Float32:
                     {
                         var elements = primitiveMap.GetValue<float>();
                         return KeySize(elements) + elements.Count() * 9;  // Separator 1 byte + element 4 bytes + 4 unknown bytes
                     }
-                case PrimitiveDataType.F64:
+                case PrimitiveDataType.Float64:
                     {
                         var elements = primitiveMap.GetValue<double>();
                         return KeySize(elements) + elements.Count() * 17;  // Separator 1 byte + 16 non-separator bytes (8 * 2)
                     }
-                case PrimitiveDataType.STRING:
+                case PrimitiveDataType.String:
                     {
                         var elements = primitiveMap.GetValue<String>();
                         int estimate = KeySize(elements);

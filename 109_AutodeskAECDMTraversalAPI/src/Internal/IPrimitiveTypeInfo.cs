@@ -17,81 +17,81 @@ namespace Autodesk.AECDM.TraversalAPI.Internal
     internal class PrimitiveTypeInfo : IPrimitiveTypeInfo<sbyte>, IPrimitiveTypeInfo<byte>, IPrimitiveTypeInfo<short>, IPrimitiveTypeInfo<ushort>, IPrimitiveTypeInfo<int>, IPrimitiveTypeInfo<uint>, IPrimitiveTypeInfo<long>, IPrimitiveTypeInfo<ulong>, IPrimitiveTypeInfo<float>, IPrimitiveTypeInfo<double>, IPrimitiveTypeInfo<string>, IPrimitiveTypeInfo<bool>, IPrimitiveTypeInfo<Uri>, IPrimitiveTypeInfo<DateTime>
     {
         /// <summary>
-        /// Signed sbyte maps to BYTE and unsigned byte to UBYTE; these names are easy to swap by
+        /// Signed sbyte maps to Int8 and unsigned byte to Uint8; these names are easy to swap by
         /// mistake.
         /// </summary>
         PrimitiveDataType IPrimitiveTypeInfo<sbyte>.EnumOfImpl()
         {
-            return PrimitiveDataType.BYTE;
+            return PrimitiveDataType.Int8;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<byte>.EnumOfImpl()
         {
-            return PrimitiveDataType.UBYTE;
+            return PrimitiveDataType.Uint8;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<short>.EnumOfImpl()
         {
-            return PrimitiveDataType.SHORT;
+            return PrimitiveDataType.Int16;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<ushort>.EnumOfImpl()
         {
-            return PrimitiveDataType.USHORT;
+            return PrimitiveDataType.Uint16;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<int>.EnumOfImpl()
         {
-            return PrimitiveDataType.INT;
+            return PrimitiveDataType.Int32;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<uint>.EnumOfImpl()
         {
-            return PrimitiveDataType.UINT;
+            return PrimitiveDataType.Uint32;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<long>.EnumOfImpl()
         {
-            return PrimitiveDataType.LONG;
+            return PrimitiveDataType.Int64;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<ulong>.EnumOfImpl()
         {
-            return PrimitiveDataType.ULONG;
+            return PrimitiveDataType.Uint64;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<float>.EnumOfImpl()
         {
-            return PrimitiveDataType.FLOAT;
+            return PrimitiveDataType.Float32;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<double>.EnumOfImpl()
         {
-            return PrimitiveDataType.DOUBLE;
+            return PrimitiveDataType.Float64;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<string>.EnumOfImpl()
         {
-            return PrimitiveDataType.STRING;
+            return PrimitiveDataType.String;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<bool>.EnumOfImpl()
         {
-            return PrimitiveDataType.BOOLEAN;
+            return PrimitiveDataType.Bool;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<Uri>.EnumOfImpl()
         {
-            return PrimitiveDataType.URI;
+            return PrimitiveDataType.Uri;
         }
 
         PrimitiveDataType IPrimitiveTypeInfo<DateTime>.EnumOfImpl()
         {
-            return PrimitiveDataType.DATE_TIME;
+            return PrimitiveDataType.DateTime;
         }
 
         /// <summary>
-        /// The name is the enum member name, e.g. int gives "INT" and DateTime gives "DATE_TIME".
+        /// The name is the enum member name, e.g. int gives "Int32" and DateTime gives "DateTime".
         /// </summary>
         public virtual string NameOf<T>()
         {

@@ -20,5 +20,14 @@ namespace Autodesk.AECDM.RevitComponentProvider.AlternativeIdentifiersComponent
         {
             _elementId = elementId;
         }
+
+        /// <summary>
+        /// The id is a string value.
+        /// </summary>
+        public T AsValue<T>()
+        {
+            if (typeof(T) == typeof(string)) return (T)(object)_elementId;
+            throw new NotSupportedException($"Identifier value as {typeof(T).Name} is not supported.");
+        }
     }
 }

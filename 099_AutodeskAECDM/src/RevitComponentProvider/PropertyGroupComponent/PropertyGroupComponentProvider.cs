@@ -3,8 +3,6 @@ using System.Reflection;
 using Autodesk.AECDM.ComponentProvider.Abstractions;
 using Autodesk.AECDM.DataConverter.Composer;
 using Autodesk.AECDM.Revit.RevitAPIProxy.Abstractions;
-using Autodesk.AECDM.RevitComponentProvider.Utility.Utility;
-using Autodesk.AECDM.RevitComponentProvider.Utility.Utility.Utility;
 using Autodesk.AECDM.RevitComponentProvider.Utility;
 using Autodesk.AECDM.Schema;
 using Autodesk.AECDM.TraversalAPI;

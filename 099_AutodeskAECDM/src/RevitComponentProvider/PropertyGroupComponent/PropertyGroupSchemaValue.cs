@@ -86,5 +86,17 @@ namespace Autodesk.AECDM.RevitComponentProvider.PropertyGroupComponent
             _typeId = typeId;
             _schemaParser = schemaParser;
         }
+
+        /// <summary>
+        /// Reads the parameter as the type the schema asks for: int, double, string or bool.
+        /// </summary>
+        public T AsValue<T>()
+        {
+            if (typeof(T) == typeof(int)) return (T)(object)AsInteger();
+            if (typeof(T) == typeof(double)) return (T)(object)AsDouble();
+            if (typeof(T) == typeof(string)) return (T)(object)AsString();
+            if (typeof(T) == typeof(bool)) return (T)(object)AsBoolean();
+            throw new NotSupportedException($"Parameter value as {typeof(T).Name} is not supported.");
+        }
     }
 }

@@ -91,6 +91,16 @@ namespace Autodesk.AECDM.RevitComponentProvider.PropertyGroupComponent
             _specialParamType = specialParamType;
         }
 
+        /// <summary>
+        /// Special parameters are read as strings, except ElementContext, which is an int.
+        /// </summary>
+        public T AsValue<T>()
+        {
+            if (typeof(T) == typeof(string)) return (T)(object)AsString();
+            if (typeof(T) == typeof(int)) return (T)(object)AsInteger();
+            throw new NotSupportedException($"Special parameter value as {typeof(T).Name} is not supported.");
+        }
+
         private string GetOverriddenCategoryTypeId()
         {
             // An element with no category id, or whose category yields no type id, exports an
