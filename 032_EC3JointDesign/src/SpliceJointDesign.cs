@@ -196,7 +196,7 @@ namespace EC3JointDesign
             m_StandardEN = eStandardEN.EN_10025;
             m_Steel = eSteel.kExposed;
             m_BoltsOption = eBoltsOption.Normal;
-            m_DisplayOptions = eDisplayOptions.DisplaySymbols;
+            m_DisplayOptions = eDisplayOptions.Detailed;
             m_dFrictionCoefficient = 0.5;
 
             m_dfHoleTolerance = 0;

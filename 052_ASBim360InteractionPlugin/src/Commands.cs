@@ -9,6 +9,7 @@ namespace ASBim360InteractionPlugin
 {
     public class Commands
     {
+        [Autodesk.AdvanceSteel.Runtime.CommandMethod("ASBIM360", "PublishProject", "PublishProject", Autodesk.AdvanceSteel.Runtime.CommandFlags.Modal)]
         public void PublishProject()
         {
             if (Globals.CollaborationFunctionalityDisabled)
@@ -50,8 +51,7 @@ namespace ASBim360InteractionPlugin
                 using (var wp = Autodesk.AdvanceSteel.Analytics.Waypoint.BuildWaypoint(
                     "ADSTPR.BIM360.Publish"))
                 {
-                    // cmdAttr is read from this method's attributes; if none is present this
-                    // throws and the exception handler catches it.
+                    // cmdAttr is read from this method's own CommandMethod attribute.
                     wp.AddAttribute("ADSTPR.BIM360.Publish.CmdName", cmdAttr.GlobalName);
                 }
 
@@ -93,7 +93,7 @@ namespace ASBim360InteractionPlugin
                     {
                         return;
                     }
-                    else if (action == SaveDiscardCancelMessageBox.eAction.kSave)
+                    else if (action == SaveDiscardCancelMessageBox.eAction.kSaveAndPublish)
                     {
                         // save first, dynamiclinker conflicts with CheckDocumentClosingActionPerform on 
                         // the axaml side due to AcDocManager_DocumentToBeDeactivated being called first

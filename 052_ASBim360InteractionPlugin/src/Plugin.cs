@@ -6,8 +6,6 @@ namespace ASBim360InteractionPlugin
 	using System.Collections.Generic;
 
 	using Autodesk.AdvanceSteel.CADAccess;
-	using Autodesk.AdvanceSteel.ConstructionTypes;
-	using Autodesk.AdvanceSteel.DatabaseServices;
 	using System.Windows.Forms;
 	using System.Reflection;
 	using Autodesk.AutoCAD.ApplicationServices;

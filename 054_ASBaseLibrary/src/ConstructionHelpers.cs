@@ -87,6 +87,19 @@ namespace ASBaseLibrary
             return ResultVector;
         }
 
+        /// <summary>
+        /// A role of the given name and class for an object the rule creates. With AllowEdit the
+        /// user may change its attributes (ATTRIBUTE_ALLOW_EDIT), otherwise they are read only.
+        /// </summary>
+        public static Role ConstructRole(string RoleName, eClassType ClassType, bool AllowEdit = false)
+        {
+            Role NewRole = new RoleClass();
+            NewRole.Name = RoleName;
+            NewRole.ClassType = ClassType;
+            NewRole.AttributesEditable = (AllowEdit ? ATTRIBUTE_ALLOW_EDIT : ATTRIBUTE_READ_ONLY) == ATTRIBUTE_ALLOW_EDIT;
+            return NewRole;
+        }
+
         public static LineSeg3d ConstructLineSeg3d(Point3d StartPoint, Point3d EndPoint)
         {
             LineSeg3d LineSeg = new LineSeg3d();

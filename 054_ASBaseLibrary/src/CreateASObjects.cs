@@ -45,7 +45,7 @@ namespace ASBaseLibrary
                 //Transform to requested CS
                 PolyAugTemp.TransformBy(TransformToCS.Matrix3d);
 
-                return m_Joint.CreatePlatePoly(PlateRole, (IAugPolygon3d)PolyAugTemp, Thickness);
+                return m_Joint.CreatePlatePoly(PlateRole, (AstSTEELAUTOMATIONLib.IAugPolygon3d)PolyAugTemp, Thickness);
             }
             catch (Exception ex)
             {
@@ -83,7 +83,7 @@ namespace ASBaseLibrary
                     Role NotchRole = ConstructionHelpers.ConstructRole("Not_Visible", eClassType.kPlateContourNotch, true);
                     // The notch is centred on the CS origin with its axis along Z, which is the
                     // plate centre.
-                    PlateContourNotch Notch = ThisPlate.addPlateCircularContourNotch(NotchRole, 0, (IVector3d)TransformToCS.ZAxis, (IPoint3d)TransformToCS.Origin, InnerRadius);
+                    PlateContourNotch Notch = ThisPlate.addPlateCircularContourNotch(NotchRole, 0, (AstSTEELAUTOMATIONLib.IVector3d)TransformToCS.ZAxis, (AstSTEELAUTOMATIONLib.IPoint3d)TransformToCS.Origin, InnerRadius);
                     ResultObjects.Add(Notch);
                 }
 

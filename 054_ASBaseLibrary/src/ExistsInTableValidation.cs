@@ -11,13 +11,11 @@ namespace ASBaseLibrary
         private int m_Column;
         private DSCODBCCOMLib.OdbcTable m_DatabaseTable;
 
-        /// <summary>
-        /// Stores only the table name and column; the table object is not assigned here.
-        /// </summary>
         public ExistsInTableValidation(string TableName, int Column)
         {
             this.m_TableName = TableName;
             this.m_Column = Column;
+            this.m_DatabaseTable = new DSCODBCCOMLib.OdbcTable();
         }
 
         public override void Validation(object Value)
@@ -31,8 +29,8 @@ namespace ASBaseLibrary
                 m_DatabaseTable.SetCurrent(GeneralHelpers.AddAstorRulesDSNToTableName(m_TableName));
                 m_DatabaseTable.AddSearchCriteria(m_Column, Value);
 
-                // A null result from Search means no row has Value in m_Column.
-                if (m_DatabaseTable.Search() == null)
+                // Search gives -1 when no row has Value in m_Column.
+                if (Convert.ToString(m_DatabaseTable.Search()) == "-1")
                 {
                     // Value not in table
                     throw new Exception(GeneralHelpers.DatabaseUtilities.GetGUIString(ID_NOT_IN_TABLE));

@@ -285,7 +285,7 @@ namespace ASBaseLibrary
         public static void AsBaseAcadCommandPrompt(long GUIPromptNumber)
         {
             // code to write initial prompt to the autocad command line window
-            dynamic ThisAcadApp = Marshal.GetActiveObject("AutoCAD.Application");
+            dynamic ThisAcadApp = ActiveObject.Get("AutoCAD.Application");
             // GetActiveObject throws rather than returning null when no AutoCAD instance is
             // running, so this check does not cover that case.
             if (ThisAcadApp is object)
@@ -301,7 +301,7 @@ namespace ASBaseLibrary
         public static void AsBaseAcadCommandPrompt(string Prompt)
         {
             // code to write initial prompt to the autocad command line window
-            dynamic ThisAcadApp = Marshal.GetActiveObject("AutoCAD.Application");
+            dynamic ThisAcadApp = ActiveObject.Get("AutoCAD.Application");
             if (ThisAcadApp is object)
             {
                 string pstr = "\r\n" + Prompt + "\r\n";

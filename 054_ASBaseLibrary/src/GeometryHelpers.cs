@@ -210,7 +210,7 @@ namespace ASBaseLibrary
 
             AstSTEELAUTOMATIONLib.IPoint3d _centreRef;
             AstSTEELAUTOMATIONLib.IVector3d _normalRef;
-            FromBeam.getRefAxisWCS(eProfRefAxis.kRefAxisCentre, out _centreRef, out _normalRef);
+            FromBeam.getRefAxisWCS(eProfRefAxis.kSysSys, out _centreRef, out _normalRef);
             _centrePCnormal = (Vector3d)_normalRef;
             _centreProp = (Point3d)_centreRef;
             plane plane1;
@@ -253,7 +253,7 @@ namespace ASBaseLibrary
 
             AstSTEELAUTOMATIONLib.IPoint3d _centreRef;
             AstSTEELAUTOMATIONLib.IVector3d _normalRef;
-            FromBeam.getRefAxisWCS(eProfRefAxis.kRefAxisCentre, out _centreRef, out _normalRef);
+            FromBeam.getRefAxisWCS(eProfRefAxis.kSysSys, out _centreRef, out _normalRef);
             _centrePCnormal = (Vector3d)_normalRef;
             _centreProp = (Point3d)_centreRef;
             plane plane1;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Microsoft.VisualBasic.CompilerServices;
 
-using ASSettingsLibrary;
 using DSCGEOMCOMLib;
 
 namespace ASBaseLibrary

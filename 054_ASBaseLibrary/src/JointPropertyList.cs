@@ -4,7 +4,6 @@ using System.Collections;
 using System.Reflection;
 using Microsoft.VisualBasic.CompilerServices;
 
-using ASSettingsLibrary;
 
 namespace ASBaseLibrary
 {

@@ -1,7 +1,4 @@
-using ASSettingsManager;
 using ASRepository;
-using ASRepository.ASCoreService;
-using ASRepository.Common_Utilities;
 using System.Windows.Forms;
 using ASBaseLibrary;
 

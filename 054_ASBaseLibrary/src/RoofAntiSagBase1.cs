@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using GeneralHelpers;
+using static ASBaseLibrary.GeneralHelpers;
 using DSCODBCCOMLib;
 using DSCGEOMCOMLib;
 using AstSTEELAUTOMATIONLib;
@@ -1070,7 +1070,7 @@ namespace ASBaseLibrary
 
                 // A fresh SystemCS is created before SetupCS runs, so the previous run's CS is
                 // never used if the setup fails.
-                this.m_SystemCS = (DSCGEOMCOMLib.CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+                this.m_SystemCS = new DSCGEOMCOMLib.CS3dClass();
 
                 // Now get CS
                 if (Conversions.ToBoolean(Operators.ConditionalCompareObjectGreater(this.Purlins.Count, 1, false)))
@@ -1086,9 +1086,9 @@ namespace ASBaseLibrary
                     throw new CancelRuleException();
                 }
 
-                csA = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+                csA = new DSCGEOMCOMLib.CS3dClass();
                 csA.Origin = GeometryHelpers.CrossSectionCentre(refferencePurlin, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamStart);
-                csB = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+                csB = new DSCGEOMCOMLib.CS3dClass();
 
                 // csA is given the reference purlin's mirrored start CS. The X-parallel and
                 // Z-codirectional checks below compare every other member with it.
@@ -1096,9 +1096,9 @@ namespace ASBaseLibrary
                 GeometryHelpers.SetMirrCS(refferencePurlin, ref csB);
                 csA.Matrix3d = csB.Matrix3d;
 
-                pointB = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
-                vt = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-                pl = (plane)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CD00909D-F093-4AAD-A662-5B81963F3614")));
+                pointB = new DSCGEOMCOMLib.Point3dClass();
+                vt = new DSCGEOMCOMLib.Vector3dClass();
+                pl = new DSCGEOMCOMLib.planeClass();
                 // Get properties for all purlins
                 pointB.setFrom(this.SystemCS.Origin);
                 vt.setFrom(this.SystemCS.ZAxis);
@@ -1107,14 +1107,14 @@ namespace ASBaseLibrary
                 pointB.Add(vt);
                 pl.CreateFromPointAndNormal(pointB, vt);
 
-                TempoCS = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+                TempoCS = new DSCGEOMCOMLib.CS3dClass();
                 MembersError = false;
                 CSError = false;
                 CSOriginError = false;
                 ColdError = false;
                 Count = 1;
 
-                Point3d pointA = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+                Point3d pointA = new DSCGEOMCOMLib.Point3dClass();
 
                 // Each error kind adds its message only once, but every failing purlin appends its
                 // 1-based index to numbers. A purlin that fails two tests is listed twice.
@@ -1330,7 +1330,7 @@ namespace ASBaseLibrary
 
             className = ColdRolledMember.getProfType().getSectionName();
             OdbcTable MembersTable;
-            MembersTable = (OdbcTable)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("325A4B5A-E765-4708-B7E4-45554C38BC1E")));
+            MembersTable = new DSCODBCCOMLib.OdbcTableClass();
 
             MembersTable.SetCurrent("AstorRules.UK_SPT_CR_Accessories");
             MembersTable.AddSearchCriteria(1, sectionKey);
@@ -1439,11 +1439,11 @@ namespace ASBaseLibrary
 
             StraightBeam[] tmpMembers = new StraightBeam[checked(Conversions.ToInteger(Operators.SubtractObject(Members.Count, 1)) + 1)];
             double[] DistanceList = new double[checked(Conversions.ToInteger(Operators.SubtractObject(Members.Count, 1)) + 1)];
-            Matrix3d CMat = (Matrix3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("C23D4533-7CCD-4C1C-9483-9EEC46C80575")));
+            Matrix3d CMat = new DSCGEOMCOMLib.Matrix3dClass();
             StraightBeam Member;
             double tmpHeight = double.MaxValue;
             StraightBeam LevelPurlin = null;
-            Point3d tmpPoint = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+            Point3d tmpPoint = new DSCGEOMCOMLib.Point3dClass();
             int i = 0;
             int j;
             StraightBeam currentMember;
@@ -1471,12 +1471,12 @@ namespace ASBaseLibrary
             }
 
 
-            CS3d tempoCS = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+            CS3d tempoCS = new DSCGEOMCOMLib.CS3dClass();
             tempoCS.Origin = GeometryHelpers.CrossSectionCentre(LevelPurlin, eBeamEnd.kBeamMiddle);
             // Distances are measured as |y| in the lowest purlin's mid CS, so the order runs away
             // from that purlin.
             CMat = (Matrix3d)LevelPurlin.getSysCSMid().Matrix3d;
-            Point3d PointA = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+            Point3d PointA = new DSCGEOMCOMLib.Point3dClass();
 
             int lastPurlin = Conversions.ToInteger(Operators.SubtractObject(Members.Count, 1));
             for (i = 0; i <= lastPurlin; i = checked(i + 1))
@@ -1530,7 +1530,7 @@ namespace ASBaseLibrary
         public static void GetEavesBraceData(ref EavesBrace eBrace, string EavesTieType)
         {
             OdbcTable tmpTable;
-            tmpTable = (OdbcTable)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("325A4B5A-E765-4708-B7E4-45554C38BC1E")));
+            tmpTable = new DSCODBCCOMLib.OdbcTableClass();
             tmpTable.SetCurrent("AstorRules.UK_SPT_CR_Accessories_EavesBrace");
             tmpTable.AddSearchCriteria(1, eBrace.KEY);
             tmpTable.AddSearchCriteria(2, EavesTieType);
@@ -1567,7 +1567,7 @@ namespace ASBaseLibrary
                 eBrace.PackingPlateHoleDia = Conversions.ToDouble(tmpTable.GetAt(31));// '31
 
                 // Set sections
-                tmpTable = (OdbcTable)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("325A4B5A-E765-4708-B7E4-45554C38BC1E")));
+                tmpTable = new DSCODBCCOMLib.OdbcTableClass();
                 tmpTable.SetCurrent("AstorRules.UK_SPT_CR_Accessories_Sections");
 
                 tmpTable.SetCurrentKey(eBrace.StiffenerSectionName);
@@ -1599,7 +1599,7 @@ namespace ASBaseLibrary
         public static void GetStrutData(string strutKEY, ref ColdRolledStrut StrutData)
         {
             OdbcTable tmpTable;
-            tmpTable = (OdbcTable)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("325A4B5A-E765-4708-B7E4-45554C38BC1E")));
+            tmpTable = new DSCODBCCOMLib.OdbcTableClass();
             tmpTable.SetCurrent("AstorRules.UK_SPT_CR_Accessories_Struts");
             tmpTable.SetCurrentKey(strutKEY);
             StrutData.SectionName = Conversions.ToString(tmpTable.GetAt(1));
@@ -1626,7 +1626,7 @@ namespace ASBaseLibrary
             StrutData.DroppedCleatSectionName = Conversions.ToString(tmpTable.GetAt(22));
 
             // Set Sections
-            tmpTable = (OdbcTable)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("325A4B5A-E765-4708-B7E4-45554C38BC1E")));
+            tmpTable = new DSCODBCCOMLib.OdbcTableClass();
             tmpTable.SetCurrent("AstorRules.UK_SPT_CR_Accessories_Sections");
             tmpTable.SetCurrentKey(StrutData.SectionName);
             StrutData.SectionName = Conversions.ToString(tmpTable.GetAt(1));

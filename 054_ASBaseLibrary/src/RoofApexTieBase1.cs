@@ -4,8 +4,6 @@ using System.Runtime.InteropServices;
 
 using ASRepository;
 using AstSTEELAUTOMATIONLib;
-using ASSettings;
-using DotNetRoots.Convert1;
 using DSCODBCCOMLib;
 using DSCGEOMCOMLib;
 using Microsoft.VisualBasic;

@@ -2,12 +2,10 @@ using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using static ASBaseLibrary.GeneralHelpers;
 using DSCGEOMCOMLib;
-using GeneralHelpers;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
-using RenderingOptions;
-using Utilities;
 
 namespace ASBaseLibrary
 {
@@ -275,7 +273,7 @@ namespace ASBaseLibrary
                     SecondColumnName = Support2.getProfType().getKey();
                     SideRailName = straightBeam.getProfType().getKey();
                     TemplateType = "Type";
-                    DSCODBCCOMLib.OdbcTable table = (DSCODBCCOMLib.OdbcTable)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("325A4B5A-E765-4708-B7E4-45554C38BC1E")));
+                    DSCODBCCOMLib.OdbcTable table = new DSCODBCCOMLib.OdbcTableClass();
                     table.SetCurrent("AstorRules.UK_SPT_CR_Accessories");
                     // SideRailsValidation also builds SystemCS and sets BaySpan through SetupCS,
                     // so it has to run before the setting-out switch below reads BaySpan.
@@ -377,7 +375,7 @@ namespace ASBaseLibrary
                 // Both arrays have one slot per member and are filled by index in the loop below.
                 AstSTEELAUTOMATIONLib.StraightBeam[] array = new AstSTEELAUTOMATIONLib.StraightBeam[Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1)) + 1];
                 double[] array2 = new double[Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1)) + 1];
-                Matrix3d matrix3d = (Matrix3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("C23D4533-7CCD-4C1C-9483-9EEC46C80575")));
+                Matrix3d matrix3d = new DSCGEOMCOMLib.Matrix3dClass();
                 try
                 {
                     enumerator = Members.GetEnumerator();
@@ -388,7 +386,7 @@ namespace ASBaseLibrary
                         // used here. The loop stops at that member.
                         if (RoofAntiSagBase1.ColdRolledMemberValidation(straightBeam, 10, ManufacturerName))
                         {
-                            CS3d cS3d = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+                            CS3d cS3d = new DSCGEOMCOMLib.CS3dClass();
                             cS3d = (CS3d)straightBeam.getSysCSMid();
                             GeometryHelpers.SetMirrCS(straightBeam, ref cS3d);
                             matrix3d = cS3d.Matrix3d;
@@ -401,8 +399,8 @@ namespace ASBaseLibrary
                     if (enumerator is IDisposable)
                         (enumerator as IDisposable).Dispose();
                 }
-                matrix3d = ((CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")))).Matrix3d;
-                Point3d point3d = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+                matrix3d = (new DSCGEOMCOMLib.CS3dClass()).Matrix3d;
+                Point3d point3d = new DSCGEOMCOMLib.Point3dClass();
                 int num = Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1));
                 for (int i = 0; i <= num; i++)
                 {
@@ -485,7 +483,7 @@ namespace ASBaseLibrary
                     RailData.GaugeLine1 = Conversions.ToDouble(MembersTable.GetAt(7));
                     RailData.GaugeLine2 = Conversions.ToDouble(MembersTable.GetAt(8));
                     RailData.StandardKEY = MembersTable.GetAt(13);
-                    SystemCS = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+                    SystemCS = new DSCGEOMCOMLib.CS3dClass();
                     // With a single rail, SetupCS finds the second point by projection instead of
                     // intersecting a second rail.
                     if (Operators.ConditionalCompareObjectGreater(SideRails.Count, 1, false))
@@ -496,15 +494,15 @@ namespace ASBaseLibrary
                     {
                         SystemCS = SetupCS((AstSTEELAUTOMATIONLib.StraightBeam)SideRails[(object)0], null, true);
                     }
-                    CS3d cS = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+                    CS3d cS = new DSCGEOMCOMLib.CS3dClass();
                     cS.Origin = GeometryHelpers.CrossSectionCentre(straightBeam, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamStart);
-                    CS3d cS2 = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+                    CS3d cS2 = new DSCGEOMCOMLib.CS3dClass();
                     cS2 = (CS3d)straightBeam.getSysCSStart();
                     GeometryHelpers.SetMirrCS(straightBeam, ref cS2);
                     cS.Matrix3d = cS2.Matrix3d;
-                    Point3d point3d = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
-                    Vector3d vector3d = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-                    plane plane = (plane)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CD00909D-F093-4AAD-A662-5B81963F3614")));
+                    Point3d point3d = new DSCGEOMCOMLib.Point3dClass();
+                    Vector3d vector3d = new DSCGEOMCOMLib.Vector3dClass();
+                    plane plane = new DSCGEOMCOMLib.planeClass();
                     // The reference plane sits one rail height along the system Z from the system
                     // origin. SetupCS puts that origin half a rail height behind the rail centre
                     // line. So a rail of the same height whose centre is raised by half its own
@@ -517,7 +515,7 @@ namespace ASBaseLibrary
                     point3d.Add(vector3d);
                     plane.CreateFromPointAndNormal(point3d, vector3d);
                     AstSTEELAUTOMATIONLib.StraightBeam straightBeam2 = null;
-                    CS3d cS3 = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+                    CS3d cS3 = new DSCGEOMCOMLib.CS3dClass();
                     bool flag = false;
                     bool flag2 = false;
                     bool flag3 = false;
@@ -602,7 +600,7 @@ namespace ASBaseLibrary
                             // same nor reversed is reported.
                             if (!cS.ZAxis.IsCodirectionalWith(cS3.ZAxis))
                             {
-                                Vector3d vector3d2 = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
+                                Vector3d vector3d2 = new DSCGEOMCOMLib.Vector3dClass();
                                 vector3d2.setFrom(cS3.ZAxis);
                                 vector3d2.Multiply(-1.0);
                                 if (!cS.ZAxis.IsCodirectionalWith(vector3d2))
@@ -716,10 +714,10 @@ namespace ASBaseLibrary
         /// </summary>
         internal static bool IsPointOnPlane(Point3d ReferencePoint, plane SourcePlane)
         {
-            Point3d point3d = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+            Point3d point3d = new DSCGEOMCOMLib.Point3dClass();
             point3d.setFrom(ReferencePoint);
             bool result;
-            plane plane = (plane)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CD00909D-F093-4AAD-A662-5B81963F3614")));
+            plane plane = new DSCGEOMCOMLib.planeClass();
             plane = SourcePlane;
             point3d.orthoProject(plane);
             // The tolerance is 0.5 in model units.
@@ -738,28 +736,28 @@ namespace ASBaseLibrary
         {
             checked
             {
-                CS3d result = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+                CS3d result = new DSCGEOMCOMLib.CS3dClass();
                 AstSTEELAUTOMATIONLib.StraightBeam straightBeam = (AstSTEELAUTOMATIONLib.StraightBeam)RailSupports[(object)0];
                 AstSTEELAUTOMATIONLib.StraightBeam straightBeam2;
                 if (Operators.ConditionalCompareObjectGreater(RailSupports.Count, 1, false))
                     straightBeam2 = (AstSTEELAUTOMATIONLib.StraightBeam)RailSupports[(object)1];
                 else
                     straightBeam2 = (AstSTEELAUTOMATIONLib.StraightBeam)RailSupports[(object)0];
-                Vector3d vector3d = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-                Vector3d vector3d2 = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-                Vector3d vector3d3 = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-                Point3d point3d = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
-                Vector3d vector3d4 = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-                Vector3d vector3d5 = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
+                Vector3d vector3d = new DSCGEOMCOMLib.Vector3dClass();
+                Vector3d vector3d2 = new DSCGEOMCOMLib.Vector3dClass();
+                Vector3d vector3d3 = new DSCGEOMCOMLib.Vector3dClass();
+                Point3d point3d = new DSCGEOMCOMLib.Point3dClass();
+                Vector3d vector3d4 = new DSCGEOMCOMLib.Vector3dClass();
+                Vector3d vector3d5 = new DSCGEOMCOMLib.Vector3dClass();
                 // The first support's own X axis is the search direction for finding rail points,
                 // because it runs across the rails.
                 vector3d4.setFrom((Vector3d)straightBeam.getSysCSStart().XAxis);
                 vector3d4.Normalize();
-                Point3d point3d2 = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
-                Point3d point3d3 = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+                Point3d point3d2 = new DSCGEOMCOMLib.Point3dClass();
+                Point3d point3d3 = new DSCGEOMCOMLib.Point3dClass();
                 point3d2 = GeometryHelpers.CrossSectionCentre(FirstRail, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamMiddle);
                 Axis axis = new Axis(vector3d4, point3d2);
-                plane plane = (plane)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CD00909D-F093-4AAD-A662-5B81963F3614")));
+                plane plane = new DSCGEOMCOMLib.planeClass();
                 // In the single-rail case, the second point is the first rail centre projected
                 // onto a plane with the support direction as its normal. That plane passes through
                 // a point 999 above the centre in Z, so the Y direction follows the support.
@@ -790,7 +788,7 @@ namespace ASBaseLibrary
                 result.YAxis = vector3d2;
                 result.ZAxis = vector3d;
                 result.Origin = point3d2;
-                Point3d point3d4 = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+                Point3d point3d4 = new DSCGEOMCOMLib.Point3dClass();
                 point3d4 = GeometryHelpers.CrossSectionCentre(straightBeam, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamMiddle);
                 point3d.setFrom(point3d4);
                 point3d.TransformBy(result.Matrix3d.Inverse);
@@ -798,7 +796,7 @@ namespace ASBaseLibrary
                 // turn about Y. This keeps Z pointing away from the supports.
                 if (point3d.z > 0.0)
                     result.RotateCSAroundY(Math.PI);
-                Point3d point3d5 = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+                Point3d point3d5 = new DSCGEOMCOMLib.Point3dClass();
                 point3d5 = GeometryHelpers.CrossSectionCentre(straightBeam2, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamMiddle);
                 // Both support centres are projected onto the rail plane and then onto the XZ
                 // plane through the origin. This leaves only their positions along the rails.
@@ -810,7 +808,7 @@ namespace ASBaseLibrary
                 point3d5.orthoProject(plane);
                 point3d.setFrom(point3d4);
                 point3d.TransformBy(result.Matrix3d.Inverse);
-                Point3d point3d6 = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+                Point3d point3d6 = new DSCGEOMCOMLib.Point3dClass();
                 point3d6.setFrom(point3d5);
                 point3d6.TransformBy(result.Matrix3d.Inverse);
                 // The origin goes to whichever support lies at negative local X, checking the
@@ -858,7 +856,7 @@ namespace ASBaseLibrary
             string classType = new string(Conversions.ToCharArrayRankOne(""));
             profType.getSectionClass(out classType, out className, out string text);
             string sectionName = rail.getProfType().getSectionName();
-            DSCODBCCOMLib.OdbcTable table = (DSCODBCCOMLib.OdbcTable)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("325A4B5A-E765-4708-B7E4-45554C38BC1E")));
+            DSCODBCCOMLib.OdbcTable table = new DSCODBCCOMLib.OdbcTableClass();
             table.SetCurrent("AstorRules.UK_SPT_CR_Accessories");
             table.AddSearchCriteria(1, (object)text);
             table.AddSearchCriteria(2, (object)sectionName);

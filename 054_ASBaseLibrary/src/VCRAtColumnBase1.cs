@@ -5,8 +5,8 @@ using AstSTEELAUTOMATIONLib;
 using ASBaseLibrary;
 using DSCGEOMCOMLib;
 using DSCODBCCOMLib;
+using static ASBaseLibrary.GeneralHelpers;
 using System.Runtime.InteropServices;
-using GeneralHelpers;
 
 namespace ASBaseLibrary
 {
@@ -233,7 +233,7 @@ namespace ASBaseLibrary
                 // even if none of the side rails passes the cold-rolled check. CalculateCS sets
                 // m_SystemCS, and SideRailsValidation relies on it below.
                 CalculateCS(m_SupportingColumn, TempSideRails);
-                OdbcTable MembersTable = (OdbcTable)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("325A4B5A-E765-4708-B7E4-45554C38BC1E")));
+                OdbcTable MembersTable = new DSCODBCCOMLib.OdbcTableClass();
                 // Every lookup that follows runs against this accessory table. Columns 1-3 hold
                 // class, section name and manufacturer, and the flag columns say which kind of
                 // member a row is valid for.
@@ -316,14 +316,14 @@ namespace ASBaseLibrary
         {
 
             CS3d CalculateCS = default;
-            CS3d cs = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+            CS3d cs = new DSCGEOMCOMLib.CS3dClass();
             cs.setFrom((CS3d)column.getSysCSMid());
-            Vector3d YAxis = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-            Vector3d XAxis = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-            Vector3d ZAxis = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-            Point3d TmpOrigin = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
-            Vector3d TempVector = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-            CS3d TmpCS = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+            Vector3d YAxis = new DSCGEOMCOMLib.Vector3dClass();
+            Vector3d XAxis = new DSCGEOMCOMLib.Vector3dClass();
+            Vector3d ZAxis = new DSCGEOMCOMLib.Vector3dClass();
+            Point3d TmpOrigin = new DSCGEOMCOMLib.Point3dClass();
+            Vector3d TempVector = new DSCGEOMCOMLib.Vector3dClass();
+            CS3d TmpCS = new DSCGEOMCOMLib.CS3dClass();
             StraightBeam TmpBeam = null;
             // Picks the first member that passes the cold-rolled check against column 10 of the
             // table. If none passes, TmpBeam stays null and the use of TmpBeam below fails.
@@ -348,7 +348,7 @@ namespace ASBaseLibrary
             // zero if the rail runs parallel to the column.
             ZAxis = YAxis.CrossProduct(XAxis);
             ZAxis.Normalize();
-            m_SystemCS = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+            m_SystemCS = new DSCGEOMCOMLib.CS3dClass();
             m_SystemCS.XAxis = YAxis;
             m_SystemCS.YAxis = XAxis;
             m_SystemCS.ZAxis = ZAxis;
@@ -366,7 +366,7 @@ namespace ASBaseLibrary
             }
 
             // ' Creating CS for split line
-            plane SplitPlane = (plane)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CD00909D-F093-4AAD-A662-5B81963F3614")));
+            plane SplitPlane = new DSCGEOMCOMLib.planeClass();
             TmpOrigin = GeometryHelpers.CrossSectionCentre(TmpBeam, eBeamEnd.kBeamMiddle);
             //' I use TmpBeam here, sysline may not be center, but height is given in the TableType.
             TempVector.setFrom(m_SystemCS.ZAxis);
@@ -398,9 +398,9 @@ namespace ASBaseLibrary
             AstObjectsArr TempRightSideRails = ThisJoint.CreateObjectsArray();
             m_LeftSideRails = ThisJoint.CreateObjectsArray();
             m_RightSideRails = ThisJoint.CreateObjectsArray();
-            Point3d beamPt0 = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
-            Point3d beamPt1 = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
-            Point3d RefPoint = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+            Point3d beamPt0 = new DSCGEOMCOMLib.Point3dClass();
+            Point3d beamPt1 = new DSCGEOMCOMLib.Point3dClass();
+            Point3d RefPoint = new DSCGEOMCOMLib.Point3dClass();
             foreach (StraightBeam tempBeam in rails)
             {
                 AstSTEELAUTOMATIONLib.IPoint3d MinPoint;
@@ -410,7 +410,7 @@ namespace ASBaseLibrary
                 beamPt0 = (Point3d)MinPoint;
                 beamPt1 = (Point3d)MaxPoint;
                 RefPoint = (Point3d)MidPoint;
-                Point3d TmpPt = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+                Point3d TmpPt = new DSCGEOMCOMLib.Point3dClass();
                 TmpPt.setFrom(RefPoint);
                 TmpPt.TransformBy(m_SystemCS.Matrix3d.Inverse);
                 // A negative local X, meaning before the column origin along the rail direction,
@@ -432,8 +432,8 @@ namespace ASBaseLibrary
             int AddRight = 0;
             bool AddLeftFromStack = false;
             bool AddRightFromStack = false;
-            Point3d MemberPt = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
-            Point3d RefPt = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+            Point3d MemberPt = new DSCGEOMCOMLib.Point3dClass();
+            Point3d RefPt = new DSCGEOMCOMLib.Point3dClass();
             int loopTo = Conversions.ToInteger(Operators.SubtractObject(rails.Count, 1));
             // The step is the number of rails consumed in the previous pass: 2 for a matched pair
             // and 1 for a single rail. The offset of -1 on the missing side keeps a one-sided pass
@@ -491,7 +491,7 @@ namespace ASBaseLibrary
                 // ' there should be at least one side active to proceed
                 if (AddLeftFromStack == false & AddRightFromStack == false) { return; }
 
-                plane ZAxisPlane = (plane)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CD00909D-F093-4AAD-A662-5B81963F3614")));
+                plane ZAxisPlane = new DSCGEOMCOMLib.planeClass();
                 int TempNumber = 0;
                 AstSTEELAUTOMATIONLib.IPoint3d AxisPoint;
                 AstSTEELAUTOMATIONLib.IVector3d AxisDirection;
@@ -518,8 +518,8 @@ namespace ASBaseLibrary
                 }
                 else
                 {
-                    Point3d TmpPt = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
-                    Point3d temppt2 = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
+                    Point3d TmpPt = new DSCGEOMCOMLib.Point3dClass();
+                    Point3d temppt2 = new DSCGEOMCOMLib.Point3dClass();
                     TmpPt.setFrom(MemberPt);
                     temppt2.setFrom(RefPt);
                     TmpPt.TransformBy(m_SystemCS.Matrix3d.Inverse);
@@ -587,16 +587,16 @@ namespace ASBaseLibrary
             m_RailData.GaugeLine2 = Conversions.ToDouble(MembersTable.GetAt(8));
             m_RailData.StandardKEY = MembersTable.GetAt(13);
 
-            CS3d ReferenceCS = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+            CS3d ReferenceCS = new DSCGEOMCOMLib.CS3dClass();
             ReferenceCS.Origin = GeometryHelpers.CrossSectionCentre(FirstMember, eBeamEnd.kBeamStart);
             CS3d MemberCS = (CS3d)FirstMember.getSysCSStart();
             GeometryHelpers.SetMirrCS(FirstMember, ref MemberCS);
             ReferenceCS.Matrix3d = MemberCS.Matrix3d;
 
             // ' Plane through the top of the rails
-            Point3d PlanePoint = (Point3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("AD7AB940-398F-40B3-A09A-CECC571B3CAA")));
-            Vector3d PlaneNormal = (Vector3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("93501FB0-60E6-4DAD-B91E-1DE75EE999BC")));
-            plane RailsPlane = (plane)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CD00909D-F093-4AAD-A662-5B81963F3614")));
+            Point3d PlanePoint = new DSCGEOMCOMLib.Point3dClass();
+            Vector3d PlaneNormal = new DSCGEOMCOMLib.Vector3dClass();
+            plane RailsPlane = new DSCGEOMCOMLib.planeClass();
             PlanePoint.setFrom(m_SystemCS.Origin);
             PlaneNormal.setFrom(m_SystemCS.ZAxis);
             PlaneNormal.Normalize();
@@ -607,7 +607,7 @@ namespace ASBaseLibrary
             PlanePoint.Add(PlaneNormal);
             RailsPlane.CreateFromPointAndNormal(PlanePoint, PlaneNormal);
 
-            CS3d CurrentCS = (CS3d)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("83CB354C-73F0-4502-B598-429A03B1E29A")));
+            CS3d CurrentCS = new DSCGEOMCOMLib.CS3dClass();
             bool HeightErrorReported = false;
             bool XAxisErrorReported = false;
             bool PlaneErrorReported = false;

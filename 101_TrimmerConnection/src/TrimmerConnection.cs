@@ -345,108 +345,108 @@ namespace TrimmerConnection
             var Props = JointProperties;
             // The flags registered with the trailing false/false arguments are computed by the
             // rule rather than typed in by the user.
-            Props.Add("HotRollPlateExist", false, ASBaseLibrary.ePersistency.Persistent, 1, null, false, false);
-            Props.Add("HotRolledExist", false, ASBaseLibrary.ePersistency.Persistent, 1, null, false, false);
-            Props.Add("WCPExist", false, ASBaseLibrary.ePersistency.Persistent, 1, null, false, false);
-            Props.Add("SecEndSetout", "", ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("Clearance", 0, ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
+            Props.Add("HotRollPlateExist", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, false, false);
+            Props.Add("HotRolledExist", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, false, false);
+            Props.Add("WCPExist", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, false, false);
+            Props.Add("SecEndSetout", "", ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("Clearance", 0, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
             // This key is "EndDist", not the property name, and the EndDistance accessor uses the
             // same literal.
-            Props.Add("EndDist", 0, ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("UseCSKBoltMain", false, ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("UseCSKBoltSec", false, ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("UseRCR", false, ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("BoltInvertMain", false, ASBaseLibrary.ePersistency.Persistent, 1, null, false, false);
-            Props.Add("BoltInvertSec", false, ASBaseLibrary.ePersistency.Persistent, 1, null, false, false);
-            Props.Add("HPlateThickness", 0.0, ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("HPlateWidth", 0.0, ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("HPlateEndDistance", 0.0, ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("HPlateHoleDia", 0.0, ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("AutoFormDirection", "", ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("BoltArrangement", "", ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("TypePBoltDiameter", "", ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("TypePBoltCentres", "", ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
-            Props.Add("TypeWNumberOfBolts", "", ASBaseLibrary.ePersistency.Persistent, 1, null, true, true);
+            Props.Add("EndDist", 0, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("UseCSKBoltMain", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("UseCSKBoltSec", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("UseRCR", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("BoltInvertMain", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, false, false);
+            Props.Add("BoltInvertSec", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, false, false);
+            Props.Add("HPlateThickness", 0.0, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("HPlateWidth", 0.0, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("HPlateEndDistance", 0.0, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("HPlateHoleDia", 0.0, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("AutoFormDirection", "", ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("BoltArrangement", "", ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("TypePBoltDiameter", "", ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("TypePBoltCentres", "", ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
+            Props.Add("TypeWNumberOfBolts", "", ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, true, true);
             // The page index numbers group properties onto dialog pages. Keep them in step with
             // the pages added in GetUserPages.
-            Props.Add("StandardCleat", false, ASBaseLibrary.ePersistency.Persistent, 2, null, true, true);
-            Props.Add("TrimmerCleatClass", "", ASBaseLibrary.ePersistency.Persistent, 4, null, true, true);
-            Props.Add("TrimmerCleatSize", "", ASBaseLibrary.ePersistency.Persistent, 4, null, true, true);
-            Props.Add("SwapCleatSide", false, ASBaseLibrary.ePersistency.Persistent, 2, null, true, true);
-            Props.Add("SwapCleatOrient", false, ASBaseLibrary.ePersistency.Persistent, 2, null, true, true);
-            Props.Add("FixingBoltCentres", 0.0, ASBaseLibrary.ePersistency.Persistent, 2, null, true, true);
-            Props.Add("BackMarkMain", 0.0, ASBaseLibrary.ePersistency.Persistent, 3, null, true, true);
-            Props.Add("BackMarkSecondary", 0.0, ASBaseLibrary.ePersistency.Persistent, 3, null, true, true);
-            Props.Add("EdgeDistanceTop", 0.0, ASBaseLibrary.ePersistency.Persistent, 3, null, true, true);
-            Props.Add("EdgeDistanceBottom", 0.0, ASBaseLibrary.ePersistency.Persistent, 3, null, true, true);
-            Props.Add("OffsetCleat", 0.0, ASBaseLibrary.ePersistency.Persistent, 3, null, true, true);
-            Props.Add("IsEqualAngle", false, ASBaseLibrary.ePersistency.Persistent, 2, null, false, false);
-            Props.Add("CleatAltMaterial", "", ASBaseLibrary.ePersistency.NonPersistent, 2, null, true, false);
-            Props.Add("CleatAltCoating", "", ASBaseLibrary.ePersistency.NonPersistent, 2, null, true, false);
-            Props.Add("CleatAltName", "", ASBaseLibrary.ePersistency.NonPersistent, 2, null, true, false);
-            Props.Add("CleatAltCommodity", "", ASBaseLibrary.ePersistency.NonPersistent, 2, null, true, false);
-            Props.Add("CleatAltModelRole", "", ASBaseLibrary.ePersistency.NonPersistent, 2, null, true, false);
-            Props.Add("CleatAltOthers", "", ASBaseLibrary.ePersistency.NonPersistent, 2, null, true, false);
+            Props.Add("StandardCleat", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 2, null, true, true);
+            Props.Add("TrimmerCleatClass", "", ASBaseLibrary.ePersistency.kSaveWithJoint, 4, null, true, true);
+            Props.Add("TrimmerCleatSize", "", ASBaseLibrary.ePersistency.kSaveWithJoint, 4, null, true, true);
+            Props.Add("SwapCleatSide", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 2, null, true, true);
+            Props.Add("SwapCleatOrient", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 2, null, true, true);
+            Props.Add("FixingBoltCentres", 0.0, ASBaseLibrary.ePersistency.kSaveWithJoint, 2, null, true, true);
+            Props.Add("BackMarkMain", 0.0, ASBaseLibrary.ePersistency.kSaveWithJoint, 3, null, true, true);
+            Props.Add("BackMarkSecondary", 0.0, ASBaseLibrary.ePersistency.kSaveWithJoint, 3, null, true, true);
+            Props.Add("EdgeDistanceTop", 0.0, ASBaseLibrary.ePersistency.kSaveWithJoint, 3, null, true, true);
+            Props.Add("EdgeDistanceBottom", 0.0, ASBaseLibrary.ePersistency.kSaveWithJoint, 3, null, true, true);
+            Props.Add("OffsetCleat", 0.0, ASBaseLibrary.ePersistency.kSaveWithJoint, 3, null, true, true);
+            Props.Add("IsEqualAngle", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 2, null, false, false);
+            Props.Add("CleatAltMaterial", "", ASBaseLibrary.ePersistency.kDontSave, 2, null, true, false);
+            Props.Add("CleatAltCoating", "", ASBaseLibrary.ePersistency.kDontSave, 2, null, true, false);
+            Props.Add("CleatAltName", "", ASBaseLibrary.ePersistency.kDontSave, 2, null, true, false);
+            Props.Add("CleatAltCommodity", "", ASBaseLibrary.ePersistency.kDontSave, 2, null, true, false);
+            Props.Add("CleatAltModelRole", "", ASBaseLibrary.ePersistency.kDontSave, 2, null, true, false);
+            Props.Add("CleatAltOthers", "", ASBaseLibrary.ePersistency.kDontSave, 2, null, true, false);
             // Both profile keys take part in template matching. Query fills them with profile
             // keys, and CreateObjects later overwrites them with section names.
-            Props.Add(COLD_ROLL_PROFILE_NAME, "", ASBaseLibrary.ePersistency.Persistent, 1, null, false, true, ASBaseLibrary.eTemplateMatching.Match);
-            Props.Add(MAIN_PROFILE_NAME, "", ASBaseLibrary.ePersistency.Persistent, 1, null, false, true, ASBaseLibrary.eTemplateMatching.Match);
-            Props.Add("CleatPrefix", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("PackPlatePrefix", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("Lot_Phase", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("CleatMaterial", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("CleatCoating", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("CleatName", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("CleatCommodity", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("CleatModelRole", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("CleatOthers", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("SpecialPartMaterial", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("SpecialPartCoating", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("SpecialPartName", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("SpecialPartCommodity", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("SpecialPartModelRole", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("SpecialPartOthers", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("FormedEndMaterial", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("FormedEndCoating", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("FormedEndName", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("FormedEndCommodity", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("FormedEndModelRole", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("FormedEndOthers", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("PackPlateMaterial", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("PackPlateCoating", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("PackPlateName", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("PackPlateCommodity", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("PackPlateModelRole", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("PackPlateOthers", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("BoltType", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("BoltGrade", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("BoltAssembly", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("BoltCoating", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("BoltModelRole", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("NSPackPlateMaterial", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("NSPackPlateCoating", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("NSPackPlateName", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("NSPackPlateCommodity", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("NSPackPlateModelRole", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("NSPackPlateOthers", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("UW_WeldType", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("UW_SurfaceShape", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("UW_WeldPreparation", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("UW_Thickness", 0.0, ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("LW_WeldType", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("LW_SurfaceShape", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("LW_WeldPreparation", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("LW_Thickness", 0.0, ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("LW_DistFromUpper", 0.0, ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("WeldLocation", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("WeldSingleLength", 0.0, ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("WeldContinuous", 0, ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("WeldText", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, true, false);
-            Props.Add("MetsecExist", false, ASBaseLibrary.ePersistency.Persistent, 1, null, false, false);
-            Props.Add("MainProfHeight", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, false, false);
-            Props.Add("SecProfHeight", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, false, false);
-            Props.Add("MainProfWidth", "", ASBaseLibrary.ePersistency.NonPersistent, 1, null, false, false);
-            Props.Add("PackPlateTabExist", false, ASBaseLibrary.ePersistency.Persistent, 1, null, false, false);
+            Props.Add(COLD_ROLL_PROFILE_NAME, "", ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, false, true, ASBaseLibrary.eTemplateMatching.kPrimaryMatch);
+            Props.Add(MAIN_PROFILE_NAME, "", ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, false, true, ASBaseLibrary.eTemplateMatching.kSecondaryMatch);
+            Props.Add("CleatPrefix", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("PackPlatePrefix", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("Lot_Phase", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("CleatMaterial", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("CleatCoating", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("CleatName", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("CleatCommodity", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("CleatModelRole", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("CleatOthers", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("SpecialPartMaterial", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("SpecialPartCoating", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("SpecialPartName", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("SpecialPartCommodity", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("SpecialPartModelRole", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("SpecialPartOthers", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("FormedEndMaterial", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("FormedEndCoating", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("FormedEndName", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("FormedEndCommodity", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("FormedEndModelRole", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("FormedEndOthers", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("PackPlateMaterial", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("PackPlateCoating", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("PackPlateName", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("PackPlateCommodity", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("PackPlateModelRole", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("PackPlateOthers", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("BoltType", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("BoltGrade", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("BoltAssembly", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("BoltCoating", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("BoltModelRole", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("NSPackPlateMaterial", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("NSPackPlateCoating", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("NSPackPlateName", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("NSPackPlateCommodity", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("NSPackPlateModelRole", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("NSPackPlateOthers", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("UW_WeldType", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("UW_SurfaceShape", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("UW_WeldPreparation", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("UW_Thickness", 0.0, ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("LW_WeldType", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("LW_SurfaceShape", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("LW_WeldPreparation", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("LW_Thickness", 0.0, ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("LW_DistFromUpper", 0.0, ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("WeldLocation", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("WeldSingleLength", 0.0, ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("WeldContinuous", 0, ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("WeldText", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, true, false);
+            Props.Add("MetsecExist", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, false, false);
+            Props.Add("MainProfHeight", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, false, false);
+            Props.Add("SecProfHeight", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, false, false);
+            Props.Add("MainProfWidth", "", ASBaseLibrary.ePersistency.kDontSave, 1, null, false, false);
+            Props.Add("PackPlateTabExist", false, ASBaseLibrary.ePersistency.kSaveWithJoint, 1, null, false, false);
         }
 
         // This allows unique input to be caught from user. Call base recognizer first, then save input in the Persistent objects for it (see ASRuleBase).
@@ -468,7 +468,7 @@ namespace TrimmerConnection
                 IAstObject SelectedObject;
 
                 // Get the main member
-                SearchClassTypes = eClassType.cBEAM200;
+                SearchClassTypes = eClassType.kBeamClass;
                 // Passing the previous member seeds the selection, which matters on re-query of an
                 // existing joint.
                 SelectedObject = m_Main_Member;
@@ -498,7 +498,7 @@ namespace TrimmerConnection
                 // fails and the user answers OK in the retry box.
                 do
                 {
-                    SearchClassTypes = eClassType.cBEAM200;
+                    SearchClassTypes = eClassType.kBeamClass;
                     SelectedObject = m_Secondary_Member;
                     GeneralHelpers.SelectSingleObject(ref pAstUI, ref SearchClassTypes, ref SelectedObject, 83502, true);
                     m_Secondary_Member = (AstSTEELAUTOMATIONLib.StraightBeam)SelectedObject;
@@ -528,7 +528,7 @@ namespace TrimmerConnection
                         break;
                     }
                 }
-                while(ASBaseLibrary.ASMessageBox.Show(ErrorString + "\r\n" + GeneralHelpers.DatabaseUtilities.GetGUIString(83562), ErrorMsgBoxCaption, MessageBoxIcon.Exclamation, GeneralHelpers.DatabaseUtilities.GetGUIString(83567), GeneralHelpers.DatabaseUtilities.GetGUIString(83568)) == ASBaseLibrary.ASMessageBoxResults.asmb_Ok); //点击“是”重新选择次构件，点击“否”结束。
+                while(DalleLor.ASMessageBox.Show(ErrorString + "\r\n" + GeneralHelpers.DatabaseUtilities.GetGUIString(83562), ErrorMsgBoxCaption, MessageBoxIcon.Exclamation, GeneralHelpers.DatabaseUtilities.GetGUIString(83567), GeneralHelpers.DatabaseUtilities.GetGUIString(83568)) == ASBaseLibrary.ASMessageBoxResults.Button1); //点击“是”重新选择次构件，点击“否”结束。
                 // Reaching this point without validation means the user declined a retry.
                 if (!Validated)
                 {
@@ -612,9 +612,9 @@ namespace TrimmerConnection
                 base[COLD_ROLL_PROFILE_NAME].Value = m_Secondary_Member.getProfType().getSectionName();
                 // Profile height and width are stored as text. They are parsed again for
                 // half-height offsets and for the milling depth thresholds.
-                MainProfHeight = Conversions.ToString(m_Main_Member.getProfType().getGeometricalData(eProfCommonData.cProfData_Height));
-                SecProfHeight = Conversions.ToString(m_Secondary_Member.getProfType().getGeometricalData(eProfCommonData.cProfData_Height));
-                MainProfWidth = Conversions.ToString(m_Main_Member.getProfType().getGeometricalData(eProfCommonData.cProfData_Width));
+                MainProfHeight = Conversions.ToString(m_Main_Member.getProfType().getGeometricalData(eProfCommonData.kProfHeight));
+                SecProfHeight = Conversions.ToString(m_Secondary_Member.getProfType().getGeometricalData(eProfCommonData.kProfHeight));
+                MainProfWidth = Conversions.ToString(m_Main_Member.getProfType().getGeometricalData(eProfCommonData.kWidth));
                 if (MemberAvailability(m_Main_Member))
                 {
                     HotRolledExist = false;
@@ -656,7 +656,7 @@ namespace TrimmerConnection
                 string ErrorMsgBoxCaption = "";
                 // This repeats the Query check because CreateObjects also runs on modify, when
                 // members may have moved.
-                if (!base.Validations(m_Main_Member, m_Secondary_Member, IsHR, IsWCP, ref ErrorMsgBoxCaption, ref ErrorString))
+                if (!Validations(m_Main_Member, m_Secondary_Member, IsHR, IsWCP, ref ErrorMsgBoxCaption, ref ErrorString))
                 {
                     MessageBox.Show(ErrorString);
                     throw new ASBaseLibrary.CancelRuleException();
@@ -714,16 +714,16 @@ namespace TrimmerConnection
                 pVec = new DSCGEOMCOMLib.Vector3dClass();
                 // The names are misleading: both points are cross-section centres of the secondary
                 // member, at its start and end.
-                mainMemEndTopPoint = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.cSTART_END);
-                mainMemEndBottomPoint = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.cEND_END);
+                mainMemEndTopPoint = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.kBeamStart);
+                mainMemEndBottomPoint = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.kBeamEnd);
                 AstSTEELAUTOMATIONLib.IPoint3d refAxisPoint = (AstSTEELAUTOMATIONLib.IPoint3d)pPoint;
                 AstSTEELAUTOMATIONLib.IVector3d refAxisVec = (AstSTEELAUTOMATIONLib.IVector3d)pVec;
-                Secondary_Member.getRefAxisWCS(eProfRefAxis.cOriginalCs, ref refAxisPoint, ref refAxisVec);
+                Secondary_Member.getRefAxisWCS(eProfRefAxis.kLowerLeft, out refAxisPoint, out refAxisVec);
                 pVec = (DSCGEOMCOMLib.Vector3d)refAxisVec;
                 pPoint = (DSCGEOMCOMLib.Point3d)refAxisPoint;
                 // SecMemEndVec points along the secondary toward the connected end. SecMemPoint
                 // starts at the opposite end so the axis runs into the main member.
-                if (tempEnd == eBeamEnd.cSTART_END)
+                if (tempEnd == eBeamEnd.kBeamStart)
                 {
                     SecMemEndVec = mainMemEndTopPoint.Subtract(mainMemEndBottomPoint);
                     SecMemPoint.setFrom(mainMemEndBottomPoint);
@@ -738,7 +738,7 @@ namespace TrimmerConnection
                 // The hit point on the main member defines a plane normal to the secondary. The
                 // secondary reference point is projected onto this plane to give the connection
                 // origin.
-                axis.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam)Main_Member, ref intersectPointOnMember, eBodyContext.cLeaner, true, true);
+                axis.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam)Main_Member, ref intersectPointOnMember, eBodyContext.kBodyNormal, true, true);
                 midPlane = new DSCGEOMCOMLib.planeClass();
                 midPlane.CreateFromPointAndNormal(intersectPointOnMember, SecMemEndVec);
                 SecMemPoint.setFrom(pPoint);
@@ -769,10 +769,10 @@ namespace TrimmerConnection
                     DSCGEOMCOMLib.Vector3d pVec1 = new DSCGEOMCOMLib.Vector3dClass();
                     DSCGEOMCOMLib.Vector3d CrossSection = new DSCGEOMCOMLib.Vector3dClass();
 
-                    StartPoint1 = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.cSTART_END);
-                    EndPoint1 = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.cEND_END);
+                    StartPoint1 = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.kBeamStart);
+                    EndPoint1 = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.kBeamEnd);
 
-                    if (tempEnd == eBeamEnd.cSTART_END)
+                    if (tempEnd == eBeamEnd.kBeamStart)
                     {
                         pVec1 = StartPoint1.Subtract(EndPoint1);
                     }
@@ -797,7 +797,7 @@ namespace TrimmerConnection
 
                     ASBaseLibrary.Axis axis1 = new ASBaseLibrary.Axis(tmpCs.XAxis, SecMemorigin);
                     DSCGEOMCOMLib.Point3d intersectPointOnMember1 = new DSCGEOMCOMLib.Point3dClass();
-                    axis1.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam)Main_Member, ref intersectPointOnMember1, eBodyContext.cLeaner, true, true);
+                    axis1.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam)Main_Member, ref intersectPointOnMember1, eBodyContext.kBodyNormal, true, true);
                     DSCGEOMCOMLib.plane tmpMidPlane = new DSCGEOMCOMLib.planeClass();
                     tmpMidPlane.CreateFromPointAndNormal(intersectPointOnMember1, tmpCs.XAxis);
                     SecMemorigin.orthoProject(tmpMidPlane);
@@ -822,7 +822,7 @@ namespace TrimmerConnection
 
                 if (HotRolledExist)
                 {
-                    double HotRolledFlangeWidth = m_Main_Member.getProfType().getGeometricalData(eProfCommonData.cProfData_ClearLengthF);//返回截面几何数据的标量值
+                    double HotRolledFlangeWidth = m_Main_Member.getProfType().getGeometricalData(eProfCommonData.kFlangeWx1);//返回截面几何数据的标量值
                     // WebHole equals half the bolt diameter less half the hole clearance. For
                     // example, bolt 12 and hole 14 give 6 − 1 = 5.
                     double WebHole = CleatMatch.BoltWebDia / 2 - (CleatMatch.WebHoleDia - CleatMatch.BoltWebDia) / 2;
@@ -920,7 +920,7 @@ namespace TrimmerConnection
 
                 // At the start end the member X axis points away from the joint, so the CS is
                 // turned half a turn about Z.
-                if (tempEnd == eBeamEnd.cSTART_END)
+                if (tempEnd == eBeamEnd.kBeamStart)
                     mainConCS.RotateCSAroundZ(System.Math.PI );
 
                 mainConCS.RotateCSAroundY(System.Math.PI / 2 );
@@ -966,7 +966,7 @@ namespace TrimmerConnection
                         var ppvec1 = new DSCGEOMCOMLib.Vector3dClass();
                         ppvec1.setFrom(tmpmembCS.XAxis);
                         ppvec1.Normalize();
-                        if (tempEnd == eBeamEnd.cSTART_END)
+                        if (tempEnd == eBeamEnd.kBeamStart)
                             ppvec1.Multiply(-1);
                         ppvec1.Multiply(Bthick);
                         mainMemEndTopPoint.Add(ppvec1);
@@ -980,7 +980,7 @@ namespace TrimmerConnection
                         DSCGEOMCOMLib.Vector3d pp1 = new DSCGEOMCOMLib.Vector3dClass();
                         pp1.setFrom(tmpmembCS.XAxis);
                         pp1.Normalize();
-                        if (tempEnd == eBeamEnd.cSTART_END)
+                        if (tempEnd == eBeamEnd.kBeamStart)
                             pp1.Multiply(-1);
                         pp1.Multiply(Bthick);
                         mainMemEndTopPoint.Add(pp1);
@@ -1001,7 +1001,7 @@ namespace TrimmerConnection
 
                         pp1.setFrom(tmpmembCS.XAxis);
                         pp1.Normalize();
-                        if (tempEnd == eBeamEnd.cSTART_END)
+                        if (tempEnd == eBeamEnd.kBeamStart)
                         {
                             pp1.Multiply(-1);
                         }
@@ -1058,7 +1058,7 @@ namespace TrimmerConnection
 
                             // The connected end and mirroring each flip the side. When both apply,
                             // the two rotations cancel and xDis returns to 0.
-                            if (tempEnd != eBeamEnd.cSTART_END)
+                            if (tempEnd != eBeamEnd.kBeamStart)
                             {
                                 if (Secondary_Member.CrossSectionMirrored)
                                 {
@@ -1083,7 +1083,7 @@ namespace TrimmerConnection
                                 NSPackPlateOffset.Create(-CleatMatch.GaugeLineWeb2 + (CleatMatch.GaugeLineWeb2 - CleatMatch.GaugeLineWeb1) / 2, -(CleatMatch.CltGuageLineFlang + CleatMatch.SecMemThick ), xDis);
                             }
                             NSPackPlateCuteCS.TranslateCS(NSPackPlateOffset);
-                            NSPackPlateRole = ConstructionHelpers.ConstructRole(NSPackPlateModelRole, eClassType.cPLATE300, false);
+                            NSPackPlateRole = ConstructionHelpers.ConstructRole(NSPackPlateModelRole, eClassType.kPlateClass, false);
                             NSPackPlateRole.set_Attribute(eAttributeCodes.cUseMaterial, 1);
                             NSPackPlateRole.set_Attribute(eAttributeCodes.cUseCoating, 1);
                             NSPackPlateRole.set_Attribute(eAttributeCodes.cUseDenote, 1);
@@ -1101,7 +1101,7 @@ namespace TrimmerConnection
                         }
                         else
                         {
-                            PackRole = ConstructionHelpers.ConstructRole(PackPlateModelRole, eClassType.cBEAM203, false);
+                            PackRole = ConstructionHelpers.ConstructRole(PackPlateModelRole, eClassType.kBeamStraightClass, false);
                             EnableBeamAttributes(ref PackRole);
                             // Swapping the cleat side moves the pack across the web by two flange
                             // gauges plus the thickness. For example, gauge 40 and thickness 2
@@ -1189,7 +1189,7 @@ namespace TrimmerConnection
                         NSPack.setFrom(mainConCS);
                         pp1.setFrom(tmpmembCS.XAxis);
                         pp1.Normalize();
-                        if (tempEnd == eBeamEnd.cSTART_END)
+                        if (tempEnd == eBeamEnd.kBeamStart)
                             pp1.Multiply(-1);
                         // If a main pack exists, the secondary pack also moves along member X by
                         // its thickness so it lines up with the already shifted cleat.
@@ -1226,7 +1226,7 @@ namespace TrimmerConnection
                             {
                                 xDis = -Bthick;
                             }
-                            if (tempEnd != eBeamEnd.cSTART_END)
+                            if (tempEnd != eBeamEnd.kBeamStart)
                             {
                                 if (Secondary_Member.CrossSectionMirrored)
                                 {
@@ -1252,7 +1252,7 @@ namespace TrimmerConnection
                             NSPackPlateCuteCS.TranslateCS(NSPackPlateOffset);
                             // This plate uses the fixed role "Plate", not NSPackPlateModelRole as
                             // on the main side.
-                            NSPackPlateRole = ConstructionHelpers.ConstructRole("Plate", eClassType.cPLATE300, false);
+                            NSPackPlateRole = ConstructionHelpers.ConstructRole("Plate", eClassType.kPlateClass, false);
                             NSPackPlateRole.set_Attribute(eAttributeCodes.cUseMaterial, 1);
                             NSPackPlateRole.set_Attribute(eAttributeCodes.cUseCoating, 1);
                             NSPackPlateRole.set_Attribute(eAttributeCodes.cUseDenote, 1);
@@ -1267,7 +1267,7 @@ namespace TrimmerConnection
                         }
                         else
                         {
-                            PackRole = ConstructionHelpers.ConstructRole(PackPlateModelRole, eClassType.cBEAM203, false);
+                            PackRole = ConstructionHelpers.ConstructRole(PackPlateModelRole, eClassType.kBeamStraightClass, false);
                             EnableBeamAttributes(ref PackRole);
                             SecPackPlate = ThisJoint.CreateStraightBeam(CleatMatch.PlateClassName, CleatMatch.PlateName, PackRole, (AstSTEELAUTOMATIONLib.IPoint3d)PackBottomPoint, (AstSTEELAUTOMATIONLib.IPoint3d)PackTopPoint, (AstSTEELAUTOMATIONLib.ICS3d)NSPack);
 
@@ -1285,7 +1285,7 @@ namespace TrimmerConnection
 
                 // The cleat end points are swapped once for the start end and once more for a
                 // mirrored section. When both apply, the order is restored.
-                if (tempEnd == eBeamEnd.cSTART_END)
+                if (tempEnd == eBeamEnd.kBeamStart)
                 {
                     var tem12 = new DSCGEOMCOMLib.Point3dClass();
                     tem12.setFrom(mainMemEndTopPoint);
@@ -1354,7 +1354,7 @@ namespace TrimmerConnection
                         tmpendpt.setFrom(tipoint);
                     }
 
-                    FEPR = ConstructionHelpers.ConstructRole(FormedEndModelRole, eClassType.cBEAM203, false);
+                    FEPR = ConstructionHelpers.ConstructRole(FormedEndModelRole, eClassType.kBeamStraightClass, false);
                     EnableBeamAttributes(ref FEPR);
                     if (SwapCleatSide)
                     {
@@ -1373,14 +1373,14 @@ namespace TrimmerConnection
                     // The formed end is drawn on its original reference axis with a fixed X offset
                     // of 2.
                     FEndPlate.BeamOffsetX = 2;
-                    FEndPlate.SetBeamRefAxis(eProfRefAxis.cOriginalCs);
+                    FEndPlate.SetBeamRefAxis(eProfRefAxis.kLowerLeft);
                     m_ResultObjects.Add((IAstObject)FEndPlate);
 
                     startIntersectionPointOnSec = new DSCGEOMCOMLib.Point3dClass();
                     // The weld point is tmpstartpt2 for start end unmirrored and for end end
                     // mirrored, and tmpstartpt1 otherwise. The later checks override the earlier
                     // ones.
-                    if (tempEnd == eBeamEnd.cSTART_END)
+                    if (tempEnd == eBeamEnd.kBeamStart)
                     {
                         startIntersectionPointOnSec.setFrom(tmpstartpt2);
                     }
@@ -1392,17 +1392,17 @@ namespace TrimmerConnection
                     {
                         startIntersectionPointOnSec.setFrom(tmpstartpt1);
                     }
-                    if (Secondary_Member.CrossSectionMirrored && tempEnd == eBeamEnd.cEND_END)
+                    if (Secondary_Member.CrossSectionMirrored && tempEnd == eBeamEnd.kBeamEnd)
                     {
                         startIntersectionPointOnSec.setFrom(tmpstartpt2);
                     }
-                    role12 = ConstructionHelpers.ConstructRole("weld", eClassType.cWELD800, false);
+                    role12 = ConstructionHelpers.ConstructRole("weld", eClassType.kWeldPattern, false);
                     // A seam weld of size 6 joins the formed end to the secondary in the shop.
-                    weld1 = ThisJoint.CreateWeld(role12, eWeldType.cSeamType, 6, (AstSTEELAUTOMATIONLib.IPoint3d)startIntersectionPointOnSec, (AstSTEELAUTOMATIONLib.ICS3d)tmpconcs);
+                    weld1 = ThisJoint.CreateWeld(role12, eWeldType.kFilletWeld, 6, (AstSTEELAUTOMATIONLib.IPoint3d)startIntersectionPointOnSec, (AstSTEELAUTOMATIONLib.ICS3d)tmpconcs);
                     objArr1 = ThisJoint.CreateObjectsArray();
                     objArr1.Add((IAstObject)m_Secondary_Member);
                     objArr1.Add((IAstObject)FEndPlate);
-                    weld1.Connect(objArr1, eAssembleLocation.cShopWeld);
+                    weld1.Connect(objArr1, eAssembleLocation.kInShop);
                     m_ResultObjects.Add((IAstObject)weld1);
 
                     Mainplan = new DSCGEOMCOMLib.planeClass();
@@ -1422,10 +1422,10 @@ namespace TrimmerConnection
                     testPoint7 = new DSCGEOMCOMLib.Point3dClass();
                     testVec3 = new DSCGEOMCOMLib.Vector3dClass();
                     testVec4 = new DSCGEOMCOMLib.Vector3dClass();
-                    testPoint6 = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.cSTART_END);
-                    testPoint7 = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.cEND_END);
+                    testPoint6 = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.kBeamStart);
+                    testPoint7 = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)Secondary_Member, eBeamEnd.kBeamEnd);
 
-                    if (tempEnd == eBeamEnd.cSTART_END)
+                    if (tempEnd == eBeamEnd.kBeamStart)
                     {
                         testVec3 = testPoint6.Subtract(testPoint7);
                     }
@@ -1450,19 +1450,19 @@ namespace TrimmerConnection
 
                     // These checks pick tmpstartpt2 for start end unmirrored and for end end
                     // mirrored, and tmpstartpt1 otherwise. The last matching check wins.
-                    if (tempEnd == eBeamEnd.cSTART_END)
+                    if (tempEnd == eBeamEnd.kBeamStart)
                     {
                         testPoint6.setFrom(tmpstartpt2);
                     }
-                    if (Secondary_Member.CrossSectionMirrored && tempEnd == eBeamEnd.cSTART_END)
+                    if (Secondary_Member.CrossSectionMirrored && tempEnd == eBeamEnd.kBeamStart)
                     {
                         testPoint6.setFrom(tmpstartpt1);
                     }
-                    if (tempEnd == eBeamEnd.cEND_END)
+                    if (tempEnd == eBeamEnd.kBeamEnd)
                     {
                         testPoint6.setFrom(tmpstartpt1);
                     }
-                    if (Secondary_Member.CrossSectionMirrored && tempEnd == eBeamEnd.cEND_END)
+                    if (Secondary_Member.CrossSectionMirrored && tempEnd == eBeamEnd.kBeamEnd)
                     {
                         testPoint6.setFrom(tmpstartpt2);
                     }
@@ -1492,7 +1492,7 @@ namespace TrimmerConnection
                         //横向作业面
                         ASBaseLibrary.Axis axis3 = new ASBaseLibrary.Axis(SecCs2.XAxis, milling);
                         DSCGEOMCOMLib.Point3d intersectPointOnMemeber = new DSCGEOMCOMLib.Point3dClass();
-                        axis3.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam)Main_Member, ref intersectPointOnMemeber, eBodyContext.cLeaner, true, true);
+                        axis3.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam)Main_Member, ref intersectPointOnMemeber, eBodyContext.kBodyNormal, true, true);
                         DSCGEOMCOMLib.plane plane2 = new DSCGEOMCOMLib.planeClass();
                         plane2.CreateFromPointAndNormal(intersectPointOnMemeber, SecCs2.XAxis);
                         milling.orthoProject(plane2);
@@ -1527,12 +1527,12 @@ namespace TrimmerConnection
                     ContourCS.Origin = testPoint6;
                     // The milling depth is the notch width along X. The notch depth across the
                     // member is fixed at 25.
-                    CreateContour(m_Secondary_Member, millingDepth, 25, ContourCS, (AstSTEELAUTOMATIONLib.BeamEnd)tempEnd);
+                    CreateContour(m_Secondary_Member, millingDepth, 25, ContourCS, (AstSTEELAUTOMATIONLib.eBeamEnd)tempEnd);
 
 
                     // The second notch takes the opposite point to the first for every end and
                     // mirroring case.
-                    if (Secondary_Member.CrossSectionMirrored || (tempEnd == eBeamEnd.cEND_END))
+                    if (Secondary_Member.CrossSectionMirrored || (tempEnd == eBeamEnd.kBeamEnd))
                     {
                         testPoint6.setFrom(tmpstartpt2);
 
@@ -1542,7 +1542,7 @@ namespace TrimmerConnection
                         testPoint6.setFrom(tmpstartpt1);
 
                     }
-                    if (tempEnd == eBeamEnd.cEND_END && Secondary_Member.CrossSectionMirrored)
+                    if (tempEnd == eBeamEnd.kBeamEnd && Secondary_Member.CrossSectionMirrored)
                     {
                         testPoint6.setFrom(tmpstartpt1);
                     }
@@ -1566,7 +1566,7 @@ namespace TrimmerConnection
                         //横向作业面
                         ASBaseLibrary.Axis axis3 = new ASBaseLibrary.Axis(SecCs2.XAxis, milling);
                         DSCGEOMCOMLib.Point3d intersectPointOnMemeber = new DSCGEOMCOMLib.Point3dClass();
-                        axis3.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam)Main_Member, ref intersectPointOnMemeber, eBodyContext.cLeaner, true, true);
+                        axis3.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam)Main_Member, ref intersectPointOnMemeber, eBodyContext.kBodyNormal, true, true);
                         DSCGEOMCOMLib.plane plane2 = new DSCGEOMCOMLib.planeClass();
                         plane2.CreateFromPointAndNormal(intersectPointOnMemeber, SecCs2.XAxis);
                         milling.orthoProject(plane2);
@@ -1597,7 +1597,7 @@ namespace TrimmerConnection
                     // The half turn about X turns the notch toward the opposite flange.
                     ContourCS.RotateCSAroundX(System.Math.PI);
 
-                    CreateContour(m_Secondary_Member, millingDepth, 25, ContourCS, (AstSTEELAUTOMATIONLib.BeamEnd)tempEnd);
+                    CreateContour(m_Secondary_Member, millingDepth, 25, ContourCS, (AstSTEELAUTOMATIONLib.eBeamEnd)tempEnd);
                 }
                 //设置连接点crosssetcs结束
                 else
@@ -1610,14 +1610,14 @@ namespace TrimmerConnection
                     {
                         CleatSideSign = -1;
                     }
-                    if (connectionEnd == eBeamEnd.cEND_END)
+                    if (connectionEnd == eBeamEnd.kBeamEnd)
                     {
                         CleatSideSign = CleatSideSign * -1;
                     }
 
                     if (StandardCleat)
                     {
-                        SMemRole = ConstructionHelpers.ConstructRole(CleatModelRole, eClassType.cBEAM203, false);
+                        SMemRole = ConstructionHelpers.ConstructRole(CleatModelRole, eClassType.kBeamStraightClass, false);
                         EnableBeamAttributes(ref SMemRole);
                         // Swapping the side moves the cleat across the web by the web thickness
                         // and reverses its start and end points.
@@ -1651,7 +1651,7 @@ namespace TrimmerConnection
 
                         // Non-standard cleats take their section from TrimmerCleatClass and
                         // TrimmerCleatSize and their attributes from the CleatAlt properties.
-                        SMemRole = ConstructionHelpers.ConstructRole(CleatAltModelRole, eClassType.cBEAM203, false);
+                        SMemRole = ConstructionHelpers.ConstructRole(CleatAltModelRole, eClassType.kBeamStraightClass, false);
                         EnableBeamAttributes(ref SMemRole);
 
                         if (SwapCleatSide && HotRolledExist)
@@ -1714,8 +1714,8 @@ namespace TrimmerConnection
 
                         // Width and height are compared exactly. Angles that differ by rounding
                         // count as unequal.
-                        double length = FrameMember.getProfType().getGeometricalData(eProfCommonData.cProfData_Width);
-                        double width = FrameMember.getProfType().getGeometricalData(eProfCommonData.cProfData_Height);
+                        double length = FrameMember.getProfType().getGeometricalData(eProfCommonData.kWidth);
+                        double width = FrameMember.getProfType().getGeometricalData(eProfCommonData.kProfHeight);
                         if (length == width)
                         {
                             IsEqualAngle = true;
@@ -1728,7 +1728,7 @@ namespace TrimmerConnection
                     tampTrimmerCleatCS.setFrom(mainConCS);
                     // The reference axis is set after creation for both standard and alternative
                     // cleats.
-                    FrameMember.SetBeamRefAxis(eProfRefAxis.cOriginalCs);
+                    FrameMember.SetBeamRefAxis(eProfRefAxis.kLowerLeft);
                     m_ResultObjects.Add((IAstObject)FrameMember);
                 }
 
@@ -1740,7 +1740,7 @@ namespace TrimmerConnection
                     DSCGEOMCOMLib.Vector3d shortenVec = new DSCGEOMCOMLib.Vector3dClass();
                     shortenVec.setFrom(tmpmembCS.XAxis);
                     shortenVec.Normalize();
-                    if (tempEnd == eBeamEnd.cSTART_END)
+                    if (tempEnd == eBeamEnd.kBeamStart)
                     {
                         shortenVec.Multiply(-1);
                     }
@@ -1757,7 +1757,7 @@ namespace TrimmerConnection
                     SecMemPoint.Add(SecMemEndVec);
                     ASBaseLibrary.Axis shortenAxis = new ASBaseLibrary.Axis(tmpMainCs.XAxis, SecMemPoint);
                     DSCGEOMCOMLib.Point3d mainCSInterPoint = new DSCGEOMCOMLib.Point3dClass();
-                    shortenAxis.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam)Main_Member, ref mainCSInterPoint, eBodyContext.cLeaner, true, true);
+                    shortenAxis.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam)Main_Member, ref mainCSInterPoint, eBodyContext.kBodyNormal, true, true);
                     // StartPoint moves along member X by the web gauge, toward the joint end.
                     shortenVec.Multiply(CleatMatch.CltGuageLineWeb);
                     StartPoint.Add(shortenVec);
@@ -1815,7 +1815,7 @@ namespace TrimmerConnection
                     {
                         tampPackCS.RotateCSAroundY(System.Math.PI);
                     }
-                    if (tempEnd != eBeamEnd.cSTART_END)
+                    if (tempEnd != eBeamEnd.kBeamStart)
                     {
                         tampPackCS.RotateCSAroundY(System.Math.PI);
                     }
@@ -1826,7 +1826,7 @@ namespace TrimmerConnection
                         tampPackCS.RotateCSAroundY(System.Math.PI);
                     }
                     Bolt MainMemBoltA;
-                    AstSTEELAUTOMATIONLib.Role MainMemBoltRole = ConstructionHelpers.ConstructRole(BoltModelRole, eClassType.cBOLT406, false);
+                    AstSTEELAUTOMATIONLib.Role MainMemBoltRole = ConstructionHelpers.ConstructRole(BoltModelRole, eClassType.kInfinitmidScrewBoltPattern, false);
                     EnableBoltAttributes(ref MainMemBoltRole);
                     DSCGEOMCOMLib.Vector3d tampVec = new DSCGEOMCOMLib.Vector3dClass();
                     // The bolt line sits past the flange gauge and web thickness, plus a pack
@@ -1895,7 +1895,7 @@ namespace TrimmerConnection
                     {
                         tampPackCS.RotateCSAroundY(System.Math.PI);
                     }
-                    if (tempEnd != eBeamEnd.cSTART_END)
+                    if (tempEnd != eBeamEnd.kBeamStart)
                     {
                         tampPackCS.RotateCSAroundY(System.Math.PI);
                     }
@@ -1924,7 +1924,7 @@ namespace TrimmerConnection
                     MainMemBoltA.Coating = BoltCoating;
                     // Main and secondary bolts are both marked as site fixed. Their standard hole
                     // tolerance is 2.
-                    MainMemBoltA.AssemblyLocation = eAssembleLocation.cFieldWeld;
+                    MainMemBoltA.AssemblyLocation = eAssembleLocation.kOnSite;
                     MainMemBoltA.BoltSet = BoltAssembly;
                     MainMemBoltA.SetHoleTolerance(2, true);
 
@@ -1948,7 +1948,7 @@ namespace TrimmerConnection
                     {
                         obj.Add((IAstObject)FrameMember);
                     }
-                    MainMemBoltA.Connect(obj, eAssembleLocation.cFieldWeld);
+                    MainMemBoltA.Connect(obj, eAssembleLocation.kOnSite);
                     m_ResultObjects.Add((IAstObject)MainMemBoltA);
 
                     // The pack hole tolerance is the pack hole diameter less the bolt diameter.
@@ -1983,7 +1983,7 @@ namespace TrimmerConnection
                         SecCs.RotateCSAroundY(System.Math.PI / 2);
                         SecCs.RotateCSAroundX(System.Math.PI / 2);
                         Bolt SecMemBoltA;
-                        AstSTEELAUTOMATIONLib.Role SecMemBoltRole = ConstructionHelpers.ConstructRole(BoltModelRole, eClassType.cBOLT406, false);
+                        AstSTEELAUTOMATIONLib.Role SecMemBoltRole = ConstructionHelpers.ConstructRole(BoltModelRole, eClassType.kInfinitmidScrewBoltPattern, false);
                         EnableBoltAttributes(ref SecMemBoltRole);
                         DSCGEOMCOMLib.Vector3d tampVec = new DSCGEOMCOMLib.Vector3dClass();
 
@@ -2026,7 +2026,7 @@ namespace TrimmerConnection
                         {
                             SecCs.RotateCSAroundY(System.Math.PI);
                         }
-                        if (tempEnd != eBeamEnd.cSTART_END)
+                        if (tempEnd != eBeamEnd.kBeamStart)
                         {
                             SecCs.RotateCSAroundY(System.Math.PI);
                         }
@@ -2036,7 +2036,7 @@ namespace TrimmerConnection
                         SecMemBoltA = ThisJoint.CreateBoltInfinitMid(SecMemBoltRole, BoltGrade, tampBoltType, 0, CleatMatch.GaugeLineWeb2 - CleatMatch.GaugeLineWeb1, 1, 2, CleatMatch.BoltFlangeDia, (AstSTEELAUTOMATIONLib.ICS3d)SecCs);
                         SecMemBoltA.BoltSet = BoltAssembly;
                         SecMemBoltA.Coating = BoltCoating;
-                        SecMemBoltA.AssemblyLocation = eAssembleLocation.cFieldWeld;
+                        SecMemBoltA.AssemblyLocation = eAssembleLocation.kOnSite;
                         SecMemBoltA.BoltSet = BoltAssembly;
                         SecMemBoltA.SetHoleTolerance(2, true);
 
@@ -2049,7 +2049,7 @@ namespace TrimmerConnection
                         if (ConCSKBoltSec && (CleatMatch.PlateName == "none") && !IsULTSec)
                         { obj.Add((IAstObject)NSPackPlate); }
                         obj.Add((IAstObject)FrameMember);
-                        SecMemBoltA.Connect(obj, eAssembleLocation.cFieldWeld);
+                        SecMemBoltA.Connect(obj, eAssembleLocation.kOnSite);
                         m_ResultObjects.Add((IAstObject)SecMemBoltA);
                         if (ConCSKBoltSec && (CleatMatch.PlateName != "none"))
                         {
@@ -2079,7 +2079,7 @@ namespace TrimmerConnection
                         {
                             tmpdis = tmpdis * -1;
                         }
-                        if (tempEnd != eBeamEnd.cSTART_END)
+                        if (tempEnd != eBeamEnd.kBeamStart)
                         {
                             tmpdis = tmpdis * -1;
                         }
@@ -2097,20 +2097,20 @@ namespace TrimmerConnection
                         weldPointsec = new DSCGEOMCOMLib.Point3dClass();
                         weldPointsec.setFrom(TrimmerCleatCS.Origin);
 
-                        AstSTEELAUTOMATIONLib.Role weldRole1 = ConstructionHelpers.ConstructRole("Weld", eClassType.cWELD801, true);
-                        weld2 = ThisJoint.CreateWeld(weldRole1, eWeldType.cSeamType, 6, (AstSTEELAUTOMATIONLib.IPoint3d)weldPointsec, (AstSTEELAUTOMATIONLib.ICS3d)TrimmerCleatCS);
-                        weld2.AssemblyLocation = eAssembleLocation.cShopWeld;
+                        AstSTEELAUTOMATIONLib.Role weldRole1 = ConstructionHelpers.ConstructRole("Weld", eClassType.kAstWeldLevel1, true);
+                        weld2 = ThisJoint.CreateWeld(weldRole1, eWeldType.kFilletWeld, 6, (AstSTEELAUTOMATIONLib.IPoint3d)weldPointsec, (AstSTEELAUTOMATIONLib.ICS3d)TrimmerCleatCS);
+                        weld2.AssemblyLocation = eAssembleLocation.kInShop;
 
                         // The weld settings are stored as numeric strings and cast to enums. Text
                         // that is not a number throws, and the outer catch then cancels the rule.
-                        weld2.ChangeSeamType(eWeldSeam.cUpperSeam, (eWeldType)Conversions.ToInteger(UW_WeldType), (eWeldSurface)Conversions.ToInteger(UW_SurfaceShape), (eWeldSeamExecType)Conversions.ToInteger(UW_WeldPreparation), UW_Thickness, LW_DistFromUpper);
-                        weld2.ChangeSeamType(eWeldSeam.cLowerSeam, (eWeldType)Conversions.ToInteger(LW_WeldType), (eWeldSurface)Conversions.ToInteger(LW_SurfaceShape), (eWeldSeamExecType)Conversions.ToInteger(LW_WeldPreparation), LW_Thickness, LW_DistFromUpper);
+                        weld2.ChangeSeamType(eWeldSeam.kUpperSeam, (eWeldType)Conversions.ToInteger(UW_WeldType), (eWeldSurface)Conversions.ToInteger(UW_SurfaceShape), (eWeldSeamExecType)Conversions.ToInteger(UW_WeldPreparation), UW_Thickness, LW_DistFromUpper);
+                        weld2.ChangeSeamType(eWeldSeam.kLowerSeam, (eWeldType)Conversions.ToInteger(LW_WeldType), (eWeldSurface)Conversions.ToInteger(LW_SurfaceShape), (eWeldSeamExecType)Conversions.ToInteger(LW_WeldPreparation), LW_Thickness, LW_DistFromUpper);
 
                         weld2.ChangeWeldInfos(WeldSingleLength, WeldContinuous, WeldText);
                         objArr2 = ThisJoint.CreateObjectsArray();
                         objArr2.Add((IAstObject)m_Secondary_Member);
                         objArr2.Add((IAstObject)FrameMember);
-                        weld2.Connect(objArr2, eAssembleLocation.cShopWeld);
+                        weld2.Connect(objArr2, eAssembleLocation.kInShop);
                         m_ResultObjects.Add((IAstObject)weld2);
                     }
                 }
@@ -2217,7 +2217,7 @@ namespace TrimmerConnection
                         // The top point is half the profile height along the main member's end CS
                         // Z axis. The secondary top, found the same way, must lie within 1 of that
                         // plane.
-                        diffVec.Multiply(MainMember.getProfType().getGeometricalData(eProfCommonData.cProfData_Height) / 2);
+                        diffVec.Multiply(MainMember.getProfType().getGeometricalData(eProfCommonData.kProfHeight) / 2);
                         MainMemEndpt.Add(diffVec);
 
                         DSCGEOMCOMLib.planeClass planeobj = new DSCGEOMCOMLib.planeClass();
@@ -2227,7 +2227,7 @@ namespace TrimmerConnection
                         startPointonSecondary = GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam)SecondaryMember, default(eBeamEnd));
                         diffVec.setFrom(MainCS.ZAxis);
                         diffVec.Normalize();
-                        diffVec.Multiply(SecondaryMember.getProfType().getGeometricalData(eProfCommonData.cProfData_Height) / 2);
+                        diffVec.Multiply(SecondaryMember.getProfType().getGeometricalData(eProfCommonData.kProfHeight) / 2);
                         startPointonSecondary.Add(diffVec);
 
                         if (!planeobj.PointIsOnPlaneTol(startPointonSecondary, 1))
@@ -2289,7 +2289,7 @@ namespace TrimmerConnection
         /// For example, with Width 90 and Depth 25 the corners are (0,0), (90,0), (90,25) and
         /// (0,25).
         /// </summary>
-        private void CreateContour(AstSTEELAUTOMATIONLib.StraightBeam SecMem, double Width, double Depth, DSCGEOMCOMLib.CS3d CS, AstSTEELAUTOMATIONLib.BeamEnd tempEnd)
+        private void CreateContour(AstSTEELAUTOMATIONLib.StraightBeam SecMem, double Width, double Depth, DSCGEOMCOMLib.CS3d CS, AstSTEELAUTOMATIONLib.eBeamEnd tempEnd)
         {
             AstSTEELAUTOMATIONLib.Role ppRole;
             AstSTEELAUTOMATIONLib.BeamMultiContourNotch tmpConNotch;
@@ -2320,7 +2320,7 @@ namespace TrimmerConnection
             pPoly = new DSCGEOMCOMLib.AugPolygon3dClass();
             pPoly.AppendVertices(pArr);
             // The cutting solid uses the "Not_Visible" role.
-            ppRole = ConstructionHelpers.ConstructRole("Not_Visible", eClassType.cSOLIDBASE212, false);
+            ppRole = ConstructionHelpers.ConstructRole("Not_Visible", eClassType.kBeamContourNotchClass, false);
 
             tmpConNotch = SecMem.addBeamMultiContourNotch(ppRole, tempEnd, (AstSTEELAUTOMATIONLib.IAugPolygon3d)pPoly);
 
@@ -2335,7 +2335,7 @@ namespace TrimmerConnection
         /// </summary>
         public static void EnableBeamAttributes(ref AstSTEELAUTOMATIONLib.Role BeamRole)
         {
-            if (BeamRole.ClassType == eClassType.cBEAM203)
+            if (BeamRole.ClassType == eClassType.kBeamStraightClass)
             {
                 BeamRole.set_Attribute(eAttributeCodes.cStatisticalDesignation, 1);
                 BeamRole.set_Attribute(eAttributeCodes.cProductionPlan, 1);

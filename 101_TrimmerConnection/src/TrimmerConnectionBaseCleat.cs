@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using ASBaseLibrary;
+using DalleLor;
 using AstSTEELAUTOMATIONLib;
 using DSCGEOMCOMLib;
 using DSCODBCCOMLib;
@@ -1395,104 +1396,104 @@ namespace TrimmerConnection
             base.SupplyProperties();
             JointPropertyList props = base.JointProperties;
             // MainMember is the only property matched exactly against the template.
-            props.Add("MainMember", "", ePersistency.Persistent, 1, null, false, true, eTemplateMatching.Exact);
-            props.Add("WCPExist", 0, ePersistency.Persistent, 1, null, false, false);
-            props.Add("equalAngle", 0, ePersistency.Persistent, 2, null, false, false);
-            props.Add("SecEndSetout", "", ePersistency.Persistent, 1, null, true, true);
-            props.Add("Clearance", 0, ePersistency.Persistent, 1, null, true, true);
-            props.Add("EndDist_Base", 0, ePersistency.Persistent, 1, null, true, true);
-            props.Add("UseCSKBoltSec", false, ePersistency.Persistent, 1, null, true, true);
-            props.Add("UseRCR", false, ePersistency.Persistent, 1, null, true, true);
-            props.Add("BoltInvert", false, ePersistency.Persistent, 1, null, false, false);
-            props.Add("VerticalBackMark", 0d, ePersistency.Persistent, 2, null, true, true);
-            props.Add("AutoFormDirection", "", ePersistency.Persistent, 1, null, true, true);
-            props.Add("BoltArrangement", "", ePersistency.Persistent, 1, null, true, true);
-            props.Add("TypePBoltDiameter", "", ePersistency.Persistent, 1, null, true, true);
-            props.Add("TypePBoltCentres", "", ePersistency.Persistent, 1, null, true, true);
-            props.Add("TypeWNumberOfBolts", "", ePersistency.Persistent, 1, null, true, true);
-            props.Add("FixingBoltType", "", ePersistency.Persistent, 1, null, true, true);
-            props.Add("FixingBoltGrade", "", ePersistency.Persistent, 1, null, true, true);
-            props.Add("FixingBoltLength", 0, ePersistency.Persistent, 1, null, true, true);
-            props.Add("FixingBoltDiameter", 0d, ePersistency.Persistent, 2, null, true, true);
-            props.Add("BoltFixingAssembly", "", ePersistency.Persistent, 1, null, true, true);
-            props.Add("FixingBoltCentres", 0d, ePersistency.Persistent, 2, null, true, true);
-            props.Add("EdgeDistance", 0d, ePersistency.Persistent, 2, null, true, true);
-            props.Add("BackMark", 0d, ePersistency.Persistent, 2, null, true, true);
-            props.Add("StandardCleat", false, ePersistency.Persistent, 2, null, true, true);
-            props.Add("TrimmerBaseCleatClass", "", ePersistency.Persistent, 3, null, true, true);
-            props.Add("TrimmerBaseCleatSize", "", ePersistency.Persistent, 3, null, true, true);
-            props.Add("SwapCleatSide", false, ePersistency.Persistent, 2, null, true, true);
-            props.Add("SwapCleatOrient", false, ePersistency.Persistent, 2, null, true, true);
+            props.Add("MainMember", "", ePersistency.kSaveWithJoint, 1, null, false, true, eTemplateMatching.kPrimaryMatch);
+            props.Add("WCPExist", 0, ePersistency.kSaveWithJoint, 1, null, false, false);
+            props.Add("equalAngle", 0, ePersistency.kSaveWithJoint, 2, null, false, false);
+            props.Add("SecEndSetout", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("Clearance", 0, ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("EndDist_Base", 0, ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("UseCSKBoltSec", false, ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("UseRCR", false, ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("BoltInvert", false, ePersistency.kSaveWithJoint, 1, null, false, false);
+            props.Add("VerticalBackMark", 0d, ePersistency.kSaveWithJoint, 2, null, true, true);
+            props.Add("AutoFormDirection", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("BoltArrangement", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("TypePBoltDiameter", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("TypePBoltCentres", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("TypeWNumberOfBolts", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("FixingBoltType", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("FixingBoltGrade", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("FixingBoltLength", 0, ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("FixingBoltDiameter", 0d, ePersistency.kSaveWithJoint, 2, null, true, true);
+            props.Add("BoltFixingAssembly", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("FixingBoltCentres", 0d, ePersistency.kSaveWithJoint, 2, null, true, true);
+            props.Add("EdgeDistance", 0d, ePersistency.kSaveWithJoint, 2, null, true, true);
+            props.Add("BackMark", 0d, ePersistency.kSaveWithJoint, 2, null, true, true);
+            props.Add("StandardCleat", false, ePersistency.kSaveWithJoint, 2, null, true, true);
+            props.Add("TrimmerBaseCleatClass", "", ePersistency.kSaveWithJoint, 3, null, true, true);
+            props.Add("TrimmerBaseCleatSize", "", ePersistency.kSaveWithJoint, 3, null, true, true);
+            props.Add("SwapCleatSide", false, ePersistency.kSaveWithJoint, 2, null, true, true);
+            props.Add("SwapCleatOrient", false, ePersistency.kSaveWithJoint, 2, null, true, true);
             // Part naming, material and weld settings are not persistent, so they are not saved
             // with the joint.
-            props.Add("CleatPrefix", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("PackPlatePrefix", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("Lot_Phase", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatMaterial", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatCoating", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatName", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatCommodity", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatModelRole", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatOthers", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("SpecialPartMaterial", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("SpecialPartCoating", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("SpecialPartName", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("SpecialPartCommodity", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("SpecialPartModelRole", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("SpecialPartOthers", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("FormedEndMaterial", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("FormedEndCoating", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("FormedEndName", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("FormedEndCommodity", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("FormedEndModelRole", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("FormedEndOthers", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("PackPlateMaterial", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("PackPlateCoating", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("PackPlateName", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("PackPlateCommodity", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("PackPlateModelRole", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("PackPlateOthers", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("BoltType", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("BoltGrade", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("BoltAssembly", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("BoltCoating", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("BoltModelRole", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatAltMaterial", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatAltCoating", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatAltName", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatAltCommodity", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatAltModelRole", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("CleatAltOthers", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("BoltFixingCoating", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("BoltFixingModelRole", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("HPlateThickness", 0d, ePersistency.Persistent, 1, null, true, true);
-            props.Add("HPlateWidth", 0d, ePersistency.Persistent, 1, null, true, true);
-            props.Add("HPlateEndDistance", 0d, ePersistency.Persistent, 1, null, true, true);
-            props.Add("HPlateHoleDia", 0d, ePersistency.Persistent, 1, null, true, true);
-            props.Add("NSPackPlateMaterial", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("NSPackPlateCoating", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("NSPackPlateName", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("NSPackPlateCommodity", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("NSPackPlateModelRole", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("NSPackPlateOthers", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("UW_WeldType", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("UW_SurfaceShape", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("UW_WeldPreparation", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("UW_Thickness", 0d, ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("LW_WeldType", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("LW_SurfaceShape", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("LW_WeldPreparation", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("LW_Thickness", 0d, ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("LW_DistFromUpper", 0d, ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("WeldLocation", "", ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("WeldSingleLength", 0d, ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("WeldContinuous", 0, ePersistency.NotPersistent, 1, null, true, false);
-            props.Add("WeldText", "", ePersistency.NotPersistent, 1, null, true, false);
+            props.Add("CleatPrefix", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("PackPlatePrefix", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("Lot_Phase", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatName", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("SpecialPartMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("SpecialPartCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("SpecialPartName", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("SpecialPartCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("SpecialPartModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("SpecialPartOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("FormedEndMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("FormedEndCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("FormedEndName", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("FormedEndCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("FormedEndModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("FormedEndOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("PackPlateMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("PackPlateCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("PackPlateName", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("PackPlateCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("PackPlateModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("PackPlateOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("BoltType", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("BoltGrade", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("BoltAssembly", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("BoltCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("BoltModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatAltMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatAltCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatAltName", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatAltCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatAltModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("CleatAltOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("BoltFixingCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("BoltFixingModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("HPlateThickness", 0d, ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("HPlateWidth", 0d, ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("HPlateEndDistance", 0d, ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("HPlateHoleDia", 0d, ePersistency.kSaveWithJoint, 1, null, true, true);
+            props.Add("NSPackPlateMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("NSPackPlateCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("NSPackPlateName", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("NSPackPlateCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("NSPackPlateModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("NSPackPlateOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("UW_WeldType", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("UW_SurfaceShape", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("UW_WeldPreparation", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("UW_Thickness", 0d, ePersistency.kDontSave, 1, null, true, false);
+            props.Add("LW_WeldType", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("LW_SurfaceShape", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("LW_WeldPreparation", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("LW_Thickness", 0d, ePersistency.kDontSave, 1, null, true, false);
+            props.Add("LW_DistFromUpper", 0d, ePersistency.kDontSave, 1, null, true, false);
+            props.Add("WeldLocation", "", ePersistency.kDontSave, 1, null, true, false);
+            props.Add("WeldSingleLength", 0d, ePersistency.kDontSave, 1, null, true, false);
+            props.Add("WeldContinuous", 0, ePersistency.kDontSave, 1, null, true, false);
+            props.Add("WeldText", "", ePersistency.kDontSave, 1, null, true, false);
             // The end and the tab and section flags are persistent but not shown for editing.
             // CreateObjects recalculates them.
-            props.Add("m_BeamEnd", 0, ePersistency.Persistent, 1, null, false, false);
-            props.Add("PackPlateTabExist", false, ePersistency.Persistent, 1, null, false, false);
-            props.Add("MetsecExist", false, ePersistency.Persistent, 1, null, false, false);
+            props.Add("m_BeamEnd", 0, ePersistency.kSaveWithJoint, 1, null, false, false);
+            props.Add("PackPlateTabExist", false, ePersistency.kSaveWithJoint, 1, null, false, false);
+            props.Add("MetsecExist", false, ePersistency.kSaveWithJoint, 1, null, false, false);
         }
 
         [DispId(95)]
@@ -1512,7 +1513,7 @@ namespace TrimmerConnection
                 // false.
                 do
                 {
-                    eClassType classID = eClassType.ClassBeam;
+                    eClassType classID = eClassType.kBeamClass;
 
                     AstSTEELAUTOMATIONLib.IAstObject RefObj = m_Main_Member;
                     GeneralHelpers.SelectSingleBeamWihtEnd(ref pAstUI, ref classID, ref RefObj, ref tempEnd, 91034, true);
@@ -1702,7 +1703,7 @@ namespace TrimmerConnection
 
                 AstSTEELAUTOMATIONLib.IPoint3d RefPoint = (AstSTEELAUTOMATIONLib.IPoint3d)PM;
                 AstSTEELAUTOMATIONLib.IVector3d RefVector = (AstSTEELAUTOMATIONLib.IVector3d)Normal;
-                m_Main_Member.getRefAxisWCS(eProfRefAxis.ltBaselineIS, ref RefPoint, ref RefVector);
+                m_Main_Member.getRefAxisWCS(eProfRefAxis.kLowerLeft, out RefPoint, out RefVector);
                 Normal = (Vector3d)RefVector;
                 PM = (Point3d)RefPoint;
                     
@@ -1724,7 +1725,7 @@ namespace TrimmerConnection
                 BoltPos.setFrom(PM_1);
                 Vector3d Xvec = new Vector3dClass();
 
-                double SecProfDepth = m_Main_Member.getProfType().getGeometricalData(eProfCommonData.ltProfDepth_H);
+                double SecProfDepth = m_Main_Member.getProfType().getGeometricalData(eProfCommonData.kProfHeight);
 
                 // P1 and P2 start one section depth below the end origin along -Z. They are then
                 // pushed back up by different amounts, so the two points bracket the bolt line.
@@ -2177,7 +2178,7 @@ namespace TrimmerConnection
 
                                 temp_HpLtCs_2.Origin = temp_Erection_Position;
 
-                                Role temp_role_2 = ConstructionHelpers.ConstructRole("Plate", eClassType.ClassPlate);
+                                Role temp_role_2 = ConstructionHelpers.ConstructRole("Plate", eClassType.kPlateClass);
 
                                 // These attributes are set on the role before the plate is
                                 // created, so they apply from creation.
@@ -2202,7 +2203,7 @@ namespace TrimmerConnection
                             }
                             else
                             {
-                                Role TempRol = ConstructionHelpers.ConstructRole(PackPlateModelRole, eClassType.ClassSteelBeam);
+                                Role TempRol = ConstructionHelpers.ConstructRole(PackPlateModelRole, eClassType.kBeamStraightClass);
                                 TrimmerConnection.EnableBeamAttributes(ref TempRol);
                                 // The packer beam runs from PPE to PPS. Reversing these points
                                 // would turn the packer section around.
@@ -2264,7 +2265,7 @@ namespace TrimmerConnection
                     tempStart.setFrom(TempPM);
                     tempEnd.setFrom(TempPECS);
 
-                    Role TempRol = ConstructionHelpers.ConstructRole(FormedEndModelRole, eClassType.ClassSteelBeam);
+                    Role TempRol = ConstructionHelpers.ConstructRole(FormedEndModelRole, eClassType.kBeamStraightClass);
                     TrimmerConnection.EnableBeamAttributes(ref TempRol);
                     // The formed end runs from tempEnd to tempStart, the reverse of the argument
                     // names.
@@ -2280,7 +2281,7 @@ namespace TrimmerConnection
                     bmMem.Note = FormedEndOthers;
                     // BeamOffsetX is a fixed value here, not a joint setting.
                     bmMem.BeamOffsetX = 2d;
-                    bmMem.SetBeamRefAxis(eProfRefAxis.ltBaselineES);
+                    bmMem.SetBeamRefAxis(eProfRefAxis.kLowerLeft);
 
                     m_ResultObjects.Add(bmMem);
                     Point3d TempP1 = new Point3dClass();
@@ -2316,15 +2317,15 @@ namespace TrimmerConnection
 
                     TempP1.Add(tempV1);
 
-                    Role TempRol1 = ConstructionHelpers.ConstructRole("weld", eClassType.ClassWeldPoint);
+                    Role TempRol1 = ConstructionHelpers.ConstructRole("weld", eClassType.kWeldPattern);
 
                     // The weld size of 6 is fixed and does not come from the UW_ or LW_ settings.
-                    Weld TempWld = base.ThisJoint.CreateWeld(TempRol1, eWeldType.ltSinglebeadfilletweldsym, 6d, (AstSTEELAUTOMATIONLib.IPoint3d)TempP1, (AstSTEELAUTOMATIONLib.ICS3d)er);
+                    Weld TempWld = base.ThisJoint.CreateWeld(TempRol1, eWeldType.kFilletWeld, 6d, (AstSTEELAUTOMATIONLib.IPoint3d)TempP1, (AstSTEELAUTOMATIONLib.ICS3d)er);
 
                     AstObjectsArr tempAr = base.ThisJoint.CreateObjectsArray();
                     tempAr.Add(m_Main_Member);
                     tempAr.Add(bmMem);
-                    TempWld.Connect(tempAr, eAssembleLocation.ltAssembleOnSite);
+                    TempWld.Connect(tempAr, eAssembleLocation.kInShop);
 
                     m_ResultObjects.Add(TempWld);
 
@@ -2335,8 +2336,8 @@ namespace TrimmerConnection
                     Vector3d vcTempZ = new Vector3dClass();
 
                     new Vector3dClass();
-                    ptWeld_p1 = GeometryHelpers.CrossSectionCentre((Beam)m_Main_Member, AstSTEELAUTOMATIONLib.eBeamEnd.ltBeamEnd_Start);
-                    ptWeld_p2 = GeometryHelpers.CrossSectionCentre((Beam)m_Main_Member, AstSTEELAUTOMATIONLib.eBeamEnd.ltBeamEnd_Finish);
+                    ptWeld_p1 = GeometryHelpers.CrossSectionCentre((Beam)m_Main_Member, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamStart);
+                    ptWeld_p2 = GeometryHelpers.CrossSectionCentre((Beam)m_Main_Member, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamEnd);
 
                     // The weld frame's X points out of the beam at the chosen end: start minus
                     // finish at end 1, finish minus start otherwise.
@@ -2393,7 +2394,7 @@ namespace TrimmerConnection
 
                     // The first notch is 6 by 25. The second uses the opposite point and the frame
                     // turned a half-turn about X, so the two notches mirror each other.
-                    CreateContour(m_Main_Member, t1, 25d, temp_csWeld, (AstSTEELAUTOMATIONLib.BeamEnd)m_BeamEnd);
+                    CreateContour(m_Main_Member, t1, 25d, temp_csWeld, (AstSTEELAUTOMATIONLib.eBeamEnd)m_BeamEnd);
 
                     // This rule mirrors the one above. Mirrored or end 2 selects tempEnd, except
                     // end 2 mirrored, which returns to tempStart.
@@ -2419,7 +2420,7 @@ namespace TrimmerConnection
 
                     temp_csWeld.RotateCSAroundX(Math.PI);
 
-                    CreateContour(m_Main_Member, 6d, 25d, temp_csWeld, (AstSTEELAUTOMATIONLib.BeamEnd)m_BeamEnd); 
+                    CreateContour(m_Main_Member, 6d, 25d, temp_csWeld, (AstSTEELAUTOMATIONLib.eBeamEnd)m_BeamEnd); 
                 }
                 else
                 {
@@ -2442,7 +2443,7 @@ namespace TrimmerConnection
 
                     if (StandardCleat == true)
                     {
-                        TempRol_1 = ConstructionHelpers.ConstructRole(CleatModelRole, eClassType.ClassSteelBeam);
+                        TempRol_1 = ConstructionHelpers.ConstructRole(CleatModelRole, eClassType.kBeamStraightClass);
                         bmClt = base.ThisJoint.CreateStraightBeam(CleatMatch.ClassName, CleatMatch.SectionName, TempRol_1, (AstSTEELAUTOMATIONLib.IPoint3d)TMP_p1, (AstSTEELAUTOMATIONLib.IPoint3d)TMP_p2, (AstSTEELAUTOMATIONLib.ICS3d)PCSATEnd);
                         bmClt.Material = CleatMaterial;
                         bmClt.Coating = CleatCoating;
@@ -2456,7 +2457,7 @@ namespace TrimmerConnection
                     }
                     else
                     {
-                        TempRol_1 = ConstructionHelpers.ConstructRole(CleatAltModelRole, eClassType.ClassSteelBeam);
+                        TempRol_1 = ConstructionHelpers.ConstructRole(CleatAltModelRole, eClassType.kBeamStraightClass);
 
                         CS3d tempG = new CS3dClass();
                         tempG.setFrom(PCSATEnd);
@@ -2511,8 +2512,8 @@ namespace TrimmerConnection
                         // the CleatMatch section.
                         bmClt = base.ThisJoint.CreateStraightBeam(TrimmerBaseCleatClass, TrimmerBaseCleatSize, TempRol_1, (AstSTEELAUTOMATIONLib.IPoint3d)TMP_p1, (AstSTEELAUTOMATIONLib.IPoint3d)TMP_p2, (AstSTEELAUTOMATIONLib.ICS3d)tempG);
 
-                        double ch = bmClt.getProfType().getGeometricalData(eProfCommonData.ltProfDepth_H);
-                        double cb = bmClt.getProfType().getGeometricalData(eProfCommonData.ltProfWidth_B);
+                        double ch = bmClt.getProfType().getGeometricalData(eProfCommonData.kProfHeight);
+                        double cb = bmClt.getProfType().getGeometricalData(eProfCommonData.kWidth);
 
                         // equalAngle is true only when depth and width are exactly equal as
                         // doubles. It is stored with the joint for the pages.
@@ -2537,7 +2538,7 @@ namespace TrimmerConnection
 
                     // The cleat reference axis is set after the profile-dependent values are read,
                     // so those reads are unaffected.
-                    bmClt.SetBeamRefAxis(eProfRefAxis.ltBaselineES);
+                    bmClt.SetBeamRefAxis(eProfRefAxis.kLowerLeft);
                     m_ResultObjects.Add(bmClt);
                 }
                 // The cut-back applies only to non-WCP sections. A WCP section is notched by
@@ -2658,7 +2659,7 @@ namespace TrimmerConnection
                         Point3d temp_Bolt_Origin = GeometryHelpers.RelativePoint(P1, P2, 0.5);
                         SysCs.Origin = temp_Bolt_Origin;
 
-                        Role Bol_role = ConstructionHelpers.ConstructRole(BoltModelRole + "#1", eClassType.ClassBoltInfinit);
+                        Role Bol_role = ConstructionHelpers.ConstructRole(BoltModelRole + "#1", eClassType.kInfinitmidScrewBoltPattern);
 
                         TrimmerConnection.EnableBoltAttributes(ref Bol_role);
                         Vector3d Bolt_Pos = new Vector3dClass();
@@ -2715,7 +2716,7 @@ namespace TrimmerConnection
                         bolt = base.ThisJoint.CreateBoltInfinitMid(Bol_role, BoltGrade, TmpBoltType, 0d, CleatMatch.GaugeLineWeb2 - CleatMatch.GaugeLineWeb1, 1d, 2d, CleatMatch.BoltFlangeDia, (AstSTEELAUTOMATIONLib.ICS3d)SysCs);
                         bolt.BoltSet = BoltAssembly;
                         bolt.Coating = BoltCoating;
-                        bolt.AssemblyLocation = eAssembleLocation.ltAssembleOnShop;
+                        bolt.AssemblyLocation = eAssembleLocation.kOnSite;
                         bolt.BoltSet = BoltAssembly;
                         bolt.SetHoleTolerance(2d, true);
 
@@ -2734,7 +2735,7 @@ namespace TrimmerConnection
                         // The cleat is always added last to the bolt's object list.
                         TempAr.Add(bmClt);
 
-                        bolt.Connect(TempAr, eAssembleLocation.ltAssembleOnShop);
+                        bolt.Connect(TempAr, eAssembleLocation.kOnSite);
 
                         m_ResultObjects.Add(bolt);
 
@@ -2810,21 +2811,21 @@ namespace TrimmerConnection
 
                         Point3d Weld_P = new Point3dClass();
                         Weld_P.setFrom(temp_Weld_Origin);
-                        Role tLmrole = ConstructionHelpers.ConstructRole("Weld", eClassType.ClassContinuousWeld, true);
+                        Role tLmrole = ConstructionHelpers.ConstructRole("Weld", eClassType.kAstWeldLevel1, true);
 
-                        Weld tLmWeld = base.ThisJoint.CreateWeld(tLmrole, eWeldType.ltSinglebeadfilletweldsym, 6d, (AstSTEELAUTOMATIONLib.IPoint3d)Weld_P, (AstSTEELAUTOMATIONLib.ICS3d)ces);
-                        tLmWeld.AssemblyLocation = eAssembleLocation.ltAssembleOnSite;
+                        Weld tLmWeld = base.ThisJoint.CreateWeld(tLmrole, eWeldType.kFilletWeld, 6d, (AstSTEELAUTOMATIONLib.IPoint3d)Weld_P, (AstSTEELAUTOMATIONLib.ICS3d)ces);
+                        tLmWeld.AssemblyLocation = eAssembleLocation.kInShop;
                         // The weld seam settings are stored as strings and converted with
                         // Conversions.ToInteger. A non-numeric value throws, and the catch turns
                         // that into a cancelled rule.
-                        tLmWeld.ChangeSeamType(eWeldSeam.ltWeldSeam1, (eWeldType)Conversions.ToInteger(UW_WeldType), (eWeldSurface)Conversions.ToInteger(UW_SurfaceShape), (eWeldSeamExecType)Conversions.ToInteger(UW_WeldPreparation), UW_Thickness, LW_DistFromUpper);
-                        tLmWeld.ChangeSeamType(eWeldSeam.ltWeldSeam2, (eWeldType)Conversions.ToInteger(LW_WeldType), (eWeldSurface)Conversions.ToInteger(LW_SurfaceShape), (eWeldSeamExecType)Conversions.ToInteger(LW_WeldPreparation), LW_Thickness, LW_DistFromUpper);
+                        tLmWeld.ChangeSeamType(eWeldSeam.kUpperSeam, (eWeldType)Conversions.ToInteger(UW_WeldType), (eWeldSurface)Conversions.ToInteger(UW_SurfaceShape), (eWeldSeamExecType)Conversions.ToInteger(UW_WeldPreparation), UW_Thickness, LW_DistFromUpper);
+                        tLmWeld.ChangeSeamType(eWeldSeam.kLowerSeam, (eWeldType)Conversions.ToInteger(LW_WeldType), (eWeldSurface)Conversions.ToInteger(LW_SurfaceShape), (eWeldSeamExecType)Conversions.ToInteger(LW_WeldPreparation), LW_Thickness, LW_DistFromUpper);
                         tLmWeld.ChangeWeldInfos(WeldSingleLength, WeldContinuous, WeldText);
 
                         AstObjectsArr TempAr = base.ThisJoint.CreateObjectsArray();
                         TempAr.Add(m_Main_Member);
                         TempAr.Add(bmClt);
-                        tLmWeld.Connect(TempAr, eAssembleLocation.ltAssembleOnSite);
+                        tLmWeld.Connect(TempAr, eAssembleLocation.kInShop);
                         m_ResultObjects.Add(tLmWeld);
                     }
                 }
@@ -2833,7 +2834,7 @@ namespace TrimmerConnection
                 if (CleatMatch.BoltExistOnMain == true)
                 {
                     Bolt bolt;
-                    Role Bol_role = ConstructionHelpers.ConstructRole(BoltModelRole + "#2", eClassType.ClassBoltInfinit);
+                    Role Bol_role = ConstructionHelpers.ConstructRole(BoltModelRole + "#2", eClassType.kInfinitmidScrewBoltPattern);
 
                     TrimmerConnection.EnableBoltAttributes(ref Bol_role);
 
@@ -2941,7 +2942,7 @@ namespace TrimmerConnection
                     bolt = base.ThisJoint.CreateBoltInfinitMid(Bol_role, FixingBoltGrade, FixingBoltType, 0d, Tempgauge, 1d, 2d, TempDia, (AstSTEELAUTOMATIONLib.ICS3d)ces);
                     bolt.BoltSet = BoltAssembly;
                     bolt.Coating = BoltCoating;
-                    bolt.AssemblyLocation = eAssembleLocation.ltAssembleOnShop;
+                    bolt.AssemblyLocation = eAssembleLocation.kOnSite;
                     bolt.BoltSet = BoltAssembly;
                     bolt.SetHoleTolerance(2d, true);
 
@@ -2951,15 +2952,15 @@ namespace TrimmerConnection
                         TempAr.Add(bmMem);
                         // The binding length is set to the part thickness before Connect. The
                         // connection may then change it, so the addition is worked out afterward.
-                        bolt.BindingLength = bmMem.getProfType().getGeometricalData(eProfCommonData.ltProfThickness);
+                        bolt.BindingLength = bmMem.getProfType().getGeometricalData(eProfCommonData.kWeb);
                     }
                     else
                     {
                         TempAr.Add(bmClt);
-                        bolt.BindingLength = bmClt.getProfType().getGeometricalData(eProfCommonData.ltProfThickness);
+                        bolt.BindingLength = bmClt.getProfType().getGeometricalData(eProfCommonData.kWeb);
                     }
                     
-                    bolt.Connect(TempAr, eAssembleLocation.ltAssembleOnShop);
+                    bolt.Connect(TempAr, eAssembleLocation.kOnSite);
                     // BindingLengthAddition is the extra length needed to reach FixingBoltLength.
                     // With length 40 and binding 8, it is 32.
                     bolt.BindingLengthAddition = FixingBoltLength - bolt.BindingLength;
@@ -3041,7 +3042,7 @@ namespace TrimmerConnection
         /// This cuts a Width by Depth rectangle in the CS's XY plane, with one corner at the CS
         /// origin, as a multi-contour notch at the given end.
         /// </summary>
-        private void CreateContour(StraightBeam SecMem, double Width, double Depth, CS3d CS, BeamEnd tempEnd)
+        private void CreateContour(StraightBeam SecMem, double Width, double Depth, CS3d CS, eBeamEnd tempEnd)
         {
             Role TempRol;
             BeamMultiContourNotch TempCont;
@@ -3070,7 +3071,7 @@ namespace TrimmerConnection
 
             AugPolygon3d TempCountor = new AugPolygon3dClass();
             TempCountor.AppendVertices(TempPntArr);
-            TempRol = ASBaseLibrary.ConstructionHelpers.ConstructRole("Not_Visible", eClassType.ClassBeamMultiContourNotch);
+            TempRol = ASBaseLibrary.ConstructionHelpers.ConstructRole("Not_Visible", eClassType.kBeamMultiContourNotch);
             TempCont = (BeamMultiContourNotch)SecMem.addBeamMultiContourNotch(TempRol, tempEnd, (AstSTEELAUTOMATIONLib.IAugPolygon3d)TempCountor);
 
             m_ResultObjects.Add(TempCont);

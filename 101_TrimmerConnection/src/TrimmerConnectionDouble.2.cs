@@ -3,6 +3,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using System;
 using AstSTEELAUTOMATIONLib;
 using ASBaseLibrary;
+using DalleLor;
 using System.Windows.Forms;
 
 namespace TrimmerConnection
@@ -18,126 +19,126 @@ namespace TrimmerConnection
 
             // The three member slots are stored with the joint and take part in template matching.
             // Every other property here passes no matching argument.
-            jointProperties.Add("MainMember", "", ePersistency.Persistent, (uint)1, null, false, true, eTemplateMatching.Match);
-            jointProperties.Add("SecondaryMember1", "", ePersistency.Persistent, (uint)1, null, false, true, eTemplateMatching.Match);
-            jointProperties.Add("SecondaryMember2", "", ePersistency.Persistent, (uint)1, null, false, true, eTemplateMatching.Match);
+            jointProperties.Add("MainMember", "", ePersistency.kSaveWithJoint, (int)1, null, false, true, eTemplateMatching.kPrimaryMatch);
+            jointProperties.Add("SecondaryMember1", "", ePersistency.kSaveWithJoint, (int)1, null, false, true, eTemplateMatching.kSecondaryMatch);
+            jointProperties.Add("SecondaryMember2", "", ePersistency.kSaveWithJoint, (int)1, null, false, true, eTemplateMatching.kTertiaryMatch);
 
 
             // Flags derived from the selected members during Query, not from user settings.
-            jointProperties.Add("HotRolledExist", 0, ePersistency.Persistent, (uint)1, null, false, false);
-            jointProperties.Add("WCPExist1", 0, ePersistency.Persistent, (uint)1, null, false, false);
-            jointProperties.Add("WCPExist2", 0, ePersistency.Persistent, (uint)1, null, false, false);
+            jointProperties.Add("HotRolledExist", 0, ePersistency.kSaveWithJoint, (int)1, null, false, false);
+            jointProperties.Add("WCPExist1", 0, ePersistency.kSaveWithJoint, (int)1, null, false, false);
+            jointProperties.Add("WCPExist2", 0, ePersistency.kSaveWithJoint, (int)1, null, false, false);
 
             // Settings for the first secondary. The same names with a trailing 2 hold the second
             // secondary's values.
-            jointProperties.Add("SecEndSetout", "", ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("Clearance", 0, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("EndDist", 0, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("UseCSKBoltSec", false, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("UseRCR", false, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("BoltInvertMain1", false, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("BoltInvertSec1", false, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("SecEndSetout2", "", ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("Clearance2", 0, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("EndDist2", 0, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("UseCSKBoltSec2", false, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("BoltInvertMain2", false, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("BoltInvertSec2", false, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("HPlateThickness", 0d, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("HPlateWidth", 0d, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("HPlateEndDistance", 0d, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("HPlateHoleDia", 0d, ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("AutoFormDirection", "", ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("BoltArrangement", "", ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("TypePBoltDiameter", "", ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("TypePBoltCentres", "", ePersistency.Persistent, (uint)1, null, true, true);
-            jointProperties.Add("TypeWNumberOfBolts", "", ePersistency.Persistent, (uint)1, null, true, true);
+            jointProperties.Add("SecEndSetout", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("Clearance", 0, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("EndDist", 0, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("UseCSKBoltSec", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("UseRCR", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("BoltInvertMain1", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("BoltInvertSec1", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("SecEndSetout2", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("Clearance2", 0, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("EndDist2", 0, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("UseCSKBoltSec2", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("BoltInvertMain2", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("BoltInvertSec2", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("HPlateThickness", 0d, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("HPlateWidth", 0d, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("HPlateEndDistance", 0d, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("HPlateHoleDia", 0d, ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("AutoFormDirection", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("BoltArrangement", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("TypePBoltDiameter", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("TypePBoltCentres", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("TypeWNumberOfBolts", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
 
-            jointProperties.Add("StandardCleat", false, ePersistency.Persistent, (uint)2, null, true, true);
-            jointProperties.Add("TrimmerCleatClass", "", ePersistency.Persistent, (uint)4, null, true, true);
-            jointProperties.Add("TrimmerCleatSize", "", ePersistency.Persistent, (uint)4, null, true, true);
-            jointProperties.Add("SwapCleatSide", false, ePersistency.Persistent, (uint)2, null, true, true);
-            jointProperties.Add("SwapCleatOrient", false, ePersistency.Persistent, (uint)2, null, true, true);
-            jointProperties.Add("FixingBoltCentres", 0d, ePersistency.Persistent, (uint)2, null, true, true);
-            jointProperties.Add("BackMarkMain", 0d, ePersistency.Persistent, (uint)3, null, true, true);
-            jointProperties.Add("BackMarkSecondary", 0d, ePersistency.Persistent, (uint)3, null, true, true);
-            jointProperties.Add("EdgeDistanceTop", 0d, ePersistency.Persistent, (uint)3, null, true, true);
-            jointProperties.Add("EdgeDistanceBottom", 0d, ePersistency.Persistent, (uint)3, null, true, true);
-            jointProperties.Add("OffsetCleat", 0d, ePersistency.Persistent, (uint)3, null, true, true);
-            jointProperties.Add("IsEqualAngle", false, ePersistency.Persistent, (uint)2, null, false, false);
+            jointProperties.Add("StandardCleat", false, ePersistency.kSaveWithJoint, (int)2, null, true, true);
+            jointProperties.Add("TrimmerCleatClass", "", ePersistency.kSaveWithJoint, (int)4, null, true, true);
+            jointProperties.Add("TrimmerCleatSize", "", ePersistency.kSaveWithJoint, (int)4, null, true, true);
+            jointProperties.Add("SwapCleatSide", false, ePersistency.kSaveWithJoint, (int)2, null, true, true);
+            jointProperties.Add("SwapCleatOrient", false, ePersistency.kSaveWithJoint, (int)2, null, true, true);
+            jointProperties.Add("FixingBoltCentres", 0d, ePersistency.kSaveWithJoint, (int)2, null, true, true);
+            jointProperties.Add("BackMarkMain", 0d, ePersistency.kSaveWithJoint, (int)3, null, true, true);
+            jointProperties.Add("BackMarkSecondary", 0d, ePersistency.kSaveWithJoint, (int)3, null, true, true);
+            jointProperties.Add("EdgeDistanceTop", 0d, ePersistency.kSaveWithJoint, (int)3, null, true, true);
+            jointProperties.Add("EdgeDistanceBottom", 0d, ePersistency.kSaveWithJoint, (int)3, null, true, true);
+            jointProperties.Add("OffsetCleat", 0d, ePersistency.kSaveWithJoint, (int)3, null, true, true);
+            jointProperties.Add("IsEqualAngle", false, ePersistency.kSaveWithJoint, (int)2, null, false, false);
 
             // Second-secondary cleat values, refreshed from the first secondary's at the start of
             // every Query.
-            jointProperties.Add("TrimmerCleatClass2", "", ePersistency.Persistent, (uint)5, null, false, true);
-            jointProperties.Add("TrimmerCleatSize2", "", ePersistency.Persistent, (uint)5, null, false, true);
-            jointProperties.Add("SwapCleatOrient2", false, ePersistency.Persistent, (uint)5, null, false, true);
-            jointProperties.Add("BackMarkSecondary2", 0d, ePersistency.Persistent, (uint)5, null, false, true);
-            jointProperties.Add("IsEqualAngle2", false, ePersistency.Persistent, (uint)5, null, false, false);
+            jointProperties.Add("TrimmerCleatClass2", "", ePersistency.kSaveWithJoint, (int)5, null, false, true);
+            jointProperties.Add("TrimmerCleatSize2", "", ePersistency.kSaveWithJoint, (int)5, null, false, true);
+            jointProperties.Add("SwapCleatOrient2", false, ePersistency.kSaveWithJoint, (int)5, null, false, true);
+            jointProperties.Add("BackMarkSecondary2", 0d, ePersistency.kSaveWithJoint, (int)5, null, false, true);
+            jointProperties.Add("IsEqualAngle2", false, ePersistency.kSaveWithJoint, (int)5, null, false, false);
 
             // Transient entries are not stored with the joint. They carry material, coating,
             // naming, bolt and weld settings only while the rule runs.
-            jointProperties.Add("CleatAltMaterial", "", ePersistency.Transient, (uint)2, null, true, false);
-            jointProperties.Add("CleatAltCoating", "", ePersistency.Transient, (uint)2, null, true, false);
-            jointProperties.Add("CleatAltName", "", ePersistency.Transient, (uint)2, null, true, false);
-            jointProperties.Add("CleatAltCommodity", "", ePersistency.Transient, (uint)2, null, true, false);
-            jointProperties.Add("CleatAltModelRole", "", ePersistency.Transient, (uint)2, null, true, false);
-            jointProperties.Add("CleatAltOthers", "", ePersistency.Transient, (uint)2, null, true, false);
+            jointProperties.Add("CleatAltMaterial", "", ePersistency.kDontSave, (int)2, null, true, false);
+            jointProperties.Add("CleatAltCoating", "", ePersistency.kDontSave, (int)2, null, true, false);
+            jointProperties.Add("CleatAltName", "", ePersistency.kDontSave, (int)2, null, true, false);
+            jointProperties.Add("CleatAltCommodity", "", ePersistency.kDontSave, (int)2, null, true, false);
+            jointProperties.Add("CleatAltModelRole", "", ePersistency.kDontSave, (int)2, null, true, false);
+            jointProperties.Add("CleatAltOthers", "", ePersistency.kDontSave, (int)2, null, true, false);
 
-            jointProperties.Add("CleatPrefix", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("PackPlatePrefix", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("Lot_Phase", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("CleatMaterial", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("CleatCoating", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("CleatName", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("CleatCommodity", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("CleatModelRole", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("CleatOthers", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("SpecialPartMaterial", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("SpecialPartCoating", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("SpecialPartName", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("SpecialPartCommodity", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("SpecialPartModelRole", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("SpecialPartOthers", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("FormedEndMaterial", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("FormedEndCoating", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("FormedEndName", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("FormedEndCommodity", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("FormedEndModelRole", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("FormedEndOthers", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("PackPlateMaterial", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("PackPlateCoating", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("PackPlateName", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("PackPlateCommodity", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("PackPlateModelRole", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("PackPlateOthers", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("BoltType", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("BoltGrade", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("BoltAssembly", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("BoltCoating", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("BoltModelRole", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("NSPackPlateMaterial", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("NSPackPlateCoating", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("NSPackPlateName", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("NSPackPlateCommodity", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("NSPackPlateModelRole", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("NSPackPlateOthers", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("UW_WeldType", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("UW_SurfaceShape", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("UW_WeldPreparation", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("UW_Thickness", 0d, ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("LW_WeldType", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("LW_SurfaceShape", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("LW_WeldPreparation", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("LW_Thickness", 0d, ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("LW_DistFromUpper", 0d, ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("WeldLocation", "", ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("WeldSingleLength", 0d, ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("WeldContinuous", 0, ePersistency.Transient, (uint)1, null, true, false);
-            jointProperties.Add("WeldText", "", ePersistency.Transient, (uint)1, null, true, false);
+            jointProperties.Add("CleatPrefix", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("PackPlatePrefix", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("Lot_Phase", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("CleatMaterial", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("CleatCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("CleatName", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("CleatCommodity", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("CleatModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("CleatOthers", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("SpecialPartMaterial", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("SpecialPartCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("SpecialPartName", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("SpecialPartCommodity", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("SpecialPartModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("SpecialPartOthers", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("FormedEndMaterial", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("FormedEndCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("FormedEndName", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("FormedEndCommodity", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("FormedEndModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("FormedEndOthers", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("PackPlateMaterial", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("PackPlateCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("PackPlateName", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("PackPlateCommodity", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("PackPlateModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("PackPlateOthers", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("BoltType", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("BoltGrade", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("BoltAssembly", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("BoltCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("BoltModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("NSPackPlateMaterial", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("NSPackPlateCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("NSPackPlateName", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("NSPackPlateCommodity", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("NSPackPlateModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("NSPackPlateOthers", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("UW_WeldType", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("UW_SurfaceShape", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("UW_WeldPreparation", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("UW_Thickness", 0d, ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("LW_WeldType", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("LW_SurfaceShape", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("LW_WeldPreparation", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("LW_Thickness", 0d, ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("LW_DistFromUpper", 0d, ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("WeldLocation", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("WeldSingleLength", 0d, ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("WeldContinuous", 0, ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("WeldText", "", ePersistency.kDontSave, (int)1, null, true, false);
             // Flags kept with the joint, like the other stored flags above, but without the
             // editable or matching options.
-            jointProperties.Add("MetsecExist", false, ePersistency.Persistent, (uint)1, null, false, false);
-            jointProperties.Add("PackPlateTabExist", false, ePersistency.Persistent, (uint)1, null, false, false);
+            jointProperties.Add("MetsecExist", false, ePersistency.kSaveWithJoint, (int)1, null, false, false);
+            jointProperties.Add("PackPlateTabExist", false, ePersistency.kSaveWithJoint, (int)1, null, false, false);
         }
 
         public override void Query(AstUI pAstUI)
@@ -165,7 +166,7 @@ namespace TrimmerConnection
                 // The current main member is passed in by ref and replaced by whatever
                 // SelectSingleObject returns, so the later cast assumes a StraightBeam comes back.
                 IAstObject iAstObj = m_Main_Member;
-                GeneralHelpers.SelectSingleObject(ref pAstUI, ref objType, ref iAstObj, (uint)ASTrimmerConnectionRes.ust_msg_querySelectMainMember, true);
+                GeneralHelpers.SelectSingleObject(ref pAstUI, ref objType, ref iAstObj, (int)ASTrimmerConnectionRes.ust_msg_querySelectMainMember, true);
                 m_Main_Member = (StraightBeam)iAstObj;
                 MainMemberName = m_Main_Member.getProfType().getSectionName();
                 pInputObjs.Add(m_Main_Member);
@@ -188,7 +189,7 @@ namespace TrimmerConnection
                     // The loop resets objType and the preset object on every retry because
                     // SelectSingleObject takes both by ref and may change them.
                     iAstObj = m_Secondary_Member1;
-                    GeneralHelpers.SelectSingleObject(ref pAstUI, ref objType, ref iAstObj, (uint)ASTrimmerConnectionRes.ust_msg_querySelectSecondaryMember1, true);
+                    GeneralHelpers.SelectSingleObject(ref pAstUI, ref objType, ref iAstObj, (int)ASTrimmerConnectionRes.ust_msg_querySelectSecondaryMember1, true);
                     m_Secondary_Member1 = (StraightBeam)iAstObj;
                     SecMember1Name = m_Secondary_Member1.getProfType().getSectionName();
                     // The section name must equal this text exactly, since a case-sensitive
@@ -213,7 +214,7 @@ namespace TrimmerConnection
                     {
                         // Choosing OK (Yes) repeats the pick for this secondary only, keeping the
                         // main member. Any other answer cancels the whole query.
-                        if (ASMessageBox.Show(Msg + "\r\n" + GeneralHelpers.DatabaseUtilities.GetGUIString((uint)ASTrimmerConnectionRes.ust_msg_cancelQuery), messageHeader, MessageBoxIcon.Exclamation, GeneralHelpers.DatabaseUtilities.GetGUIString((uint)ASTrimmerConnectionRes.ust_Btn_Ok), GeneralHelpers.DatabaseUtilities.GetGUIString((uint)ASTrimmerConnectionRes.ust_Btn_Cancel), "") == ASMessageBoxResults.Yes) continue;
+                        if (ASMessageBox.Show(Msg + "\r\n" + GeneralHelpers.DatabaseUtilities.GetGUIString((int)ASTrimmerConnectionRes.ust_msg_cancelQuery), messageHeader, MessageBoxIcon.Exclamation, GeneralHelpers.DatabaseUtilities.GetGUIString((int)ASTrimmerConnectionRes.ust_Btn_Ok), GeneralHelpers.DatabaseUtilities.GetGUIString((int)ASTrimmerConnectionRes.ust_Btn_Cancel), "") == ASMessageBoxResults.Button1) continue;
                         else throw (new CancelRuleException());
                     }
                 }
@@ -224,7 +225,7 @@ namespace TrimmerConnection
                 {
                     objType = eClassType.kBeamClass;
                     iAstObj = m_Secondary_Member2;
-                    GeneralHelpers.SelectSingleObject(ref pAstUI, ref objType, ref iAstObj, (uint)ASTrimmerConnectionRes.ust_msg_querySelectSecondaryMember2, true);
+                    GeneralHelpers.SelectSingleObject(ref pAstUI, ref objType, ref iAstObj, (int)ASTrimmerConnectionRes.ust_msg_querySelectSecondaryMember2, true);
                     m_Secondary_Member2 = (StraightBeam)iAstObj;
                     SecMember2Name = m_Secondary_Member2.getProfType().getSectionName();
                     if (Operators.CompareString(SecMember2Name, "HIS WCP", false) == 0)
@@ -244,7 +245,7 @@ namespace TrimmerConnection
                     }
                     else
                     {
-                        if (ASMessageBox.Show(Msg + "\r\n" + GeneralHelpers.DatabaseUtilities.GetGUIString((uint)ASTrimmerConnectionRes.ust_msg_cancelQuery), messageHeader, MessageBoxIcon.Exclamation, GeneralHelpers.DatabaseUtilities.GetGUIString((uint)ASTrimmerConnectionRes.ust_Btn_Ok), GeneralHelpers.DatabaseUtilities.GetGUIString((uint)ASTrimmerConnectionRes.ust_Btn_Cancel), "") == ASMessageBoxResults.Yes) continue;
+                        if (ASMessageBox.Show(Msg + "\r\n" + GeneralHelpers.DatabaseUtilities.GetGUIString((int)ASTrimmerConnectionRes.ust_msg_cancelQuery), messageHeader, MessageBoxIcon.Exclamation, GeneralHelpers.DatabaseUtilities.GetGUIString((int)ASTrimmerConnectionRes.ust_Btn_Ok), GeneralHelpers.DatabaseUtilities.GetGUIString((int)ASTrimmerConnectionRes.ust_Btn_Cancel), "") == ASMessageBoxResults.Button1) continue;
                         else throw (new CancelRuleException());
                     }
                 }

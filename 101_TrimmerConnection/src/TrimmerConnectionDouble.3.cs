@@ -165,12 +165,12 @@ namespace TrimmerConnection
                     xStart.setFrom(coordSys.XAxis);
                     AstSTEELAUTOMATIONLib.IPoint3d RefPt1 = (AstSTEELAUTOMATIONLib.IPoint3d)RefPt;
                     AstSTEELAUTOMATIONLib.IVector3d Vx3 = (AstSTEELAUTOMATIONLib.IVector3d)Vx;
-                    m_Parallel_to_Main1.getRefAxisWCS(AstSTEELAUTOMATIONLib.eProfRefAxis.eProfUp /*para1 = 6*/, ref RefPt1, ref Vx3);
+                    m_Parallel_to_Main1.getRefAxisWCS(AstSTEELAUTOMATIONLib.eProfRefAxis.kLowerLeft /*para1 = 6*/, out RefPt1, out Vx3);
                     Vx = (DSCGEOMCOMLib.Vector3d)Vx3;
                     RefPt = (DSCGEOMCOMLib.Point3d)RefPt1;
                     AstSTEELAUTOMATIONLib.IPoint3d P21 = (AstSTEELAUTOMATIONLib.IPoint3d)P2;
                     AstSTEELAUTOMATIONLib.IVector3d Vx4 = (AstSTEELAUTOMATIONLib.IVector3d)Vx2;
-                    m_Parallel_to_Main2.getRefAxisWCS(AstSTEELAUTOMATIONLib.eProfRefAxis.eProfUp, ref P21, ref Vx4);
+                    m_Parallel_to_Main2.getRefAxisWCS(AstSTEELAUTOMATIONLib.eProfRefAxis.kLowerLeft, out P21, out Vx4);
                     Vx2 = (DSCGEOMCOMLib.Vector3d)Vx4;
                     P2 = (DSCGEOMCOMLib.Point3d)P21;
 
@@ -215,7 +215,7 @@ namespace TrimmerConnection
                 // That end is then passed on to build the connection.
                 coordSys1 = (DSCGEOMCOMLib.CS3d)m_Parallel_to_Main1.GetOuterCS(m_Main_Beam, ref SuppEnd);
                 //*********** To construct the Role ***********
-                AstSTEELAUTOMATIONLib.Role SuppRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(CleatModelRole, AstSTEELAUTOMATIONLib.eClassType.eStandardProxyCtx /*para  = 203*/, false);
+                AstSTEELAUTOMATIONLib.Role SuppRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(CleatModelRole, AstSTEELAUTOMATIONLib.eClassType.kBeamStraightClass /*para  = 203*/, false);
                 // Each connection gets its own role, so the two cleat sets carry separate beam
                 // attributes.
                 TrimmerConnection.EnableBeamAttributes(ref SuppRole);
@@ -234,7 +234,7 @@ namespace TrimmerConnection
                 coordSys2 = (DSCGEOMCOMLib.CS3d)m_Parallel_to_Main2.GetOuterCS(m_Main_Beam, ref SuppEnd2);
 
                 //*********** To construct the Role ***********
-                AstSTEELAUTOMATIONLib.Role SuppRole2 = ASBaseLibrary.ConstructionHelpers.ConstructRole(CleatModelRole, AstSTEELAUTOMATIONLib.eClassType.eStandardProxyCtx, false);
+                AstSTEELAUTOMATIONLib.Role SuppRole2 = ASBaseLibrary.ConstructionHelpers.ConstructRole(CleatModelRole, AstSTEELAUTOMATIONLib.eClassType.kBeamStraightClass, false);
                 TrimmerConnection.EnableBeamAttributes(ref SuppRole2);
 
                 place = "TWO"; //To track how many times the Function is called
@@ -306,15 +306,15 @@ namespace TrimmerConnection
             // here before the geometric checks run.
             if (m_TCObject.MemberAvailability(SecondaryMember) == false)
             {
-                ErrorMsgBoxCaption = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)Enum.MessageId.BoltValidationError);
-                ErrorString = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)Enum.MessageId.MemberType) + " " + SFK + " " + ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)Enum.MessageId.MemberMsg);
+                ErrorMsgBoxCaption = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.BoltValidationError);
+                ErrorString = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.MemberType) + " " + SFK + " " + ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.MemberMsg);
                 return false;
             }
 
             else if (HotRolledExist == false && Strings.StrComp(SecMember1Name.Substring(1, 3), MainMemberName.Substring(1, 3), Microsoft.VisualBasic.CompareMethod.Binary) != 0)
             {
-                ErrorMsgBoxCaption = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)Enum.MessageId.OrthogonalValidationError);
-                ErrorString = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)Enum.MessageId.OrthogonalMsg3);
+                ErrorMsgBoxCaption = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.OrthogonalValidationError);
+                ErrorString = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.OrthogonalMsg3);
                 return false;
             }
 
@@ -324,8 +324,8 @@ namespace TrimmerConnection
             // The member axes must be square to each other. Any skew stops the rule.
             if (V1.IsPerpendicularTo(V2) == false)
             {
-                ErrorMsgBoxCaption = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)Enum.MessageId.OrthogonalValidationError);
-                ErrorString = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)Enum.MessageId.OrthogonalMsg1);
+                ErrorMsgBoxCaption = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.OrthogonalValidationError);
+                ErrorString = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.OrthogonalMsg1);
                 return false;
             }
             //Checks if the Main Member and Secondary Member are coplanar if the Main member is a Cold Rolled type product:
@@ -343,7 +343,7 @@ namespace TrimmerConnection
                 // The axis is normalised before scaling so that the offset equals exactly half the
                 // section height, whatever the axis length is.
                 xMasterScaled.Normalize();
-                xMasterScaled.Multiply((double)MainMember.getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.eProfSectHeight /*para1 = 1*/) / 2);
+                xMasterScaled.Multiply((double)MainMember.getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.kProfHeight /*para1 = 1*/) / 2);
                 p1.Add(xMasterScaled);
 
                 DSCGEOMCOMLib.planeClass oplane = new DSCGEOMCOMLib.planeClass();
@@ -355,12 +355,12 @@ namespace TrimmerConnection
                 // Offset along the Z-Axis of the Main Member by half the Secondary Member's height
                 xMasterScaled.setFrom(coordSys.ZAxis);
                 xMasterScaled.Normalize();
-                xMasterScaled.Multiply((double)SecondaryMember.getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.eProfSectHeight) / 2);
+                xMasterScaled.Multiply((double)SecondaryMember.getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.kProfHeight) / 2);
                 p2.Add(xMasterScaled);
                 if (!oplane.PointIsOnPlaneTol(p2, 0.1))
                 {
-                    ErrorMsgBoxCaption = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)Enum.MessageId.OrthogonalValidationError);
-                    ErrorString = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)Enum.MessageId.OrthogonalMsg2);
+                    ErrorMsgBoxCaption = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.OrthogonalValidationError);
+                    ErrorString = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.OrthogonalMsg2);
                     return false;
                 }
             }

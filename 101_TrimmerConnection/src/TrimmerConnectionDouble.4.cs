@@ -61,21 +61,21 @@ namespace TrimmerConnection
                     // below, so mainMemberNormal keeps the unscaled direction for the plane.
                     sec1ToMainMemberNormal.setFrom( mainMemberCS.ZAxis );
                     
-                    mainMemberOrigin = GeometryHelpers.CrossSectionCentre( SecondaryMember1 );
+                    mainMemberOrigin = GeometryHelpers.CrossSectionCentre( SecondaryMember1, eBeamEnd.kBeamMiddle );
                     sec1ToMainMemberNormal.Normalize();
-                    sec1ToMainMemberNormal.Multiply( SecondaryMember1.getProfType().getGeometricalData( eProfCommonData.m_pdProfDepth ) / 2 );
+                    sec1ToMainMemberNormal.Multiply( SecondaryMember1.getProfType().getGeometricalData( eProfCommonData.kProfHeight ) / 2 );
                     mainMemberOrigin.Add( sec1ToMainMemberNormal );
                     
                     planeClass sec1ToMainMemberPlane = new planeClass();
                     sec1ToMainMemberPlane.CreateFromPointAndNormal( mainMemberOrigin, mainMemberNormal );
 
                     Point3d ptSec2 = new Point3d();
-                    ptSec2 = GeometryHelpers.CrossSectionCentre( SecondaryMember2 );
+                    ptSec2 = GeometryHelpers.CrossSectionCentre( SecondaryMember2, eBeamEnd.kBeamMiddle );
                     // The scratch vector is reset from the Z axis here because the half-depth
                     // scaling for member 1 must not carry over into member 2.
                     sec1ToMainMemberNormal.setFrom( mainMemberCS.ZAxis );
                     sec1ToMainMemberNormal.Normalize();
-                    sec1ToMainMemberNormal.Multiply( SecondaryMember2.getProfType().getGeometricalData( eProfCommonData.m_pdProfDepth ) / 2 );
+                    sec1ToMainMemberNormal.Multiply( SecondaryMember2.getProfType().getGeometricalData( eProfCommonData.kProfHeight ) / 2 );
                     ptSec2.Add( sec1ToMainMemberNormal );
                     
                     if( !sec1ToMainMemberPlane.PointIsOnPlaneTol( ptSec2, 0.1 ) )
@@ -108,13 +108,13 @@ namespace TrimmerConnection
                 // are cast to the interface types and then cast back.
                 AstSTEELAUTOMATIONLib.IPoint3d refAxisPoint = ( AstSTEELAUTOMATIONLib.IPoint3d ) sec1WebCenter;
                 AstSTEELAUTOMATIONLib.IVector3d refAxisVector = ( AstSTEELAUTOMATIONLib.IVector3d ) sec1WebNormal;
-                SecondaryMember1.getRefAxisWCS( eProfRefAxis.eProfWebOrCentreline, ref refAxisPoint, ref refAxisVector );
+                SecondaryMember1.getRefAxisWCS( eProfRefAxis.kSysWeb, out refAxisPoint, out refAxisVector );
                 sec1WebNormal = ( Vector3d ) refAxisVector;
                 sec1WebCenter = ( Point3d ) refAxisPoint;
 
                 refAxisPoint = ( AstSTEELAUTOMATIONLib.IPoint3d ) sec2WebCenter;
                 refAxisVector = ( AstSTEELAUTOMATIONLib.IVector3d ) sec2WebNormal;
-                SecondaryMember2.getRefAxisWCS( eProfRefAxis.eProfWebOrCentreline, ref refAxisPoint, ref refAxisVector );
+                SecondaryMember2.getRefAxisWCS( eProfRefAxis.kSysWeb, out refAxisPoint, out refAxisVector );
                 sec2WebNormal = ( Vector3d ) refAxisVector;
                 sec2WebCenter = ( Point3d ) refAxisPoint;
                 
@@ -206,8 +206,8 @@ namespace TrimmerConnection
                 
                 // Depths are compared with exact floating-point equality, so any difference fails
                 // the check, however small.
-                double m_Secondary_Member1ProfDepth = m_Secondary_Member1.getProfType().getGeometricalData( eProfCommonData.m_pdProfDepth );
-                var m_Secondary_Member2ProfDepth = m_Secondary_Member2.getProfType().getGeometricalData( eProfCommonData.m_pdProfDepth );                       
+                double m_Secondary_Member1ProfDepth = m_Secondary_Member1.getProfType().getGeometricalData( eProfCommonData.kProfHeight );
+                var m_Secondary_Member2ProfDepth = m_Secondary_Member2.getProfType().getGeometricalData( eProfCommonData.kProfHeight );                       
                 
                 if( m_Secondary_Member1ProfDepth != m_Secondary_Member2ProfDepth )
                 {

@@ -73,10 +73,10 @@ namespace TrimmerConnection
             {
 				UseCSKBolt1 = false;
 			}
-			PT1SC = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.eAtStartOfBeam);
-			PT2SC = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.eAtEndOfBeam);
+			PT1SC = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamStart);
+			PT2SC = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamEnd);
 			object tempGetMemRefCSFromLongMark = SecondaryMember;
-			object[] tempArgs = new object[]{AstSTEELAUTOMATIONLib.eProfRefAxis.ProfileOrigin, refAxisPt, refAxisVec};
+			object[] tempArgs = new object[]{AstSTEELAUTOMATIONLib.eProfRefAxis.kLowerLeft, refAxisPt, refAxisVec};
 			bool[] tempArgsOpt = new bool[]{false, true, true};
 			// The second and third arguments are out parameters. They are read back only when the
 			// runtime reports a copy-back.
@@ -101,7 +101,7 @@ namespace TrimmerConnection
 			DSCGEOMCOMLib.Point3d SecSCPoint = new DSCGEOMCOMLib.Point3dClass();
 			// The trimmer plane sits where the secondary's centre axis meets the final body of the
 			// main member. The cleat origin is then projected onto that plane.
-			axis1.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam) MainMember, ref SecSCPoint, AstSTEELAUTOMATIONLib.eBodyContext.eFinalBody, true, true);
+			axis1.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam) MainMember, ref SecSCPoint, AstSTEELAUTOMATIONLib.eBodyContext.kBodyNormal, true, true);
 			DSCGEOMCOMLib.plane trimmerPlane1 = new DSCGEOMCOMLib.planeClass();
 			trimmerPlane1.CreateFromPointAndNormal(SecSCPoint, normal1);
 			refPT.setFrom(refAxisPt);
@@ -128,8 +128,8 @@ namespace TrimmerConnection
 				DSCGEOMCOMLib.Vector3d xVC = new DSCGEOMCOMLib.Vector3dClass();
 				DSCGEOMCOMLib.Vector3d yVC = new DSCGEOMCOMLib.Vector3dClass();
 				DSCGEOMCOMLib.Vector3d zVC = new DSCGEOMCOMLib.Vector3dClass();
-				PT1 = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.eAtStartOfBeam);
-				PT2 = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.eAtEndOfBeam);
+				PT1 = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamStart);
+				PT2 = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamEnd);
 				if (Operators.ConditionalCompareObjectEqual(tempEnd, 1, false))
 				{
 					xVC = PT1.Subtract(PT2);
@@ -146,12 +146,12 @@ namespace TrimmerConnection
 				ORICS2.setFrom(CS2);
 				transVec.setFrom(ORICS2.YAxis);
 				transVec.Normalize();
-				transVec.Multiply(Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(SecondaryMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.eProfHeight}, null, null, null)) / 2d);
-				SecOriPoint.setFrom(ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.eNoEnd));
+				transVec.Multiply(Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(SecondaryMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.kProfHeight}, null, null, null)) / 2d);
+				SecOriPoint.setFrom(ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamMiddle));
 				SecOriPoint.Add(transVec);
 				ASBaseLibrary.Axis axis2 = new ASBaseLibrary.Axis(ORICS2.XAxis, SecOriPoint);
 				DSCGEOMCOMLib.Point3d tempPOint = new DSCGEOMCOMLib.Point3dClass();
-				axis2.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam) MainMember, ref tempPOint, AstSTEELAUTOMATIONLib.eBodyContext.eFinalBody, true, true);
+				axis2.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam) MainMember, ref tempPOint, AstSTEELAUTOMATIONLib.eBodyContext.kBodyNormal, true, true);
 				DSCGEOMCOMLib.plane trimmerPlane2 = new DSCGEOMCOMLib.planeClass();
 				trimmerPlane2.CreateFromPointAndNormal(tempPOint, ORICS2.XAxis);
 				SecOriPoint.orthoProject(trimmerPlane2);
@@ -404,7 +404,7 @@ namespace TrimmerConnection
 							// centres the plate on the bolt pair.
 							tempVC.Create(-CleatMatch.GaugeLineWeb2 + ((CleatMatch.GaugeLineWeb2 - CleatMatch.GaugeLineWeb1) / 2), CleatMatch.CltGuageLineWeb, CSZ);
 							tempColCS.TranslateCS(tempVC);
-							AstSTEELAUTOMATIONLib.Role tempPackPlateRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(NSPackPlateModelRole, AstSTEELAUTOMATIONLib.eClassType.eCol, false);
+							AstSTEELAUTOMATIONLib.Role tempPackPlateRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(NSPackPlateModelRole, AstSTEELAUTOMATIONLib.eClassType.kPlateClass, false);
 							((AstSTEELAUTOMATIONLib.IRole) tempPackPlateRole).set_Attribute(AstSTEELAUTOMATIONLib.eAttributeCodes.DoBowPartComputation, 1);
 							((AstSTEELAUTOMATIONLib.IRole) tempPackPlateRole).set_Attribute(AstSTEELAUTOMATIONLib.eAttributeCodes.DoSpringBackComputation, 1);
 							((AstSTEELAUTOMATIONLib.IRole) tempPackPlateRole).set_Attribute(AstSTEELAUTOMATIONLib.eAttributeCodes.DoUnfolding, 1);
@@ -424,7 +424,7 @@ namespace TrimmerConnection
 						}
 						else
 						{
-							AstSTEELAUTOMATIONLib.Role PartRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(PackPlateModelRole, AstSTEELAUTOMATIONLib.eClassType.eBeam, false);
+							AstSTEELAUTOMATIONLib.Role PartRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(PackPlateModelRole, AstSTEELAUTOMATIONLib.eClassType.kBeamStraightClass, false);
 							TrimmerConnection.EnableBeamAttributes(ref PartRole);
 							// The same side move as for the rectangular plate, applied to the pack
 							// beam end points along the member Y axis.
@@ -520,7 +520,7 @@ namespace TrimmerConnection
 					TPOINT1.setFrom(TPOINT2);
 					TPOINT2.setFrom(TPOINT3);
 				}
-				tempRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(FormedEndModelRole, AstSTEELAUTOMATIONLib.eClassType.eBeam, false);
+				tempRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(FormedEndModelRole, AstSTEELAUTOMATIONLib.eClassType.kBeamStraightClass, false);
 				TrimmerConnection.EnableBeamAttributes(ref tempRole);
 				tempStraightBeam = ((AstSTEELAUTOMATIONLib.IJoint) base.ThisJoint).CreateStraightBeam(CleatMatch.ClassName, CleatMatch.SectionName, tempRole, (AstSTEELAUTOMATIONLib.IPoint3d) (object) TPOINT2, (AstSTEELAUTOMATIONLib.IPoint3d) (object) TPOINT1, (AstSTEELAUTOMATIONLib.ICS3d) (object) WEBSC);
 				((AstSTEELAUTOMATIONLib.IStraightBeam) tempStraightBeam).Material = FormedEndMaterial;
@@ -531,7 +531,7 @@ namespace TrimmerConnection
 				}
 				((AstSTEELAUTOMATIONLib.IStraightBeam) tempStraightBeam).Note = FormedEndOthers;
 				((AstSTEELAUTOMATIONLib.IStraightBeam) tempStraightBeam).BeamOffsetX = 2;
-				((AstSTEELAUTOMATIONLib.IStraightBeam) tempStraightBeam).SetBeamRefAxis(AstSTEELAUTOMATIONLib.eProfRefAxis.ProfileOrigin);
+				((AstSTEELAUTOMATIONLib.IStraightBeam) tempStraightBeam).SetBeamRefAxis(AstSTEELAUTOMATIONLib.eProfRefAxis.kLowerLeft);
 				((AstSTEELAUTOMATIONLib.IAstObjectsArr) m_ResultObjects).Add((AstSTEELAUTOMATIONLib.IAstObject) tempStraightBeam);
 				DSCGEOMCOMLib.Point3d tempPT = new DSCGEOMCOMLib.Point3dClass();
 				// The weld point is PT11 at end 1 and PT00 otherwise. A mirrored section forces
@@ -553,12 +553,12 @@ namespace TrimmerConnection
 				{
 					tempPT.setFrom(PT11);
 				}
-				AstSTEELAUTOMATIONLib.Role WeldRole = ASBaseLibrary.ConstructionHelpers.ConstructRole("weld", AstSTEELAUTOMATIONLib.eClassType.eWeld, false);
-				AstSTEELAUTOMATIONLib.Weld weld = ((AstSTEELAUTOMATIONLib.IJoint) base.ThisJoint).CreateWeld(WeldRole, AstSTEELAUTOMATIONLib.eWeldType.fillet, 6, (AstSTEELAUTOMATIONLib.IPoint3d) (object) tempPT, (AstSTEELAUTOMATIONLib.ICS3d) (object) WEBSC);
+				AstSTEELAUTOMATIONLib.Role WeldRole = ASBaseLibrary.ConstructionHelpers.ConstructRole("weld", AstSTEELAUTOMATIONLib.eClassType.kWeldPattern, false);
+				AstSTEELAUTOMATIONLib.Weld weld = ((AstSTEELAUTOMATIONLib.IJoint) base.ThisJoint).CreateWeld(WeldRole, AstSTEELAUTOMATIONLib.eWeldType.kFilletWeld, 6, (AstSTEELAUTOMATIONLib.IPoint3d) (object) tempPT, (AstSTEELAUTOMATIONLib.ICS3d) (object) WEBSC);
 				AstSTEELAUTOMATIONLib.AstObjectsArr weldA1 = ((AstSTEELAUTOMATIONLib.IJoint) base.ThisJoint).CreateObjectsArray();
 				((AstSTEELAUTOMATIONLib.IAstObjectsArr) weldA1).Add((AstSTEELAUTOMATIONLib.IAstObject) SecondaryMember);
 				((AstSTEELAUTOMATIONLib.IAstObjectsArr) weldA1).Add((AstSTEELAUTOMATIONLib.IAstObject) tempStraightBeam);
-				((AstSTEELAUTOMATIONLib.IWeld) weld).Connect(weldA1, AstSTEELAUTOMATIONLib.eAssembleLocation.eM21);
+				((AstSTEELAUTOMATIONLib.IWeld) weld).Connect(weldA1, AstSTEELAUTOMATIONLib.eAssembleLocation.kInShop);
 				((AstSTEELAUTOMATIONLib.IAstObjectsArr) m_ResultObjects).Add((AstSTEELAUTOMATIONLib.IAstObject) weld);
 				DSCGEOMCOMLib.plane INPLCTrimmerPlane1 = new DSCGEOMCOMLib.planeClass();
 				DSCGEOMCOMLib.CS3d refCS = new DSCGEOMCOMLib.CS3dClass();
@@ -585,8 +585,8 @@ namespace TrimmerConnection
 				DSCGEOMCOMLib.Vector3d xyVC1 = new DSCGEOMCOMLib.Vector3dClass();
 				DSCGEOMCOMLib.Vector3d xyVC2 = new DSCGEOMCOMLib.Vector3dClass();
 				DSCGEOMCOMLib.Vector3d xyVC3 = new DSCGEOMCOMLib.Vector3dClass();
-				CNPTC1 = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.eAtStartOfBeam);
-				CNPTC2 = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.eAtEndOfBeam);
+				CNPTC1 = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamStart);
+				CNPTC2 = ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamEnd);
 				if (Operators.ConditionalCompareObjectEqual(tempEnd, 1, false))
 				{
 					xyVC1 = CNPTC1.Subtract(CNPTC2);
@@ -637,18 +637,18 @@ namespace TrimmerConnection
 					CNPTC1 = new DSCGEOMCOMLib.Point3dClass();
 					DSCGEOMCOMLib.CS3d XCS1 = new DSCGEOMCOMLib.CS3dClass();
 					DSCGEOMCOMLib.Vector3d TVC = new DSCGEOMCOMLib.Vector3dClass();
-					double LD1 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(MainMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.eProfHeight}, null, null, null));
-					double LD2 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(SecondaryMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.eProfHeight}, null, null, null));
-					double LD3 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(MainMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.eProfWidth}, null, null, null));
+					double LD1 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(MainMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.kProfHeight}, null, null, null));
+					double LD2 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(SecondaryMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.kProfHeight}, null, null, null));
+					double LD3 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(MainMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.kWidth}, null, null, null));
 					XCS1.setFrom(ConsCS3);
 					TVC.setFrom(XCS1.YAxis);
 					TVC.Normalize();
 					TVC.Multiply(LD2 / 2);
-					CNPTC1.setFrom(ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.eNoEnd));
+					CNPTC1.setFrom(ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamMiddle));
 					CNPTC1.Add(TVC);
 					ASBaseLibrary.Axis axis3 = new ASBaseLibrary.Axis(XCS1.XAxis, CNPTC1);
 					CNPTC2 = new DSCGEOMCOMLib.Point3dClass();
-					axis3.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam) MainMember, ref CNPTC2, AstSTEELAUTOMATIONLib.eBodyContext.eFinalBody, true, true);
+					axis3.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam) MainMember, ref CNPTC2, AstSTEELAUTOMATIONLib.eBodyContext.kBodyNormal, true, true);
 					DSCGEOMCOMLib.plane INTZPlane1 = new DSCGEOMCOMLib.planeClass();
 					INTZPlane1.CreateFromPointAndNormal(CNPTC2, XCS1.XAxis);
 					CNPTC1.orthoProject(INTZPlane1);
@@ -673,7 +673,7 @@ namespace TrimmerConnection
 				xyVC3.Multiply(-tempVar);
 				contourPt.Add(xyVC3);
 				ConsCS3.Origin = contourPt;
-				CreateContour((AstSTEELAUTOMATIONLib.StraightBeam) SecondaryMember, tempVar, 25, ConsCS3, (AstSTEELAUTOMATIONLib.BeamEnd) Conversions.ToInteger(tempEnd));
+				CreateContour((AstSTEELAUTOMATIONLib.StraightBeam) SecondaryMember, tempVar, 25, ConsCS3, (AstSTEELAUTOMATIONLib.eBeamEnd) Conversions.ToInteger(tempEnd));
 				// The second contour starts at the opposite corner from the first one, for the
 				// flange on the other side.
 				if (Conversions.ToBoolean(Operators.OrObject(NewLateBinding.LateGet(SecondaryMember, null, "CrossSectionMirrored", new object[0], null, null, null), Operators.CompareObjectEqual(tempEnd, 2, false))))
@@ -698,24 +698,24 @@ namespace TrimmerConnection
 					CNPTC1 = new DSCGEOMCOMLib.Point3dClass();
 					DSCGEOMCOMLib.CS3d XCS1 = new DSCGEOMCOMLib.CS3dClass();
 					DSCGEOMCOMLib.Vector3d TVC = new DSCGEOMCOMLib.Vector3dClass();
-					double LD2 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(SecondaryMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.eProfHeight}, null, null, null));
+					double LD2 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(SecondaryMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.kProfHeight}, null, null, null));
 					XCS1.setFrom(ConsCS3);
 					TVC.setFrom(XCS1.YAxis);
 					TVC.Normalize();
 					// The raised axis here sits half a height below the centre, mirroring the
 					// first contour's raised axis.
 					TVC.Multiply(-LD2 / 2);
-					CNPTC1.setFrom(ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.eNoEnd));
+					CNPTC1.setFrom(ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamMiddle));
 					CNPTC1.Add(TVC);
 					ASBaseLibrary.Axis axis3 = new ASBaseLibrary.Axis(XCS1.XAxis, CNPTC1);
 					CNPTC2 = new DSCGEOMCOMLib.Point3dClass();
-					axis3.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam) MainMember, ref CNPTC2, AstSTEELAUTOMATIONLib.eBodyContext.eFinalBody, true, true);
+					axis3.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam) MainMember, ref CNPTC2, AstSTEELAUTOMATIONLib.eBodyContext.kBodyNormal, true, true);
 					DSCGEOMCOMLib.plane INTZPlane1 = new DSCGEOMCOMLib.planeClass();
 					INTZPlane1.CreateFromPointAndNormal(CNPTC2, XCS1.XAxis);
 					CNPTC1.orthoProject(INTZPlane1);
 					XCS1.Origin = CNPTC1;
-					double LDL1 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(MainMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.eProfHeight}, null, null, null));
-					double LDL3 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(MainMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.eProfWidth}, null, null, null));
+					double LDL1 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(MainMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.kProfHeight}, null, null, null));
+					double LDL3 = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(MainMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.kWidth}, null, null, null));
 					if (!INTZPlane1.PointIsOnPlaneTol(((DSCGEOMCOMLib.ICS3d) CrossSC).Origin, 1))
 					{
 						tempVar2 = 6;
@@ -736,7 +736,7 @@ namespace TrimmerConnection
 				ConsCS3.Origin = contourPt;
 				// Turning half a turn about X sets the second contour against the opposite flange.
 				ConsCS3.RotateCSAroundX(Math.PI);
-				CreateContour((AstSTEELAUTOMATIONLib.StraightBeam) SecondaryMember, tempVar2, 25, ConsCS3, (AstSTEELAUTOMATIONLib.BeamEnd) Conversions.ToInteger(tempEnd));
+				CreateContour((AstSTEELAUTOMATIONLib.StraightBeam) SecondaryMember, tempVar2, 25, ConsCS3, (AstSTEELAUTOMATIONLib.eBeamEnd) Conversions.ToInteger(tempEnd));
 			}
 			else
 			{
@@ -779,14 +779,14 @@ namespace TrimmerConnection
 					mult = -1;
 				if (Operators.ConditionalCompareObjectEqual(SEL, "ONE", false))
                 {
-					if (eOppositeMemEnd == AstSTEELAUTOMATIONLib.eBeamEnd.eAtStartOfBeam)
+					if (eOppositeMemEnd == AstSTEELAUTOMATIONLib.eBeamEnd.kBeamStart)
 					{
 						mult *= -1;
 					}
                 }
 				else
                 {
-                    if (eOppositeMemEnd == AstSTEELAUTOMATIONLib.eBeamEnd.eAtEndOfBeam)
+                    if (eOppositeMemEnd == AstSTEELAUTOMATIONLib.eBeamEnd.kBeamEnd)
                     {
 						mult *= -1;
 					}
@@ -794,7 +794,7 @@ namespace TrimmerConnection
 					
 				if (StandardCleat)
 				{
-					tempRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(CleatModelRole, AstSTEELAUTOMATIONLib.eClassType.eBeam, false);
+					tempRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(CleatModelRole, AstSTEELAUTOMATIONLib.eClassType.kBeamStraightClass, false);
 					TrimmerConnection.EnableBeamAttributes(ref tempRole);
 					// Swapping the cleat side moves the cleat across by maxThick, in opposite
 					// directions for ONE and TWO. The swapped case also passes the end points in
@@ -837,7 +837,7 @@ namespace TrimmerConnection
 				}
 				else
 				{
-					tempRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(CleatAltModelRole, AstSTEELAUTOMATIONLib.eClassType.eBeam, false);
+					tempRole = ASBaseLibrary.ConstructionHelpers.ConstructRole(CleatAltModelRole, AstSTEELAUTOMATIONLib.eClassType.kBeamStraightClass, false);
 					TrimmerConnection.EnableBeamAttributes(ref tempRole);
 					// Hot-rolled non-standard cleats that are swapped are also shifted along X by
 					// OffsetCleat. The main bolts use the same OffsetCleat further down.
@@ -929,7 +929,7 @@ namespace TrimmerConnection
 				}
 				
 				((DSCGEOMCOMLib.ICS3d) ORIGINALCLEATCROSSSEC).setFrom(CLEAT1SC);
-				NewLateBinding.LateCall(Cleat, null, "SetBeamRefAxis", new object[]{AstSTEELAUTOMATIONLib.eProfRefAxis.ProfileOrigin}, null, null, null, true);
+				NewLateBinding.LateCall(Cleat, null, "SetBeamRefAxis", new object[]{AstSTEELAUTOMATIONLib.eProfRefAxis.kLowerLeft}, null, null, null, true);
 				((AstSTEELAUTOMATIONLib.IAstObjectsArr) m_ResultObjects).Add((AstSTEELAUTOMATIONLib.IAstObject) Cleat);
 			}
 			// Bolted cleats shorten the secondary at a plane set by SecEndSetout. The formed end
@@ -946,16 +946,16 @@ namespace TrimmerConnection
 				DSCGEOMCOMLib.Point3d origin1 = new DSCGEOMCOMLib.Point3dClass();
 				DSCGEOMCOMLib.CS3d MemSyCS = new DSCGEOMCOMLib.CS3dClass();
 				DSCGEOMCOMLib.Vector3d TransVC = new DSCGEOMCOMLib.Vector3dClass();
-				double SecMemHeight = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(SecondaryMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.eProfHeight}, null, null, null));
+				double SecMemHeight = Conversions.ToDouble(NewLateBinding.LateGet(NewLateBinding.LateGet(SecondaryMember, null, "getProfType", new object[0], null, null, null), null, "getGeometricalData", new object[]{AstSTEELAUTOMATIONLib.eProfCommonData.kProfHeight}, null, null, null));
 				MemSyCS.setFrom((DSCGEOMCOMLib.CS3d) NewLateBinding.LateGet(SecondaryMember, null, "getSysCSEnd", new object[0], null, null, null));
 				TransVC.setFrom(MemSyCS.ZAxis);
 				TransVC.Normalize();
 				TransVC.Multiply(SecMemHeight / 2);
-				origin1.setFrom(ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.eNoEnd));
+				origin1.setFrom(ASBaseLibrary.GeometryHelpers.CrossSectionCentre((AstSTEELAUTOMATIONLib.IBeam) SecondaryMember, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamMiddle));
 				origin1.Add(TransVC);
 				ASBaseLibrary.Axis axis4 = new ASBaseLibrary.Axis(MemSyCS.XAxis, origin1);
 				DSCGEOMCOMLib.Point3d holePt = new DSCGEOMCOMLib.Point3dClass();
-				axis4.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam) MainMember, ref holePt, AstSTEELAUTOMATIONLib.eBodyContext.eFinalBody, true, true);
+				axis4.IntersectWithBeam((AstSTEELAUTOMATIONLib.IBeam) MainMember, ref holePt, AstSTEELAUTOMATIONLib.eBodyContext.kBodyNormal, true, true);
 				// subPT moves along the member axis by the cleat's web gauge line, toward the main
 				// member side.
 				vx.Multiply(CleatMatch.CltGuageLineWeb);
@@ -1042,7 +1042,7 @@ namespace TrimmerConnection
 					clreHleCS.RotateCSAroundY(Math.PI / 2);
 					clreHleCS.RotateCSAroundX(Math.PI / 2);
 					AstSTEELAUTOMATIONLib.Bolt tempBolt;
-					AstSTEELAUTOMATIONLib.Role tempRole1 = ASBaseLibrary.ConstructionHelpers.ConstructRole(BoltModelRole, AstSTEELAUTOMATIONLib.eClassType.eBolt, false);
+					AstSTEELAUTOMATIONLib.Role tempRole1 = ASBaseLibrary.ConstructionHelpers.ConstructRole(BoltModelRole, AstSTEELAUTOMATIONLib.eClassType.kInfinitmidScrewBoltPattern, false);
 					TrimmerConnection.EnableBoltAttributes(ref tempRole1);
 					DSCGEOMCOMLib.Vector3d VC = new DSCGEOMCOMLib.Vector3dClass();
 					// An inverted bolt mirrors the mid-gauge offset in Y so the bolt group stays
@@ -1083,7 +1083,7 @@ namespace TrimmerConnection
 					tempBolt = ((AstSTEELAUTOMATIONLib.IJoint) base.ThisJoint).CreateBoltInfinitMid(tempRole1, BoltGrade, tempBoltType, 0, CleatMatch.GaugeLineWeb2 - CleatMatch.GaugeLineWeb1, 1, 2, CleatMatch.BoltFlangeDia, (AstSTEELAUTOMATIONLib.ICS3d) (object) clreHleCS);
 					((AstSTEELAUTOMATIONLib.IBolt) tempBolt).BoltSet = BoltAssembly;
 					((AstSTEELAUTOMATIONLib.IBolt) tempBolt).Coating = BoltCoating;
-					((AstSTEELAUTOMATIONLib.IBolt) tempBolt).AssemblyLocation = AstSTEELAUTOMATIONLib.eAssembleLocation.eM00;
+					((AstSTEELAUTOMATIONLib.IBolt) tempBolt).AssemblyLocation = AstSTEELAUTOMATIONLib.eAssembleLocation.kOnSite;
 					((AstSTEELAUTOMATIONLib.IBolt) tempBolt).BoltSet = BoltAssembly;
 					((AstSTEELAUTOMATIONLib.IBolt) tempBolt).SetHoleTolerance(2, true);
 					AstSTEELAUTOMATIONLib.AstObjectsArr weldA1 = ((AstSTEELAUTOMATIONLib.IJoint) base.ThisJoint).CreateObjectsArray();
@@ -1099,7 +1099,7 @@ namespace TrimmerConnection
 						((AstSTEELAUTOMATIONLib.IAstObjectsArr) weldA1).Add((AstSTEELAUTOMATIONLib.IAstObject) HPlage);
 					}
 					((AstSTEELAUTOMATIONLib.IAstObjectsArr) weldA1).Add((AstSTEELAUTOMATIONLib.IAstObject) Cleat);
-					((AstSTEELAUTOMATIONLib.IBolt) tempBolt).Connect(weldA1, AstSTEELAUTOMATIONLib.eAssembleLocation.eM00);
+					((AstSTEELAUTOMATIONLib.IBolt) tempBolt).Connect(weldA1, AstSTEELAUTOMATIONLib.eAssembleLocation.kOnSite);
 					((AstSTEELAUTOMATIONLib.IAstObjectsArr) m_ResultObjects).Add((AstSTEELAUTOMATIONLib.IAstObject) tempBolt);
 					if (UseCSKBolt1 &  Operators.CompareString(CleatMatch.PlateName, "none", false) != 0)
 					{
@@ -1137,16 +1137,16 @@ namespace TrimmerConnection
 					PPCS2.TranslateCS(vect);
 					DSCGEOMCOMLib.Point3d PT1 = new DSCGEOMCOMLib.Point3dClass();
 					PT1.setFrom(PPCS2.Origin);
-					AstSTEELAUTOMATIONLib.Role role1 = ASBaseLibrary.ConstructionHelpers.ConstructRole("Weld", AstSTEELAUTOMATIONLib.eClassType.eWeldLine, true);
-					AstSTEELAUTOMATIONLib.Weld wel1 = ((AstSTEELAUTOMATIONLib.IJoint) base.ThisJoint).CreateWeld(role1, AstSTEELAUTOMATIONLib.eWeldType.fillet, 6, (AstSTEELAUTOMATIONLib.IPoint3d) (object) PT1, (AstSTEELAUTOMATIONLib.ICS3d) (object) PPCS2);
-					((AstSTEELAUTOMATIONLib.IWeld) wel1).AssemblyLocation = AstSTEELAUTOMATIONLib.eAssembleLocation.eM21;
-					((AstSTEELAUTOMATIONLib.IWeld) wel1).ChangeSeamType(AstSTEELAUTOMATIONLib.eWeldSeam.eUpperWeld, (AstSTEELAUTOMATIONLib.eWeldType) Conversions.ToInteger(UW_WeldType), (AstSTEELAUTOMATIONLib.eWeldSurface) Conversions.ToInteger(UW_SurfaceShape), (AstSTEELAUTOMATIONLib.eWeldSeamExecType) Conversions.ToInteger(UW_WeldPreparation), UW_Thickness, LW_DistFromUpper);
-					((AstSTEELAUTOMATIONLib.IWeld) wel1).ChangeSeamType(AstSTEELAUTOMATIONLib.eWeldSeam.eLowerWeld, (AstSTEELAUTOMATIONLib.eWeldType) Conversions.ToInteger(LW_WeldType), (AstSTEELAUTOMATIONLib.eWeldSurface) Conversions.ToInteger(LW_SurfaceShape), (AstSTEELAUTOMATIONLib.eWeldSeamExecType) Conversions.ToInteger(LW_WeldPreparation), LW_Thickness, LW_DistFromUpper);
+					AstSTEELAUTOMATIONLib.Role role1 = ASBaseLibrary.ConstructionHelpers.ConstructRole("Weld", AstSTEELAUTOMATIONLib.eClassType.kAstWeldLevel1, true);
+					AstSTEELAUTOMATIONLib.Weld wel1 = ((AstSTEELAUTOMATIONLib.IJoint) base.ThisJoint).CreateWeld(role1, AstSTEELAUTOMATIONLib.eWeldType.kFilletWeld, 6, (AstSTEELAUTOMATIONLib.IPoint3d) (object) PT1, (AstSTEELAUTOMATIONLib.ICS3d) (object) PPCS2);
+					((AstSTEELAUTOMATIONLib.IWeld) wel1).AssemblyLocation = AstSTEELAUTOMATIONLib.eAssembleLocation.kInShop;
+					((AstSTEELAUTOMATIONLib.IWeld) wel1).ChangeSeamType(AstSTEELAUTOMATIONLib.eWeldSeam.kUpperSeam, (AstSTEELAUTOMATIONLib.eWeldType) Conversions.ToInteger(UW_WeldType), (AstSTEELAUTOMATIONLib.eWeldSurface) Conversions.ToInteger(UW_SurfaceShape), (AstSTEELAUTOMATIONLib.eWeldSeamExecType) Conversions.ToInteger(UW_WeldPreparation), UW_Thickness, LW_DistFromUpper);
+					((AstSTEELAUTOMATIONLib.IWeld) wel1).ChangeSeamType(AstSTEELAUTOMATIONLib.eWeldSeam.kLowerSeam, (AstSTEELAUTOMATIONLib.eWeldType) Conversions.ToInteger(LW_WeldType), (AstSTEELAUTOMATIONLib.eWeldSurface) Conversions.ToInteger(LW_SurfaceShape), (AstSTEELAUTOMATIONLib.eWeldSeamExecType) Conversions.ToInteger(LW_WeldPreparation), LW_Thickness, LW_DistFromUpper);
 					((AstSTEELAUTOMATIONLib.IWeld) wel1).ChangeWeldInfos(WeldSingleLength, WeldContinuous, WeldText);
 					AstSTEELAUTOMATIONLib.AstObjectsArr PartArray1 = ((AstSTEELAUTOMATIONLib.IJoint) base.ThisJoint).CreateObjectsArray();
 					((AstSTEELAUTOMATIONLib.IAstObjectsArr) PartArray1).Add((AstSTEELAUTOMATIONLib.IAstObject) SecondaryMember);
 					((AstSTEELAUTOMATIONLib.IAstObjectsArr) PartArray1).Add((AstSTEELAUTOMATIONLib.IAstObject) Cleat);
-					((AstSTEELAUTOMATIONLib.IWeld) wel1).Connect(PartArray1, AstSTEELAUTOMATIONLib.eAssembleLocation.eM21);
+					((AstSTEELAUTOMATIONLib.IWeld) wel1).Connect(PartArray1, AstSTEELAUTOMATIONLib.eAssembleLocation.kInShop);
 					((AstSTEELAUTOMATIONLib.IAstObjectsArr) m_ResultObjects).Add((AstSTEELAUTOMATIONLib.IAstObject) wel1);
 				}
 			}
@@ -1182,7 +1182,7 @@ namespace TrimmerConnection
 					mainHleCS.RotateCSAroundY(Math.PI);
 				}
 				AstSTEELAUTOMATIONLib.Bolt tempBolt;
-				AstSTEELAUTOMATIONLib.Role tempRole1 = ASBaseLibrary.ConstructionHelpers.ConstructRole(BoltModelRole, AstSTEELAUTOMATIONLib.eClassType.eBolt, false);
+				AstSTEELAUTOMATIONLib.Role tempRole1 = ASBaseLibrary.ConstructionHelpers.ConstructRole(BoltModelRole, AstSTEELAUTOMATIONLib.eClassType.kInfinitmidScrewBoltPattern, false);
 				TrimmerConnection.EnableBoltAttributes(ref tempRole1);
 				DSCGEOMCOMLib.Vector3d VC = new DSCGEOMCOMLib.Vector3dClass();
 				double maxMove = 0;
@@ -1252,7 +1252,7 @@ namespace TrimmerConnection
 				mainHleCS.RotateCSAroundY(Math.PI);
 				((AstSTEELAUTOMATIONLib.IBolt) tempBolt).BoltSet = BoltAssembly;
 				((AstSTEELAUTOMATIONLib.IBolt) tempBolt).Coating = BoltCoating;
-				((AstSTEELAUTOMATIONLib.IBolt) tempBolt).AssemblyLocation = AstSTEELAUTOMATIONLib.eAssembleLocation.eM00;
+				((AstSTEELAUTOMATIONLib.IBolt) tempBolt).AssemblyLocation = AstSTEELAUTOMATIONLib.eAssembleLocation.kOnSite;
 				((AstSTEELAUTOMATIONLib.IBolt) tempBolt).BoltSet = BoltAssembly;
 				((AstSTEELAUTOMATIONLib.IBolt) tempBolt).SetHoleTolerance(2, true);
 				((AstSTEELAUTOMATIONLib.IAstObjectsArr) BoltsArray).Add((AstSTEELAUTOMATIONLib.IAstObject) MainMember);
@@ -1264,7 +1264,7 @@ namespace TrimmerConnection
 				{
 					((AstSTEELAUTOMATIONLib.IAstObjectsArr) BoltsArray).Add((AstSTEELAUTOMATIONLib.IAstObject) Cleat);
 				}
-				((AstSTEELAUTOMATIONLib.IBolt) tempBolt).Connect(BoltsArray, AstSTEELAUTOMATIONLib.eAssembleLocation.eM00);
+				((AstSTEELAUTOMATIONLib.IBolt) tempBolt).Connect(BoltsArray, AstSTEELAUTOMATIONLib.eAssembleLocation.kOnSite);
 				((AstSTEELAUTOMATIONLib.IAstObjectsArr) m_ResultObjects).Add((AstSTEELAUTOMATIONLib.IAstObject) tempBolt);
 			}
 			// Restore the table gauge lines changed by AutoformOut and by the non-standard

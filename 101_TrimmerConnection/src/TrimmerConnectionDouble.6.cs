@@ -16,7 +16,7 @@ namespace TrimmerConnection
         /// rectangle lies in the XY plane of CS with one corner on its origin, so CS alone decides
         /// where the cut sits and which way it faces.
         /// </summary>
-        private void CreateContour(StraightBeam SecMem, double Width, double Depth, CS3d CS, BeamEnd tempEnd)
+        private void CreateContour(StraightBeam SecMem, double Width, double Depth, CS3d CS, eBeamEnd tempEnd)
         {
             Role Role;
             BeamMultiContourNotch Contour;
@@ -57,7 +57,7 @@ namespace TrimmerConnection
 
             // The role is built for kTypeBeamMultiContourNotch, the class of object created on the
             // next line.
-            Role = ConstructRole("Not_Visible", eClassType.kTypeBeamMultiContourNotch, false);
+            Role = ConstructRole("Not_Visible", eClassType.kBeamMultiContourNotch, false);
             // Casting through object turns the conversion into a runtime interface query on the
             // COM polygon object. If that object does not expose IAugPolygon3d, the cast throws
             // InvalidCastException and no notch is created.

@@ -8,7 +8,7 @@ namespace TrimmerConnection
     using System.Runtime.InteropServices;
 
     [Guid("0443d1e4-ea85-41a5-b17d-36f2809fb57a"), ClassInterface(ClassInterfaceType.None), ComClass("0443d1e4-ea85-41a5-b17d-36f2809fb57a", "c71468c7-7059-4de8-bcc4-3661baf0cae3", "6b7bbd66-ef3e-4a5a-a53c-cec5733af92a")]
-    public partial class TrimmerConnectionDouble: ASRuleBase, _TrimmerConnectionDouble
+    public partial class TrimmerConnectionDouble: ASRuleBase, TrimmerConnectionDouble._TrimmerConnectionDouble
     {
         /// <summary>
         /// These GUIDs must match the ones in the ComClass attribute. Changing any of them breaks

@@ -1,0 +1,10 @@
+// Stand-in for the document-management service's client API: result of a path look-up.
+namespace Autodesk.DesktopConnector.API
+{
+    public enum Result
+    {
+        Success,
+        FileNotFound,
+        Failure
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the steel host's database repository library: the databases it knows.
+namespace ASRepository
+{
+    public enum eDatabase
+    {
+        RulesDb
+    }
+}
