@@ -10,7 +10,7 @@ namespace Autodesk.AECDM.RevitComponentProvider
     /// <summary>
     /// Base of the core providers that build their component from a schema: it holds the schema
     /// parser, the schema-to-value converter and the export metrics. The host's API version comes
-    /// from the Revit proxy that the pipeline context exports.
+    /// from the host-model proxy that the pipeline context exports.
     /// </summary>
     public abstract class BaseComponentProvider<TSource> : ComponentProviderBase<TSource>
     {
