@@ -6,14 +6,12 @@ namespace DynamoPlayer
     {
         public Dynamo.Logging.LogLevel? DynamoLogLevel { get; set; }
         public LogLevel LogLevel { get; set; }
-        /// <summary>
-        /// Only LogLevel is carried into the copy; DynamoLogLevel is left null in the new instance.
-        /// </summary>
         public DynamoPlayerLoggerConfiguration Copy()
         {
             return new DynamoPlayerLoggerConfiguration
             {
-                LogLevel = this.LogLevel
+                LogLevel = this.LogLevel,
+                DynamoLogLevel = this.DynamoLogLevel
             };
         }
     }

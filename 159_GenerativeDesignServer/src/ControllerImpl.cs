@@ -87,6 +87,10 @@ namespace GenerativeDesignServer
         public override async Task<ActionResult<SubmittedStudy>> RunStudy(BaseStudy body)
         {
             using var _ = _scope.Time(nameof(RunStudy));
+            // A body the JSON input formatter could not read (bad JSON, unknown method, missing
+            // required fields) arrives as null and is refused like a rejected one.
+            if (body?.Target is null)
+                return ErrorResponseAction.BadRequest("Bad request", "Batch type body is invalid");
             // Clients can never request a forced reopen through this endpoint; the flag is cleared
             // before the study is queued.
             body.Target.ForceReopen = false;

@@ -10,7 +10,7 @@ namespace GenerativeDesignServer
 }
 namespace GenerativeDesignServer
 {
-    public record GenerationInfo(Guid TaskId, int PopulationSize, int Generation)
+    public record GenerationInfo(Guid TaskId, int PopulationSize = 0, int Generation = 0)
     {
         /// <summary>
         /// A null size keeps the current population size.
@@ -34,10 +34,9 @@ namespace GenerativeDesignServer
         public Guid ResultGuid => Util.GuidUtil.Create(TaskId, $"gen{Generation}sid{SolutionId}");
         public long GetPriority(short taskPriority)
         {
-            // Fields are ORed into overlapping bits: Generation is shifted only 4 bits, so a
-            // SolutionId of 16 or more overlaps it, and taskPriority overlaps Generation from 4
-            // up. Example: SolutionId 3, Generation 2, taskPriority 1 gives 3 | 32 | 64 = 99.
-            return SolutionId | ((short)Generation << 4) | (taskPriority << 6);
+            // Lower runs first: by task, then generation, then solution, each in its own bits.
+            // Example: SolutionId 3, Generation 2, taskPriority 1 gives 3 | 2 << 32 | 1 << 48.
+            return (uint)SolutionId | ((long)(ushort)Generation << 32) | ((long)taskPriority << 48);
         }
     }
 }

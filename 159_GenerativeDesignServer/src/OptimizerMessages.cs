@@ -9,7 +9,7 @@ public record SolutionGraphResult(
     SolutionInfo Info,
     GraphResult Result,
     TimeSpan Time
-) : SolutionGraphInfo(Info);
+) : SolutionGraphInfo(Info, Result.Info);
 
 public record SolutionError(
     SolutionInfo Info,
@@ -28,7 +28,7 @@ public record SolutionCancelled(
 )]
 public abstract record TaskMessage(
     GenerationInfo Info
-) : OptimizerMessage;
+) : OptimizerMessage(Info.TaskId);
 
 /// <summary>
 /// Carries the parent candidates and random state at generation start, so the generation's inputs

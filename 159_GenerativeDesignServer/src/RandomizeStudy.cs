@@ -24,7 +24,6 @@
 // ReSharper disable InconsistentNaming
 // ReSharper disable once CheckNamespace
 // ReSharper disable once RedundantUsingDirective
-using System = global::System;
 using System.Collections.Generic;
 #endregion
 

@@ -29,7 +29,7 @@ public record OptimizerMessage(
 
 public abstract record SolutionMessage(
     SolutionInfo Info
-) : OptimizerMessage(Info);
+) : OptimizerMessage(Info.TaskId);
 
 public record SolutionGraphInfo(
     SolutionInfo Info, 

@@ -154,12 +154,9 @@ public class RefineryState : BackgroundService
     {
         using var _0 = _scope.Time($"Pause task {taskId}");
 
-        // The executor reports whether the task was actually running, and the DB update uses that
-        // to decide the stored pausing state.
-        var executing = _taskRunner.PauseBatchTask(taskId);
-
-        // set paused in db
-        return await UseDbContext(db => db.SetTaskPausing(taskId, executing));
+        // set pausing in db, then pause the executor; it reports whether the task was actually
+        // running, which decides the stored pausing state.
+        return await UseDbContext(db => db.SetTaskPausing(taskId, () => _taskRunner.PauseBatchTask(taskId)));
     }
 
     public async Task<SubmittedStudy?> ResumeTask(Guid taskId)

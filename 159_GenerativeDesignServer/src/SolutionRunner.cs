@@ -111,7 +111,7 @@ public class SolutionRunner(IDynamoRestService dynamoRestService, ILogger<Soluti
             {
                 // The entry is removed before the exit message is written, so a consumer that sees
                 // the exit message can start the task again without hitting the duplicate check.
-                _executionState.TryRemove(taskId, out _);
+                _executionState.TryRemove(taskId, out var _);
                 await writer.WriteAsync(exitMessage);
             }
         }

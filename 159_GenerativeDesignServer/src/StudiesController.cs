@@ -34,7 +34,7 @@ public class Camera {
 }
 
 [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "14.1.0.0 (NJsonSchema v11.0.2.0 (Newtonsoft.Json v13.0.0.0))")]
-public class ValueSchema {
+public partial class ValueSchema {
     [JsonProperty("typeId", Required = Required.DisallowNull)]
     [System.ComponentModel.DataAnnotations.Required(AllowEmptyStrings = true)]
     public string TypeId { get; set; }
@@ -43,6 +43,6 @@ public class ValueSchema {
     [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
     public ValueSchemaContext Context { get; set; }
 
-    [JsonProperty("format", Required = Required.Always, NullValueHandling = NullValueHandling.Ignore)]
+    [JsonProperty("format", NullValueHandling = NullValueHandling.Ignore)]
     public string Format { get; set; }
 }

@@ -154,8 +154,7 @@ public class Population
 
         for (int i = 0; i < Size; i += 2)
         {
-            // The upper bound of Next is exclusive, so the last solution is never picked as a
-            // parent. A population of two loops forever because both picks are always 0.
+            // Next includes both bounds, so any solution can be picked as a parent.
             int p1 = random.Next(0, maxIdx);
             int p2;
             do

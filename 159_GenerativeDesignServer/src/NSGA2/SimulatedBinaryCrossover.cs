@@ -31,10 +31,10 @@ public class SimulatedBinaryCrossover : ICrossover
         const double realB = 2;
         double c = realB - Math.Pow(betaB, -_denom);
         double u = random.NextDouble();
-        // Below 1/c a fresh random number is drawn, not u.
-        double realB1 = u <= 1 / c ? Math.Pow(random.NextDouble() * c, _inverseDenom) : Math.Pow(1 / (2 - c), _inverseDenom);
+        double realB1 = u <= 1 / c ? Math.Pow(u * c, _inverseDenom) : Math.Pow(1 / (2 - u * c), _inverseDenom);
 
-        double velleFdp1 = 0.5 * (min + max) - realB1 * range;
+        // The child below the parents' mean; the one above is its mirror image about the mean.
+        double velleFdp1 = 0.5 * (min + max - realB1 * range);
         return velleFdp1;
     }
 
@@ -61,7 +61,7 @@ public class SimulatedBinaryCrossover : ICrossover
         }
 
         o1 = gene.Clamp(CalcValue(random, min, max, min - gene.Min));
-        o2 = gene.Clamp(CalcValue(random, min, max, gene.Max - max));
+        o2 = gene.Clamp(min + max - CalcValue(random, min, max, gene.Max - max));
 
         return true;
     }

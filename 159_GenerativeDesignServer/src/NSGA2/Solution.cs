@@ -11,6 +11,11 @@ public class Solution(SolveGeneration generation, double[] geneValues, List<doub
     /// </summary>
     private GoalBounds _state;
 
+    public Solution(Individual individual, IEnumerable<double> results)
+        : this(individual.Generation, individual.GeneValues, results.ToList())
+    {
+    }
+
     public List<double> Results { get; } = results;
     public int Rank { get; set; }
     public double Distance { get; set; }

@@ -124,7 +124,7 @@ public class TaskItem
             .ThenBy(r => r.SolutionId)
             .ToHashSet();
 
-        var results = allResults
+        IEnumerable<ResultItem> results = allResults
             ? Generations
                 .SelectMany(g => g.Results)
                 .Select(g => g.Result)

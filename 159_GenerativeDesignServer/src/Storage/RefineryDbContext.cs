@@ -5,7 +5,7 @@ using GenerativeDesignServer.Util;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Options;
 using Newtonsoft.Json;
-using TaskStatus = GenerativeDesignServer.Storage.TaskStatus;
+using TaskStatus = GenerativeDesignServer.TaskStatus;
 
 namespace GenerativeDesignServer.Storage;
 
@@ -82,13 +82,15 @@ public class RefineryDbContext(
             .HasForeignKey(r => r.GenerationId)
             .OnDelete(DeleteBehavior.Cascade);
 
-        // A result cannot be deleted while any generation relation still points at it.
+        // A result cannot be deleted while any generation relation still points at it. The check
+        // runs at the end of the statement, so deleting a task, whose generations take their
+        // relations with them, passes.
         modelBuilder
             .Entity<GenerationResultRelation>()
             .HasOne(r => r.Result)
             .WithMany()
             .HasForeignKey(r => r.ResultId)
-            .OnDelete(DeleteBehavior.Restrict);
+            .OnDelete(DeleteBehavior.NoAction);
 
         modelBuilder
             .Entity<GenerationResultRelation>()
@@ -476,7 +478,7 @@ public class RefineryDbContext(
 
     public async Task<SubmittedStudy?> SetTaskPausing(
         Guid taskId,
-        bool executing,
+        Func<bool> pauseExecution,
         CancellationToken cancellationToken = default
     )
     {
@@ -484,19 +486,22 @@ public class RefineryDbContext(
         var task = await Tasks.FirstOrDefaultAsync(t => t.TaskGuid == taskId, cancellationToken);
         if (task == null) return null;
 
-        // Running and still executing becomes Pausing, so the worker can stop at a safe point.
-        // Running with nothing executing is paused at once.
-        if (task.Status == TaskStatus.Running & executing)
+        // Running becomes Pausing before the executor is told to pause, so the executor's own
+        // Paused always finds Pausing stored; with nothing executing it is paused at once.
+        var running = task.Status == TaskStatus.Running;
+        if (running)
         {
             task.Status = TaskStatus.Pausing;
             await SaveChangesAsync(cancellationToken);
-            return task.ToSubmittedStudy();
         }
-
-        if (task.Status == TaskStatus.Running)
+        var executing = pauseExecution();
+        if (running && !executing)
         {
             task.Status = TaskStatus.Paused;
             await SaveChangesAsync(cancellationToken);
+        }
+        if (running)
+        {
             return task.ToSubmittedStudy();
         }
 

@@ -1,0 +1,51 @@
+using GenerativeDesignServer.NSGA2;
+using GenerativeDesignServer.Util;
+
+namespace GenerativeDesignServer.Tests;
+
+public class Nsga2Tests
+{
+    /// <summary>Hands out the given numbers in turn.</summary>
+    private sealed class Numbers(params double[] values) : IRandom
+    {
+        private int _next;
+        public double NextDouble() => values[_next++ % values.Length];
+        public int Next(int minValue, int maxValue) => minValue + (int)(NextDouble() * (maxValue - minValue + 1));
+        public byte[] Serialize() => [];
+    }
+
+    private static Solution S(double a, double b) => new(new SolveGeneration(0), [], [a, b]);
+
+    private static Goals Minimize(double maxFirst = double.PositiveInfinity) =>
+        new([new Goal(Objective.Minimize, double.NegativeInfinity, maxFirst), new Goal(Objective.Minimize, double.NegativeInfinity, double.PositiveInfinity)]);
+
+    [Fact]
+    public void SelectionKeepsTheNonDominatedFrontThenTheLeastCrowded()
+    {
+        Solution a = S(1, 5), b = S(2, 2), c = S(5, 1), d = S(3, 3), e = S(6, 6);
+
+        Assert.Equal([a, b, c], new Population([a, b, c, d, e]).GetParetoOptimalFront(Minimize()).OrderBy(s => s.Results[0]));
+        Assert.Equal([a, b, c], new Population([a, b, c]).FindBestPopulation(new Population([d, e]), Minimize()).Solutions.OrderBy(s => s.Results[0]));
+        // Two places for a front of three: its ends, with infinite crowding distance, win.
+        Assert.Equal([a, c], new Population([a, b]).FindBestPopulation(new Population([c]), Minimize()).Solutions.OrderBy(s => s.Results[0]));
+        // A design outside a constraint loses to every design inside (fresh solutions: each keeps its first bounds check).
+        Solution a2 = S(1, 5), b2 = S(2, 2), c2 = S(5, 1);
+        Assert.Equal([a2, b2], new Population([a2, b2, c2]).GetParetoOptimalFront(Minimize(maxFirst: 4)).OrderBy(s => s.Results[0]));
+    }
+
+    [Fact]
+    public void CrossoverSpreadsTwoChildrenEvenlyAroundTheParentsWithinTheGene()
+    {
+        var genes = new Genes([new Gene(0, 10)]);
+        double[] o1 = [4], o2 = [6];
+
+        Assert.False(new SimulatedBinaryCrossover(20, 0).Crossover(new Numbers(0.5), genes, o1, o2));
+        Assert.Equal((4d, 6d), (o1[0], o2[0]));
+
+        // Pair and gene are crossed (0.5 and 0.9), then u is 0.2 for the first child and 0.6 for the second.
+        Assert.True(new SimulatedBinaryCrossover(20, 1).Crossover(new Numbers(0.5, 0.9, 0.2, 0.6), genes, o1, o2));
+        var c = 2 - Math.Pow(1 + 2 * 4 / 2.0, -21);
+        Assert.Equal(5 - Math.Pow(0.2 * c, 1 / 21.0), o1[0], 9);
+        Assert.Equal(5 + Math.Pow(1 / (2 - 0.6 * c), 1 / 21.0), o2[0], 9);
+    }
+}
