@@ -10,6 +10,19 @@ namespace Autodesk.Revit
 	{
 		private unsafe global::ElectricalDemandPowerCalculationDetailsDataWeakLink* m_weakPtr;
 
+		/// <summary>
+		/// Drops any earlier link, then links to <paramref name="pObject"/> without owning it.
+		/// </summary>
+		internal unsafe void assign(global::ElectricalDemandPowerCalculationDetailsData* pObject)
+		{
+			deleteWeakPointer();
+			m_weakPtr = (global::ElectricalDemandPowerCalculationDetailsDataWeakLink*)Module1.@new(8uL);
+			Module1.setObject((ProxyLink*)m_weakPtr, (ReferenceableClass*)pObject);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		internal unsafe bool isValid() => m_weakPtr != null && Module1.getObject((ProxyLink*)m_weakPtr) != null;
+
 		internal unsafe global::ElectricalDemandPowerCalculationDetailsData* getValidPtr()
 		{
 			Module1.validateManagedInstance(m_weakPtr);

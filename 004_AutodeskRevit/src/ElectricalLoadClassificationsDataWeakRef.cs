@@ -11,6 +11,28 @@ namespace Autodesk.Revit
 		private unsafe global::ElectricalLoadClassificationsDataWeakLink* m_weakPtr;
 
 		/// <summary>
+		/// Drops any earlier link, then links to <paramref name="pObject"/> without owning it.
+		/// </summary>
+		internal unsafe void assign(global::ElectricalLoadClassificationsData* pObject)
+		{
+			deleteWeakPointer();
+			m_weakPtr = (global::ElectricalLoadClassificationsDataWeakLink*)Module1.@new(8uL);
+			Module1.setObject((ProxyLink*)m_weakPtr, (ReferenceableClass*)pObject);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		internal unsafe bool isValid() => m_weakPtr != null && Module1.getObject((ProxyLink*)m_weakPtr) != null;
+
+		internal unsafe global::ElectricalLoadClassificationsData* getValidPtr()
+		{
+			Module1.validateManagedInstance(m_weakPtr);
+			global::ElectricalLoadClassificationsData* ptr = (global::ElectricalLoadClassificationsData*)Module1.getObject((ProxyLink*)m_weakPtr);
+			Module1.validateNativeInstance(ptr);
+			GC.KeepAlive(this);
+			return ptr;
+		}
+
+		/// <summary>
 		/// The field is cleared in finally, so the link is never released twice.
 		/// </summary>
 		private unsafe void deleteWeakPointer()

@@ -8,6 +8,19 @@ internal class FabricationServiceButtonWeakRef : IDisposable
 	private unsafe FabricationServiceButtonHandle* m_weakPtr;
 
 	/// <summary>
+	/// Drops any earlier link, then links to <paramref name="pObject"/> without owning it.
+	/// </summary>
+	internal unsafe void assign(FabricationServiceButton* pObject)
+	{
+		deleteWeakPointer();
+		m_weakPtr = (FabricationServiceButtonHandle*)Module1.@new(8uL);
+		Module1.setObject((ProxyLink*)m_weakPtr, (ReferenceableClass*)pObject);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe bool isValid() => m_weakPtr != null && Module1.getObject((ProxyLink*)m_weakPtr) != null;
+
+	/// <summary>
 	/// Both the handle and the pointer it resolves to are validated before the pointer is returned.
 	/// </summary>
 	internal unsafe FabricationServiceButton* getValidPtr()

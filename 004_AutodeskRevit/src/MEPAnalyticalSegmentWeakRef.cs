@@ -10,6 +10,28 @@ internal class MEPAnalyticalSegmentWeakRef : IDisposable
 {
 	private unsafe MEPAnalyticalSegmentHandle* m_weakPtr;
 
+	/// <summary>
+	/// Drops any earlier link, then links to <paramref name="pObject"/> without owning it.
+	/// </summary>
+	internal unsafe void assign(MEPAnalyticalSegment* pObject)
+	{
+		deleteWeakPointer();
+		m_weakPtr = (MEPAnalyticalSegmentHandle*)Module1.@new(8uL);
+		Module1.setObject((ProxyLink*)m_weakPtr, (ReferenceableClass*)pObject);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe bool isValid() => m_weakPtr != null && Module1.getObject((ProxyLink*)m_weakPtr) != null;
+
+	internal unsafe MEPAnalyticalSegment* getValidPtr()
+	{
+		Module1.validateManagedInstance(m_weakPtr);
+		MEPAnalyticalSegment* ptr = (MEPAnalyticalSegment*)Module1.getObject((ProxyLink*)m_weakPtr);
+		Module1.validateNativeInstance(ptr);
+		GC.KeepAlive(this);
+		return ptr;
+	}
+
 	private unsafe void deleteWeakPointer()
 	{
 		try

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using Autodesk.Revit.Proxy;
 using Autodesk.Revit.Proxy.DB;
 using Autodesk.Revit.Proxy.DB.Analysis;
 using Autodesk.Revit.Proxy.DB.Electrical;
@@ -45,7 +46,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsFabricationPartSizeMap();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsFabricationPartSizeMap();
 	}
 	internal unsafe static void* DeleteNetworkChangeService(FabricationNetworkChangeService* h, uint A_0)
 	{
@@ -96,7 +97,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsFabricationPartRouteEnd();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsFabricationPartRouteEnd();
 	}
 	internal unsafe static void ManagedToNativeSaveJobOptions(FabricationSaveJobOptionsProxy managedObj, FabricationSaveJobOptions** nativeObj, ManagedProxyToNativeParameter convParam)
 	{
@@ -113,7 +114,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsFabricationSaveJobOptions();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsFabricationSaveJobOptions();
 	}
 	internal unsafe static void NativeToManagedServiceButton(NativeRecord085* nativeObj, ref FabricationServiceButtonProxy managedObj)
 	{
@@ -142,7 +143,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsFabricationServiceButton();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsFabricationServiceButton();
 	}
 	internal unsafe static void NativeToManagedVersionInfo(NativeRecord087* nativeObj, ref FabricationVersionInfoProxy managedObj)
 	{
@@ -180,7 +181,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsElement();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsElement();
 	}
 	internal unsafe static void* DeletePartRouteEnd(FabricationPartRouteEnd* h, uint A_0)
 	{
@@ -208,7 +209,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsFabricationPartType();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsFabricationPartType();
 	}
 	internal unsafe static object FabricationPartTypeProxy_FabricationPartType_Creator(FabricationPartType* pNativeObj, [MarshalAs(UnmanagedType.U1)] bool owned)
 	{
@@ -276,7 +277,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsESSchema();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsESSchema();
 	}
 	internal static void InitDuctFittingPressureDropBridge()
 	{
@@ -323,7 +324,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsPipeFittingAndAccessoryPressureDropData();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsPipeFittingAndAccessoryPressureDropData();
 	}
 	internal static void InitPipeFittingPressureDropBridge()
 	{
@@ -360,7 +361,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsPipePlumbingFixtureFlowData();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsPipePlumbingFixtureFlowData();
 	}
 	internal static void InitPipePlumbingFixtureFlowBridge()
 	{
@@ -396,7 +397,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsPipePressureDropData();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsPipePressureDropData();
 	}
 	internal static void InitPipePressureDropBridge()
 	{
@@ -445,7 +446,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsMEPAnalyticalModelCell();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsMEPAnalyticalModelCell();
 	}
 	internal unsafe static void ManagedToNativeAnalysisNode(MEPAnalyticalNodeProxy managedObj, MEPAnalyticalNode** nativeObj, ManagedProxyToNativeParameter convParam)
 	{
@@ -462,7 +463,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsMEPAnalyticalNode();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsMEPAnalyticalNode();
 	}
 	internal unsafe static void ManagedToNativeAnalysisSegment(MEPAnalyticalSegmentProxy managedObj, MEPAnalyticalSegment** nativeObj, ManagedProxyToNativeParameter convParam)
 	{
@@ -479,7 +480,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsMEPAnalyticalSegment();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsMEPAnalyticalSegment();
 	}
 	internal unsafe static void ManagedToNativeNetworkSegmentData(MEPNetworkSegmentDataProxy managedObj, NetworkSegmentData** nativeObj, ManagedProxyToNativeParameter convParam)
 	{
@@ -496,7 +497,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsNetworkSegmentData();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsNetworkSegmentData();
 	}
 	internal unsafe static void* DeleteAnalysisModelCell(MEPAnalyticalModelCell* h, uint A_0)
 	{
@@ -593,7 +594,7 @@ internal partial class Module1
 			}
 			return;
 		}
-		*(long*)nativeObj = managedObj.getNativeObjectAsMEPCalculationServerInfo();
+		*(long*)nativeObj = (long)managedObj.getNativeObjectAsMEPCalculationServerInfo();
 	}
 	internal unsafe static void* DeleteCalculationServerInfo(MEPCalculationServerInfo* h, uint A_0)
 	{

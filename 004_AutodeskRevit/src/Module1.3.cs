@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using Autodesk.Revit.Proxy;
 
 internal static unsafe partial class Module1
 {

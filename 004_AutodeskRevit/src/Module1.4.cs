@@ -1,3 +1,4 @@
+using Autodesk.Revit.Proxy;
 internal partial class Module1 {
     /// <summary>
     /// Returns null for a null native pointer instead of building a proxy around it, so callers

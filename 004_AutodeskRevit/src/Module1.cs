@@ -15,7 +15,7 @@ using Autodesk.Revit.Proxy.Exceptions;
 /// moves a pointer out of a record slot into an owning proxy. Convert*ToNative unwraps a proxy
 /// under the convParam null rules. Destroy* runs a native call and, by flag, releases storage.
 /// </summary>
-internal class Module1
+internal partial class Module1
 {
     /// <summary>
     /// A null pointer yields a null proxy rather than a proxy around null. Otherwise the proxy is
@@ -87,7 +87,7 @@ internal class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsNetworkSegmentId();
+            *nativeObj = (NetworkSegmentId*)managedObj.getNativeObjectAsNetworkSegmentId();
         }
     }
 
@@ -171,7 +171,7 @@ internal class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsESEntity();
+            *nativeObj = (ESEntity*)managedObj.getNativeObjectAsESEntity();
         }
     }
 
@@ -193,7 +193,7 @@ internal class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsTrf();
+            *nativeObj = (Trf*)managedObj.getNativeObjectAsTrf();
         }
     }
 
@@ -274,7 +274,7 @@ internal class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsFamilyInstance();
+            *nativeObj = (FamilyInstance*)managedObj.getNativeObjectAsFamilyInstance();
         }
     }
 
@@ -782,7 +782,7 @@ internal class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsFabricationPart();
+            *nativeObj = (FabricationPart*)managedObj.getNativeObjectAsFabricationPart();
         }
     }
 
@@ -822,7 +822,7 @@ internal class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsFabricationService();
+            *nativeObj = (FabricationService*)managedObj.getNativeObjectAsFabricationService();
         }
     }
 
@@ -999,7 +999,7 @@ internal class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsFabricationDim();
+            *nativeObj = (FabricationDim*)managedObj.getNativeObjectAsFabricationDim();
         }
     }
 
@@ -1026,7 +1026,7 @@ internal class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsConnector();
+            *nativeObj = (Connector*)managedObj.getNativeObjectAsConnector();
         }
     }
 

@@ -16,6 +16,9 @@ namespace Autodesk.Revit
     {
 private unsafe ConduitSizeSetWeakPtr*  m_weakPtr;
 
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe bool isValid() => m_weakPtr != null && Module1.getObject((ProxyLink*)m_weakPtr) != null;
+
 private   void dispose()
 {
     deleteWeakPointer();

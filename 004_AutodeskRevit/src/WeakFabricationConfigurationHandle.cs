@@ -15,6 +15,28 @@ namespace Autodesk.Revit
     {
 private unsafe FabricationConfigurationInfoWeakPtr*  m_weakPtr;
 
+    /// <summary>
+    /// Drops any earlier link, then links to <paramref name="pObject"/> without owning it.
+    /// </summary>
+    internal unsafe void assign(FabricationConfigurationInfo* pObject)
+    {
+    	deleteWeakPointer();
+    	m_weakPtr = (FabricationConfigurationInfoWeakPtr*)Module1.@new(8uL);
+    	Module1.setObject((ProxyLink*)m_weakPtr, (ReferenceableClass*)pObject);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe bool isValid() => m_weakPtr != null && Module1.getObject((ProxyLink*)m_weakPtr) != null;
+
+    internal unsafe FabricationConfigurationInfo* getValidPtr()
+    {
+    	Module1.validateManagedInstance(m_weakPtr);
+    	FabricationConfigurationInfo* ptr = (FabricationConfigurationInfo*)Module1.getObject((ProxyLink*)m_weakPtr);
+    	Module1.validateNativeInstance(ptr);
+    	GC.KeepAlive(this);
+    	return ptr;
+    }
+
 private   void dispose()
 {
     deleteWeakPointer();

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 8)]
 [NativeCppClass]
-public struct AString
+internal struct AString
 {
 	private long value;
 

@@ -39,6 +39,13 @@ deleteWeakPointer();
 
 // internal member functions
 
+internal unsafe bool isValid()
+{
+bool result = m_weakPtr!=null && get_PtrToNative((ProxyLink*)m_weakPtr)!=null;
+global::System.GC.KeepAlive(this);
+return result;
+}
+
 internal unsafe AnnotationCleanupResultsStore* getValidPtr()
 {
 // Throws when the weak pointer was deleted or its target has gone, so callers never receive a

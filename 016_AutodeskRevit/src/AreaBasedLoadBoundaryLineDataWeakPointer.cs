@@ -39,6 +39,13 @@ deleteWeakPointer();
 
 // internal member functions
 
+internal unsafe bool isValid()
+{
+bool result = m_weakPtr!=null && get_PtrToNative((ProxyLink*)m_weakPtr)!=null;
+global::System.GC.KeepAlive(this);
+return result;
+}
+
 internal unsafe AreaBasedLoadBoundaryLineDataAccessor* getValidPtr()
 {
 // Both the weak pointer and its target are validated, so an expired target throws instead of

@@ -1,3 +1,5 @@
+using Autodesk.Revit.Proxy;
+
 internal partial class Module1
 {
     /// <summary>
@@ -84,7 +86,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsHVACLoadScheduleElem();
+            *nativeObj = (HVACLoadScheduleElem*)managedObj.getNativeObjectAsHVACLoadScheduleElem();
         }
     }
 
@@ -133,7 +135,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsConnectorElem();
+            *nativeObj = (ConnectorElem*)managedObj.getNativeObjectAsConnectorElem();
         }
     }
 
@@ -161,7 +163,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsConstGEdge();
+            *nativeObj = (GEdge*)managedObj.getNativeObjectAsConstGEdge();
         }
     }
 
@@ -201,7 +203,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsCurveElem();
+            *nativeObj = (CurveElem*)managedObj.getNativeObjectAsCurveElem();
         }
     }
 
@@ -231,7 +233,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsReferencePoint();
+            *nativeObj = (ReferencePoint*)managedObj.getNativeObjectAsReferencePoint();
         }
     }
 
@@ -275,7 +277,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsConstGCurve();
+            *nativeObj = (GCurve*)managedObj.getNativeObjectAsConstGCurve();
         }
     }
 
@@ -305,7 +307,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsGCurve();
+            *nativeObj = (GCurve*)managedObj.getNativeObjectAsGCurve();
         }
     }
 
@@ -412,7 +414,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsCustomFieldGraphics();
+            *nativeObj = (CustomFieldGraphics*)managedObj.getNativeObjectAsCustomFieldGraphics();
         }
     }
 
@@ -438,7 +440,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsCustomFieldInformation();
+            *nativeObj = (CustomFieldInformation*)managedObj.getNativeObjectAsCustomFieldInformation();
         }
     }
 
@@ -464,7 +466,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsCustomFieldNecessaryData();
+            *nativeObj = (CustomFieldNecessaryData*)managedObj.getNativeObjectAsCustomFieldNecessaryData();
         }
     }
 
@@ -509,7 +511,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsCustomFieldOneRowData();
+            *nativeObj = (CustomFieldOneRowData*)managedObj.getNativeObjectAsCustomFieldOneRowData();
         }
     }
 
@@ -538,7 +540,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsConstGNode();
+            *nativeObj = (GNode*)managedObj.getNativeObjectAsConstGNode();
         }
     }
 
@@ -567,7 +569,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsGNode();
+            *nativeObj = (GNode*)managedObj.getNativeObjectAsGNode();
         }
     }
 
@@ -675,7 +677,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsCustomFieldValue();
+            *nativeObj = (CustomFieldValue*)managedObj.getNativeObjectAsCustomFieldValue();
         }
     }
 
@@ -710,7 +712,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsBoundedSpace();
+            *nativeObj = (BoundedSpace*)managedObj.getNativeObjectAsBoundedSpace();
         }
     }
 
@@ -740,7 +742,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsGRenderSettings();
+            *nativeObj = (GRenderSettings*)managedObj.getNativeObjectAsGRenderSettings();
         }
     }
 
@@ -766,7 +768,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsViewOrientation3D();
+            *nativeObj = (ViewOrientation3D*)managedObj.getNativeObjectAsViewOrientation3D();
         }
     }
 
@@ -805,7 +807,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsViewport();
+            *nativeObj = (Viewport*)managedObj.getNativeObjectAsViewport();
         }
     }
 
@@ -839,7 +841,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsPlanViewRange();
+            *nativeObj = (PlanViewRange*)managedObj.getNativeObjectAsPlanViewRange();
         }
     }
 
@@ -870,7 +872,7 @@ internal partial class Module1
         }
         else
         {
-            *nativeObj = managedObj.getNativeObjectAsImageTypeOptions();
+            *nativeObj = (ImageTypeOptions*)managedObj.getNativeObjectAsImageTypeOptions();
         }
     }
 

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 [NativeCppClass]
 [StructLayout(LayoutKind.Sequential, Size = 128)]
 [UnsafeValueType]
-internal struct SecondaryDataCalculation
+internal partial struct SecondaryDataCalculation
 {
 	private long _data;
 }

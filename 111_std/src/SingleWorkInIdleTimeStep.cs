@@ -11,7 +11,7 @@ public unsafe class SingleWorkInIdleTimeStep : UIFramework.NOBLE.ISingleWorkInId
 	/// The pointer must stay valid for the lifetime of this object, because only the address is
 	/// stored.
 	/// </summary>
-	public SingleWorkInIdleTimeStep(BackgroundProcessTask.Execution* pExecution, int maxHeartbeatTimeLimitInSeconds)
+	internal SingleWorkInIdleTimeStep(BackgroundProcessTask.Execution* pExecution, int maxHeartbeatTimeLimitInSeconds)
 	{
 		m_pExecution = pExecution;
 		m_maxHeartbeatTimeLimitInSeconds = maxHeartbeatTimeLimitInSeconds;

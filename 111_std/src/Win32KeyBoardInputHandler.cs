@@ -36,7 +36,7 @@ public unsafe class Win32KeyBoardInputHandler : System.Windows.Interop.IKeyboard
     /// <summary>
     /// The dialog handle is stored, not owned, and may be null; OnNoMoreTabStops checks for that.
     /// </summary>
-    public Win32KeyBoardInputHandler(HWND__* dlgWnd)
+    internal Win32KeyBoardInputHandler(HWND__* dlgWnd)
     {
         m_dlgWnd = dlgWnd;
     }
@@ -175,5 +175,5 @@ public unsafe class Win32KeyBoardInputHandler : System.Windows.Interop.IKeyboard
         }
     }
 
-    protected HWND__* m_dlgWnd;
+    private protected HWND__* m_dlgWnd;
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Autodesk.Revit.Proxy;
 using Autodesk.Revit.Proxy.DB;
 using Autodesk.Revit.Proxy.DB.ExternalData;
 using Autodesk.Revit.DB.ExternalData;

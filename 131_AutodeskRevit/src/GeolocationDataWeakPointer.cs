@@ -7,7 +7,7 @@ namespace Autodesk.Revit
 	/// Holds a weak link to a native GeolocationData, so a wrapped object can vanish from the
 	/// database while this wrapper still exists.
 	/// </summary>
-	internal class GeolocationDataWeakPointer : IDisposable
+	internal partial class GeolocationDataWeakPointer : IDisposable
 	{
 		private unsafe GeolocationDataHandle* m_weakPtr;
 

@@ -1,3 +1,4 @@
+using Autodesk.Revit.Proxy;
 using Autodesk.Revit.Proxy.DB;
 using Autodesk.Revit.Proxy.DB.Architecture;
 using Autodesk.Revit.Proxy.DB.Structure;
@@ -31,7 +32,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsControlledConstDocAccess();
+*nativeObj = (ControlledConstDocAccess*)managedObj.getNativeObjectAsControlledConstDocAccess();
 }
 }
 internal static unsafe void WallSweepInfoToManaged(WallSweepInfo* nativeObj, ref WallSweepInfoProxy managedObj)
@@ -55,7 +56,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsWallSweepInfo();
+*nativeObj = (WallSweepInfo*)managedObj.getNativeObjectAsWallSweepInfo();
 }
 }
 /// <summary>
@@ -99,7 +100,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsContourSettingItem();
+*nativeObj = (ContourSettingItem*)managedObj.getNativeObjectAsContourSettingItem();
 }
 }
 internal static unsafe void ContourSettingCellBaseToNative(ContourSettingProxy managedObj, ContourSettingCellBase** nativeObj, ManagedProxyToNativeParameter convParam)
@@ -119,7 +120,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsContourSettingCellBase();
+*nativeObj = (ContourSettingCellBase*)managedObj.getNativeObjectAsContourSettingCellBase();
 }
 }
 /// <summary>
@@ -180,7 +181,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsConstPick();
+*nativeObj = (Pick*)managedObj.getNativeObjectAsConstPick();
 }
 }
 internal static unsafe void ReferenceToPick(ReferenceProxy managedObj, Pick** nativeObj, ManagedProxyToNativeParameter convParam)
@@ -200,7 +201,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsPick();
+*nativeObj = (Pick*)managedObj.getNativeObjectAsPick();
 }
 }
 internal static unsafe object DividedSurfaceProxy_DividedSurface_Creator(DividedSurface* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
@@ -245,7 +246,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsFloorAttributes();
+*nativeObj = (FloorAttributes*)managedObj.getNativeObjectAsFloorAttributes();
 }
 }
 internal static unsafe object FloorTypeProxy_FloorAttributes_Creator(FloorAttributes* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
@@ -316,7 +317,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsHostObj();
+*nativeObj = (HostObj*)managedObj.getNativeObjectAsHostObj();
 }
 }
 internal static unsafe object HostObjectProxy_HostObj_Creator(HostObj* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
@@ -354,7 +355,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsWallPlacementPostProcessingServiceData();
+*nativeObj = (WallPlacementPostProcessingServiceData*)managedObj.getNativeObjectAsWallPlacementPostProcessingServiceData();
 }
 }
 internal static unsafe void WallTypeToNative(WallTypeProxy managedObj, WallType** nativeObj, ManagedProxyToNativeParameter convParam)
@@ -374,7 +375,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsWallType();
+*nativeObj = (WallType*)managedObj.getNativeObjectAsWallType();
 }
 }
 internal static unsafe void DisposeCbjHandle(std.cbj* h)
@@ -548,7 +549,7 @@ throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\S
 }
 else
 {
-*nativeObj = managedObj.getNativeObjectAsVWall();
+*nativeObj = (VWall*)managedObj.getNativeObjectAsVWall();
 }
 }
 internal static unsafe aok* ZeroAokHandle(aok* h)

@@ -84,6 +84,17 @@ namespace Autodesk.Revit
         }
 
         /// <summary>
+        /// True while the link exists and still leads to a native object.
+        /// </summary>
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        internal unsafe bool isValid()
+        {
+            bool valid = m_weakPtr != null && Module1.mof((global::ProxyLink*)m_weakPtr) != null;
+            GC.KeepAlive(this);
+            return valid;
+        }
+
+        /// <summary>
         /// The field is cleared in finally, so a throwing jvk still leaves the wrapper empty and it
         /// will not try again.
         /// </summary>

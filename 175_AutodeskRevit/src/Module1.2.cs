@@ -1,3 +1,4 @@
+using Autodesk.Revit.Proxy;
 using Autodesk.Revit.Proxy.DB.Structure;
 using Autodesk.Revit.Proxy.Exceptions;
 
@@ -37,7 +38,7 @@ internal partial class Module1
         }
         // convParam null means the caller gave no rules for a missing proxy, so the slot is left
         // exactly as it was, not even set to null.
-        nativeObj[0] = managedObj.getNativeObjectAsRebarHookType();
+        nativeObj[0] = (RebarHookType*)managedObj.getNativeObjectAsRebarHookType();
     }
     
     /// <summary>
@@ -64,7 +65,7 @@ internal partial class Module1
         }
         // Same null rules as RebarHookTypeToNative: no convParam leaves the slot untouched, Ignore
         // writes null, any other option throws.
-        nativeObj[0] = managedObj.getNativeObjectAsRebarBendData();
+        nativeObj[0] = (RebarBendData*)managedObj.getNativeObjectAsRebarBendData();
     }
     
     /// <summary>
@@ -92,7 +93,7 @@ internal partial class Module1
         }
         // Yields the const view of the Pick; ReferenceToPick below yields the mutable one from the
         // same proxy type.
-        nativeObj[0] = managedObj.getNativeObjectAsConstPick();
+        nativeObj[0] = (Pick*)managedObj.getNativeObjectAsConstPick();
     }
     
     /// <summary>
@@ -119,7 +120,7 @@ internal partial class Module1
         }
         // Mutable counterpart of ReferenceToConstPick; choose by whether native code may modify
         // the Pick.
-        nativeObj[0] = managedObj.getNativeObjectAsPick();
+        nativeObj[0] = (Pick*)managedObj.getNativeObjectAsPick();
     }
     
     /// <summary>
@@ -217,7 +218,7 @@ internal partial class Module1
             }
         }
         // Reached only with a non-null proxy; null cases are handled by the branches above.
-        nativeObj[0] = managedObj.getNativeObjectAsRebarConstrainedHandle();
+        nativeObj[0] = (RebarConstrainedHandle*)managedObj.getNativeObjectAsRebarConstrainedHandle();
     }
     
     /// <summary>
@@ -243,7 +244,7 @@ internal partial class Module1
             }
         }
         // Reached only with a non-null proxy.
-        nativeObj[0] = managedObj.getNativeObjectAsSurface();
+        nativeObj[0] = (Surface*)managedObj.getNativeObjectAsSurface();
     }
     
     /// <summary>
@@ -287,7 +288,7 @@ internal partial class Module1
         }
         // The const GFace view is taken even though the slot type is non-const, so this path hands
         // out the face without asking for a mutable one.
-        nativeObj[0] = managedObj.getNativeObjectAsConstGFace();
+        nativeObj[0] = (GFace*)managedObj.getNativeObjectAsConstGFace();
     }
     
     /// <summary>
@@ -334,7 +335,7 @@ internal partial class Module1
             }
         }
         // Reached only with a non-null proxy.
-        nativeObj[0] = managedObj.getNativeObjectAsRebarConstraint();
+        nativeObj[0] = (RebarConstraint*)managedObj.getNativeObjectAsRebarConstraint();
     }
     
     /// <summary>
@@ -860,7 +861,7 @@ internal partial class Module1
             }
         }
         // Reached only with a non-null proxy.
-        nativeObj[0] = managedObj.getNativeObjectAsSpliceInfo();
+        nativeObj[0] = (SpliceInfo*)managedObj.getNativeObjectAsSpliceInfo();
     }
     
     /// <summary>
@@ -1032,7 +1033,7 @@ internal partial class Module1
             }
         }
         // Reached only with a non-null proxy.
-        nativeObj[0] = managedObj.getNativeObjectAsRebarShapeConstraint();
+        nativeObj[0] = (RebarShapeConstraint*)managedObj.getNativeObjectAsRebarShapeConstraint();
     }
     
     /// <summary>

@@ -1,3 +1,4 @@
+using Autodesk.Revit.Proxy;
 using System;
 using System.Runtime.InteropServices;
 
@@ -94,7 +95,7 @@ internal partial class Module1
             }
         }
         
-        *(nativeObj) = managedObj.getNativeObjectAsRebarShapeDefinition();
+        *(nativeObj) = (RebarShapeDefinition*)managedObj.getNativeObjectAsRebarShapeDefinition();
     }
 
     internal static unsafe object RebarShapeDefinitionProxy_RebarShapeDefinition_Creator( RebarShapeDefinition* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
@@ -129,7 +130,7 @@ internal partial class Module1
             }
         }
         
-        *(nativeObj) = managedObj.getNativeObjectAsRebarShapeMultiplanarDefinition();
+        *(nativeObj) = (RebarShapeMultiplanarDefinition*)managedObj.getNativeObjectAsRebarShapeMultiplanarDefinition();
     }
 
     /// <summary>
@@ -223,7 +224,7 @@ internal partial class Module1
             }
         }
 
-        *(nativeObj) = managedObj.getNativeObjectAsControlledConstDocAccess();
+        *(nativeObj) = (ControlledConstDocAccess*)managedObj.getNativeObjectAsControlledConstDocAccess();
     }
 
     internal static unsafe object RebarShapeProxy_RebarShape_Creator( RebarShape* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
@@ -334,7 +335,7 @@ internal partial class Module1
             }
         }
 
-        *(nativeObj) = managedObj.getNativeObjectAsRebarSpliceRules();
+        *(nativeObj) = (RebarSpliceRules*)managedObj.getNativeObjectAsRebarSpliceRules();
     }
 
     /// <summary>
@@ -384,7 +385,7 @@ internal partial class Module1
             }
         }
 
-        *(nativeObj) = managedObj.getNativeObjectAsTransaction();
+        *(nativeObj) = (Transaction*)managedObj.getNativeObjectAsTransaction();
     }
 
     /// <summary>
@@ -559,7 +560,7 @@ internal partial class Module1
             }
         }
 
-        *(nativeObj) = managedObj.getNativeObjectAsForgeTypeId();
+        *(nativeObj) = (ForgeTypeId*)managedObj.getNativeObjectAsForgeTypeId();
     }
 
     internal static unsafe object ReinforcementRoundingManagerProxy_ReinforcementRoundingManager_Creator( ReinforcementRoundingManager* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
@@ -589,7 +590,7 @@ internal partial class Module1
             }
         }
         
-        *(nativeObj) = managedObj.getNativeObjectAsReinforcementSettings();
+        *(nativeObj) = (ReinforcementSettings*)managedObj.getNativeObjectAsReinforcementSettings();
     }
 
     /// <summary>
@@ -631,7 +632,7 @@ internal partial class Module1
             }
         }
 
-        *(nativeObj) = managedObj.getNativeObjectAsAUnits();
+        *(nativeObj) = (AUnits*)managedObj.getNativeObjectAsAUnits();
     }
 
     internal static void CreateRebarInterfaceBridge()

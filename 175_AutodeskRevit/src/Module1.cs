@@ -1,3 +1,4 @@
+using Autodesk.Revit.Proxy;
 internal partial class Module1 {
     /// <summary>
     /// Leaves the critical section whose handle is stored as a 64-bit value in the block's first
@@ -74,7 +75,7 @@ internal partial class Module1 {
             }
             throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Essentials\\EssentialsDBAPI\\inc\\APIDBViewScheduleProxyTypeConverter.h", 76, "APIDBViewScheduleProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
         }
-        *nativeObj = managedObj.getNativeObjectAsDBViewSchedule();
+        *nativeObj = (DBViewSchedule*)managedObj.getNativeObjectAsDBViewSchedule();
     }
     /// <summary>
     /// Destructor-style release: oiu runs first on the object. Only when bit 0 of flags is set is
@@ -115,7 +116,7 @@ internal partial class Module1 {
             }
             throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Essentials\\EssentialsDBAPI\\inc\\APIDimensionStyleProxyTypeConverter.h", 76, "APIDimensionStyleProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
         }
-        *nativeObj = managedObj.getNativeObjectAsDimensionStyle();
+        *nativeObj = (DimensionStyle*)managedObj.getNativeObjectAsDimensionStyle();
     }
     /// <summary>
     /// Const and non-const geometry conversions both take GeometryObjectProxy and differ only in
@@ -133,7 +134,7 @@ internal partial class Module1 {
             }
             throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGNodeProxyTypeConverter.h", 96, "APIGNodeProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
         }
-        *nativeObj = managedObj.getNativeObjectAsConstGNode();
+        *nativeObj = (GNode*)managedObj.getNativeObjectAsConstGNode();
     }
     internal static unsafe void ConvertGeometryObjectToGNode(Autodesk.Revit.Proxy.DB.GeometryObjectProxy managedObj, GNode** nativeObj, ManagedProxyToNativeParameter convParam) {
         if (managedObj == null) {
@@ -146,7 +147,7 @@ internal partial class Module1 {
             }
             throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGNodeProxyTypeConverter.h", 115, "APIGNodeProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
         }
-        *nativeObj = managedObj.getNativeObjectAsGNode();
+        *nativeObj = (GNode*)managedObj.getNativeObjectAsGNode();
     }
     /// <summary>
     /// Returns target unchanged; no data is copied from source.
@@ -166,7 +167,7 @@ internal partial class Module1 {
             }
             throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Essentials\\EssentialsDBAPI\\inc\\APIIndependentTagProxyTypeConverter.h", 76, "APIIndependentTagProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
         }
-        *nativeObj = managedObj.getNativeObjectAsIndependentTag();
+        *nativeObj = (IndependentTag*)managedObj.getNativeObjectAsIndependentTag();
     }
     /// <summary>
     /// Zeroes the first eight bytes of the handle so it reads as empty, and returns the same
@@ -220,7 +221,7 @@ internal partial class Module1 {
             }
             throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APICurveLoopProxyTypeConverter.h", 76, "APICurveLoopProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
         }
-        *nativeObj = managedObj.getNativeObjectAsCurveLoop();
+        *nativeObj = (CurveLoop*)managedObj.getNativeObjectAsCurveLoop();
     }
     internal static unsafe void ConvertFabricAreaToNative(Autodesk.Revit.Proxy.DB.Structure.FabricAreaProxy managedObj, FabricArea** nativeObj, ManagedProxyToNativeParameter convParam) {
         if (managedObj is null) {
@@ -458,7 +459,7 @@ internal partial class Module1 {
             }
             throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Rebar\\RebarDBAPI\\inc\\APIRebarHandlePositionDataProxyTypeConverter.h", 72, "APIRebarHandlePositionDataProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
         }
-        *nativeObj = managedObj.getNativeObjectAsRebarHandlePositionData();
+        *nativeObj = (RebarHandlePositionData*)managedObj.getNativeObjectAsRebarHandlePositionData();
     }
     /// <summary>
     /// Borrowing wrapper; a null native pointer maps to a null wrapper rather than an error.
@@ -510,7 +511,7 @@ internal partial class Module1 {
             }
             throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Rebar\\RebarDBAPI\\inc\\APIRebarTrimExtendDataProxyTypeConverter.h", 72, "APIRebarTrimExtendDataProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
         }
-        *nativeObj = managedObj.getNativeObjectAsRebarTrimExtendData();
+        *nativeObj = (RebarTrimExtendData*)managedObj.getNativeObjectAsRebarTrimExtendData();
     }
     /// <summary>
     /// Triggers creation of the rebar update server bridge.
@@ -539,7 +540,7 @@ internal partial class Module1 {
             }
             throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Rebar\\RebarDBAPI\\inc\\APIPathReinforcementProxyTypeConverter.h", 76, "APIPathReinforcementProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
         }
-        *nativeObj = managedObj.getNativeObjectAsPathReinforcement();
+        *nativeObj = (PathReinforcement*)managedObj.getNativeObjectAsPathReinforcement();
     }
     internal static unsafe object PathReinforcementProxy_PathReinforcement_Creator(PathReinforcement* pNativeObj, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned) {
         return new Autodesk.Revit.Proxy.DB.Structure.PathReinforcementProxy(pNativeObj, owned);

@@ -16,6 +16,37 @@ internal class RebarContainerParameterManagerWeakReference : System.IDisposable
 	{
 		deleteWeakPointer();
 	}
+	/// <summary>
+	/// Drops any earlier link, then binds a new 8-byte native link to pObject.
+	/// </summary>
+	internal unsafe void assign(global::RebarContainerParameterManager* pObject)
+	{
+		deleteWeakPointer();
+		global::RebarContainerParameterManagerWeakHandle* pWeakPtr = (global::RebarContainerParameterManagerWeakHandle*)Module1.@new(8ul);
+		Module1.mon((global::ProxyLink*)pWeakPtr, Module1.mom((global::ReferenceableClass*)pObject));
+		m_weakPtr = pWeakPtr;
+	}
+
+	/// <summary>
+	/// True while the link exists and still leads to a native object.
+	/// </summary>
+	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+	internal unsafe bool isValid()
+	{
+		bool valid = m_weakPtr != null && Module1.mof((global::ProxyLink*)m_weakPtr) != null;
+		GC.KeepAlive(this);
+		return valid;
+	}
+
+	internal unsafe global::RebarContainerParameterManager* getValidPtr()
+	{
+		Module1.validateManagedInstance((void*)m_weakPtr);
+		global::RebarContainerParameterManager* ret = (global::RebarContainerParameterManager*)Module1.mof((global::ProxyLink*)m_weakPtr);
+		Module1.validateNativeInstance((void*)ret);
+		GC.KeepAlive(this);
+		return ret;
+	}
+
 	//! Releases the native weak pointer held by the RebarContainerParameterManagerWeakReference.
 	private unsafe void deleteWeakPointer()
 	{

@@ -27,6 +27,28 @@ internal class RebarFreeFormAccessorWeakReference : System.IDisposable
 				return ret;
 			}
 	}
+	/// <summary>
+	/// Drops any earlier link, then binds a new 8-byte native link to pObject.
+	/// </summary>
+	internal unsafe void assign(global::RebarFreeFormAccessor* pObject)
+	{
+		deleteWeakPointer();
+		global::RebarFreeFormAccessorWeakHandle* pWeakPtr = (global::RebarFreeFormAccessorWeakHandle*)Module1.@new(8ul);
+		Module1.mon((global::ProxyLink*)pWeakPtr, Module1.mom((global::ReferenceableClass*)pObject));
+		m_weakPtr = pWeakPtr;
+	}
+
+	/// <summary>
+	/// True while the link exists and still leads to a native object.
+	/// </summary>
+	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+	internal unsafe bool isValid()
+	{
+		bool valid = m_weakPtr != null && Module1.mof((global::ProxyLink*)m_weakPtr) != null;
+		GC.KeepAlive(this);
+		return valid;
+	}
+
 	//! Releases the native weak pointer held by the RebarFreeFormAccessorWeakReference.
 	private unsafe void deleteWeakPointer()
 	{

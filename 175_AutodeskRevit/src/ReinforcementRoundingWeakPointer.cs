@@ -21,6 +21,37 @@ namespace Autodesk.Revit
         }
 
         /// <summary>
+        /// Drops any earlier link, then binds a new 8-byte native link to pObject.
+        /// </summary>
+        internal unsafe void assign(global::ReinforcementRoundingManager* pObject)
+        {
+            deleteWeakPointer();
+            global::ReinforcementRoundingWeakPointerNative* pWeakPtr = (global::ReinforcementRoundingWeakPointerNative*)Module1.@new(8ul);
+            Module1.mon((global::ProxyLink*)pWeakPtr, Module1.mom((global::ReferenceableClass*)pObject));
+            m_weakPtr = pWeakPtr;
+        }
+
+        /// <summary>
+        /// True while the link exists and still leads to a native object.
+        /// </summary>
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        internal unsafe bool isValid()
+        {
+            bool valid = m_weakPtr != null && Module1.mof((global::ProxyLink*)m_weakPtr) != null;
+            GC.KeepAlive(this);
+            return valid;
+        }
+
+        internal unsafe global::ReinforcementRoundingManager* getValidPtr()
+        {
+            Module1.validateManagedInstance((void*)m_weakPtr);
+            global::ReinforcementRoundingManager* ret = (global::ReinforcementRoundingManager*)Module1.mof((global::ProxyLink*)m_weakPtr);
+            Module1.validateNativeInstance((void*)ret);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        /// <summary>
         /// Clears the field in finally, so the link is released at most once even if jvj throws.
         /// </summary>
         private unsafe void deleteWeakPointer()

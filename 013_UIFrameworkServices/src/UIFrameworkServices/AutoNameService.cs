@@ -3,7 +3,7 @@ namespace UIFrameworkServices;
 /// <summary>
 /// Holds no state; construction has no side effects.
 /// </summary>
-public class AutoNameService
+public partial class AutoNameService
 {
 	public AutoNameService()
 	{

@@ -216,7 +216,7 @@ public class ClicUi
 
 	private ClicUiDisplayEventHandler clicUiDisplayEvent;
 
-	private List<ClicUiEventArgs> clicUiEventArgsList;
+	private List<ClicUiEventArgs> clicUiEventArgsList = new List<ClicUiEventArgs>();
 
 	/// <summary>
 	/// Created on the first call and returned on later calls.

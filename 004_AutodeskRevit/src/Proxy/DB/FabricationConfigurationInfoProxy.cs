@@ -20,6 +20,23 @@ namespace Autodesk.Revit.Proxy.DB
         protected readonly Autodesk.Revit.WeakFabricationConfigurationHandle m_wpRefObject;
 protected unsafe FabricationConfigurationInfo*  m_pOwnedObject = null;
 
+    /// <summary>
+    /// With <paramref name="owned"/> the proxy keeps the native object and releases it on dispose;
+    /// otherwise it only holds a weak link to it.
+    /// </summary>
+    internal unsafe FabricationConfigurationInfoProxy(FabricationConfigurationInfo* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+    {
+        m_wpRefObject = new Autodesk.Revit.WeakFabricationConfigurationHandle();
+        if (owned)
+        {
+            m_pOwnedObject = @object;
+        }
+        else
+        {
+            m_wpRefObject.assign(@object);
+        }
+    }
+
 private   void dispose()
 {
     ReleaseUnmanagedResources(true);

@@ -14,6 +14,49 @@ namespace Autodesk.Revit.Proxy.DB
 		protected unsafe global::FabricationItemFile* m_pOwnedObject;
 
 		/// <summary>
+		/// With <paramref name="owned"/> the proxy keeps the native object and releases it on dispose;
+		/// otherwise it only holds a weak link to it.
+		/// </summary>
+		internal unsafe FabricationItemFileProxy(global::FabricationItemFile* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+		{
+			m_wpRefObject = new FabricationItemFileWeakRef();
+			if (owned)
+			{
+				m_pOwnedObject = @object;
+			}
+			else
+			{
+				m_wpRefObject.assign(@object);
+			}
+		}
+
+		/// <summary>
+		/// Dispose deletes an owned object at once. The finalizer hands it to the hospice when there
+		/// is one and deletes it itself only while a transaction rolls back. A weak link owns nothing.
+		/// </summary>
+		internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			global::FabricationItemFile* ptr = m_pOwnedObject;
+			if (ptr == null)
+			{
+				return;
+			}
+			if (disposing)
+			{
+				Module1.FabricationItemFile_Delete(ptr);
+			}
+			else if (Module1.wrr() != null)
+			{
+				Module1.DiscardedObjectsHospice_scheduleDelete_FabricationItemFile(Module1.twb(Module1.wrr()), ptr);
+			}
+			else if (Module1.wrq())
+			{
+				Module1.FabricationItemFile_Delete(ptr);
+			}
+			m_pOwnedObject = null;
+		}
+
+		/// <summary>
 		/// An owned item file always counts as valid. Otherwise the result depends on the weak
 		/// link.
 		/// </summary>

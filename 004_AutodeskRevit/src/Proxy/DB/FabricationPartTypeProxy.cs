@@ -4,6 +4,13 @@ namespace Autodesk.Revit.Proxy.DB;
 
 internal class FabricationPartTypeProxy : ElementTypeProxy
 {
+	internal unsafe FabricationPartTypeProxy(FabricationPartType* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+		: base(@object, owned)
+	{
+	}
+
+	internal unsafe FabricationPartType* getNativeObjectAsFabricationPartType() => (FabricationPartType*)getNativeObjectAsElement();
+
 	private void releaseOnDispose()
 	{
 		ReleaseUnmanagedResources(disposing: true);

@@ -14,6 +14,23 @@ internal class FabricationRodInfoProxy : IDisposable
 
 	protected unsafe FabricationRodInfo* m_pOwnedObject;
 
+	/// <summary>
+	/// With <paramref name="owned"/> the proxy keeps the native object and releases it on dispose;
+	/// otherwise it only holds a weak link to it.
+	/// </summary>
+	internal unsafe FabricationRodInfoProxy(FabricationRodInfo* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+	{
+		m_wpRefObject = new WeakObjectRef();
+		if (owned)
+		{
+			m_pOwnedObject = @object;
+		}
+		else
+		{
+			m_wpRefObject.assign(@object);
+		}
+	}
+
 	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 		FabricationRodInfo* ptr = m_pOwnedObject;

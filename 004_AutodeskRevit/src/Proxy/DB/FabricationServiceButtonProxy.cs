@@ -14,6 +14,49 @@ internal partial class FabricationServiceButtonProxy : IDisposable
 
 	protected unsafe FabricationServiceButton* m_pOwnedObject;
 
+	/// <summary>
+	/// With <paramref name="owned"/> the proxy keeps the native object and releases it on dispose;
+	/// otherwise it only holds a weak link to it.
+	/// </summary>
+	internal unsafe FabricationServiceButtonProxy(FabricationServiceButton* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+	{
+		m_wpRefObject = new FabricationServiceButtonWeakRef();
+		if (owned)
+		{
+			m_pOwnedObject = @object;
+		}
+		else
+		{
+			m_wpRefObject.assign(@object);
+		}
+	}
+
+	/// <summary>
+	/// Dispose deletes an owned object at once. The finalizer hands it to the hospice when there
+	/// is one and deletes it itself only while a transaction rolls back. A weak link owns nothing.
+	/// </summary>
+	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		FabricationServiceButton* ptr = m_pOwnedObject;
+		if (ptr == null)
+		{
+			return;
+		}
+		if (disposing)
+		{
+			Module1.FabricationServiceButton_Delete(ptr);
+		}
+		else if (Module1.wrr() != null)
+		{
+			Module1.DiscardedObjectsHospice_scheduleDelete_FabricationServiceButton(Module1.twb(Module1.wrr()), ptr);
+		}
+		else if (Module1.wrq())
+		{
+			Module1.FabricationServiceButton_Delete(ptr);
+		}
+		m_pOwnedObject = null;
+	}
+
 	public unsafe bool IsValidObject
 	{
 		[return: MarshalAs(UnmanagedType.U1)]

@@ -4,6 +4,11 @@ namespace Autodesk.Revit.Proxy.DB;
 
 internal class FabricationServiceSettingsProxy : ElementProxy
 {
+	internal unsafe FabricationServiceSettingsProxy(FabricationServiceSettings* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+		: base(@object, owned)
+	{
+	}
+
 	private void releaseOnDispose()
 	{
 		ReleaseUnmanagedResources(disposing: true);

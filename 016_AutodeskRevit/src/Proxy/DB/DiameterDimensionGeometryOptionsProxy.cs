@@ -20,12 +20,13 @@ using static Autodesk.Revit.Proxy.Functions;
 
 namespace Autodesk.Revit.Proxy.DB
 {
-/// <summary>
-/// Declares no constructor of its own, so creating one relies on a constructor of the radial base
-/// being reachable.
-/// </summary>
 internal class DiameterDimensionGeometryOptionsProxy:Autodesk.Revit.Proxy.DB.RadialDimensionGeometryOptionsProxy
 {
+internal unsafe DiameterDimensionGeometryOptionsProxy(RadialDimensionGeometryOptions* @object, bool owned):base(@object, owned)
+{
+
+}
+
 private void __dispose()
 {
 ReleaseUnmanagedResources(true);

@@ -13,6 +13,23 @@ internal class MEPAnalyticalSegmentProxy : IDisposable
 
 	protected unsafe MEPAnalyticalSegment* m_pOwnedObject;
 
+	/// <summary>
+	/// With <paramref name="owned"/> the proxy keeps the native object and releases it on dispose;
+	/// otherwise it only holds a weak link to it.
+	/// </summary>
+	internal unsafe MEPAnalyticalSegmentProxy(MEPAnalyticalSegment* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+	{
+		m_wpRefObject = new MEPAnalyticalSegmentWeakRef();
+		if (owned)
+		{
+			m_pOwnedObject = @object;
+		}
+		else
+		{
+			m_wpRefObject.assign(@object);
+		}
+	}
+
 	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 		MEPAnalyticalSegment* ptr = m_pOwnedObject;

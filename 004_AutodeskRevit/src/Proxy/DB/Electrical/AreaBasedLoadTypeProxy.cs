@@ -14,6 +14,11 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 	/// </summary>
 	internal class AreaBasedLoadTypeProxy : ElementProxy
 	{
+		internal unsafe AreaBasedLoadTypeProxy(ElectricalLoadZoneType* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+			: base(@object, owned)
+		{
+		}
+
 		private void RunDestructor()
 		{
 			ReleaseUnmanagedResources(disposing: true);

@@ -14,6 +14,8 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 	/// </summary>
 	internal class DistributionSysTypeProxy : ElementTypeProxy
 	{
+		internal unsafe RbsDistributionSysType* getNativeObjectAsRbsDistributionSysType() => (RbsDistributionSysType*)getNativeObjectAsElement();
+
 		private void RunDestructor()
 		{
 			ReleaseUnmanagedResources(disposing: true);

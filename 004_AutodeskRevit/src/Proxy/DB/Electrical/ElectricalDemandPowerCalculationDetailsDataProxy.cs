@@ -20,6 +20,23 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 		protected unsafe global::ElectricalDemandPowerCalculationDetailsData* m_pOwnedObject;
 
 		/// <summary>
+		/// With <paramref name="owned"/> the proxy keeps the native object and releases it on dispose;
+		/// otherwise it only holds a weak link to it.
+		/// </summary>
+		internal unsafe ElectricalDemandPowerCalculationDetailsDataProxy(global::ElectricalDemandPowerCalculationDetailsData* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+		{
+			m_wpRefObject = new ElectricalDemandPowerCalculationDetailsDataWeakRef();
+			if (owned)
+			{
+				m_pOwnedObject = @object;
+			}
+			else
+			{
+				m_wpRefObject.assign(@object);
+			}
+		}
+
+		/// <summary>
 		/// Disposing destroys the object directly. Without disposing, the object goes to the
 		/// hospice when one exists, or is destroyed inline when wrq() allows it. The field is
 		/// always cleared.

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Autodesk.Revit;
-using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.Proxy.DB;
 using Autodesk.Revit.Proxy.DB.Electrical;
 using Autodesk.Revit.Proxy.Exceptions;

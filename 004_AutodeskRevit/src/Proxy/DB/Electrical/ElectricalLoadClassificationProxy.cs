@@ -14,6 +14,11 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 	/// </summary>
 	internal class ElectricalLoadClassificationProxy : ElementProxy
 	{
+		internal unsafe ElectricalLoadClassificationProxy(ElectricalLoadClassification* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+			: base(@object, owned)
+		{
+		}
+
 		private void RunDestructor()
 		{
 			ReleaseUnmanagedResources(disposing: true);

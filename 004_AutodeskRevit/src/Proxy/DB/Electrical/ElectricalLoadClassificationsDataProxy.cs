@@ -20,6 +20,23 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 		protected unsafe global::ElectricalLoadClassificationsData* m_pOwnedObject;
 
 		/// <summary>
+		/// With <paramref name="owned"/> the proxy keeps the native object and releases it on dispose;
+		/// otherwise it only holds a weak link to it.
+		/// </summary>
+		internal unsafe ElectricalLoadClassificationsDataProxy(global::ElectricalLoadClassificationsData* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+		{
+			m_wpRefObject = new ElectricalLoadClassificationsDataWeakRef();
+			if (owned)
+			{
+				m_pOwnedObject = @object;
+			}
+			else
+			{
+				m_wpRefObject.assign(@object);
+			}
+		}
+
+		/// <summary>
 		/// Explicit disposal destroys the object at once. The finalizer defers to the hospice when
 		/// one exists. In both cases the field is cleared, so later calls do nothing.
 		/// </summary>

@@ -13,6 +13,11 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 	/// </summary>
 	internal class ElectricalSystemProxy : MEPSystemProxy
 	{
+		internal unsafe ElectricalSystemProxy(RbsElectricalSystem* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+			: base(@object, owned)
+		{
+		}
+
 		private void RunDestructor()
 		{
 			ReleaseUnmanagedResources(disposing: true);

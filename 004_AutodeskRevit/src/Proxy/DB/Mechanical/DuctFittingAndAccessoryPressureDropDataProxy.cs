@@ -20,6 +20,23 @@ namespace Autodesk.Revit.Proxy.DB.Mechanical
 		protected unsafe global::DuctFittingAndAccessoryPressureDropData* m_pOwnedObject;
 
 		/// <summary>
+		/// With <paramref name="owned"/> the proxy keeps the native object and releases it on dispose;
+		/// otherwise it only holds a weak link to it.
+		/// </summary>
+		internal unsafe DuctFittingAndAccessoryPressureDropDataProxy(global::DuctFittingAndAccessoryPressureDropData* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+		{
+			m_wpRefObject = new DuctFittingAndAccessoryPressureDropDataWeakRef();
+			if (owned)
+			{
+				m_pOwnedObject = @object;
+			}
+			else
+			{
+				m_wpRefObject.assign(@object);
+			}
+		}
+
+		/// <summary>
 		/// When disposing, the native object is destroyed at once. On the finalizer path it is
 		/// handed to the owner's discarded-objects hospice if one exists, and is destroyed inline
 		/// only when wrq() allows it. The pointer is cleared in every case, so a second call does

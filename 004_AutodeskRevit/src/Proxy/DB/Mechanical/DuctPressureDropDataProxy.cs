@@ -20,6 +20,23 @@ namespace Autodesk.Revit.Proxy.DB.Mechanical
 		protected unsafe global::DuctPressureDropData* m_pOwnedObject;
 
 		/// <summary>
+		/// With <paramref name="owned"/> the proxy keeps the native object and releases it on dispose;
+		/// otherwise it only holds a weak link to it.
+		/// </summary>
+		internal unsafe DuctPressureDropDataProxy(global::DuctPressureDropData* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+		{
+			m_wpRefObject = new DuctPressureDropDataWeakRef();
+			if (owned)
+			{
+				m_pOwnedObject = @object;
+			}
+			else
+			{
+				m_wpRefObject.assign(@object);
+			}
+		}
+
+		/// <summary>
 		/// Disposing destroys the object directly. The finalizer path defers to the hospice when
 		/// one exists. The field is nulled afterwards, which makes repeated calls harmless.
 		/// </summary>

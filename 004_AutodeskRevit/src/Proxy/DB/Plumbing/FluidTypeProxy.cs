@@ -4,6 +4,11 @@ namespace Autodesk.Revit.Proxy.DB.Plumbing;
 
 internal class FluidTypeProxy : ElementTypeProxy
 {
+	internal unsafe FluidTypeProxy(RbsFluidType* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+		: base(@object, owned)
+	{
+	}
+
 	private void releaseOnDispose()
 	{
 		ReleaseUnmanagedResources(disposing: true);

@@ -15,6 +15,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         protected readonly Autodesk.Revit.RebarHandlesWeakHandle m_wpRefObject;
 
         protected unsafe global::RebarHandlesData* m_pOwnedObject;
+        /// <summary>
+        /// An owned object is freed by this proxy; a borrowed one is reached only through the weak link.
+        /// </summary>
+        internal unsafe RebarHandlesDataProxy(global::RebarHandlesData* @object, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
+        {
+            m_wpRefObject = new Autodesk.Revit.RebarHandlesWeakHandle();
+            if (owned) m_pOwnedObject = @object;
+            else m_wpRefObject.assign(@object);
+        }
 
         /// <summary>
         /// The disposing flag picks the path: true deletes the native object on the calling thread,
@@ -153,6 +162,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         protected readonly Autodesk.Revit.RebarHandleNameWeakHandle m_wpRefObject;
 
         protected unsafe global::RebarHandleNameData* m_pOwnedObject;
+        /// <summary>
+        /// An owned object is freed by this proxy; a borrowed one is reached only through the weak link.
+        /// </summary>
+        internal unsafe RebarHandleNameDataProxy(global::RebarHandleNameData* @object, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
+        {
+            m_wpRefObject = new Autodesk.Revit.RebarHandleNameWeakHandle();
+            if (owned) m_pOwnedObject = @object;
+            else m_wpRefObject.assign(@object);
+        }
 
         internal unsafe virtual void ReleaseUnmanagedResources([System.Runtime.InteropServices.MarshalAs (System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
@@ -257,6 +275,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         protected readonly Autodesk.Revit.RebarUpdateCurvesWeakHandle m_wpRefObject;
 
         protected unsafe global::RebarUpdateCurvesData* m_pOwnedObject;
+        /// <summary>
+        /// An owned object is freed by this proxy; a borrowed one is reached only through the weak link.
+        /// </summary>
+        internal unsafe RebarUpdateCurvesDataProxy(global::RebarUpdateCurvesData* @object, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
+        {
+            m_wpRefObject = new Autodesk.Revit.RebarUpdateCurvesWeakHandle();
+            if (owned) m_pOwnedObject = @object;
+            else m_wpRefObject.assign(@object);
+        }
 
         ~RebarUpdateCurvesDataProxy()
         {
@@ -330,6 +357,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         protected readonly Autodesk.Revit.RebarCurvesWeakHandle m_wpRefObject;
 
         protected unsafe global::RebarCurvesData* m_pOwnedObject;
+        /// <summary>
+        /// An owned object is freed by this proxy; a borrowed one is reached only through the weak link.
+        /// </summary>
+        internal unsafe RebarCurvesDataProxy(global::RebarCurvesData* @object, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
+        {
+            m_wpRefObject = new Autodesk.Revit.RebarCurvesWeakHandle();
+            if (owned) m_pOwnedObject = @object;
+            else m_wpRefObject.assign(@object);
+        }
 
         ~RebarCurvesDataProxy()
         {
@@ -417,6 +453,28 @@ namespace Autodesk.Revit
         }
 
         /// <summary>
+        /// Drops any earlier link, then binds a new 8-byte native link to pObject.
+        /// </summary>
+        internal unsafe void assign(global::RebarHandlesData* pObject)
+        {
+            deleteWeakPointer();
+            global::RebarHandlesWeakPointer* pWeakPtr = (global::RebarHandlesWeakPointer*)Module1.@new(8ul);
+            Module1.mon((global::ProxyLink*)pWeakPtr, Module1.mom((global::ReferenceableClass*)pObject));
+            m_weakPtr = pWeakPtr;
+        }
+
+        /// <summary>
+        /// True while the link exists and still leads to a native object.
+        /// </summary>
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        internal unsafe bool isValid()
+        {
+            bool valid = m_weakPtr != null && Module1.mof((global::ProxyLink*)m_weakPtr) != null;
+            GC.KeepAlive(this);
+            return valid;
+        }
+
+        /// <summary>
         /// The finally nulls the field even if the native release throws, so a later dispose or the
         /// finalizer never releases it twice.
         /// </summary>
@@ -474,6 +532,28 @@ namespace Autodesk.Revit
             return validPtr;
         }
 
+        /// <summary>
+        /// Drops any earlier link, then binds a new 8-byte native link to pObject.
+        /// </summary>
+        internal unsafe void assign(global::RebarHandleNameData* pObject)
+        {
+            deleteWeakPointer();
+            global::RebarHandleNameWeakPointer* pWeakPtr = (global::RebarHandleNameWeakPointer*)Module1.@new(8ul);
+            Module1.mon((global::ProxyLink*)pWeakPtr, Module1.mom((global::ReferenceableClass*)pObject));
+            m_weakPtr = pWeakPtr;
+        }
+
+        /// <summary>
+        /// True while the link exists and still leads to a native object.
+        /// </summary>
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        internal unsafe bool isValid()
+        {
+            bool valid = m_weakPtr != null && Module1.mof((global::ProxyLink*)m_weakPtr) != null;
+            GC.KeepAlive(this);
+            return valid;
+        }
+
         private unsafe void deleteWeakPointer()
         {
             try
@@ -524,6 +604,28 @@ namespace Autodesk.Revit
             return validPtr;
         }
 
+        /// <summary>
+        /// Drops any earlier link, then binds a new 8-byte native link to pObject.
+        /// </summary>
+        internal unsafe void assign(global::RebarUpdateCurvesData* pObject)
+        {
+            deleteWeakPointer();
+            global::RebarUpdateCurvesWeakPointer* pWeakPtr = (global::RebarUpdateCurvesWeakPointer*)Module1.@new(8ul);
+            Module1.mon((global::ProxyLink*)pWeakPtr, Module1.mom((global::ReferenceableClass*)pObject));
+            m_weakPtr = pWeakPtr;
+        }
+
+        /// <summary>
+        /// True while the link exists and still leads to a native object.
+        /// </summary>
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        internal unsafe bool isValid()
+        {
+            bool valid = m_weakPtr != null && Module1.mof((global::ProxyLink*)m_weakPtr) != null;
+            GC.KeepAlive(this);
+            return valid;
+        }
+
         private unsafe void deleteWeakPointer()
         {
             try
@@ -572,6 +674,28 @@ namespace Autodesk.Revit
             Module1.validateNativeInstance(validPtr);
             GC.KeepAlive(this);
             return validPtr;
+        }
+
+        /// <summary>
+        /// Drops any earlier link, then binds a new 8-byte native link to pObject.
+        /// </summary>
+        internal unsafe void assign(global::RebarCurvesData* pObject)
+        {
+            deleteWeakPointer();
+            global::RebarCurvesWeakPointer* pWeakPtr = (global::RebarCurvesWeakPointer*)Module1.@new(8ul);
+            Module1.mon((global::ProxyLink*)pWeakPtr, Module1.mom((global::ReferenceableClass*)pObject));
+            m_weakPtr = pWeakPtr;
+        }
+
+        /// <summary>
+        /// True while the link exists and still leads to a native object.
+        /// </summary>
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        internal unsafe bool isValid()
+        {
+            bool valid = m_weakPtr != null && Module1.mof((global::ProxyLink*)m_weakPtr) != null;
+            GC.KeepAlive(this);
+            return valid;
         }
 
         private unsafe void deleteWeakPointer()

@@ -35,6 +35,10 @@ namespace Autodesk.Revit.Proxy.DB.Structure
           return getValidObject();
         }
 
+        // Splitting is done by the host's native rebar interface, which this build does not hold.
+        public System.Collections.Generic.IList<ElementIdProxy> SplitRebar(DocumentProxy document, ElementIdProxy rebarToSplit, int barIndex, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool constrainSets)
+            => throw new InvalidOperationExceptionProxy(new FunctionIdProxy("APIReinforcementUtilitiesProxy", 0, nameof(SplitRebar)), "The host's native rebar interface is not available.");
+
         /// <summary>
         /// The weak handle is released only on explicit disposal, in a finally so freeing the owned
         /// object cannot skip it.

@@ -7,6 +7,10 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// </summary>
     internal class EndTreatmentTypeProxy : ElementTypeProxy
     {
+        internal unsafe EndTreatmentTypeProxy(global::EndTreatmentType* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+        {
+        }
+
         private void WrapperFinalizer()
         {
             this.ReleaseUnmanagedResources(true);

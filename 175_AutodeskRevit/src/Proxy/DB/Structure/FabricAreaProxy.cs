@@ -7,6 +7,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// </summary>
     internal class FabricAreaProxy : ElementProxy
     {
+        internal unsafe FabricAreaProxy(global::FabricArea* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+        {
+        }
+
+        internal unsafe global::FabricArea* getNativeObjectAsFabricArea()
+        {
+            return (global::FabricArea*)NativeObject;
+        }
+
         /// <summary>
         /// The local release step is empty; ElementProxy releases the element data.
         /// </summary>

@@ -7,6 +7,10 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// </summary>
     internal class FabricAreaTypeProxy : ElementTypeProxy
     {
+        internal unsafe FabricAreaTypeProxy(global::FabricAreaType* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+        {
+        }
+
         private void WrapperFinalizer()
         {
             this.ReleaseUnmanagedResources(true);

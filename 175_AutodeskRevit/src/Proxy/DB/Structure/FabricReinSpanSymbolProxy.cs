@@ -7,6 +7,10 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// </summary>
     internal class FabricReinSpanSymbolProxy : IndependentTagProxy
     {
+        internal unsafe FabricReinSpanSymbolProxy(global::FabricReinSpanSymbol* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+        {
+        }
+
         /// <summary>
         /// The local release step is empty; IndependentTagProxy does the release.
         /// </summary>

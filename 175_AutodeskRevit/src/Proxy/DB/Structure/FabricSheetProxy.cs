@@ -7,6 +7,10 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// </summary>
     internal class FabricSheetProxy : ElementProxy
     {
+        internal unsafe FabricSheetProxy(global::FabricSheet* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+        {
+        }
+
         /// <summary>
         /// The local release step is empty; ElementProxy releases the element data.
         /// </summary>

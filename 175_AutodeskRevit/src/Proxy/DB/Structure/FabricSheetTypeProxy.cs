@@ -7,6 +7,10 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// </summary>
     internal class FabricSheetTypeProxy : ElementTypeProxy
     {
+        internal unsafe FabricSheetTypeProxy(global::FabricSheetType* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+        {
+        }
+
         private void WrapperFinalizer()
         {
             this.ReleaseUnmanagedResources(true);

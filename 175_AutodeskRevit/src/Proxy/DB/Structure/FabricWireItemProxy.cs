@@ -13,6 +13,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// </summary>
         protected readonly Autodesk.Revit.FabricWireWeakPointer m_wpRefObject;
         protected unsafe FabricWireItem* m_pOwnedObject;
+        /// <summary>
+        /// An owned object is freed by this proxy; a borrowed one is reached only through the weak link.
+        /// </summary>
+        internal unsafe FabricWireItemProxy(global::FabricWireItem* @object, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
+        {
+            m_wpRefObject = new Autodesk.Revit.FabricWireWeakPointer();
+            if (owned) m_pOwnedObject = @object;
+            else m_wpRefObject.assign(@object);
+        }
         private void WrapperFinalizer()
         {
             this.ReleaseUnmanagedResources(true);

@@ -6,6 +6,10 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// </summary>
     internal class FabricWireTypeProxy : ElementTypeProxy
     {
+        internal unsafe FabricWireTypeProxy(global::FabricWireType* @object, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned) : base(@object, owned)
+        {
+        }
+
         internal virtual void ReleaseUnmanagedResources([System.Runtime.InteropServices.MarshalAs (System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
         }
 

@@ -12,7 +12,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// laps. Every call takes the document first, and bars go in and come back as element ids, not
     /// objects.
     /// </summary>
-    internal interface IRebarSpliceServerBase : Autodesk.Revit.Proxy.DB.ExternalService.IExternalServerBase, global::ProxyInterfaceBase
+    internal interface IRebarSpliceServerBase : Autodesk.Revit.Proxy.DB.ExternalService.IExternalServerBase, Autodesk.Revit.Proxy.ProxyHelper.ProxyInterfaceBase
     {
         /// <summary>
         /// Returns the ids of the bars the split produces. The splice geometries set where the cuts
@@ -56,7 +56,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     {
     }
 
-    internal interface IRebarInterfaceBase : global::ProxyInterfaceBase
+    internal interface IRebarInterfaceBase : Autodesk.Revit.Proxy.ProxyHelper.ProxyInterfaceBase
     {
         /// <summary>
         /// constrainSets crosses as a single byte, the same convention as the bool returns above.

@@ -7,6 +7,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// </summary>
     internal class RebarBarTypeProxy : ElementTypeProxy
     {
+        internal unsafe RebarBarTypeProxy(global::RebarBarType* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+        {
+        }
+
+        internal unsafe global::RebarBarType* getNativeObjectAsRebarBarType()
+        {
+            return (global::RebarBarType*)NativeObject;
+        }
+
         private void WrapperFinalizer()
         {
             this.ReleaseUnmanagedResources(true);

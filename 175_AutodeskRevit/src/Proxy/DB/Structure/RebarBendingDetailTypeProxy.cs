@@ -7,6 +7,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// </summary>
     internal class RebarBendingDetailTypeProxy : ElementTypeProxy
     {
+        internal unsafe RebarBendingDetailTypeProxy(global::RebarBendingDetailType* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+        {
+        }
+
+        internal unsafe global::RebarBendingDetailType* getNativeObjectAsRebarBendingDetailType()
+        {
+            return (global::RebarBendingDetailType*)NativeObject;
+        }
+
         private void WrapperFinalizer()
         {
             this.ReleaseUnmanagedResources(true);

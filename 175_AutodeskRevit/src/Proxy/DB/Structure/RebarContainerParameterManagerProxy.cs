@@ -18,6 +18,15 @@ internal class RebarContainerParameterManagerProxy : System.IDisposable
 	//! Owned data stuff.
 	protected unsafe global::RebarContainerParameterManager* m_pOwnedObject = null;
 	/// <summary>
+	/// An owned object is freed by this proxy; a borrowed one is reached only through the weak link.
+	/// </summary>
+	internal unsafe RebarContainerParameterManagerProxy(global::RebarContainerParameterManager* @object, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
+	{
+		m_wpRefObject = new Autodesk.Revit.RebarContainerParameterManagerWeakReference();
+		if (owned) m_pOwnedObject = @object;
+		else m_wpRefObject.assign(@object);
+	}
+	/// <summary>
 	/// Finalizes an instance of the <see cref="RebarContainerParameterManagerProxy"/> class.
 	/// </summary>
 	/// <remarks>Allows an object to try to free resources and perform other cleanup operations before it is reclaimed by garbage collection. </remarks>

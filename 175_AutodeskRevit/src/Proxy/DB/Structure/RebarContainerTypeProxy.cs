@@ -16,6 +16,10 @@ namespace Autodesk.Revit.Proxy.DB.Structure
 /// </summary>
 internal class RebarContainerTypeProxy : ElementTypeProxy
 {
+	internal unsafe RebarContainerTypeProxy(global::RebarContainerType* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+	{
+	}
+
 	//! Finalizes an instance of the <see cref="RebarContainerTypeProxy"/> class.
 	/// <remarks>Allows an object to try to free resources and perform other cleanup operations before it is reclaimed by garbage collection. </remarks>
 	~RebarContainerTypeProxy()

@@ -7,6 +7,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
     /// </summary>
     internal class RebarCoverTypeProxy : ElementTypeProxy
     {
+        internal unsafe RebarCoverTypeProxy(global::CoverType* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+        {
+        }
+
+        internal unsafe global::CoverType* getNativeObjectAsCoverType()
+        {
+            return (global::CoverType*)NativeObject;
+        }
+
         private void WrapperFinalizer()
         {
             this.ReleaseUnmanagedResources(true);

@@ -18,6 +18,15 @@ internal class RebarFreeFormAccessorProxy : System.IDisposable
 	//! Owned data stuff.
 	protected unsafe global::RebarFreeFormAccessor* m_pOwnedObject = null;
 	/// <summary>
+	/// An owned object is freed by this proxy; a borrowed one is reached only through the weak link.
+	/// </summary>
+	internal unsafe RebarFreeFormAccessorProxy(global::RebarFreeFormAccessor* @object, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
+	{
+		m_wpRefObject = new Autodesk.Revit.RebarFreeFormAccessorWeakReference();
+		if (owned) m_pOwnedObject = @object;
+		else m_wpRefObject.assign(@object);
+	}
+	/// <summary>
 	/// Finalizes an instance of the <see cref="RebarFreeFormAccessorProxy"/> class.
 	/// </summary>
 	/// <remarks>Allows an object to try to free resources and perform other cleanup operations before it is reclaimed by garbage collection. </remarks>

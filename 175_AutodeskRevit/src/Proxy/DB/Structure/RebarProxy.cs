@@ -16,6 +16,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
 /// </summary>
 internal class RebarProxy : ElementProxy
 {
+	internal unsafe RebarProxy(global::Rebar* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+	{
+	}
+
+	internal unsafe global::Rebar* getNativeObjectAsRebar()
+	{
+		return (global::Rebar*)NativeObject;
+	}
+
 	//! Finalizes an instance of the <see cref="RebarProxy"/> class.
 	/// <remarks>Allows an object to try to free resources and perform other cleanup operations before it is reclaimed by garbage collection. </remarks>
 	~RebarProxy()

@@ -16,6 +16,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
 /// </summary>
 internal class RebarShapeProxy : ElementTypeProxy
 {
+	internal unsafe RebarShapeProxy(global::RebarShape* @object, [MarshalAs(UnmanagedType.U1)] bool owned) : base(@object, owned)
+	{
+	}
+
+	internal unsafe global::RebarShape* getNativeObjectAsRebarShape()
+	{
+		return (global::RebarShape*)NativeObject;
+	}
+
 	//! Finalizes an instance of the <see cref="RebarShapeProxy"/> class.
 	/// <remarks>Allows an object to try to free resources and perform other cleanup operations before it is reclaimed by garbage collection. </remarks>
 	~RebarShapeProxy()

@@ -13,6 +13,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// </summary>
         protected readonly Autodesk.Revit.ReinforcementRoundingWeakPointer m_wpRefObject;
         protected unsafe ReinforcementRoundingManager* m_pOwnedObject;
+        /// <summary>
+        /// An owned object is freed by this proxy; a borrowed one is reached only through the weak link.
+        /// </summary>
+        internal unsafe ReinforcementRoundingManagerProxy(global::ReinforcementRoundingManager* @object, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
+        {
+            m_wpRefObject = new Autodesk.Revit.ReinforcementRoundingWeakPointer();
+            if (owned) m_pOwnedObject = @object;
+            else m_wpRefObject.assign(@object);
+        }
         private void WrapperFinalizer()
         {
             this.ReleaseUnmanagedResources(true);

@@ -1,0 +1,10 @@
+using System;
+using System.Reflection;
+
+namespace f
+{
+    internal partial class AssemblyResolveScope
+    {
+        private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args) => AddInFolderResolver.Resolve(m_addinDir, args);
+    }
+}

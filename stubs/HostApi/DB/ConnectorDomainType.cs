@@ -1,0 +1,13 @@
+// Stand-in for the CAD host's data-model API: ConnectorDomainType.
+namespace Autodesk.Revit.DB
+{
+    public enum ConnectorDomainType
+    {
+        Undefined,
+        Hvac,
+        Electrical,
+        Piping,
+        CableTrayConduit,
+        StructuralAnalytical
+    }
+}

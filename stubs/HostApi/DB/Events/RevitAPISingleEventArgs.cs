@@ -1,0 +1,7 @@
+// Stand-in for the CAD host's data-model API: RevitAPISingleEventArgs.
+namespace Autodesk.Revit.DB.Events
+{
+    public class RevitAPISingleEventArgs : RevitEventArgs
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the CAD host's data-model API: PipeFittingAndAccessoryData.
+namespace Autodesk.Revit.DB.Plumbing
+{
+    public class PipeFittingAndAccessoryData : APIObject
+    {
+    }
+}

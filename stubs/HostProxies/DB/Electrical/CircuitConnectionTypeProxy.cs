@@ -1,0 +1,6 @@
+// Stand-in for the CAD host's managed proxy layer: CircuitConnectionTypeProxy, the proxy side of a host enumeration (values pass through as the native int).
+namespace Autodesk.Revit.Proxy.DB.Electrical;
+
+public enum CircuitConnectionTypeProxy
+{
+}

@@ -1,0 +1,22 @@
+// Stand-in for the CAD host's managed proxy layer: ElementIdProxy, the proxy side of an element id (a plain value).
+using System;
+
+namespace Autodesk.Revit.Proxy.DB;
+
+public sealed class ElementIdProxy : IEquatable<ElementIdProxy>
+{
+    public ElementIdProxy(long value)
+    {
+        Value = value;
+    }
+
+    public long Value { get; }
+
+    public bool Equals(ElementIdProxy other) => other is not null && other.Value == Value;
+
+    public override bool Equals(object obj) => Equals(obj as ElementIdProxy);
+
+    public override int GetHashCode() => Value.GetHashCode();
+
+    public override string ToString() => Value.ToString();
+}

@@ -1,0 +1,7 @@
+// Stand-in for the CAD host's managed proxy layer: StructuralTypeProxy, the proxy side of a host enumeration (values pass through as the native int).
+namespace Autodesk.Revit.Proxy.DB.Structure;
+
+public enum StructuralTypeProxy
+{
+    NonStructural
+}
