@@ -130,7 +130,7 @@ namespace ReinforcementUtilities
             {
                 return ReinforcementFilletingOptions.IncludeDrawnArcs;
             }
-            else if (options == RVTReinforcementFilletingOptions.None)
+            else if (options == RVTReinforcementFilletingOptions.UntrimmedSegments)
             {
                 return ReinforcementFilletingOptions.None;
             }

@@ -439,7 +439,7 @@ namespace ReinforcementUtilities
             if (chainedSplitDo && !is3DPath)
             {
                 // then splice both sets together
-                IList<ElementId> newIds = new List<ElementId>();
+                List<ElementId> newIds = new List<ElementId>();
                 List<Rebar> newRebarsForConstraints = [];
                 foreach (var id in ids)
                 {

@@ -12,19 +12,18 @@ namespace Autodesk.Revit.ApplicationExtensions
     /// <inheritdoc/>
     public Exception Map(HttpStatusCode statusCode)
     {
-      // Every branch throws, so Map never returns the exception it declares.
       switch (statusCode)
       {
         case HttpStatusCode.Unauthorized:
-          throw new UnauthenticatedException(new FunctionId(), string.Empty);
+          return new UnauthenticatedException(new FunctionId(), string.Empty);
         case HttpStatusCode.Forbidden:
-          throw new CentralModelAccessDeniedException(new FunctionId(), string.Empty);
+          return new CentralModelAccessDeniedException(new FunctionId(), string.Empty);
         case HttpStatusCode.NotFound:
-          throw new CentralModelMissingException(new FunctionId(), string.Empty);
+          return new CentralModelMissingException(new FunctionId(), string.Empty);
         // Any status code other than 401, 403 and 404, success codes included, becomes the general
         // central model error.
         default:
-          throw new CentralModelException(new FunctionId(), string.Empty);
+          return new CentralModelException(new FunctionId(), string.Empty);
       }
     }
   }

@@ -154,7 +154,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static void DockablePaneIdFromProxy(DockablePaneIdProxy pProxyObj, ref DockablePaneId pPublicObj, _api_publictype_tag_commontype tag)
+	internal static void DockablePaneIdFromProxy(DockablePaneIdProxy pProxyObj, ref Autodesk.Revit.UI.DockablePaneId pPublicObj, _api_publictype_tag_commontype tag)
 	{
 		Module1.ToPublicDockablePaneId(pProxyObj, ref pPublicObj);
 	}

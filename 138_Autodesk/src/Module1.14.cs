@@ -61,16 +61,15 @@ internal partial class Module1
         }
     }
     /// <summary>
-    /// A plain assignment only compiles if an implicit conversion exists between the enum and its
-    /// proxy type. No value mapping happens here.
+    /// The value is cast across to the proxy enum as its number. No value mapping happens here.
     /// </summary>
     internal static void CharFilterToProxy(Autodesk.Revit.DB.StringUtil.CharFilter publicObj, ref Autodesk.Revit.Proxy.DB.StringUtil.CharFilterProxy proxyObj, _api_publictype_tag_enum dummyvariable)
     {
-        proxyObj = publicObj;
+        proxyObj = (Autodesk.Revit.Proxy.DB.StringUtil.CharFilterProxy)publicObj;
     }
     internal static void CharFilterFromProxy(Autodesk.Revit.Proxy.DB.StringUtil.CharFilterProxy proxyObj, ref Autodesk.Revit.DB.StringUtil.CharFilter publicObj, _api_publictype_tag_enum dummyvariable)
     {
-        publicObj = proxyObj;
+        publicObj = (Autodesk.Revit.DB.StringUtil.CharFilter)proxyObj;
     }
     /// <summary>
     /// Strings are copied into a new list, so later changes to either list do not show up in the
@@ -127,16 +126,15 @@ internal partial class Module1
         }
     }
     /// <summary>
-    /// This is a direct assignment across the enum and proxy enum, relying on an implicit
-    /// conversion between them.
+    /// The value is cast across between the enum and the proxy enum as its number.
     /// </summary>
     internal static void PlanViewTypeToProxy(Autodesk.Revit.DB.DialogOptions.NewPlanViewDialog.ePlanViewType publicObj, ref Autodesk.Revit.Proxy.DB.DialogOptions.NewPlanViewDialog.ePlanViewTypeProxy proxyObj, _api_publictype_tag_enum dummyvariable)
     {
-        proxyObj = publicObj;
+        proxyObj = (Autodesk.Revit.Proxy.DB.DialogOptions.NewPlanViewDialog.ePlanViewTypeProxy)publicObj;
     }
     internal static void PlanViewTypeFromProxy(Autodesk.Revit.Proxy.DB.DialogOptions.NewPlanViewDialog.ePlanViewTypeProxy proxyObj, ref Autodesk.Revit.DB.DialogOptions.NewPlanViewDialog.ePlanViewType publicObj, _api_publictype_tag_enum dummyvariable)
     {
-        publicObj = proxyObj;
+        publicObj = (Autodesk.Revit.DB.DialogOptions.NewPlanViewDialog.ePlanViewType)proxyObj;
     }
     /// <summary>
     /// Null entries in the list come through as null proxy entries, so the output count always
@@ -361,24 +359,23 @@ internal partial class Module1
         }
     }
     /// <summary>
-    /// The enum is passed by direct assignment, which depends on an implicit conversion between the
-    /// public and proxy types.
+    /// The enum is cast across between the public and proxy types as its number.
     /// </summary>
     internal static void SketchGalleryOptionsFromProxy(Autodesk.Revit.Proxy.UI.SketchGalleryOptionsProxy proxyObj, ref Autodesk.Revit.UI.SketchGalleryOptions publicObj, _api_publictype_tag_enum dummyvariable)
     {
-        publicObj = proxyObj;
+        publicObj = (Autodesk.Revit.UI.SketchGalleryOptions)proxyObj;
     }
     internal static void SketchGalleryOptionsToProxy(Autodesk.Revit.UI.SketchGalleryOptions publicObj, ref Autodesk.Revit.Proxy.UI.SketchGalleryOptionsProxy proxyObj, _api_publictype_tag_enum dummyvariable)
     {
-        proxyObj = publicObj;
+        proxyObj = (Autodesk.Revit.Proxy.UI.SketchGalleryOptionsProxy)publicObj;
     }
     internal static void FaceBasedPlacementTypeFromProxy(Autodesk.Revit.Proxy.UI.FaceBasedPlacementTypeProxy proxyObj, ref Autodesk.Revit.UI.FaceBasedPlacementType publicObj, _api_publictype_tag_enum dummyvariable)
     {
-        publicObj = proxyObj;
+        publicObj = (Autodesk.Revit.UI.FaceBasedPlacementType)proxyObj;
     }
     internal static void FaceBasedPlacementTypeToProxy(Autodesk.Revit.UI.FaceBasedPlacementType publicObj, ref Autodesk.Revit.Proxy.UI.FaceBasedPlacementTypeProxy proxyObj, _api_publictype_tag_enum dummyvariable)
     {
-        proxyObj = publicObj;
+        proxyObj = (Autodesk.Revit.Proxy.UI.FaceBasedPlacementTypeProxy)publicObj;
     }
     internal static void RevitFileInfoListFromProxy(IList<Autodesk.Revit.Proxy.UI.RevitFileInfoProxy> proxyList, ref IList<Autodesk.Revit.UI.RevitFileInfo> publicList, _api_publictype_tag_ilist dummyvariable)
     {
@@ -451,7 +448,7 @@ internal partial class Module1
     }
     internal static void SnappingServersFromProxy(Autodesk.Revit.Proxy.UI.SnappingServersProxy proxyObj, ref Autodesk.Revit.UI.SnappingServers publicObj, _api_publictype_tag_enum dummyvariable)
     {
-        publicObj = proxyObj;
+        publicObj = (Autodesk.Revit.UI.SnappingServers)proxyObj;
     }
     /// <summary>
     /// The double is passed through unchanged, so no unit or range conversion is applied.
@@ -520,7 +517,7 @@ internal partial class Module1
     }
     internal static void SectionTypeToProxy(Autodesk.Revit.DB.SectionType publicObj, ref Autodesk.Revit.Proxy.DB.SectionTypeProxy proxyObj, _api_publictype_tag_enum dummyvariable)
     {
-        proxyObj = publicObj;
+        proxyObj = (Autodesk.Revit.Proxy.DB.SectionTypeProxy)publicObj;
     }
     internal static void TextEditorOptionsFromProxy(Autodesk.Revit.Proxy.UI.TextEditorOptionsProxy pProxyObj, ref Autodesk.Revit.UI.TextEditorOptions pPublicObj, _api_publictype_tag_commontype dummyvariable)
     {
@@ -528,7 +525,7 @@ internal partial class Module1
     }
     internal static void ThemeTypeFromProxy(Autodesk.Revit.Proxy.UI.ThemeTypeProxy proxyObj, ref Autodesk.Revit.UI.ThemeType publicObj, _api_publictype_tag_enum dummyvariable)
     {
-        publicObj = proxyObj;
+        publicObj = (Autodesk.Revit.UI.ThemeType)proxyObj;
     }
     /// <summary>
     /// The GUID keys and string values are copied into a new dictionary with the default comparer.

@@ -84,7 +84,7 @@ pProxyObj = pPublicObj.getProxy() as Autodesk.Revit.Proxy.DB.FamilySymbolProxy;
 
 
 /// <summary>
-/// Each item reaches the list through the implicit conversion from the proxy type to
+/// Each item reaches the list cast by number from the proxy type to
 /// SketchGalleryOptions. The capacity is preset to proxyList.Count, and the item order is kept. An
 /// empty input gives an empty list, not null.
 /// </summary>
@@ -99,9 +99,9 @@ publicList = new System.Collections.Generic.List<Autodesk.Revit.UI.SketchGallery
 foreach (var proxyItem in proxyList)
 {
 Autodesk.Revit.UI.SketchGalleryOptions publicItem = Autodesk.Revit.UI.SketchGalleryOptions.SGO_Default;
-publicItem = proxyItem;
+publicItem = (Autodesk.Revit.UI.SketchGalleryOptions)proxyItem;
 // The conversion happens here, when the proxy item is passed to Add.
-publicList.Add(proxyItem);
+publicList.Add((Autodesk.Revit.UI.SketchGalleryOptions)proxyItem);
 }
 }
 }
@@ -153,9 +153,9 @@ publicList = new System.Collections.Generic.List<Autodesk.Revit.UI.FaceBasedPlac
 foreach (var proxyItem in proxyList)
 {
 Autodesk.Revit.UI.FaceBasedPlacementType publicItem = Autodesk.Revit.UI.FaceBasedPlacementType.Default;
-publicItem = proxyItem;
+publicItem = (Autodesk.Revit.UI.FaceBasedPlacementType)proxyItem;
 // The conversion happens here, when the proxy item is passed to Add.
-publicList.Add(proxyItem);
+publicList.Add((Autodesk.Revit.UI.FaceBasedPlacementType)proxyItem);
 }
 }
 }
@@ -186,19 +186,18 @@ pProxyObj = pPublicObj.getProxy();
 
 
 /// <summary>
-/// The assignment compiles only because an implicit conversion exists from the public enum to its
-/// proxy type. No range check is made here.
+/// The public enum is cast by number to its proxy type. No range check is made here.
 /// </summary>
 internal static void ToProxyFabricationReportType(Autodesk.Revit.FabricationReportType publicObj, ref Autodesk.Revit.Proxy.FabricationReportTypeProxy proxyObj, _api_publictype_tag_enum tag) {
-proxyObj = publicObj;
+proxyObj = (Autodesk.Revit.Proxy.FabricationReportTypeProxy)publicObj;
 }
 
 
 /// <summary>
-/// Same implicit enum conversion as ToProxyFabricationReportType; no range check is made.
+/// Same cast by number as ToProxyFabricationReportType; no range check is made.
 /// </summary>
 internal static void ToProxyFabricationExportType(Autodesk.Revit.FabricationExportType publicObj, ref Autodesk.Revit.Proxy.FabricationExportTypeProxy proxyObj, _api_publictype_tag_enum tag) {
-proxyObj = publicObj;
+proxyObj = (Autodesk.Revit.Proxy.FabricationExportTypeProxy)publicObj;
 }
 
 
@@ -312,10 +311,10 @@ proxySet.Add(proxyItem);
 
 
 /// <summary>
-/// Same implicit enum conversion; no range check is made.
+/// Same cast by number; no range check is made.
 /// </summary>
 internal static void ToProxyConnectorProfileType(Autodesk.Revit.DB.ConnectorProfileType publicObj, ref Autodesk.Revit.Proxy.DB.ConnectorProfileTypeProxy proxyObj, _api_publictype_tag_enum tag) {
-proxyObj = publicObj;
+proxyObj = (Autodesk.Revit.Proxy.DB.ConnectorProfileTypeProxy)publicObj;
 }
 
 
@@ -700,11 +699,10 @@ psy(pProxyObj, ref pPublicObj);
 
 
 /// <summary>
-/// Reverse of ToProxyConnectorProfileType, using the implicit conversion from the proxy type back
-/// to the public enum.
+/// Reverse of ToProxyConnectorProfileType, casting the proxy value back to the public enum by number.
 /// </summary>
 internal static void ToPublicConnectorProfileType(Autodesk.Revit.Proxy.DB.ConnectorProfileTypeProxy proxyObj, ref Autodesk.Revit.DB.ConnectorProfileType publicObj, _api_publictype_tag_enum tag) {
-publicObj = proxyObj;
+publicObj = (Autodesk.Revit.DB.ConnectorProfileType)proxyObj;
 }
 
 

@@ -1,6 +1,6 @@
 using System;
 using jw = Autodesk.Revit.Proxy;
-using j = Autodesk.Revit;
+
 using Autodesk.Revit;
 
 //record the type to generate public type map
@@ -13,7 +13,7 @@ internal partial class Module1
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.MacroManagerUIProxy);
 		// Each registration pairs one public type with one proxy type. The public type comes first
 		// and the proxy type second.
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.MacroManagerUI), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.MacroManagerUI), proxyType);
 	}
 
 
@@ -28,7 +28,7 @@ internal partial class Module1
 	internal static void MacroManagerUIData_MacroManagerUIDataProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.MacroManagerUIDataProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.MacroManagerUIData), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.MacroManagerUIData), proxyType);
 	}
 
 
@@ -39,7 +39,7 @@ internal partial class Module1
 	internal static void MacroUpdatedEventArgs_MacroUpdatedEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.MacroUpdatedEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.MacroUpdatedEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.MacroUpdatedEventArgs), proxyType);
 	}
 
 
@@ -50,7 +50,7 @@ internal partial class Module1
 	internal static void ManagedCallEventArgs_ManagedCallEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.ManagedCallEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.ManagedCallEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.ManagedCallEventArgs), proxyType);
 	}
 
 
@@ -61,7 +61,7 @@ internal partial class Module1
 	internal static void Selection_SelectionProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Selection.SelectionProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Selection.Selection), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Selection.Selection), proxyType);
 	}
 
 
@@ -72,7 +72,7 @@ internal partial class Module1
 	internal static void NameDialogHelper_NameDialogHelperProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.DialogHelper.NameDialogHelperProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.DialogHelper.NameDialogHelper), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.DialogHelper.NameDialogHelper), proxyType);
 	}
 
 
@@ -89,7 +89,7 @@ internal partial class Module1
 		// The proxy namespace here is Proxy.DB, not Proxy.UI. The pairing follows the same rule as
 		// the public type.
 		Type proxyType = typeof(Autodesk.Revit.Proxy.DB.DialogOptions.NameDialogOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.NameDialogOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.NameDialogOptions), proxyType);
 	}
 
 
@@ -100,7 +100,7 @@ internal partial class Module1
 	internal static void NewDraftingViewDialogOptions_NewDraftingViewDialogOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.DB.DialogOptions.NewDraftingViewDialogOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.NewDraftingViewDialogOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.NewDraftingViewDialogOptions), proxyType);
 	}
 
 
@@ -111,7 +111,7 @@ internal partial class Module1
 	internal static void NewPlanViewDialogOptions_NewPlanViewDialogOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.DB.DialogOptions.NewPlanViewDialogOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.NewPlanViewDialogOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.NewPlanViewDialogOptions), proxyType);
 	}
 
     //Map functions for interface class: Autodesk.Revit.UI.INumberingUICallback
@@ -207,7 +207,7 @@ internal partial class Module1
 	internal static void NumberingFilterInfo_NumberingFilterInfoProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.NumberingFilterInfoProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.NumberingFilterInfo), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.NumberingFilterInfo), proxyType);
 	}
 
 
@@ -218,7 +218,7 @@ internal partial class Module1
 	internal static void NumberingUIManager_NumberingUIManagerProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.NumberingUIManagerProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.NumberingUIManager), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.NumberingUIManager), proxyType);
 	}
 
 
@@ -229,7 +229,7 @@ internal partial class Module1
 	internal static void OptimizeAnnotationsEditModeEnteredEventArgs_OptimizeAnnotationsEditModeEnteredEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.OptimizeAnnotationsEditModeEnteredEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.OptimizeAnnotationsEditModeEnteredEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.OptimizeAnnotationsEditModeEnteredEventArgs), proxyType);
 	}
 
 
@@ -240,7 +240,7 @@ internal partial class Module1
 	internal static void OptimizeAnnotationsEditModeExitedEventArgs_OptimizeAnnotationsEditModeExitedEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.OptimizeAnnotationsEditModeExitedEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.OptimizeAnnotationsEditModeExitedEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.OptimizeAnnotationsEditModeExitedEventArgs), proxyType);
 	}
 
     //Map functions for interface class: Autodesk.Revit.UI.IParamDefExternalButtonUIProvider
@@ -325,7 +325,7 @@ internal partial class Module1
 	internal static void ParamDefExternalButtonUIProviderRegistry_ParamDefExternalButtonUIProviderRegistryProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.ParamDefExternalButtonUIProviderRegistryProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ParamDefExternalButtonUIProviderRegistry), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ParamDefExternalButtonUIProviderRegistry), proxyType);
 	}
 
 
@@ -336,7 +336,7 @@ internal partial class Module1
 	internal static void PipeFittingAndAccessoryPressureDropUIDataItem_PipeFittingAndAccessoryPressureDropUIDataItemProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Plumbing.PipeFittingAndAccessoryPressureDropUIDataItemProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Plumbing.PipeFittingAndAccessoryPressureDropUIDataItem), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Plumbing.PipeFittingAndAccessoryPressureDropUIDataItem), proxyType);
 	}
 
 
@@ -347,7 +347,7 @@ internal partial class Module1
 	internal static void PipeFittingAndAccessoryPressureDropUIData_PipeFittingAndAccessoryPressureDropUIDataProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Plumbing.PipeFittingAndAccessoryPressureDropUIDataProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Plumbing.PipeFittingAndAccessoryPressureDropUIData), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Plumbing.PipeFittingAndAccessoryPressureDropUIData), proxyType);
 	}
 
 
@@ -358,7 +358,7 @@ internal partial class Module1
 	internal static void PointCloudSnappingUtilities_PointCloudSnappingUtilitiesProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.PointCloudSnappingUtilitiesProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.PointCloudSnappingUtilities), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.PointCloudSnappingUtilities), proxyType);
 	}
 
 
@@ -369,7 +369,7 @@ internal partial class Module1
 	internal static void ProjectBrowserItemInfo_ProjectBrowserItemInfoProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.ProjectBrowserItemInfoProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ProjectBrowserItemInfo), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ProjectBrowserItemInfo), proxyType);
 	}
 
 
@@ -379,7 +379,7 @@ internal partial class Module1
 	internal static void ProjectBrowserDataProvider_ProjectBrowserDataProviderProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.ProjectBrowserDataProviderProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ProjectBrowserDataProvider), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ProjectBrowserDataProvider), proxyType);
 	}
 
 
@@ -390,7 +390,7 @@ internal partial class Module1
 	internal static void ProjectBrowserOptions_ProjectBrowserOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.ProjectBrowserOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ProjectBrowserOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ProjectBrowserOptions), proxyType);
 	}
 
 
@@ -400,7 +400,7 @@ internal partial class Module1
 	internal static void ProjectParamsDlgUtils_ProjectParamsDlgUtilsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.ProjectParamsDlgUtilsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ProjectParamsDlgUtils), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ProjectParamsDlgUtils), proxyType);
 	}
 
 
@@ -411,7 +411,7 @@ internal partial class Module1
 	internal static void ProjectVisibilityOptionsChangedEventArgs_ProjectVisibilityOptionsChangedEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.ProjectVisibilityOptionsChangedEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.ProjectVisibilityOptionsChangedEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.ProjectVisibilityOptionsChangedEventArgs), proxyType);
 	}
 
 
@@ -422,7 +422,7 @@ internal partial class Module1
 	internal static void PromptForFamilyInstancePlacementOptions_PromptForFamilyInstancePlacementOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.PromptForFamilyInstancePlacementOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.PromptForFamilyInstancePlacementOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.PromptForFamilyInstancePlacementOptions), proxyType);
 	}
 
 
@@ -433,7 +433,7 @@ internal partial class Module1
 	internal static void RevitFileInfo_RevitFileInfoProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.RevitFileInfoProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RevitFileInfo), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RevitFileInfo), proxyType);
 	}
 
 
@@ -443,7 +443,7 @@ internal partial class Module1
 	internal static void RecentFileProvider_RecentFileProviderProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.RecentFileProviderProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RecentFileProvider), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RecentFileProvider), proxyType);
 	}
 
 
@@ -454,7 +454,7 @@ internal partial class Module1
 	internal static void RecentPinStatusChangedEventArgs_RecentPinStatusChangedEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.RecentPinStatusChangedEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.RecentPinStatusChangedEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.RecentPinStatusChangedEventArgs), proxyType);
 	}
 
 
@@ -464,7 +464,7 @@ internal partial class Module1
 	internal static void RenameDialogHelper_RenameDialogHelperProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.DialogHelper.RenameDialogHelperProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.DialogHelper.RenameDialogHelper), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.DialogHelper.RenameDialogHelper), proxyType);
 	}
 
 
@@ -475,7 +475,7 @@ internal partial class Module1
 	internal static void RenameDialogOptions_RenameDialogOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.DB.DialogOptions.RenameDialogOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.RenameDialogOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.RenameDialogOptions), proxyType);
 	}
 
 
@@ -486,7 +486,7 @@ internal partial class Module1
 	internal static void RevisionsOnSheetUIServiceData_RevisionsOnSheetUIServiceDataProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.RevisionsOnSheetUIServiceDataProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RevisionsOnSheetUIServiceData), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RevisionsOnSheetUIServiceData), proxyType);
 	}
 
 
@@ -497,7 +497,7 @@ internal partial class Module1
 	internal static void RevitCommandId_RevitCommandIdProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.RevitCommandIdProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RevitCommandId), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RevitCommandId), proxyType);
 	}
 
 
@@ -508,7 +508,7 @@ internal partial class Module1
 	internal static void RibbonButtonOptions_RibbonButtonOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.RibbonButtonOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RibbonButtonOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RibbonButtonOptions), proxyType);
 	}
 
 
@@ -518,7 +518,7 @@ internal partial class Module1
 	internal static void RevitLinkUIUtils_RevitLinkUIUtilsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.RevitLinkUIUtilsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RevitLinkUIUtils), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.RevitLinkUIUtils), proxyType);
 	}
 
 
@@ -529,7 +529,7 @@ internal partial class Module1
 	internal static void SelectableInViewFilter_SelectableInViewFilterProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Selection.SelectableInViewFilterProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Selection.SelectableInViewFilter), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Selection.SelectableInViewFilter), proxyType);
 	}
 
 
@@ -540,7 +540,7 @@ internal partial class Module1
 	internal static void SelectionChangedEventArgs_SelectionChangedEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.SelectionChangedEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.SelectionChangedEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.SelectionChangedEventArgs), proxyType);
 	}
 
 
@@ -551,7 +551,7 @@ internal partial class Module1
 	internal static void SelectionUIOptions_SelectionUIOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.SelectionUIOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.SelectionUIOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.SelectionUIOptions), proxyType);
 	}
 
 
@@ -562,7 +562,7 @@ internal partial class Module1
 	internal static void SheetTitleDialogOptions_SheetTitleDialogOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.DB.DialogOptions.SheetTitleDialogOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.SheetTitleDialogOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.SheetTitleDialogOptions), proxyType);
 	}
 
 
@@ -573,7 +573,7 @@ internal partial class Module1
 	internal static void SiteLinkerUIData_SiteLinkerUIDataProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.SiteLinkerUIDataProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.SiteLinkerUIData), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.SiteLinkerUIData), proxyType);
 	}
 
 
@@ -584,7 +584,7 @@ internal partial class Module1
 	internal static void SnappingServiceData_SnappingServiceDataProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.SnappingServiceDataProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.SnappingServiceData), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.SnappingServiceData), proxyType);
 	}
 
 
@@ -595,7 +595,7 @@ internal partial class Module1
 	internal static void SyncWithScenarioData_SyncWithScenarioDataProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.SyncWithScenarioDataProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.SyncWithScenarioData), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.SyncWithScenarioData), proxyType);
 	}
 
 
@@ -606,7 +606,7 @@ internal partial class Module1
 	internal static void SynchronizeWithCentralDialogOptions_SynchronizeWithCentralDialogOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.DB.DialogOptions.SynchronizeWithCentralDialogOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.SynchronizeWithCentralDialogOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.DB.DialogOptions.SynchronizeWithCentralDialogOptions), proxyType);
 	}
 
 
@@ -616,7 +616,7 @@ internal partial class Module1
 	internal static void TableViewUIUtils_TableViewUIUtilsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.TableViewUIUtilsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.TableViewUIUtils), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.TableViewUIUtils), proxyType);
 	}
 
 
@@ -627,7 +627,7 @@ internal partial class Module1
 	internal static void TemporaryGraphicsCommandData_TemporaryGraphicsCommandDataProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.TemporaryGraphicsCommandDataProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.TemporaryGraphicsCommandData), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.TemporaryGraphicsCommandData), proxyType);
 	}
 
 
@@ -638,7 +638,7 @@ internal partial class Module1
 	internal static void TextEditorOptions_TextEditorOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.TextEditorOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.TextEditorOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.TextEditorOptions), proxyType);
 	}
 
 
@@ -649,7 +649,7 @@ internal partial class Module1
 	internal static void ThemeChangedEventArgs_ThemeChangedEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.ThemeChangedEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.ThemeChangedEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.ThemeChangedEventArgs), proxyType);
 	}
 
 
@@ -660,7 +660,7 @@ internal partial class Module1
 	internal static void ThinLinesOptions_ThinLinesOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.ThinLinesOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ThinLinesOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ThinLinesOptions), proxyType);
 	}
 
 
@@ -671,7 +671,7 @@ internal partial class Module1
 	internal static void TransferringProjectStandardsEventArgs_TransferringProjectStandardsEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.TransferringProjectStandardsEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.TransferringProjectStandardsEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.TransferringProjectStandardsEventArgs), proxyType);
 	}
 
 
@@ -682,7 +682,7 @@ internal partial class Module1
 	internal static void TransferredProjectStandardsEventArgs_TransferredProjectStandardsEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.TransferredProjectStandardsEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.TransferredProjectStandardsEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.TransferredProjectStandardsEventArgs), proxyType);
 	}
 
     //Map functions for interface class: Autodesk.Revit.DB.IOpenFromCloudCallback
@@ -721,7 +721,7 @@ internal partial class Module1
 	internal static void UIApplication_UIApplicationProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.UIApplicationProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIApplication), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIApplication), proxyType);
 	}
 
 
@@ -732,7 +732,7 @@ internal partial class Module1
 	internal static void UIDocument_UIDocumentProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.UIDocumentProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIDocument), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIDocument), proxyType);
 	}
 
 
@@ -742,7 +742,7 @@ internal partial class Module1
 	internal static void UIFabricationUtils_UIFabricationUtilsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.UIFabricationUtilsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIFabricationUtils), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIFabricationUtils), proxyType);
 	}
 
 
@@ -752,7 +752,7 @@ internal partial class Module1
 	internal static void UIPlumbingUtils_UIPlumbingUtilsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.UIPlumbingUtilsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIPlumbingUtils), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIPlumbingUtils), proxyType);
 	}
 
 
@@ -763,7 +763,7 @@ internal partial class Module1
 	internal static void UISaveAsOptions_UISaveAsOptionsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.UISaveAsOptionsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UISaveAsOptions), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UISaveAsOptions), proxyType);
 	}
 
 
@@ -774,7 +774,7 @@ internal partial class Module1
 	internal static void UIView_UIViewProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.UIViewProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIView), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIView), proxyType);
 	}
 
 
@@ -785,7 +785,7 @@ internal partial class Module1
 	internal static void UserInterfaceOptionsChangedEventArgs_UserInterfaceOptionsChangedEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.UserInterfaceOptionsChangedEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.UserInterfaceOptionsChangedEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.UserInterfaceOptionsChangedEventArgs), proxyType);
 	}
 
 
@@ -796,7 +796,7 @@ internal partial class Module1
 	internal static void ViewActivatedEventArgs_ViewActivatedEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.ViewActivatedEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.ViewActivatedEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.ViewActivatedEventArgs), proxyType);
 	}
 
 
@@ -807,7 +807,7 @@ internal partial class Module1
 	internal static void ViewActivatingEventArgs_ViewActivatingEventArgsProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.Events.ViewActivatingEventArgsProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.ViewActivatingEventArgs), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.Events.ViewActivatingEventArgs), proxyType);
 	}
 
 
@@ -818,7 +818,7 @@ internal partial class Module1
 	internal static void ViewSheetSetUI_ViewSheetSetUIProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.ViewSheetSetUIProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ViewSheetSetUI), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ViewSheetSetUI), proxyType);
 	}
 
 
@@ -829,7 +829,7 @@ internal partial class Module1
 	internal static void ViewSheetSetUIData_ViewSheetSetUIDataProxy_Register()
 	{
 		Type proxyType = typeof(Autodesk.Revit.Proxy.UI.ViewSheetSetUIDataProxy);
-		Autodesk.Revit.PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ViewSheetSetUIData), proxyType);
+		PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.ViewSheetSetUIData), proxyType);
 	}
 
 

@@ -502,7 +502,7 @@ internal partial class Module1
 
 	internal unsafe static void ConvertElementIdToProxy(ElementId* nativeObj, ref Autodesk.Revit.Proxy.DB.ElementIdProxy managedObj)
 	{
-		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy(*nativeObj);
+		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
 		managedObj = elementIdProxy;
 	}
 
@@ -584,7 +584,7 @@ internal partial class Module1
 
 	internal unsafe static void ConvertElementIdFromProxy(ElementId* nativeObj, ref Autodesk.Revit.DB.ElementId managedObj)
 	{
-		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy(*nativeObj);
+		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
 		ConvertProxyElementIdToPublicViaMap(elementIdProxy, ref managedObj);
 	}
 
@@ -832,7 +832,7 @@ internal partial class Module1
 
 	internal unsafe static void ConvertElementIdWithProxy(ElementId* nativeObj, ref Autodesk.Revit.Proxy.DB.ElementIdProxy proxyObj, ref Autodesk.Revit.DB.ElementId managedObj)
 	{
-		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy(*nativeObj);
+		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
 		proxyObj = elementIdProxy;
 		ConvertProxyElementIdToPublicViaMap(elementIdProxy, ref managedObj);
 	}
@@ -938,7 +938,7 @@ internal partial class Module1
 
 	internal unsafe static void ConvertElementIdToProxyOut(ElementId* nativeObj, ref Autodesk.Revit.Proxy.DB.ElementIdProxy managedObj)
 	{
-		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy(*nativeObj);
+		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
 		managedObj = elementIdProxy;
 	}
 
@@ -966,7 +966,7 @@ internal partial class Module1
 
 	internal unsafe static void ConvertElementIdToProxyTagged(ElementId* nativeObj, ref Autodesk.Revit.Proxy.DB.ElementIdProxy managedObj, _api_proxytype_tag_elementid tag)
 	{
-		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy(*nativeObj);
+		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
 		managedObj = elementIdProxy;
 	}
 

@@ -7,7 +7,7 @@ namespace bf
   /// <summary>
   /// Represents the tooltip of ribbon that user will see when he puts the cursor on the ribbon.
   /// </summary>
-  internal class RibbonTooltipData
+  internal partial class RibbonTooltipData
   {
     /// <summary>
     /// Only holds the three values; no check is made, so any of them may be null.

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
+using Autodesk.Revit.Services;
 
 namespace Autodesk.Revit.ApplicationServices
 {
@@ -18,6 +19,30 @@ namespace Autodesk.Revit.ApplicationServices
         public event EventHandler<DocumentOpenedEventArgs> DocumentOpened;
         public event EventHandler<DocumentSynchronizingWithCentralEventArgs> DocumentSynchronizingWithCentral;
         public event EventHandler<DocumentSynchronizedWithCentralEventArgs> DocumentSynchronizedWithCentral;
+        public event EventHandler<ExtendedApiToConfigureEventArgs> ExtendedApiToConfigure;
+        public event EventHandler<ApplicationInitializedEventArgs> ApplicationInitialized;
+
+        private readonly Dictionary<Type, Lazy<object>> m_services = new Dictionary<Type, Lazy<object>>();
+
+        /// <summary>The in-house debug warnings posted in this session.</summary>
+        public static IList<string> DebugWarnings { get; } = new List<string>();
+
+        public static void PostInHouseDbgWarn(string message, string owner, string date) => DebugWarnings.Add(message);
+
+        /// <summary>Registers a service; it is created once, when first looked up.</summary>
+        public void AddInternalExtendedApiService<TInterface, TImplementation>() where TImplementation : TInterface, new() =>
+            m_services[typeof(TInterface)] = new Lazy<object>(() => new TImplementation());
+
+        public TInterface GetInternalExtendedApiService<TInterface>() =>
+            m_services.TryGetValue(typeof(TInterface), out Lazy<object> service) ? (TInterface)service.Value
+                : throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), $"No service {typeof(TInterface).Name} is registered.");
+
+        /// <summary>The host's start-up after the applications' OnStartup: services are configured, then the session is ready.</summary>
+        public void Initialize()
+        {
+            ExtendedApiToConfigure?.Invoke(this, new ExtendedApiToConfigureEventArgs());
+            ApplicationInitialized?.Invoke(this, new ApplicationInitializedEventArgs());
+        }
 
         public void WriteJournalComment(string comment, bool timeStamp) =>
             Journal.Add(timeStamp ? $"{DateTime.Now:yyyy-MM-dd HH:mm:ss} {comment}" : comment);

@@ -2,6 +2,7 @@
 using System;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
+using Autodesk.Revit.Services;
 
 namespace Autodesk.Revit.ApplicationServices
 {
@@ -25,6 +26,20 @@ namespace Autodesk.Revit.ApplicationServices
         {
             add => m_application.DocumentSynchronizingWithCentral += value;
             remove => m_application.DocumentSynchronizingWithCentral -= value;
+        }
+
+        public TInterface GetInternalExtendedApiService<TInterface>() => m_application.GetInternalExtendedApiService<TInterface>();
+
+        public event EventHandler<ExtendedApiToConfigureEventArgs> ExtendedApiToConfigure
+        {
+            add => m_application.ExtendedApiToConfigure += value;
+            remove => m_application.ExtendedApiToConfigure -= value;
+        }
+
+        public event EventHandler<ApplicationInitializedEventArgs> ApplicationInitialized
+        {
+            add => m_application.ApplicationInitialized += value;
+            remove => m_application.ApplicationInitialized -= value;
         }
 
         public event EventHandler<DocumentSynchronizedWithCentralEventArgs> DocumentSynchronizedWithCentral

@@ -16,6 +16,10 @@ namespace Autodesk.Revit.DB
         {
         }
 
+        protected APIObject(IntPtr unused)
+        {
+        }
+
         public virtual bool IsReadOnly => false;
 
         public dynamic getProxy() => m_proxy;

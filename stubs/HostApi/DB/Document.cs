@@ -22,6 +22,9 @@ namespace Autodesk.Revit.DB
 
         public Document(Application application = null) => Application = application;
 
+        /// <summary>The options the user interface loads families with: load, keeping the project's parameter values.</summary>
+        public static IFamilyLoadOptions GetRevitUIFamilyLoadOptions() => new UIFamilyLoadOptions();
+
         public Application Application { get; }
 
         public string Title { get; set; } = "Untitled";
@@ -120,6 +123,9 @@ namespace Autodesk.Revit.DB
             m_deleted.Add(element);
             return new List<ElementId> { elementId };
         }
+
+        /// <summary>The stand-in applies each change at once, so no change waits for regeneration.</summary>
+        public void Regenerate() => RequireTransaction();
 
         public void ExportImage(ImageExportOptions options)
         {

@@ -41,6 +41,19 @@ namespace Autodesk.Revit.DB
 
         internal ElementId TypeId { get; set; } = ElementId.InvalidElementId;
 
+        private Location m_location;
+
+        /// <summary>Where the element stands: a point or a curve, or null for an element without a place.</summary>
+        public virtual Location Location
+        {
+            get => m_location;
+            internal set
+            {
+                m_location = value;
+                if (value != null) value.Element = this;
+            }
+        }
+
         public ElementId GetTypeId() => TypeId;
 
         public ElementId CreatedPhaseId
@@ -116,6 +129,10 @@ namespace Autodesk.Revit.DB
         public static ChangeType GetChangeTypeElementAddition() => new ChangeType(ChangeType.Addition);
 
         public static ChangeType GetChangeTypeElementDeletion() => new ChangeType(ChangeType.Deletion);
+
+        /// <summary>A copy of the element moved by the translation, not yet in a document (ElementTransformUtils copies through it).</summary>
+        internal virtual Element CopyElement(XYZ translation) =>
+            throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), $"The stand-in does not copy elements of type {GetType().Name}.");
 
         /// <summary>Records a change of this element in its document's open transaction, with the action that undoes it.</summary>
         internal void Modify(Action undo) => Document?.Record(this, undo);

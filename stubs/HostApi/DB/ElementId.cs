@@ -19,6 +19,9 @@ namespace Autodesk.Revit.DB
 
         public long Value { get; }
 
+        /// <summary>The native id this stands for: its value, which the proxy side takes as it is.</summary>
+        public dynamic getProxy() => Value;
+
         public bool Equals(ElementId other) => other is not null && other.Value == Value;
 
         public override bool Equals(object obj) => Equals(obj as ElementId);

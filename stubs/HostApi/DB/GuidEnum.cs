@@ -7,6 +7,17 @@ namespace Autodesk.Revit.DB
     {
         public GuidEnum(Guid guid) => Guid = guid;
 
+        /// <summary>An id over a native proxy that carries the Guid.</summary>
+        public GuidEnum(object proxy)
+        {
+            m_proxy = proxy;
+            Guid = proxy == null ? Guid.Empty : ((dynamic)proxy).Guid;
+        }
+
+        private readonly object m_proxy;
+
+        public dynamic getProxy() => m_proxy;
+
         public Guid Guid { get; }
 
         public override bool Equals(object obj) => obj is GuidEnum other && other.GetType() == GetType() && other.Guid == Guid;

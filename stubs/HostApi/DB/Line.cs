@@ -1,25 +1,36 @@
-// Stand-in for the CAD host's data-model API: Line, a bound straight curve.
+// Stand-in for the CAD host's data-model API: Line, a straight curve; its parameter is the distance from its origin.
 namespace Autodesk.Revit.DB
 {
     public class Line : Curve
     {
-        private readonly XYZ m_start, m_end;
-
-        private Line(XYZ start, XYZ end)
+        private Line(XYZ origin, XYZ direction, double length)
         {
-            m_start = start;
-            m_end = end;
+            Origin = origin;
+            Direction = direction;
+            MakeBound(0, length);
         }
+
+        public XYZ Origin { get; private set; }
+
+        public XYZ Direction { get; private set; }
 
         public static Line CreateBound(XYZ endpoint1, XYZ endpoint2) => endpoint1.IsAlmostEqualTo(endpoint2)
             ? throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The end points are too close together.", "endpoint2")
-            : new Line(endpoint1, endpoint2);
+            : new Line(endpoint1, endpoint2.Subtract(endpoint1).Normalize(), endpoint1.DistanceTo(endpoint2));
 
-        public override XYZ GetEndPoint(int index) => index switch
+        private protected override double ParameterScale => 1.0;
+
+        private protected override (XYZ point, XYZ first, XYZ second) EvaluateAll(double parameter) =>
+            (Origin.Add(Direction.Multiply(parameter)), Direction, XYZ.Zero);
+
+        private protected override double NearestParameter(XYZ point) => point.Subtract(Origin).DotProduct(Direction);
+
+        public override Curve CreateTransformed(Transform transform)
         {
-            0 => m_start,
-            1 => m_end,
-            _ => throw new Exceptions.ArgumentOutOfRangeException(new Exceptions.FunctionId(), "index")
-        };
+            var line = (Line)Clone();
+            line.Origin = transform.OfPoint(Origin);
+            line.Direction = transform.OfVector(Direction).Normalize();
+            return line;
+        }
     }
 }

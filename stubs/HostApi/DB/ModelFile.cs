@@ -1,6 +1,6 @@
 // Stand-in for the CAD host's model file: a small JSON model read into and written from a Document.
 // {"title": "...", "elements": [{"id": 1, "class": "Phase", "category": "OST_GenericModel", "name": "...", "typeId": 2,
-//   "parameters": {"Mark": "A", "Count": 3, "Length": 2.5}}]}
+//   "parameters": {"Mark": "A", "Count": 3, "Length": 2.5}, "location": [x, y, z] or [[x, y, z], [x, y, z]]}]}
 using System;
 using System.IO;
 using System.Linq;
@@ -41,6 +41,14 @@ namespace Autodesk.Revit.DB
                     element.AddParameter(new Parameter(name, stored));
                 }
 
+                if (node["location"] is JsonArray location)
+                {
+                    XYZ Point(JsonNode p) => new XYZ((double)p[0], (double)p[1], (double)p[2]);
+                    element.Location = location[0] is JsonArray
+                        ? new LocationCurve(Line.CreateBound(Point(location[0]), Point(location[1])))
+                        : new LocationPoint(Point(location));
+                }
+
                 document.AddElement(element, (long?)node["id"] ?? 0);
             }
 
@@ -63,10 +71,17 @@ namespace Autodesk.Revit.DB
                     };
                 }
 
+                JsonArray Point(XYZ p) => new JsonArray(p.X, p.Y, p.Z);
                 elements.Add(new JsonObject
                 {
                     ["id"] = e.Id.Value, ["class"] = e.GetType().Name, ["category"] = e.Category?.Name,
-                    ["name"] = e.Name, ["typeId"] = e.GetTypeId().Value, ["parameters"] = parameters
+                    ["name"] = e.Name, ["typeId"] = e.GetTypeId().Value, ["parameters"] = parameters,
+                    ["location"] = e.Location switch
+                    {
+                        LocationPoint point => Point(point.Point),
+                        LocationCurve curve => new JsonArray(Point(curve.Curve.GetEndPoint(0)), Point(curve.Curve.GetEndPoint(1))),
+                        _ => null
+                    }
                 });
             }
 

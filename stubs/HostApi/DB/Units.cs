@@ -7,7 +7,8 @@ namespace Autodesk.Revit.DB
     {
         private readonly Dictionary<ForgeTypeId, FormatOptions> m_formats = new Dictionary<ForgeTypeId, FormatOptions>
         {
-            [SpecTypeId.Length] = new FormatOptions(UnitTypeId.Feet)
+            [SpecTypeId.Length] = new FormatOptions(UnitTypeId.Feet),
+            [SpecTypeId.ReinforcementSpacing] = new FormatOptions(UnitTypeId.Feet)
         };
 
         public FormatOptions GetFormatOptions(ForgeTypeId specTypeId) =>

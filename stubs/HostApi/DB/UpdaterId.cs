@@ -14,6 +14,11 @@ namespace Autodesk.Revit.DB
             m_guid = guid;
         }
 
+        /// <summary>The native proxy this id stands over, where one was handed in.</summary>
+        internal object m_proxy;
+
+        public dynamic getProxy() => m_proxy;
+
         public AddInId GetAddInId() => m_addInId;
 
         public Guid GetGUID() => m_guid;

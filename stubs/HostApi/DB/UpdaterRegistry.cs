@@ -9,6 +9,7 @@ namespace Autodesk.Revit.DB
         private sealed class Registration
         {
             public IUpdater Updater;
+            public bool IsOptional;
             public readonly List<(ElementFilter Filter, ChangeType Change)> Triggers = new List<(ElementFilter, ChangeType)>();
         }
 
@@ -21,8 +22,11 @@ namespace Autodesk.Revit.DB
                 throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The updater is registered already.", "updater");
             }
 
-            s_updaters.Add(new Registration { Updater = updater });
+            s_updaters.Add(new Registration { Updater = updater, IsOptional = isOptional });
         }
+
+        public static IList<UpdaterInfo> GetRegisteredUpdaterInfos() => s_updaters
+            .Select(r => new UpdaterInfo(r.Updater.GetUpdaterName(), r.Updater.GetAdditionalInformation(), r.IsOptional)).ToList();
 
         public static void UnregisterUpdater(UpdaterId id) => s_updaters.RemoveAll(r => r.Updater.GetUpdaterId().Equals(id));
 

@@ -84,6 +84,10 @@ namespace Autodesk.Revit.DB
             return angle < 0 ? angle + 2 * Math.PI : angle;
         }
 
+        public static XYZ operator -(XYZ left, XYZ right) => left.Subtract(right);
+
+        public static XYZ operator *(XYZ left, double value) => left.Multiply(value);
+
         public override string ToString() => $"({X}, {Y}, {Z})";
     }
 }

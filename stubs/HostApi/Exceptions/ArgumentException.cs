@@ -5,6 +5,14 @@ namespace Autodesk.Revit.Exceptions
     {
         public ArgumentException(FunctionId id, string message, string paramName) : base(id, message) => ParamName = paramName;
 
+        public ArgumentException(FunctionId id, string message, System.Exception innerException) : base(id, message, innerException)
+        {
+        }
+
+        public ArgumentException(string message, string paramName) : this(new FunctionId(), message, paramName)
+        {
+        }
+
         public string ParamName { get; }
     }
 }

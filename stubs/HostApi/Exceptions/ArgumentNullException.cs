@@ -6,5 +6,13 @@ namespace Autodesk.Revit.Exceptions
         public ArgumentNullException(FunctionId id, string paramName) : base(id, "The argument is null.", paramName)
         {
         }
+
+        public ArgumentNullException(FunctionId id, string paramName, string message) : base(id, message, paramName)
+        {
+        }
+
+        public ArgumentNullException(string paramName) : this(new FunctionId(), paramName)
+        {
+        }
     }
 }

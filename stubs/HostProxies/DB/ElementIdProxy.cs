@@ -12,6 +12,9 @@ public sealed class ElementIdProxy : IEquatable<ElementIdProxy>
 
     public long Value { get; }
 
+    /// <summary>The proxy of a native id value, as a public id hands it over.</summary>
+    public static implicit operator ElementIdProxy(long value) => new ElementIdProxy(value);
+
     public bool Equals(ElementIdProxy other) => other is not null && other.Value == Value;
 
     public override bool Equals(object obj) => Equals(obj as ElementIdProxy);

@@ -6,5 +6,9 @@ namespace Autodesk.Revit.DB.DialogOptions
         public WorksharingDialogOptions() : base(null)
         {
         }
+
+        public WorksharingDialogOptions(object proxy) : base(proxy)
+        {
+        }
     }
 }

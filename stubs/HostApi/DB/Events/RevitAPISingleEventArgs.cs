@@ -3,5 +3,12 @@ namespace Autodesk.Revit.DB.Events
 {
     public class RevitAPISingleEventArgs : RevitEventArgs
     {
+        public RevitAPISingleEventArgs()
+        {
+        }
+
+        protected RevitAPISingleEventArgs(object proxy) : base(proxy)
+        {
+        }
     }
 }

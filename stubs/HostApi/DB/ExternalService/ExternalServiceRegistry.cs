@@ -11,6 +11,8 @@ namespace Autodesk.Revit.DB.ExternalService
                 new MultiServerService(ExternalServices.BuiltInExternalServices.TemporaryGraphicsHandlerService)
         };
 
+        public static IList<ExternalService> GetServices() => new List<ExternalService>(s_services.Values);
+
         public static ExternalService GetService(ExternalServiceId serviceId) =>
             s_services.TryGetValue(serviceId, out ExternalService service) ? service : null;
     }

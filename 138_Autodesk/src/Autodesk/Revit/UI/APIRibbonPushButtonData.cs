@@ -81,7 +81,7 @@ namespace Autodesk.Revit.UI
   /// <summary>
   /// Represents data used for creating a PushButton.
   /// </summary>
-  public class PushButtonData : ButtonData
+  public partial class PushButtonData : ButtonData
   {
     private string m_className = null;
     private string m_assemblyName = null;

@@ -17,6 +17,12 @@ namespace Autodesk.Revit.UI
         /// <summary>
         /// Gets the Revit command id.
         /// </summary>
+        internal AddInCommandBinding(RevitCommandId revitCommandId, UIApplication uiApplication)
+        {
+            m_revitCommandId = revitCommandId;
+            m_uiApplication = uiApplication;
+        }
+
         public RevitCommandId RevitCommandId { get { return m_revitCommandId; } }
 
         #region commanding event

@@ -13,6 +13,8 @@ using System;
 /// </summary>
 internal partial class IContextMenuCreatorProxy : IContextMenuCreator, IDisposable
 {
+    public void BuildContextMenu(ContextMenu menu) => ((dynamic)getProxy()).BuildContextMenu(menu);
+
 
   #region Constructors
   internal IContextMenuCreatorProxy(object pNativeWrapper)

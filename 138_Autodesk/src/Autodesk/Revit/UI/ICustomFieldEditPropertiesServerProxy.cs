@@ -10,6 +10,9 @@ namespace Autodesk.Revit.UI;
 /// </summary>
 internal class ICustomFieldEditPropertiesServerProxy : IExternalServerProxy, ICustomFieldEditPropertiesServer
 {
+	public ICustomFieldProperties EditProperties(ICustomFieldProperties customFieldPropertiesToBeEdited, ScheduleField scheduleField, System.IntPtr parentWindowHandle) => ((dynamic)getProxy()).EditProperties(customFieldPropertiesToBeEdited, scheduleField, parentWindowHandle);
+	public System.Guid GetCustomFieldServerId() => ((dynamic)getProxy()).GetCustomFieldServerId();
+
 	internal ICustomFieldEditPropertiesServerNativeWrapper getProxyAsICustomFieldEditPropertiesServerBase()
 	{
 		// Yields null if the base holds a wrapper of another type.

@@ -9,6 +9,9 @@ namespace Autodesk.Revit.UI;
 /// </summary>
 internal class IExtendedPropertiesUIServerProxy : IExternalServerProxy, IExtendedPropertiesUIServer
 {
+	public System.Guid GetDBServerId() => ((dynamic)getProxy()).GetDBServerId();
+	public bool ShowLinkDlg(Document document, ExtendedPropertiesLinkUIData data) => ((dynamic)getProxy()).ShowLinkDlg(document, data);
+
 	internal IExtendedPropertiesUIServerNativeWrapper getProxyAsIExtendedPropertiesUIServerBase()
 	{
 		// Null if the held wrapper is of another type.

@@ -15,6 +15,16 @@ namespace Autodesk.Revit.UI
     /// </summary>
     internal class IExternalDataManagerServerProxy : IExternalServerProxy, IExternalDataManagerServer
     {
+    public System.Collections.Generic.IList<ExternalDataManagerCommandId> GetCommandsForAdd() => ((dynamic)getProxy()).GetCommandsForAdd();
+    public System.Collections.Generic.IList<ExternalDataManagerTool> GetContentTools(Document document) => ((dynamic)getProxy()).GetContentTools(document);
+    public System.Collections.Generic.IList<ExternalDataManagerDataItem> GetData(Document document) => ((dynamic)getProxy()).GetData(document);
+    public System.IntPtr GetPreviewImage(Document document, ExternalDataManagerDataItemId dataId) => ((dynamic)getProxy()).GetPreviewImage(document, dataId);
+    public string GetPreviewImageFile(Document document, ExternalDataManagerDataItemId dataId) => ((dynamic)getProxy()).GetPreviewImageFile(document, dataId);
+    public string GetTitle() => ((dynamic)getProxy()).GetTitle();
+    public bool IsCommandEnabled(Document document, ExternalDataManagerCommandId commandId, System.Collections.Generic.IList<ExternalDataManagerDataItemId> dataIds) => ((dynamic)getProxy()).IsCommandEnabled(document, commandId, dataIds);
+    public bool IsEnabledInFamilyDocuments() => ((dynamic)getProxy()).IsEnabledInFamilyDocuments();
+    public void OnCommand(Document document, ExternalDataManagerCommandId commandId, System.Collections.Generic.IList<ExternalDataManagerDataItemId> dataIds) => ((dynamic)getProxy()).OnCommand(document, commandId, dataIds);
+
         /// <summary>
         /// A native wrapper of any other type becomes null when passed to the base.
         /// </summary>

@@ -38,9 +38,8 @@ internal class IExternalResourceUIServerManagedWrapper : IExternalServerManagedW
 
 	public virtual void HandleBrowseResult(ExternalResourceUIBrowseResultTypeProxy resultType, string browsingItemPath)
 	{
-		// The result type is passed through unconverted as the proxy enum; the path string goes as
-		// is.
-		getManagedIExternalResourceUIServer().HandleBrowseResult(resultType, browsingItemPath);
+		// The result type is cast by number from the proxy enum; the path string goes as is.
+		getManagedIExternalResourceUIServer().HandleBrowseResult((Autodesk.Revit.DB.ExternalResourceUIBrowseResultType)resultType, browsingItemPath);
 		GC.KeepAlive(this);
 	}
 

@@ -9,6 +9,10 @@ namespace Autodesk.Revit.UI;
 /// </summary>
 internal class IExternalResourceUIServerProxy : IExternalServerProxy, IExternalResourceUIServer
 {
+	public System.Guid GetDBServerId() => ((dynamic)getProxy()).GetDBServerId();
+	public void HandleBrowseResult(ExternalResourceUIBrowseResultType resultType, string browsingItemPath) => ((dynamic)getProxy()).HandleBrowseResult(resultType, browsingItemPath);
+	public void HandleLoadResourceResults(Document document, System.Collections.Generic.IList<ExternalResourceLoadData> loadData) => ((dynamic)getProxy()).HandleLoadResourceResults(document, loadData);
+
 	internal IExternalResourceUIServerNativeWrapper getProxyAsIExternalResourceUIServerBase()
 	{
 		// Null when the base holds a mismatched wrapper.

@@ -9,6 +9,8 @@ namespace Autodesk.Revit.UI
 {
     internal class IFormaNotificationManagerCallbackProxy : IExternalServerProxy, IFormaNotificationManagerCallback
     {
+    public void NotificationLinkClicked(string authContext, string notificationData) => ((dynamic)getProxy()).NotificationLinkClicked(authContext, notificationData);
+
         /// <summary>
         /// A native wrapper of the wrong type reaches the base as null.
         /// </summary>

@@ -9,6 +9,10 @@ namespace Autodesk.Revit.UI;
 /// </summary>
 internal class IFormaOperationServerProxy : IExternalServerProxy, IFormaOperationServer
 {
+	public bool GetScenarioModelCounts(Document document, out System.Collections.Generic.IDictionary<string, int> counts) => ((dynamic)getProxy()).GetScenarioModelCounts(document, out counts);
+	public bool IsDocumentConnectedToFormaScenario(Document document) => ((dynamic)getProxy()).IsDocumentConnectedToFormaScenario(document);
+	public void SyncWithScenario(Document document, SyncWithScenarioData data) => ((dynamic)getProxy()).SyncWithScenario(document, data);
+
 	internal IFormaOperationServerNativeWrapper getProxyAsIFormaOperationServerBase()
 	{
 		// Null when the wrapper type does not match.

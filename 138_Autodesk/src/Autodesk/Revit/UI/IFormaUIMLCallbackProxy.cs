@@ -12,6 +12,11 @@ namespace Autodesk.Revit.UI
 {
     internal class IFormaUIMLCallbackProxy : IExternalServerProxy, IFormaUIMLCallback
     {
+    public void CleanEditorData() => ((dynamic)getProxy()).CleanEditorData();
+    public void DataSetInEditor(Document document, ElementId viewId, XYZ areaCenter, bool canceled) => ((dynamic)getProxy()).DataSetInEditor(document, viewId, areaCenter, canceled);
+    public XYZ EditorRequestWaitingForDataGraphics(XYZ pointerLineStart, XYZ pointerLineEnd) => ((dynamic)getProxy()).EditorRequestWaitingForDataGraphics(pointerLineStart, pointerLineEnd);
+    public void PrepareEditorData(Document document) => ((dynamic)getProxy()).PrepareEditorData(document);
+
         /// <summary>
         /// A native wrapper of the wrong type reaches the base as null.
         /// </summary>

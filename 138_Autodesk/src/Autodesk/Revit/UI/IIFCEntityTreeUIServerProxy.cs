@@ -9,6 +9,8 @@ namespace Autodesk.Revit.UI;
 /// </summary>
 internal class IIFCEntityTreeUIServerProxy : IExternalServerProxy, IIFCEntityTreeUIServer
 {
+	public bool ShowDialog(IFCExternalServiceUIData data) => ((dynamic)getProxy()).ShowDialog(data);
+
 	internal IIFCEntityTreeUIServerNativeWrapper getProxyAsIIFCEntityTreeUIServerBase()
 	{
 		// Null if a different native wrapper is held.

@@ -9,6 +9,8 @@ namespace Autodesk.Revit.UI;
 /// </summary>
 internal class IMacroManagerUIServerProxy : IExternalServerProxy, IMacroManagerUIServer
 {
+	public bool ShowMacroManagerDialog(MacroManagerUIData data) => ((dynamic)getProxy()).ShowMacroManagerDialog(data);
+
 	internal IMacroManagerUIServerNativeWrapper getProxyAsIMacroManagerUIServerBase()
 	{
 		// Null when the base holds another wrapper type.

@@ -20,6 +20,9 @@ namespace Autodesk.Revit.UI
     /// </summary>
     internal class IManageLinkServerBaseProxy : IExternalDataManagerServerProxy, IManageLinkServerBase
     {
+    public void OnPathTypeChanged(Document pDocument, ExternalDataManagerDataItemId dataId, string newPathType) => ((dynamic)getProxy()).OnPathTypeChanged(pDocument, dataId, newPathType);
+    public void OnPathTypesChanged(Document pDocument, System.Collections.Generic.IList<ExternalDataManagerDataItemId> dataIds, string newPathType) => ((dynamic)getProxy()).OnPathTypesChanged(pDocument, dataIds, newPathType);
+
         /// <summary>
         /// A native wrapper of the wrong type becomes null when passed to the base constructor.
         /// </summary>

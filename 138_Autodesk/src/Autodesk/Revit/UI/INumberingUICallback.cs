@@ -12,6 +12,8 @@ namespace Autodesk.Revit.UI
     /// </summary>
     internal class INumberingUICallbackProxy : Autodesk.Revit.DB.ExternalService.IExternalServerProxy, INumberingUICallback
     {
+    public bool ShowNumberingPartitioningDialog(Document document, ElementId parameterId) => ((dynamic)getProxy()).ShowNumberingPartitioningDialog(document, parameterId);
+
         internal INumberingUICallbackProxy(object pNativeWrapper)
             : base(pNativeWrapper as INumberingUICallbackNativeWrapper)
         {

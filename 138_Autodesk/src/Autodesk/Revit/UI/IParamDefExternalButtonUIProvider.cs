@@ -11,6 +11,10 @@ namespace Autodesk.Revit.UI
     /// </summary>
     internal class IParamDefExternalButtonUIProviderProxy : IParamDefExternalButtonUIProvider, IDisposable
     {
+    public UpdaterId GetProviderId() => ((dynamic)getProxy()).GetProviderId();
+    public string GetProviderName() => ((dynamic)getProxy()).GetProviderName();
+    public bool OnClickedButton(Document aDoc, ElementId elemId, ElementId paramId) => ((dynamic)getProxy()).OnClickedButton(aDoc, elemId, paramId);
+
         private IParamDefExternalButtonUIProviderNativeWrapper m_proxy;
 
         internal IParamDefExternalButtonUIProviderProxy(object pNativeWrapper)

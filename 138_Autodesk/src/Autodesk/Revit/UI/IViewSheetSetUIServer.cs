@@ -12,6 +12,8 @@ namespace Autodesk.Revit.UI
     /// </summary>
     internal class IViewSheetSetUIServerProxy : Autodesk.Revit.DB.ExternalService.IExternalServerProxy, IViewSheetSetUIServer
     {
+    public bool ShowDialog(Document document, ViewSheetSetUIData data) => ((dynamic)getProxy()).ShowDialog(document, data);
+
         internal IViewSheetSetUIServerProxy(object pNativeWrapper)
             : base(pNativeWrapper as IViewSheetSetUIServerNativeWrapper)
         {

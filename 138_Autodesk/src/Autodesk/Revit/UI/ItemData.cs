@@ -25,7 +25,7 @@ namespace Autodesk.Revit.UI
     /// <summary>
     /// A proxy object that provides access to Revit's ItemData elements.
     /// </summary>
-    public class ItemData : IDisposable
+    public partial class ItemData : IDisposable
     {
         /// <summary>
         /// Proxy for the native ribbon item data. It is null when the object-taking constructor

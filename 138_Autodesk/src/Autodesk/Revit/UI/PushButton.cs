@@ -17,8 +17,10 @@ namespace Autodesk.Revit.UI
     /// </summary>
     public string AssemblyName
     {
-      // These properties are write-only; each value is passed straight to the matching setter on
-      // the base type.
+      get
+      {
+        return m_assemblyName;
+      }
       set
       {
         setAssemblyName(value);
@@ -30,6 +32,10 @@ namespace Autodesk.Revit.UI
     /// </summary>
     public string ClassName
     {
+      get
+      {
+        return m_className;
+      }
       set
       {
         setClassName(value);
@@ -41,6 +47,10 @@ namespace Autodesk.Revit.UI
     /// </summary>
     public string AvailabilityClassName
     {
+      get
+      {
+        return m_availabilityClassName;
+      }
       set
       {
         setAvailabilityClassName(value);

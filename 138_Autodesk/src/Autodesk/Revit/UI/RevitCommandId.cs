@@ -10,7 +10,7 @@ namespace Autodesk.Revit.UI
     /// <summary>
     /// Represents a command id which defines an internal string that maps to a name.
     /// </summary>
-    public class RevitCommandId : System.IDisposable
+    public partial class RevitCommandId : System.IDisposable
     {
         internal RevitCommandIdProxy m_proxy;
         internal RevitCommandId(System.Object proxy)

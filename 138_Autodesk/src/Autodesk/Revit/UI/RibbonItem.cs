@@ -7,7 +7,7 @@ namespace Autodesk.Revit.UI
   /// Wraps one native ribbon control. Name and text may not contain '%' because the generated
   /// control Id uses '%' as its separator.
   /// </summary>
-  public class RibbonItem
+  public partial class RibbonItem
   {
     protected RibbonItemType m_ItemType;
     private Autodesk.Windows.RibbonItem m_RibbonItem;

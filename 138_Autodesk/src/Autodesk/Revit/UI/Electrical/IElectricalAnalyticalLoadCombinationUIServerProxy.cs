@@ -9,6 +9,8 @@ namespace Autodesk.Revit.UI.Electrical;
 /// </summary>
 internal class IElectricalAnalyticalLoadCombinationUIServerProxy : IExternalServerProxy, IElectricalAnalyticalLoadCombinationUIServer
 {
+    public bool ShowDialog(Document document, ElectricalAnalyticalLoadCombinationUIData data) => ((dynamic)getProxy()).ShowDialog(document, data);
+
 	internal IElectricalAnalyticalLoadCombinationUIServerNativeWrapper getProxyAsIElectricalAnalyticalLoadCombinationUIServerBase()
 	{
 		// Null when the native wrapper is of a different type.

@@ -22,6 +22,7 @@ public class BeforeExecutedEventArgs : CommandEventArgs
   internal BeforeExecutedEventArgs(object proxy)
     : base(proxy as BeforeExecutedEventArgsProxy)
   {
+    Cancellable = true;
   }
 
   #endregion

@@ -10,7 +10,7 @@ using Autodesk.Revit.Proxy.UI.Events;
 /// <summary>
 /// Provides information on whether a command is allowed to be executed or not.
 /// </summary>
-public class CanExecuteEventArgs : CommandEventArgs
+public partial class CanExecuteEventArgs : CommandEventArgs
 {
 
 

@@ -10,7 +10,7 @@ using Autodesk.Revit.Proxy.UI.Events;
 /// <summary>
 /// Provides information about the command that is about to be or has been executed.
 /// </summary>
-public class CommandEventArgs : RevitEventArgs
+public partial class CommandEventArgs : RevitEventArgs
 {
 
 

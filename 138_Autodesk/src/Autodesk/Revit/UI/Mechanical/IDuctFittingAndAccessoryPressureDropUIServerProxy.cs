@@ -9,6 +9,9 @@ namespace Autodesk.Revit.UI.Mechanical;
 /// </summary>
 internal class IDuctFittingAndAccessoryPressureDropUIServerProxy : IExternalServerProxy, IDuctFittingAndAccessoryPressureDropUIServer
 {
+    public System.Guid GetDBServerId() => ((dynamic)getProxy()).GetDBServerId();
+    public bool ShowSettings(DuctFittingAndAccessoryPressureDropUIData data) => ((dynamic)getProxy()).ShowSettings(data);
+
 	internal IDuctFittingAndAccessoryPressureDropUIServerNativeWrapper getProxyAsIDuctFittingAndAccessoryPressureDropUIServerBase()
 	{
 		// Null when the base holds some other native wrapper type.

@@ -27,6 +27,8 @@ namespace Autodesk.Revit.UI.Selection
         {
 
         }
+        public override bool PassesFilter(Element element) => getProxyAsSelectableInViewFilterProxy().PassesFilter(element);
+
         public SelectableInViewFilter(Document document, ElementId viewId) : base(global::Module1.CreateSelectableInViewFilterProxy(document, viewId))
         {
 

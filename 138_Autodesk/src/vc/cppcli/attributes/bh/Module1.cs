@@ -590,19 +590,17 @@ internal partial class Module1 {
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern void* EncodePointer(void* _Ptr);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern void delete(void* p0, ulong p1);
+    /// <summary>
+    /// The C++ sized and plain operator delete: frees memory that operator new handed out.
+    /// </summary>
+    internal unsafe static void delete(void* p0, ulong p1) => NativeMemory.Free(p0);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern void delete(void* p0);
+    internal unsafe static void delete(void* p0) => NativeMemory.Free(p0);
 
     /// <summary>
     /// Imports the C runtime's _cexit from ucrtbase.dll with the cdecl convention.
     /// </summary>
     [DllImport("ucrtbase.dll", EntryPoint="_cexit", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal static extern void _cexit();
     #endregion

@@ -1,0 +1,36 @@
+using Autodesk.Revit.DB;
+using System;
+
+namespace ReinforcementUtilities
+{
+    public static class MathUtils
+    {
+        //--------------------------------------------------------------
+        public static bool IsAlmostEqual(this double value1, double value2)
+        {
+            return MathComparisonUtils.IsAlmostEqual(value1, value2);
+        }
+        //--------------------------------------------------------------
+        public static XYZ ProjectPoint(Plane plane, XYZ point)
+        {
+            XYZ normal = plane.Normal.Normalize();
+            return point - normal * (point - plane.Origin).DotProduct(normal);
+        }
+        //--------------------------------------------------------------
+        public static Curve TransformCurve(Curve curve, Transform transform)
+        {
+            return transform.IsIdentity ? curve : curve.CreateTransformed(transform);
+        }
+        //--------------------------------------------------------------
+        public static bool IsParallelTo(XYZ vector1, XYZ vector2)
+        {
+            return MathComparisonUtils.IsAlmostZero(vector1.Normalize().CrossProduct(vector2.Normalize()).GetLength());
+        }
+        //--------------------------------------------------------------
+        public static bool IsOrthogonalTo(XYZ vector1, XYZ vector2, bool unitVectors)
+        {
+            double dot = unitVectors ? vector1.DotProduct(vector2) : vector1.Normalize().DotProduct(vector2.Normalize());
+            return MathComparisonUtils.IsAlmostZero(dot);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using Autodesk.Revit.Proxy.ProxyHelper;
+
+namespace Autodesk.Revit.Proxy.UI.Events
+{
+    /// <summary>The host side of MacroUpdatedEventArgs.</summary>
+    public class MacroUpdatedEventArgsProxy : UIProxy
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using Autodesk.Revit.Proxy.ProxyHelper;
+
+namespace Autodesk.Revit.Proxy.UI
+{
+    /// <summary>A server of the host's own behind IParamDefExternalButtonUIProvider.</summary>
+    public class IParamDefExternalButtonUIProviderNativeWrapper : IParamDefExternalButtonUIProviderBase
+    {
+    }
+}

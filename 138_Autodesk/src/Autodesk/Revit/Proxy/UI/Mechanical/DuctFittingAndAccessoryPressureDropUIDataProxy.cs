@@ -1,0 +1,10 @@
+using System;
+using Autodesk.Revit.Proxy.ProxyHelper;
+
+namespace Autodesk.Revit.Proxy.UI.Mechanical
+{
+    /// <summary>The host side of DuctFittingAndAccessoryPressureDropUIData.</summary>
+    public class DuctFittingAndAccessoryPressureDropUIDataProxy : UIProxy
+    {
+    }
+}

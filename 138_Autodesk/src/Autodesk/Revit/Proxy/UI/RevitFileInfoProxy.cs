@@ -1,0 +1,10 @@
+using System;
+using Autodesk.Revit.Proxy.ProxyHelper;
+
+namespace Autodesk.Revit.Proxy.UI
+{
+    /// <summary>The host side of RevitFileInfo.</summary>
+    public class RevitFileInfoProxy : UIProxy
+    {
+    }
+}

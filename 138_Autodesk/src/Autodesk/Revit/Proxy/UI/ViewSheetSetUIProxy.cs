@@ -1,0 +1,10 @@
+using System;
+using Autodesk.Revit.Proxy.ProxyHelper;
+
+namespace Autodesk.Revit.Proxy.UI
+{
+    /// <summary>The host side of ViewSheetSetUI.</summary>
+    public class ViewSheetSetUIProxy : UIProxy
+    {
+    }
+}

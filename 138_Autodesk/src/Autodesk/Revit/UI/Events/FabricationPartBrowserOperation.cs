@@ -1,0 +1,6 @@
+namespace Autodesk.Revit.UI.Events
+{
+    public enum FabricationPartBrowserOperation
+    {
+    }
+}

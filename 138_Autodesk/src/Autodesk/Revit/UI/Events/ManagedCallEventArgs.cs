@@ -1,0 +1,15 @@
+using Autodesk.Revit.DB.Events;
+using Autodesk.Revit.Proxy.UI.Events;
+
+namespace Autodesk.Revit.UI.Events
+{
+    public class ManagedCallEventArgs : RevitAPISingleEventArgs
+    {
+        internal ManagedCallEventArgsProxy m_proxy;
+
+        internal ManagedCallEventArgs(object proxy)
+        {
+            m_proxy = proxy as ManagedCallEventArgsProxy;
+        }
+    }
+}

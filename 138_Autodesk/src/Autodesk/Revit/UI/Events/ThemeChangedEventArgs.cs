@@ -1,0 +1,15 @@
+using Autodesk.Revit.DB.Events;
+using Autodesk.Revit.Proxy.UI.Events;
+
+namespace Autodesk.Revit.UI.Events
+{
+    public class ThemeChangedEventArgs : RevitAPISingleEventArgs
+    {
+        internal ThemeChangedEventArgsProxy m_proxy;
+
+        internal ThemeChangedEventArgs(object proxy)
+        {
+            m_proxy = proxy as ThemeChangedEventArgsProxy;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Autodesk.Revit.UI
+{
+    public enum Result
+    {
+        Succeeded,
+        Failed,
+        Cancelled,
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Autodesk.Revit.UI
+{
+    public partial class RevitCommandId
+    {
+        /// <summary>The command's name, as the journal and the ribbon know it.</summary>
+        public string Name => m_proxy.Name;
+
+        public int Id => (int)m_proxy.Id;
+
+        /// <summary>Whether an add-in may bind the command: any valid command may.</summary>
+        public bool CanHaveBinding => IsValidObject;
+
+        public bool HasBinding => m_proxy.Bound;
+
+        /// <summary>The command of the given name: a host command or an add-in's ("CustomCtrl_%…").</summary>
+        public static RevitCommandId LookupCommandId(string name)
+        {
+            return string.IsNullOrEmpty(name) ? null : new RevitCommandId(name, 0);
+        }
+    }
+}

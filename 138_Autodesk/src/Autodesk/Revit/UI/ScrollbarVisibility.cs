@@ -1,0 +1,10 @@
+namespace Autodesk.Revit.UI
+{
+    public enum ScrollbarVisibility
+    {
+        None,
+        Horizontal,
+        Vertical,
+        Both,
+    }
+}

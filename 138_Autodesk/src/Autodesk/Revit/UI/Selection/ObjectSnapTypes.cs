@@ -1,0 +1,8 @@
+namespace Autodesk.Revit.UI.Selection
+{
+    [System.Flags]
+    public enum ObjectSnapTypes
+    {
+        None = 0,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Autodesk.Revit.UI.Selection
+{
+    public enum PickBoxStyle
+    {
+    }
+}

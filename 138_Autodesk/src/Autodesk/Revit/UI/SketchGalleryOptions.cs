@@ -1,0 +1,7 @@
+namespace Autodesk.Revit.UI
+{
+    public enum SketchGalleryOptions
+    {
+        SGO_Default,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Autodesk.Revit.UI
+{
+    public enum UITheme
+    {
+        Light,
+        Dark,
+    }
+}

@@ -1,0 +1,141 @@
+// Stand-in for the CAD host's add-in loader: loads the add-ins a manifest names through part 125's resolve scope, starts and stops them.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.RevitAddIns;
+
+namespace Host
+{
+    internal sealed class AddInSession
+    {
+        private readonly Application m_application;
+        private readonly List<(string Name, Func<object> Shutdown)> m_started = new List<(string, Func<object>)>();
+        private readonly Dictionary<string, f.AssemblyResolveScope> m_scopes = new Dictionary<string, f.AssemblyResolveScope>();
+
+        internal AddInSession(Application application) => m_application = application;
+
+        /// <summary>The add-in assemblies loaded so far.</summary>
+        internal List<Assembly> Assemblies { get; } = new List<Assembly>();
+
+        /// <summary>The external commands the manifests declare.</summary>
+        internal List<RevitAddInCommand> Commands { get; } = new List<RevitAddInCommand>();
+
+        internal IEnumerable<string> Started => m_started.Select(s => s.Name);
+
+        internal static void Warn(WarningType type, string message) => Console.WriteLine($"Warning: {type}: {message}");
+
+        /// <summary>Loads every entry of the manifest; an entry that fails is reported and the next one goes on.</summary>
+        internal void Load(RevitAddInManifest manifest)
+        {
+            foreach (ManifestWarning warning in manifest.Warnings)
+                Warn(warning.Type, warning.Message);
+            foreach (RevitAddInItem item in manifest.Items)
+            {
+                string name = (item as RevitAddInApplication)?.Name ?? (item as RevitAddInDBApplication)?.Name ?? (item as RevitAddInCommand)?.Text ?? item.FullClassName;
+                Assembly assembly = LoadAssembly(item.AssemblyFullPath, name);
+                if (assembly == null)
+                    continue;
+                if (item is RevitAddInCommand command)
+                {
+                    Commands.Add(command);
+                    continue;
+                }
+                object app;
+                try
+                {
+                    Type type = assembly.GetType(item.FullClassName) ?? throw new TypeLoadException($"{item.FullClassName} is not in {assembly.GetName().Name}.");
+                    app = Activator.CreateInstance(type, true);
+                }
+                catch (Exception e)
+                {
+                    Warn(WarningType.WT_InstantiationException, $"\"{name}\": {(e.InnerException ?? e).Message}");
+                    continue;
+                }
+                Start(item, name, app);
+            }
+        }
+
+        /// <summary>Loads an add-in assembly, with its folder searched for the assemblies it needs from now on.</summary>
+        internal Assembly LoadAssembly(string path, string name)
+        {
+            if (!File.Exists(path))
+            {
+                Warn(WarningType.WT_AssemblyNotFound, $"\"{name}\": the assembly {path} does not exist. The add-in is not loaded.");
+                return null;
+            }
+            path = Path.GetFullPath(path);
+            Assembly loaded = Assemblies.FirstOrDefault(a => a.Location == path);
+            if (loaded != null)
+                return loaded;
+            string folder = Path.GetDirectoryName(path);
+            if (!m_scopes.ContainsKey(folder))
+                m_scopes[folder] = new f.AssemblyResolveScope(folder);
+            try
+            {
+                loaded = Assembly.LoadFrom(path);
+            }
+            catch (Exception e)
+            {
+                Warn(WarningType.WT_AssemblyLoadError, $"\"{name}\": {e.Message}");
+                return null;
+            }
+            Assemblies.Add(loaded);
+            Console.WriteLine("Loaded " + path);
+            return loaded;
+        }
+
+        private void Start(RevitAddInItem item, string name, object app)
+        {
+            string what = $"{name} ({app.GetType().FullName})";
+            try
+            {
+                if (item is RevitAddInApplication && app is IExternalApplication ui)
+                {
+                    Result result = ui.OnStartup(new UIControlledApplication(m_application));
+                    Console.WriteLine($"OnStartup {what}: {result}");
+                    if (result != Result.Succeeded)
+                        return;
+                    APIExternalApplications.g_ExternalApplications.Add(ui);
+                    m_started.Add((name, () => ui.OnShutdown(new UIControlledApplication(m_application))));
+                }
+                else if (item is RevitAddInDBApplication && app is IExternalDBApplication db)
+                {
+                    ExternalDBApplicationResult result = db.OnStartup(new ControlledApplication(m_application));
+                    Console.WriteLine($"OnStartup {what}: {result}");
+                    if (result == ExternalDBApplicationResult.Succeeded)
+                        m_started.Add((name, () => db.OnShutdown(new ControlledApplication(m_application))));
+                }
+                else
+                    Warn(WarningType.WT_ClassNotRegisteredForAPI, $"{what} does not implement the {(item is RevitAddInApplication ? "IExternalApplication" : "IExternalDBApplication")} interface.");
+            }
+            catch (Exception e)
+            {
+                Warn(WarningType.WT_ExceptionThrown, $"OnStartup {what} threw {e.GetType().Name}: {e.Message}");
+            }
+        }
+
+        /// <summary>Stops the started applications, last started first, then empties the registry and the resolve scopes.</summary>
+        internal void Shutdown()
+        {
+            for (int i = m_started.Count - 1; i >= 0; i--)
+            {
+                try
+                {
+                    Console.WriteLine($"OnShutdown {m_started[i].Name}: {m_started[i].Shutdown()}");
+                }
+                catch (Exception e)
+                {
+                    Warn(WarningType.WT_ExceptionThrown, $"OnShutdown {m_started[i].Name} threw {e.GetType().Name}: {e.Message}");
+                }
+            }
+            APIExternalApplications.onShutdown();
+            foreach (f.AssemblyResolveScope scope in m_scopes.Values)
+                scope.Dispose();
+        }
+    }
+}

@@ -1,0 +1,102 @@
+// Stand-in for the CAD host program: starts add-ins from their manifests, opens a JSON model, runs commands, raises events, shuts down.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.Proxy.UI;
+using Autodesk.Revit.Proxy.UI.Events;
+using Autodesk.Revit.UI;
+using Autodesk.RevitAddIns;
+using Autodesk.Windows;
+
+namespace Host
+{
+    public static class Program
+    {
+        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]...";
+
+        public static int Main(string[] args)
+        {
+            var manifests = new List<string>();
+            var run = new List<string>();
+            string model = null, select = null;
+            for (int i = 0; i < args.Length; i++)
+            {
+                string value = i + 1 < args.Length ? args[i + 1] : null;
+                switch (args[i])
+                {
+                    case "--model": model = value; i++; break;
+                    case "--select": select = value; i++; break;
+                    case "--run": run.Add(value); i++; break;
+                    default:
+                        if (args[i].StartsWith("--")) { Console.Error.WriteLine(Usage); return 2; }
+                        manifests.Add(args[i]);
+                        break;
+                }
+            }
+            if (run.Contains(null) || manifests.Count == 0 && model == null) { Console.Error.WriteLine(Usage); return 2; }
+
+            // The host's own ribbon tabs, which add-ins put their panels on.
+            foreach (string tab in new[] { "Add-Ins", "Analyze" })
+                ComponentManager.Ribbon.Tabs.Add(new RibbonTab { Id = tab, Name = tab, Title = tab });
+            var application = new Application();
+            UIApplicationProxy session = UIApplicationProxy.ForApplication(application);
+            var uiApp = new UIApplication(application);
+            var addIns = new AddInSession(application);
+
+            foreach (string path in manifests)
+            {
+                IEnumerable<string> files = Directory.Exists(path)
+                    ? Directory.GetFiles(path, "*.addin").OrderBy(f => f, StringComparer.OrdinalIgnoreCase)
+                    : new[] { path };
+                foreach (string file in files)
+                {
+                    Console.WriteLine("Manifest " + file);
+                    RevitAddInManifest manifest;
+                    try { manifest = AddInManifestUtility.GetRevitAddInManifest(file); }
+                    catch (Exception e) { AddInSession.Warn(WarningType.WT_MissingManifestFile, e.Message); continue; }
+                    addIns.Load(manifest);
+                }
+            }
+
+            // The host's start-up after every OnStartup: services are configured, then the session is ready.
+            application.Initialize();
+            Registrations.Print(session, addIns);
+
+            Document document = null;
+            if (model != null)
+            {
+                document = uiApp.OpenAndActivateDocument(Path.GetFullPath(model)).Document;
+                document.ActiveView ??= new FilteredElementCollector(document).OfClass(typeof(View)).FirstElement() as View;
+                Console.WriteLine($"Opened \"{document.Title}\": {new FilteredElementCollector(document).Count()} elements, active view {document.ActiveView?.Name ?? "none"}");
+                Console.WriteLine("Document event handlers: " + string.Join(", ", Registrations.EventHandlerCounts(document).Select(h => $"{h.Key} {h.Value}")));
+                foreach (string id in (select ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+                    session.ActiveUIDocument.SelectedIds.Add(new ElementId(long.Parse(id)));
+                if (select != null) Console.WriteLine("Selected: " + string.Join(", ", session.ActiveUIDocument.SelectedIds));
+            }
+
+            int rc = 0;
+            var runner = new CommandRunner(uiApp, session, addIns);
+            foreach (string name in run)
+                rc |= runner.Run(name);
+
+            ModelSnapshot before = ModelSnapshot.Take(document);
+            Console.WriteLine("Raise Idling");
+            session.RaiseIdling(session);
+            Console.WriteLine("External events run: " + ExternalEvent.RunPending(uiApp));
+            before.PrintChanges(document);
+
+            Console.WriteLine("Raise ApplicationClosing");
+            session.RaiseEvent("ApplicationClosing", session, new ApplicationClosingEventArgsProxy());
+            if (document != null)
+            {
+                Console.WriteLine($"Close \"{document.Title}\"");
+                document.Close(false);
+            }
+            addIns.Shutdown();
+            return rc;
+        }
+    }
+}

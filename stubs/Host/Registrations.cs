@@ -1,0 +1,76 @@
+// Stand-in for the CAD host's user interface: prints what the started add-ins registered (ribbon, panes, updaters, servers, handlers).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.ExternalService;
+using Autodesk.Revit.Proxy.UI;
+using Autodesk.Revit.UI;
+using Autodesk.RevitAddIns;
+using Autodesk.Windows;
+
+namespace Host
+{
+    internal static class Registrations
+    {
+        internal static void Print(UIApplicationProxy session, AddInSession addIns)
+        {
+            Console.WriteLine("Started: " + string.Join(", ", addIns.Started));
+            var apiItems = new Dictionary<Autodesk.Windows.RibbonItem, Autodesk.Revit.UI.RibbonItem>();
+            foreach (Autodesk.Revit.UI.RibbonItem item in CommandRunner.RibbonItems())
+                apiItems[item.getRibbonItem()] = item;
+            Console.WriteLine("Ribbon:");
+            foreach (RibbonTab tab in ComponentManager.Ribbon.Tabs)
+            {
+                Console.WriteLine($"  Tab \"{tab.Title}\"");
+                foreach (Autodesk.Windows.RibbonPanel panel in tab.Panels)
+                {
+                    Console.WriteLine($"    Panel \"{panel.Source?.Title}\"");
+                    foreach (Autodesk.Windows.RibbonItem item in panel.Source?.Items ?? new RibbonItemCollection())
+                        PrintItem(item, apiItems, "      ");
+                }
+            }
+            foreach (RevitAddInCommand command in addIns.Commands)
+                Console.WriteLine($"External command \"{command.Text}\" -> {command.FullClassName}");
+            foreach (DockablePane pane in DockablePane.RegisteredPanes)
+                Console.WriteLine($"Dockable pane {pane.Id.Guid} \"{pane.GetTitle()}\"");
+            foreach (UpdaterInfo updater in UpdaterRegistry.GetRegisteredUpdaterInfos())
+                Console.WriteLine($"Updater \"{updater.UpdaterName}\"{(updater.IsOptional ? " (optional)" : "")}: {updater.AdditionalInformation}");
+            foreach (ExternalService service in ExternalServiceRegistry.GetServices())
+            {
+                foreach (Guid id in service.GetRegisteredServerIds())
+                {
+                    IExternalServer server = service.GetServer(id);
+                    Console.WriteLine($"External server \"{server.GetName()}\" ({server.GetVendorId()}) of service {service.ServiceId.Guid}");
+                }
+            }
+            foreach (string command in session.BoundCommands)
+                Console.WriteLine($"Command binding {command}: {string.Join(", ", new[] { "BeforeExecuted", "Executed", "CanExecute" }.Select((e, i) => $"{e} {session.GetCommandHandlers(command, i).Count}"))}");
+            IEnumerable<KeyValuePair<string, int>> handlers = session.EventHandlerCounts.Concat(EventHandlerCounts(session.Application));
+            Console.WriteLine("Event handlers: " + string.Join(", ", handlers.Select(h => $"{h.Key} {h.Value}")));
+        }
+
+        private static void PrintItem(Autodesk.Windows.RibbonItem item, Dictionary<Autodesk.Windows.RibbonItem, Autodesk.Revit.UI.RibbonItem> apiItems, string indent)
+        {
+            string command = apiItems.TryGetValue(item, out Autodesk.Revit.UI.RibbonItem apiItem) && apiItem is PushButton button && button.ClassName != null
+                ? $" -> {button.ClassName}" + (button.AvailabilityClassName != null ? $" (available: {button.AvailabilityClassName})" : "")
+                : "";
+            Console.WriteLine(indent + (item.Id == null && item.Text == null ? item.GetType().Name : item.ToString()) + command);
+            IEnumerable<Autodesk.Windows.RibbonItem> children = item switch
+            {
+                RibbonRowPanel row => row.Items,
+                RibbonListButton list => list.Items,
+                _ => Enumerable.Empty<Autodesk.Windows.RibbonItem>()
+            };
+            foreach (Autodesk.Windows.RibbonItem child in children)
+                PrintItem(child, apiItems, indent + "  ");
+        }
+
+        /// <summary>The data-model events of <paramref name="target"/> that have handlers, with how many each has.</summary>
+        internal static IEnumerable<KeyValuePair<string, int>> EventHandlerCounts(object target) =>
+            target.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                .Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType) && f.GetValue(target) != null)
+                .Select(f => new KeyValuePair<string, int>(f.Name, ((Delegate)f.GetValue(target)).GetInvocationList().Length));
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the CAD host's data-model API: IntersectionResult, a point found on a curve with its parameter and distance.
+namespace Autodesk.Revit.DB
+{
+    public class IntersectionResult : APIObject
+    {
+        public IntersectionResult(XYZ point, double parameter, double distance)
+        {
+            XYZPoint = point;
+            Parameter = parameter;
+            Distance = distance;
+        }
+
+        public XYZ XYZPoint { get; }
+
+        public double Parameter { get; }
+
+        public double Distance { get; }
+    }
+}

@@ -1,0 +1,247 @@
+// Stand-in for the CAD host's data-model API: Rebar, a set of reinforcement bars laid out along a distribution direction.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace Autodesk.Revit.DB.Structure
+{
+    public class Rebar : Element
+    {
+        /// <summary>Everything a rebar holds; copied whole to undo a change or to copy the rebar.</summary>
+        internal sealed class State
+        {
+            internal string FreeFormServer;
+            internal RebarLayoutRule Layout;
+            internal List<double> Spacings;
+            internal double Spacing;
+            internal string Formula;
+            internal XYZ Origin = XYZ.Zero;
+            internal XYZ Direction;
+            internal List<Curve> Curves;
+            internal HashSet<int> Excluded = new HashSet<int>();
+            internal Dictionary<int, Transform> Moved = new Dictionary<int, Transform>();
+            internal ElementId[] Hooks = { ElementId.InvalidElementId, ElementId.InvalidElementId };
+            internal ElementId[] Cranks = { ElementId.InvalidElementId, ElementId.InvalidElementId };
+            internal List<ElementId> ShapeIds = new List<ElementId>();
+            internal RebarSplice[] Splices = new RebarSplice[2];
+            internal FreeFormSetOrientationOptions Orientation = FreeFormSetOrientationOptions.True;
+            internal List<(RebarHandleType Type, int Tag)> Handles = new List<(RebarHandleType, int)>();
+            internal Dictionary<(RebarHandleType, int), RebarConstraint> Constraints = new Dictionary<(RebarHandleType, int), RebarConstraint>();
+
+            internal State Clone()
+            {
+                var copy = (State)MemberwiseClone();
+                copy.Spacings = Spacings.ToList();
+                copy.Curves = Curves.Select(c => c.Clone()).ToList();
+                copy.Excluded = new HashSet<int>(Excluded);
+                copy.Moved = new Dictionary<int, Transform>(Moved);
+                copy.Hooks = (ElementId[])Hooks.Clone();
+                copy.Cranks = (ElementId[])Cranks.Clone();
+                copy.ShapeIds = ShapeIds.ToList();
+                copy.Splices = (RebarSplice[])Splices.Clone();
+                copy.Handles = Handles.ToList();
+                copy.Constraints = Constraints.ToDictionary(p => p.Key, p => p.Value.Copy());
+                return copy;
+            }
+        }
+
+        internal State m_state;
+
+        /// <summary>
+        /// A rebar set (the stand-in's way to fill a model): the first bar's curves, repeated along the distribution
+        /// direction at the spacings (one fewer than the bars). A set without a free-form server is shape driven and gets
+        /// the plane and out-of-plane extent handles; a free-form set is driven by the named server ("Morphed", "3DPath").
+        /// </summary>
+        public Rebar(ElementId barTypeId, IList<Curve> barCurves, XYZ distributionDirection, RebarLayoutRule layoutRule, IList<double> spacings, string freeFormServer = null)
+        {
+            TypeId = barTypeId;
+            m_state = new State
+            {
+                FreeFormServer = freeFormServer,
+                Layout = layoutRule,
+                Spacings = layoutRule == RebarLayoutRule.Single ? new List<double>() : spacings.ToList(),
+                Spacing = spacings.FirstOrDefault(),
+                Formula = layoutRule == RebarLayoutRule.Arrangement ? FormulaOf(spacings) : null,
+                Direction = distributionDirection.Normalize(),
+                Curves = barCurves.Select(c => c.Clone()).ToList()
+            };
+            if (freeFormServer == null)
+            {
+                m_state.Handles.Add((RebarHandleType.RebarPlane, -1));
+                m_state.Handles.Add((RebarHandleType.OutOfPlaneExtent, -1));
+            }
+        }
+
+        /// <summary>Changes the rebar's state, recording the change so that a roll-back undoes it.</summary>
+        internal void Change(Action<State> change)
+        {
+            State saved = m_state.Clone();
+            Modify(() => m_state = saved);
+            change(m_state);
+        }
+
+        internal override Element CopyElement(XYZ translation)
+        {
+            var copy = (Rebar)MemberwiseClone();
+            copy.m_state = m_state.Clone();
+            copy.m_state.Origin = m_state.Origin.Add(translation);
+            copy.m_state.Splices = new RebarSplice[2];
+            return copy;
+        }
+
+        public RebarLayoutRule LayoutRule => m_state.Layout;
+
+        public int NumberOfBarPositions
+        {
+            get => m_state.Spacings.Count + 1;
+            set
+            {
+                if (value < 2 || (LayoutRule != RebarLayoutRule.FixedNumber && LayoutRule != RebarLayoutRule.NumberWithSpacing))
+                {
+                    throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "Only fixed-number and number-with-spacing sets of two or more bars take a number of bars.");
+                }
+
+                Change(s => s.Spacings = Enumerable.Repeat(s.Layout == RebarLayoutRule.FixedNumber ? s.Spacings.Sum() / (value - 1) : s.Spacing, value - 1).ToList());
+            }
+        }
+
+        public bool IsRebarShapeDriven() => m_state.FreeFormServer == null;
+
+        public bool IsRebarFreeForm() => m_state.FreeFormServer != null;
+
+        public RebarShapeDrivenAccessor GetShapeDrivenAccessor() => IsRebarShapeDriven() ? new RebarShapeDrivenAccessor(this)
+            : throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The rebar is not shape driven.");
+
+        public RebarFreeFormAccessor GetFreeFormAccessor() => IsRebarFreeForm() ? new RebarFreeFormAccessor(this)
+            : throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The rebar is not free form.");
+
+        public RebarConstraintsManager GetRebarConstraintsManager() => new RebarConstraintsManager(this);
+
+        public IList<ElementId> GetAllRebarShapeIds() => m_state.ShapeIds.ToList();
+
+        public ElementId GetHookTypeId(int end) => m_state.Hooks[end];
+
+        public ElementId GetCrankTypeId(int end) => m_state.Cranks[end];
+
+        /// <summary>The bar's translation from the first bar's place: the set's origin plus the spacings before it.</summary>
+        internal Transform GetBarPositionTransform(int barPositionIndex)
+        {
+            Transform position = Transform.Identity;
+            position.Origin = m_state.Origin.Add(m_state.Direction.Multiply(m_state.Spacings.Take(barPositionIndex).Sum()));
+            return position;
+        }
+
+        /// <summary>A shape-driven set gives its bars in the first bar's place (GetBarPositionTransform places them); a free-form set gives each bar where it is.</summary>
+        public IList<Curve> GetCenterlineCurves(bool adjustForSelfIntersection, bool suppressHooks, bool suppressBendRadius, MultiplanarOption multiplanarOption, int barPositionIndex)
+        {
+            Transform position = IsRebarShapeDriven() ? Transform.Identity : GetBarPositionTransform(barPositionIndex);
+            return m_state.Curves.Select(c => c.CreateTransformed(position)).ToList();
+        }
+
+        public bool DoesBarExistAtPosition(int barPosition) => !m_state.Excluded.Contains(barPosition);
+
+        public void SetBarIncluded(bool include, int barPositionIndex) =>
+            Change(s => { if (include) s.Excluded.Remove(barPositionIndex); else s.Excluded.Add(barPositionIndex); });
+
+        public Transform GetMovedBarTransform(int barPositionIndex) =>
+            m_state.Moved.TryGetValue(barPositionIndex, out Transform moved) ? new Transform(moved) : Transform.Identity;
+
+        public void MoveBarInSet(int barPositionIndex, Transform barTransform) => Change(s => s.Moved[barPositionIndex] = new Transform(barTransform));
+
+        public void ResetMovedBarTransform(int barPositionIndex) => Change(s => s.Moved.Remove(barPositionIndex));
+
+        public int GetKnownTotalNumberOfBars() => NumberOfBarPositions - m_state.Excluded.Count(i => i < NumberOfBarPositions);
+
+        public IList<double> GetSpacingsBetweenBars() => m_state.Spacings.ToList();
+
+        /// <summary>The layout formula: runs of equal spacings, as "count x spacing" separated by "; ".</summary>
+        public string GetLayoutFormula(bool forDisplay) => m_state.Formula ?? FormulaOf(m_state.Spacings);
+
+        private static string FormulaOf(IList<double> spacings)
+        {
+            var runs = new List<string>();
+            for (int i = 0; i < spacings.Count;)
+            {
+                int j = i;
+                while (j < spacings.Count && spacings[j] == spacings[i]) j++;
+                runs.Add($"{j - i}x{spacings[i].ToString("0.####", CultureInfo.InvariantCulture)}");
+                i = j;
+            }
+
+            return string.Join("; ", runs);
+        }
+
+        /// <summary>Lays the bars out by the formula; a "?" count takes as many spacings as fill the rest of the array length.</summary>
+        public void SetLayoutFormula(string formula) => Change(s =>
+        {
+            s.Layout = RebarLayoutRule.Arrangement;
+            s.Formula = formula;
+            ApplyFormula(s, s.Spacings.Sum());
+        });
+
+        private static void ApplyFormula(State s, double arrayLength)
+        {
+            var runs = s.Formula.Split(';').Select(r => r.Trim().Split('x', 2))
+                .Select(p => (Count: p[0].Trim(), Spacing: double.Parse(p[1], CultureInfo.InvariantCulture))).ToList();
+            double fixedLength = runs.Where(r => r.Count != "?").Sum(r => int.Parse(r.Count) * r.Spacing);
+            s.Spacings = runs.SelectMany(r => Enumerable.Repeat(r.Spacing,
+                r.Count == "?" ? Math.Max(0, (int)Math.Round((arrayLength - fixedLength) / r.Spacing)) : int.Parse(r.Count))).ToList();
+        }
+
+        internal double ArrayLength
+        {
+            get => m_state.Spacings.Sum();
+            set => Change(s =>
+            {
+                if (s.Formula != null) ApplyFormula(s, value);
+                else if (s.Layout != RebarLayoutRule.NumberWithSpacing && s.Spacings.Count > 0)
+                    s.Spacings = Enumerable.Repeat(value / s.Spacings.Count, s.Spacings.Count).ToList();
+            });
+        }
+
+        internal void SetLayoutAsSingle() => Change(s =>
+        {
+            s.Layout = RebarLayoutRule.Single;
+            s.Spacings.Clear();
+            s.Formula = null;
+        });
+
+        /// <summary>Moving the set's plane moves the whole set and, where the set's length is fixed, keeps its far end; moving its out-of-plane extent lengthens or shortens it.</summary>
+        internal void MoveHandle(RebarHandleType type, XYZ offset)
+        {
+            double along = offset.DotProduct(m_state.Direction);
+            switch (type)
+            {
+                case RebarHandleType.RebarPlane:
+                    Change(s => s.Origin = s.Origin.Add(offset));
+                    if (LayoutRule != RebarLayoutRule.NumberWithSpacing) ArrayLength -= along;
+                    break;
+                case RebarHandleType.OutOfPlaneExtent:
+                    ArrayLength += along;
+                    break;
+                default:
+                    throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), $"The stand-in does not move {type} handles.");
+            }
+        }
+
+        public RebarSplice GetRebarSplice(int end) => m_state.Splices[end];
+
+        public void RemoveSplice(int end) => Change(s => s.Splices[end] = null);
+
+        public void SetSpliceInformation(RebarSplice spliceInfo, int end) => Change(s => s.Splices[end] = spliceInfo);
+
+        /// <summary>True for a free-form set whose bars all lie in one plane; the plane is then set to it.</summary>
+        public bool IsRebarFreeFromWithAllBarsInSamePlane(Plane plane)
+        {
+            if (!IsRebarFreeForm()) return false;
+            var curves = m_state.Curves.ToList();
+            if (NumberOfBarPositions > 1) curves.Add(Line.CreateBound(m_state.Curves[0].GetEndPoint(0), GetCenterlineCurves(false, false, false, MultiplanarOption.IncludeAllMultiplanarCurves, 1)[0].GetEndPoint(0)));
+            CurveLoop loop = CurveLoop.Create(curves);
+            if (!loop.HasPlane()) return false;
+            plane.Origin = loop.GetPlane().Origin;
+            plane.Normal = loop.GetPlane().Normal;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for the CAD host's data-model API: RebarShape, a named bar shape with its definition.
+namespace Autodesk.Revit.DB.Structure
+{
+    public class RebarShape : ElementType
+    {
+        private readonly RebarShapeDefinition m_definition;
+
+        public RebarShape(RebarShapeDefinition definition) => m_definition = definition;
+
+        public RebarShapeDefinition GetRebarShapeDefinition() => m_definition;
+
+        public bool HasOnlyPerpendicularSegments => throw ReinforcementUtils.NotModeled(nameof(HasOnlyPerpendicularSegments));
+
+        public ElementId GetParamDefinedBySpiralHeightFormula() => throw ReinforcementUtils.NotModeled("Spiral formulas");
+
+        public ElementId GetParamDefinedBySpiralPitchFormula() => throw ReinforcementUtils.NotModeled("Spiral formulas");
+
+        public ElementId GetParamDefinedBySpiralDiameterFormula() => throw ReinforcementUtils.NotModeled("Spiral formulas");
+    }
+}

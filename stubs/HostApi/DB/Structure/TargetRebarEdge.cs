@@ -1,0 +1,10 @@
+// Stand-in for the CAD host's data-model API: TargetRebarEdge, an edge of a target rebar by its index.
+namespace Autodesk.Revit.DB.Structure
+{
+    public class TargetRebarEdge : APIObject
+    {
+        internal TargetRebarEdge(int targetEdgeIndex) => TargetEdgeIndex = targetEdgeIndex;
+
+        public int TargetEdgeIndex { get; }
+    }
+}
