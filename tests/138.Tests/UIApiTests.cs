@@ -109,8 +109,7 @@ public class UIApiTests
         Assert.IsType<RevitArgumentException>(Record.Exception(() => ui.CreateRibbonPanel(tabName, panelName)));
     }
 
-    // Button data and ribbon panels hold desktop-framework types (images, orientation) and need that framework at run
-    // time; the item rules below run on the ribbon items themselves.
+    // The name and text rules of a ribbon item itself; RibbonRulesTests follows items through their panels.
     [Fact]
     public void RibbonItemNameAndTextRules()
     {
