@@ -12,6 +12,8 @@ using Autodesk.UI.Windows;
 
 using Autodesk.HCLoadsAnalysis.Properties;
 
+using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
+
 namespace Autodesk.HCLoadsAnalysis
 {
     // main application class
@@ -218,34 +220,34 @@ namespace Autodesk.HCLoadsAnalysis
         /// </summary>
         private readonly IList<string> s_serviceTypes  = new List<string>
         {
-            Resources.StringServiceTypeCentralHeatingRadiators,
-            Resources.StringServiceTypeCentralHeatingConvectors,
-            Resources.StringServiceTypeCentralHeatingRadiantFloor,
-            Resources.StringServiceTypeCentralHeatingHotAir,
-            Resources.StringServiceTypeOtherRoomHeater,
-            Resources.StringServiceTypeRadiantHeaterFlue,
-            Resources.StringServiceTypeRadiantHeaterNoFlue,
-            Resources.StringServiceTypeRadiantHeaterMultiburner,
-            Resources.StringServiceTypeForcedConvectionHeaterFlue,
-            Resources.StringServiceTypeForcedConvectionHeaterNoFlue,
-            Resources.StringServiceTypeVAVSingleDuct,
-            Resources.StringServiceTypeVAVDualDuct,
-            Resources.StringServiceTypeVAVIndoorPackagedCabinet,
-            Resources.StringServiceTypeVAVTerminalReheat,
-            Resources.StringServiceTypeFanCoilSystem,
-            Resources.StringServiceTypeInductionSystem,
-            Resources.StringServiceTypeConstantVolumeFixedOA,
-            Resources.StringServiceTypeConstantVolumeVariableOA,
-            Resources.StringServiceTypeConstantVolumeTerminalReheat,
-            Resources.StringServiceTypeMultizoneHotDeckColdDeck,
-            Resources.StringServiceTypeConstantVolumeDualDuct,
-            Resources.StringServiceTypeRadiantCooledCeilings,
-            Resources.StringServiceTypeActiveChilledBeams,
-            Resources.StringServiceTypeWaterLoopHeatPump,
-            Resources.StringServiceTypeVariableRefrigerantFlow,
-            Resources.StringServiceTypeSplitSystemsWithNaturalVentilation,
-            Resources.StringServiceTypeSplitSystemsWithMechanicalVentilation,
-            Resources.StringServiceTypeSplitSystemsWithMechanicalVentilationWithCooling
+            Properties.Resources.StringServiceTypeCentralHeatingRadiators,
+            Properties.Resources.StringServiceTypeCentralHeatingConvectors,
+            Properties.Resources.StringServiceTypeCentralHeatingRadiantFloor,
+            Properties.Resources.StringServiceTypeCentralHeatingHotAir,
+            Properties.Resources.StringServiceTypeOtherRoomHeater,
+            Properties.Resources.StringServiceTypeRadiantHeaterFlue,
+            Properties.Resources.StringServiceTypeRadiantHeaterNoFlue,
+            Properties.Resources.StringServiceTypeRadiantHeaterMultiburner,
+            Properties.Resources.StringServiceTypeForcedConvectionHeaterFlue,
+            Properties.Resources.StringServiceTypeForcedConvectionHeaterNoFlue,
+            Properties.Resources.StringServiceTypeVAVSingleDuct,
+            Properties.Resources.StringServiceTypeVAVDualDuct,
+            Properties.Resources.StringServiceTypeVAVIndoorPackagedCabinet,
+            Properties.Resources.StringServiceTypeVAVTerminalReheat,
+            Properties.Resources.StringServiceTypeFanCoilSystem,
+            Properties.Resources.StringServiceTypeInductionSystem,
+            Properties.Resources.StringServiceTypeConstantVolumeFixedOA,
+            Properties.Resources.StringServiceTypeConstantVolumeVariableOA,
+            Properties.Resources.StringServiceTypeConstantVolumeTerminalReheat,
+            Properties.Resources.StringServiceTypeMultizoneHotDeckColdDeck,
+            Properties.Resources.StringServiceTypeConstantVolumeDualDuct,
+            Properties.Resources.StringServiceTypeRadiantCooledCeilings,
+            Properties.Resources.StringServiceTypeActiveChilledBeams,
+            Properties.Resources.StringServiceTypeWaterLoopHeatPump,
+            Properties.Resources.StringServiceTypeVariableRefrigerantFlow,
+            Properties.Resources.StringServiceTypeSplitSystemsWithNaturalVentilation,
+            Properties.Resources.StringServiceTypeSplitSystemsWithMechanicalVentilation,
+            Properties.Resources.StringServiceTypeSplitSystemsWithMechanicalVentilationWithCooling
         };
 
         /// <summary>
@@ -254,10 +256,10 @@ namespace Autodesk.HCLoadsAnalysis
         /// </summary>
         private static IList<string> s_infiltrationClasses = new List<string>
         {
-            Resources.StringInfiltrationClassLoose,
-            Resources.StringInfiltrationClassMedium,
-            Resources.StringInfiltrationClassTight,
-            Resources.StringInfiltrationClassNone
+            Properties.Resources.StringInfiltrationClassLoose,
+            Properties.Resources.StringInfiltrationClassMedium,
+            Properties.Resources.StringInfiltrationClassTight,
+            Properties.Resources.StringInfiltrationClassNone
         };
 
         /// <summary>
@@ -267,10 +269,10 @@ namespace Autodesk.HCLoadsAnalysis
         /// </summary>
         private readonly IDictionary<HVACLoadLoadsReportType, String> s_reportTypes = new Dictionary<HVACLoadLoadsReportType, String>
         {
-            { HVACLoadLoadsReportType.Simple, Resources.StringBuildingReportTypeSimple },
-            { HVACLoadLoadsReportType.Standard, Resources.StringBuildingReportTypeStandard },
-            { HVACLoadLoadsReportType.Detailed, Resources.StringBuildingReportTypeDetailed },
-            { HVACLoadLoadsReportType.Compact, Resources.StringBuildingReportTypeCompact }
+            { HVACLoadLoadsReportType.Simple, Properties.Resources.StringBuildingReportTypeSimple },
+            { HVACLoadLoadsReportType.Standard, Properties.Resources.StringBuildingReportTypeStandard },
+            { HVACLoadLoadsReportType.Detailed, Properties.Resources.StringBuildingReportTypeDetailed },
+            { HVACLoadLoadsReportType.Compact, Properties.Resources.StringBuildingReportTypeCompact }
         };
 
         /// <summary>
@@ -423,7 +425,7 @@ namespace Autodesk.HCLoadsAnalysis
                 // If ViewHVACLoadsReport instance with the same name already exits,
                 // the old instance will be returned.
                 ViewHVACLoadsReport viewHVACLoadsReport = ViewHVACLoadsReport.Create(
-                    m_doc, Resources.StringLoadsReportName);
+                    m_doc, Properties.Resources.StringLoadsReportName);
 
                 if (viewHVACLoadsReport != null)
                     viewHVACLoadsReport.RunLoadsAnalysis();

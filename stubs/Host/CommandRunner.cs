@@ -48,6 +48,8 @@ namespace Host
             Console.WriteLine("Run " + name);
             if (m_session.BoundCommands.Contains(name))
                 return RunBound(name);
+            if (m_session.EventHandlerCounts.ContainsKey(name))
+                return RaiseEvent(name);
             PushButton button = RibbonItems().OfType<PushButton>().FirstOrDefault(b => b.ClassName != null && (b.Name == name || b.ItemText == name || Matches(b.ClassName, name)));
             RevitAddInCommand entry = m_addIns.Commands.FirstOrDefault(c => c.Text == name || Matches(c.FullClassName, name));
             (string path, string className, string availability) = button != null ? (button.AssemblyName, button.ClassName, button.AvailabilityClassName)
@@ -108,6 +110,26 @@ namespace Host
                 Console.WriteLine("  Elements: " + string.Join(", ", elements.Cast<Element>().Select(e => e.Id)));
             before.PrintChanges(document);
             return result == Result.Failed ? 1 : 0;
+        }
+
+        /// <summary>Raises a UI event that add-ins listen to, as the host's own tool of that name does when the user starts it.</summary>
+        private int RaiseEvent(string name)
+        {
+            Document document = m_uiApp.ActiveUIDocument?.Document;
+            ModelSnapshot before = ModelSnapshot.Take(document);
+            try
+            {
+                Type args = typeof(UIApplicationProxy).Assembly.GetType($"Autodesk.Revit.Proxy.UI.Events.{name}EventArgsProxy", true);
+                m_session.RaiseEvent(name, m_session, Activator.CreateInstance(args));
+                Console.WriteLine("  Raised " + name);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine($"  {name} failed: {e.GetType().Name}: {e.Message}");
+                return 1;
+            }
+            before.PrintChanges(document);
+            return 0;
         }
 
         /// <summary>Asks the binding's CanExecute handlers, then runs its Executed handlers in place of the host's own command.</summary>

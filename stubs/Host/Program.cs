@@ -15,13 +15,13 @@ namespace Host
 {
     public static class Program
     {
-        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]...";
+        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]...";
 
         public static int Main(string[] args)
         {
             var manifests = new List<string>();
             var run = new List<string>();
-            string model = null, select = null;
+            string model = null, select = null, pick = null;
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -29,6 +29,7 @@ namespace Host
                 {
                     case "--model": model = value; i++; break;
                     case "--select": select = value; i++; break;
+                    case "--pick": pick = value; i++; break;
                     case "--run": run.Add(value); i++; break;
                     default:
                         if (args[i].StartsWith("--")) { Console.Error.WriteLine(Usage); return 2; }
@@ -75,6 +76,9 @@ namespace Host
                 foreach (string id in (select ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
                     session.ActiveUIDocument.SelectedIds.Add(new ElementId(long.Parse(id)));
                 if (select != null) Console.WriteLine("Selected: " + string.Join(", ", session.ActiveUIDocument.SelectedIds));
+                // The user at the screen: what the add-ins' pick prompts get, in order.
+                foreach (string id in (pick ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+                    session.ActiveUIDocument.Picks.Add(new ElementId(long.Parse(id)));
             }
 
             int rc = 0;

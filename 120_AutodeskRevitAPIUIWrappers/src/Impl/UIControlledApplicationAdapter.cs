@@ -49,6 +49,22 @@ namespace Autodesk.Revit.APIUI.Wrappers.Impl
         public event EventHandler<IViewActivatingEventArgs> ViewActivating;
         public event EventHandler<IDockableFrameVisibilityChangedEventArgs> DockableFrameVisibilityChanged;
 
+        public UIControlledApplicationAdapter(revitUI.UIControlledApplication instance, IViewFactory viewFactory) : base(instance)
+        {
+            _viewFactory = viewFactory;
+            _viewAdapterCache = new AdapterCache<revitDB.View, IView>(viewFactory.Create);
+            _documentAdapterCache = new AdapterCache<revitDB.Document, IDocument>(document => new DocumentAdapter(document));
+            _controlledApplicationCache = new AdapterCache<Autodesk.Revit.ApplicationServices.ControlledApplication, IControlledApplication>(application => new ControlledApplicationAdapter(application));
+            _documentClosingId = -1;
+
+            Instance.Idling += HandleRevitIdling;
+            Instance.ViewActivated += HandleViewActivated;
+            Instance.ViewActivating += HandleViewActivating;
+            Instance.DockableFrameVisibilityChanged += HandleDockableFrameVisibilityChanged;
+            Instance.ControlledApplication.DocumentClosing += ControlledApplication_DocumentClosing;
+            Instance.ControlledApplication.DocumentClosed += ControlledApplication_DocumentClosed;
+        }
+
         #region Public Methods
         public void CreateRibbonTab(string tabName)
         {
@@ -231,8 +247,10 @@ namespace Autodesk.Revit.APIUI.Wrappers.Impl
                 // path.
                 Instance.Idling -= HandleRevitIdling;
                 Instance.ViewActivated -= HandleViewActivated;
+                Instance.ViewActivating -= HandleViewActivating;
                 Instance.DockableFrameVisibilityChanged -= HandleDockableFrameVisibilityChanged;
                 Instance.ControlledApplication.DocumentClosing -= ControlledApplication_DocumentClosing;
+                Instance.ControlledApplication.DocumentClosed -= ControlledApplication_DocumentClosed;
             }
 
             _disposedValue = true;

@@ -6,7 +6,7 @@ namespace Autodesk.Revit.APIUI.Wrappers.Selection
         /// The kind of object a pick targets.
         /// </summary>
         Nothing,
-        WholeElement,
+        Element,
         PointOnElement,
         Edge,
         Face,

@@ -21,6 +21,8 @@ namespace Autodesk.Revit.ApplicationServices
         public event EventHandler<DocumentSynchronizedWithCentralEventArgs> DocumentSynchronizedWithCentral;
         public event EventHandler<ExtendedApiToConfigureEventArgs> ExtendedApiToConfigure;
         public event EventHandler<ApplicationInitializedEventArgs> ApplicationInitialized;
+        public event EventHandler<DocumentClosingEventArgs> DocumentClosing;
+        public event EventHandler<DocumentClosedEventArgs> DocumentClosed;
 
         private readonly Dictionary<Type, Lazy<object>> m_services = new Dictionary<Type, Lazy<object>>();
 
@@ -65,6 +67,10 @@ namespace Autodesk.Revit.ApplicationServices
             DocumentOpened?.Invoke(this, new DocumentOpenedEventArgs(document, RevitAPIEventStatus.Succeeded));
             return document;
         }
+
+        internal void RaiseDocumentClosing(Document document) => DocumentClosing?.Invoke(this, new DocumentClosingEventArgs(document));
+
+        internal void RaiseDocumentClosed() => DocumentClosed?.Invoke(this, new DocumentClosedEventArgs());
 
         internal void RaiseDocumentSynchronizingWithCentral(Document document) =>
             DocumentSynchronizingWithCentral?.Invoke(this, new DocumentSynchronizingWithCentralEventArgs(document));

@@ -47,5 +47,17 @@ namespace Autodesk.Revit.ApplicationServices
             add => m_application.DocumentSynchronizedWithCentral += value;
             remove => m_application.DocumentSynchronizedWithCentral -= value;
         }
+
+        public event EventHandler<DocumentClosingEventArgs> DocumentClosing
+        {
+            add => m_application.DocumentClosing += value;
+            remove => m_application.DocumentClosing -= value;
+        }
+
+        public event EventHandler<DocumentClosedEventArgs> DocumentClosed
+        {
+            add => m_application.DocumentClosed += value;
+            remove => m_application.DocumentClosed -= value;
+        }
     }
 }

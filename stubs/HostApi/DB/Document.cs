@@ -168,9 +168,11 @@ namespace Autodesk.Revit.DB
         public bool Close(bool saveModified = false)
         {
             DocumentClosing?.Invoke(this, new DocumentClosingEventArgs(this));
+            Application?.RaiseDocumentClosing(this);
             if (saveModified && PathName.Length > 0) Save();
             Application?.Documents.Items.Remove(this);
             IsValidObject = false;
+            Application?.RaiseDocumentClosed();
             return true;
         }
 

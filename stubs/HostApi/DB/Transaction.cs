@@ -16,6 +16,8 @@ namespace Autodesk.Revit.DB
 
         public TransactionStatus GetStatus() => m_status;
 
+        public bool HasStarted() => m_status != TransactionStatus.Uninitialized;
+
         public TransactionStatus Start() => Start(m_name);
 
         public TransactionStatus Start(string name)

@@ -6,5 +6,9 @@ namespace Autodesk.Revit.Exceptions
         public InvalidOperationException(FunctionId id, string message) : base(id, message)
         {
         }
+
+        public InvalidOperationException(string message) : this(new FunctionId(), message)
+        {
+        }
     }
 }

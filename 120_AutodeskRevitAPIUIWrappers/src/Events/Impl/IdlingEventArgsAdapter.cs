@@ -3,9 +3,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Autodesk.Revit.API.Wrappers.DB;
 using Autodesk.Revit.API.Wrappers.DB.Impl;
-using Autodesk.Revit.API.Wrappers.Events;
 using Autodesk.Revit.API.Wrappers.Helpers;
-using Autodesk.Revit.API.Wrappers.Impl;
 using revitDB = Autodesk.Revit.DB;
 using revitDBEvents = Autodesk.Revit.DB.Events;
 using revitUIEvents = Autodesk.Revit.UI.Events;

@@ -18,5 +18,14 @@ namespace Autodesk.Revit.UI
     public string HelpPath { get; set; }
 
     public string HelpTopicUrl { get; set; }
+
+    /// <summary>
+    /// Opens the help. Here, with no browser or help viewer, it prints what it would open.
+    /// </summary>
+    public void Launch()
+    {
+      string target = string.IsNullOrEmpty(HelpTopicUrl) ? HelpPath : HelpPath + ", topic " + HelpTopicUrl;
+      Console.WriteLine("Contextual help (" + HelpType + "): " + target);
+    }
   }
 }

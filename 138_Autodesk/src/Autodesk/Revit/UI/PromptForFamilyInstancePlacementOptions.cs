@@ -139,7 +139,7 @@ namespace Autodesk.Revit.UI
     /// <summary>
     /// A proxy object that provides access to Revit's UIView elements.
     /// </summary>
-    public class UIView : IDisposable
+    public partial class UIView : IDisposable
     {
         /// <summary>
         /// Proxy for the native view. It is null when the internal constructor received an object

@@ -70,6 +70,12 @@ namespace Autodesk.Revit.UI
             }
         }
 
+        /// <summary>The document of the temporary graphics that were clicked.</summary>
+        public Autodesk.Revit.DB.Document Document => getProxyAsTemporaryGraphicsCommandDataProxy().Document;
+
+        /// <summary>The index the graphics were stored under.</summary>
+        public int Index => getProxyAsTemporaryGraphicsCommandDataProxy().Index;
+
         internal TemporaryGraphicsCommandDataProxy getProxy()
         {
             return m_proxy;

@@ -78,6 +78,8 @@ namespace Autodesk.Revit.UI
 
     public IntPtr MainWindowHandle => IntPtr.Zero;
 
+    public bool IsValidObject => m_proxy.IsValidObject;
+
     /// <summary>
     /// Opens a model file and makes it the active document.
     /// </summary>
@@ -284,6 +286,12 @@ namespace Autodesk.Revit.UI
     {
       add { UIApplicationDockableFrameVisibilityChangedEventHelper helper = new UIApplicationDockableFrameVisibilityChangedEventHelper(this); addEvent("DockableFrameVisibilityChanged", value, (s, a) => helper.DockableFrameVisibilityChangedEventHandler(s, (DockableFrameVisibilityChangedEventArgsProxy)a)); }
       remove { removeEvent("DockableFrameVisibilityChanged", value); }
+    }
+
+    public event EventHandler<TagByExampleEventArgs> TagByExample
+    {
+      add { UIApplicationTagByExampleEventHelper helper = new UIApplicationTagByExampleEventHelper(this); addEvent("TagByExample", value, (s, a) => helper.TagByExampleEventHandler(s, (TagByExampleEventArgsProxy)a)); }
+      remove { removeEvent("TagByExample", value); }
     }
 
     public event EventHandler<ThemeChangedEventArgs> ThemeChanged

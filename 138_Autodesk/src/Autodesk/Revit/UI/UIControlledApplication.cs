@@ -25,7 +25,10 @@ namespace Autodesk.Revit.UI
       m_application = new UIApplication(application);
     }
 
-    public ControlledApplication ControlledApplication => new ControlledApplication(m_application.Application);
+    /// <summary>The UI session behind this start-up view of it.</summary>
+    public UIApplication getUIApplication() => m_application;
+
+    public ControlledApplication ControlledApplication => m_application.getProxyAsUIApplicationProxy().ControlledApplication;
 
     /// <summary>The external applications the host has loaded.</summary>
     public ExternalApplicationArray LoadedApplications => new ExternalApplicationArray(APIExternalApplications.g_ExternalApplications ?? new System.Collections.ArrayList());
@@ -60,6 +63,18 @@ namespace Autodesk.Revit.UI
     {
       add { m_application.ViewActivated += value; }
       remove { m_application.ViewActivated -= value; }
+    }
+
+    public event EventHandler<ViewActivatingEventArgs> ViewActivating
+    {
+      add { m_application.ViewActivating += value; }
+      remove { m_application.ViewActivating -= value; }
+    }
+
+    public event EventHandler<DockableFrameVisibilityChangedEventArgs> DockableFrameVisibilityChanged
+    {
+      add { m_application.DockableFrameVisibilityChanged += value; }
+      remove { m_application.DockableFrameVisibilityChanged -= value; }
     }
 
     public event EventHandler<DialogBoxShowingEventArgs> DialogBoxShowing

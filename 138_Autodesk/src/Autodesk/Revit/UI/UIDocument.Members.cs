@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.Proxy.UI;
+using Autodesk.Revit.Proxy.UI.Events;
 
 namespace Autodesk.Revit.UI
 {
@@ -18,6 +22,9 @@ namespace Autodesk.Revit.UI
       set { ViewChangeImpl(value, true); }
     }
 
+    /// <summary>The active view; every view of the stand-in document is graphical.</summary>
+    public View ActiveGraphicalView => ActiveView;
+
     public Selection.Selection Selection => m_pSelection ??= new Selection.Selection(new Autodesk.Revit.Proxy.UI.Selection.SelectionProxy(getProxy()));
 
     internal void ViewChangeImpl(View view, bool immediate)
@@ -30,7 +37,32 @@ namespace Autodesk.Revit.UI
       {
         throw new Autodesk.Revit.Exceptions.InvalidOperationException(new Autodesk.Revit.Exceptions.FunctionId(), "The view does not belong to this document.");
       }
+      // The view active until now has been open all along.
+      if (Document.ActiveView != null) getProxy().OpenView(Document.ActiveView);
+      if (Document.ActiveView != view && Document.Application != null)
+      {
+        // The host tells the add-ins before and after the active view changes.
+        UIApplicationProxy session = UIApplicationProxy.ForApplication(Document.Application);
+        session.RaiseEvent("ViewActivating", session, new ViewActivatingEventArgsProxy { Document = Document });
+        Document.ActiveView = view;
+        session.RaiseEvent("ViewActivated", session, new ViewActivatedEventArgsProxy { Document = Document, CurrentActiveView = view });
+      }
       Document.ActiveView = view;
+      getProxy().OpenView(view);
+    }
+
+    /// <summary>The windows the document's views are open in.</summary>
+    public IList<UIView> GetOpenUIViews() => getProxy().OpenViews.Select(window => new UIView(window)).ToList();
+
+    /// <summary>Redraws the active view now; while a command runs, the host otherwise redraws only after it ends.</summary>
+    public void RefreshActiveView()
+    {
+      if (ActiveView != null) getProxy().OpenView(ActiveView).Redraw();
+    }
+
+    public void UpdateAllOpenViews()
+    {
+      foreach (UIViewProxy window in getProxy().OpenViews) window.Redraw();
     }
 
     internal void PromptForFamilyInstancePlacementInternal(FamilySymbol familySymbol, PromptForFamilyInstancePlacementOptions options)

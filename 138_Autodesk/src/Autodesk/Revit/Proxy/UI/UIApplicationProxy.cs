@@ -36,6 +36,11 @@ namespace Autodesk.Revit.Proxy.UI
 
         public Application Application { get; }
 
+        private ControlledApplication m_controlledApplication;
+
+        /// <summary>The application as add-ins see it while they start up: one for the session.</summary>
+        public ControlledApplication ControlledApplication => m_controlledApplication ??= new ControlledApplication(Application);
+
         public UIDocumentProxy ActiveUIDocument { get; set; }
 
         public bool IsValidObject => Application != null;

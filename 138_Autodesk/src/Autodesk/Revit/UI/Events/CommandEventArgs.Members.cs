@@ -31,5 +31,12 @@ namespace Autodesk.Revit.UI.Events
       get { return getProxyAsCanExecuteEventArgsProxy().IsChecked; }
       set { getProxyAsCanExecuteEventArgsProxy().IsChecked = value; }
     }
+
+    /// <summary>Set by the handlers: whether the command may run while an element is being edited.</summary>
+    public bool IsAllowedInEditMode
+    {
+      get { return getProxyAsCanExecuteEventArgsProxy().IsAllowedInEditMode; }
+      set { getProxyAsCanExecuteEventArgsProxy().IsAllowedInEditMode = value; }
+    }
   }
 }

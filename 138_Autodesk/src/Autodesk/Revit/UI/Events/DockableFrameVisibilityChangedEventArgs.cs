@@ -11,5 +11,10 @@ namespace Autodesk.Revit.UI.Events
         {
             m_proxy = proxy as DockableFrameVisibilityChangedEventArgsProxy;
         }
+
+        /// <summary>True when the pane has been shown, false when it has been hidden.</summary>
+        public bool DockableFrameShown => m_proxy.DockableFrameShown;
+
+        public DockablePaneId PaneId => new DockablePaneId(m_proxy.PaneId);
     }
 }

@@ -1,3 +1,4 @@
+using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.Proxy.UI.Events;
 
@@ -11,5 +12,10 @@ namespace Autodesk.Revit.UI.Events
         {
             m_proxy = proxy as ViewActivatedEventArgsProxy;
         }
+
+        public Document Document => m_proxy.Document;
+
+        /// <summary>The view that has just been made active.</summary>
+        public View CurrentActiveView => m_proxy.CurrentActiveView;
     }
 }

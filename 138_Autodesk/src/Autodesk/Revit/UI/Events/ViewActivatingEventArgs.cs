@@ -1,3 +1,4 @@
+using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.Proxy.UI.Events;
 
@@ -11,5 +12,7 @@ namespace Autodesk.Revit.UI.Events
         {
             m_proxy = proxy as ViewActivatingEventArgsProxy;
         }
+
+        public Document Document => m_proxy.Document;
     }
 }

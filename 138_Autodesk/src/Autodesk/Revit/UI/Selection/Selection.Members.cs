@@ -32,6 +32,16 @@ namespace Autodesk.Revit.UI.Selection
             GC.KeepAlive(this);
         }
 
+        /// <summary>Lets the user pick the elements to copy example tags to, with the tag-by-example options shown.</summary>
+        public IList<Reference> PickObjectsWithTagByExampleEditor(ISelectionFilter selectionFilter, string statusPrompt, TagByExampleOptions options)
+        {
+            if (options == null)
+            {
+                throw new Autodesk.Revit.Exceptions.ArgumentNullException("options");
+            }
+            return PickObjects(ObjectType.Element, selectionFilter, statusPrompt);
+        }
+
         public IList<Reference> GetReferences()
         {
             Document document = getProxyAsSelectionProxy().Document.Document;

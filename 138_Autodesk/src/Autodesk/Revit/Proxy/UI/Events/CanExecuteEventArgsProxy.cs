@@ -9,5 +9,7 @@ namespace Autodesk.Revit.Proxy.UI.Events
         public bool CanExecute { get; set; }
 
         public bool IsChecked { get; set; }
+
+        public bool IsAllowedInEditMode { get; set; }
     }
 }

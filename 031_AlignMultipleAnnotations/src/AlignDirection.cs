@@ -1,0 +1,10 @@
+namespace AlignMultipleAnnotations;
+
+/// <summary>
+/// The view axis along which an alignment moves the annotations.
+/// </summary>
+public enum AlignDirection
+{
+    Horizontal,
+    Vertical
+}

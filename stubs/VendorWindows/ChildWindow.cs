@@ -1,0 +1,19 @@
+// Stand-in for the vendor's desktop window library: ChildWindow, a dialog owned by the host's main window, with a help button.
+using System;
+using System.Windows;
+using System.Windows.Interop;
+
+namespace Autodesk.UI.Windows
+{
+    public class ChildWindow : Window
+    {
+        /// <summary>Makes the window a child of the given native window, so that it closes and minimizes with it.</summary>
+        public void SetParent(IntPtr parentHandle) => new WindowInteropHelper(this).Owner = parentHandle;
+
+        /// <summary>Opens the window's help; true when the window handled the request.</summary>
+        protected virtual bool OnContextHelp() => false;
+
+        /// <summary>The handler of the window's help link.</summary>
+        protected void OnHelpClick(object sender, RoutedEventArgs e) => OnContextHelp();
+    }
+}
