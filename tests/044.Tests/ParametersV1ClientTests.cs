@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Autodesk.ParametersV1.Generated.Client;
+using NucleusIndexClient.Tests;
 using Xunit;
 
 namespace ParametersClient.Tests
