@@ -158,7 +158,7 @@ namespace Advance.AdvPalette
                     ButtonContextMenu.Items.Add(NewMenuItem);
 
                     // Separator and row end entries are left out in list display style.
-                    if (m_PaletteWindow.PaletteData.PaletteDisplayStyle != PaletteData.DisplayStyle.kList)
+                    if (m_PaletteWindow.PaletteData.PaletteDisplayStyle != (int)Advance.AdvPalette.PaletteDisplayStyle.PickList)
                     {
                         MenuItem NewMenuSeparatorItem = new MenuItem();
                         Translations.ReadPrompt(m_PaletteWindow.PromptsXML, "UXPalette_4", "Separator", ref sPrompt);

@@ -390,7 +390,7 @@ namespace Advance.AdvPalette
                 b.Color = (Color)ColorConverter.ConvertFromString(m_GeneralSettings.BkgColor);
                 rcBkgItemsColor.Fill = b;
                 BitmapImage bmp = null;
-                if (m_PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar && !String.IsNullOrEmpty(this.PaletteData.PreviewResourceDll))
+                if (m_PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList && !String.IsNullOrEmpty(this.PaletteData.PreviewResourceDll))
                 {
                     bmp = this.BitmapUtils.GetImage(this.PaletteData.Image, this.PaletteData.PreviewResourceDll, true);
                 }
@@ -407,7 +407,7 @@ namespace Advance.AdvPalette
                 rcBkgItemsColor.Opacity = m_GeneralSettings.Opacity;
                 rcBkgItemsImage.Opacity = m_GeneralSettings.Opacity;
 
-                if (m_PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar)
+                if (m_PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                     m_bHasSideBar = true;
                 if (m_bHasSideBar)
                 {
@@ -514,7 +514,7 @@ namespace Advance.AdvPalette
                 }
 
                 double dMinWidth = 0;
-                if (m_PaletteData.PaletteDisplayStyle != (int)PaletteDisplayStyles.kWithSideBar)
+                if (m_PaletteData.PaletteDisplayStyle != (int)PaletteDisplayStyle.PickList)
                 {
                     dMinWidth = m_GeneralSettings.PaletteItemWidth * m_GeneralSettings.PaletteItemColumns + 5 * (m_GeneralSettings.PaletteItemColumns - 1) + 20;
                 }
@@ -625,7 +625,7 @@ namespace Advance.AdvPalette
             {
                 UIElement Temp = null;
                 int nPaletteItemColumns = m_GeneralSettings.PaletteItemColumns;
-                if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar)
+                if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                 {
                     Temp = new PaletteListItemCtrl(pi, this);
                     nPaletteItemColumns = 1;
@@ -675,7 +675,7 @@ namespace Advance.AdvPalette
                         TopMargin = 5;
                         BottomMargin = 8;
                     }
-                    if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar)
+                    if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                     {
                         ((PaletteListItemCtrl)(Temp as PaletteListItemCtrl)).Margin = new Thickness(LeftMargin, RightMargin, TopMargin, BottomMargin);
                     }
@@ -853,7 +853,7 @@ namespace Advance.AdvPalette
                         {
                             m_CurrentCategory = pc;
                             cat.Activate(true);
-                            if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar && m_SideBar != null)
+                            if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList && m_SideBar != null)
                             {
                                 m_SideBar.PreviewText = "";
                                 if (cat.PaletteCategory.PreviewCategoryImages != null && cat.PaletteCategory.PreviewCategoryImages.Count > 0)
@@ -868,7 +868,7 @@ namespace Advance.AdvPalette
                             {
                                 foreach (UIElement itemctrl in stackpanel.Children)
                                 {
-                                    if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar)
+                                    if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                                     {
                                         PaletteListItemCtrl litem = itemctrl as PaletteListItemCtrl;
                                         if (litem != null)
@@ -1465,7 +1465,7 @@ namespace Advance.AdvPalette
                     {
                         foreach (UIElement elem in spItem.Children)
                         {
-                            if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar)
+                            if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                             {
                                 if (elem.GetType() == typeof(PaletteListItemCtrl))
                                 {
@@ -1508,7 +1508,7 @@ namespace Advance.AdvPalette
         {
             try
             {
-                if (m_PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar)
+                if (m_PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                 {
                     if (m_bHasSideBar && !DuringResize && !m_SideBar.IsMinimized && !DuringScrollItems)
                     {
@@ -1761,7 +1761,7 @@ namespace Advance.AdvPalette
                         {
                             foreach (UIElement ui in spItem.Children)
                             {
-                                if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar)
+                                if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                                 {
                                     PaletteListItemCtrl pitem = ui as PaletteListItemCtrl;
                                     if(pitem!=null)
@@ -1788,7 +1788,7 @@ namespace Advance.AdvPalette
                
                 // In grid mode, a new column count discards all cached rows and rebuilds the
                 // category strip.
-                if (m_PaletteData.PaletteDisplayStyle != (int)PaletteDisplayStyles.kWithSideBar && m_nNumberOfItemColumns != m_GeneralSettings.PaletteItemColumns)
+                if (m_PaletteData.PaletteDisplayStyle != (int)PaletteDisplayStyle.PickList && m_nNumberOfItemColumns != m_GeneralSettings.PaletteItemColumns)
                 {
                     bResetPaletteItemsNumber = true;
                     spCategory.Children.Clear();
@@ -1803,7 +1803,7 @@ namespace Advance.AdvPalette
                 double dOffset = 0.0;
                 double dWidthOffset = 0;
                 double dAdditionalWidthOffset = 0;
-                if (m_PaletteData.PaletteDisplayStyle != (int)PaletteDisplayStyles.kWithSideBar)
+                if (m_PaletteData.PaletteDisplayStyle != (int)PaletteDisplayStyle.PickList)
                 {
                     if (dItemWidth > 0)
                     {
@@ -1886,7 +1886,7 @@ namespace Advance.AdvPalette
             {
                 foreach (UIElement ui in stackpanel.Children)
                 {
-                    if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar)
+                    if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                     {
                         PaletteListItemCtrl litem = ui as PaletteListItemCtrl;
                         if (litem != null)
@@ -3239,7 +3239,7 @@ namespace Advance.AdvPalette
             string itemImage = "";
             string itemDesc = "";
             string itemPreviewImg = "";
-            if (itemType == HideButton.NewItemType.kItem || itemType == HideButton.NewItemType.kCategory)
+            if (itemType == HideButton.NewItemType.kCommand || itemType == HideButton.NewItemType.kCategory)
             {
                 NewItemWindow itemWnd = new NewItemWindow(this, itemType);
                 itemWnd.Owner = this;
@@ -3304,7 +3304,7 @@ namespace Advance.AdvPalette
             }
 
 
-            if (m_PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar)
+            if (m_PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                 this.SetCurrentPaletteCategory(m_CurrentCategory);
             CurrentCategory_EditingAnimationChange();
         }
@@ -3319,7 +3319,7 @@ namespace Advance.AdvPalette
             {
                 StackPanel spCurrentItems = this.ScrollItems.Content as StackPanel;
                 int nPaletteItemColumns = m_GeneralSettings.PaletteItemColumns;
-                if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyles.kWithSideBar)
+                if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                     nPaletteItemColumns = 1;
 
                 bool bFirst = true;

@@ -211,7 +211,7 @@ namespace Advance.AdvPalette
 
                 // The preview resource DLL is used only for window-style palettes that name one.
                 // Any other case loads the image from the main resource DLL.
-                if(m_PaletteWindow.PaletteData.PaletteDisplayStyle == (int)SidebarDisplayStyles.Window && !string.IsNullOrEmpty(m_PaletteWindow.PaletteData.PreviewResourceDll))
+                if(m_PaletteWindow.PaletteData.PaletteDisplayStyle == (int)Advance.AdvPalette.PaletteDisplayStyle.Window && !string.IsNullOrEmpty(m_PaletteWindow.PaletteData.PreviewResourceDll))
                 {
                     image = m_PaletteWindow.BitmapUtils.GetImage(m_PaletteWindow.PaletteData.Image, m_PaletteWindow.PaletteData.PreviewResourceDll, true);
                 }

@@ -17,6 +17,19 @@ namespace ReinforcementUtilities
             return point - normal * (point - plane.Origin).DotProduct(normal);
         }
         //--------------------------------------------------------------
+        public static bool isStrictlyLessThan(double value1, double value2)
+        {
+            return MathComparisonUtils.IsLessThan(value1, value2);
+        }
+        //--------------------------------------------------------------
+        public static XYZ IntersectWithLine(Plane plane, Line line)
+        {
+            double along = line.Direction.DotProduct(plane.Normal);
+            if (MathComparisonUtils.IsAlmostZero(along))
+                return null;
+            return line.Origin + line.Direction * ((plane.Origin - line.Origin).DotProduct(plane.Normal) / along);
+        }
+        //--------------------------------------------------------------
         public static Curve TransformCurve(Curve curve, Transform transform)
         {
             return transform.IsIdentity ? curve : curve.CreateTransformed(transform);

@@ -5,6 +5,7 @@ using Autodesk.Http.DevPortal;
 using Autodesk.Http.Fluent;
 using Autodesk.Http.OAuth;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Options;
 using Autodesk.Extensions;
 using Autodesk.Http.CircuitBreaker;

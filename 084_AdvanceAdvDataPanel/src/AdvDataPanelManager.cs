@@ -7,11 +7,11 @@ namespace Advance.AdvDataPanel
 	/// </summary>
 	[Guid("7B374BC7-A9D0-4BF5-ACE0-54452D97D6BA")]
 	[ComVisible(true)]
-	public class AdvDataPanelManager : IAdvDataPanelManager, IAdvUXVersion, System.IDisposable
+	public class AdvDataPanelManager : IAdvDataPanelManager, Advance.AdvPalette.IAdvUXVersion, System.IDisposable
 	{
 		private int								m_nCurrentVersion = 2;	// This is the Version supported by this dll (initial version = 0)
 		private IAdvDataPanelManagerProxy		m_DataPanelManagerProxy = null;
-		private DataPanelWindow					m_DataPanelWindow = null;		 // the main window
+		private DataPanelWindow					m_DataPanelWindow;		 // the main window
 
 
 		#region IAdvDataPanelManager Members

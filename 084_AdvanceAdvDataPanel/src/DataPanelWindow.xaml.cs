@@ -1,4 +1,5 @@
 using System;
+using Advance.AdvPalette;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,5 @@
 using System;
+using Advance.AdvPalette;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

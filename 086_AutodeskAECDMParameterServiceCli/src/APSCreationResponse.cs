@@ -1,7 +1,7 @@
 namespace Autodesk.AECDM.ParameterServiceClient.Abstractions
 {
     /// <summary>
-    /// Result of creating a group or collection; AlreadyExists lets callers treat re-running setup
+    /// Result of creating a group or collection; Conflict lets callers treat re-running setup
     /// as non-fatal.
     /// </summary>
     public class APSCreationResponse

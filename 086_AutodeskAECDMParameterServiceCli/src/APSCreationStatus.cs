@@ -1,12 +1,12 @@
 namespace Autodesk.AECDM.ParameterServiceClient.Abstractions
 {
     /// <summary>
-    /// Outcome of a group or collection create; Succeed is 0 and so is the default value.
+    /// Outcome of a group or collection create; Created is 0 and so is the default value.
     /// </summary>
     public enum APSCreationStatus
     {
-        Succeed,
-        AlreadyExists,
+        Created,
+        Conflict,
         Failed,
     }
 }

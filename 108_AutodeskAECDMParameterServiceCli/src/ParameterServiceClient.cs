@@ -82,7 +82,7 @@ namespace Autodesk.AECDM.ParameterServiceClient
                 var parameterIdsString = string.Join(",", parameterIdBatch);
                 // All ids in the batch travel as one comma-separated filter string. That is why
                 // the batch size is capped by the caller.
-                var resp = await _parametersV1Client.ListParametersAsync(filter: parameterIdsString, accountId: accountId, groupIdentifier: groupId, collectionIdentifier: collectionId, locale: null).ConfigureAwait(false);
+                var resp = await _parametersV1Client.ListParametersAsync(offset: null, limit: null, ids: parameterIdsString, accountId: accountId, groupId: groupId, collectionId: collectionId, product: null).ConfigureAwait(false);
 
                 // A 207 reply arrives as an exception rather than here, so this loop only sees
                 // replies where every id resolved.
@@ -453,7 +453,7 @@ namespace Autodesk.AECDM.ParameterServiceClient
 
             try
             {
-                var resp = await _parametersV1Client.PatchGroupAsync(allPermission, accountId: accountId, groupIdentifier: groupId, cancellationToken: cancellationToken).ConfigureAwait(false);
+                var resp = await _parametersV1Client.PatchGroupAsync(allPermission, replace: null, accountId: accountId, groupId: groupId, cancellationToken: cancellationToken).ConfigureAwait(false);
 
                 // Success requires the reply to name the same group and to list the user group and
                 // the service in every permission granted above. Any missing entry fails
@@ -544,7 +544,7 @@ namespace Autodesk.AECDM.ParameterServiceClient
 
             try
             {
-                var resp = await _parametersV1Client.CreateCollectionInternalAsync(body: collectionCreationData, accountId: accountId, groupIdentifier: groupId, cancellationToken).ConfigureAwait(false);
+                var resp = await _parametersV1Client.CreateCollectionInternalAsync(body: collectionCreationData, accountId: accountId, groupId: groupId, cancellationToken).ConfigureAwait(false);
 
                 if (resp == null || resp.CollectionId != collectionId)
                 {
@@ -603,7 +603,7 @@ namespace Autodesk.AECDM.ParameterServiceClient
 
             try
             {
-                var resp = await _parametersV1Client.PatchCollectionAsync(body: allPermission, accountId: accountId, groupIdentifier: groupId, collectionIdentifier: collectionId, cancellationToken: cancellationToken).ConfigureAwait(false);
+                var resp = await _parametersV1Client.PatchCollectionAsync(body: allPermission, replace: null, accountId: accountId, groupId: groupId, collectionId: collectionId, cancellationToken: cancellationToken).ConfigureAwait(false);
 
                 // Verification here only requires a reply with an id. The granted permissions are
                 // not compared.
@@ -637,7 +637,7 @@ namespace Autodesk.AECDM.ParameterServiceClient
 
             try
             {
-                var resp = await _parametersV1Client.GetCollectionAsync(accountId: accountId, groupIdentifier: groupId, collectionIdentifier: collectionId, locale: null, cancellationToken: cancellationToken).ConfigureAwait(false);
+                var resp = await _parametersV1Client.GetCollectionAsync(accountId: accountId, groupId: groupId, collectionId: collectionId, product: null, cancellationToken: cancellationToken).ConfigureAwait(false);
                 if (resp?.Id != null)
                 {
                     return true;

@@ -26,9 +26,9 @@ namespace Autodesk.FCC.RevitAdapter
         {
             return unitType switch
             {
-                UnitTypeAbstraction.Length => UnitTypeId.Meters,
-                UnitTypeAbstraction.ShortLength => UnitTypeId.Feet,
-                UnitTypeAbstraction.Angle => UnitTypeId.Degrees,
+                UnitTypeAbstraction.Meters => UnitTypeId.Meters,
+                UnitTypeAbstraction.Feet => UnitTypeId.Feet,
+                UnitTypeAbstraction.Degrees => UnitTypeId.Degrees,
                 UnitTypeAbstraction.Radians => UnitTypeId.Radians,
                 _ => throw new System.ArgumentOutOfRangeException(nameof(unitType), unitType, null)
             };

@@ -35,11 +35,11 @@ namespace Autodesk.FCC.RevitAdapter
             // throws rather than picking a default.
             return _user.GetChangePriority() switch
             {
-                ChangePriorityAbstraction.FloorsRoofsStructuralWalls => ChangePriority.FloorsRoofsStructuralWalls,
-                ChangePriorityAbstraction.StructuralFraming => ChangePriority.StructuralFraming,
-                ChangePriorityAbstraction.StructuralFoundation => ChangePriority.StructuralFoundation,
-                ChangePriorityAbstraction.MEPAccessoreis => ChangePriority.MEPAccessory,
-                ChangePriorityAbstraction.MEPFabricationParts => ChangePriority.MEPFabricationParts,
+                ChangePriorityAbstraction.Connections => ChangePriority.Connections,
+                ChangePriorityAbstraction.DetailComponents => ChangePriority.DetailComponents,
+                ChangePriorityAbstraction.FreeStandingComponents => ChangePriority.FreeStandingComponents,
+                ChangePriorityAbstraction.MEPFixtures => ChangePriority.MEPFixtures,
+                ChangePriorityAbstraction.Structure => ChangePriority.Structure,
                 ChangePriorityAbstraction.Views => ChangePriority.Views,
                 ChangePriorityAbstraction.Annotations => ChangePriority.Annotations,
                 _ => throw new ArgumentOutOfRangeException()

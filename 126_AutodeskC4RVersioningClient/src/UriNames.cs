@@ -1,7 +1,6 @@
 using Autodesk.C4R.Versioning.Client.Entities;
 using Autodesk.C4R.Versioning.Client.Logging;
 using Autodesk.C4R.Versioning.Client.Requests;
-using Autodesk.Extensions.Finallyze;
 using Autodesk.Http;
 using Autodesk.Http.Fluent;
 using Autodesk.Http.Logging;

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Autodesk.Extensions.Http.ForgeOAuth;
 using Autodesk.Extensions.Http.ForgeOAuth.Entities;
+using Autodesk.Extensions.Http.ForgeOAuth.Exceptions;
 using Microsoft.Extensions.Logging;
 
 namespace Autodesk.Extensions.Http.ForgeTwoLegged
@@ -80,7 +81,15 @@ namespace Autodesk.Extensions.Http.ForgeTwoLegged
 
         private async Task ForceTokenRefresh(string accessKey, string secret, string scope, string region, CancellationToken cancellationToken)
         {
-            var authResponse = await _forgeClient.Authenticate(accessKey, secret, scope, region, "client_credentials", cancellationToken).ConfigureAwait(false);
+            AuthenticateResponse authResponse;
+            try
+            {
+                authResponse = await _forgeClient.Authenticate(accessKey, secret, scope, region, "client_credentials", cancellationToken).ConfigureAwait(false);
+            }
+            catch (ForgeOAuthClientException e) when (e.Error?.Code == ErrorCodeUnauthorized)
+            {
+                throw new ForgeUnauthorizedException(e);
+            }
             _logger.LogInformation("Got OAuth token, expires in {0:N2}m", TimeSpan.FromSeconds(authResponse.ExpiresIn).TotalMinutes);
             // Expiry is measured from when the response arrived, not when the token was issued, so
             // network delay shortens the real margin.

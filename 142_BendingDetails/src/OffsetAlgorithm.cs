@@ -57,7 +57,7 @@ namespace BendingDetails
                 // their shared end.
                 for (int j = 0; j < i - 1; j++) // Do not consider RibbonCurves right befor i, to add more offset distance between bends
                 {
-                    if (!ribbonCurves[i].IntersectWith(ribbonCurves[j], recursive: true)) continue;
+                    if (!ribbonCurves[i].IntersectWith(ribbonCurves[j], considerIntersectionOnlyIfNearToEnd: true)) continue;
 
                     // intersection found - to avoid intersections, enlarge curve right next from it with the new distance
                     int idx = i - 2; // enlarge the next curve to avoid intersections

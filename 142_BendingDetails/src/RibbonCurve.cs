@@ -521,7 +521,7 @@ namespace BendingDetails
             // in place.
             if (!isWithHookAtEndTest || isWithHookAtEndTest && !avoidHookFilletAndCurve)
             {
-                MathUtils.TransformCurve(m_curvePerpEnd, trfToMoveOtherCurves);
+                m_curvePerpEnd = MathUtils.TransformCurve(m_curvePerpEnd, trfToMoveOtherCurves);
             }
         }
 

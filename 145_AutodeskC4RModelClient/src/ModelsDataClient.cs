@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Autodesk.Extensions;
 using Autodesk.Http.Reflection;
 using Autodesk.C4R.Model.Client.DataContracts;
+using ModelsPaginated = Autodesk.C4R.Model.Client.DataContracts.ModelsPaginated;
 
 namespace Autodesk.C4R.Model.Client
 {

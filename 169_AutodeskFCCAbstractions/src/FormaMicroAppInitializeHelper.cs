@@ -35,7 +35,7 @@ namespace Autodesk.FCC.Abstractions
             {
                 // Only a crashed process is marked handled; other failure kinds keep the control's
                 // default handling.
-                if (e.ProcessFailedKind == BrowserProcessFailedKind.Crashed)
+                if (e.ProcessFailedKind == BrowserProcessFailedKind.RenderProcessExited)
                 {
                     // Prevent the default crashed page from being displayed
                     e.Handled = true;

@@ -20,19 +20,19 @@ namespace Autodesk.FCC.Abstractions
         /// </summary>
         public static string ToConnectionErrorType(WebErrorStatus errorStatus)
         {
-            // Example: ConnectionFailure with code 11 gives UserOffline, code 7 gives ServiceDown,
+            // Example: ConnectionUnavailable with code 11 gives UserOffline, code 7 gives ServiceDown,
             // and any unlisted code also gives ServiceDown. Categories other than
-            // ConnectionFailure and HostNameNotResolved give UnknownError.
+            // ConnectionUnavailable and HostResolutionError give UnknownError.
             return errorStatus.Category switch
             {
-                WebErrorCategory.ConnectionFailure => errorStatus.OriginalErrorCode switch
+                WebErrorCategory.ConnectionUnavailable => errorStatus.OriginalErrorCode switch
                 {
                     WebView2_Disconnected => ConnectionErrorType.UserOffline,
                     WebView2_CannotConnect => ConnectionErrorType.ServiceDown,
                     WebView2_Timeout => ConnectionErrorType.ServiceDown,
                     _ => ConnectionErrorType.ServiceDown
                 },
-                WebErrorCategory.HostNameNotResolved => ConnectionErrorType.ServiceDown,
+                WebErrorCategory.HostResolutionError => ConnectionErrorType.ServiceDown,
                 _ => ConnectionErrorType.UnknownError
             };
         }

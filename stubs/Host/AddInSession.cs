@@ -105,7 +105,7 @@ namespace Host
                 }
                 else if (item is RevitAddInDBApplication && app is IExternalDBApplication db)
                 {
-                    ExternalDBApplicationResult result = db.OnStartup(new ControlledApplication(m_application));
+                    ExternalDBApplicationResult result = db.OnStartup(new ControlledApplication(m_application) { ActiveAddInId = new AddInId(item.AddInId) });
                     Console.WriteLine($"OnStartup {what}: {result}");
                     if (result == ExternalDBApplicationResult.Succeeded)
                         m_started.Add((name, () => db.OnShutdown(new ControlledApplication(m_application))));

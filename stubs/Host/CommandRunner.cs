@@ -50,6 +50,8 @@ namespace Host
                 return RunBound(name);
             if (m_session.EventHandlerCounts.ContainsKey(name))
                 return RaiseEvent(name);
+            if (name == "ID_REBAR_SPLICE")
+                return Splice();
             PushButton button = RibbonItems().OfType<PushButton>().FirstOrDefault(b => b.ClassName != null && (b.Name == name || b.ItemText == name || Matches(b.ClassName, name)));
             RevitAddInCommand entry = m_addIns.Commands.FirstOrDefault(c => c.Text == name || Matches(c.FullClassName, name));
             (string path, string className, string availability) = button != null ? (button.AssemblyName, button.ClassName, button.AvailabilityClassName)
@@ -110,6 +112,39 @@ namespace Host
                 Console.WriteLine("  Elements: " + string.Join(", ", elements.Cast<Element>().Select(e => e.Id)));
             before.PrintChanges(document);
             return result == Result.Failed ? 1 : 0;
+        }
+
+        /// <summary>The host's splice tool: splices each selected rebar set across the middle of its first segment, with the model's first splice type, centred; the splice servers do the work.</summary>
+        private int Splice()
+        {
+            Document document = m_uiApp.ActiveUIDocument?.Document;
+            ElementId spliceType = new FilteredElementCollector(document).WherePasses(new ElementCategoryFilter(BuiltInCategory.OST_RebarSpliceType)).FirstElement()?.Id ?? ElementId.InvalidElementId;
+            ModelSnapshot before = ModelSnapshot.Take(document);
+            var transaction = new Transaction(document, "Splice");
+            transaction.Start();
+            try
+            {
+                foreach (ElementId id in m_session.ActiveUIDocument.SelectedIds)
+                {
+                    var rebar = (Autodesk.Revit.DB.Structure.Rebar)document.GetElement(id);
+                    Curve first = rebar.GetCenterlineCurves(false, true, true, Autodesk.Revit.DB.Structure.MultiplanarOption.IncludeAllMultiplanarCurves, 0)[0];
+                    Transform place = rebar.IsRebarShapeDriven() ? rebar.GetShapeDrivenAccessor().GetBarPositionTransform(0) : Transform.Identity;
+                    Transform middle = first.ComputeDerivatives(0.5, true);
+                    var at = new Autodesk.Revit.DB.Structure.RebarSpliceGeometry(place.OfPoint(middle.Origin), middle.BasisX.Normalize());
+                    IList<ElementId> ids = Autodesk.Revit.DB.Structure.RebarSpliceUtils.SpliceRebar(document, id,
+                        new Autodesk.Revit.DB.Structure.RebarSpliceOptions(document, spliceType, Autodesk.Revit.DB.Structure.RebarSplicePosition.Centered), new[] { at });
+                    Console.WriteLine($"  Splice {id}: " + (ids.Count == 0 ? "not spliced" : "into " + string.Join(", ", ids)));
+                }
+                transaction.Commit();
+            }
+            catch (Exception e)
+            {
+                transaction.RollBack();
+                Console.WriteLine($"  Splice failed: {e.GetType().Name}: {e.Message}");
+                return 1;
+            }
+            before.PrintChanges(document);
+            return 0;
         }
 
         /// <summary>Raises a UI event that add-ins listen to, as the host's own tool of that name does when the user starts it.</summary>

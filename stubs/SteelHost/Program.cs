@@ -9,10 +9,17 @@ namespace SteelHost
 {
     public static class Program
     {
-        const string Usage = "usage: SteelHost PLUGIN.dll [--run COMMAND]... [--rule RULECLASS --model MODEL.json [--rule-assembly RULE.dll]]";
+        const string Usage = "usage: SteelHost PLUGIN.dll [--run COMMAND]... [--rule RULECLASS --model MODEL.json [--rule-assembly RULE.dll]]\n" +
+                             "   or: SteelHost --create ASSEMBLY.dll:CLASS [--call MEMBER[:ARG,ARG...]]... [--create ...]";
 
         public static int Main(string[] args)
         {
+            if (args.Length > 0 && args[0] == "--create")
+            {
+                int created = ComObjectRunner.Run(args, Console.Out);
+                if (created == 2) Console.Error.WriteLine(Usage);
+                return created;
+            }
             if (args.Length == 0 || args[0].StartsWith("--")) { Console.Error.WriteLine(Usage); return 2; }
             var run = new List<string>();
             string rule = null, model = null, ruleAssembly = null;

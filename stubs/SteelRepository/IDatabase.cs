@@ -1,4 +1,5 @@
 // Stand-in for the steel host's database repository library: the interface of a database provider.
+using System.Collections.Generic;
 using System.Data.Common;
 
 namespace ASRepository
@@ -7,5 +8,15 @@ namespace ASRepository
     {
         DbConnection CreateConnection(eDatabase database);
         DbDataAdapter CreateDataAdapter(string sql, DbConnection connection);
+        DbDataAdapter CreateDataAdapter();
+        DbCommand CreateCommand(string sql, DbConnection connection);
+        DbCommandBuilder CreateCommandBuilder(DbDataAdapter adapter);
+        void CreateTable(DbConnection connection, string tableName, IEnumerable<string> columnDefinitions, List<string> keys);
+        void SetConnection(eDatabase database, DbFile file);
+        string GetDatabasePath(eDatabase database);
+        int DetachDatabase(DbFile file, bool releaseConnections);
+        string GetDatabaseFileExtension();
+        string GetDatabaseLogFileExtension();
+        bool CheckDbEngine(bool showMessage);
     }
 }

@@ -3,6 +3,13 @@ namespace ASRepository
 {
     public enum eDatabase
     {
-        RulesDb
+        RulesDb,
+        Ace,
+        Base,
+        Defaults,
+        DetailsBase,
+        Gratings,
+        Profiles,
+        Rules
     }
 }

@@ -13,5 +13,13 @@ namespace Autodesk.Extensions
                 throw new ArgumentNullException(name);
             }
         }
+
+        public static void IsNotNullOrWhitespace(string value, [CallerArgumentExpression(nameof(value))] string name = null)
+        {
+            if (string.IsNullOrWhiteSpace(value))
+            {
+                throw new ArgumentException("Value cannot be null, empty or white space.", name);
+            }
+        }
     }
 }

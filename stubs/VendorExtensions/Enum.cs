@@ -1,5 +1,6 @@
 // Stand-in for the vendor's helper library: Enum<T>, typed enum names and parsing.
 using System;
+using System.Linq;
 
 namespace Autodesk.Extensions
 {
@@ -9,5 +10,9 @@ namespace Autodesk.Extensions
 
         /// <summary>The member's name; a value of no single member gives its number.</summary>
         public static string ToString(T value, bool useName) => useName ? System.Enum.GetName(value) ?? value.ToString() : value.ToString();
+
+        /// <summary>The string the member's TAttr (an EnumStringValueAttribute) gives; without one, its name.</summary>
+        public static string ToString<TAttr>(T value) where TAttr : EnumStringValueAttribute =>
+            typeof(T).GetField(value.ToString())?.GetCustomAttributes(typeof(TAttr), false).OfType<TAttr>().FirstOrDefault()?.Value ?? value.ToString();
     }
 }

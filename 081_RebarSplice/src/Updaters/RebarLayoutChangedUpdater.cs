@@ -7,7 +7,7 @@ namespace RebarSplice.Updaters
     using Autodesk.Revit.DB;
     using Autodesk.Revit.DB.Structure;
     using ReinforcementUtilities;
-    using RebarSplice.Utils;
+    using global::RebarSplice.Utils;
 
 	/// <summary>
 	/// Revit updater that, for each modified rebar in a splice chain, fixes which side controls the

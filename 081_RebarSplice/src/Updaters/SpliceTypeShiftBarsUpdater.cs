@@ -5,7 +5,7 @@ namespace RebarSplice.Updaters
     
     using Autodesk.Revit.DB;
     using Autodesk.Revit.DB.Structure;
-    using RebarSplice.Utils;
+    using global::RebarSplice.Utils;
 
 	/// <summary>
 	/// Revit updater that shifts spliced bars when a splice type element changes.

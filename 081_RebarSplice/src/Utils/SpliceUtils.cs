@@ -6,6 +6,7 @@ using System.Linq;
 
 namespace RebarSplice.Utils
 {
+  using RebarSplice = Autodesk.Revit.DB.Structure.RebarSplice;
   /// <summary>
   /// Helpers that split a rebar set into two lapped bars, reconnect them to the spliced neighbours
   /// and merge two spliced bars back into one. Most methods change the model and must run inside an

@@ -3,6 +3,21 @@ using System.Text.Json.Serialization;
 namespace Autodesk.Revit.FCC.FormaConnected;
 
 /// <summary>
+/// A road: its centerline path, as the scenario's road representation holds it.
+/// </summary>
+public class Road
+{
+    [JsonPropertyName("typeid")]
+    public string TypeId { get; set; }
+
+    [JsonPropertyName("metadata")]
+    public RoadMetadata Metadata { get; set; }
+
+    [JsonPropertyName("path")]
+    public RoadPath Path { get; set; }
+}
+
+/// <summary>
 /// Road identifying metadata; names follow the JSON keys.
 /// </summary>
 public class RoadMetadata

@@ -9,6 +9,9 @@ namespace Autodesk.AutoCAD.Runtime.SystemObjects
     {
         private static readonly HashSet<string> s_loaded = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>The language id of the product's installed language: English (United States) here.</summary>
+        public static int ProductLcid => 1033;
+
         public static bool IsModuleLoaded(string moduleName)
         {
             return s_loaded.Contains(Path.GetFileName(moduleName));

@@ -1,6 +1,7 @@
 // Stand-in for the CAD host's data-model API: Application, the session with its open documents and events.
 using System;
 using System.Collections.Generic;
+using Autodesk.ADPDesktopSDK.Facets;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.Services;
@@ -10,6 +11,8 @@ namespace Autodesk.Revit.ApplicationServices
     public class Application : APIObject
     {
         public string VersionNumber => "2027";
+
+        public LanguageType Language { get; set; } = LanguageType.English_USA;
 
         public DocumentSet Documents { get; } = new DocumentSet();
 
@@ -24,12 +27,43 @@ namespace Autodesk.Revit.ApplicationServices
         public event EventHandler<DocumentClosingEventArgs> DocumentClosing;
         public event EventHandler<DocumentClosedEventArgs> DocumentClosed;
 
+        /// <summary>Raised for a transaction that posted failures; the stand-in's transactions post none.</summary>
+        public event EventHandler<FailuresProcessingEventArgs> FailuresProcessing;
+
         private readonly Dictionary<Type, Lazy<object>> m_services = new Dictionary<Type, Lazy<object>>();
 
         /// <summary>The in-house debug warnings posted in this session.</summary>
         public static IList<string> DebugWarnings { get; } = new List<string>();
 
         public static void PostInHouseDbgWarn(string message, string owner, string date) => DebugWarnings.Add(message);
+
+        /// <summary>The in-house debug notes posted in this session.</summary>
+        public static IList<string> DebugInfos { get; } = new List<string>();
+
+        public static void PostInHouseDbgInfo(string message, string owner, string date) => DebugInfos.Add(message);
+
+        /// <summary>The debug modes switched on for this session (none unless a test or the host sets one).</summary>
+        public static ISet<string> DebugModes { get; } = new HashSet<string>();
+
+        public static bool IsDebugModeSet(string name) => DebugModes.Contains(name);
+
+        /// <summary>How deep this thread is in host callbacks that may call the API.</summary>
+        [ThreadStatic] private static int s_apiContextDepth;
+
+        public bool IsInAPIContext() => s_apiContextDepth > 0;
+
+        /// <summary>Runs host code that calls add-ins in the API context (commands, events, external events).</summary>
+        public T RunInAPIContext<T>(Func<T> body)
+        {
+            s_apiContextDepth++;
+            try { return body(); }
+            finally { s_apiContextDepth--; }
+        }
+
+        /// <summary>The analytics data sets the add-ins sent, with the sending add-in's id.</summary>
+        public IList<(AddInId AddInId, Core Data)> AdpData { get; } = new List<(AddInId, Core)>();
+
+        public void SendAdpData(AddInId addInId, Core data) => AdpData.Add((addInId, data ?? throw new System.ArgumentNullException(nameof(data))));
 
         /// <summary>Registers a service; it is created once, when first looked up.</summary>
         public void AddInternalExtendedApiService<TInterface, TImplementation>() where TImplementation : TInterface, new() =>
@@ -66,6 +100,34 @@ namespace Autodesk.Revit.ApplicationServices
             Documents.Items.Add(document);
             DocumentOpened?.Invoke(this, new DocumentOpenedEventArgs(document, RevitAPIEventStatus.Succeeded));
             return document;
+        }
+
+        /// <summary>Opens the model at the path; a detach option opens it detached from its central model.</summary>
+        public Document OpenDocumentFile(ModelPath modelPath, OpenOptions openOptions)
+        {
+            Document document = OpenDocumentFile(ModelPathUtils.ConvertModelPathToUserVisiblePath(modelPath));
+            document.IsDetached = openOptions.DetachFromCentralOption != DetachFromCentralOption.DoNotDetach;
+            return document;
+        }
+
+        /// <summary>Copies a model file without opening it.</summary>
+        public void CopyModel(ModelPath sourceModelPath, string destFilePath, bool overwrite)
+        {
+            string source = ModelPathUtils.ConvertModelPathToUserVisiblePath(sourceModelPath);
+            if (sourceModelPath.ServerPath || sourceModelPath.CloudPath)
+                throw new Exceptions.RevitServerException(new Exceptions.FunctionId(), "No model server can be reached: " + source);
+            if (!System.IO.File.Exists(source))
+                throw new Exceptions.FileNotFoundException(new Exceptions.FunctionId(), "The model file was not found: " + source);
+            if (System.IO.File.Exists(destFilePath) && !overwrite)
+                throw new Exceptions.FileArgumentAlreadyExistsException(new Exceptions.FunctionId(), "The file exists already: " + destFilePath);
+            try
+            {
+                System.IO.File.Copy(source, destFilePath, overwrite);
+            }
+            catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException)
+            {
+                throw new Exceptions.FileAccessException(new Exceptions.FunctionId(), e.Message);
+            }
         }
 
         internal void RaiseDocumentClosing(Document document) => DocumentClosing?.Invoke(this, new DocumentClosingEventArgs(document));

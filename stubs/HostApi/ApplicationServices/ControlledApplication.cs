@@ -1,5 +1,6 @@
 // Stand-in for the CAD host's data-model API: ControlledApplication, the session as an application sees it at start-up.
 using System;
+using Autodesk.ADPDesktopSDK.Facets;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.Services;
@@ -12,9 +13,15 @@ namespace Autodesk.Revit.ApplicationServices
 
         public ControlledApplication(Application application) => m_application = application;
 
+        /// <summary>The id of the add-in being started (the host sets it before calling its start-up).</summary>
+        public AddInId ActiveAddInId { get; set; }
+
         public string VersionNumber => m_application.VersionNumber;
 
         public void WriteJournalComment(string comment, bool timeStamp) => m_application.WriteJournalComment(comment, timeStamp);
+
+        /// <summary>Sends an analytics data set on behalf of the add-in.</summary>
+        public void SendAdpData(AddInId addInId, Core data) => m_application.SendAdpData(addInId, data);
 
         public event EventHandler<DocumentOpenedEventArgs> DocumentOpened
         {

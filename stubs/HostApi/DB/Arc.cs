@@ -58,7 +58,7 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>The arc moved by the distance along the tangent crossed with the reference vector: outwards when the vector is the arc's normal.</summary>
-        public Curve CreateOffset(double offsetDist, XYZ referenceVector)
+        public override Curve CreateOffset(double offsetDist, XYZ referenceVector)
         {
             var arc = (Arc)Clone();
             arc.Radius = Radius + (referenceVector.DotProduct(Normal) >= 0 ? offsetDist : -offsetDist);

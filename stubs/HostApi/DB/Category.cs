@@ -12,5 +12,8 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
 
         public string Name { get; }
+
+        public static bool IsBuiltInCategoryValid(BuiltInCategory category) =>
+            category != BuiltInCategory.INVALID && System.Enum.IsDefined(category) && category.ToString().StartsWith("OST_");
     }
 }

@@ -3,5 +3,13 @@ namespace Autodesk.Revit.DB
 {
     public enum ChangePriority
     {
+        MEPSystems = 9,
+        Annotations,
+        Connections,
+        DetailComponents,
+        FreeStandingComponents,
+        MEPFixtures,
+        Structure,
+        Views
     }
 }

@@ -44,7 +44,19 @@ namespace Autodesk.Revit.DB
 
         public abstract Curve CreateTransformed(Transform transform);
 
+        /// <summary>The same curve run the other way; the stand-in reverses lines.</summary>
+        public Curve CreateReversed() => this is Line && IsBound ? Line.CreateBound(GetEndPoint(1), GetEndPoint(0))
+            : throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The stand-in reverses bound lines only.");
+
         private XYZ Evaluate(double parameter) => EvaluateAll(parameter).point;
+
+        public XYZ Evaluate(double parameter, bool normalized) => Evaluate(normalized ? m_start + parameter * (m_end - m_start) : parameter);
+
+        public virtual Curve CreateOffset(double offsetDist, XYZ referenceVector) =>
+            throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "This curve cannot be offset.");
+
+        /// <summary>The points where two lines or arcs meet within their bounds (Overlap), or Disjoint; coincident curves are Equal.</summary>
+        public CurveIntersectResult Intersect(Curve curve, CurveIntersectResultOption resultOption) => CurveIntersectResult.Compute(this, curve);
 
         /// <summary>The nearest point within the bounds (an end point when the nearest lies outside them).</summary>
         public IntersectionResult Project(XYZ point)

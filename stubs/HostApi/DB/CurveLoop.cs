@@ -4,13 +4,24 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class CurveLoop : APIObject
+    public class CurveLoop : APIObject, IEnumerable<Curve>
     {
+        public IEnumerator<Curve> GetEnumerator() => m_curves.GetEnumerator();
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+
         private readonly List<Curve> m_curves;
 
         private CurveLoop(IEnumerable<Curve> curves) => m_curves = curves.Select(c => c.Clone()).ToList();
 
         public static CurveLoop Create(IList<Curve> curves) => new CurveLoop(curves);
+
+        /// <summary>Reverses the loop: the curves in reverse order, each run the other way.</summary>
+        public void Flip()
+        {
+            m_curves.Reverse();
+            for (int i = 0; i < m_curves.Count; i++) m_curves[i] = m_curves[i].CreateReversed();
+        }
 
         public bool HasPlane() => FindPlane() != null;
 

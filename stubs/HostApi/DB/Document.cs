@@ -39,6 +39,10 @@ namespace Autodesk.Revit.DB
 
         public bool IsWorkshared { get; set; }
 
+        public bool IsFamilyDocument { get; set; }
+
+        public SiteLocation SiteLocation { get; } = new SiteLocation();
+
         /// <summary>Set when the document is a cloud model, with the ids below.</summary>
         public ModelPath CloudModelPath { get; set; }
 
@@ -111,6 +115,30 @@ namespace Autodesk.Revit.DB
             RequireTransaction();
             AddElement(element);
             return element;
+        }
+
+        public ICollection<ElementId> Delete(ICollection<ElementId> elementIds) => elementIds.ToList().SelectMany(Delete).ToList();
+
+        private readonly WorksetTable m_worksetTable = new WorksetTable();
+
+        public WorksetTable GetWorksetTable() => m_worksetTable;
+
+        /// <summary>Element types no element uses, less the ones asked to be kept.</summary>
+        public ICollection<ElementId> GetUnusedElements(ISet<ElementId> categories)
+        {
+            var used = new HashSet<long>(m_elements.Values.Select(e => e.GetTypeId().Value));
+            return m_elements.Values.OfType<ElementType>().Where(t => !used.Contains(t.Id.Value) && !categories.Contains(t.Id)).Select(t => t.Id).ToList();
+        }
+
+        /// <summary>The first type of the group's class in the document, or the invalid id.</summary>
+        public ElementId GetDefaultElementTypeId(ElementTypeGroup group) =>
+            m_elements.Values.FirstOrDefault(e => e is ElementType && e.GetType().Name == group.ToString())?.Id ?? ElementId.InvalidElementId;
+
+        public void SaveAs(string filepath, SaveAsOptions options)
+        {
+            if (File.Exists(filepath) && !options.OverwriteExistingFile && !string.Equals(Path.GetFullPath(filepath), Path.GetFullPath(PathName)))
+                throw new Exceptions.FileArgumentAlreadyExistsException(new Exceptions.FunctionId(), "The file exists already: " + filepath);
+            SaveAs(filepath);
         }
 
         public ICollection<ElementId> Delete(ElementId elementId)

@@ -26,6 +26,8 @@ namespace Autodesk.Revit.DB
 
         public Category Category { get; internal set; }
 
+        public DesignOption DesignOption { get; set; }
+
         public bool IsValidObject => Document != null && Document.GetElement(Id) == this;
 
         public virtual string Name
@@ -55,6 +57,8 @@ namespace Autodesk.Revit.DB
         }
 
         public ElementId GetTypeId() => TypeId;
+
+        public WorksetId WorksetId { get; set; } = WorksetId.InvalidWorksetId;
 
         public ElementId CreatedPhaseId
         {
@@ -125,6 +129,9 @@ namespace Autodesk.Revit.DB
         }
 
         public static ChangeType GetChangeTypeAny() => new ChangeType(ChangeType.Modification);
+
+        /// <summary>A change of the parameter; the stand-in's documents record which elements changed, not which of their values.</summary>
+        public static ChangeType GetChangeTypeParameter(ElementId parameterId) => new ChangeType(ChangeType.Modification);
 
         public static ChangeType GetChangeTypeElementAddition() => new ChangeType(ChangeType.Addition);
 

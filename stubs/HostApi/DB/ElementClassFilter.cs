@@ -6,9 +6,14 @@ namespace Autodesk.Revit.DB
     public class ElementClassFilter : ElementFilter
     {
         private readonly Type m_type;
+        private readonly bool m_inverted;
 
-        public ElementClassFilter(Type type) => m_type = type;
+        public ElementClassFilter(Type type, bool inverted = false)
+        {
+            m_type = type;
+            m_inverted = inverted;
+        }
 
-        public override bool PassesFilter(Element element) => m_type.IsInstanceOfType(element);
+        public override bool PassesFilter(Element element) => m_type.IsInstanceOfType(element) != m_inverted;
     }
 }

@@ -16,6 +16,14 @@ namespace Autodesk.Revit.DB
 
         public FilteredElementCollector OfClass(Type type) => WherePasses(new ElementClassFilter(type));
 
+        public FilteredElementCollector OfCategory(BuiltInCategory category) => WherePasses(new ElementCategoryFilter(category));
+
+        public FilteredElementCollector WhereElementIsNotElementType() => WherePasses(new ElementClassFilter(typeof(ElementType), true));
+
+        public IList<Element> ToElements() => this.ToList();
+
+        public ICollection<ElementId> ToElementIds() => this.Select(e => e.Id).ToList();
+
         public FilteredElementCollector WherePasses(ElementFilter filter)
         {
             m_filters.Add(filter);
@@ -23,6 +31,8 @@ namespace Autodesk.Revit.DB
         }
 
         public Element FirstElement() => this.FirstOrDefault();
+
+        public FilteredElementIterator GetElementIterator() => new FilteredElementIterator(this.ToList());
 
         public IEnumerator<Element> GetEnumerator() =>
             m_document.Elements.Where(e => m_filters.All(f => f.PassesFilter(e))).ToList().GetEnumerator();

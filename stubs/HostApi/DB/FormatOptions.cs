@@ -3,10 +3,30 @@ namespace Autodesk.Revit.DB
 {
     public class FormatOptions : APIObject
     {
-        private readonly ForgeTypeId m_unitTypeId;
+        private ForgeTypeId m_unitTypeId;
 
         public FormatOptions(ForgeTypeId unitTypeId) => m_unitTypeId = unitTypeId;
 
+        public FormatOptions(FormatOptions other)
+        {
+            m_unitTypeId = other.m_unitTypeId;
+            Accuracy = other.Accuracy;
+            UseDigitGrouping = other.UseDigitGrouping;
+            SuppressTrailingZeros = other.SuppressTrailingZeros;
+        }
+
         public ForgeTypeId GetUnitTypeId() => m_unitTypeId;
+
+        public void SetUnitTypeId(ForgeTypeId unitTypeId) => m_unitTypeId = unitTypeId;
+
+        /// <summary>The step values are rounded to when shown.</summary>
+        public double Accuracy { get; set; } = 1.0 / 256;
+
+        public bool UseDigitGrouping { get; set; }
+
+        public bool SuppressTrailingZeros { get; set; }
+
+        /// <summary>Decimal units can drop trailing zeros; the stand-in's units are all decimal.</summary>
+        public bool CanSuppressTrailingZeros() => true;
     }
 }

@@ -15,8 +15,24 @@ namespace Autodesk.Revit.DB
         public XYZ Direction { get; private set; }
 
         public static Line CreateBound(XYZ endpoint1, XYZ endpoint2) => endpoint1.IsAlmostEqualTo(endpoint2)
-            ? throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The end points are too close together.", "endpoint2")
+            ? throw new Exceptions.ArgumentsInconsistentException(new Exceptions.FunctionId(), "The end points are too close together.")
             : new Line(endpoint1, endpoint2.Subtract(endpoint1).Normalize(), endpoint1.DistanceTo(endpoint2));
+
+        public static Line CreateUnbound(XYZ origin, XYZ direction)
+        {
+            var line = new Line(origin, direction.Normalize(), 0);
+            line.MakeUnbound();
+            return line;
+        }
+
+        /// <summary>The line moved by the distance along its direction crossed with the reference vector.</summary>
+        public override Curve CreateOffset(double offsetDist, XYZ referenceVector)
+        {
+            XYZ side = Direction.CrossProduct(referenceVector);
+            if (side.IsZeroLength())
+                throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The reference vector is parallel to the line.");
+            return CreateTransformed(Transform.CreateTranslation(side.Normalize().Multiply(offsetDist)));
+        }
 
         private protected override double ParameterScale => 1.0;
 

@@ -12,5 +12,7 @@ namespace Autodesk.Revit.DB
         public static bool IsAlmostZero(double value) => Math.Abs(value) < Tolerance;
 
         public static bool IsLessThan(double value1, double value2) => value1 < value2 - Tolerance;
+
+        public static bool IsGreaterThan(double value1, double value2) => value1 > value2 + Tolerance;
     }
 }

@@ -1,6 +1,10 @@
 // Stand-in for the CAD host's model file: a small JSON model read into and written from a Document.
 // {"title": "...", "elements": [{"id": 1, "class": "Phase", "category": "OST_GenericModel", "name": "...", "typeId": 2,
-//   "parameters": {"Mark": "A", "Count": 3, "Length": 2.5}, "location": [x, y, z] or [[x, y, z], [x, y, z]]}]}
+//   "parameters": {"Mark": "A", "Count": 3, "Length": 2.5}, "location": [x, y, z] or [[x, y, z], [x, y, z]],
+//   "properties": {"BarModelDiameter": 0.1}}]}  (a built-in parameter is named by its BuiltInParameter name)
+// A rebar set: {"class": "Structure.Rebar", "typeId": BAR_TYPE, "rebar": {"curves": [[[x, y, z], [x, y, z]], ...],
+//   "direction": [x, y, z], "layout": "FixedNumber", "spacings": [1, 1], "shapeId": SHAPE}};
+// a bar type's lap lengths by splice type: "lapLengths": {"SPLICE_TYPE_ID": 2.5}.
 using System;
 using System.IO;
 using System.Linq;
@@ -24,7 +28,22 @@ namespace Autodesk.Revit.DB
                 string className = (string)node["class"] ?? nameof(Element);
                 Type type = typeof(Element).Assembly.GetType("Autodesk.Revit.DB." + className) ??
                     throw new InvalidDataException($"Unknown element class '{className}'.");
-                var element = (Element)Activator.CreateInstance(type);
+                XYZ Point(JsonNode p) => new XYZ((double)p[0], (double)p[1], (double)p[2]);
+                JsonNode bar = node["rebar"];
+                var element = bar != null
+                    ? new Structure.Rebar(new ElementId((long)node["typeId"]), bar["curves"].AsArray().Select(c => (Curve)Line.CreateBound(Point(c[0]), Point(c[1]))).ToList(),
+                        Point(bar["direction"]), Enum.Parse<Structure.RebarLayoutRule>((string)bar["layout"] ?? "Single"),
+                        bar["spacings"]?.AsArray().Select(s => (double)s).ToList() ?? new System.Collections.Generic.List<double>())
+                    : (Element)Activator.CreateInstance(type);
+                if (bar?["shapeId"] != null) ((Structure.Rebar)element).SetShapeId(new ElementId((long)bar["shapeId"]));
+                foreach (var (name, value) in node["properties"]?.AsObject() ?? new JsonObject())
+                {
+                    System.Reflection.PropertyInfo property = type.GetProperty(name);
+                    property.SetValue(element, property.PropertyType.IsEnum ? Enum.Parse(property.PropertyType, (string)value) : value.Deserialize(property.PropertyType));
+                }
+
+                foreach (var (spliceType, length) in node["lapLengths"]?.AsObject() ?? new JsonObject())
+                    ((Structure.RebarBarType)element).SetLapLength(new ElementId(long.Parse(spliceType)), (double)length);
                 element.Name = (string)node["name"] ?? "";
                 element.TypeId = new ElementId((long?)node["typeId"] ?? -1);
                 if ((string)node["category"] is string category)
@@ -38,12 +57,11 @@ namespace Autodesk.Revit.DB
                     JsonValue v = value.AsValue();
                     object stored = v.GetValueKind() == JsonValueKind.String ? v.GetValue<string>()
                         : v.TryGetValue(out int i) ? i : v.GetValue<double>();
-                    element.AddParameter(new Parameter(name, stored));
+                    element.AddParameter(new Parameter(name, stored, Enum.TryParse(name, out BuiltInParameter builtIn) ? builtIn : BuiltInParameter.INVALID));
                 }
 
                 if (node["location"] is JsonArray location)
                 {
-                    XYZ Point(JsonNode p) => new XYZ((double)p[0], (double)p[1], (double)p[2]);
                     element.Location = location[0] is JsonArray
                         ? new LocationCurve(Line.CreateBound(Point(location[0]), Point(location[1])))
                         : new LocationPoint(Point(location));

@@ -1,4 +1,4 @@
-// Stand-in for the CAD host's data-model API: ModelPath, here the path of a cloud model.
+// Stand-in for the CAD host's data-model API: ModelPath, the path of a cloud model, a model on a model server (RSN://) or a file.
 using System;
 
 namespace Autodesk.Revit.DB
@@ -14,15 +14,23 @@ namespace Autodesk.Revit.DB
             m_modelGuid = modelGuid;
         }
 
+        /// <summary>A server path ("RSN://server/...") or, through FilePath, a file path.</summary>
+        public ModelPath(string userVisiblePath) => m_userVisiblePath = userVisiblePath ?? "";
+
+        private readonly string m_userVisiblePath;
+
         public string Region { get; }
 
-        public bool CloudPath => true;
+        public bool CloudPath => m_userVisiblePath == null;
 
-        public bool ServerPath => false;
+        public bool ServerPath => !CloudPath && m_userVisiblePath.StartsWith("RSN://", StringComparison.OrdinalIgnoreCase);
 
-        public bool Empty => false;
+        public bool Empty => m_userVisiblePath?.Length == 0;
 
-        public string CentralServerPath => "";
+        /// <summary>The server's name in a server path.</summary>
+        public string CentralServerPath => CloudPath || !ServerPath ? "" : m_userVisiblePath.Substring(6).Split('/')[0];
+
+        internal string UserVisiblePath => m_userVisiblePath ?? $"cloud://{Region}/{m_projectGuid}/{m_modelGuid}";
 
         public Guid GetProjectGUID() => m_projectGuid;
 

@@ -3,5 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public class OpenOptions : APIObject
     {
+        public DetachFromCentralOption DetachFromCentralOption { get; set; }
     }
 }

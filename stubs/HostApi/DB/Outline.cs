@@ -16,5 +16,11 @@ namespace Autodesk.Revit.DB
         public bool IsEmpty => MinimumPoint.X > MaximumPoint.X || MinimumPoint.Y > MaximumPoint.Y || MinimumPoint.Z > MaximumPoint.Z;
 
         public bool IsValidObject => true;
+
+        /// <summary>Whether the point lies in the box grown by the tolerance on every side.</summary>
+        public bool Contains(XYZ point, double tolerance) =>
+            point.X >= MinimumPoint.X - tolerance && point.X <= MaximumPoint.X + tolerance &&
+            point.Y >= MinimumPoint.Y - tolerance && point.Y <= MaximumPoint.Y + tolerance &&
+            point.Z >= MinimumPoint.Z - tolerance && point.Z <= MaximumPoint.Z + tolerance;
     }
 }

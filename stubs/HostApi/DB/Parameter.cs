@@ -29,6 +29,8 @@ namespace Autodesk.Revit.DB
 
         public Element Element { get; internal set; }
 
+        public bool HasValue => m_value != null;
+
         public int AsInteger() => m_value is int i ? i : 0;
 
         public double AsDouble() => m_value is double d ? d : 0.0;

@@ -7,5 +7,16 @@ namespace Autodesk.Revit.DB
     /// </summary>
     public class TextNote : Element
     {
+        public string Text { get; set; } = "";
+
+        public ElementId OwnerViewId { get; private set; } = ElementId.InvalidElementId;
+
+        public static TextNote Create(Document document, ElementId viewId, XYZ position, string text, TextNoteOptions options)
+        {
+            if (!(document.GetElement(viewId) is View))
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The view does not exist.", "viewId");
+            var note = new TextNote { Text = text, OwnerViewId = viewId, TypeId = options.TypeId ?? ElementId.InvalidElementId, Location = new LocationPoint(position) };
+            return document.Create(note);
+        }
     }
 }

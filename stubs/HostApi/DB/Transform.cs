@@ -74,6 +74,19 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        public static Transform CreateTranslation(XYZ vector) => new Transform(Identity) { Origin = vector };
+
+        /// <summary>Rotation by the angle (right-handed) about the axis through the point.</summary>
+        public static Transform CreateRotationAtPoint(XYZ axis, double angle, XYZ origin)
+        {
+            XYZ k = axis.Normalize();
+            XYZ Rotate(XYZ v) => v.Multiply(Math.Cos(angle)).Add(k.CrossProduct(v).Multiply(Math.Sin(angle)))
+                .Add(k.Multiply(k.DotProduct(v) * (1 - Math.Cos(angle))));
+            var rotation = new Transform { BasisX = Rotate(XYZ.BasisX), BasisY = Rotate(XYZ.BasisY), BasisZ = Rotate(XYZ.BasisZ), Origin = XYZ.Zero };
+            rotation.Origin = origin.Subtract(rotation.OfVector(origin));
+            return rotation;
+        }
+
         public XYZ OfVector(XYZ vector) => BasisX.Multiply(vector.X).Add(BasisY.Multiply(vector.Y)).Add(BasisZ.Multiply(vector.Z));
 
         public XYZ OfPoint(XYZ point) => Origin.Add(OfVector(point));

@@ -13,6 +13,8 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId Millimeters => Unit("millimeters");
         public static ForgeTypeId MetersCentimeters => Unit("metersCentimeters");
         public static ForgeTypeId UsSurveyFeet => Unit("usSurveyFeet");
+        public static ForgeTypeId Degrees => Unit("degrees");
+        public static ForgeTypeId Radians => Unit("radians");
 
         private static ForgeTypeId Unit(string name) => new ForgeTypeId($"autodesk.unit.unit:{name}-2.0.0");
     }

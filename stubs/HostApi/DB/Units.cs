@@ -11,8 +11,11 @@ namespace Autodesk.Revit.DB
             [SpecTypeId.ReinforcementSpacing] = new FormatOptions(UnitTypeId.Feet)
         };
 
+        public DigitGroupingSymbol DigitGroupingSymbol { get; set; } = DigitGroupingSymbol.Comma;
+
+        /// <summary>A copy of the spec's format options.</summary>
         public FormatOptions GetFormatOptions(ForgeTypeId specTypeId) =>
-            m_formats.TryGetValue(specTypeId, out FormatOptions options) ? options
+            m_formats.TryGetValue(specTypeId, out FormatOptions options) ? new FormatOptions(options)
                 : throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The spec is not a measurable spec.", "specTypeId");
     }
 }

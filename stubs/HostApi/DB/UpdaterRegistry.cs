@@ -10,19 +10,23 @@ namespace Autodesk.Revit.DB
         {
             public IUpdater Updater;
             public bool IsOptional;
-            public readonly List<(ElementFilter Filter, ChangeType Change)> Triggers = new List<(ElementFilter, ChangeType)>();
+            public Document Document; // null: every document
+            public readonly List<(ElementFilter Filter, ChangeType Change, Document Document)> Triggers = new List<(ElementFilter, ChangeType, Document)>();
         }
 
         private static readonly List<Registration> s_updaters = new List<Registration>();
 
-        public static void RegisterUpdater(IUpdater updater, bool isOptional = false)
+        public static void RegisterUpdater(IUpdater updater, bool isOptional = false) => RegisterUpdater(updater, null, isOptional);
+
+        /// <summary>Registers the updater for one document only.</summary>
+        public static void RegisterUpdater(IUpdater updater, Document document, bool isOptional)
         {
             if (IsUpdaterRegistered(updater.GetUpdaterId()))
             {
                 throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The updater is registered already.", "updater");
             }
 
-            s_updaters.Add(new Registration { Updater = updater, IsOptional = isOptional });
+            s_updaters.Add(new Registration { Updater = updater, IsOptional = isOptional, Document = document });
         }
 
         public static IList<UpdaterInfo> GetRegisteredUpdaterInfos() => s_updaters
@@ -32,20 +36,23 @@ namespace Autodesk.Revit.DB
 
         public static bool IsUpdaterRegistered(UpdaterId id) => s_updaters.Any(r => r.Updater.GetUpdaterId().Equals(id));
 
-        public static void AddTrigger(UpdaterId id, ElementFilter filter, ChangeType change)
+        public static void AddTrigger(UpdaterId id, ElementFilter filter, ChangeType change) => AddTrigger(id, null, filter, change);
+
+        /// <summary>Adds a trigger that fires for changes in the given document only.</summary>
+        public static void AddTrigger(UpdaterId id, Document document, ElementFilter filter, ChangeType change)
         {
             Registration registration = s_updaters.FirstOrDefault(r => r.Updater.GetUpdaterId().Equals(id)) ??
                 throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The updater is not registered.", "id");
-            registration.Triggers.Add((filter, change));
+            registration.Triggers.Add((filter, change, document));
         }
 
         /// <summary>Runs each updater whose triggers match the document's changes in the open transaction.</summary>
         internal static void Execute(Document document)
         {
-            foreach (Registration registration in s_updaters.ToList())
+            foreach (Registration registration in s_updaters.Where(r => r.Document == null || r.Document == document).ToList())
             {
                 List<ElementId> Matching(IEnumerable<Element> changed, int kind) => changed
-                    .Where(e => registration.Triggers.Any(t => (t.Change.Kinds & kind) != 0 && t.Filter.PassesFilter(e)))
+                    .Where(e => registration.Triggers.Any(t => (t.Document == null || t.Document == document) && (t.Change.Kinds & kind) != 0 && t.Filter.PassesFilter(e)))
                     .Select(e => e.Id).ToList();
 
                 var data = new UpdaterData(document,

@@ -8,6 +8,13 @@ namespace Autodesk.Revit.DB
         private DisplayStyle m_displayStyle = DisplayStyle.Wireframe;
         private ElementId m_viewTemplateId = ElementId.InvalidElementId;
 
+        public ViewType ViewType { get; set; } = ViewType.Undefined;
+
+        public bool IsTemplate { get; set; }
+
+        /// <summary>The view this one depends on (its "VIEW_DEPENDENCY_PARENT_VIEW"), or the invalid id.</summary>
+        public ElementId GetPrimaryViewId() => get_Parameter(BuiltInParameter.VIEW_DEPENDENCY_PARENT_VIEW)?.AsElementId() ?? ElementId.InvalidElementId;
+
         public XYZ Origin { get; protected set; } = XYZ.Zero;
 
         public XYZ RightDirection { get; protected set; } = XYZ.BasisX;

@@ -4,6 +4,7 @@ namespace Autodesk.Revit.DB
     public enum ViewFamily
     {
         Invalid,
-        ThreeDimensional
+        ThreeDimensional,
+        Drafting
     }
 }

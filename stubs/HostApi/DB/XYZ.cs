@@ -88,6 +88,14 @@ namespace Autodesk.Revit.DB
 
         public static XYZ operator *(XYZ left, double value) => left.Multiply(value);
 
+        public static XYZ operator *(double value, XYZ right) => right.Multiply(value);
+
+        public static XYZ operator +(XYZ left, XYZ right) => left.Add(right);
+
+        public static XYZ operator /(XYZ left, double value) => left.Divide(value);
+
+        public static XYZ operator -(XYZ source) => source.Negate();
+
         public override string ToString() => $"({X}, {Y}, {Z})";
     }
 }

@@ -9,5 +9,15 @@ namespace Autodesk.AdvanceSteel.ASSettings
         /// <summary>The images folder (ending with a separator): the STEEL_HOST_IMAGES setting, else Images beside the program.</summary>
         public static string AdvanceSteelImagesPath =>
             (Environment.GetEnvironmentVariable("STEEL_HOST_IMAGES") ?? Path.Combine(AppContext.BaseDirectory, "Images")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+
+        /// <summary>The current version's content folder: the STEEL_HOST_CONTENT setting, else Content beside the program.</summary>
+        public static string AdvanceSteelDataPath =>
+            Environment.GetEnvironmentVariable("STEEL_HOST_CONTENT") ?? Path.Combine(AppContext.BaseDirectory, "Content");
+
+        /// <summary>Points the settings at the current country's content; false when that folder is missing.</summary>
+        public static bool AddCountrySuffixToPath() => Directory.Exists(AdvanceSteelDataPath);
+
+        /// <summary>The product language last used, as the hexadecimal language id of the user interface culture ("409").</summary>
+        public static string GetLastProductLanguageId() => System.Globalization.CultureInfo.CurrentUICulture.LCID.ToString("x");
     }
 }

@@ -8,7 +8,11 @@ namespace Autodesk.Revit.DB.ExternalService
         private static readonly Dictionary<ExternalServiceId, ExternalService> s_services = new Dictionary<ExternalServiceId, ExternalService>
         {
             [ExternalServices.BuiltInExternalServices.TemporaryGraphicsHandlerService] =
-                new MultiServerService(ExternalServices.BuiltInExternalServices.TemporaryGraphicsHandlerService)
+                new MultiServerService(ExternalServices.BuiltInExternalServices.TemporaryGraphicsHandlerService),
+            [ExternalServices.BuiltInExternalServices.RebarSpliceService] =
+                new MultiServerService(ExternalServices.BuiltInExternalServices.RebarSpliceService),
+            [ExternalServices.BuiltInExternalServices.RebarUpdateService] =
+                new MultiServerService(ExternalServices.BuiltInExternalServices.RebarUpdateService)
         };
 
         public static IList<ExternalService> GetServices() => new List<ExternalService>(s_services.Values);

@@ -6,7 +6,7 @@ namespace Autodesk.Revit.DB.Structure
         public ConstraintToRebarEdgeProperties(Rebar targetRebar, int targetEdgeIndex)
         {
             TargetRebar = targetRebar;
-            m_edge = new TargetRebarEdge(targetEdgeIndex);
+            m_edge = new TargetRebarEdge(targetRebar?.Id ?? ElementId.InvalidElementId, targetEdgeIndex);
         }
 
         private readonly TargetRebarEdge m_edge;

@@ -26,6 +26,11 @@ namespace Autodesk.Revit.DB.Structure
             internal List<ElementId> ShapeIds = new List<ElementId>();
             internal RebarSplice[] Splices = new RebarSplice[2];
             internal FreeFormSetOrientationOptions Orientation = FreeFormSetOrientationOptions.True;
+            internal ElementId HostId = ElementId.InvalidElementId;
+            internal ElementId[] EndTreatments = { ElementId.InvalidElementId, ElementId.InvalidElementId };
+            internal RebarTerminationOrientation[] Orientations = { RebarTerminationOrientation.Left, RebarTerminationOrientation.Left };
+            internal double[] Rotations = new double[2], Staggers = new double[2], CrankRatios = new double[2], CrankOffsets = new double[2], CrankLengths = new double[2];
+            internal bool CrankOverride, VaryingBars;
             internal List<(RebarHandleType Type, int Tag)> Handles = new List<(RebarHandleType, int)>();
             internal Dictionary<(RebarHandleType, int), RebarConstraint> Constraints = new Dictionary<(RebarHandleType, int), RebarConstraint>();
 
@@ -41,6 +46,13 @@ namespace Autodesk.Revit.DB.Structure
                 copy.ShapeIds = ShapeIds.ToList();
                 copy.Splices = (RebarSplice[])Splices.Clone();
                 copy.Handles = Handles.ToList();
+                copy.EndTreatments = (ElementId[])EndTreatments.Clone();
+                copy.Orientations = (RebarTerminationOrientation[])Orientations.Clone();
+                copy.Rotations = (double[])Rotations.Clone();
+                copy.Staggers = (double[])Staggers.Clone();
+                copy.CrankRatios = (double[])CrankRatios.Clone();
+                copy.CrankOffsets = (double[])CrankOffsets.Clone();
+                copy.CrankLengths = (double[])CrankLengths.Clone();
                 copy.Constraints = Constraints.ToDictionary(p => p.Key, p => p.Value.Copy());
                 return copy;
             }
@@ -70,6 +82,8 @@ namespace Autodesk.Revit.DB.Structure
             {
                 m_state.Handles.Add((RebarHandleType.RebarPlane, -1));
                 m_state.Handles.Add((RebarHandleType.OutOfPlaneExtent, -1));
+                m_state.Handles.Add((RebarHandleType.StartOfBar, -1));
+                m_state.Handles.Add((RebarHandleType.EndOfBar, -1));
             }
         }
 
@@ -123,6 +137,68 @@ namespace Autodesk.Revit.DB.Structure
         public ElementId GetHookTypeId(int end) => m_state.Hooks[end];
 
         public ElementId GetCrankTypeId(int end) => m_state.Cranks[end];
+
+        public void SetHookTypeId(int end, ElementId hookTypeId) => Change(s => s.Hooks[end] = hookTypeId);
+
+        public void SetCrankTypeId(int end, ElementId crankTypeId) => Change(s => s.Cranks[end] = crankTypeId);
+
+        public ElementId GetEndTreatmentTypeId(int end) => m_state.EndTreatments[end];
+
+        public void SetEndTreatmentTypeId(int end, ElementId endTreatmentTypeId) => Change(s => s.EndTreatments[end] = endTreatmentTypeId);
+
+        public RebarTerminationOrientation GetTerminationOrientation(int end) => m_state.Orientations[end];
+
+        public void SetTerminationOrientation(int end, RebarTerminationOrientation orientation) => Change(s => s.Orientations[end] = orientation);
+
+        public double GetTerminationRotationAngle(int end) => m_state.Rotations[end];
+
+        public void SetTerminationRotationAngle(int end, double angle) => Change(s => s.Rotations[end] = angle);
+
+        public double GetStaggerOffset(int end) => m_state.Staggers[end];
+
+        public void SetStaggerOffset(double offset, int end) => Change(s => s.Staggers[end] = offset);
+
+        /// <summary>How far the bar end is staggered from its splice: the stagger offset at that end.</summary>
+        public double GetSpliceStaggerLength(int end) => m_state.Staggers[end];
+
+        public bool IsCrankLengthOverrideEnabled() => m_state.CrankOverride;
+
+        public void EnableCrankLengthOverride(bool enable) => Change(s => s.CrankOverride = enable);
+
+        public double GetCrankRatio(int end) => m_state.CrankRatios[end];
+
+        public double GetCrankOffsetLength(int end) => m_state.CrankOffsets[end];
+
+        public double GetCrankLength(int end) => m_state.CrankLengths[end];
+
+        public void SetCrankRatioOverride(int end, double ratio) => Change(s => s.CrankRatios[end] = ratio);
+
+        public void SetCrankOffsetLengthOverride(int end, double length) => Change(s => s.CrankOffsets[end] = length);
+
+        public void SetCrankLengthOverride(int end, double length) => Change(s => s.CrankLengths[end] = length);
+
+        public ElementId GetShapeId() => m_state.ShapeIds.FirstOrDefault() ?? ElementId.InvalidElementId;
+
+        /// <summary>Gives the set its shape (the stand-in's way to fill a model).</summary>
+        public void SetShapeId(ElementId shapeId) => Change(s => s.ShapeIds = new List<ElementId> { shapeId });
+
+        public ElementId GetHostId() => m_state.HostId;
+
+        public void SetHostId(Document doc, ElementId hostId) => Change(s => s.HostId = hostId);
+
+        public void ChangeTypeId(ElementId typeId)
+        {
+            ElementId old = TypeId;
+            Modify(() => TypeId = old);
+            TypeId = typeId;
+        }
+
+        /// <summary>The bar's diameter and bend diameter, from its bar type.</summary>
+        public RebarBendData GetBendData() => new RebarBendData(Document?.GetElement(TypeId) as RebarBarType);
+
+        /// <summary>The lap length at the end: its bar type's lap length for the type of the splice there (0 without a splice).</summary>
+        public double GetLapLength(int end) => m_state.Splices[end] is RebarSplice splice
+            ? (Document?.GetElement(TypeId) as RebarBarType)?.GetLapLength(splice.SpliceTypeId) ?? 0 : 0;
 
         /// <summary>The bar's translation from the first bar's place: the set's origin plus the spacings before it.</summary>
         internal Transform GetBarPositionTransform(int barPositionIndex)
@@ -220,12 +296,22 @@ namespace Autodesk.Revit.DB.Structure
                 case RebarHandleType.OutOfPlaneExtent:
                     ArrayLength += along;
                     break;
+                case RebarHandleType.StartOfBar:
+                case RebarHandleType.EndOfBar:
+                    // A bar end moves along its straight end segment, by the part of the move along it.
+                    int last = type == RebarHandleType.StartOfBar ? 0 : m_state.Curves.Count - 1;
+                    if (m_state.Curves[last] is not Line end) throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The bar does not end in a straight segment.");
+                    XYZ moved = offset.DotProduct(end.Direction) is double d && Math.Abs(d) < 1.0e-12 ? null : end.Direction.Multiply(d);
+                    if (moved != null)
+                        Change(s => s.Curves[last] = type == RebarHandleType.StartOfBar ? Line.CreateBound(end.GetEndPoint(0).Add(moved), end.GetEndPoint(1))
+                            : Line.CreateBound(end.GetEndPoint(0), end.GetEndPoint(1).Add(moved)));
+                    break;
                 default:
                     throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), $"The stand-in does not move {type} handles.");
             }
         }
 
-        public RebarSplice GetRebarSplice(int end) => m_state.Splices[end];
+        public RebarSplice GetRebarSplice(int end) => m_state.Splices[end]?.At(this, end);
 
         public void RemoveSplice(int end) => Change(s => s.Splices[end] = null);
 

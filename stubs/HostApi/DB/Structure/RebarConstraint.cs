@@ -13,6 +13,9 @@ namespace Autodesk.Revit.DB.Structure
         private List<ConstraintToRebarEdgeProperties> m_edges = new List<ConstraintToRebarEdgeProperties>();
         private bool m_bind, m_clearSpacing;
         private double m_distance, m_customDistance;
+        private Surface m_surface;
+        private bool m_customTarget;
+        private IList<Reference> m_references = new List<Reference>();
 
         /// <summary>A constraint of the handle to the target element (the stand-in's way to constrain a rebar).</summary>
         public RebarConstraint(RebarConstrainedHandle handle, RebarConstraintType constraintType, Element target,
@@ -29,6 +32,43 @@ namespace Autodesk.Revit.DB.Structure
             {
                 m_edges = edges.ToList()
             };
+
+        public static RebarConstraint CreateConstraintToSurface(RebarConstrainedHandle handle, Surface surface) =>
+            IsValidSurfaceToConstraintHandleTo(handle, surface) ? new RebarConstraint(handle, RebarConstraintType.ToSurface, null) { m_surface = surface }
+            : throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The handle can't be constrained to this surface.", "surface");
+
+        /// <summary>A handle can be held to a plane that its own surface is parallel to.</summary>
+        public static bool IsValidSurfaceToConstraintHandleTo(RebarConstrainedHandle handle, Surface surface) =>
+            surface is Plane plane && handle.GetHandleSurface() is Plane own && own.Normal.CrossProduct(plane.Normal).IsZeroLength();
+
+        public static RebarConstraint CreateConstraintToCustomTarget(RebarConstrainedHandle handle, double distance) =>
+            new RebarConstraint(handle, RebarConstraintType.ToOtherRebar, null) { m_customTarget = true, m_customDistance = distance };
+
+        /// <summary>A constraint to host faces or their cover, at the distance.</summary>
+        public static RebarConstraint Create(RebarConstrainedHandle handle, IList<Reference> targetReferences, bool isConstraintToCover, double targetOffset) =>
+            new RebarConstraint(handle, isConstraintToCover ? RebarConstraintType.ToCover : RebarConstraintType.FixedDistanceToHostFace, null)
+            {
+                m_references = targetReferences.ToList(),
+                m_distance = targetOffset
+            };
+
+        public Surface GetSurfaceForConstraintToSurface() => m_surface;
+
+        public bool IsToCustomTarget() => m_customTarget;
+
+        /// <summary>Puts the handle on the other side of the target at no distance: the distance changes sign.</summary>
+        public void FlipSideForClearBarSpacingZeroDistanceConstraint() => m_distance = -m_distance;
+
+        /// <summary>From the target to the handle: the target's handle surface normal, turned toward the constrained handle's surface.</summary>
+        public XYZ GetDirectionFromTargetToConstrainedHandle(bool forClearBarSpacing)
+        {
+            var target = m_target as Rebar;
+            Plane targetPlane = target == null ? m_surface as Plane
+                : new RebarConstrainedHandle(target, ((RebarHandleType)(int)m_targetType, -1)).GetHandleSurface() as Plane;
+            if (targetPlane == null || m_handle.GetHandleSurface() is not Plane own) return XYZ.Zero;
+            double side = own.Origin.Subtract(targetPlane.Origin).DotProduct(targetPlane.Normal);
+            return side < 0 ? targetPlane.Normal.Negate() : targetPlane.Normal;
+        }
 
         internal RebarConstraint Copy(RebarConstrainedHandle handle = null)
         {
@@ -101,7 +141,7 @@ namespace Autodesk.Revit.DB.Structure
 
         public RebarConstraintTargetHostFaceType GetRebarConstraintTargetHostFaceType(int targetIndex) => RebarConstraintTargetHostFaceType.FaceWithTagId;
 
-        public Reference GetTargetHostFaceReference(int targetIndex) => new Reference(m_target);
+        public Reference GetTargetHostFaceReference(int targetIndex) => targetIndex < m_references.Count ? m_references[targetIndex] : new Reference(m_target);
 
         public GeometryObject GetTargetHostFaceAndTransform(int targetIndex, Transform transform) =>
             throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The stand-in's hosts have no face geometry.");

@@ -10,6 +10,8 @@ namespace Autodesk.Revit.DB.Structure
 
         internal RebarConstraintsManager(Rebar rebar) => m_rebar = rebar;
 
+        public Rebar GetRebar() => m_rebar;
+
         /// <summary>Gives the rebar a handle (the stand-in's way to do what the host's rebar servers do).</summary>
         public RebarConstrainedHandle AddHandle(RebarHandleType handleType, int customHandleTag = -1)
         {
@@ -22,7 +24,7 @@ namespace Autodesk.Revit.DB.Structure
         public IList<RebarConstrainedHandle> GetAllConstrainedHandles() =>
             GetAllHandles().Where(h => m_rebar.m_state.Constraints.ContainsKey(h.Key)).ToList();
 
-        public RebarConstraint GetCurrentConstraintOnHandle(RebarConstrainedHandle handle) =>
+        public RebarConstraint GetCurrentConstraintOnHandle(RebarConstrainedHandle handle) => handle == null ? null :
             m_rebar.m_state.Constraints.TryGetValue(handle.Key, out RebarConstraint constraint) ? constraint.Copy() : null;
 
         public RebarConstraint GetPreferredConstraintOnHandle(RebarConstrainedHandle handle) => GetCurrentConstraintOnHandle(handle);
@@ -38,6 +40,26 @@ namespace Autodesk.Revit.DB.Structure
 
             m_rebar.Change(s => s.Constraints[key] = constraint.Copy(new RebarConstrainedHandle(m_rebar, key)));
         }
+
+        public void RemovePreferredConstraintFromHandle(RebarConstrainedHandle handle) => m_rebar.Change(s => s.Constraints.Remove(handle.Key));
+
+        /// <summary>Holds each handle to the plane it lies in now.</summary>
+        public void SetPreferredConstraintsToSurfaceForHandles(IList<RebarConstrainedHandle> handles)
+        {
+            foreach (RebarConstrainedHandle handle in handles)
+                if (handle.GetHandleSurface() is Surface surface)
+                    SetPreferredConstraint(RebarConstraint.CreateConstraintToSurface(handle, surface));
+        }
+
+        /// <summary>The stand-in's constraints hold where they are set; nothing is left to recompute.</summary>
+        public void RecomputeConstraints(bool forceRecompute)
+        {
+        }
+
+        /// <summary>The constraints the host would choose for the handle by itself: to the rebars around it.</summary>
+        public IList<RebarConstraint> GetAutomaticConstraintCandidatesForHandle(RebarConstrainedHandle handle) =>
+            m_rebar.Document == null ? new List<RebarConstraint>()
+            : m_rebar.Document.Elements.OfType<Rebar>().SelectMany(r => GetConstraintCandidatesForHandle(handle, r.Id)).ToList();
 
         /// <summary>The constraints the handle can take to the target: to the plane and the out-of-plane extent of another rebar.</summary>
         public IList<RebarConstraint> GetConstraintCandidatesForHandle(RebarConstrainedHandle handle, ElementId targetElement)

@@ -3,5 +3,6 @@ namespace Autodesk.Revit.DB.Structure
 {
     public class RebarShapeDefinitionBySegments : RebarShapeDefinition
     {
+        public int NumberOfSegments { get; set; }
     }
 }

@@ -6,5 +6,12 @@ namespace Autodesk.Revit.DB.Structure
         End1 = 0,
         Middle = 1,
         End2 = 2,
+        Overlap,
+        Centered,
+        Stagger,
+        DisplacedStagger,
+        TwoBarsInSplice,
+        Near_End,
+        Far_End,
     }
 }

@@ -3,7 +3,13 @@ namespace Autodesk.Revit.DB.Structure
 {
     public class TargetRebarEdge : APIObject
     {
-        internal TargetRebarEdge(int targetEdgeIndex) => TargetEdgeIndex = targetEdgeIndex;
+        internal TargetRebarEdge(ElementId targetRebarId, int targetEdgeIndex)
+        {
+            TargetRebarId = targetRebarId;
+            TargetEdgeIndex = targetEdgeIndex;
+        }
+
+        public ElementId TargetRebarId { get; }
 
         public int TargetEdgeIndex { get; }
     }

@@ -37,6 +37,9 @@ namespace Autodesk.Revit.UI
       return new ExternalEvent(handler);
     }
 
+    /// <summary>Like Create; the host would also record the event in its journal.</summary>
+    public static ExternalEvent CreateJournalable(IExternalEventHandler handler) => Create(handler);
+
     public bool IsPending
     {
       get { lock (s_pending) { return s_pending.Contains(this); } }
@@ -67,7 +70,7 @@ namespace Autodesk.Revit.UI
       }
       foreach (ExternalEvent externalEvent in due)
       {
-        externalEvent.m_handler.Execute(application);
+        application.Application.RunInAPIContext(() => { externalEvent.m_handler.Execute(application); return 0; });
       }
       return due.Count;
     }

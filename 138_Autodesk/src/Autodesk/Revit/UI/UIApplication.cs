@@ -44,7 +44,11 @@ namespace Autodesk.Revit.UI
     public UIApplication(Application application)
     {
       m_proxy = UIApplicationProxy.ForApplication(application);
+      Instance = this;
     }
+
+    /// <summary>The session's UI application: the one last made for a session.</summary>
+    public static UIApplication Instance { get; private set; }
 
     internal UIApplication(object proxy)
     {

@@ -30,6 +30,9 @@ namespace Autodesk.Revit.UI
 
     public ControlledApplication ControlledApplication => m_application.getProxyAsUIApplicationProxy().ControlledApplication;
 
+    /// <summary>The id of the add-in being started.</summary>
+    public AddInId ActiveAddInId => ControlledApplication.ActiveAddInId;
+
     /// <summary>The external applications the host has loaded.</summary>
     public ExternalApplicationArray LoadedApplications => new ExternalApplicationArray(APIExternalApplications.g_ExternalApplications ?? new System.Collections.ArrayList());
 
@@ -48,6 +51,8 @@ namespace Autodesk.Revit.UI
     public List<RibbonPanel> GetRibbonPanels(string tabName) => m_application.GetRibbonPanels(tabName);
 
     public AddInCommandBinding CreateAddInCommandBinding(RevitCommandId revitCommandId) => m_application.CreateAddInCommandBinding(revitCommandId);
+
+    public void RemoveAddInCommandBinding(RevitCommandId revitCommandId) => m_application.RemoveAddInCommandBinding(revitCommandId);
 
     public void RegisterDockablePane(DockablePaneId id, string title, IDockablePaneProvider provider) => m_application.RegisterDockablePane(id, title, provider);
 

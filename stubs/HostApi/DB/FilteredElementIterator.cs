@@ -1,0 +1,21 @@
+// Stand-in for the CAD host's data-model API: FilteredElementIterator, walks a collector's elements from the first.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class FilteredElementIterator
+    {
+        private readonly IList<Element> m_elements;
+        private int m_index;
+
+        internal FilteredElementIterator(IList<Element> elements) => m_elements = elements;
+
+        public bool IsDone() => m_index >= m_elements.Count;
+
+        public bool MoveNext() => ++m_index < m_elements.Count;
+
+        public Element Current => IsDone() ? null : m_elements[m_index];
+
+        public void Reset() => m_index = 0;
+    }
+}

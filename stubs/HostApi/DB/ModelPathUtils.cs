@@ -1,0 +1,16 @@
+// Stand-in for the CAD host's data-model API: ModelPathUtils, conversions between model paths and the paths users see.
+namespace Autodesk.Revit.DB
+{
+    public static class ModelPathUtils
+    {
+        public static string ConvertModelPathToUserVisiblePath(ModelPath path) =>
+            (path ?? throw new Exceptions.ArgumentNullException(new Exceptions.FunctionId(), "path")).UserVisiblePath;
+
+        /// <summary>A server path ("RSN://server/folder/model.rvt") or a file path.</summary>
+        public static ModelPath ConvertUserVisiblePathToModelPath(string path) =>
+            IsValidUserVisibleFullServerPath(path) ? new ModelPath(path) : new FilePath(path);
+
+        public static bool IsValidUserVisibleFullServerPath(string path) =>
+            path != null && path.StartsWith("RSN://", System.StringComparison.OrdinalIgnoreCase) && path.IndexOf('/', 6) > 6 && !path.EndsWith("/");
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for the CAD host's data-model API: SiteLocation, the project's place on earth (angles in radians).
+using Autodesk.Revit.DB.Geolocation;
+
+namespace Autodesk.Revit.DB
+{
+    public class SiteLocation : APIObject
+    {
+        private GeolocationBase m_geolocation;
+
+        public double Latitude { get; set; }
+
+        public double Longitude { get; set; }
+
+        /// <summary>Geolocated once a geolocation (from online maps) has been set.</summary>
+        public bool IsGeolocated() => m_geolocation != null;
+
+        /// <summary>The geolocation, a new one added when there is none.</summary>
+        public GeolocationBase GetGeolocationBase() => m_geolocation ??= new GeolocationBase();
+    }
+}

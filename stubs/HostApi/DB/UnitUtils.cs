@@ -1,0 +1,29 @@
+// Stand-in for the CAD host's data-model API: UnitUtils, conversion between internal units (feet, radians) and other units.
+using System;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public static class UnitUtils
+    {
+        /// <summary>Units per internal unit.</summary>
+        private static readonly Dictionary<string, double> s_perInternal = new Dictionary<string, double>
+        {
+            ["feet"] = 1, ["inches"] = 12, ["meters"] = 0.3048, ["centimeters"] = 30.48, ["millimeters"] = 304.8,
+            ["radians"] = 1, ["degrees"] = 180 / Math.PI
+        };
+
+        public static double ConvertToInternalUnits(double value, ForgeTypeId unitTypeId) => value / PerInternal(unitTypeId);
+
+        public static double ConvertFromInternalUnits(double value, ForgeTypeId unitTypeId) => value * PerInternal(unitTypeId);
+
+        private static double PerInternal(ForgeTypeId unitTypeId)
+        {
+            string id = unitTypeId.TypeId;
+            int start = id.IndexOf(':') + 1, end = id.LastIndexOf('-');
+            string name = end > start ? id.Substring(start, end - start) : id.Substring(start);
+            return s_perInternal.TryGetValue(name, out double factor) ? factor
+                : throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The unit is not a measurable unit.", "unitTypeId");
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the CAD host's data-model API: ValueParsingOptions, how a typed value is read.
+namespace Autodesk.Revit.DB
+{
+    public class ValueParsingOptions : APIObject
+    {
+        private FormatOptions m_formatOptions;
+
+        /// <summary>Format options that replace the document's for the value's spec.</summary>
+        public void SetFormatOptions(FormatOptions formatOptions) => m_formatOptions = formatOptions;
+
+        public FormatOptions GetFormatOptions() => m_formatOptions;
+    }
+}

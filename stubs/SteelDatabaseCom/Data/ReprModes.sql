@@ -1,0 +1,27 @@
+-- Stand-in data of the steel host's databases: object representation modes (base database) and the add-in database's representation-mode profiles.
+CREATE TABLE ReprModeBeam ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModeBeam VALUES (0, 'Standard'), (1, 'Exact'), (2, 'Features'), (3, 'Exact with features'), (4, 'System line'), (5, 'Reference axis'), (6, 'Exact with processing'), (7, 'Standard with processing');
+CREATE TABLE ReprModePlate ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModePlate VALUES (0, 'Standard'), (1, 'Exact'), (2, 'Features');
+CREATE TABLE ReprModeBolt ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModeBolt VALUES (0, 'Standard'), (1, 'Solid'), (2, 'Hole only'), (3, 'Exact');
+CREATE TABLE ReprModeCamera ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModeCamera VALUES (0, 'Standard'), (1, 'Hidden');
+CREATE TABLE ReprModeConnector ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModeConnector VALUES (0, 'Standard'), (1, 'Axis'), (2, 'Exact');
+CREATE TABLE ReprModeFoldedPlate ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModeFoldedPlate VALUES (0, 'Standard'), (1, 'Exact');
+CREATE TABLE ReprModeGrating ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModeGrating VALUES (0, 'Standard'), (1, 'Exact');
+CREATE TABLE ReprModeSlab ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModeSlab VALUES (0, 'Standard'), (1, 'Exact');
+CREATE TABLE ReprModeSpecialPart ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModeSpecialPart VALUES (0, 'Standard'), (1, 'Exact');
+CREATE TABLE ReprModeWall ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModeWall VALUES (0, 'Standard'), (1, 'Exact');
+CREATE TABLE ReprModeWeld ([Key] INTEGER PRIMARY KEY, RunName TEXT);
+INSERT INTO ReprModeWeld VALUES (0, 'Standard'), (1, 'Exact');
+CREATE TABLE ReprModeProfiles ([Key] INTEGER PRIMARY KEY, Name TEXT);
+INSERT INTO ReprModeProfiles VALUES (1, 'Default');
+CREATE TABLE ObjReprModes (ProfileKey INTEGER, ObjectType INTEGER, ReprMode INTEGER, PRIMARY KEY (ProfileKey, ObjectType));
+CREATE TABLE AddInSettings (Name TEXT PRIMARY KEY, Value INTEGER);

@@ -1,0 +1,17 @@
+// Stand-in for the vendor HTTP framework: IRestClientPipeline, a built pipeline that sends requests.
+using System;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+using Autodesk.Http;
+
+namespace Autodesk.Http.Pipeline
+{
+    public interface IRestClientPipeline : IDisposable
+    {
+        RestClientOptions Options { get; }
+
+        /// <summary>Sends the request (URI relative to the options' host, or absolute) through every stage; the context holds the last response.</summary>
+        Task<IRestClientContext> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken);
+    }
+}

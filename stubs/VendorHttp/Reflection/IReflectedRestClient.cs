@@ -1,0 +1,15 @@
+// Stands in for the vendor HTTP framework's reflection REST client (Autodesk.Http.Reflection.IReflectedRestClient).
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Autodesk.Http.Reflection
+{
+    /// <summary>
+    /// Sends a request object along the route named by the Http*Attribute on the calling method.
+    /// </summary>
+    public interface IReflectedRestClient : IDisposable
+    {
+        Task<T> SendAsync<T>(RestRequest request, CancellationToken token) where T : RestResponse, new();
+    }
+}
