@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 
 namespace SteelHost
 {
@@ -79,23 +80,34 @@ namespace SteelHost
         static bool IsPlain(ParameterInfo p) => !p.ParameterType.IsByRef && p.ParameterType != typeof(IntPtr) && !p.ParameterType.IsInterface;
     }
 
-    /// <summary>The host's callback object for one interface: prints each call; results are the type's default.</summary>
+    /// <summary>
+    /// The host's callback object for one interface and its newer versions beside it (IFoo2, IFoo3, ...), as a
+    /// current host implements them: prints each call; results are the type's default.
+    /// </summary>
     public class HostCallbacks : DispatchProxy
     {
         TextWriter output;
-        Type iface;
 
         public static object For(Type iface, TextWriter output)
         {
-            var proxy = (HostCallbacks)DispatchProxy.Create(iface, typeof(HostCallbacks));
+            var proxy = (HostCallbacks)DispatchProxy.Create(WithNewerVersions(iface), typeof(HostCallbacks));
             proxy.output = output;
-            proxy.iface = iface;
             return proxy;
+        }
+
+        static Type WithNewerVersions(Type iface)
+        {
+            Type[] newer = Enumerable.Range(2, 8).Select(n => iface.Assembly.GetType(iface.FullName + n)).Where(t => t != null && t.IsInterface).ToArray();
+            if (newer.Length == 0) return iface;
+            TypeBuilder all = AssemblyBuilder.DefineDynamicAssembly(new AssemblyName("HostCallbacks"), AssemblyBuilderAccess.Run)
+                .DefineDynamicModule("HostCallbacks").DefineType("Host" + iface.Name, TypeAttributes.Public | TypeAttributes.Interface | TypeAttributes.Abstract);
+            foreach (Type t in newer.Prepend(iface)) all.AddInterfaceImplementation(t);
+            return all.CreateType();
         }
 
         protected override object Invoke(MethodInfo method, object[] args)
         {
-            output.WriteLine("  host " + iface.Name + "." + method.Name + "(" + string.Join(", ", args.Select(a => a is string s ? "\"" + s + "\"" : a)) + ")");
+            output.WriteLine("  host " + method.DeclaringType.Name + "." + method.Name + "(" + string.Join(", ", args.Select(a => a is string s ? "\"" + s + "\"" : a)) + ")");
             return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
         }
     }

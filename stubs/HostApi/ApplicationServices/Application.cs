@@ -12,9 +12,16 @@ namespace Autodesk.Revit.ApplicationServices
     {
         public string VersionNumber => "2027";
 
+        public string VersionBuild => "27.0.0.0";
+
+        /// <summary>Whether this session is a preview release: it is not.</summary>
+        public static bool IsPreviewRelease() => false;
+
         public LanguageType Language { get; set; } = LanguageType.English_USA;
 
         public DocumentSet Documents { get; } = new DocumentSet();
+
+        public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
 
         /// <summary>The comments written to the session's journal.</summary>
         public IList<string> Journal { get; } = new List<string>();

@@ -18,6 +18,10 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string VersionNumber => m_application.VersionNumber;
 
+        public string VersionBuild => m_application.VersionBuild;
+
+        public LanguageType Language => m_application.Language;
+
         public void WriteJournalComment(string comment, bool timeStamp) => m_application.WriteJournalComment(comment, timeStamp);
 
         /// <summary>Sends an analytics data set on behalf of the add-in.</summary>

@@ -5,6 +5,7 @@ namespace Autodesk.Revit.DB
     {
         INVALID = -1,
         OST_GenericModel = -2000100,
+        OST_Alignments = -2001012,
         OST_Rebar = -2009000,
         OST_RebarSpliceType = -2009059,
         // the categories of the host stand-in's sample models; numbered by the stand-in

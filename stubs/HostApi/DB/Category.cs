@@ -13,6 +13,8 @@ namespace Autodesk.Revit.DB
 
         public string Name { get; }
 
+        public BuiltInCategory BuiltInCategory => System.Enum.IsDefined(typeof(BuiltInCategory), (int)Id.Value) ? (BuiltInCategory)Id.Value : BuiltInCategory.INVALID;
+
         public static bool IsBuiltInCategoryValid(BuiltInCategory category) =>
             category != BuiltInCategory.INVALID && System.Enum.IsDefined(category) && category.ToString().StartsWith("OST_");
     }

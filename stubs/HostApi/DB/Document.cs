@@ -123,6 +123,8 @@ namespace Autodesk.Revit.DB
 
         public WorksetTable GetWorksetTable() => m_worksetTable;
 
+        public ProjectLocation ActiveProjectLocation { get; } = new ProjectLocation();
+
         /// <summary>Element types no element uses, less the ones asked to be kept.</summary>
         public ICollection<ElementId> GetUnusedElements(ISet<ElementId> categories)
         {

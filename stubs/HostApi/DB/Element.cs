@@ -58,6 +58,8 @@ namespace Autodesk.Revit.DB
 
         public ElementId GetTypeId() => TypeId;
 
+        public bool Pinned { get; set; }
+
         public WorksetId WorksetId { get; set; } = WorksetId.InvalidWorksetId;
 
         public ElementId CreatedPhaseId

@@ -11,6 +11,11 @@ namespace Autodesk.Revit.DB
         private readonly Document m_document;
         private readonly List<ElementFilter> m_filters = new List<ElementFilter>();
 
+        /// <summary>The elements of a view; the stand-in keeps no per-view visibility, so every element of the document.</summary>
+        public FilteredElementCollector(Document document, ElementId viewId) : this(document)
+        {
+        }
+
         public FilteredElementCollector(Document document) =>
             m_document = document ?? throw new Exceptions.ArgumentNullException(new Exceptions.FunctionId(), "document");
 

@@ -3,6 +3,8 @@ namespace Autodesk.Revit.DB
 {
     public static class SpecTypeId
     {
+        public static ForgeTypeId Stationing => new ForgeTypeId("autodesk.spec.aec.infrastructure:stationing-1.0.0");
+
         public static ForgeTypeId Length => new ForgeTypeId("autodesk.spec.aec:length-2.0.0");
 
         public static ForgeTypeId ReinforcementSpacing => new ForgeTypeId("autodesk.spec.aec.structural:reinforcementSpacing-2.0.0");

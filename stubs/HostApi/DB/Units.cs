@@ -8,6 +8,7 @@ namespace Autodesk.Revit.DB
         private readonly Dictionary<ForgeTypeId, FormatOptions> m_formats = new Dictionary<ForgeTypeId, FormatOptions>
         {
             [SpecTypeId.Length] = new FormatOptions(UnitTypeId.Feet),
+            [SpecTypeId.Stationing] = new FormatOptions(UnitTypeId.Feet),
             [SpecTypeId.ReinforcementSpacing] = new FormatOptions(UnitTypeId.Feet)
         };
 

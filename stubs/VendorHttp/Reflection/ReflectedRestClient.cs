@@ -34,11 +34,11 @@ namespace Autodesk.Http.Reflection
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public async Task<T> SendAsync<T>(RestRequest request, CancellationToken token) where T : RestResponse, new()
+        public async Task<T> SendAsync<T>(RestRequest request, CancellationToken token, [CallerMemberName] string caller = null) where T : RestResponse, new()
         {
             if (request == null)
                 throw new ArgumentNullException(nameof(request));
-            var route = FindRoute(new StackTrace());
+            var route = FindRoute(new StackTrace()) ?? FindRoute(caller, request.GetType(), typeof(Task<T>));
             var message = new HttpRequestMessage(route.Method, BuildUri(route, request));
             bool withBody = route.Method == HttpMethod.Post || route.Method == HttpMethod.Put;
             _requestMarshaller().Marshal(request, message, withBody);
@@ -60,7 +60,20 @@ namespace Autodesk.Http.Reflection
                 if (route != null)
                     return route;
             }
-            throw new InvalidOperationException("No calling method carries an Http*Attribute naming the route.");
+            return null;
+        }
+
+        /// <summary>A method of that name, taking the request and answering Task&lt;T&gt;, with a route.</summary>
+        private static HttpMethodAttribute FindRoute(string caller, Type requestType, Type returnType)
+        {
+            var route = AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(HttpMethodAttribute).Assembly.GetName().Name))
+                .SelectMany(a => a.GetTypes())
+                .SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                .Where(m => m.Name == caller && m.ReturnType == returnType && m.GetParameters().FirstOrDefault()?.ParameterType.IsAssignableFrom(requestType) == true)
+                .Select(m => m.GetCustomAttribute<HttpMethodAttribute>(true))
+                .FirstOrDefault(a => a != null);
+            return route ?? throw new InvalidOperationException("No calling method carries an Http*Attribute naming the route.");
         }
 
         private static MethodInfo StateMachineOwner(MethodBase method)

@@ -1,0 +1,18 @@
+// Stand-in for the CAD host's data-model API: IntersectionResultArray, the points where geometry meets.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class IntersectionResultArray : APIObject
+    {
+        private readonly List<IntersectionResult> m_results = new List<IntersectionResult>();
+
+        public int Size => m_results.Count;
+
+        public bool IsEmpty => m_results.Count == 0;
+
+        public IntersectionResult get_Item(int index) => m_results[index];
+
+        public void Append(IntersectionResult result) => m_results.Add(result);
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the CAD host's data-model API: RebarHandlesData, the custom handles a rebar server gives a set.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB.Structure
+{
+    public class RebarHandlesData : APIObject
+    {
+        internal readonly List<int> Tags = new List<int>();
+
+        /// <summary>Each handle's behaviour as its server gave it (what it may be constrained to, how it drags).</summary>
+        internal readonly Dictionary<int, object> Behaviors = new Dictionary<int, object>();
+
+        public void AddCustomHandle(int tag, object behavior = null)
+        {
+            Tags.Add(tag);
+            Behaviors[tag] = behavior;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the steel host's managed API: the kinds of project-explorer trees.
+namespace Autodesk.AdvanceSteel.BuildingStructure
+{
+    public enum TreeViewType
+    {
+        kStructure,
+        kStructures,
+        kLevel,
+        kModelView,
+        kGroup,
+        kQuery,
+        kWorkPlane
+    }
+}
