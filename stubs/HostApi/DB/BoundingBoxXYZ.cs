@@ -3,6 +3,8 @@ namespace Autodesk.Revit.DB
 {
     public class BoundingBoxXYZ : APIObject
     {
+        public bool Enabled { get; set; }
+
         public XYZ Min { get; set; } = XYZ.Zero;
 
         public XYZ Max { get; set; } = XYZ.Zero;

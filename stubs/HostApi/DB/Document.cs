@@ -58,6 +58,10 @@ namespace Autodesk.Revit.DB
 
         public View ActiveView { get; set; }
 
+        /// <summary>The project information element, added on first use when the model has none.</summary>
+        public ProjectInfo ProjectInformation =>
+            m_elements.Values.OfType<ProjectInfo>().FirstOrDefault() ?? (ProjectInfo)GetElement(AddElement(new ProjectInfo()));
+
         public PhaseArray Phases => new PhaseArray(m_elements.Values.OfType<Phase>());
 
         public event EventHandler<DocumentClosingEventArgs> DocumentClosing;
@@ -204,6 +208,16 @@ namespace Autodesk.Revit.DB
             IsValidObject = false;
             Application?.RaiseDocumentClosed();
             return true;
+        }
+
+        /// <summary>The failures posted in this session's transactions, oldest first.</summary>
+        public IList<FailureMessage> PostedFailures { get; } = new List<FailureMessage>();
+
+        public FailureMessageKey PostFailure(FailureMessage failure)
+        {
+            RequireTransaction();
+            PostedFailures.Add(failure);
+            return new FailureMessageKey(PostedFailures.Count);
         }
 
         internal void RequireTransaction()

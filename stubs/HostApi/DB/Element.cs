@@ -130,6 +130,15 @@ namespace Autodesk.Revit.DB
             m_entities[key] = new Entity(entity);
         }
 
+        /// <summary>Removes the element's entity of the schema; true when there was one.</summary>
+        public bool DeleteEntity(Schema schema)
+        {
+            if (!m_entities.TryGetValue(schema.GUID, out Entity old)) return false;
+            Modify(() => m_entities[schema.GUID] = old);
+            m_entities.Remove(schema.GUID);
+            return true;
+        }
+
         public static ChangeType GetChangeTypeAny() => new ChangeType(ChangeType.Modification);
 
         /// <summary>A change of the parameter; the stand-in's documents record which elements changed, not which of their values.</summary>

@@ -3,6 +3,9 @@ namespace Autodesk.Revit.DB
 {
     public class FamilyInstance : Element
     {
+        /// <summary>The stand-in keeps no family geometry, so none is modified.</summary>
+        public bool HasModifiedGeometry() => false;
+
         public FamilySymbol Symbol => Document?.GetElement(GetTypeId()) as FamilySymbol;
     }
 }

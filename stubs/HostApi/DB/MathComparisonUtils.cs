@@ -14,5 +14,9 @@ namespace Autodesk.Revit.DB
         public static bool IsLessThan(double value1, double value2) => value1 < value2 - Tolerance;
 
         public static bool IsGreaterThan(double value1, double value2) => value1 > value2 + Tolerance;
+
+        public static bool IsLessThanOrAlmostEqual(double value1, double value2) => value1 < value2 + Tolerance;
+
+        public static bool IsGreaterThanOrAlmostEqual(double value1, double value2) => value1 > value2 - Tolerance;
     }
 }

@@ -7,6 +7,7 @@ namespace Autodesk.Revit.DB
         private string m_name;
         private int m_mark;
         private TransactionStatus m_status = TransactionStatus.Uninitialized;
+        private FailureHandlingOptions m_failureHandlingOptions = new FailureHandlingOptions();
 
         public Transaction(Document document, string name = null)
         {
@@ -45,6 +46,14 @@ namespace Autodesk.Revit.DB
             UpdaterRegistry.Execute(m_document);
             m_document.EndTransaction();
             return m_status = TransactionStatus.Committed;
+        }
+
+        public FailureHandlingOptions GetFailureHandlingOptions() => m_failureHandlingOptions;
+
+        public TransactionStatus Commit(FailureHandlingOptions options)
+        {
+            m_failureHandlingOptions = options;
+            return Commit();
         }
 
         public TransactionStatus RollBack()

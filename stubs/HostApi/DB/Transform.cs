@@ -74,6 +74,8 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        public static Transform CreateRotation(XYZ axis, double angle) => CreateRotationAtPoint(axis, angle, XYZ.Zero);
+
         public static Transform CreateTranslation(XYZ vector) => new Transform(Identity) { Origin = vector };
 
         /// <summary>Rotation by the angle (right-handed) about the axis through the point.</summary>

@@ -10,6 +10,10 @@ namespace Autodesk.Revit.DB
 
         public ViewType ViewType { get; set; } = ViewType.Undefined;
 
+        public ViewDetailLevel DetailLevel { get; set; } = ViewDetailLevel.Medium;
+
+        public SunAndShadowSettings SunAndShadowSettings { get; set; } = new SunAndShadowSettings();
+
         public bool IsTemplate { get; set; }
 
         /// <summary>The view this one depends on (its "VIEW_DEPENDENCY_PARENT_VIEW"), or the invalid id.</summary>

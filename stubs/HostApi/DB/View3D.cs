@@ -7,7 +7,19 @@ namespace Autodesk.Revit.DB
     {
         private bool m_isPerspective;
 
-        public View3D() => AddParameter(new Parameter("Phase", ElementId.InvalidElementId, BuiltInParameter.VIEW_PHASE));
+        private readonly RenderingSettings m_renderingSettings = new RenderingSettings();
+
+        public View3D()
+        {
+            AddParameter(new Parameter("Phase", ElementId.InvalidElementId, BuiltInParameter.VIEW_PHASE));
+            AddParameter(new Parameter("Phase Filter", ElementId.InvalidElementId, BuiltInParameter.VIEW_PHASE_FILTER));
+        }
+
+        public BoundingBoxXYZ SectionBox { get; set; } = new BoundingBoxXYZ();
+
+        public BoundingBoxXYZ GetSectionBox() => SectionBox;
+
+        public RenderingSettings GetRenderingSettings() => m_renderingSettings;
 
         public bool IsPerspective => m_isPerspective;
 

@@ -1,4 +1,4 @@
--- Stand-in data of the steel host's databases: object representation modes (base database) and the add-in database's representation-mode profiles.
+-- Stand-in data of the steel host's databases: object representation modes (base database), the add-in database's representation-mode profiles, project-explorer defaults.
 CREATE TABLE ReprModeBeam ([Key] INTEGER PRIMARY KEY, RunName TEXT);
 INSERT INTO ReprModeBeam VALUES (0, 'Standard'), (1, 'Exact'), (2, 'Features'), (3, 'Exact with features'), (4, 'System line'), (5, 'Reference axis'), (6, 'Exact with processing'), (7, 'Standard with processing');
 CREATE TABLE ReprModePlate ([Key] INTEGER PRIMARY KEY, RunName TEXT);
@@ -25,3 +25,7 @@ CREATE TABLE ReprModeProfiles ([Key] INTEGER PRIMARY KEY, Name TEXT);
 INSERT INTO ReprModeProfiles VALUES (1, 'Default');
 CREATE TABLE ObjReprModes (ProfileKey INTEGER, ObjectType INTEGER, ReprMode INTEGER, PRIMARY KEY (ProfileKey, ObjectType));
 CREATE TABLE AddInSettings (Name TEXT PRIMARY KEY, Value INTEGER);
+-- The project explorer's defaults and the ways a work plane follows its level.
+INSERT INTO Defaults VALUES (0, 'C0_LevelHeight', '3000');
+CREATE TABLE WorkingPlaneLinkMethods ([Key] INTEGER PRIMARY KEY, Name TEXT);
+INSERT INTO WorkingPlaneLinkMethods VALUES (0, 'Along the world Z axis'), (1, 'In the world XOY plane');

@@ -1,4 +1,4 @@
-// Stand-in for the steel host's managed API: the model objects library: the reactor on the drawing database.
+// Stand-in for the steel host's model objects library: the reactor that tells the panels about drawing database changes.
 namespace ASObjectsMgd
 {
     public class DatabaseReactor

@@ -13,7 +13,7 @@ namespace Autodesk.Http.Pipeline
 
         IRestClientPipelineBuilder AddHandlerLast(RestClientPipelineDelegatingHandler handler);
 
-        /// <summary>Links the stages (signing with the options' signer innermost) to a sender for the options' host.</summary>
+        /// <summary>A pipeline of the stages (signing with the options' signer innermost) and a sender for the options' host.</summary>
         IRestClientPipeline Build(RestClientOptions options);
     }
 }

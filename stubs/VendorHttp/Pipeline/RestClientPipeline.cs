@@ -1,4 +1,6 @@
 // Stand-in for the vendor HTTP framework: RestClientPipeline, the built chain of stages.
+using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
@@ -8,13 +10,14 @@ namespace Autodesk.Http.Pipeline
 {
     public class RestClientPipeline : IRestClientPipeline
     {
-        private readonly RestClientPipelineDelegatingHandler _first;
+        private readonly RestClientPipelineDelegatingHandler[] _stages;
         private readonly HttpSenderHandler _sender;
 
-        public RestClientPipeline(RestClientOptions options, RestClientPipelineDelegatingHandler first, HttpSenderHandler sender)
+        /// <summary>Stages outermost first; the sender is appended last.</summary>
+        public RestClientPipeline(RestClientOptions options, IEnumerable<RestClientPipelineDelegatingHandler> stages, HttpSenderHandler sender)
         {
             Options = options;
-            _first = first;
+            _stages = stages.Append(sender).ToArray();
             _sender = sender;
         }
 
@@ -22,8 +25,8 @@ namespace Autodesk.Http.Pipeline
 
         public async Task<IRestClientContext> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            var context = new RestClientContext(Options, request);
-            await _first.InvokeAsync(context, cancellationToken).ConfigureAwait(false);
+            var context = new RestClientContext(Options, request, _stages);
+            await _stages[0].InvokeAsync(context, cancellationToken).ConfigureAwait(false);
             return context;
         }
 

@@ -28,14 +28,7 @@ namespace Autodesk.Http.Pipeline
             var signer = options?.Authorization?.GetSigner();
             if (signer != null)
                 stages.Add(new SigningHandler(signer));
-            var sender = new HttpSenderHandler(options);
-            RestClientPipelineDelegatingHandler inner = sender;
-            for (int i = stages.Count - 1; i >= 0; i--)
-            {
-                stages[i].InnerHandler = inner;
-                inner = stages[i];
-            }
-            return new RestClientPipeline(options, inner, sender);
+            return new RestClientPipeline(options, stages, new HttpSenderHandler(options));
         }
     }
 }

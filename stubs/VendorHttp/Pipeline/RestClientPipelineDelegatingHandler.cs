@@ -8,14 +8,12 @@ namespace Autodesk.Http.Pipeline
 {
     public abstract class RestClientPipelineDelegatingHandler
     {
-        /// <summary>The next stage; the builder links it.</summary>
-        public RestClientPipelineDelegatingHandler InnerHandler { get; set; }
-
+        /// <summary>Passes the request to the next stage of the pipeline the context goes through.</summary>
         public virtual Task InvokeAsync(IRestClientContext context, CancellationToken cancellationToken)
         {
-            if (InnerHandler == null)
-                throw new InvalidOperationException(GetType().Name + " has no inner handler.");
-            return InnerHandler.InvokeAsync(context, cancellationToken);
+            var next = (context as RestClientContext)?.NextAfter(this)
+                ?? throw new InvalidOperationException(GetType().Name + " has no next stage: the context comes from no pipeline.");
+            return next.InvokeAsync(context, cancellationToken);
         }
     }
 }

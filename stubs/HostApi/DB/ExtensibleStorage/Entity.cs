@@ -34,6 +34,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return m_values.TryGetValue(fieldName, out object value) ? (T)value : default;
         }
 
+        public void Set<T>(Field field, T value) => Set(field.FieldName, value);
+
         public void Set<T>(string fieldName, T value)
         {
             CheckField<T>(fieldName);

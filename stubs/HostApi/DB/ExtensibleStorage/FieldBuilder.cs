@@ -6,5 +6,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         internal FieldBuilder(Field field) => Field = field;
 
         internal Field Field { get; }
+
+        public FieldBuilder SetDocumentation(string documentation) => this;
     }
 }

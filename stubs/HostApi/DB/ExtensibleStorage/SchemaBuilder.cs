@@ -20,6 +20,10 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return new FieldBuilder(field);
         }
 
+        /// <summary>An array field: its values are read and written as an <c>IList</c> of the element type.</summary>
+        public FieldBuilder AddArrayField(string fieldName, Type fieldType) =>
+            AddSimpleField(fieldName, typeof(IList<>).MakeGenericType(fieldType));
+
         public SchemaBuilder SetSchemaName(string schemaName)
         {
             m_name = schemaName;

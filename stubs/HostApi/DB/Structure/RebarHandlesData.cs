@@ -10,10 +10,11 @@ namespace Autodesk.Revit.DB.Structure
         /// <summary>Each handle's behaviour as its server gave it (what it may be constrained to, how it drags).</summary>
         internal readonly Dictionary<int, object> Behaviors = new Dictionary<int, object>();
 
+        /// <summary>Adds the custom handle; given again with a behaviour, the handle takes that behaviour.</summary>
         public void AddCustomHandle(int tag, object behavior = null)
         {
-            Tags.Add(tag);
-            Behaviors[tag] = behavior;
+            if (!Tags.Contains(tag)) Tags.Add(tag);
+            if (behavior != null || !Behaviors.ContainsKey(tag)) Behaviors[tag] = behavior;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the steel host's managed API: the kinds of project-explorer trees.
-namespace Autodesk.AdvanceSteel.BuildingStructure
+namespace Autodesk.AdvanceSteel
 {
     public enum TreeViewType
     {

@@ -1,0 +1,22 @@
+// Stand-in for the CAD host's data-model API: FailureHandlingOptions, how a transaction's failures are shown.
+namespace Autodesk.Revit.DB
+{
+    public class FailureHandlingOptions
+    {
+        public bool ForcedModalHandling { get; private set; } = true;
+
+        public bool DelayedMiniWarnings { get; private set; }
+
+        public FailureHandlingOptions SetForcedModalHandling(bool value)
+        {
+            ForcedModalHandling = value;
+            return this;
+        }
+
+        public FailureHandlingOptions SetDelayedMiniWarnings(bool value)
+        {
+            DelayedMiniWarnings = value;
+            return this;
+        }
+    }
+}

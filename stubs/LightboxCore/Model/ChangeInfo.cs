@@ -1,0 +1,35 @@
+// Stands in for the association engine library: ChangeInfo, one change of an element of a referenced model.
+using System.Collections.Generic;
+
+namespace LightboxCore.Model
+{
+    public class ChangeInfo
+    {
+        public class PropertyOldNewMap
+        {
+            public string propCategory;
+            public string propName;
+            public string oldValue;
+            public string newValue;
+        }
+
+        public int Id { get; set; } = -1;
+        public int ReferenceId { get; set; } = -1;
+        public string ExternalId { get; set; }
+        public int CurrVersion { get; set; } = -1;
+        public int PrevVersion { get; set; } = -1;
+        public long? CurrLmvId { get; set; }
+        public long? PrevLmvId { get; set; }
+        public ChangeTypeEnum ChangeType { get; set; }
+        public string ModificationType { get; set; }
+        public bool GeomChange { get; set; }
+        public Dictionary<string, PropertyOldNewMap> PropertiesChanges { get; set; } = new Dictionary<string, PropertyOldNewMap>();
+
+        public ChangeInfo Copy()
+        {
+            var copy = (ChangeInfo)MemberwiseClone();
+            copy.PropertiesChanges = new Dictionary<string, PropertyOldNewMap>(PropertiesChanges ?? new Dictionary<string, PropertyOldNewMap>());
+            return copy;
+        }
+    }
+}

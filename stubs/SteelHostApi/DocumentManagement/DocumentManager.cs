@@ -1,0 +1,10 @@
+// Stand-in for the steel host's managed API: the open drawings (one here).
+namespace Autodesk.AdvanceSteel.DocumentManagement
+{
+    public static class DocumentManager
+    {
+        private static readonly Document s_Current = new Document();
+
+        public static Document GetCurrentDocument() => s_Current;
+    }
+}

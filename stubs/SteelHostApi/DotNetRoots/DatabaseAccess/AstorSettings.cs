@@ -1,0 +1,14 @@
+// Stand-in for the steel host's database access: the settings database's default values by name.
+using System;
+using System.Globalization;
+
+namespace Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess
+{
+    public class AstorSettings : DatabaseAccessBasis
+    {
+        public static AstorSettings Instance { get; } = new AstorSettings();
+
+        public double GetDefaultDouble(string name) =>
+            Convert.ToDouble(DSCODBCCOMLib.HostDatabase.Scalar("SELECT Value FROM Defaults WHERE Name = $n", ("$n", name)) ?? throw new ArgumentException("No default " + name), CultureInfo.InvariantCulture);
+    }
+}
