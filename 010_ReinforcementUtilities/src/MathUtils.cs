@@ -17,6 +17,39 @@ namespace ReinforcementUtilities
             return point - normal * (point - plane.Origin).DotProduct(normal);
         }
         //--------------------------------------------------------------
+        public static bool IsAlmostZero(this double value)
+        {
+            return MathComparisonUtils.IsAlmostZero(value);
+        }
+        //--------------------------------------------------------------
+        public static bool IsGreaterThan(this double value1, double value2)
+        {
+            return MathComparisonUtils.IsGreaterThan(value1, value2);
+        }
+        //--------------------------------------------------------------
+        public static bool IsGreaterThanOrAlmostEqual(this double value1, double value2)
+        {
+            return !MathComparisonUtils.IsLessThan(value1, value2);
+        }
+        //--------------------------------------------------------------
+        public static bool AlmostEqual(double value1, double value2)
+        {
+            return MathComparisonUtils.IsAlmostEqual(value1, value2);
+        }
+        //--------------------------------------------------------------
+        public static bool isStrictlyGreatherThan(double value1, double value2)
+        {
+            return MathComparisonUtils.IsGreaterThan(value1, value2);
+        }
+        //--------------------------------------------------------------
+        // 1 when the vectors point the same way, -1 when opposite, 0 when not parallel.
+        public static int IsParallelApproxTo(XYZ vector1, XYZ vector2)
+        {
+            if (!IsParallelTo(vector1, vector2))
+                return 0;
+            return vector1.DotProduct(vector2) > 0 ? 1 : -1;
+        }
+        //--------------------------------------------------------------
         public static bool isStrictlyLessThan(double value1, double value2)
         {
             return MathComparisonUtils.IsLessThan(value1, value2);

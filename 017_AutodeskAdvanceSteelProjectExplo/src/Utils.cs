@@ -85,7 +85,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
 				LocalTransactionManager.BeginSafeCode();
 				LevelObject level = ProjectExplorerInquirer.GetLevelObject(tvParent.StructuresControlParent.treeViewStructure.ActiveItemName, sName);
 				double height = 0;
-				level.CalculateMainPlaneAbsoluteHeight(out height);
+				level.CalculateMainPlaneAbsoluteHeight(ref height);
 
 				using (Autodesk.AdvanceSteel.DocumentManagement.OpenDatabase dbAS = Autodesk.AdvanceSteel.DocumentManagement.DocumentManager.GetCurrentDocument().CurrentDatabase)
 				{

@@ -109,8 +109,9 @@ namespace GenerativeDesignForRevit
 
         public override Result OnShutdown(UIControlledApplication uiApp)
         {
-            // The server is dismissed before the base shutdown runs.
-            PlayerServer.Dismiss(_playerServer);
+            // The server is dismissed before the base shutdown runs; a start-up that returned early made none.
+            if (_playerServer != null)
+                PlayerServer.Dismiss(_playerServer);
             return base.OnShutdown(uiApp);
         }
 

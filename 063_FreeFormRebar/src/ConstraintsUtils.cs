@@ -3,7 +3,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using FreeFormRebar.Properties;
-using FreeFormRebar.Utils;
 using ReinforcementUtilities;
 
 namespace FreeFormRebar

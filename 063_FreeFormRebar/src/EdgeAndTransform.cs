@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Util = Autodesk.FreeFormRebar.Utilities.Utility;
 
 /// <summary>
 /// Represents Edge of Single Loop (Line or Arc) and 2 Faces associated with it (originating Solid Face above and below plane).

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Util = Autodesk.FreeFormRebar.Utilities.Utility;
 
 /// <summary>
 /// Represents end of Single Loop (Arc or Line) for Angular SegmentMode

@@ -81,14 +81,14 @@ namespace Autodesk.AnalyticalAutomationTools
         {
             switch (toleranceType)
             {
-                case ToleranceType.InPlane:
+                case ToleranceType.InPlan:
                     // Each tolerance kind resolves through GetNodeId rather than a second literal,
                     // so a node identifier is kept in one place and the two methods cannot drift
                     // apart.
                     return GetNodeId(DynamoNodeType.PhyToAnInPlanToleranceNode);
-                case ToleranceType.InPlanePanel:
+                case ToleranceType.InPlanPanels:
                     return GetNodeId(DynamoNodeType.PhyToAnInPlanPanelToleranceNode);
-                case ToleranceType.ColumnsAndWalls:
+                case ToleranceType.ColumnsWalls:
                     return GetNodeId(DynamoNodeType.PhyToAnColumnsAndWallsToleranceNode);
                 case ToleranceType.Floors:
                     return GetNodeId(DynamoNodeType.PhyToAnFloorsToleranceNode);

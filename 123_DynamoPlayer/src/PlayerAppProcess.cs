@@ -14,7 +14,8 @@ namespace DynamoPlayer
         {
             None,
             Starting,
-            Started
+            Started,
+            Closed
         }
 
         private Process _playerProcess = null;
@@ -64,7 +65,7 @@ namespace DynamoPlayer
             if (_playerProcess != null)
             {
                 State = AppState.Started;
-                // Exited is raised only with EnableRaisingEvents set; it resets State to None.
+                // Exited is raised only with EnableRaisingEvents set; it sets State to Closed.
                 _playerProcess.EnableRaisingEvents = true;
                 _playerProcess.Exited += OnPlayerAppProcessExited;
             }
@@ -151,7 +152,7 @@ namespace DynamoPlayer
 
         protected virtual void OnPlayerAppProcessExited(object sender, EventArgs e)
         {
-            State = AppState.None;
+            State = AppState.Closed;
         }
 
         protected void StartApp()

@@ -18,7 +18,8 @@ namespace DynamoPlayer
         public enum Owner
         {
             CLI,
-            Host
+            Host,
+            Revit
         }
 
         private static PlayerServer _stored;
@@ -41,6 +42,8 @@ namespace DynamoPlayer
         public bool RemoteConnectionsAllowed { get; set; }
 
         public int Port { get; private set; }
+
+        public IPlayerHost PlayerHost => _host;
 
         public Owner? StartedBy { get; private set; }
 

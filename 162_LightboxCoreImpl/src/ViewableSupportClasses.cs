@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Autodesk.Forge;
 using Autodesk.Forge.Client;
 using Autodesk.Forge.Model;
-using LightboxCore.Engine.Client;
 using Newtonsoft.Json;
 
 namespace LightboxCoreImpl
@@ -95,7 +94,7 @@ namespace LightboxCoreImpl
         }
         public string GetAccessToken()
         {
-            return ForgeAPIConfiguration.AccessToken;
+            return LightboxCore.Engine.Client.ForgeAPIConfiguration.AccessToken;
         }
 
         public async Task<Versions> GetItemVersionsAsync(string projectId, string lineageId)

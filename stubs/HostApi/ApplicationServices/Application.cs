@@ -12,6 +12,9 @@ namespace Autodesk.Revit.ApplicationServices
     {
         public string VersionNumber => "2027";
 
+        /// <summary>The shortest curve the host makes (in feet).</summary>
+        public double ShortCurveTolerance => 0.00256;
+
         public string VersionBuild => "27.0.0.0";
 
         /// <summary>Whether this session is a preview release: it is not.</summary>
@@ -33,6 +36,10 @@ namespace Autodesk.Revit.ApplicationServices
         public event EventHandler<ApplicationInitializedEventArgs> ApplicationInitialized;
         public event EventHandler<DocumentClosingEventArgs> DocumentClosing;
         public event EventHandler<DocumentClosedEventArgs> DocumentClosed;
+        public event EventHandler<DocumentCreatedEventArgs> DocumentCreated;
+        public event EventHandler<DocumentSavedEventArgs> DocumentSaved;
+        public event EventHandler<DocumentSavedAsEventArgs> DocumentSavedAs;
+        public event EventHandler<DocumentReloadedLatestEventArgs> DocumentReloadedLatest;
 
         /// <summary>Raised for a transaction that posted failures; the stand-in's transactions post none.</summary>
         public event EventHandler<FailuresProcessingEventArgs> FailuresProcessing;

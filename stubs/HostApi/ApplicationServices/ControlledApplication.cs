@@ -70,5 +70,29 @@ namespace Autodesk.Revit.ApplicationServices
             add => m_application.DocumentClosed += value;
             remove => m_application.DocumentClosed -= value;
         }
+
+        public event EventHandler<DocumentCreatedEventArgs> DocumentCreated
+        {
+            add => m_application.DocumentCreated += value;
+            remove => m_application.DocumentCreated -= value;
+        }
+
+        public event EventHandler<DocumentSavedEventArgs> DocumentSaved
+        {
+            add => m_application.DocumentSaved += value;
+            remove => m_application.DocumentSaved -= value;
+        }
+
+        public event EventHandler<DocumentSavedAsEventArgs> DocumentSavedAs
+        {
+            add => m_application.DocumentSavedAs += value;
+            remove => m_application.DocumentSavedAs -= value;
+        }
+
+        public event EventHandler<DocumentReloadedLatestEventArgs> DocumentReloadedLatest
+        {
+            add => m_application.DocumentReloadedLatest += value;
+            remove => m_application.DocumentReloadedLatest -= value;
+        }
     }
 }

@@ -29,6 +29,31 @@ namespace Autodesk.Revit.DB
                 ? throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The radius or the angles are not valid.", "radius")
                 : new Arc(center, radius, startAngle, endAngle, xAxis, yAxis);
 
+        /// <summary>The arc from the first end to the second through the point between them.</summary>
+        public static Arc Create(XYZ end0, XYZ end1, XYZ pointOnArc)
+        {
+            // The centre is where the perpendicular bisectors of the two chords meet, in the arc's plane.
+            XYZ a = end0, b = pointOnArc, c = end1;
+            XYZ ab = b.Subtract(a), ac = c.Subtract(a);
+            XYZ normal = ab.CrossProduct(ac);
+            if (normal.IsZeroLength())
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The points are on a line.", "pointOnArc");
+            XYZ center = a.Add(normal.CrossProduct(ab).Multiply(ac.DotProduct(ac)).Add(ac.CrossProduct(normal).Multiply(ab.DotProduct(ab))).Divide(2 * normal.DotProduct(normal)));
+            XYZ x = a.Subtract(center).Normalize();
+            XYZ y = normal.Normalize().CrossProduct(x);
+            double Angle(XYZ p)
+            {
+                XYZ d = p.Subtract(center);
+                double angle = Math.Atan2(d.DotProduct(y), d.DotProduct(x));
+                return angle < 0 ? angle + 2 * Math.PI : angle;
+            }
+            return new Arc(center, a.DistanceTo(center), 0, Angle(c), x, y);
+        }
+
+        /// <summary>An arc in the plane, its angles measured from the plane's X axis.</summary>
+        public static Arc Create(Plane plane, double radius, double startAngle, double endAngle) =>
+            Create(plane.Origin, radius, startAngle, endAngle, plane.XVec, plane.YVec);
+
         private protected override double ParameterScale => Radius;
 
         private protected override (XYZ point, XYZ first, XYZ second) EvaluateAll(double angle)

@@ -13,6 +13,14 @@ namespace Autodesk.Revit.DB
 
         public string Name { get; }
 
+        public Category Parent { get; set; }
+
+        public bool IsVisibleInUI { get; set; } = true;
+
+        /// <summary>Model, except the stand-in's annotation categories (tags, text notes, views).</summary>
+        public CategoryType CategoryType =>
+            Name.EndsWith("Tags") || Name.EndsWith("TextNotes") || Name.EndsWith("Views") ? CategoryType.Annotation : CategoryType.Model;
+
         public BuiltInCategory BuiltInCategory => System.Enum.IsDefined(typeof(BuiltInCategory), (int)Id.Value) ? (BuiltInCategory)Id.Value : BuiltInCategory.INVALID;
 
         public static bool IsBuiltInCategoryValid(BuiltInCategory category) =>

@@ -79,7 +79,7 @@ namespace Autodesk.Revit.DB
                 // Project keeps to the bounds, so a point outside them is at a distance.
                 if (first.Project(point).Distance < Tolerance && second.Project(point).Distance < Tolerance &&
                     !overlaps.Exists(o => o.Point.IsAlmostEqualTo(point, Tolerance)))
-                    overlaps.Add(new CurveOverlapPoint(point));
+                    overlaps.Add(new CurveOverlapPoint(point, first.Project(point).Parameter, second.Project(point).Parameter));
             }
             return new CurveIntersectResult(overlaps.Count > 0 ? SetComparisonResult.Overlap : SetComparisonResult.Disjoint, overlaps);
         }

@@ -3,8 +3,18 @@ namespace Autodesk.Revit.DB
 {
     public class CurveOverlapPoint : APIObject
     {
-        internal CurveOverlapPoint(XYZ point) => Point = point;
+        internal CurveOverlapPoint(XYZ point, double firstParameter = 0, double secondParameter = 0)
+        {
+            Point = point;
+            FirstParameter = firstParameter;
+            SecondParameter = secondParameter;
+        }
 
         public XYZ Point { get; }
+
+        /// <summary>The raw parameters of the point on the first and the second curve.</summary>
+        public double FirstParameter { get; }
+
+        public double SecondParameter { get; }
     }
 }

@@ -7,4 +7,12 @@ namespace Autodesk.Revit.DB
 
         public string Name { get; }
     }
+
+    /// <summary>The definition of a built-in or project parameter.</summary>
+    public class InternalDefinition : Definition
+    {
+        public InternalDefinition(string name, BuiltInParameter builtInParameter) : base(name) => BuiltInParameter = builtInParameter;
+
+        public BuiltInParameter BuiltInParameter { get; }
+    }
 }

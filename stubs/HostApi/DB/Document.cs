@@ -62,6 +62,8 @@ namespace Autodesk.Revit.DB
         public ProjectInfo ProjectInformation =>
             m_elements.Values.OfType<ProjectInfo>().FirstOrDefault() ?? (ProjectInfo)GetElement(AddElement(new ProjectInfo()));
 
+        public Settings Settings => new Settings(this);
+
         public PhaseArray Phases => new PhaseArray(m_elements.Values.OfType<Phase>());
 
         public event EventHandler<DocumentClosingEventArgs> DocumentClosing;
@@ -73,6 +75,8 @@ namespace Autodesk.Revit.DB
         internal IEnumerable<Element> Elements => m_elements.Values;
 
         public Element GetElement(ElementId id) => id != null && m_elements.TryGetValue(id.Value, out Element e) ? e : null;
+
+        public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
 
         public Element GetElement(string uniqueId) => m_elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);
 

@@ -5,5 +5,6 @@ namespace Autodesk.Revit.DB
 {
     public class EdgeArray : List<Edge>
     {
+        public int Size => Count;
     }
 }

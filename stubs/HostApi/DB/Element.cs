@@ -94,6 +94,48 @@ namespace Autodesk.Revit.DB
 
         public IList<Parameter> GetOrderedParameters() => m_parameters.ToList();
 
+        /// <summary>The first parameter whose definition has the name.</summary>
+        public Parameter LookupParameter(string name) => m_parameters.FirstOrDefault(p => p.Definition.Name == name);
+
+        public IList<Parameter> GetParameters(string name) => m_parameters.Where(p => p.Definition.Name == name).ToList();
+
+        public Parameter get_Parameter(Guid guid) => m_parameters.FirstOrDefault(p => p.IsShared && p.GUID == guid);
+
+        private ElementId m_levelId = ElementId.InvalidElementId;
+
+        public ElementId LevelId
+        {
+            get => m_levelId;
+            set
+            {
+                ElementId old = m_levelId;
+                Modify(() => m_levelId = old);
+                m_levelId = value;
+            }
+        }
+
+        /// <summary>Gives the element another type; returns the old type's id.</summary>
+        public ElementId ChangeTypeId(ElementId typeId)
+        {
+            ElementId old = TypeId;
+            Modify(() => TypeId = old);
+            TypeId = typeId;
+            return old;
+        }
+
+        public bool IsHidden(View view) => view != null && view.IsElementHidden(Id);
+
+        public ParameterSet Parameters
+        {
+            get
+            {
+                var set = new ParameterSet();
+                foreach (Parameter parameter in m_parameters)
+                    set.Insert(parameter);
+                return set;
+            }
+        }
+
         /// <summary>Gives the element a parameter (the stand-in's way to fill a model).</summary>
         public void AddParameter(Parameter parameter)
         {

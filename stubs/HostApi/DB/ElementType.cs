@@ -3,5 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public class ElementType : Element
     {
+        public string FamilyName { get; set; } = "";
     }
 }

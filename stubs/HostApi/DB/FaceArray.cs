@@ -5,5 +5,6 @@ namespace Autodesk.Revit.DB
 {
     public class FaceArray : List<Face>
     {
+        public int Size => Count;
     }
 }

@@ -6,6 +6,10 @@ namespace Autodesk.Revit.DB
         /// <summary>The stand-in keeps no family geometry, so none is modified.</summary>
         public bool HasModifiedGeometry() => false;
 
-        public FamilySymbol Symbol => Document?.GetElement(GetTypeId()) as FamilySymbol;
+        public FamilySymbol Symbol
+        {
+            get => Document?.GetElement(GetTypeId()) as FamilySymbol;
+            set => ChangeTypeId(value.Id);
+        }
     }
 }

@@ -10,7 +10,11 @@ namespace Autodesk.Revit.DB
             Distance = distance;
         }
 
+        public IntersectionResult(XYZ point, UV uvPoint, double distance) : this(point, 0, distance) => UVPoint = uvPoint;
+
         public XYZ XYZPoint { get; }
+
+        public UV UVPoint { get; }
 
         public double Parameter { get; }
 

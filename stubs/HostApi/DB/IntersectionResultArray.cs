@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public class IntersectionResultArray : APIObject
+    public class IntersectionResultArray : APIObject, IEnumerable<IntersectionResult>
     {
         private readonly List<IntersectionResult> m_results = new List<IntersectionResult>();
 
@@ -14,5 +14,9 @@ namespace Autodesk.Revit.DB
         public IntersectionResult get_Item(int index) => m_results[index];
 
         public void Append(IntersectionResult result) => m_results.Add(result);
+
+        public IEnumerator<IntersectionResult> GetEnumerator() => m_results.GetEnumerator();
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

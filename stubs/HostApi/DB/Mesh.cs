@@ -19,6 +19,8 @@ namespace Autodesk.Revit.DB
 
         public int NumTriangles => m_indices.Length / 3;
 
+        public Mesh get_Transformed(Transform transform) => new Mesh(Vertices.Select(transform.OfPoint).ToList(), m_indices);
+
         public MeshTriangle get_Triangle(int index) =>
             new MeshTriangle(this, (uint)m_indices[3 * index], (uint)m_indices[3 * index + 1], (uint)m_indices[3 * index + 2]);
     }

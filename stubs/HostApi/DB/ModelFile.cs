@@ -1,5 +1,5 @@
 // Stand-in for the CAD host's model file: a small JSON model read into and written from a Document.
-// {"title": "...", "elements": [{"id": 1, "class": "Phase", "category": "OST_GenericModel", "name": "...", "typeId": 2,
+// {"title": "...", "elements": [{"id": 1, "class": "Phase", "category": "OST_GenericModel", "name": "...", "typeId": 2, "levelId": 3,
 //   "parameters": {"Mark": "A", "Count": 3, "Length": 2.5}, "location": [x, y, z] or [[x, y, z], [x, y, z]],
 //   "properties": {"BarModelDiameter": 0.1}}]}  (a built-in parameter is named by its BuiltInParameter name)
 // A rebar set: {"class": "Structure.Rebar", "typeId": BAR_TYPE, "rebar": {"curves": [[[x, y, z], [x, y, z]], ...],
@@ -46,6 +46,7 @@ namespace Autodesk.Revit.DB
                     ((Structure.RebarBarType)element).SetLapLength(new ElementId(long.Parse(spliceType)), (double)length);
                 element.Name = (string)node["name"] ?? "";
                 element.TypeId = new ElementId((long?)node["typeId"] ?? -1);
+                if (node["levelId"] != null) element.LevelId = new ElementId((long)node["levelId"]);
                 if ((string)node["category"] is string category)
                 {
                     long id = Enum.TryParse(category, out BuiltInCategory builtIn) ? (long)builtIn : -1;

@@ -8,7 +8,7 @@ namespace Autodesk.Revit.DB
         /// <summary>A parameter holding an int, double, string or ElementId; its storage type follows the value.</summary>
         public Parameter(string name, object value, BuiltInParameter builtIn = BuiltInParameter.INVALID)
         {
-            Definition = new Definition(name);
+            Definition = new InternalDefinition(name, builtIn);
             Id = new ElementId(builtIn);
             m_value = value;
             StorageType = value switch
@@ -30,6 +30,22 @@ namespace Autodesk.Revit.DB
         public Element Element { get; internal set; }
 
         public bool HasValue => m_value != null;
+
+        /// <summary>The shared parameter's Guid; empty for a built-in or project parameter.</summary>
+        public System.Guid GUID { get; set; }
+
+        public bool IsShared => GUID != System.Guid.Empty;
+
+        public bool IsReadOnly { get; set; }
+
+        /// <summary>The value as the user sees it: numbers in invariant form, an element id as the element's name.</summary>
+        public string AsValueString() => m_value switch
+        {
+            double d => d.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture),
+            int i => i.ToString(System.Globalization.CultureInfo.InvariantCulture),
+            ElementId id => Element?.Document?.GetElement(id)?.Name ?? id.ToString(),
+            _ => m_value as string
+        };
 
         public int AsInteger() => m_value is int i ? i : 0;
 

@@ -15,11 +15,14 @@ namespace Autodesk.Revit.DB
 
         public XYZ YVec => Normal.CrossProduct(XVec);
 
+        public static Plane CreateByThreePoints(XYZ point1, XYZ point2, XYZ point3) =>
+            CreateByNormalAndOrigin(point2.Subtract(point1).CrossProduct(point3.Subtract(point1)), point1);
+
         public static Plane CreateByOriginAndBasis(XYZ origin, XYZ basisX, XYZ basisY) =>
             new Plane { Origin = origin, Normal = basisX.CrossProduct(basisY).Normalize(), m_xVec = basisX.Normalize() };
 
         /// <summary>The point's coordinates in the plane and its signed distance from it.</summary>
-        public void Project(XYZ point, out UV uv, out double distance)
+        public override void Project(XYZ point, out UV uv, out double distance)
         {
             XYZ d = point.Subtract(Origin);
             uv = new UV(d.DotProduct(XVec), d.DotProduct(YVec));

@@ -5,6 +5,13 @@ namespace Autodesk.Revit.DB
     {
         public Reference(Element element) => ElementId = element.Id;
 
+        /// <summary>A reference to a face or edge of the element (the stand-in keeps the geometry object itself).</summary>
+        public Reference(Element element, GeometryObject geometryObject) : this(element) => GeometryObject = geometryObject;
+
+        internal GeometryObject GeometryObject { get; }
+
+        public bool EqualTo(Reference other) => other != null && other.ElementId == ElementId && Equals(other.GeometryObject, GeometryObject);
+
         public ElementId ElementId { get; }
 
         public ElementId LinkedElementId { get; } = ElementId.InvalidElementId;

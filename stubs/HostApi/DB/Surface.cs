@@ -3,5 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public abstract class Surface : APIObject
     {
+        /// <summary>The point's coordinates on the surface and its distance from it.</summary>
+        public abstract void Project(XYZ point, out UV uv, out double distance);
     }
 }

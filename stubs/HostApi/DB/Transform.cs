@@ -76,6 +76,20 @@ namespace Autodesk.Revit.DB
 
         public static Transform CreateRotation(XYZ axis, double angle) => CreateRotationAtPoint(axis, angle, XYZ.Zero);
 
+        public static Transform operator *(Transform left, Transform right) => left.Multiply(right);
+
+        /// <summary>The mirror in the plane.</summary>
+        public static Transform CreateReflection(Plane plane)
+        {
+            XYZ n = plane.Normal.Normalize();
+            XYZ Mirror(XYZ v) => v.Subtract(n.Multiply(2 * v.DotProduct(n)));
+            return new Transform(Identity)
+            {
+                BasisX = Mirror(XYZ.BasisX), BasisY = Mirror(XYZ.BasisY), BasisZ = Mirror(XYZ.BasisZ),
+                Origin = n.Multiply(2 * plane.Origin.DotProduct(n))
+            };
+        }
+
         public static Transform CreateTranslation(XYZ vector) => new Transform(Identity) { Origin = vector };
 
         /// <summary>Rotation by the angle (right-handed) about the axis through the point.</summary>

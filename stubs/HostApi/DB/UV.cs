@@ -3,6 +3,10 @@ namespace Autodesk.Revit.DB
 {
     public class UV : APIObject
     {
+        public UV() : this(0, 0)
+        {
+        }
+
         public UV(double u, double v)
         {
             U = u;

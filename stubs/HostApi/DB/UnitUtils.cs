@@ -17,6 +17,9 @@ namespace Autodesk.Revit.DB
 
         public static double ConvertFromInternalUnits(double value, ForgeTypeId unitTypeId) => value * PerInternal(unitTypeId);
 
+        public static double Convert(double value, ForgeTypeId currentUnitTypeId, ForgeTypeId desiredUnitTypeId) =>
+            ConvertFromInternalUnits(ConvertToInternalUnits(value, currentUnitTypeId), desiredUnitTypeId);
+
         private static double PerInternal(ForgeTypeId unitTypeId)
         {
             string id = unitTypeId.TypeId;

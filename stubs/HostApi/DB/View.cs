@@ -16,6 +16,20 @@ namespace Autodesk.Revit.DB
 
         public bool IsTemplate { get; set; }
 
+        private readonly System.Collections.Generic.HashSet<ElementId> m_hidden = new System.Collections.Generic.HashSet<ElementId>();
+
+        public void HideElements(System.Collections.Generic.ICollection<ElementId> elementIds)
+        {
+            foreach (ElementId id in elementIds) m_hidden.Add(id);
+        }
+
+        public void UnhideElements(System.Collections.Generic.ICollection<ElementId> elementIds)
+        {
+            foreach (ElementId id in elementIds) m_hidden.Remove(id);
+        }
+
+        internal bool IsElementHidden(ElementId id) => m_hidden.Contains(id);
+
         /// <summary>The view this one depends on (its "VIEW_DEPENDENCY_PARENT_VIEW"), or the invalid id.</summary>
         public ElementId GetPrimaryViewId() => get_Parameter(BuiltInParameter.VIEW_DEPENDENCY_PARENT_VIEW)?.AsElementId() ?? ElementId.InvalidElementId;
 

@@ -7,7 +7,7 @@ namespace LightboxCore.Services
     public interface IChangesTracker
     {
         Task<ChangesStatus> GetChangesStatusAsync(string lightboxProjectId, int referenceId, ChangesForAssociatedObjectsFilter filter, int targetVersion);
-        Task<Changes> GetChangesBetweenVersionsAsync(string lightboxProjectId, int referenceId, int currentVersion, int previousVersion, string modelViewName);
+        Task<Changes> GetChangesBetweenVersionsAsync(string lightboxProjectId, int referenceId, VersionInfo current, VersionInfo previous, string modelViewName);
         bool AcknowledgeObjectChanges(string lightboxProjectId, int referenceId, string externalId);
     }
 }

@@ -16,6 +16,9 @@ namespace Autodesk.Revit.DB.Structure
         /// <summary>The distance from the target edge; its sign gives the side.</summary>
         public double DistanceToTargetRebar { get; set; }
 
+        /// <summary>At no distance, which side of the target edge the bar takes: the edge's positive side when true.</summary>
+        public bool UsePositiveDirectionForZeroOffset { get; set; }
+
         public TargetRebarEdge GetTargetRebarEdge() => m_edge;
     }
 }

@@ -5,5 +5,12 @@ namespace Autodesk.Revit.DB.Structure
     {
         True = 0,
         PreserveNewFaceOrientation = 1,
+        UseRebarPlane = 2,
+        UseVertical = 3,
+        Horizontal = 4,
+        KeepVertical = 5,
+        ParallelToFace = 6,
+        PerpendicularToFace = 7,
+        RelativeToCoordinateSystem = 8,
     }
 }

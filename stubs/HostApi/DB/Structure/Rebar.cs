@@ -231,6 +231,20 @@ namespace Autodesk.Revit.DB.Structure
 
         public IList<double> GetSpacingsBetweenBars() => m_state.Spacings.ToList();
 
+        /// <summary>The set's spacing (the largest gap its layout allows).</summary>
+        public double MaxSpacing => m_state.Spacing;
+
+        /// <summary>A custom-spacing layout fixes its number of bars when its formula has no "?" count.</summary>
+        public bool IsCustomSpacingWithPredefinedNumberOfBars() => !(m_state.Formula ?? "").Contains('?');
+
+        /// <summary>The spacings the layout formula gives over the length.</summary>
+        public static IList<double> ComputeSpacingsBetweenBars(Document doc, string layoutFormula, double arrayLength)
+        {
+            var state = new State { Formula = layoutFormula, Spacings = new List<double>() };
+            ApplyFormula(state, arrayLength);
+            return state.Spacings;
+        }
+
         /// <summary>The layout formula: runs of equal spacings, as "count x spacing" separated by "; ".</summary>
         public string GetLayoutFormula(bool forDisplay) => m_state.Formula ?? FormulaOf(m_state.Spacings);
 

@@ -7,6 +7,8 @@ namespace Autodesk.Revit.DB.Structure
 
         public double StandardBendDiameter { get; set; }
 
+        public double StirrupTieBendDiameter { get; set; }
+
         private readonly System.Collections.Generic.Dictionary<ElementId, double> m_lapLengths = new System.Collections.Generic.Dictionary<ElementId, double>();
 
         /// <summary>The lap length set for the splice type; 0 when none is set.</summary>

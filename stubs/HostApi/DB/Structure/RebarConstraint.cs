@@ -92,7 +92,7 @@ namespace Autodesk.Revit.DB.Structure
 
         public bool IsToSurface() => m_type == RebarConstraintType.ToSurface;
 
-        public int NumberOfTargets => m_target == null ? 0 : 1;
+        public int NumberOfTargets => m_references.Count > 0 ? m_references.Count : m_target == null ? 0 : 1;
 
         public Element GetTargetElement() => m_target;
 
@@ -143,7 +143,32 @@ namespace Autodesk.Revit.DB.Structure
 
         public Reference GetTargetHostFaceReference(int targetIndex) => targetIndex < m_references.Count ? m_references[targetIndex] : new Reference(m_target);
 
-        public GeometryObject GetTargetHostFaceAndTransform(int targetIndex, Transform transform) =>
-            throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The stand-in's hosts have no face geometry.");
+        /// <summary>The host face the target reference names; the stand-in's faces are where the model has them, so the transform stays as it is.</summary>
+        public Face GetTargetHostFaceAndTransform(int targetIndex, Transform transform) =>
+            GetTargetHostFaceReference(targetIndex)?.GeometryObject as Face
+            ?? throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The target is not a host face.");
+
+        public int GetCustomHandleTag() => m_handle.GetCustomHandleTag();
+
+        /// <summary>The stand-in's constraints hold host faces, never host edges.</summary>
+        public bool IsToHostEdge() => false;
+
+        public bool IsToHostEdgeCover() => false;
+
+        public double GetDistanceToTargetHostEdge() => m_distance;
+
+        public double GetDistanceToTargetHostEdgeCover() => m_distance;
+
+        public RebarCoverType GetTargetCoverTypeForToHostEdgeConstraint(int targetIndex, int faceIndex) => null;
+
+        public TargetHostEdgeAndTransform GetTargetHostEdgeAndTransform(int targetIndex) =>
+            throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The constraint is not to a host edge.");
+
+        public Reference GetTargetHostFaceReferenceForEdgeConstraint(int targetIndex, int faceIndex) =>
+            throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The constraint is not to a host edge.");
+
+        /// <summary>A reference can be a constraint's target when it names a face of an element of the document.</summary>
+        public static bool IsReferenceAValidFaceForConstraint(Document document, Reference reference) =>
+            reference?.GeometryObject is Face && document?.GetElement(reference.ElementId) != null;
     }
 }

@@ -21,6 +21,25 @@ namespace Autodesk.Revit.DB.Structure
 
         public void SetLayoutAsSingle() => m_rebar.SetLayoutAsSingle();
 
+        /// <summary>What a 3D-path server computes from: the set's path (its first bar's curves).</summary>
+        public ComputationDataFor3DPathSet GetComputationDataFor3DPathSet()
+        {
+            var data = new ComputationDataFor3DPathSet();
+            data.Curves.AddRange(m_rebar.GetCenterlineCurves(false, false, false, MultiplanarOption.IncludeAllMultiplanarCurves, 0));
+            return data;
+        }
+
+        /// <summary>The stand-in's free-form sets have the same terminations on every bar.</summary>
+        public ElementId GetHookTypeIdAtIndex(int barIndex, int end) => m_rebar.GetHookTypeId(end);
+
+        public ElementId GetCrankTypeIdAtIndex(int barIndex, int end) => m_rebar.GetCrankTypeId(end);
+
+        /// <summary>Whether the bar runs against its shape; the stand-in's sets take no shapes, so never.</summary>
+        public bool IsBarMatchedWithShapeInReverseOrder(int barIndex) => false;
+
+        /// <summary>A morphed set can be distributed through a set that has bars.</summary>
+        public static bool IsValidRebarTargetForMorphedRebar(Rebar rebar) => rebar != null && rebar.m_state.Curves.Count > 0;
+
         /// <summary>The path the bars are distributed along: from the first bar's start, over the set's length.</summary>
         public IList<Curve> GetCustomDistributionPath()
         {

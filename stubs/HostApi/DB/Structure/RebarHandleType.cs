@@ -10,5 +10,8 @@ namespace Autodesk.Revit.DB.Structure
         Edge = 3,
         OutOfPlaneExtent = 4,
         Custom = 5,
+        AngleAroundBarAxis = 6,
+        MultiPlanarParameter = 7,
+        SlidingAlongBarAxis = 8,
     }
 }

@@ -5,6 +5,21 @@ namespace Autodesk.Revit.DB.Structure
 {
     public class RebarHandlesData : APIObject
     {
+        private readonly Rebar m_rebar;
+
+        public RebarHandlesData(Rebar rebar = null) => m_rebar = rebar;
+
+        internal int StartHandle { get; private set; } = -1;
+
+        internal int EndHandle { get; private set; } = -1;
+
+        public Rebar GetRebarElement() => m_rebar;
+
+        /// <summary>The custom handle that stands for the bars' start (a handle the set's constraints may hold like a bar end).</summary>
+        public void SetStartHandle(int tag) => StartHandle = tag;
+
+        public void SetEndHandle(int tag) => EndHandle = tag;
+
         internal readonly List<int> Tags = new List<int>();
 
         /// <summary>Each handle's behaviour as its server gave it (what it may be constrained to, how it drags).</summary>

@@ -10,5 +10,8 @@ namespace Autodesk.Revit.DB.Structure
         MinimumClearSpacing = 4,
         Arrangement = 5,
         Perimeter = 6,
+        CustomSpacing = 7,
+        ArrayLength = 8,
+        MaximumSpacingAlongPath = 9,
     }
 }

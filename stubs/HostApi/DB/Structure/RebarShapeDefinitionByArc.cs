@@ -6,5 +6,9 @@ namespace Autodesk.Revit.DB.Structure
         public RebarShapeDefinitionByArc(RebarShapeDefinitionByArcType type) => Type = type;
 
         public RebarShapeDefinitionByArcType Type { get; }
+
+        public System.Collections.Generic.List<RebarShapeConstraint> Constraints { get; } = new System.Collections.Generic.List<RebarShapeConstraint>();
+
+        public System.Collections.Generic.IList<RebarShapeConstraint> GetConstraints() => Constraints.ToArray();
     }
 }

@@ -45,7 +45,7 @@ namespace Autodesk.MCP.Tools.Tools
     public override Dictionary<string, object> Execute(UIApplication uiApp)
     {
       var doc = uiApp.ActiveUIDocument.Document;
-      using (var transaction = new Transaction(doc, Resources.Transaction_CreateDuct))
+      using (var transaction = new Transaction(doc, Properties.Resources.Transaction_CreateDuct))
       {
         transaction.Start();
 

@@ -57,7 +57,7 @@ namespace Autodesk.MCP.Tools.Tools
       var maxX = m_extents[2];
       var maxY = m_extents[3];
 
-      using (var transaction = new Transaction(doc, Resources.Transaction_CreateGridSystem))
+      using (var transaction = new Transaction(doc, Properties.Resources.Transaction_CreateGridSystem))
       {
         transaction.Start();
 

@@ -41,7 +41,7 @@ namespace Autodesk.MCP.Tools.Tools
       var doc = uiApp.ActiveUIDocument.Document;
       var createdLevels = new JArray();
 
-      using (var transaction = new Transaction(doc, Resources.Transaction_CreateMultipleLevels))
+      using (var transaction = new Transaction(doc, Properties.Resources.Transaction_CreateMultipleLevels))
       {
         transaction.Start();
 

@@ -47,7 +47,7 @@ namespace Autodesk.MCP.Tools.Tools
             ProjectInfo projectInfo = doc.ProjectInformation;
 
             // Start transaction
-            using (Transaction transaction = new Transaction(doc, Resources.Transaction_SetProjectInformation))
+            using (Transaction transaction = new Transaction(doc, Properties.Resources.Transaction_SetProjectInformation))
             {
                 transaction.Start();
                 // Any setter failure rolls back the whole transaction, so either all four fields

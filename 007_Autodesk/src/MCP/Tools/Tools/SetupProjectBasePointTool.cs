@@ -39,7 +39,7 @@ namespace Autodesk.MCP.Tools.Tools
         {
             Document doc = uiApp.ActiveUIDocument.Document;
 
-            using (Transaction trans = new Transaction(doc, Resources.Transaction_SetupProjectBasePoint))
+            using (Transaction trans = new Transaction(doc, Properties.Resources.Transaction_SetupProjectBasePoint))
             {
                 // The lookup runs inside the transaction so a missing base point still reaches the
                 // rollback path below.

@@ -60,7 +60,7 @@ namespace Autodesk.MCP.Tools.Tools.Annotations
                 
                 // The group wraps one transaction per view. After Assimilate, the whole run
                 // becomes a single undo step.
-                using (TransactionGroup tg = new TransactionGroup(doc, Resources.Transaction_TagElements))
+                using (TransactionGroup tg = new TransactionGroup(doc, Properties.Resources.Transaction_TagElements))
                 {
                     tg.Start();
                     try
@@ -76,7 +76,7 @@ namespace Autodesk.MCP.Tools.Tools.Annotations
                             int viewsAlreadyTagged = 0;
                             // Each view has its own transaction, so a failure in one view undoes
                             // only that view's tags.
-                            using (Transaction t = new Transaction(doc, string.Format(Resources.Transaction_TagElementsInView, singleViewInput.ViewId)))
+                            using (Transaction t = new Transaction(doc, string.Format(Properties.Resources.Transaction_TagElementsInView, singleViewInput.ViewId)))
                             {
                                 t.Start();
                                 try

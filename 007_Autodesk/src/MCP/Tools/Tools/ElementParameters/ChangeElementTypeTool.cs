@@ -5,7 +5,6 @@ using Autodesk.Revit.UI;
 using ModelContextProtocol;
 using ModelContextProtocol.Server;
 using System.ComponentModel;
-using static Autodesk.MCP.Tools.Core.ToolValidationHelper;
 
 namespace Autodesk.MCP.Tools.Tools.ElementParameters
 {
@@ -56,7 +55,7 @@ namespace Autodesk.MCP.Tools.Tools.ElementParameters
             }
 
             // Start a transaction for changing element types
-            using (Transaction t = new Transaction(doc, Resources.Transaction_ChangeElementType))
+            using (Transaction t = new Transaction(doc, Properties.Resources.Transaction_ChangeElementType))
             {
                 // One transaction covers all elements, so successful changes commit together even
                 // when some elements fail.

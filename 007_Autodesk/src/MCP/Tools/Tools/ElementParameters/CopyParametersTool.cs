@@ -5,7 +5,6 @@ using Autodesk.Revit.UI;
 using ModelContextProtocol;
 using ModelContextProtocol.Server;
 using System.ComponentModel;
-using static Autodesk.MCP.Tools.Core.ToolValidationHelper;
 
 namespace Autodesk.MCP.Tools.Tools.ElementParameters
 {
@@ -92,7 +91,7 @@ namespace Autodesk.MCP.Tools.Tools.ElementParameters
             }
 
             // Start a transaction for copying parameters
-            using (Transaction t = new Transaction(doc, Resources.Transaction_CopyParameters))
+            using (Transaction t = new Transaction(doc, Properties.Resources.Transaction_CopyParameters))
             {
                 // All targets share one transaction; partial writes on a target are kept if Commit
                 // succeeds.

@@ -302,6 +302,23 @@ namespace Autodesk.MCP.Tools.Tools.ElementParameters
             }
         }
 
+        /// <summary>
+        /// The level an element stands on: its own level, else the level its level parameter names;
+        /// null for an element without one.
+        /// </summary>
+        internal static Level? GetElementLevel(Element element)
+        {
+            if (element.Document.GetElement(element.LevelId) is Level level)
+                return level;
+            foreach (BuiltInParameter builtIn in new[] { BuiltInParameter.FAMILY_LEVEL_PARAM, BuiltInParameter.INSTANCE_REFERENCE_LEVEL_PARAM, BuiltInParameter.SCHEDULE_LEVEL_PARAM })
+            {
+                if (element.get_Parameter(builtIn) is Parameter parameter && parameter.StorageType == StorageType.ElementId &&
+                    element.Document.GetElement(parameter.AsElementId()) is Level parameterLevel)
+                    return parameterLevel;
+            }
+            return null;
+        }
+
         internal static string GetBuiltInParam(Parameter parameter)
         {
             var internalDefinition = parameter.Definition as InternalDefinition;

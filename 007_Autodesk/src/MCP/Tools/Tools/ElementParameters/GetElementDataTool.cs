@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Autodesk.MCP.Tools.Models;
+using Autodesk.MCP.Tools.Tools.Inquiry;
 using Autodesk.MCP.Tools.Tools.ReadModel.Model;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Autodesk.MCP.Tools.Tools;
 using Autodesk.MCP.Tools.Properties;
 using ModelContextProtocol;
-using static Autodesk.MCP.Tools.Core.ToolValidationHelper;
 
 namespace Autodesk.MCP.Tools.Tools.Interoperability
 {

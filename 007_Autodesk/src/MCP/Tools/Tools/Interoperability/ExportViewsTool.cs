@@ -1,4 +1,3 @@
-using Autodesk.MCP.Tools.Extensions.ModelContextProtocol;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using ModelContextProtocol;

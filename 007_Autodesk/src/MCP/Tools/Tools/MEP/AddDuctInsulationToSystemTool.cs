@@ -4,7 +4,6 @@ using Autodesk.Revit.UI;
 using ModelContextProtocol;
 using ModelContextProtocol.Server;
 using System.ComponentModel;
-using Autodesk.MCP.Tools.Extensions.ModelContextProtocol;
 using Autodesk.MCP.Tools.Properties;
 
 namespace Autodesk.MCP.Tools.Tools.MEP;
@@ -66,7 +65,7 @@ public class AddDuctInsulationToSystemTool : ToolBase
         // Get default insulation type (use InvalidElementId for default)
         ElementId defaultInsulationTypeId = ElementId.InvalidElementId;
 
-        using (Transaction trans = new Transaction(doc, Resources.Transaction_AddDuctInsulationToSystem))
+        using (Transaction trans = new Transaction(doc, Properties.Resources.Transaction_AddDuctInsulationToSystem))
         {
             trans.Start();
             try

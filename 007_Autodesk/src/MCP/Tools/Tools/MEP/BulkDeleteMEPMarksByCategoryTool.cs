@@ -5,7 +5,6 @@ using Autodesk.Revit.UI;
 using ModelContextProtocol;
 using ModelContextProtocol.Server;
 using System.ComponentModel;
-using Autodesk.MCP.Tools.Extensions.ModelContextProtocol;
 using Autodesk.MCP.Tools.Properties;
 
 namespace Autodesk.MCP.Tools.Tools.MEP;
@@ -43,7 +42,7 @@ public class BulkDeleteMEPMarksByCategoryTool : ToolBase
     {
         var doc = uiApp.ActiveUIDocument.Document;
 
-        using (var trans = new Transaction(doc, Resources.Transaction_BulkDeleteMEPMarks))
+        using (var trans = new Transaction(doc, Properties.Resources.Transaction_BulkDeleteMEPMarks))
         {
             trans.Start();
             try

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.ComponentModel;
 using Autodesk.Revit.UI;
-using Autodesk.MCP.Tools.Extensions.ModelContextProtocol;
 using Autodesk.MCP.Tools.Properties;
 
 namespace Autodesk.MCP.Tools.Tools.ProjectSetup;
@@ -39,7 +38,7 @@ public class AdjustLevelElevationsTool : ToolBase
         var doc = uiApp.ActiveUIDocument.Document;
         var results = new JArray();
 
-        using var t = new Transaction(doc, Resources.Transaction_AdjustLevelElevations);
+        using var t = new Transaction(doc, Properties.Resources.Transaction_AdjustLevelElevations);
         t.Start();
         try
         {

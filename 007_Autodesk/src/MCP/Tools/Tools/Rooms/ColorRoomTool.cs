@@ -59,7 +59,7 @@ namespace Autodesk.MCP.Tools.Tools.Rooms
 
             using (var transaction = new Autodesk.Revit.DB.Transaction(doc))
             {
-                transaction.Start(Resources.Transaction_FillRoomWithColor);
+                transaction.Start(Properties.Resources.Transaction_FillRoomWithColor);
                 var roomNameParamDefId = Autodesk.Revit.DB.ElementId.InvalidElementId;
 
                 // Find room name parameter id.

@@ -47,7 +47,7 @@ namespace Autodesk.MCP.Tools.Tools.Rooms
 
             // The name change is only kept if Commit is reached; an exception from the setter
             // leaves the transaction to be disposed uncommitted.
-            using (var transaction = new Autodesk.Revit.DB.Transaction(doc, Resources.Transaction_SetRoomName))
+            using (var transaction = new Autodesk.Revit.DB.Transaction(doc, Properties.Resources.Transaction_SetRoomName))
             {
                 transaction.Start();
                 room.Name = m_roomName; 

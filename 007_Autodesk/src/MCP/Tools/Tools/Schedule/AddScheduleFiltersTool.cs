@@ -85,7 +85,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
 
             var definition = schedule.Definition;
 
-            using var t = new Transaction(doc, Resources.Transaction_AddScheduleFilters);
+            using var t = new Transaction(doc, Properties.Resources.Transaction_AddScheduleFilters);
             t.Start();
 
             try

@@ -56,7 +56,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
 
             var definition = schedule.Definition;
 
-            using var t = new Transaction(doc, Resources.Transaction_AddScheduleGrouping);
+            using var t = new Transaction(doc, Properties.Resources.Transaction_AddScheduleGrouping);
             t.Start();
 
             try

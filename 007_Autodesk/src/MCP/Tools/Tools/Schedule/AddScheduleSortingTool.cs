@@ -54,7 +54,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
 
             var definition = schedule.Definition;
 
-            using var t = new Transaction(doc, Resources.Transaction_AddScheduleSorting);
+            using var t = new Transaction(doc, Properties.Resources.Transaction_AddScheduleSorting);
             t.Start();
 
             try

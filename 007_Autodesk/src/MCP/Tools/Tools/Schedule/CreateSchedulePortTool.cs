@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using Autodesk.MCP.Tools.Core.LogHelper;
 using Autodesk.MCP.Tools.Properties;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -71,7 +70,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
                 position = new XYZ(m_position[0], m_position[1], 0);
             }
 
-            using (Transaction trans = new Transaction(doc, Resources.Transaction_PlaceScheduleOnSheet))
+            using (Transaction trans = new Transaction(doc, Properties.Resources.Transaction_PlaceScheduleOnSheet))
             {
                 trans.Start();
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Autodesk.MCP.Tools.Core.LogHelper;
 using Autodesk.MCP.Tools.Properties;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -55,7 +54,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
                 throw new McpException($"Category '{m_categoryName}' not found in this document.");
             }
 
-            using (Transaction trans = new Transaction(doc, Resources.Transaction_CreateSchedule))
+            using (Transaction trans = new Transaction(doc, Properties.Resources.Transaction_CreateSchedule))
             {
                 trans.Start();
 
@@ -64,7 +63,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
                     ViewSchedule schedule = ViewSchedule.CreateSchedule(doc, schedulableCategory.Id);
                     // A timestamp to the second goes into the name so repeated calls get distinct
                     // names; two calls within the same second would produce the same name.
-                    schedule.Name = string.Format(Resources.ScheduleName_Format, m_categoryName, System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"));
+                    schedule.Name = string.Format(Properties.Resources.ScheduleName_Format, m_categoryName, System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"));
 
                     uiApp.Application.WriteJournalComment($"Created schedule '{schedule.Name}' for category '{m_categoryName}'", false);
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Autodesk.MCP.Tools.Core.LogHelper;
 using Autodesk.MCP.Tools.Properties;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -53,7 +52,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
             string[] fields;
 
             // Schedule creation is required to discover schedulable fields; use a transaction and roll back to avoid adding a schedule to the document.
-            using (Transaction trans = new Transaction(doc, Resources.Transaction_TemporaryScheduleForFieldDiscovery))
+            using (Transaction trans = new Transaction(doc, Properties.Resources.Transaction_TemporaryScheduleForFieldDiscovery))
             {
                 // Start is inside the try so the finally also runs if CreateSchedule throws, for
                 // example for a category that cannot be scheduled.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using Autodesk.MCP.Tools.Core.LogHelper;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using ModelContextProtocol;

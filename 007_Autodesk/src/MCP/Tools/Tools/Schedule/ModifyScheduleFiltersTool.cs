@@ -111,7 +111,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
 
         private Dictionary<string, object> ExecuteAdd(UIApplication uiApp, Document doc, ViewSchedule schedule, ScheduleDefinition scheduleDefinition)
         {
-            using var transaction = new Transaction(doc, Resources.Transaction_AddScheduleFilters);
+            using var transaction = new Transaction(doc, Properties.Resources.Transaction_AddScheduleFilters);
             transaction.Start();
             try
             {
@@ -195,7 +195,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
             // surface before any document modification is attempted.
             var indexesToRemove = ResolveFilterIndexesToRemove(scheduleDefinition);
 
-            using var transaction = new Transaction(doc, Resources.Transaction_RemoveScheduleFilters);
+            using var transaction = new Transaction(doc, Properties.Resources.Transaction_RemoveScheduleFilters);
             transaction.Start();
             try
             {

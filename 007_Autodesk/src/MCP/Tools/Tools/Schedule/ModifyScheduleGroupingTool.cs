@@ -118,7 +118,7 @@ public class ModifyScheduleGroupingTool : ToolBase
     {
         // All additions share one transaction, so one unknown field name rolls back every entry
         // added before it.
-        using (var tran = new Transaction(doc, Resources.Transaction_AddScheduleGrouping))
+        using (var tran = new Transaction(doc, Properties.Resources.Transaction_AddScheduleGrouping))
         {
             tran.Start();
             try
@@ -178,7 +178,7 @@ public class ModifyScheduleGroupingTool : ToolBase
         // touching the document.
         var indexesToRemove = ResolveGroupingIndexesToRemove(scheduleDefinition);
 
-        using (var tran = new Transaction(doc, Resources.Transaction_RemoveScheduleGrouping))
+        using (var tran = new Transaction(doc, Properties.Resources.Transaction_RemoveScheduleGrouping))
         {
             tran.Start();
             try

@@ -101,7 +101,7 @@ public class ModifyScheduleSortingTool : ToolBase
 
     private Dictionary<string, object> ExecuteAdd(UIApplication uiApp, Document doc, ScheduleDefinition scheduleDefinition)
     {
-        using (var tran = new Transaction(doc, Resources.Transaction_AddScheduleSorting))
+        using (var tran = new Transaction(doc, Properties.Resources.Transaction_AddScheduleSorting))
         {
             tran.Start();
             try
@@ -155,7 +155,7 @@ public class ModifyScheduleSortingTool : ToolBase
         // unchanged.
         var indexesToRemove = ResolveSortingIndexesToRemove(scheduleDefinition);
 
-        using (var tran = new Transaction(doc, Resources.Transaction_RemoveScheduleSorting))
+        using (var tran = new Transaction(doc, Properties.Resources.Transaction_RemoveScheduleSorting))
         {
             tran.Start();
             try

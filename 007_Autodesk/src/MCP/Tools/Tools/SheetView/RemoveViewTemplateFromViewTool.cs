@@ -43,7 +43,7 @@ namespace Autodesk.MCP.Tools.Tools.SheetView
             }
             using (Transaction trans = new Transaction(doc))
             {
-                trans.Start(Resources.Transaction_RemoveViewTemplateFromView);
+                trans.Start(Properties.Resources.Transaction_RemoveViewTemplateFromView);
                 try
                 {
                     // InvalidElementId means "no template"; on a view without a template this

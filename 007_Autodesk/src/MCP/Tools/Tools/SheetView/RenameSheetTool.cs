@@ -46,7 +46,7 @@ namespace Autodesk.MCP.Tools.Tools.SheetView
             }
             using (Transaction trans = new Transaction(doc))
             {
-                trans.Start(Resources.Transaction_RenameSheet);
+                trans.Start(Properties.Resources.Transaction_RenameSheet);
                 // Revit can reject a name, such as an empty one; that exception escapes the using
                 // block, which disposes the transaction and discards the change.
                 sheet.Name = m_sheetName;

@@ -45,7 +45,7 @@ namespace Autodesk.MCP.Tools.Tools.SheetView
             }
             using (Transaction trans = new Transaction(doc))
             {
-                trans.Start(Resources.Transaction_SetSheetNumber);
+                trans.Start(Properties.Resources.Transaction_SetSheetNumber);
                 // Sheet numbers must be unique in the project; Revit throws on a duplicate, and
                 // disposal of the unfinished transaction discards it.
                 sheet.SheetNumber = m_sheetNumber;

@@ -73,7 +73,7 @@ namespace Autodesk.MCP.Tools.Tools.ViewVisibility
             var operation = ViewVisibilityStateStore.BeginOperation();
             int changed = 0, alreadyMatched = 0, failed = 0;
 
-            using (var trans = new Transaction(doc, Resources.Transaction_SetViewDetailLevel))
+            using (var trans = new Transaction(doc, Properties.Resources.Transaction_SetViewDetailLevel))
             {
                 trans.Start();
                 try

@@ -118,7 +118,7 @@ namespace Autodesk.MCP.Tools.Tools.ViewVisibility
             var operation = ViewVisibilityStateStore.BeginOperation();
             var changesPerView = new List<KeyValuePair<long, int>>();
 
-            using (var trans = new Transaction(doc, Resources.Transaction_ToggleCategoryVisibility))
+            using (var trans = new Transaction(doc, Properties.Resources.Transaction_ToggleCategoryVisibility))
             {
                 trans.Start();
                 try

@@ -1,8 +1,6 @@
 using Autodesk.MCP.Tools.Models;
 using Autodesk.Revit.DB;
 using System.ComponentModel;
-using Autodesk.MCP.Tools.Extensions;
-using Autodesk.MCP.Tools.Extensions.ModelContextProtocol;
 
 namespace Autodesk.MCP.Tools.Tools.ReadModel.Model;
 
