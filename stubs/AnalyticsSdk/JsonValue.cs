@@ -20,6 +20,48 @@ namespace Autodesk.ADPDesktopSDK
 
         public JsonValue(string value) => m_value = value;
 
+        /// <summary>A value made from an object: a JsonValue is copied, text, numbers and booleans are kept, anything else becomes its JSON.</summary>
+        public JsonValue(object value)
+        {
+            switch (value)
+            {
+                case null: break;
+                case JsonValue other: m_value = other.m_value; m_members = other.m_members; break;
+                case string or bool: m_value = value; break;
+                case double or float or int or long: m_value = System.Convert.ToDouble(value, CultureInfo.InvariantCulture); break;
+                default:
+                    JsonElement element = JsonSerializer.SerializeToElement(value, value.GetType());
+                    if (element.ValueKind == JsonValueKind.Object)
+                    {
+                        m_members = new Dictionary<string, JsonValue>();
+                        foreach (JsonProperty property in element.EnumerateObject())
+                            m_members[property.Name] = new JsonValue(property.Value);
+                    }
+                    else
+                        m_value = element;
+                    break;
+            }
+        }
+
+        private JsonValue(JsonElement element)
+        {
+            switch (element.ValueKind)
+            {
+                case JsonValueKind.Object:
+                    m_members = new Dictionary<string, JsonValue>();
+                    foreach (JsonProperty property in element.EnumerateObject())
+                        m_members[property.Name] = new JsonValue(property.Value);
+                    break;
+                case JsonValueKind.String: m_value = element.GetString(); break;
+                case JsonValueKind.Number: m_value = element.GetDouble(); break;
+                case JsonValueKind.True: m_value = true; break;
+                case JsonValueKind.False: m_value = false; break;
+                case JsonValueKind.Array: m_value = element.Clone(); break;
+            }
+        }
+
+        public bool ContainsKey(string name) => m_members != null && m_members.ContainsKey(name);
+
         public static implicit operator JsonValue(bool value) => new JsonValue(value);
 
         public static implicit operator JsonValue(double value) => new JsonValue(value);
@@ -53,6 +95,7 @@ namespace Autodesk.ADPDesktopSDK
                 bool b => b ? "true" : "false",
                 double d => d.ToString("R", CultureInfo.InvariantCulture),
                 string s => JsonSerializer.Serialize(s),
+                JsonElement e => e.GetRawText(),
                 _ => "null"
             };
         }

@@ -20,7 +20,7 @@ namespace Autodesk.UI.Windows
             }
             return null;
         }
-    
+
         /// <summary>Every descendant of the given type, depth first.</summary>
         public static IEnumerable<T> FindVisualChildren<T>(DependencyObject parent) where T : DependencyObject
         {
@@ -32,5 +32,5 @@ namespace Autodesk.UI.Windows
                 foreach (T descendant in FindVisualChildren<T>(child)) yield return descendant;
             }
         }
-}
+    }
 }

@@ -4,5 +4,6 @@ namespace Autodesk.DesktopConnector.API
     public class DesktopConnectorNotInstalledException : ApiException
     {
         public DesktopConnectorNotInstalledException(string message) : base(message) { }
+        public System.Uri InstallLocation { get; set; } = new System.Uri("https://vendor.example/desktop-connector");
     }
 }

@@ -30,7 +30,7 @@ namespace Autodesk.DesktopConnector.API
         public IEnumerable<Item> GetChildFolders(ItemId parent) { return NotConnected<IEnumerable<Item>>(); }
         public IEnumerable<Item> GetFolderContents(ItemId folder) { return NotConnected<IEnumerable<Item>>(); }
         public IEnumerable<WorkspacePathToItemResult> GetItemsByWorkspacePaths(IEnumerable<string> paths) { return NotConnected<IEnumerable<WorkspacePathToItemResult>>(); }
-        public IEnumerable<Item> GetItemsByRelativePaths(string driveId, IEnumerable<string> relativePaths) { return NotConnected<IEnumerable<Item>>(); }
+        public IEnumerable<Item> GetItemsByRelativePaths(System.Guid driveId, IEnumerable<string> relativePaths) { return NotConnected<IEnumerable<Item>>(); }
         public IDictionary<ItemId, PropertyValue> GetProperties(IEnumerable<ItemId> ids, IEnumerable<string> names) { return NotConnected<IDictionary<ItemId, PropertyValue>>(); }
         public Item GetOrCreateFolder(ItemId parent, string name) { return NotConnected<Item>(); }
         public bool CanAddFiles(ItemId folder, IEnumerable<string> files) { return NotConnected<bool>(); }
@@ -40,6 +40,10 @@ namespace Autodesk.DesktopConnector.API
         public CommandResult DeleteItems(IEnumerable<ItemId> ids) { return NotConnected<CommandResult>(); }
         public LockFileResult LockFile(ItemId id) { return NotConnected<LockFileResult>(); }
         public LockFileResult UnlockFile(ItemId id) { return NotConnected<LockFileResult>(); }
+        public IEnumerable<PermanentIdToItemResult> GetItemsByPermanentIds(IEnumerable<string> permanentIds) { return NotConnected<IEnumerable<PermanentIdToItemResult>>(); }
+        public IEnumerable<ItemIdToPermanentIdResult> GetPermanentIds(IEnumerable<ItemId> ids) { return NotConnected<IEnumerable<ItemIdToPermanentIdResult>>(); }
+        public void FileClosedWithinRunningProcess(int processId, string path) { NotConnected<bool>(); }
+        public IEnumerable<TranslationResult> TranslateItem(IEnumerable<TranslationItem> items) { return NotConnected<IEnumerable<TranslationResult>>(); }
 
         public void Dispose() { }
     }

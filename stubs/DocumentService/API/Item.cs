@@ -5,9 +5,11 @@ namespace Autodesk.DesktopConnector.API
     {
         public ItemId Id { get; set; }
         public string Name { get; set; }
-        public string DriveId { get; set; }
+        public System.Guid DriveId { get; set; }
         public string RelativePath { get; set; }
         public string WorkspacePath { get; set; }
         public bool IsFolder { get; set; }
+        public bool IsOnServer { get; set; }
+        public System.DateTime LastModifiedDate { get; set; }
     }
 }

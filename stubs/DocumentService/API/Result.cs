@@ -5,6 +5,7 @@ namespace Autodesk.DesktopConnector.API
     {
         Success,
         FileNotFound,
+        NoLongerExists,
         Failure
     }
 }

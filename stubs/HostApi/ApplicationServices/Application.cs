@@ -29,6 +29,9 @@ namespace Autodesk.Revit.ApplicationServices
         /// <summary>The comments written to the session's journal.</summary>
         public IList<string> Journal { get; } = new List<string>();
 
+        /// <summary>The file the session's journal is recorded in; null when none is recorded.</summary>
+        public string RecordingJournalFilename { get; set; }
+
         public event EventHandler<DocumentOpenedEventArgs> DocumentOpened;
         public event EventHandler<DocumentSynchronizingWithCentralEventArgs> DocumentSynchronizingWithCentral;
         public event EventHandler<DocumentSynchronizedWithCentralEventArgs> DocumentSynchronizedWithCentral;
@@ -51,10 +54,14 @@ namespace Autodesk.Revit.ApplicationServices
 
         public static void PostInHouseDbgWarn(string message, string owner, string date) => DebugWarnings.Add(message);
 
+        public static void PostInHouseDbgWarn(string message) => DebugWarnings.Add(message);
+
         /// <summary>The in-house debug notes posted in this session.</summary>
         public static IList<string> DebugInfos { get; } = new List<string>();
 
         public static void PostInHouseDbgInfo(string message, string owner, string date) => DebugInfos.Add(message);
+
+        public static void PostInHouseDbgInfo(string message) => DebugInfos.Add(message);
 
         /// <summary>The debug modes switched on for this session (none unless a test or the host sets one).</summary>
         public static ISet<string> DebugModes { get; } = new HashSet<string>();

@@ -23,6 +23,10 @@ namespace Autodesk.Revit.DB
 
         public BuiltInCategory BuiltInCategory => System.Enum.IsDefined(typeof(BuiltInCategory), (int)Id.Value) ? (BuiltInCategory)Id.Value : BuiltInCategory.INVALID;
 
+        public static ForgeTypeId GetBuiltInCategoryTypeId(BuiltInCategory category) => IsBuiltInCategoryValid(category)
+            ? new ForgeTypeId("autodesk.revit.category.family:" + category.ToString().Substring(4).ToLowerInvariant() + "-1.0.0")
+            : throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The category is not a built-in category.", "category");
+
         public static bool IsBuiltInCategoryValid(BuiltInCategory category) =>
             category != BuiltInCategory.INVALID && System.Enum.IsDefined(category) && category.ToString().StartsWith("OST_");
     }

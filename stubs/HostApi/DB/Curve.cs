@@ -1,4 +1,8 @@
 // Stand-in for the CAD host's data-model API: Curve, a parametric curve that is bound to a parameter range or unbound.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Autodesk.Revit.DB
 {
     public abstract class Curve : GeometryObject
@@ -27,6 +31,43 @@ namespace Autodesk.Revit.DB
 
         public Curve Clone() => (Curve)MemberwiseClone();
 
+        public double ComputeRawParameter(double normalizedParameter) => m_start + normalizedParameter * (m_end - m_start);
+
+        public double ComputeNormalizedParameter(double rawParameter) => (rawParameter - m_start) / (m_end - m_start);
+
+        /// <summary>Points along the curve: a line's two ends, else 16 equal steps.</summary>
+        public IList<XYZ> Tessellate() => Enumerable.Range(0, this is Line ? 2 : 17).Select(i => Evaluate(this is Line ? i : i / 16.0, true)).ToList();
+
+        /// <summary>The distance from the point to the curve within its bounds.</summary>
+        public double Distance(XYZ point) => Project(point).Distance;
+
+        /// <summary>The nearest points of the two curves (one pair; within the curves' bounds as asked): found from 64 steps along this curve, refined by projection.</summary>
+        public void ComputeClosestPoints(Curve otherCurve, bool withinThisCurveBounds, bool withinOtherCurveBounds, bool returnAllCriticalPoints, ref IList<ClosestPointsPairBetweenTwoCurves> resultList)
+        {
+            Curve first = Clone(), second = otherCurve.Clone();
+            if (!withinThisCurveBounds && first is Line) first.MakeUnbound();
+            if (!withinOtherCurveBounds && second is Line) second.MakeUnbound();
+            double best = double.MaxValue, bestParameter = m_start;
+            for (int i = 0; i <= 64; i++)
+            {
+                double parameter = ComputeRawParameter(i / 64.0);
+                double distance = second.Project(Evaluate(parameter)).Distance;
+                if (distance < best) (best, bestParameter) = (distance, parameter);
+            }
+            for (int i = 0; i < 20; i++)
+            {
+                IntersectionResult onSecond = second.Project(Evaluate(bestParameter));
+                double next = first.Project(onSecond.XYZPoint).Parameter;
+                if (Math.Abs(next - bestParameter) < 1.0e-12) break;
+                bestParameter = next;
+            }
+            IntersectionResult other = second.Project(Evaluate(bestParameter));
+            resultList = new List<ClosestPointsPairBetweenTwoCurves>
+            {
+                new ClosestPointsPairBetweenTwoCurves(Evaluate(bestParameter), bestParameter, other.XYZPoint, other.Parameter)
+            };
+        }
+
         public void MakeBound(double startParameter, double endParameter)
         {
             m_start = startParameter;
@@ -54,6 +95,16 @@ namespace Autodesk.Revit.DB
 
         public virtual Curve CreateOffset(double offsetDist, XYZ referenceVector) =>
             throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "This curve cannot be offset.");
+
+        /// <summary>The same, with the points where the curves meet as results (the parameter is this curve's).</summary>
+        public SetComparisonResult Intersect(Curve curve, out IntersectionResultArray resultArray)
+        {
+            CurveIntersectResult result = CurveIntersectResult.Compute(this, curve);
+            resultArray = new IntersectionResultArray();
+            foreach (CurveOverlapPoint point in result.GetOverlaps() ?? new List<CurveOverlapPoint>())
+                resultArray.Append(new IntersectionResult(point.Point, Project(point.Point).Parameter, 0));
+            return result.Result;
+        }
 
         /// <summary>The points where two lines or arcs meet within their bounds (Overlap), or Disjoint; coincident curves are Equal.</summary>
         public CurveIntersectResult Intersect(Curve curve, CurveIntersectResultOption resultOption) => CurveIntersectResult.Compute(this, curve);

@@ -6,6 +6,14 @@ namespace Autodesk.Revit.DB
         public Definition(string name) => Name = name;
 
         public string Name { get; }
+
+        /// <summary>The spec of the values; the stand-in knows only the storage kind.</summary>
+        public ForgeTypeId GetDataType() => DataType ?? new ForgeTypeId("");
+
+        internal ForgeTypeId DataType { get; set; }
+
+        /// <summary>The group the parameter shows under in the properties palette.</summary>
+        public ForgeTypeId GetGroupTypeId() => new ForgeTypeId("autodesk.parameter.group:data-1.0.0");
     }
 
     /// <summary>The definition of a built-in or project parameter.</summary>
@@ -14,5 +22,15 @@ namespace Autodesk.Revit.DB
         public InternalDefinition(string name, BuiltInParameter builtInParameter) : base(name) => BuiltInParameter = builtInParameter;
 
         public BuiltInParameter BuiltInParameter { get; }
+
+        public ElementId Id => new ElementId(BuiltInParameter);
+
+        /// <summary>Shown in the properties palette.</summary>
+        public bool Visible { get; set; } = true;
+
+        /// <summary>A built-in parameter's id by its name; a project parameter's is local to the model.</summary>
+        public ForgeTypeId GetTypeId() => BuiltInParameter != BuiltInParameter.INVALID
+            ? new ForgeTypeId("autodesk.revit.parameter:" + BuiltInParameter.ToString().ToLowerInvariant() + "-1.0.0")
+            : new ForgeTypeId("revit.local." + Name.Replace(' ', '_') + "-1.0.0");
     }
 }

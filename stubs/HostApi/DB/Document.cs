@@ -133,6 +133,25 @@ namespace Autodesk.Revit.DB
 
         public ProjectLocation ActiveProjectLocation { get; } = new ProjectLocation();
 
+        public DisplayUnit DisplayUnitSystem { get; set; } = DisplayUnit.IMPERIAL;
+
+        /// <summary>Writes the views as one PDF, "FileName.pdf" in the folder (the first view's name when unset): a page per view, titled with its name.</summary>
+        public bool Export(string folder, IList<ElementId> viewIds, PDFExportOptions options)
+        {
+            List<View> views = viewIds.Select(id => GetElement(id) as View ??
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The id is not a view.", "viewIds")).ToList();
+            if (views.Count == 0 || !Directory.Exists(folder)) return false;
+            string name = string.IsNullOrEmpty(options.FileName) ? views[0].Name : options.FileName;
+            var pdf = new System.Text.StringBuilder("%PDF-1.4\n");
+            pdf.Append("1 0 obj << /Type /Catalog /Pages 2 0 R >> endobj\n");
+            pdf.Append($"2 0 obj << /Type /Pages /Count {views.Count} /Kids [{string.Join(" ", views.Select((v, i) => $"{3 + i} 0 R"))}] >> endobj\n");
+            for (int i = 0; i < views.Count; i++)
+                pdf.Append($"{3 + i} 0 obj << /Type /Page /Parent 2 0 R /MediaBox [0 0 842 595] /Title ({views[i].Name}) >> endobj\n");
+            pdf.Append("trailer << /Root 1 0 R >>\n%%EOF\n");
+            File.WriteAllText(Path.Combine(folder, name + ".pdf"), pdf.ToString());
+            return true;
+        }
+
         /// <summary>Element types no element uses, less the ones asked to be kept.</summary>
         public ICollection<ElementId> GetUnusedElements(ISet<ElementId> categories)
         {

@@ -181,6 +181,19 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
+        private List<GeometryObject> m_geometry;
+
+        /// <summary>Gives the element geometry (the stand-in's way to fill a model); a solid's faces get references to the element.</summary>
+        public void AddGeometry(GeometryObject geometry)
+        {
+            (m_geometry ??= new List<GeometryObject>()).Add(geometry);
+            if (geometry is Solid solid)
+                foreach (Face face in solid.Faces)
+                    face.Reference ??= new Reference(this, face);
+        }
+
+        public GeometryElement get_Geometry(Options options) => m_geometry == null ? null : new GeometryElement(m_geometry);
+
         public static ChangeType GetChangeTypeAny() => new ChangeType(ChangeType.Modification);
 
         /// <summary>A change of the parameter; the stand-in's documents record which elements changed, not which of their values.</summary>

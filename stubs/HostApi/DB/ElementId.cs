@@ -19,6 +19,8 @@ namespace Autodesk.Revit.DB
 
         public long Value { get; }
 
+        public bool IsInvalid() => Value == -1;
+
         /// <summary>The native id this stands for: its value, which the proxy side takes as it is.</summary>
         public dynamic getProxy() => Value;
 

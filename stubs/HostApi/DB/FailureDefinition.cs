@@ -30,6 +30,14 @@ namespace Autodesk.Revit.DB
             return s_registry[id] = new FailureDefinition(id, severity, messageString);
         }
 
+        public System.Collections.Generic.Dictionary<FailureResolutionType, string> Resolutions { get; } = new System.Collections.Generic.Dictionary<FailureResolutionType, string>();
+
+        public FailureDefinition AddResolutionType(FailureResolutionType type, string caption, System.Type classOfResolution)
+        {
+            Resolutions[type] = caption;
+            return this;
+        }
+
         internal static FailureDefinition Find(FailureDefinitionId id) => id != null && s_registry.TryGetValue(id, out FailureDefinition definition) ? definition : null;
     }
 }

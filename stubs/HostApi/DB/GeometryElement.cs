@@ -1,11 +1,19 @@
-// Stand-in for the CAD host's data-model API: GeometryElement.
+// Stand-in for the CAD host's data-model API: GeometryElement, an element's geometry objects.
+using System.Collections.Generic;
+
 namespace Autodesk.Revit.DB
 {
-    public class GeometryElement : APIObject, System.Collections.Generic.IEnumerable<GeometryObject>
+    public class GeometryElement : APIObject, IEnumerable<GeometryObject>
     {
-        private readonly System.Collections.Generic.List<GeometryObject> m_objects = new System.Collections.Generic.List<GeometryObject>();
+        private readonly List<GeometryObject> m_objects = new List<GeometryObject>();
 
-        public System.Collections.Generic.IEnumerator<GeometryObject> GetEnumerator() => m_objects.GetEnumerator();
+        public GeometryElement()
+        {
+        }
+
+        internal GeometryElement(IEnumerable<GeometryObject> objects) => m_objects.AddRange(objects);
+
+        public IEnumerator<GeometryObject> GetEnumerator() => m_objects.GetEnumerator();
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => m_objects.GetEnumerator();
     }

@@ -11,7 +11,7 @@ namespace Autodesk.Revit.DB
 
         public bool IsEmpty => m_results.Count == 0;
 
-        public IntersectionResult get_Item(int index) => m_results[index];
+        public IntersectionResult this[int index] => m_results[index];
 
         public void Append(IntersectionResult result) => m_results.Add(result);
 

@@ -1,7 +1,18 @@
-// Stand-in for the CAD host's data-model API: LinkLoadResult.
+// Stand-in for the CAD host's data-model API: LinkLoadResult, what loading a link gave.
 namespace Autodesk.Revit.DB
 {
     public class LinkLoadResult : APIObject
     {
+        private readonly ModelPath m_modelName;
+
+        public LinkLoadResult(LinkLoadResultType loadResult = LinkLoadResultType.LinkLoadUninitialized, ModelPath modelName = null)
+        {
+            LoadResult = loadResult;
+            m_modelName = modelName ?? new ModelPath("");
+        }
+
+        public LinkLoadResultType LoadResult { get; }
+
+        public ModelPath GetModelName() => m_modelName;
     }
 }

@@ -19,6 +19,9 @@ namespace Autodesk.Revit.DB
 
         private readonly string m_userVisiblePath;
 
+        /// <summary>The user-visible path (empty for a cloud path).</summary>
+        public string GetPath() => m_userVisiblePath ?? "";
+
         public string Region { get; }
 
         public bool CloudPath => m_userVisiblePath == null;

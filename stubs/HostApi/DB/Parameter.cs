@@ -19,6 +19,13 @@ namespace Autodesk.Revit.DB
                 ElementId => StorageType.ElementId,
                 _ => StorageType.None
             };
+            Definition.DataType = value switch
+            {
+                int => new ForgeTypeId("autodesk.spec:spec.int64-2.0.0"),
+                double => SpecTypeId.Number,
+                string => new ForgeTypeId("autodesk.spec:spec.string-2.0.0"),
+                _ => null
+            };
         }
 
         public Definition Definition { get; }
@@ -37,6 +44,13 @@ namespace Autodesk.Revit.DB
         public bool IsShared => GUID != System.Guid.Empty;
 
         public bool IsReadOnly { get; set; }
+
+        public ForgeTypeId GetTypeId() => (Definition as InternalDefinition)?.GetTypeId() ?? new ForgeTypeId("");
+
+        public bool isBuiltInParameter() => ParameterUtils.IsBuiltInParameter(Id);
+
+        /// <summary>The value in the spec's storage unit: lengths in metres, other numbers as they are.</summary>
+        public double AsDoubleInForgeStorageUnit() => Definition.GetDataType().Equals(SpecTypeId.Length) ? AsDouble() * 0.3048 : AsDouble();
 
         /// <summary>The value as the user sees it: numbers in invariant form, an element id as the element's name.</summary>
         public string AsValueString() => m_value switch

@@ -11,6 +11,10 @@ namespace Autodesk.Revit.DB
             Bottom = bottom;
         }
 
+        public Rectangle(Rectangle other) : this(other.Left, other.Top, other.Right, other.Bottom)
+        {
+        }
+
         public int Left { get; set; }
 
         public int Top { get; set; }

@@ -1,4 +1,4 @@
-// Stand-in for the steel host's managed API: its namespace Autodesk.AdvanceSteel.DrawingRepresentation (scaffold: replaced by the types part 017 uses).
+// Stand-in for the steel host's managed API: its namespace Autodesk.AdvanceSteel.DrawingRepresentation, which part 017 imports but uses nothing from.
 namespace Autodesk.AdvanceSteel.DrawingRepresentation
 {
     internal static class NamespaceAnchor

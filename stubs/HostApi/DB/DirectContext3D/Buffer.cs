@@ -6,6 +6,7 @@ namespace Autodesk.Revit.DB.DirectContext3D
         private readonly T[] m_data;
         private bool m_valid = true;
         private int m_mapped = -1, m_written;
+        private System.Runtime.InteropServices.GCHandle m_pin;
 
         protected Buffer(int size) => m_data = new T[size];
 
@@ -20,9 +21,22 @@ namespace Autodesk.Revit.DB.DirectContext3D
 
             m_mapped = size;
             m_written = 0;
+            if (!m_pin.IsAllocated)
+                m_pin = System.Runtime.InteropServices.GCHandle.Alloc(m_data, System.Runtime.InteropServices.GCHandleType.Pinned);
         }
 
-        public void Unmap() => m_mapped = -1;
+        /// <summary>Where the mapped buffer can be written directly (it stays pinned until Unmap).</summary>
+        public System.IntPtr GetMappedHandle() => m_mapped < 0 ? System.IntPtr.Zero : m_pin.AddrOfPinnedObject();
+
+        /// <summary>The buffer's contents.</summary>
+        public T[] GetData() => (T[])m_data.Clone();
+
+        public void Unmap()
+        {
+            m_mapped = -1;
+            if (m_pin.IsAllocated)
+                m_pin.Free();
+        }
 
         internal void Write(params T[] values)
         {

@@ -10,10 +10,12 @@ namespace Autodesk.Revit.DB.DirectContext3D
         public static void FlushBuffer(VertexBuffer vertexBuffer, int vertexCount, IndexBuffer indexBuffer, int indexCount,
             VertexFormat vertexFormat, EffectInstance effectInstance, PrimitiveType primitiveType, int start, int primitiveCount)
         {
-            if (!vertexBuffer.IsValid() || !indexBuffer.IsValid() || !vertexFormat.IsValid() || !effectInstance.IsValid())
+            if (!vertexBuffer.IsValid() || indexBuffer != null && !indexBuffer.IsValid() || !vertexFormat.IsValid() || !effectInstance.IsValid())
             {
                 throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "A buffer, format or effect is no longer valid.", "vertexBuffer");
             }
+
+            s_flushed.Add(new FlushedBuffer(vertexCount, vertexFormat.VertexFormatBits, primitiveType, primitiveCount));
         }
     }
 }

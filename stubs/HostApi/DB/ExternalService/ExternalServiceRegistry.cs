@@ -9,6 +9,18 @@ namespace Autodesk.Revit.DB.ExternalService
         {
             [ExternalServices.BuiltInExternalServices.TemporaryGraphicsHandlerService] =
                 new MultiServerService(ExternalServices.BuiltInExternalServices.TemporaryGraphicsHandlerService),
+            [ExternalServices.BuiltInExternalServices.ExternalResourceService] =
+                new MultiServerService(ExternalServices.BuiltInExternalServices.ExternalResourceService),
+            [ExternalServices.BuiltInExternalServices.ExternalResourceUIService] =
+                new MultiServerService(ExternalServices.BuiltInExternalServices.ExternalResourceUIService),
+            [ExternalServices.BuiltInExternalServices.GeolocationServices] =
+                new MultiServerService(ExternalServices.BuiltInExternalServices.GeolocationServices),
+            [ExternalServices.BuiltInExternalServices.ExternalDataTypeService] =
+                new MultiServerService(ExternalServices.BuiltInExternalServices.ExternalDataTypeService),
+            [ExternalServices.BuiltInExternalServices.DirectContext3DService] =
+                new MultiServerService(ExternalServices.BuiltInExternalServices.DirectContext3DService),
+            [ExternalServices.BuiltInExternalServices.GenericRepoHelperService] =
+                new SingleServerService(ExternalServices.BuiltInExternalServices.GenericRepoHelperService),
             [ExternalServices.BuiltInExternalServices.RebarSpliceService] =
                 new MultiServerService(ExternalServices.BuiltInExternalServices.RebarSpliceService),
             [ExternalServices.BuiltInExternalServices.RebarUpdateService] =

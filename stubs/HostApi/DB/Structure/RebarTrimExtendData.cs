@@ -34,9 +34,12 @@ namespace Autodesk.Revit.DB.Structure
         public void ClearAllAddedBarGeometry() => m_bars.Bars.Clear();
 
         /// <summary>Holds the bars' start to the faces (or their cover) at the offset.</summary>
-        public void CreateStartConstraint(IList<Reference> targets, bool toCover, double offset) => StartConstraint = MakeEndConstraint(RebarHandleType.StartOfBar, targets, toCover, offset);
+        /// <returns>Whether the constraint was made (it needs target faces).</returns>
+        public bool CreateStartConstraint(IList<Reference> targets, bool toCover, double offset) =>
+            (StartConstraint = targets.Count == 0 ? null : MakeEndConstraint(RebarHandleType.StartOfBar, targets, toCover, offset)) != null;
 
-        public void CreateEndConstraint(IList<Reference> targets, bool toCover, double offset) => EndConstraint = MakeEndConstraint(RebarHandleType.EndOfBar, targets, toCover, offset);
+        public bool CreateEndConstraint(IList<Reference> targets, bool toCover, double offset) =>
+            (EndConstraint = targets.Count == 0 ? null : MakeEndConstraint(RebarHandleType.EndOfBar, targets, toCover, offset)) != null;
 
         private RebarConstraint MakeEndConstraint(RebarHandleType type, IList<Reference> targets, bool toCover, double offset)
         {

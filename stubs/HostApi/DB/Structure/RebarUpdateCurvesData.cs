@@ -72,6 +72,17 @@ namespace Autodesk.Revit.DB.Structure
 
         public void SetTerminationOrientation(int barEnd, RebarTerminationOrientation orientation) => TerminationOrientations[barEnd] = orientation;
 
+        internal double[] TerminationRotationAngles { get; } = new double[2];
+
+        public void SetTerminationRotationAngle(int barEnd, double angle) => TerminationRotationAngles[barEnd] = angle;
+
+        /// <summary>How many times the user cycled the stirrup's start corner.</summary>
+        private int m_cycleCounter;
+
+        public int GetCycleCounter() => m_cycleCounter;
+
+        public void SetCycleCounter(int counter) => m_cycleCounter = counter;
+
         public Document GetDocument() => Document;
         public ElementId GetRebarId() => RebarId;
         public ElementId GetHostId() => HostId;

@@ -1,0 +1,16 @@
+// Stand-in for the CAD host's data-model API: Categories, the categories a document's elements use.
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class Categories : APIObject
+    {
+        private readonly Document m_document;
+
+        internal Categories(Document document) => m_document = document;
+
+        /// <summary>The category of that id in use by an element of the document, or null.</summary>
+        public Category this[BuiltInCategory category] =>
+            m_document.Elements.Select(e => e.Category).FirstOrDefault(c => c != null && c.Id.Value == (long)category);
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the CAD host's data-model API: EdgeArrayArray, the edge loops of a face.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class EdgeArrayArray : List<EdgeArray>
+    {
+        public int Size => Count;
+    }
+}

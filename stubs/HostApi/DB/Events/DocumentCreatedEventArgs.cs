@@ -1,0 +1,12 @@
+// Stand-in for the CAD host's data-model API: DocumentCreatedEventArgs.
+using System;
+
+namespace Autodesk.Revit.DB.Events
+{
+    public class DocumentCreatedEventArgs : EventArgs
+    {
+        public DocumentCreatedEventArgs(Document document) => Document = document;
+
+        public Document Document { get; }
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in for the CAD host's data-model API: ExternalResourceReference, which server holds a resource and how it finds it.
+using System;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class ExternalResourceReference : APIObject
+    {
+        private readonly Dictionary<string, string> m_referenceInformation;
+
+        public ExternalResourceReference(Guid serverId, IDictionary<string, string> referenceInformation, string version, string inSessionPath)
+        {
+            ServerId = serverId;
+            m_referenceInformation = new Dictionary<string, string>(referenceInformation ?? new Dictionary<string, string>());
+            Version = version ?? "";
+            InSessionPath = inSessionPath ?? "";
+        }
+
+        public Guid ServerId { get; }
+
+        public string Version { get; set; }
+
+        public string InSessionPath { get; set; }
+
+        public IDictionary<string, string> GetReferenceInformation() => new Dictionary<string, string>(m_referenceInformation);
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the host's sign-in service: AdWebServicesEnvironment, which sign-in servers the session talks to.
+namespace Autodesk.Revit
+{
+    public enum AdWebServicesEnvironment
+    {
+        Production,
+        Staging
+    }
+}

@@ -1,0 +1,32 @@
+// Stand-in for the visual-programming host's CAD-host node library: Element, a graph's wrapper of a host element.
+using Autodesk.DesignScript.Geometry;
+using Autodesk.Revit.DB;
+using Revit.GeometryConversion;
+
+namespace Revit.Elements
+{
+    public abstract class Element
+    {
+        public abstract Autodesk.Revit.DB.Element InternalElement { get; }
+
+        public long Id => InternalElement.Id.Value;
+
+        public string Name => InternalElement.Name;
+
+        /// <summary>The element's location point or curve in graph units; null for an element without one.</summary>
+        public Autodesk.DesignScript.Geometry.Geometry GetLocation()
+        {
+            switch (InternalElement.Location)
+            {
+                case LocationPoint point:
+                    return point.Point.ToPoint(true);
+                case LocationCurve curve:
+                    return curve.Curve.ToProtoType(true);
+                default:
+                    return null;
+            }
+        }
+
+        public override string ToString() => $"{GetType().Name}(Id = {Id})";
+    }
+}
