@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.DirectContext3D;
-using Autodesk.Revit.DB.ExternalData;
 
 namespace NavisworksDrawing
 {
@@ -17,6 +16,16 @@ namespace NavisworksDrawing
         public void Close()
         {
         }
+
+        public void Destroy()
+        {
+        }
+
+        public void GetModelParametersInfo(string nameCategoryTitle, ref IList<ExternalDataPropertyInfo> parameters)
+        {
+        }
+
+        public string GetModelParameterValue(string category, string internalName) => string.Empty;
 
         public void OverrideColor(Color color)
         {

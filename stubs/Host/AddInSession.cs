@@ -1,4 +1,4 @@
-// Stand-in for the CAD host's add-in loader: loads the add-ins a manifest names through part 125's resolve scope, starts and stops them.
+// Stand-in for the CAD host's add-in loader: loads the add-ins a manifest names, each into its own load context of part 105, starts and stops them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,9 +15,18 @@ namespace Host
     {
         private readonly Application m_application;
         private readonly List<(string Name, Func<object> Shutdown)> m_started = new List<(string, Func<object>)>();
-        private readonly Dictionary<string, f.AssemblyResolveScope> m_scopes = new Dictionary<string, f.AssemblyResolveScope>();
 
-        internal AddInSession(Application application) => m_application = application;
+        internal AddInSession(Application application)
+        {
+            m_application = application;
+            AddInLoader.AddInLoadContext.Logger = new LoaderLog();
+        }
+
+        /// <summary>The add-in loader's errors, shown as load warnings.</summary>
+        private sealed class LoaderLog : AddInLoader.Interfaces.IAddInLoaderLogger
+        {
+            public void ReportError(string message) => Warn(WarningType.WT_AssemblyLoadError, message);
+        }
 
         /// <summary>The add-in assemblies loaded so far.</summary>
         internal List<Assembly> Assemblies { get; } = new List<Assembly>();
@@ -60,7 +69,7 @@ namespace Host
             }
         }
 
-        /// <summary>Loads an add-in assembly, with its folder searched for the assemblies it needs from now on.</summary>
+        /// <summary>Loads an add-in assembly into a load context of its own, which resolves what it needs from its folder.</summary>
         internal Assembly LoadAssembly(string path, string name)
         {
             if (!File.Exists(path))
@@ -72,12 +81,9 @@ namespace Host
             Assembly loaded = Assemblies.FirstOrDefault(a => a.Location == path);
             if (loaded != null)
                 return loaded;
-            string folder = Path.GetDirectoryName(path);
-            if (!m_scopes.ContainsKey(folder))
-                m_scopes[folder] = new f.AssemblyResolveScope(folder);
             try
             {
-                loaded = Assembly.LoadFrom(path);
+                loaded = new AddInLoader.AddInLoadContext(path).LoadFromAssemblyPath(path);
             }
             catch (Exception e)
             {
@@ -119,7 +125,7 @@ namespace Host
             }
         }
 
-        /// <summary>Stops the started applications, last started first, then empties the registry and the resolve scopes.</summary>
+        /// <summary>Stops the started applications, last started first, then empties the registry.</summary>
         internal void Shutdown()
         {
             for (int i = m_started.Count - 1; i >= 0; i--)
@@ -134,8 +140,6 @@ namespace Host
                 }
             }
             APIExternalApplications.onShutdown();
-            foreach (f.AssemblyResolveScope scope in m_scopes.Values)
-                scope.Dispose();
         }
     }
 }

@@ -15,12 +15,13 @@ namespace Host
 {
     public static class Program
     {
-        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]...";
+        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]...";
 
         public static int Main(string[] args)
         {
             var manifests = new List<string>();
             var run = new List<string>();
+            var paneMessages = new List<(string Name, string Json)>();
             string model = null, select = null, pick = null;
             for (int i = 0; i < args.Length; i++)
             {
@@ -31,6 +32,7 @@ namespace Host
                     case "--select": select = value; i++; break;
                     case "--pick": pick = value; i++; break;
                     case "--run": run.Add(value); i++; break;
+                    case "--pane-message" when i + 2 < args.Length: paneMessages.Add((value, args[i + 2])); i += 2; break;
                     default:
                         if (args[i].StartsWith("--")) { Console.Error.WriteLine(Usage); return 2; }
                         manifests.Add(args[i]);
@@ -43,6 +45,10 @@ namespace Host
             foreach (string tab in new[] { "Add-Ins", "Analyze" })
                 ComponentManager.Ribbon.Tabs.Add(new RibbonTab { Id = tab, Name = tab, Title = tab });
             var application = new Application();
+            // The session's journal, beside which add-ins write their diagnostics.
+            string journals = Path.Combine(Path.GetTempPath(), "host-journals");
+            Directory.CreateDirectory(journals);
+            application.RecordingJournalFilename = Path.Combine(journals, "journal.0001.txt");
             UIApplicationProxy session = UIApplicationProxy.ForApplication(application);
             var uiApp = new UIApplication(application);
             var addIns = new AddInSession(application);
@@ -87,6 +93,8 @@ namespace Host
                 rc |= runner.Run(name);
 
             ModelSnapshot before = ModelSnapshot.Take(document);
+            foreach (var (name, json) in paneMessages)
+                rc |= PaneMessages.Send(uiApp, name, json);
             Console.WriteLine("Raise Idling");
             session.RaiseIdling(session);
             Console.WriteLine("External events run: " + ExternalEvent.RunPending(uiApp));

@@ -45,6 +45,8 @@ namespace Host
                     Console.WriteLine($"External server \"{server.GetName()}\" ({server.GetVendorId()}) of service {service.ServiceId.Guid}");
                 }
             }
+            foreach (var (id, name) in Autodesk.Assistant.ServerRegistry.ServerRegistry.Instance.Servers)
+                Console.WriteLine($"MCP server \"{name}\" ({id}) in the assistant's server registry");
             foreach (string command in session.BoundCommands)
                 Console.WriteLine($"Command binding {command}: {string.Join(", ", new[] { "BeforeExecuted", "Executed", "CanExecute" }.Select((e, i) => $"{e} {session.GetCommandHandlers(command, i).Count}"))}");
             IEnumerable<KeyValuePair<string, int>> handlers = session.EventHandlerCounts.Concat(EventHandlerCounts(session.Application));

@@ -40,6 +40,8 @@ namespace Autodesk.Revit
 
         public string GetUserId() => m_userName ?? string.Empty;
 
+        public string GetLoginUserName() => m_userName ?? string.Empty;
+
         /// <summary>No app-exchange server is known here.</summary>
         public string GetExchangeUrl() => string.Empty;
 

@@ -4,6 +4,7 @@ namespace Autodesk.Revit
     public enum AdWebServicesEnvironment
     {
         Production,
-        Staging
+        Staging,
+        FedRAMP
     }
 }

@@ -11,14 +11,21 @@ namespace Autodesk.ADPDesktopSDK.Facets
             Software = 1,
             Usage = 2,
             You = 4,
-            Component = 8
+            Component = 8,
+            ApplicationEvent = 16,
+            Attributes = 32,
+            UsageData = 64,
+            OSA = 128
         }
 
         [Flags]
         public enum TypeEnum
         {
             Analytic = 1,
-            UsageData = 2
+            UsageData = 2,
+            Component = 4,
+            Usage = 8,
+            Waypoint = 16
         }
 
         /// <summary>A data set over the given JSON object, or a new one.</summary>

@@ -17,8 +17,17 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string VersionBuild => "27.0.0.0";
 
+        public string VersionName => "CAD Host 2027";
+
+        public string SubVersionNumber => "2027.0";
+
         /// <summary>Whether this session is a preview release: it is not.</summary>
         public static bool IsPreviewRelease() => false;
+
+        /// <summary>Frees the API objects the add-ins released: the stand-in's objects are freed by the runtime, so there is nothing to do.</summary>
+        public void PurgeReleasedAPIObjects()
+        {
+        }
 
         public LanguageType Language { get; set; } = LanguageType.English_USA;
 
@@ -43,6 +52,13 @@ namespace Autodesk.Revit.ApplicationServices
         public event EventHandler<DocumentSavedEventArgs> DocumentSaved;
         public event EventHandler<DocumentSavedAsEventArgs> DocumentSavedAs;
         public event EventHandler<DocumentReloadedLatestEventArgs> DocumentReloadedLatest;
+        public event EventHandler<DocumentOpeningEventArgs> DocumentOpening;
+        public event EventHandler<DocumentChangedEventArgs> DocumentChanged;
+        public event EventHandler<DocumentReloadingLatestEventArgs> DocumentReloadingLatest;
+        public event EventHandler<ExternalDataInstanceAddedIntoDocumentEventArgs> ExternalDataInstanceAddedIntoDocument;
+        public event EventHandler<ExternalDataInstanceRemovingFromDocumentEventArgs> ExternalDataInstanceRemovingFromDocument;
+        public event EventHandler<ExternalDataTypeUpdatedDataSourceIntoDocumentEventArgs> ExternalDataTypeUpdatedDataSourceIntoDocument;
+        public event EventHandler<ExternalDataTypeServerFailureResolutionExecutingEventArgs> ExternalDataTypeServerFailureResolutionExecuting;
 
         /// <summary>Raised for a transaction that posted failures; the stand-in's transactions post none.</summary>
         public event EventHandler<FailuresProcessingEventArgs> FailuresProcessing;
@@ -56,12 +72,19 @@ namespace Autodesk.Revit.ApplicationServices
 
         public static void PostInHouseDbgWarn(string message) => DebugWarnings.Add(message);
 
+        public static void PostInHouseDbgWarn(string message, string owner, string date, int line, string file = null) => DebugWarnings.Add(message);
+
         /// <summary>The in-house debug notes posted in this session.</summary>
         public static IList<string> DebugInfos { get; } = new List<string>();
 
         public static void PostInHouseDbgInfo(string message, string owner, string date) => DebugInfos.Add(message);
 
         public static void PostInHouseDbgInfo(string message) => DebugInfos.Add(message);
+
+        public static void PostInHouseDbgInfo(string message, string owner, string date, int line, string file = null) => DebugInfos.Add(message);
+
+        /// <summary>The distance under which two points are the same (the host's short-curve tolerance).</summary>
+        public double VertexTolerance => 0.0005233;
 
         /// <summary>The debug modes switched on for this session (none unless a test or the host sets one).</summary>
         public static ISet<string> DebugModes { get; } = new HashSet<string>();
@@ -107,6 +130,7 @@ namespace Autodesk.Revit.ApplicationServices
         /// <summary>Opens a model file (the stand-in's JSON model) and raises DocumentOpened.</summary>
         public Document OpenDocumentFile(string fileName)
         {
+            DocumentOpening?.Invoke(this, new DocumentOpeningEventArgs(fileName));
             Document document;
             try
             {
@@ -120,6 +144,33 @@ namespace Autodesk.Revit.ApplicationServices
 
             Documents.Items.Add(document);
             DocumentOpened?.Invoke(this, new DocumentOpenedEventArgs(document, RevitAPIEventStatus.Succeeded));
+            return document;
+        }
+
+        /// <summary>A new family document from the template (a model file): its elements, with the family it defines.</summary>
+        public Document NewFamilyDocument(string templateFileName)
+        {
+            Document document = NewDocument(templateFileName);
+            document.IsFamilyDocument = true;
+            var family = new Family();
+            document.AddElement(family);
+            family.Name = document.Title;
+            family.FamilyCategory = new Category(new ElementId(BuiltInCategory.OST_GenericModel), "Generic Models");
+            document.OwnerFamily = family;
+            return document;
+        }
+
+        /// <summary>A new project from the template (a model file).</summary>
+        public Document NewProjectDocument(string templateFileName) => NewDocument(templateFileName);
+
+        private Document NewDocument(string templateFileName)
+        {
+            if (!System.IO.File.Exists(templateFileName))
+                throw new Exceptions.FileNotFoundException(new Exceptions.FunctionId(), "The template was not found: " + templateFileName);
+            Document document = ModelFile.Read(this, templateFileName);
+            document.PathName = "";
+            document.Title = System.IO.Path.GetFileNameWithoutExtension(templateFileName);
+            Documents.Items.Add(document);
             return document;
         }
 
@@ -150,6 +201,10 @@ namespace Autodesk.Revit.ApplicationServices
                 throw new Exceptions.FileAccessException(new Exceptions.FunctionId(), e.Message);
             }
         }
+
+        internal void RaiseExternalDataInstanceAddedIntoDocument(Document document, ElementId typeId, ElementId instanceId, ExternalDataType data) =>
+            ExternalDataInstanceAddedIntoDocument?.Invoke(this, new ExternalDataInstanceAddedIntoDocumentEventArgs(document, typeId, instanceId,
+                data?.GetProperty("ProjectId") ?? "", data?.GetProperty("ItemId") ?? ""));
 
         internal void RaiseDocumentClosing(Document document) => DocumentClosing?.Invoke(this, new DocumentClosingEventArgs(document));
 

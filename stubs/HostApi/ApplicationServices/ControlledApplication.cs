@@ -20,12 +20,60 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string VersionBuild => m_application.VersionBuild;
 
+        public string VersionName => m_application.VersionName;
+
+        public string SubVersionNumber => m_application.SubVersionNumber;
+
         public LanguageType Language => m_application.Language;
 
         public void WriteJournalComment(string comment, bool timeStamp) => m_application.WriteJournalComment(comment, timeStamp);
 
         /// <summary>Sends an analytics data set on behalf of the add-in.</summary>
         public void SendAdpData(AddInId addInId, Core data) => m_application.SendAdpData(addInId, data);
+
+        public void SendAdpData(Core data) => m_application.SendAdpData(ActiveAddInId, data);
+
+        public event EventHandler<DocumentOpeningEventArgs> DocumentOpening
+        {
+            add => m_application.DocumentOpening += value;
+            remove => m_application.DocumentOpening -= value;
+        }
+
+        public event EventHandler<DocumentChangedEventArgs> DocumentChanged
+        {
+            add => m_application.DocumentChanged += value;
+            remove => m_application.DocumentChanged -= value;
+        }
+
+        public event EventHandler<DocumentReloadingLatestEventArgs> DocumentReloadingLatest
+        {
+            add => m_application.DocumentReloadingLatest += value;
+            remove => m_application.DocumentReloadingLatest -= value;
+        }
+
+        public event EventHandler<ExternalDataInstanceAddedIntoDocumentEventArgs> ExternalDataInstanceAddedIntoDocument
+        {
+            add => m_application.ExternalDataInstanceAddedIntoDocument += value;
+            remove => m_application.ExternalDataInstanceAddedIntoDocument -= value;
+        }
+
+        public event EventHandler<ExternalDataInstanceRemovingFromDocumentEventArgs> ExternalDataInstanceRemovingFromDocument
+        {
+            add => m_application.ExternalDataInstanceRemovingFromDocument += value;
+            remove => m_application.ExternalDataInstanceRemovingFromDocument -= value;
+        }
+
+        public event EventHandler<ExternalDataTypeUpdatedDataSourceIntoDocumentEventArgs> ExternalDataTypeUpdatedDataSourceIntoDocument
+        {
+            add => m_application.ExternalDataTypeUpdatedDataSourceIntoDocument += value;
+            remove => m_application.ExternalDataTypeUpdatedDataSourceIntoDocument -= value;
+        }
+
+        public event EventHandler<ExternalDataTypeServerFailureResolutionExecutingEventArgs> ExternalDataTypeServerFailureResolutionExecuting
+        {
+            add => m_application.ExternalDataTypeServerFailureResolutionExecuting += value;
+            remove => m_application.ExternalDataTypeServerFailureResolutionExecuting -= value;
+        }
 
         public event EventHandler<DocumentOpenedEventArgs> DocumentOpened
         {

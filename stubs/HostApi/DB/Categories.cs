@@ -1,9 +1,11 @@
 // Stand-in for the CAD host's data-model API: Categories, the categories a document's elements use.
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class Categories : APIObject
+    public class Categories : APIObject, IEnumerable<Category>
     {
         private readonly Document m_document;
 
@@ -12,5 +14,11 @@ namespace Autodesk.Revit.DB
         /// <summary>The category of that id in use by an element of the document, or null.</summary>
         public Category this[BuiltInCategory category] =>
             m_document.Elements.Select(e => e.Category).FirstOrDefault(c => c != null && c.Id.Value == (long)category);
+
+        /// <summary>Each category in use, once.</summary>
+        public IEnumerator<Category> GetEnumerator() =>
+            m_document.Elements.Select(e => e.Category).Where(c => c != null).GroupBy(c => c.Id.Value).Select(g => g.First()).ToList().GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

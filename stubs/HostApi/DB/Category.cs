@@ -1,4 +1,6 @@
 // Stand-in for the CAD host's data-model API: Category.
+using System.Linq;
+
 namespace Autodesk.Revit.DB
 {
     public class Category : APIObject
@@ -26,6 +28,11 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId GetBuiltInCategoryTypeId(BuiltInCategory category) => IsBuiltInCategoryValid(category)
             ? new ForgeTypeId("autodesk.revit.category.family:" + category.ToString().Substring(4).ToLowerInvariant() + "-1.0.0")
             : throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The category is not a built-in category.", "category");
+
+        /// <summary>The categories extended properties bind to: the stand-in's model categories.</summary>
+        public static System.Collections.Generic.IList<ForgeTypeId> GetBuiltInExtendedPropertiesCategories() =>
+            new[] { "Walls", "Doors", "Windows", "Floors", "Roofs", "Columns", "StructuralColumns", "StructuralFraming", "GenericModel" }
+                .Select(name => new ForgeTypeId("autodesk.revit.category.family:" + name.ToLowerInvariant() + "-1.0.0")).ToList();
 
         public static bool IsBuiltInCategoryValid(BuiltInCategory category) =>
             category != BuiltInCategory.INVALID && System.Enum.IsDefined(category) && category.ToString().StartsWith("OST_");

@@ -10,6 +10,9 @@ namespace Autodesk.Revit.DB
             Blue = blue;
         }
 
+        /// <summary>A color made from three components is always valid.</summary>
+        public bool IsValid => true;
+
         public byte Red { get; set; }
 
         public byte Green { get; set; }

@@ -19,6 +19,25 @@ namespace Autodesk.Revit.DB
 
         public IList<CurveOverlapPoint> GetOverlaps() => m_overlaps;
 
+        /// <summary>How two lines on one infinite line cover each other: Subset (the first lies within the second), Superset, else Equal.</summary>
+        private static SetComparisonResult Containment(Line first, Line second)
+        {
+            (double Start, double End) Extent(Line l)
+            {
+                if (!l.IsBound) return (double.NegativeInfinity, double.PositiveInfinity);
+                double a = l.GetEndPoint(0).Subtract(first.Origin).DotProduct(first.Direction), b = l.GetEndPoint(1).Subtract(first.Origin).DotProduct(first.Direction);
+                return (Math.Min(a, b), Math.Max(a, b));
+            }
+            var (s1, e1) = Extent(first);
+            var (s2, e2) = Extent(second);
+            bool Same(double x, double y) => x == y || Math.Abs(x - y) < Tolerance;
+            if (Same(s1, s2) && Same(e1, e2)) return SetComparisonResult.Equal;
+            if (s1 >= s2 - Tolerance && e1 <= e2 + Tolerance) return SetComparisonResult.Subset;
+            if (s2 >= s1 - Tolerance && e2 <= e1 + Tolerance) return SetComparisonResult.Superset;
+            // Lines on one line that only partly cover each other (or not at all) count as Equal: the stand-in gives no overlap points for them.
+            return SetComparisonResult.Equal;
+        }
+
         internal static CurveIntersectResult Compute(Curve first, Curve second)
         {
             if (first is Arc && second is Line)
@@ -31,7 +50,7 @@ namespace Autodesk.Revit.DB
                 if (cross.IsZeroLength())
                 {
                     bool coincident = between.CrossProduct(l1.Direction).GetLength() < Tolerance;
-                    return new CurveIntersectResult(coincident ? SetComparisonResult.Equal : SetComparisonResult.Disjoint, null);
+                    return new CurveIntersectResult(coincident ? Containment(l1, l2) : SetComparisonResult.Disjoint, null);
                 }
                 // Closest point of line 1 to line 2; it is a crossing only when the lines are coplanar.
                 double t = between.CrossProduct(l2.Direction).DotProduct(cross) / cross.DotProduct(cross);

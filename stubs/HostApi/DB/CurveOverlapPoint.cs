@@ -12,6 +12,9 @@ namespace Autodesk.Revit.DB
 
         public XYZ Point { get; }
 
+        /// <summary>The stand-in reports crossing points only.</summary>
+        public CurveOverlapPointType Type => CurveOverlapPointType.Point;
+
         /// <summary>The raw parameters of the point on the first and the second curve.</summary>
         public double FirstParameter { get; }
 

@@ -7,9 +7,15 @@ namespace Autodesk.Revit.DB
     public class DirectShape : Element
     {
         private List<GeometryObject> m_shape = new List<GeometryObject>();
+        private Transform m_directContextTransform = Transform.Identity;
+
+        /// <summary>The transform its direct-context drawing is placed with.</summary>
+        public Transform GetDirectContextTransform() => new Transform(m_directContextTransform);
+
+        public void SetDirectContextTransform(Transform transform) => m_directContextTransform = new Transform(transform);
 
         public static DirectShape CreateElement(Document document, ElementId categoryId) =>
-            document.Create(new DirectShape { Category = new Category(categoryId, ((BuiltInCategory)categoryId.Value).ToString()) });
+            document.CreateElement(new DirectShape { Category = new Category(categoryId, ((BuiltInCategory)categoryId.Value).ToString()) });
 
         private DirectShapeOptions m_options = new DirectShapeOptions();
 

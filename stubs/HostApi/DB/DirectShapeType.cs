@@ -13,7 +13,7 @@ namespace Autodesk.Revit.DB
             if (!options.AllowDuplicateNames && new FilteredElementCollector(document).OfClass(typeof(DirectShapeType)).Any(t => t.Name == name))
                 throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "A direct shape type of this name exists already.", "name");
             var type = new DirectShapeType { Name = name, Category = new Category(categoryId, ((BuiltInCategory)categoryId.Value).ToString()) };
-            return document.Create(type);
+            return document.CreateElement(type);
         }
 
         /// <summary>The geometry for the kind of view.</summary>

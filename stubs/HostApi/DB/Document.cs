@@ -12,7 +12,7 @@ namespace Autodesk.Revit.DB
     {
         private readonly SortedDictionary<long, Element> m_elements = new SortedDictionary<long, Element>();
         private readonly List<Action> m_undo = new List<Action>();
-        private readonly Units m_units = new Units();
+        private Units m_units = new Units();
         private long m_nextId = 1;
 
         /// <summary>Changes of the open transaction, handed to the updaters when it commits.</summary>
@@ -118,12 +118,15 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>Adds an element created through the API, which needs an open transaction.</summary>
-        internal T Create<T>(T element) where T : Element
+        internal T CreateElement<T>(T element) where T : Element
         {
             RequireTransaction();
             AddElement(element);
             return element;
         }
+
+        /// <summary>Imports exchange data; no exchange service is reachable here, so nothing is made.</summary>
+        public IList<ElementId> Import(string exchangeFileUrn, FDXImportOptions options) => new List<ElementId>();
 
         public ICollection<ElementId> Delete(ICollection<ElementId> elementIds) => elementIds.ToList().SelectMany(Delete).ToList();
 
@@ -134,6 +137,86 @@ namespace Autodesk.Revit.DB
         public ProjectLocation ActiveProjectLocation { get; } = new ProjectLocation();
 
         public DisplayUnit DisplayUnitSystem { get; set; } = DisplayUnit.IMPERIAL;
+
+        private FamilyManager m_familyManager;
+
+        /// <summary>The family's parameters and types; null in a project.</summary>
+        public FamilyManager FamilyManager => IsFamilyDocument ? m_familyManager ??= new FamilyManager(this) : null;
+
+        public Autodesk.Revit.Creation.FamilyItemFactory FamilyCreate => IsFamilyDocument ? new Autodesk.Revit.Creation.FamilyItemFactory(this) : null;
+
+        public Autodesk.Revit.Creation.Document Create => new Autodesk.Revit.Creation.Document(this);
+
+        /// <summary>The family a family document defines.</summary>
+        public Family OwnerFamily { get; internal set; }
+
+        public void SetUnits(Units units)
+        {
+            RequireTransaction();
+            Units old = m_units;
+            m_undo.Add(() => m_units = old);
+            m_units = units ?? throw new Exceptions.ArgumentNullException("units");
+            DisplayUnitSystem = units.UnitSystem == UnitSystem.Metric ? DisplayUnit.METRIC : DisplayUnit.IMPERIAL;
+        }
+
+        /// <summary>Loads this family document into the project: a family with a symbol per family type.</summary>
+        public Family LoadFamily(Document targetDocument)
+        {
+            if (!IsFamilyDocument || FamilyManager.Types.Count() == 0)
+                throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "Only a family document with types can be loaded.");
+            var family = new Family { FamilyCategory = OwnerFamily?.FamilyCategory };
+            targetDocument.AddElement(family);
+            family.Name = Title;
+            foreach (FamilyType type in FamilyManager.Types)
+            {
+                var symbol = new FamilySymbol { TypeId = family.Id };
+                targetDocument.AddElement(symbol);
+                symbol.Name = type.Name;
+                foreach (var value in type.Values)
+                    symbol.AddParameter(new Parameter(value.Key, value.Value));
+            }
+            return family;
+        }
+
+        /// <summary>Places the DWG file in the view as an import instance.</summary>
+        public bool Import(string file, DWGImportOptions options, View pDBView, out ElementId elementId)
+        {
+            elementId = ImportFile(file);
+            return true;
+        }
+
+        public ElementId Import(string file, SATImportOptions options, View pDBView) => ImportFile(file);
+
+        private ElementId ImportFile(string file)
+        {
+            RequireTransaction();
+            if (!File.Exists(file))
+                throw new Exceptions.FileNotFoundException(new Exceptions.FunctionId(), "The file to import was not found: " + file);
+            var import = new ImportInstance { FilePath = file };
+            CreateElement(import);
+            import.Name = Path.GetFileName(file);
+            return import.Id;
+        }
+
+        /// <summary>Writes the family instances of the model as an IFC (STEP) file of building element proxies.</summary>
+        public bool Export(string folder, string name, IFCExportOptions options)
+        {
+            if (!Directory.Exists(folder)) return false;
+            var step = new System.Text.StringBuilder("ISO-10303-21;\nHEADER;\n");
+            step.Append($"FILE_DESCRIPTION(('ViewDefinition [CoordinationView]'),'2;1');\nFILE_NAME('{name}','',(''),(''),'','','');\n");
+            step.Append($"FILE_SCHEMA(('{(options.FileVersion == IFCVersion.Default ? IFCVersion.IFC2x3 : options.FileVersion).ToString().ToUpperInvariant()}'));\nENDSEC;\nDATA;\n");
+            int n = 1;
+            foreach (FamilyInstance instance in m_elements.Values.OfType<FamilyInstance>())
+            {
+                XYZ p = (instance.Location as LocationPoint)?.Point ?? XYZ.Zero;
+                step.Append($"#{n}=IFCCARTESIANPOINT(({p.X * 304.8:0.###},{p.Y * 304.8:0.###},{p.Z * 304.8:0.###}));\n");
+                step.Append($"#{n + 1}=IFCBUILDINGELEMENTPROXY('{instance.UniqueId}',$,'{instance.Name}',$,$,#{n},$,'{instance.Id}',$);\n");
+                n += 2;
+            }
+            step.Append("ENDSEC;\nEND-ISO-10303-21;\n");
+            File.WriteAllText(Path.Combine(folder, name), step.ToString());
+            return true;
+        }
 
         /// <summary>Writes the views as one PDF, "FileName.pdf" in the folder (the first view's name when unset): a page per view, titled with its name.</summary>
         public bool Export(string folder, IList<ElementId> viewIds, PDFExportOptions options)
@@ -182,7 +265,18 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>The stand-in applies each change at once, so no change waits for regeneration.</summary>
-        public void Regenerate() => RequireTransaction();
+        public void Regenerate()
+        {
+            RequireTransaction();
+            RegenerateFreeFormRebars();
+        }
+
+        /// <summary>Asks the rebar update servers for the sets they compute that changed.</summary>
+        internal void RegenerateFreeFormRebars()
+        {
+            foreach (Structure.Rebar rebar in m_elements.Values.OfType<Structure.Rebar>().ToList())
+                rebar.RegenerateFromServer();
+        }
 
         public void ExportImage(ImageExportOptions options)
         {

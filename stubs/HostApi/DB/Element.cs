@@ -194,6 +194,9 @@ namespace Autodesk.Revit.DB
 
         public GeometryElement get_Geometry(Options options) => m_geometry == null ? null : new GeometryElement(m_geometry);
 
+        /// <summary>The face or edge a reference to this element points to.</summary>
+        public GeometryObject GetGeometryObjectFromReference(Reference reference) => reference?.ElementId == Id ? reference.GeometryObject : null;
+
         public static ChangeType GetChangeTypeAny() => new ChangeType(ChangeType.Modification);
 
         /// <summary>A change of the parameter; the stand-in's documents record which elements changed, not which of their values.</summary>

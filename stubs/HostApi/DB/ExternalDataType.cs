@@ -25,7 +25,7 @@ namespace Autodesk.Revit.DB
             m_properties = new Dictionary<string, string>(properties ?? new Dictionary<string, string>());
         }
 
-        public Guid Id { get; }
+        public Guid Id { get; set; }
         public Guid ServerId { get; }
         public string DataSource { get; set; }
         public string DisplayName { get; set; }

@@ -6,5 +6,7 @@ namespace Autodesk.Revit.DB
     public class FaceArray : List<Face>
     {
         public int Size => Count;
+
+        public bool IsEmpty => Count == 0;
     }
 }

@@ -6,6 +6,13 @@ namespace Autodesk.Revit.DB
         /// <summary>The stand-in keeps no family geometry, so none is modified.</summary>
         public bool HasModifiedGeometry() => false;
 
+        /// <summary>The profile a swept instance (a beam, a brace) follows; null for other instances.</summary>
+        public SweptProfile SweptProfile { get; set; }
+
+        public bool HasSweptProfile() => SweptProfile != null;
+
+        public SweptProfile GetSweptProfile() => SweptProfile;
+
         public FamilySymbol Symbol
         {
             get => Document?.GetElement(GetTypeId()) as FamilySymbol;

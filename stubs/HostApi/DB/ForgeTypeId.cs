@@ -7,6 +7,10 @@ namespace Autodesk.Revit.DB
 
         public string TypeId { get; }
 
+        /// <summary>"namespace:name-major.minor.patch" (the version part optional), e.g. "autodesk.spec.aec:length-2.0.0".</summary>
+        public static bool IsValidIdentifier(string typeId) =>
+            typeId != null && System.Text.RegularExpressions.Regex.IsMatch(typeId, @"^[A-Za-z0-9_.]+:[A-Za-z0-9_.]+(-\d+\.\d+\.\d+)?$");
+
         /// <summary>Compares the ids without their version suffixes.</summary>
         public bool NameEquals(ForgeTypeId other) => Unversioned(TypeId) == Unversioned(other.TypeId);
 

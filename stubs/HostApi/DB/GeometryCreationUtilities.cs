@@ -10,6 +10,9 @@ namespace Autodesk.Revit.DB
         public static Solid CreateExtrusionGeometry(IList<CurveLoop> profileLoops, XYZ extrusionDir, double extrusionDist)
         {
             List<XYZ> bottom = profileLoops[0].Select(c => c.GetEndPoint(0)).ToList();
+            // Wind the profile counter-clockwise about the direction, so that the caps and sides face outwards.
+            XYZ winding = Enumerable.Range(0, bottom.Count).Aggregate(XYZ.Zero, (sum, i) => sum.Add(bottom[i].CrossProduct(bottom[(i + 1) % bottom.Count])));
+            if (winding.DotProduct(extrusionDir) < 0) bottom.Reverse();
             XYZ shift = extrusionDir.Normalize().Multiply(extrusionDist);
             List<XYZ> top = bottom.Select(p => p.Add(shift)).ToList();
             int n = bottom.Count;

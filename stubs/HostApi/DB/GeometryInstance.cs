@@ -12,5 +12,10 @@ namespace Autodesk.Revit.DB
         public GeometryElement SymbolGeometry { get; }
 
         public Transform Transform { get; }
+
+        /// <summary>The symbol's geometry placed by the transform (curves are moved; solids only when the transform is the identity).</summary>
+        public GeometryElement GetInstanceGeometry() => Transform == null || Transform.IsIdentity ? SymbolGeometry
+            : new GeometryElement(System.Linq.Enumerable.Select(SymbolGeometry, g => g is Curve curve ? curve.CreateTransformed(Transform)
+                : throw new System.NotSupportedException("The stand-in moves only curves of instance geometry.")));
     }
 }

@@ -4,5 +4,8 @@ namespace Autodesk.Revit.DB
     public class Level : Element
     {
         public double Elevation { get; set; }
+
+        /// <summary>The elevation above the project's origin (the stand-in's project base point is at 0).</summary>
+        public double ProjectElevation => Elevation;
     }
 }

@@ -3,6 +3,14 @@ namespace Autodesk.Revit.DB
 {
     public static class ModelPathUtils
     {
+        /// <summary>A one-way hash of the document's path name (for analytics that must not see the path).</summary>
+        public static string HashDocumentPathName(Document document)
+        {
+            string path = (document?.PathName ?? string.Empty).ToLowerInvariant();
+            byte[] hash = System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(path));
+            return System.Convert.ToHexString(hash);
+        }
+
         public static string ConvertModelPathToUserVisiblePath(ModelPath path) =>
             (path ?? throw new Exceptions.ArgumentNullException(new Exceptions.FunctionId(), "path")).UserVisiblePath;
 

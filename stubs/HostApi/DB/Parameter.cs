@@ -69,6 +69,14 @@ namespace Autodesk.Revit.DB
 
         public ElementId AsElementId() => m_value as ElementId ?? ElementId.InvalidElementId;
 
+        /// <summary>A number with an optional unit symbol ("25 mm"), converted to internal units; text is set as it is.</summary>
+        public bool SetValueString(string valueString)
+        {
+            if (StorageType == StorageType.String) return Set(valueString);
+            if (!ValueStrings.TryParse(valueString, out double value)) return false;
+            return StorageType == StorageType.Integer ? Set((int)System.Math.Round(value)) : Set(value);
+        }
+
         public bool Set(int value) => SetValue(StorageType.Integer, value);
 
         public bool Set(double value) => SetValue(StorageType.Double, value);

@@ -5,5 +5,9 @@ namespace Autodesk.Revit.DB
     {
         /// <summary>Built-in parameters have negative ids below the invalid id.</summary>
         public static bool IsBuiltInParameter(ElementId id) => id != null && id.Value < -1;
+
+        /// <summary>A cloud region code the host knows: "US", "EMEA", "AUS" and the like (upper-case letters, 2 to 4).</summary>
+        public static bool IsValidRegionCode(string region) =>
+            region != null && System.Text.RegularExpressions.Regex.IsMatch(region, "^[A-Z]{2,4}$");
     }
 }

@@ -14,6 +14,9 @@ namespace Autodesk.Revit.DB
 
         public ElementId ElementId { get; }
 
+        /// <summary>The key of the external object (of a link instance) the reference points at; -1 for none.</summary>
+        public int ExternalObjectKey { get; set; } = -1;
+
         public ElementId LinkedElementId { get; } = ElementId.InvalidElementId;
 
         public ElementReferenceType ElementReferenceType { get; } = ElementReferenceType.REFERENCE_TYPE_NONE;

@@ -7,6 +7,8 @@ namespace Autodesk.Revit.DB
 
         public bool OverwriteExistingFile { get; set; }
 
+        public ElementId PreviewViewId { get; set; } = ElementId.InvalidElementId;
+
         public void SetWorksharingOptions(WorksharingSaveAsOptions options) => m_worksharing = options;
 
         public WorksharingSaveAsOptions GetWorksharingOptions() => m_worksharing;

@@ -3,6 +3,48 @@ namespace Autodesk.Revit.DB
 {
     public static class SpecTypeId
     {
+        public static ForgeTypeId Angle => new ForgeTypeId("autodesk.spec.aec:angle-2.0.0");
+
+        public static ForgeTypeId Area => new ForgeTypeId("autodesk.spec.aec:area-2.0.0");
+
+        public static ForgeTypeId Volume => new ForgeTypeId("autodesk.spec.aec:volume-2.0.0");
+
+        public static ForgeTypeId MassDensity => new ForgeTypeId("autodesk.spec.aec:massDensity-2.0.0");
+
+        public static ForgeTypeId Mass => new ForgeTypeId("autodesk.spec.aec:mass-2.0.0");
+
+        public static ForgeTypeId Period => new ForgeTypeId("autodesk.spec.aec:period-2.0.0");
+
+        public static ForgeTypeId HvacTemperature => new ForgeTypeId("autodesk.spec.aec.hvac:temperature-2.0.0");
+
+        public static ForgeTypeId HvacVelocity => new ForgeTypeId("autodesk.spec.aec.hvac:velocity-2.0.0");
+
+        public static ForgeTypeId Force => new ForgeTypeId("autodesk.spec.aec.structural:force-2.0.0");
+
+        public static ForgeTypeId Stress => new ForgeTypeId("autodesk.spec.aec.structural:stress-2.0.0");
+
+        public static ForgeTypeId HvacPower => new ForgeTypeId("autodesk.spec.aec.hvac:power-2.0.0");
+
+        public static ForgeTypeId HvacEnergy => new ForgeTypeId("autodesk.spec.aec.energy:energy-2.0.0");
+
+        public static ForgeTypeId Current => new ForgeTypeId("autodesk.spec.aec.electrical:current-2.0.0");
+
+        public static ForgeTypeId ElectricalPotential => new ForgeTypeId("autodesk.spec.aec.electrical:electricalPotential-2.0.0");
+
+        public static ForgeTypeId ElectricalFrequency => new ForgeTypeId("autodesk.spec.aec.electrical:electricalFrequency-2.0.0");
+
+        public static ForgeTypeId Currency => new ForgeTypeId("autodesk.spec.aec:currency-2.0.0");
+
+        public static class String
+        {
+            public static ForgeTypeId Text => new ForgeTypeId("autodesk.spec:spec.string-2.0.0");
+        }
+
+        public static class Int
+        {
+            public static ForgeTypeId Integer => new ForgeTypeId("autodesk.spec:spec.int64-2.0.0");
+        }
+
         public static ForgeTypeId Number => new ForgeTypeId("autodesk.spec.aec:number-2.0.0");
 
         public static class Boolean

@@ -33,7 +33,7 @@ namespace Autodesk.Revit.DB
             XYZ head = (exampleTag.Location as LocationPoint)?.Point ?? XYZ.Zero;
             XYZ offset = host == null || Anchor(host) == null ? XYZ.Zero : head.Subtract(Anchor(host));
             tag.Location = new LocationPoint(Anchor(targetElement).Add(offset));
-            return document.Create(tag).Id;
+            return document.CreateElement(tag).Id;
         }
 
         /// <summary>Where an element stands: its point, or the middle of its curve.</summary>

@@ -16,7 +16,7 @@ namespace Autodesk.Revit.DB
             if (!(document.GetElement(viewId) is View))
                 throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The view does not exist.", "viewId");
             var note = new TextNote { Text = text, OwnerViewId = viewId, TypeId = options.TypeId ?? ElementId.InvalidElementId, Location = new LocationPoint(position) };
-            return document.Create(note);
+            return document.CreateElement(note);
         }
     }
 }

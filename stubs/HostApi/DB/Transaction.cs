@@ -43,6 +43,7 @@ namespace Autodesk.Revit.DB
         public TransactionStatus Commit()
         {
             RequireStarted();
+            m_document.RegenerateFreeFormRebars();
             UpdaterRegistry.Execute(m_document);
             m_document.EndTransaction();
             return m_status = TransactionStatus.Committed;

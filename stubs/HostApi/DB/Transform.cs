@@ -15,8 +15,13 @@ namespace Autodesk.Revit.DB
             BasisZ = source.BasisZ;
         }
 
-        private Transform()
+        /// <summary>The identity transform.</summary>
+        public Transform()
         {
+            Origin = XYZ.Zero;
+            BasisX = XYZ.BasisX;
+            BasisY = XYZ.BasisY;
+            BasisZ = XYZ.BasisZ;
         }
 
         public static Transform Identity => new Transform { Origin = XYZ.Zero, BasisX = XYZ.BasisX, BasisY = XYZ.BasisY, BasisZ = XYZ.BasisZ };

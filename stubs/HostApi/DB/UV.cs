@@ -20,5 +20,13 @@ namespace Autodesk.Revit.DB
         public UV Add(UV source) => new UV(U + source.U, V + source.V);
 
         public UV Multiply(double value) => new UV(U * value, V * value);
+
+        public UV Subtract(UV source) => new UV(U - source.U, V - source.V);
+
+        public static UV operator +(UV left, UV right) => left.Add(right);
+
+        public static UV operator -(UV left, UV right) => left.Subtract(right);
+
+        public static UV operator *(double value, UV right) => right.Multiply(value);
     }
 }

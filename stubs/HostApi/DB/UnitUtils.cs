@@ -20,6 +20,22 @@ namespace Autodesk.Revit.DB
         public static double Convert(double value, ForgeTypeId currentUnitTypeId, ForgeTypeId desiredUnitTypeId) =>
             ConvertFromInternalUnits(ConvertToInternalUnits(value, currentUnitTypeId), desiredUnitTypeId);
 
+        /// <summary>Whether the id is a unit the host can convert (a "unit" id of a known unit).</summary>
+        public static bool IsUnit(ForgeTypeId unitTypeId)
+        {
+            if (unitTypeId == null || !unitTypeId.TypeId.StartsWith("autodesk.unit.unit:"))
+                return false;
+            try
+            {
+                PerInternal(unitTypeId);
+                return true;
+            }
+            catch (Exceptions.ArgumentException)
+            {
+                return false;
+            }
+        }
+
         private static double PerInternal(ForgeTypeId unitTypeId)
         {
             string id = unitTypeId.TypeId;

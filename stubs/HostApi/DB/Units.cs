@@ -12,6 +12,18 @@ namespace Autodesk.Revit.DB
             [SpecTypeId.ReinforcementSpacing] = new FormatOptions(UnitTypeId.Feet)
         };
 
+        public Units()
+        {
+        }
+
+        public Units(UnitSystem unitSystem) => UnitSystem = unitSystem;
+
+        public UnitSystem UnitSystem { get; } = UnitSystem.Imperial;
+
+        public DecimalSymbol DecimalSymbol { get; set; } = DecimalSymbol.Dot;
+
+        public DigitGroupingAmount DigitGroupingAmount { get; set; } = DigitGroupingAmount.Three;
+
         public DigitGroupingSymbol DigitGroupingSymbol { get; set; } = DigitGroupingSymbol.Comma;
 
         /// <summary>A copy of the spec's format options.</summary>

@@ -4,6 +4,18 @@ namespace Autodesk.Revit.DB
     public class View : Element
     {
         private BoundingBoxXYZ m_cropBox = new BoundingBoxXYZ();
+        private readonly DirectContext3DHandleOverrides m_handleOverrides = new DirectContext3DHandleOverrides();
+
+        /// <summary>The view's temporary modes (reveal hidden elements and so on).</summary>
+        public TemporaryViewModes TemporaryViewModes { get; } = new TemporaryViewModes();
+
+        public bool CropBoxActive { get; set; }
+
+        /// <summary>Whether coordination-model handles are hidden in the view.</summary>
+        public bool AreCoordinationModelHandlesHidden { get; set; }
+
+        /// <summary>The view's visibility and graphics overrides of direct-context handles.</summary>
+        public DirectContext3DHandleOverrides GetDirectContext3DHandleOverrides() => m_handleOverrides;
         private int m_scale = 100;
         private DisplayStyle m_displayStyle = DisplayStyle.Wireframe;
         private ElementId m_viewTemplateId = ElementId.InvalidElementId;
@@ -15,6 +27,11 @@ namespace Autodesk.Revit.DB
         public SunAndShadowSettings SunAndShadowSettings { get; set; } = new SunAndShadowSettings();
 
         public bool IsTemplate { get; set; }
+
+        /// <summary>Views other than templates and browsers can be printed.</summary>
+        public bool CanBePrinted => !IsTemplate && ViewType != ViewType.ProjectBrowser && ViewType != ViewType.SystemBrowser;
+
+        public bool CanModifyDisplayStyle() => !IsTemplate;
 
         private readonly System.Collections.Generic.HashSet<ElementId> m_hidden = new System.Collections.Generic.HashSet<ElementId>();
 

@@ -34,7 +34,7 @@ namespace Autodesk.Revit.DB
 
             var view = new View3D { Name = "{3D} " + (document.Elements.OfType<View3D>().Count() + 1), TypeId = viewFamilyTypeId };
             view.SetOrientation(new ViewOrientation3D(new XYZ(1, 1, 1), new XYZ(-1, -1, 2).Normalize(), new XYZ(-1, -1, -1).Normalize()));
-            return document.Create(view);
+            return document.CreateElement(view);
         }
 
         public ViewOrientation3D GetOrientation() => new ViewOrientation3D(Origin, UpDirection, ViewDirection.Negate());

@@ -10,7 +10,7 @@ namespace Autodesk.Revit.DB
             if (!(document.GetElement(viewFamilyTypeId) is ViewFamilyType type) || type.ViewFamily != ViewFamily.Drafting)
                 throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The type is not a drafting view type.", "viewFamilyTypeId");
             var view = new ViewDrafting { TypeId = viewFamilyTypeId };
-            return document.Create(view);
+            return document.CreateElement(view);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Autodesk.Revit.DB
         {
             document.RequireTransaction();
             return document.Elements.OfType<ViewHVACLoadsReport>().FirstOrDefault(v => v.Name == viewName) ??
-                document.Create(new ViewHVACLoadsReport { Name = viewName });
+                document.CreateElement(new ViewHVACLoadsReport { Name = viewName });
         }
 
         /// <summary>

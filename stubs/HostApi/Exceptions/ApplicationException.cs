@@ -5,6 +5,8 @@ namespace Autodesk.Revit.Exceptions
     {
         public ApplicationException(FunctionId id, string message) : base(message) => FunctionId = id;
 
+        public ApplicationException(string message) : base(message) => FunctionId = new FunctionId();
+
         public ApplicationException(FunctionId id, string message, System.Exception innerException) : base(message, innerException) => FunctionId = id;
 
         public FunctionId FunctionId { get; }

@@ -6,5 +6,9 @@ namespace Autodesk.Revit.Exceptions
         public FileAccessException(FunctionId id, string message) : base(id, message)
         {
         }
+
+        public FileAccessException(string message) : base(message)
+        {
+        }
     }
 }

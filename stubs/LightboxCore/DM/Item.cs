@@ -1,7 +1,8 @@
-// Stands in for the association engine library: Item, a data-management service answer (JSON:API shape).
+// Stands in for the association engine library: Item, a data-management answer (JSON:API shape).
 namespace LightboxCore.DM
 {
     public class Item
     {
+        public ResourceData Data { get; set; }
     }
 }

@@ -1,7 +1,10 @@
-// Stands in for the association engine library: Projects, a data-management service answer (JSON:API shape).
+// Stands in for the association engine library: Projects, a data-management answer (JSON:API shape).
+using System.Collections.Generic;
+
 namespace LightboxCore.DM
 {
     public class Projects
     {
+        public List<ProjectData> Data { get; set; }
     }
 }

@@ -1,7 +1,8 @@
-// Stands in for the association engine library: Version, a data-management service answer (JSON:API shape).
+// Stands in for the association engine library: Version, one version of an item.
 namespace LightboxCore.DM
 {
     public class Version
     {
+        public VersionData Data { get; set; }
     }
 }

@@ -1,7 +1,10 @@
-// Stands in for the association engine library: Versions, a data-management service answer (JSON:API shape).
+// Stands in for the association engine library: Versions, the versions of an item.
+using System.Collections.Generic;
+
 namespace LightboxCore.DM
 {
     public class Versions
     {
+        public List<VersionData> Data { get; set; }
     }
 }

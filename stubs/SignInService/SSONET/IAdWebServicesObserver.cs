@@ -8,10 +8,10 @@ namespace Autodesk.Revit.SSONET
         Guid GetId();
         void LoggedIn();
         void LoggedOut();
-        void AccountCreated();
+        void AccountCreated() { }
         void TokenRefreshed();
         void ServerChanged();
-        bool AboutToLogout();
-        void LoggingOut();
+        bool AboutToLogout() => true;
+        void LoggingOut() { }
     }
 }

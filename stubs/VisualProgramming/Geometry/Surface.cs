@@ -15,7 +15,7 @@ namespace Autodesk.DesignScript.Geometry
         }
 
         /// <summary>Loops are closed chains of curves, the outer one first.</summary>
-        private Surface(Curve[][] loops)
+        internal Surface(Curve[][] loops)
         {
             _loops = loops;
             _plane = PlaneOf(loops[0]);

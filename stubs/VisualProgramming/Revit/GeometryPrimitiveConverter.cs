@@ -22,6 +22,13 @@ namespace Revit.GeometryConversion
             return Vector.ByCoordinates(xyz.X * f, xyz.Y * f, xyz.Z * f);
         }
 
+        public static XYZ ToRevitType(this Point point, bool convertUnits = true) => point.ToXyz(convertUnits);
+
+        public static XYZ ToRevitType(this Vector vector, bool convertUnits = false) => vector.ToXyz(convertUnits);
+
+        public static BoundingBoxXYZ ToRevitType(this BoundingBox boundingBox, bool convertUnits = true) =>
+            new BoundingBoxXYZ { Min = boundingBox.MinPoint.ToXyz(convertUnits), Max = boundingBox.MaxPoint.ToXyz(convertUnits) };
+
         public static XYZ ToXyz(this Point point, bool convertUnits = true)
         {
             var f = convertUnits ? 1 / MetresPerFoot : 1;

@@ -18,7 +18,7 @@ namespace Autodesk.Revit.DB.Analysis
                 document.Delete(old.Id);
             }
 
-            return document.Create(new EnergyAnalysisDetailModel { Name = "Energy Analysis Model" });
+            return document.CreateElement(new EnergyAnalysisDetailModel { Name = "Energy Analysis Model" });
         }
     }
 }

@@ -3,5 +3,6 @@ namespace Autodesk.Revit.DB.ExternalData
 {
     public class CoordinationModelLinkOptions : APIObject
     {
+        public CoordinationModelPositioning Positioning { get; set; } = CoordinationModelPositioning.Origin;
     }
 }

@@ -34,9 +34,11 @@ namespace Autodesk.Revit.DB.ExternalData
         void UpdateOnDocumentOpened(Document doc);
         ExternalDataType CreateExternalDataTypeFromSourceId(Document doc, string sourceId);
         string GetObjectCategory(ExternalDataType data, int objectKey);
-        IList<int> PickPolygon(Document doc, View view, ExternalDataType data, ElementId handleInstanceId, IList<UV> screenPolygonPoints, bool selectInside);
+        /// <summary>Servers that can't pick by polygon pick nothing.</summary>
+        IList<int> PickPolygon(Document doc, View view, ExternalDataType data, ElementId handleInstanceId, IList<UV> screenPolygonPoints, bool selectInside) => new List<int>();
         string GetTopicId();
         bool AdjustLocalPointForMirroring(Document doc, View view, ElementId handleInstanceId, XYZ inPoint, out XYZ adjustedPoint);
-        IList<int> SelectBySketchCurves(Document doc, ExternalDataType data, ElementId handleInstanceId, IList<IList<XYZ>> curveLoopPoints);
+        /// <summary>Servers that can't select by sketch select nothing.</summary>
+        IList<int> SelectBySketchCurves(Document doc, ExternalDataType data, ElementId handleInstanceId, IList<IList<XYZ>> curveLoopPoints) => new List<int>();
     }
 }

@@ -13,7 +13,23 @@ namespace Autodesk.Revit.DB.ExternalService
         {
         }
 
+        private readonly Dictionary<Document, List<Guid>> m_activeByDocument = new Dictionary<Document, List<Guid>>();
+
         public IList<Guid> GetActiveServerIds() => m_active.ToList();
+
+        /// <summary>The servers active in the document (the session's when the document sets none).</summary>
+        public IList<Guid> GetActiveServerIds(Document document) =>
+            document != null && m_activeByDocument.TryGetValue(document, out List<Guid> ids) ? ids.ToList() : GetActiveServerIds();
+
+        public void SetActiveServers(IList<Guid> serverIds, Document document)
+        {
+            if (serverIds.Any(id => GetServer(id) == null))
+            {
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "A server id is not registered with the service.", "serverIds");
+            }
+
+            m_activeByDocument[document] = serverIds.ToList();
+        }
 
         public void SetActiveServers(IList<Guid> serverIds)
         {

@@ -27,6 +27,10 @@ namespace Autodesk.Revit.DB.Structure
             internal RebarSplice[] Splices = new RebarSplice[2];
             internal FreeFormSetOrientationOptions Orientation = FreeFormSetOrientationOptions.True;
             internal ElementId HostId = ElementId.InvalidElementId;
+            internal Guid ServerId;
+            internal List<List<Curve>> Bars;
+            internal List<Curve> Path;
+            internal string ServerError;
             internal ElementId[] EndTreatments = { ElementId.InvalidElementId, ElementId.InvalidElementId };
             internal RebarTerminationOrientation[] Orientations = { RebarTerminationOrientation.Left, RebarTerminationOrientation.Left };
             internal double[] Rotations = new double[2], Staggers = new double[2], CrankRatios = new double[2], CrankOffsets = new double[2], CrankLengths = new double[2];
@@ -47,6 +51,7 @@ namespace Autodesk.Revit.DB.Structure
                 copy.Splices = (RebarSplice[])Splices.Clone();
                 copy.Handles = Handles.ToList();
                 copy.EndTreatments = (ElementId[])EndTreatments.Clone();
+                copy.Bars = Bars?.Select(b => b.ToList()).ToList();
                 copy.Orientations = (RebarTerminationOrientation[])Orientations.Clone();
                 copy.Rotations = (double[])Rotations.Clone();
                 copy.Staggers = (double[])Staggers.Clone();
@@ -93,6 +98,64 @@ namespace Autodesk.Revit.DB.Structure
             State saved = m_state.Clone();
             Modify(() => m_state = saved);
             change(m_state);
+            m_needsServer = true;
+        }
+
+        /// <summary>A set computed by a rebar update server is computed again when it changed since.</summary>
+        private bool m_needsServer = true;
+
+        /// <summary>
+        /// A free-form set computed by the rebar update service's server with the id: the set takes
+        /// the server's custom handles now, and its bars when the document regenerates.
+        /// </summary>
+        public static Rebar CreateFreeForm(Document doc, Guid serverGUID, RebarBarType barType, Element host)
+        {
+            IRebarUpdateServer server = UpdateServer(serverGUID) ??
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "No rebar update server has this id.", "serverGUID");
+            var rebar = new Rebar(barType.Id, new List<Curve>(), XYZ.BasisX, RebarLayoutRule.FixedNumber, new double[] { 1 }, server.GetName());
+            rebar.m_state.ServerId = serverGUID;
+            rebar.m_state.HostId = host?.Id ?? ElementId.InvalidElementId;
+            var handles = new RebarHandlesData(rebar);
+            server.GetCustomHandles(handles);
+            foreach (int tag in handles.Tags.Concat(new[] { handles.StartHandle, handles.EndHandle }).Where(t => t >= 0).Distinct())
+                rebar.m_state.Handles.Add((RebarHandleType.Custom, tag));
+            doc.AddElement(rebar);
+            return rebar;
+        }
+
+        private static IRebarUpdateServer UpdateServer(Guid serverId) =>
+            ExternalService.ExternalServiceRegistry.GetService(ExternalService.ExternalServices.BuiltInExternalServices.RebarUpdateService)?.GetServer(serverId) as IRebarUpdateServer;
+
+        /// <summary>
+        /// The host's part for a server-driven set that changed: it hands the server the set (its
+        /// constraints, layout and last bars), takes the bars the server computes, lets the server
+        /// trim or extend them, and keeps them; when the server fails, the set keeps its bars and the
+        /// server's message.
+        /// </summary>
+        internal void RegenerateFromServer()
+        {
+            if (m_state.ServerId == Guid.Empty || !m_needsServer || UpdateServer(m_state.ServerId) is not IRebarUpdateServer server) return;
+            var update = new RebarUpdateCurvesData(Document, Id) { BarsNumber = NumberOfBarPositions, Spacing = MaxSpacing };
+            if (m_state.Bars != null) update.Bars.AddRange(m_state.Bars);
+            var curves = new RebarCurvesData(update);
+            bool computed = server.GenerateCurves(curves) && curves.Bars.Count > 0;
+            IList<IList<Curve>> bars = curves.Bars;
+            if (computed)
+            {
+                var trimmed = new RebarUpdateCurvesData(Document, Id) { BarsNumber = NumberOfBarPositions, Spacing = MaxSpacing };
+                trimmed.Bars.AddRange(curves.Bars);
+                var trim = new RebarTrimExtendData(trimmed);
+                if (server.TrimExtendCurves(trim) && trim.Bars.Count > 0) bars = trim.Bars;
+            }
+            Change(s =>
+            {
+                s.ServerError = computed ? null : update.ErrorMessage;
+                if (!computed) return;
+                s.Bars = bars.Select(b => b.ToList()).ToList();
+                s.Curves = s.Bars[0].ToList();
+                s.Path = curves.DistributionPath?.ToList();
+            });
+            m_needsServer = false;
         }
 
         internal override Element CopyElement(XYZ translation)
@@ -108,7 +171,7 @@ namespace Autodesk.Revit.DB.Structure
 
         public int NumberOfBarPositions
         {
-            get => m_state.Spacings.Count + 1;
+            get => m_state.Bars?.Count ?? m_state.Spacings.Count + 1;
             set
             {
                 if (value < 2 || (LayoutRule != RebarLayoutRule.FixedNumber && LayoutRule != RebarLayoutRule.NumberWithSpacing))
@@ -211,6 +274,7 @@ namespace Autodesk.Revit.DB.Structure
         /// <summary>A shape-driven set gives its bars in the first bar's place (GetBarPositionTransform places them); a free-form set gives each bar where it is.</summary>
         public IList<Curve> GetCenterlineCurves(bool adjustForSelfIntersection, bool suppressHooks, bool suppressBendRadius, MultiplanarOption multiplanarOption, int barPositionIndex)
         {
+            if (m_state.Bars != null) return m_state.Bars[barPositionIndex].Select(c => c.Clone()).ToList();
             Transform position = IsRebarShapeDriven() ? Transform.Identity : GetBarPositionTransform(barPositionIndex);
             return m_state.Curves.Select(c => c.CreateTransformed(position)).ToList();
         }

@@ -1,5 +1,6 @@
 // Stand-in for the CAD host's data-model API: RebarFreeFormAccessor, the layout and server of a free-form rebar set.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB.Structure
 {
@@ -9,7 +10,13 @@ namespace Autodesk.Revit.DB.Structure
 
         internal RebarFreeFormAccessor(Rebar rebar) => m_rebar = rebar;
 
-        public bool HasValidMorphedServer() => m_rebar.m_state.FreeFormServer == "Morphed";
+        public bool HasValidMorphedServer() => m_rebar.m_state.FreeFormServer?.StartsWith("Morphed") == true;
+
+        /// <summary>The id of the server that computes the set (empty for the stand-in's sets made with their bars).</summary>
+        public System.Guid GetServerGUID() => m_rebar.m_state.ServerId;
+
+        /// <summary>Why the server could not compute the set the last time it was asked (null when it could); the host shows it as a warning.</summary>
+        public string ServerErrorMessage => m_rebar.m_state.ServerError;
 
         public bool HasValid3DPathServer() => m_rebar.m_state.FreeFormServer == "3DPath";
 
@@ -43,6 +50,7 @@ namespace Autodesk.Revit.DB.Structure
         /// <summary>The path the bars are distributed along: from the first bar's start, over the set's length.</summary>
         public IList<Curve> GetCustomDistributionPath()
         {
+            if (m_rebar.m_state.Path != null) return m_rebar.m_state.Path.ToList();
             XYZ start = m_rebar.GetCenterlineCurves(false, false, false, MultiplanarOption.IncludeAllMultiplanarCurves, 0)[0].GetEndPoint(0);
             return new List<Curve> { Line.CreateBound(start, start.Add(m_rebar.m_state.Direction.Multiply(m_rebar.ArrayLength))) };
         }

@@ -25,6 +25,8 @@ namespace Autodesk.AdvanceSteel.DotNetRoots.Units
 
         public string GetDisplayString(double value, bool a, bool b, bool c, bool d, char separator, bool e, bool f) => GetDisplayString(value, a, b, c, d);
 
+        public string GetDisplayString(double value, bool a, bool b, bool c) => value.ToString("0.##", CultureInfo.CurrentCulture);
+
         public bool IsValid(string text) => double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out _);
 
         public double GetDoubleValue(string text) => double.Parse(text, NumberStyles.Float, CultureInfo.CurrentCulture);

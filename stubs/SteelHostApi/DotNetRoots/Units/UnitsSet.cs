@@ -1,8 +1,7 @@
 // Stand-in for the steel host's managed API: the unit settings of a drawing (millimetres, degrees).
 namespace Autodesk.AdvanceSteel.DotNetRoots.Units
 {
-    public class UnitsSet
+    public class UnitsSet : DatabaseUnits
     {
-        public Unit GetUnit(Unit.eUnitType type) => new Unit(type, type == Unit.eUnitType.kAngle ? "deg" : "mm");
     }
 }

@@ -3,5 +3,6 @@ namespace Autodesk.Revit.UI
     public enum ThemeType
     {
         UITheme,
+        HasBackgroundChanged,
     }
 }

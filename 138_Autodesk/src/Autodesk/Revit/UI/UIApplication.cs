@@ -50,6 +50,9 @@ namespace Autodesk.Revit.UI
     /// <summary>The session's UI application: the one last made for a session.</summary>
     public static UIApplication Instance { get; private set; }
 
+    /// <summary>The external applications the host has loaded.</summary>
+    public ExternalApplicationArray LoadedApplications => new ExternalApplicationArray(APIExternalApplications.g_ExternalApplications ?? new System.Collections.ArrayList());
+
     internal UIApplication(object proxy)
     {
       m_proxy = proxy as UIApplicationProxy;

@@ -76,6 +76,12 @@ namespace Autodesk.Revit.UI
       remove { m_application.ViewActivating -= value; }
     }
 
+    public event EventHandler<ThemeChangedEventArgs> ThemeChanged
+    {
+      add { m_application.ThemeChanged += value; }
+      remove { m_application.ThemeChanged -= value; }
+    }
+
     public event EventHandler<DockableFrameVisibilityChangedEventArgs> DockableFrameVisibilityChanged
     {
       add { m_application.DockableFrameVisibilityChanged += value; }

@@ -14,6 +14,9 @@ namespace Autodesk.Revit.UI
 
         internal UIThemeManagerProxy getProxy() => m_proxy;
 
+        /// <summary>The theme of the host's user interface.</summary>
+        public static UITheme CurrentTheme { get; set; } = UITheme.Light;
+
         public void Dispose()
         {
             m_proxy?.Dispose();

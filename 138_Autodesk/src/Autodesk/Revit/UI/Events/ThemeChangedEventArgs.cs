@@ -11,5 +11,8 @@ namespace Autodesk.Revit.UI.Events
         {
             m_proxy = proxy as ThemeChangedEventArgsProxy;
         }
+
+        /// <summary>What changed: the UI theme, or the choice of canvas background.</summary>
+        public ThemeType ThemeChangedType { get; internal set; }
     }
 }

@@ -1,0 +1,7 @@
+// Stand-in for the desktop presentation core (runs where that framework is missing): RoutedEventArgs, the data of an element's events.
+namespace System.Windows
+{
+    public class RoutedEventArgs : EventArgs
+    {
+    }
+}

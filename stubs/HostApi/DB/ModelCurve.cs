@@ -1,0 +1,8 @@
+// Stand-in for the CAD host's data-model API: ModelCurve, a line drawn in the model.
+namespace Autodesk.Revit.DB
+{
+    public class ModelCurve : Element
+    {
+        public Curve GeometryCurve => (Location as LocationCurve)?.Curve;
+    }
+}

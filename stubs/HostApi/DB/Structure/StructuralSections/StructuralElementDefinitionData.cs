@@ -1,0 +1,9 @@
+// Stand-in for the CAD host's data-model API: StructuralElementDefinitionData, an element's structural section definition.
+namespace Autodesk.Revit.DB.Structure.StructuralSections
+{
+    public class StructuralElementDefinitionData
+    {
+        /// <summary>The curve through the section's centroids along the element.</summary>
+        public Curve CenterCurve { get; set; }
+    }
+}

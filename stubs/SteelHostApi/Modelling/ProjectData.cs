@@ -1,0 +1,20 @@
+// Stand-in for the steel host's managed API: the project data of the current drawing (name, number, ...), by id.
+using System.Collections.Generic;
+
+namespace Autodesk.AdvanceSteel.Modelling
+{
+    public class ProjectData
+    {
+        public enum eID
+        {
+            PROJECT_NAME,
+            PROJECT_NUMBER
+        }
+
+        private readonly Dictionary<eID, string> m_data = new Dictionary<eID, string>();
+
+        public string GetData(eID id) => m_data.TryGetValue(id, out string value) ? value : "";
+
+        public void SetData(eID id, string value) => m_data[id] = value;
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the visual-programming host's services: RegisterForTraceAttribute, marks a node whose created elements are traced between runs.
+using System;
+
+namespace DynamoServices
+{
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
+    public class RegisterForTraceAttribute : Attribute
+    {
+    }
+}
