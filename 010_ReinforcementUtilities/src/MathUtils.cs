@@ -17,21 +17,6 @@ namespace ReinforcementUtilities
             return point - normal * (point - plane.Origin).DotProduct(normal);
         }
         //--------------------------------------------------------------
-        public static bool IsAlmostZero(this double value)
-        {
-            return MathComparisonUtils.IsAlmostZero(value);
-        }
-        //--------------------------------------------------------------
-        public static bool IsGreaterThan(this double value1, double value2)
-        {
-            return MathComparisonUtils.IsGreaterThan(value1, value2);
-        }
-        //--------------------------------------------------------------
-        public static bool IsGreaterThanOrAlmostEqual(this double value1, double value2)
-        {
-            return !MathComparisonUtils.IsLessThan(value1, value2);
-        }
-        //--------------------------------------------------------------
         public static bool AlmostEqual(double value1, double value2)
         {
             return MathComparisonUtils.IsAlmostEqual(value1, value2);
@@ -48,6 +33,19 @@ namespace ReinforcementUtilities
             if (!IsParallelTo(vector1, vector2))
                 return 0;
             return vector1.DotProduct(vector2) > 0 ? 1 : -1;
+        }
+        //--------------------------------------------------------------
+        // The transform that takes the first coordinate system onto the second.
+        public static Transform findTransformTo(Transform from, Transform to)
+        {
+            return to.Multiply(from.Inverse);
+        }
+        //--------------------------------------------------------------
+        // The vector's part in the plane with the normal (the plane's origin plays no part for a vector).
+        public static XYZ projectVectorOnPlane(XYZ vector, XYZ planeNormal, XYZ planeOrigin)
+        {
+            XYZ normal = planeNormal.Normalize();
+            return vector - normal * vector.DotProduct(normal);
         }
         //--------------------------------------------------------------
         public static bool isStrictlyLessThan(double value1, double value2)

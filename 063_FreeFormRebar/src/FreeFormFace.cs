@@ -532,6 +532,22 @@ namespace FreeFormRebar
             return FaceIntersectionFaceResult.NonIntersecting;
         }
 
+        /// <summary>
+        /// Where this host face meets a face made for a cut (e.g. a bar plane): through the host's
+        /// face intersection, kept to this face's outer loop when asked; through solids when the
+        /// host finds nothing.
+        /// </summary>
+        public List<IntersectionInfo> IntersectRevitFaceWithCreatedFace(Document doc, FreeFormFace createdFace, XYZ createdFaceOrigin, bool keepInsideFace)
+        {
+            IList<Curve> curvesTrf;
+            if (intersectWithUsingRevitAPI(createdFace, out curvesTrf, keepInsideFace, keepInsideFace) == FaceIntersectionFaceResult.Intersecting
+                && curvesTrf != null && curvesTrf.Count > 0)
+            {
+                return curvesTrf.Select(curve => new IntersectionInfo(this, createdFace, curve)).ToList();
+            }
+            return IntersectRevitFaceWithCreatedFaceBySolids(doc, createdFace, createdFaceOrigin);
+        }
+
         private List<IntersectionInfo> IntersectRevitFaceWithCreatedFaceBySolids(Document doc, 
             FreeFormFace createdFace, XYZ createdFaceOrigin)
         {

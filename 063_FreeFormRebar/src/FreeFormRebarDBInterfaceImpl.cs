@@ -22,7 +22,7 @@ namespace FreeFormRebar
                 Autodesk.Revit.DB.Plane.CreateByNormalAndOrigin(Autodesk.Revit.DB.XYZ.BasisZ, Autodesk.Revit.DB.XYZ.Zero);
             // When every bar lies in a single plane, that plane's normal is the answer for every
             // bar and segment, so barIndex and segmentIndex are not consulted.
-            if (ReinforcementUtilities.ReinfUtilitiesWrapper.IsRebarFreeFromWithAllBarsInSamePlane(rebarTarget, ref rebarCoplanarPlane))
+            if (ReinforcementUtilities.ReinfUtilitiesWrapper.IsRebarFreeFromWithAllBarsInSamePlane(rebarTarget, out rebarCoplanarPlane))
             {
                     return rebarCoplanarPlane.Normal.Normalize();
             }

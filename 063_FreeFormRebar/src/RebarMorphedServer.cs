@@ -114,7 +114,7 @@ namespace FreeFormRebar
 
             // Check if shape driven rebar to see if bends are in a plane.
             Plane cutSketchPlane = Plane.CreateByNormalAndOrigin(XYZ.BasisZ, XYZ.Zero);
-            bool isFFRWithAllBarsInSamePlane = ReinfUtilitiesWrapper.IsRebarFreeFromWithAllBarsInSamePlane(rebarTarget, ref cutSketchPlane);
+            bool isFFRWithAllBarsInSamePlane = ReinfUtilitiesWrapper.IsRebarFreeFromWithAllBarsInSamePlane(rebarTarget, out cutSketchPlane);
             if (isFFRWithAllBarsInSamePlane)
             {
                 barPlaneNorm = cutSketchPlane.Normal;
@@ -1935,8 +1935,8 @@ namespace FreeFormRebar
                                     // goal of this code is in case the the two fillets have distribution facing the opposite direction
                                     // we don't want to place a point on the second fillet in that case
                                     bool storedInteriorDirDefault = nextSegment.UseDefaultInteriorDirection.First();
-                                    XYZ nextInteriorDir = nextSegment.InteriorDirections.First() * (storedInteriorDirDefault ? 1 : -1);
-                                    if (MathUtils.isStrictlyLessThan(v1.DotProduct(nextInteriorDir), 0))
+                                    XYZ nextInteriorDirection = nextSegment.InteriorDirections.First() * (storedInteriorDirDefault ? 1 : -1);
+                                    if (MathUtils.isStrictlyLessThan(v1.DotProduct(nextInteriorDirection), 0))
                                     {
                                         forbidFilletSelection = true;
                                     }

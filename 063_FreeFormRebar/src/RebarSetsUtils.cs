@@ -62,7 +62,7 @@ namespace FreeFormRebar
                 
                 foreach (FreeFormCurve curve in helperCurves)
                 {
-                    RebarFreeFormValidationResult res = data.AddBarGeometry(curve.GetCurves());
+                    RebarFreeFormValidationResult added = data.AddBarGeometry(curve.GetCurves());
                 }
 
                 data.AddBarGeometry(IntersectionInfoUtils.GetCurves(endRebarCurves));

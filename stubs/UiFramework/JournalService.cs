@@ -9,4 +9,9 @@ public static class JournalService
     public static IList<string> Comments { get; } = new List<string>();
 
     public static void outputComment(string comment) => Comments.Add(comment);
+
+    /// <summary>The host stand-in never plays a journal back.</summary>
+    public static bool filePlaying() => false;
+
+    public static void reportError(string error) => Comments.Add(error);
 }

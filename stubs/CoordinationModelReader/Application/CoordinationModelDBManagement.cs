@@ -7,5 +7,9 @@ namespace Autodesk.CoordinationModel.Navisworks.Application
     public static class CoordinationModelDBManagement
     {
         public static IList<Element> GetHandlesFromDocument(Document document) => new List<Element>();
+
+        public static IList<Element> GetHandleInstancesFromDocument(Document document) => new List<Element>();
+
+        public static bool IsHandleLoaded(Element handle) => false;
     }
 }

@@ -76,6 +76,11 @@ namespace Autodesk.Revit.DB
         OST_StructuralColumns = -2000919,
         OST_StructuralFraming = -2000920,
         OST_Site = -2000921,
-        OST_Topography = -2000922
+        OST_Topography = -2000922,
+        OST_TitleBlocks = -2000280,
+        OST_Sheets = -2003100,
+        OST_Viewports = -2000510,
+        OST_Levels = -2000240,
+        OST_Rooms = -2000160
     }
 }

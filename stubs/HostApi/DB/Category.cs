@@ -19,6 +19,25 @@ namespace Autodesk.Revit.DB
 
         public bool IsVisibleInUI { get; set; } = true;
 
+        /// <summary>The subcategories (the stand-in's model fills them).</summary>
+        public CategoryNameMap SubCategories { get; } = new CategoryNameMap();
+
+        /// <summary>Whether a view can show or hide the category: any category the UI lists.</summary>
+        public bool get_AllowsVisibilityControl(View view) => IsVisibleInUI;
+
+        /// <summary>The category of the id: one an element of the document has, else a built-in category.</summary>
+        public static Category GetCategory(Document document, ElementId categoryId)
+        {
+            Category used = document.Elements.Select(e => e.Category).FirstOrDefault(c => c != null && c.Id.Value == categoryId.Value);
+            if (used != null)
+                return used;
+            return System.Enum.IsDefined(typeof(BuiltInCategory), (int)categoryId.Value) && categoryId.Value != (long)BuiltInCategory.INVALID
+                ? new Category(categoryId, ((BuiltInCategory)categoryId.Value).ToString())
+                : null;
+        }
+
+        public static Category GetCategory(Document document, BuiltInCategory categoryId) => GetCategory(document, new ElementId(categoryId));
+
         /// <summary>Model, except the stand-in's annotation categories (tags, text notes, views).</summary>
         public CategoryType CategoryType =>
             Name.EndsWith("Tags") || Name.EndsWith("TextNotes") || Name.EndsWith("Views") ? CategoryType.Annotation : CategoryType.Model;

@@ -17,7 +17,8 @@ namespace Autodesk.Revit.DB
 
         public SetComparisonResult Result { get; }
 
-        public IList<CurveOverlapPoint> GetOverlaps() => m_overlaps;
+        /// <summary>Where the curves meet; none for curves that do not cross.</summary>
+        public IList<CurveOverlapPoint> GetOverlaps() => m_overlaps ?? new List<CurveOverlapPoint>();
 
         /// <summary>How two lines on one infinite line cover each other: Subset (the first lies within the second), Superset, else Equal.</summary>
         private static SetComparisonResult Containment(Line first, Line second)

@@ -82,6 +82,10 @@ namespace Autodesk.Revit.DB
 
         public Units GetUnits() => m_units;
 
+        /// <summary>The default family type of the category: the first of its family types in the document, else invalid.</summary>
+        public ElementId GetDefaultFamilyTypeId(ElementId familyCategoryId) =>
+            m_elements.Values.OfType<FamilySymbol>().Where(s => s.Category?.Id.Value == familyCategoryId.Value).OrderBy(s => s.Id.Value).FirstOrDefault()?.Id ?? ElementId.InvalidElementId;
+
         public ModelPath GetCloudModelPath() =>
             CloudModelPath ?? throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The document is not a cloud model.");
 

@@ -125,6 +125,9 @@ namespace Autodesk.Revit.DB
 
         public bool IsHidden(View view) => view != null && view.IsElementHidden(Id);
 
+        /// <summary>Whether the view can hide the element: any element but a view.</summary>
+        public bool CanBeHidden(View view) => !(this is View) && view != null;
+
         public ParameterSet Parameters
         {
             get

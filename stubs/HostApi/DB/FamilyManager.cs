@@ -69,6 +69,21 @@ namespace Autodesk.Revit.DB
             else SetValue(parameter, StorageType.Double, value);
         }
 
+        private readonly Dictionary<Parameter, FamilyParameter> m_associations = new Dictionary<Parameter, FamilyParameter>();
+
+        /// <summary>Drives the element's parameter by the family parameter; null dissociates it.</summary>
+        public void AssociateElementParameterToFamilyParameter(Parameter elementParameter, FamilyParameter familyParameter)
+        {
+            m_document.RequireTransaction();
+            if (elementParameter == null)
+                throw new Exceptions.ArgumentNullException("elementParameter");
+            if (familyParameter == null) m_associations.Remove(elementParameter);
+            else m_associations[elementParameter] = familyParameter;
+        }
+
+        public FamilyParameter GetAssociatedFamilyParameter(Parameter elementParameter) =>
+            elementParameter != null && m_associations.TryGetValue(elementParameter, out FamilyParameter p) ? p : null;
+
         public void SetFormula(FamilyParameter parameter, string formula)
         {
             m_document.RequireTransaction();

@@ -104,7 +104,25 @@ namespace Autodesk.Revit.DB
                 });
             }
 
-            File.WriteAllText(path, new JsonObject { ["title"] = document.Title, ["elements"] = elements }.ToJsonString());
+            var model = new JsonObject { ["title"] = document.Title, ["elements"] = elements };
+            if (document.IsFamilyDocument)
+            {
+                // a family document also keeps its category, parameters (with formulas) and the value of each per type
+                model["family"] = new JsonObject
+                {
+                    ["category"] = document.OwnerFamily?.FamilyCategory?.Name,
+                    ["parameters"] = new JsonArray(document.FamilyManager.GetParameters().Select(p => (JsonNode)new JsonObject
+                    {
+                        ["name"] = p.Definition.Name, ["spec"] = p.Definition.GetDataType().TypeId, ["formula"] = p.Formula
+                    }).ToArray()),
+                    ["types"] = new JsonArray(document.FamilyManager.Types.Select(t => (JsonNode)new JsonObject
+                    {
+                        ["name"] = t.Name, ["values"] = new JsonObject(t.Values.Select(v => new System.Collections.Generic.KeyValuePair<string, JsonNode>(v.Key, JsonValue.Create(v.Value))))
+                    }).ToArray())
+                };
+            }
+
+            File.WriteAllText(path, model.ToJsonString());
         }
     }
 }

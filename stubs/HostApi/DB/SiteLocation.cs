@@ -7,6 +7,11 @@ namespace Autodesk.Revit.DB
     {
         private GeolocationBase m_geolocation;
 
+        /// <summary>Prepares the coordinate-system library's data; the stand-in's library needs none.</summary>
+        public static void InitGeoCoordinateSystem()
+        {
+        }
+
         public double Latitude { get; set; }
 
         public double Longitude { get; set; }

@@ -1,4 +1,5 @@
 // Stand-in for the CAD host's data-model API: View.
+using System.Linq;
 namespace Autodesk.Revit.DB
 {
     public class View : Element
@@ -46,6 +47,48 @@ namespace Autodesk.Revit.DB
         }
 
         internal bool IsElementHidden(ElementId id) => m_hidden.Contains(id);
+
+        private readonly System.Collections.Generic.Dictionary<long, bool> m_hiddenCategories = new System.Collections.Generic.Dictionary<long, bool>();
+
+        public bool GetCategoryHidden(ElementId categoryId) => m_hiddenCategories.TryGetValue(categoryId.Value, out bool hidden) && hidden;
+
+        public void SetCategoryHidden(ElementId categoryId, bool hide)
+        {
+            bool old = GetCategoryHidden(categoryId);
+            Modify(() => m_hiddenCategories[categoryId.Value] = old);
+            m_hiddenCategories[categoryId.Value] = hide;
+        }
+
+        private readonly System.Collections.Generic.Dictionary<long, OverrideGraphicSettings> m_elementOverrides = new System.Collections.Generic.Dictionary<long, OverrideGraphicSettings>();
+        private readonly System.Collections.Generic.Dictionary<long, OverrideGraphicSettings> m_categoryOverrides = new System.Collections.Generic.Dictionary<long, OverrideGraphicSettings>();
+
+        public OverrideGraphicSettings GetElementOverrides(ElementId elementId) =>
+            new OverrideGraphicSettings(m_elementOverrides.TryGetValue(elementId.Value, out OverrideGraphicSettings o) ? o : null);
+
+        public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings) => SetOverrides(m_elementOverrides, elementId, overrideGraphicSettings);
+
+        public OverrideGraphicSettings GetCategoryOverrides(ElementId categoryId) =>
+            new OverrideGraphicSettings(m_categoryOverrides.TryGetValue(categoryId.Value, out OverrideGraphicSettings o) ? o : null);
+
+        public void SetCategoryOverrides(ElementId categoryId, OverrideGraphicSettings overrideGraphicSettings) => SetOverrides(m_categoryOverrides, categoryId, overrideGraphicSettings);
+
+        private void SetOverrides(System.Collections.Generic.Dictionary<long, OverrideGraphicSettings> map, ElementId id, OverrideGraphicSettings settings)
+        {
+            bool had = map.TryGetValue(id.Value, out OverrideGraphicSettings old);
+            Modify(() => { if (had) map[id.Value] = old; else map.Remove(id.Value); });
+            map[id.Value] = new OverrideGraphicSettings(settings);
+        }
+
+        /// <summary>The ids of the parameters a template does not control: all of them unless set.</summary>
+        public System.Collections.Generic.ICollection<ElementId> GetNonControlledTemplateParameterIds() =>
+            GetOrderedParameters().Select(p => p.Id).Where(id => !ControlledTemplateParameterIds.Contains(id.Value)).ToList();
+
+        /// <summary>The parameters this view, as a template, controls (the stand-in's way to set a template up).</summary>
+        public System.Collections.Generic.ISet<long> ControlledTemplateParameterIds { get; } = new System.Collections.Generic.HashSet<long>();
+
+        /// <summary>Whether the detail level is the view's own, not its template's.</summary>
+        public bool CanModifyDetailLevel() =>
+            !(Document?.GetElement(ViewTemplateId) is View template && template.ControlledTemplateParameterIds.Contains((long)BuiltInParameter.VIEW_DETAIL_LEVEL));
 
         /// <summary>The view this one depends on (its "VIEW_DEPENDENCY_PARENT_VIEW"), or the invalid id.</summary>
         public ElementId GetPrimaryViewId() => get_Parameter(BuiltInParameter.VIEW_DEPENDENCY_PARENT_VIEW)?.AsElementId() ?? ElementId.InvalidElementId;

@@ -13,6 +13,7 @@ namespace Autodesk.Revit.DB
         {
             AddParameter(new Parameter("Phase", ElementId.InvalidElementId, BuiltInParameter.VIEW_PHASE));
             AddParameter(new Parameter("Phase Filter", ElementId.InvalidElementId, BuiltInParameter.VIEW_PHASE_FILTER));
+            ViewType = ViewType.ThreeD;
         }
 
         public BoundingBoxXYZ SectionBox { get; set; } = new BoundingBoxXYZ();

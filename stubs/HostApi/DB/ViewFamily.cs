@@ -5,6 +5,9 @@ namespace Autodesk.Revit.DB
     {
         Invalid,
         ThreeDimensional,
-        Drafting
+        Drafting,
+        FloorPlan,
+        Section,
+        Sheet
     }
 }

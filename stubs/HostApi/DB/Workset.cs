@@ -12,5 +12,7 @@ namespace Autodesk.Revit.DB
         public WorksetId Id { get; }
 
         public string Name { get; }
+
+        public WorksetKind Kind { get; set; } = WorksetKind.UserWorkset;
     }
 }

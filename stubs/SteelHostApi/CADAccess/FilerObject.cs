@@ -1,10 +1,19 @@
-// Stand-in for the steel host's CAD access API: the base of the host's model objects (id, type, name inside its structure, read-only state) and the object-type enumeration.
+// Stand-in for the steel host's CAD access API: the base of the host's model objects (id, type, name inside its structure, read-only state), the object-type enumeration, and the in-memory model objects are written to.
+using System.Collections.Generic;
+using Autodesk.AdvanceSteel.CADLink.Database;
+
 namespace Autodesk.AdvanceSteel.CADAccess
 {
     public class FilerObject
     {
         private static long s_NextId;
         private readonly long m_Id = System.Threading.Interlocked.Increment(ref s_NextId);
+        internal static readonly Dictionary<long, FilerObject> s_Objects = new Dictionary<long, FilerObject>();
+
+        public FilerObject()
+        {
+            lock (s_Objects) s_Objects[m_Id] = this;
+        }
 
         public enum eObjectType
         {
@@ -26,8 +35,24 @@ namespace Autodesk.AdvanceSteel.CADAccess
             kWorkingPlane,
             kObjectsGroup,
             kObjectsQuery,
-            kUnknown
+            kUnknown,
+            kBeam,
+            kStraightBeam,
+            kBentBeam,
+            kPolyBeam,
+            kPlate,
+            kFoldedPlate,
+            kSpecialPart,
+            kBoltPattern,
+            kAnchorPattern,
+            kWeld,
+            kFeature,
+            kUserDefinedPoint,
+            kJoint
         }
+
+        /// <summary>The objects written to the model, in order (the host stand-in prints them).</summary>
+        public static List<FilerObject> WrittenObjects { get; } = new List<FilerObject>();
 
         /// <summary>The object's name inside its building structure.</summary>
         public string ItemName { get; set; }
@@ -35,10 +60,34 @@ namespace Autodesk.AdvanceSteel.CADAccess
         /// <summary>Set when the object belongs to a shared database and is not checked out.</summary>
         public bool ReadOnly { get; set; }
 
+        public bool IsInDb { get; private set; }
+
         public virtual eObjectType Type() => eObjectType.kUnknown;
+
+        /// <summary>True for the object's own type and the kinds it belongs to (a straight beam is a beam).</summary>
+        public virtual bool IsKindOf(eObjectType type) => type == Type();
 
         public ObjectId GetObjectId() => new ObjectId(m_Id);
 
         public bool IsReadOnlyInWorkingDb() => ReadOnly;
+
+        public void WriteToDb()
+        {
+            if (IsInDb) return;
+            IsInDb = true;
+            lock (WrittenObjects) WrittenObjects.Add(this);
+        }
+
+        /// <summary>Takes the object out of the model.</summary>
+        public void DelFromDb()
+        {
+            IsInDb = false;
+            lock (WrittenObjects) WrittenObjects.Remove(this);
+        }
+
+        internal static FilerObject Find(long id)
+        {
+            lock (s_Objects) return s_Objects.TryGetValue(id, out FilerObject o) ? o : null;
+        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the steel host's managed API: a 3D vector.
+// Stand-in for the steel host's managed API: a 3D vector; like the host's, Add/Subtract/Multiply/Normalize/Negate/RotateBy/TransformBy change the vector and return it.
 using System;
 
 namespace Autodesk.AdvanceSteel.Geometry
@@ -20,12 +20,93 @@ namespace Autodesk.AdvanceSteel.Geometry
             this.z = z;
         }
 
+        public Vector3d(Vector3d v) : this(v.x, v.y, v.z)
+        {
+        }
+
+        public static Vector3d kXAxis => new Vector3d(1, 0, 0);
+        public static Vector3d kYAxis => new Vector3d(0, 1, 0);
+        public static Vector3d kZAxis => new Vector3d(0, 0, 1);
+
+        public Vector3d Set(double x, double y, double z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            return this;
+        }
+
+        public Vector3d Add(Vector3d v) => Set(x + v.x, y + v.y, z + v.z);
+
+        public Vector3d Subtract(Vector3d v) => Set(x - v.x, y - v.y, z - v.z);
+
+        public Vector3d Multiply(double f) => Set(x * f, y * f, z * f);
+
+        public Vector3d Negate() => Set(-x, -y, -z);
+
+        public double GetLength() => Math.Sqrt(x * x + y * y + z * z);
+
+        public Vector3d Normalize()
+        {
+            double len = GetLength();
+            return len > 0 ? Set(x / len, y / len, z / len) : this;
+        }
+
+        public bool IsZeroLength() => GetLength() <= 1e-10;
+
+        public double DotProduct(Vector3d v) => x * v.x + y * v.y + z * v.z;
+
+        public Vector3d CrossProduct(Vector3d v) => new Vector3d(y * v.z - z * v.y, z * v.x - x * v.z, x * v.y - y * v.x);
+
+        /// <summary>The angle between the vectors, 0..pi.</summary>
+        public double GetAngleTo(Vector3d v)
+        {
+            double len = GetLength() * v.GetLength();
+            if (len == 0) return 0;
+            return Math.Atan2(CrossProduct(v).GetLength(), DotProduct(v));
+        }
+
+        /// <summary>The angle from this vector to v turning about the reference vector, 0..2pi.</summary>
+        public double GetAngleTo(Vector3d v, Vector3d reference)
+        {
+            double angle = GetAngleTo(v);
+            return CrossProduct(v).DotProduct(reference) < 0 ? 2 * Math.PI - angle : angle;
+        }
+
+        public Vector3d GetPerpVector() => Math.Abs(x) < 0.015625 && Math.Abs(y) < 0.015625 ? new Vector3d(z, 0, -x) : new Vector3d(-y, x, 0);
+
         /// <summary>True when the cross product is no longer than the vector tolerance times both lengths.</summary>
         public bool IsParallelTo(Vector3d v, Tol tol)
         {
-            double cx = y * v.z - z * v.y, cy = z * v.x - x * v.z, cz = x * v.y - y * v.x;
-            double len = Math.Sqrt(x * x + y * y + z * z) * Math.Sqrt(v.x * v.x + v.y * v.y + v.z * v.z);
-            return len > 0 && Math.Sqrt(cx * cx + cy * cy + cz * cz) <= tol.EqualVector * len;
+            double len = GetLength() * v.GetLength();
+            return len > 0 && CrossProduct(v).GetLength() <= tol.EqualVector * len;
         }
+
+        public bool IsParallelTo(Vector3d v) => IsParallelTo(v, new Tol(1e-6, 1e-6));
+
+        public bool IsCodirectionalTo(Vector3d v) => IsParallelTo(v) && DotProduct(v) > 0;
+
+        public bool IsPerpendicularTo(Vector3d v)
+        {
+            double len = GetLength() * v.GetLength();
+            return len > 0 && Math.Abs(DotProduct(v)) <= 1e-6 * len;
+        }
+
+        /// <summary>Turns the vector by the angle about the axis (right hand).</summary>
+        public Vector3d RotateBy(double angle, Vector3d axis)
+        {
+            Vector3d k = new Vector3d(axis).Normalize();
+            double c = Math.Cos(angle), s = Math.Sin(angle), d = DotProduct(k);
+            Vector3d cross = k.CrossProduct(this);
+            return Set(x * c + cross.x * s + k.x * d * (1 - c), y * c + cross.y * s + k.y * d * (1 - c), z * c + cross.z * s + k.z * d * (1 - c));
+        }
+
+        public Vector3d TransformBy(Matrix3d m)
+        {
+            double[] r = m.Apply(x, y, z, 0);
+            return Set(r[0], r[1], r[2]);
+        }
+
+        public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", x, y, z);
     }
 }

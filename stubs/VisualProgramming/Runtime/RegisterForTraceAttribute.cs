@@ -3,7 +3,7 @@ using System;
 
 namespace DynamoServices
 {
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
+    [AttributeUsage(AttributeTargets.All)]
     public class RegisterForTraceAttribute : Attribute
     {
     }

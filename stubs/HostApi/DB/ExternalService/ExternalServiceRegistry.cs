@@ -13,6 +13,8 @@ namespace Autodesk.Revit.DB.ExternalService
                 new MultiServerService(ExternalServices.BuiltInExternalServices.ExternalResourceService),
             [ExternalServices.BuiltInExternalServices.ExternalResourceUIService] =
                 new MultiServerService(ExternalServices.BuiltInExternalServices.ExternalResourceUIService),
+            [ExternalServices.BuiltInExternalServices.ExtendedPropertiesUIService] =
+                new MultiServerService(ExternalServices.BuiltInExternalServices.ExtendedPropertiesUIService),
             [ExternalServices.BuiltInExternalServices.GeolocationServices] =
                 new MultiServerService(ExternalServices.BuiltInExternalServices.GeolocationServices),
             [ExternalServices.BuiltInExternalServices.ExternalDataTypeService] =

@@ -9,6 +9,7 @@ namespace Autodesk.Revit.DB.Geolocation
         UnknownScaleMethod,
         InvalidCrsType,
         DatumTransformerLoadFailed,
-        AdGeoException
+        AdGeoException,
+        InvalidArgument
     }
 }

@@ -1,0 +1,7 @@
+// Stand-in for the steel host's managed API: the Autodesk.AdvanceSteel.CADAccess.ADSK namespace (a placeholder; imported, nothing used).
+namespace Autodesk.AdvanceSteel.CADAccess.ADSK
+{
+    internal static class NamespaceAnchor
+    {
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the steel host's managed API: the id of a model object.
+namespace Autodesk.AdvanceSteel.CADLink.Database
+{
+    public class ObjectId
+    {
+        private readonly long m_Id;
+
+        public ObjectId(long id)
+        {
+            m_Id = id;
+        }
+
+        public long AsOldId() => m_Id;
+
+        public override bool Equals(object obj) => obj is ObjectId other && other.m_Id == m_Id;
+
+        public override int GetHashCode() => m_Id.GetHashCode();
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for the steel host's managed API: an unbounded line through a point along a direction.
+namespace Autodesk.AdvanceSteel.Geometry
+{
+    public class Line3d : Curve3d
+    {
+        public Line3d()
+        {
+            Origin = new Point3d();
+            Direction = new Vector3d(1, 0, 0);
+        }
+
+        public Line3d(Point3d point, Vector3d direction)
+        {
+            Origin = new Point3d(point);
+            Direction = new Vector3d(direction);
+        }
+
+        public Line3d(Point3d from, Point3d to) : this(from, to.Subtract(from))
+        {
+        }
+
+        public Point3d Origin { get; private set; }
+        public Vector3d Direction { get; private set; }
+
+        public Line3d Set(Point3d point, Vector3d direction)
+        {
+            Origin = new Point3d(point);
+            Direction = new Vector3d(direction);
+            return this;
+        }
+
+        /// <summary>The line's point on the plane; false when the line runs parallel to it.</summary>
+        public bool IntersectWith(Plane plane, ref Point3d intersection)
+        {
+            double denom = Direction.DotProduct(plane.Normal);
+            if (System.Math.Abs(denom) < 1e-12) return false;
+            double t = plane.PointOnPlane.Subtract(Origin).DotProduct(plane.Normal) / denom;
+            intersection = new Point3d(Origin).Add(new Vector3d(Direction).Multiply(t));
+            return true;
+        }
+
+        /// <summary>The point of this line closest to the other line; false when they are parallel.</summary>
+        public bool IntersectWith(Line3d other, ref Point3d intersection)
+        {
+            Vector3d n = Direction.CrossProduct(other.Direction);
+            if (n.IsZeroLength()) return false;
+            Vector3d n2 = other.Direction.CrossProduct(n);
+            double t = other.Origin.Subtract(Origin).DotProduct(n2) / Direction.DotProduct(n2);
+            intersection = new Point3d(Origin).Add(new Vector3d(Direction).Multiply(t));
+            return true;
+        }
+
+        public override Point3d GetClosestPointTo(Point3d p)
+        {
+            Vector3d d = new Vector3d(Direction).Normalize();
+            return new Point3d(Origin).Add(d.Multiply(p.Subtract(Origin).DotProduct(new Vector3d(Direction).Normalize())));
+        }
+    }
+}

@@ -1,0 +1,88 @@
+// Stand-in for the steel host's managed API: a 4x4 transformation (coordinate systems, rotations, translations).
+using System;
+
+namespace Autodesk.AdvanceSteel.Geometry
+{
+    public class Matrix3d
+    {
+        private double[,] m = { { 1, 0, 0, 0 }, { 0, 1, 0, 0 }, { 0, 0, 1, 0 }, { 0, 0, 0, 1 } };
+
+        public Matrix3d()
+        {
+        }
+
+        public Matrix3d(Matrix3d other)
+        {
+            m = (double[,])other.m.Clone();
+        }
+
+        internal double[] Apply(double x, double y, double z, double w)
+        {
+            var r = new double[3];
+            for (int i = 0; i < 3; i++) r[i] = m[i, 0] * x + m[i, 1] * y + m[i, 2] * z + m[i, 3] * w;
+            return r;
+        }
+
+        /// <summary>The matrix taking the world axes to the given system.</summary>
+        public Matrix3d SetCoordSystem(Point3d origin, Vector3d xAxis, Vector3d yAxis, Vector3d zAxis)
+        {
+            m = new double[,] { { xAxis.x, yAxis.x, zAxis.x, origin.x }, { xAxis.y, yAxis.y, zAxis.y, origin.y }, { xAxis.z, yAxis.z, zAxis.z, origin.z }, { 0, 0, 0, 1 } };
+            return this;
+        }
+
+        public void GetCoordSystem(out Point3d origin, out Vector3d xAxis, out Vector3d yAxis, out Vector3d zAxis)
+        {
+            origin = new Point3d(m[0, 3], m[1, 3], m[2, 3]);
+            xAxis = new Vector3d(m[0, 0], m[1, 0], m[2, 0]);
+            yAxis = new Vector3d(m[0, 1], m[1, 1], m[2, 1]);
+            zAxis = new Vector3d(m[0, 2], m[1, 2], m[2, 2]);
+        }
+
+        public Matrix3d SetToTranslation(Vector3d v)
+        {
+            m = new double[,] { { 1, 0, 0, v.x }, { 0, 1, 0, v.y }, { 0, 0, 1, v.z }, { 0, 0, 0, 1 } };
+            return this;
+        }
+
+        /// <summary>A rotation by the angle about the axis through the center.</summary>
+        public Matrix3d SetToRotation(double angle, Vector3d axis, Point3d center)
+        {
+            Vector3d ex = new Vector3d(1, 0, 0).RotateBy(angle, axis), ey = new Vector3d(0, 1, 0).RotateBy(angle, axis), ez = new Vector3d(0, 0, 1).RotateBy(angle, axis);
+            Point3d moved = new Point3d(0, 0, 0).Add(center.Subtract(new Point3d()).Subtract(new Vector3d(ex).Multiply(center.x).Add(new Vector3d(ey).Multiply(center.y)).Add(new Vector3d(ez).Multiply(center.z))));
+            return SetCoordSystem(moved, ex, ey, ez);
+        }
+
+        /// <summary>This matrix applied after the other.</summary>
+        public Matrix3d Multiply(Matrix3d other)
+        {
+            var r = new double[4, 4];
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++)
+                    for (int k = 0; k < 4; k++) r[i, j] += m[i, k] * other.m[k, j];
+            m = r;
+            return this;
+        }
+
+        public Matrix3d PreMultiply(Matrix3d other)
+        {
+            Matrix3d copy = new Matrix3d(other);
+            copy.Multiply(this);
+            m = copy.m;
+            return this;
+        }
+
+        /// <summary>Inverse of a rigid transformation (rotation and translation).</summary>
+        public Matrix3d Invert()
+        {
+            var r = new double[4, 4];
+            for (int i = 0; i < 3; i++)
+            {
+                for (int j = 0; j < 3; j++) r[i, j] = m[j, i];
+                r[i, 3] = -(m[0, i] * m[0, 3] + m[1, i] * m[1, 3] + m[2, i] * m[2, 3]);
+            }
+            r[3, 3] = 1;
+            m = r;
+            return this;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+// Stand-in for the steel host's managed API: a polyline through points (arcs at vertices are kept as bulge-free corners).
+using System.Collections.Generic;
+
+namespace Autodesk.AdvanceSteel.Geometry
+{
+    public class Polyline3d : Curve3d
+    {
+        private readonly List<Point3d> m_vertices = new List<Point3d>();
+
+        public Polyline3d()
+        {
+        }
+
+        public Polyline3d(Point3d[] vertices, VertexInfo[] vertexInfo, bool closed, bool reserved)
+        {
+            foreach (Point3d p in vertices) m_vertices.Add(new Point3d(p));
+            IsClosed = closed;
+        }
+
+        public bool IsClosed { get; set; }
+
+        public Point3d[] Vertices => m_vertices.ToArray();
+
+        public int VertexCount => m_vertices.Count;
+
+        public void Append(Point3d p) => m_vertices.Add(new Point3d(p));
+
+        public override Point3d GetClosestPointTo(Point3d p)
+        {
+            Point3d best = null;
+            for (int i = 0; i + 1 < m_vertices.Count; i++)
+            {
+                Vector3d seg = m_vertices[i + 1].Subtract(m_vertices[i]);
+                double len2 = seg.DotProduct(seg);
+                double t = len2 == 0 ? 0 : System.Math.Max(0, System.Math.Min(1, p.Subtract(m_vertices[i]).DotProduct(seg) / len2));
+                Point3d q = new Point3d(m_vertices[i]).Add(seg.Multiply(t));
+                if (best == null || q.DistanceTo(p) < best.DistanceTo(p)) best = q;
+            }
+            return best ?? (m_vertices.Count > 0 ? new Point3d(m_vertices[0]) : null);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for the steel host's managed API: the fillet or arc data of a polyline vertex.
+namespace Autodesk.AdvanceSteel.Geometry
+{
+    public class VertexInfo
+    {
+        public VertexInfo()
+        {
+        }
+
+        public VertexInfo(double radius, Point3d center, Vector3d normal)
+        {
+            Radius = radius;
+            Center = center;
+            Normal = normal;
+        }
+
+        public double Radius { get; set; }
+        public Point3d Center { get; set; }
+        public Vector3d Normal { get; set; }
+    }
+}

@@ -1,0 +1,86 @@
+// Stand-in for the steel host's modelling API: a beam (section, system line from start to end, orientation, body).
+using System;
+using Autodesk.AdvanceSteel.CADAccess;
+using Autodesk.AdvanceSteel.Geometry;
+using Autodesk.AdvanceSteel.Modeler;
+using Autodesk.AdvanceSteel.Profiles;
+
+namespace Autodesk.AdvanceSteel.Modelling
+{
+    public class Beam : AtomicElement
+    {
+        public enum eEnd
+        {
+            kStart,
+            kEnd,
+            kBoth
+        }
+
+        protected Point3d m_start;
+        protected Point3d m_end;
+        protected Vector3d m_up;
+        private ProfileType m_profile;
+
+        protected Beam(string sectionName, Point3d start, Point3d end, Vector3d up)
+        {
+            string[] parts = (sectionName ?? "").Split('#');
+            m_profile = new ProfileType(parts[0], parts[parts.Length - 1]);
+            ProfName = sectionName;
+            m_start = new Point3d(start);
+            m_end = new Point3d(end);
+            m_up = new Vector3d(up ?? Vector3d.kZAxis);
+        }
+
+        public string ProfName { get; }
+
+        /// <summary>The section's reference axis (0 = centre).</summary>
+        public int RefAxis { get; set; }
+
+        public double Angle { get; set; }
+
+        public override bool IsKindOf(eObjectType type) => type == eObjectType.kBeam || base.IsKindOf(type);
+
+        public ProfileType GetProfType() => m_profile;
+
+        public void ChangeProfile(string sectionClass, string sectionName) => m_profile = new ProfileType(sectionClass, sectionName);
+
+        public Point3d GetPointAtStart() => new Point3d(m_start);
+
+        public Point3d GetPointAtEnd() => new Point3d(m_end);
+
+        public virtual Point3d CenterPoint => new Point3d((m_start.x + m_end.x) / 2, (m_start.y + m_end.y) / 2, (m_start.z + m_end.z) / 2);
+
+        public double GetLength() => m_start.DistanceTo(m_end);
+
+        /// <summary>The beam's coordinate system: x along the axis, z towards its up vector.</summary>
+        public Matrix3d GetCoordSystem()
+        {
+            Vector3d x = m_end.Subtract(m_start).Normalize();
+            Vector3d y = new Vector3d(m_up).CrossProduct(x);
+            if (y.IsZeroLength()) y = x.GetPerpVector();
+            y.Normalize();
+            Vector3d z = x.CrossProduct(y).Normalize();
+            return new Matrix3d().SetCoordSystem(m_start, x, y, z);
+        }
+
+        public Body GetModeler(BodyContext.eBodyContext context)
+        {
+            GetCoordSystem().GetCoordSystem(out Point3d o, out Vector3d x, out Vector3d y, out Vector3d z);
+            ProfileDSTVValues v = m_profile.GetDSTVValues();
+            return new Body(o, x, y, z, new[] { 0, -v.B / 2, -v.H / 2 }, new[] { GetLength(), v.B / 2, v.H / 2 });
+        }
+
+        public Extents GeomExtents
+        {
+            get
+            {
+                ProfileDSTVValues v = m_profile.GetDSTVValues();
+                double r = Math.Max(v.B, v.H) / 2;
+                return new Extents(new Point3d(Math.Min(m_start.x, m_end.x) - r, Math.Min(m_start.y, m_end.y) - r, Math.Min(m_start.z, m_end.z) - r),
+                    new Point3d(Math.Max(m_start.x, m_end.x) + r, Math.Max(m_start.y, m_end.y) + r, Math.Max(m_start.z, m_end.z) + r));
+            }
+        }
+
+        public override string ToString() => base.ToString() + " " + m_profile.SectionName + " " + m_start + " -> " + m_end;
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the steel host's modelling API: a round notch at a beam end.
+using Autodesk.AdvanceSteel.Geometry;
+
+namespace Autodesk.AdvanceSteel.Modelling
+{
+    public class BeamMultiContourNotch : Feature
+    {
+        public BeamMultiContourNotch(Beam beam, Beam.eEnd end, Point3d center, Vector3d normal, Vector3d xDirection, double radius)
+        {
+            End = end;
+            Center = new Point3d(center);
+            Radius = radius;
+        }
+
+        public Beam.eEnd End { get; }
+        public Point3d Center { get; }
+        public double Radius { get; }
+    }
+}

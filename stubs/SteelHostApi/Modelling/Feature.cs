@@ -1,0 +1,14 @@
+// Stand-in for the steel host's modelling API: a processing feature of a part (hole, shortening, notch, contour).
+using Autodesk.AdvanceSteel.CADAccess;
+
+namespace Autodesk.AdvanceSteel.Modelling
+{
+    public class Feature : FilerObject
+    {
+        public string Role { get; set; } = "";
+
+        public AtomicElement Owner { get; internal set; }
+
+        public override eObjectType Type() => eObjectType.kFeature;
+    }
+}

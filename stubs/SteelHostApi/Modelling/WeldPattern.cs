@@ -1,0 +1,42 @@
+// Stand-in for the steel host's modelling API: a weld joining parts (seam position, weld type, thickness).
+using System.Collections.Generic;
+using Autodesk.AdvanceSteel.CADAccess;
+
+namespace Autodesk.AdvanceSteel.Modelling
+{
+    public class WeldPattern : AtomicElement
+    {
+        public enum eSeamPosition
+        {
+            eSeamPositionSingle,
+            kLeft,
+            kRight
+        }
+
+        public enum eWeldType
+        {
+            kNone,
+            kFillet,
+            kButt,
+            kSquare,
+            kV,
+            kBevel
+        }
+
+        public eSeamPosition SeamPosition { get; private set; }
+        public eWeldType WeldType { get; private set; }
+        public double Thickness { get; set; }
+        public List<FilerObject> Connected { get; } = new List<FilerObject>();
+
+        public override eObjectType Type() => eObjectType.kWeld;
+
+        public void SetWeldType(eSeamPosition position, eWeldType type)
+        {
+            SeamPosition = position;
+            WeldType = type;
+        }
+
+        /// <summary>Joins the parts with this weld.</summary>
+        public void Connect(FilerObject[] objects, eAssemblyLocation location) => Connected.AddRange(objects);
+    }
+}
