@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Loader;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -83,7 +84,8 @@ namespace Host
                 return loaded;
             try
             {
-                loaded = new AddInLoader.AddInLoadContext(path).LoadFromAssemblyPath(path);
+                loaded = SharedLoadContext.Find(AssemblyName.GetAssemblyName(path)) ?? new SharedLoadContext(path).LoadFromAssemblyPath(path);
+                SharedLoadContext.Record(loaded);
             }
             catch (Exception e)
             {
@@ -93,6 +95,43 @@ namespace Host
             Assemblies.Add(loaded);
             Console.WriteLine("Loaded " + path);
             return loaded;
+        }
+
+        /// <summary>
+        /// An add-in's load context in which an assembly another add-in loaded already (same name and
+        /// version) is shared, as the host shares its core add-in libraries, so add-ins built on
+        /// one library see the same statics.
+        /// </summary>
+        private sealed class SharedLoadContext : AddInLoader.AddInLoadContext
+        {
+            private static readonly Dictionary<string, Assembly> s_loaded = new Dictionary<string, Assembly>(StringComparer.OrdinalIgnoreCase);
+
+            internal SharedLoadContext(string path) : base(path)
+            {
+            }
+
+            internal static Assembly Find(AssemblyName name)
+            {
+                lock (s_loaded)
+                    return s_loaded.TryGetValue(name.Name, out Assembly a) && a.GetName().Version == name.Version ? a : null;
+            }
+
+            internal static void Record(Assembly assembly)
+            {
+                lock (s_loaded)
+                    s_loaded.TryAdd(assembly.GetName().Name, assembly);
+            }
+
+            protected override Assembly Load(AssemblyName assemblyName)
+            {
+                Assembly shared = Find(assemblyName);
+                if (shared != null)
+                    return shared;
+                Assembly loaded = base.Load(assemblyName);
+                if (loaded != null && loaded.Location.Length > 0 && GetLoadContext(loaded) == this)
+                    Record(loaded);
+                return loaded;
+            }
         }
 
         private void Start(RevitAddInItem item, string name, object app)

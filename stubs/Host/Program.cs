@@ -15,13 +15,15 @@ namespace Host
 {
     public static class Program
     {
-        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]...";
+        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]...";
 
         public static int Main(string[] args)
         {
             var manifests = new List<string>();
             var run = new List<string>();
             var paneMessages = new List<(string Name, string Json)>();
+            var links = new List<string>();
+            var deletes = new List<string>();
             string model = null, select = null, pick = null;
             for (int i = 0; i < args.Length; i++)
             {
@@ -32,6 +34,8 @@ namespace Host
                     case "--select": select = value; i++; break;
                     case "--pick": pick = value; i++; break;
                     case "--run": run.Add(value); i++; break;
+                    case "--link": links.Add(value); i++; break;
+                    case "--delete": deletes.Add(value); i++; break;
                     case "--pane-message" when i + 2 < args.Length: paneMessages.Add((value, args[i + 2])); i += 2; break;
                     default:
                         if (args[i].StartsWith("--")) { Console.Error.WriteLine(Usage); return 2; }
@@ -88,9 +92,13 @@ namespace Host
             }
 
             int rc = 0;
+            foreach (string file in links)
+                rc |= ExternalDataRun.Link(document, file);
             var runner = new CommandRunner(uiApp, session, addIns);
             foreach (string name in run)
                 rc |= runner.Run(name);
+            foreach (string id in deletes)
+                rc |= ExternalDataRun.Delete(document, id);
 
             ModelSnapshot before = ModelSnapshot.Take(document);
             foreach (var (name, json) in paneMessages)

@@ -5,6 +5,8 @@ namespace Autodesk.Revit
     {
         Production,
         Staging,
-        FedRAMP
+        FedRAMP,
+        /// <summary>The same environment under the name the collaboration code uses.</summary>
+        Fedramp = FedRAMP
     }
 }

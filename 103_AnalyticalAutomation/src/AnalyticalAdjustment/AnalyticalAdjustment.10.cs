@@ -16,6 +16,9 @@ using Curve = Autodesk.DesignScript.Geometry.Curve;
 
 namespace AnalyticalAutomation.AnalyticalAdjustment
 {
+  // The namespace AnalyticalAutomation.Geometry would hide the geometry type.
+  using Geometry = Autodesk.DesignScript.Geometry.Geometry;
+
   public static partial class AnalyticalAdjustment
   {
     [NodeName("Trim or Extend Geometry")]

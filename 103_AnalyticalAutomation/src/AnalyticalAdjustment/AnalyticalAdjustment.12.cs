@@ -27,6 +27,9 @@ using Surface = Autodesk.DesignScript.Geometry.Surface;
 
 namespace AnalyticalAutomation.AnalyticalAdjustment
 {
+    // The namespace AnalyticalAutomation.Geometry would hide the geometry type.
+    using Geometry = Autodesk.DesignScript.Geometry.Geometry;
+
     /// <summary>
     /// Analytical element adjustment tool 
     /// </summary>

@@ -10,6 +10,9 @@ using Plane = Autodesk.DesignScript.Geometry.Plane;
 
 namespace AnalyticalAutomation.AnalyticalAdjustment
 {
+    // The namespace AnalyticalAutomation.Geometry would hide the geometry type.
+    using Geometry = Autodesk.DesignScript.Geometry.Geometry;
+
     public static partial class AnalyticalAdjustment
     {
         /// <summary>

@@ -21,6 +21,9 @@ using Point = Autodesk.DesignScript.Geometry.Point;
 
 namespace AnalyticalAutomation.AnalyticalAdjustment
 {
+    // The namespace AnalyticalAutomation.Geometry would hide the geometry type.
+    using Geometry = Autodesk.DesignScript.Geometry.Geometry;
+
     public static partial class AnalyticalAdjustment
     {
         /// <summary>

@@ -44,6 +44,9 @@ using System.Runtime.Intrinsics.Arm;
 
 namespace AnalyticalAutomation.AnalyticalAdjustment
 {
+    // The namespace AnalyticalAutomation.Geometry would hide the geometry type.
+    using Geometry = Autodesk.DesignScript.Geometry.Geometry;
+
     /// <summary>
     /// Dynamo nodes that turn clustered element positions and directions into vertical reference
     /// planes acting as grid lines, and trim those planes to segments spanning the elements' plan

@@ -17,6 +17,9 @@ using Surface = Autodesk.DesignScript.Geometry.Surface;
 
 namespace AnalyticalAutomation.AnalyticalElements
 {
+    // The namespace AnalyticalAutomation.Geometry would hide the geometry type.
+    using Geometry = Autodesk.DesignScript.Geometry.Geometry;
+
     /// <summary>
     ///     This is the base class for the family of analytical elements.
     ///     It provides common fields and functionalities accross the class family.

@@ -19,6 +19,9 @@ using DynamoRevitExtensionsTeltaLia.RvtElementsSuppsDynRvt;
 
 namespace AnalyticalAutomation.Utilities
 {
+    // The namespace AnalyticalAutomation.Geometry would hide the geometry type.
+    using Geometry = Autodesk.DesignScript.Geometry.Geometry;
+
     /// <summary>
     /// Describes trim-extend data
     /// </summary>

@@ -15,7 +15,10 @@ namespace Autodesk.ADPDesktopSDK.Facets
             ApplicationEvent = 16,
             Attributes = 32,
             UsageData = 64,
-            OSA = 128
+            OSA = 128,
+            SESSION = 256,
+            EVENT = 512,
+            APPLICATION = 1024
         }
 
         [Flags]
@@ -25,7 +28,8 @@ namespace Autodesk.ADPDesktopSDK.Facets
             UsageData = 2,
             Component = 4,
             Usage = 8,
-            Waypoint = 16
+            Waypoint = 16,
+            USAGE = 32
         }
 
         /// <summary>A data set over the given JSON object, or a new one.</summary>

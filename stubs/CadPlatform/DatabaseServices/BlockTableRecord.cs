@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    public class BlockTableRecord : DBObject
+    public class BlockTableRecord : DBObject, IEnumerable<ObjectId>
     {
         public const string ModelSpace = "*Model_Space";
 
@@ -11,6 +11,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal readonly List<BlockReference> References = new List<BlockReference>();
 
         public string Name { get; set; }
+
+        public IEnumerator<ObjectId> GetEnumerator()
+        {
+            foreach (Entity e in m_entities) yield return e.ObjectId;
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 
         public ObjectIdCollection GetBlockReferenceIds(bool directOnly, bool forceValidity)
         {

@@ -24,6 +24,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public TransactionManager TransactionManager { get; }
 
+        public UnitsValue Insunits { get; set; } = UnitsValue.Millimeters;
+
         public ObjectId BlockTableId => m_blockTable.ObjectId;
 
         public void SaveAs(string fileName, DwgVersion version)

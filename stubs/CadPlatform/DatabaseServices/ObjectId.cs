@@ -23,9 +23,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal DBObject Object { get; }
 
+        public bool IsValid => Object != null;
+
         public bool IsNull => Object == null && m_handle == 0;
 
         public long OldIdPtr => m_handle;
+
+        public long OldId => m_handle;
 
         public DBObject GetObject(OpenMode mode) => Object;
 

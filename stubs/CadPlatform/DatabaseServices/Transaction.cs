@@ -23,6 +23,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
         }
 
+        public void Abort()
+        {
+        }
+
         public void Dispose()
         {
         }

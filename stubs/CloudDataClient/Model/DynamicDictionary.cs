@@ -1,4 +1,4 @@
-// Stands in for the cloud data-management API client: DynamicDictionary, an untyped JSON object (nested objects are DynamicDictionary too).
+// Stands in for the cloud data-management API client: DynamicDictionary, an untyped JSON object (nested objects and arrays are DynamicDictionary too; an array's keys are its indices).
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
@@ -9,6 +9,8 @@ namespace Autodesk.Forge.Model
     public class DynamicDictionary : DynamicObject
     {
         public Dictionary<string, object> Dictionary { get; } = new Dictionary<string, object>();
+
+        private bool m_isArray;
 
         public IEnumerable<KeyValuePair<string, object>> Items() => Dictionary.ToList();
 
@@ -25,28 +27,29 @@ namespace Autodesk.Forge.Model
             switch (token)
             {
                 case JObject o: return FromJson(o);
-                case JArray a: return a.Select(Convert).ToList();
+                case JArray a:
+                    var array = new DynamicDictionary { m_isArray = true };
+                    for (int i = 0; i < a.Count; i++)
+                        array.Dictionary[i.ToString()] = Convert(a[i]);
+                    return array;
                 case JValue v: return v.Value;
                 default: return null;
             }
         }
 
-        public JObject ToJson()
+        private JToken ToToken()
         {
-            return JObject.FromObject(Dictionary.ToDictionary(p => p.Key, p => ToPlain(p.Value)));
+            if (m_isArray)
+                return new JArray(Dictionary.Values.Select(ToPlain));
+            var o = new JObject();
+            foreach (var p in Dictionary)
+                o[p.Key] = ToPlain(p.Value);
+            return o;
         }
 
-        private static object ToPlain(object value)
-        {
-            switch (value)
-            {
-                case DynamicDictionary d: return d.ToJson();
-                case List<object> l: return new JArray(l.Select(ToPlain));
-                default: return value;
-            }
-        }
+        private static JToken ToPlain(object value) => value is DynamicDictionary d ? d.ToToken() : value == null ? JValue.CreateNull() : JToken.FromObject(value);
 
-        public T ToObject<T>() => ToJson().ToObject<T>();
+        public T ToObject<T>() => ToToken().ToObject<T>();
 
         public override bool TryGetMember(GetMemberBinder binder, out object result) => Dictionary.TryGetValue(binder.Name, out result);
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Autodesk.ADPDesktopSDK.Facets;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
-using Autodesk.Revit.Services;
 
 namespace Autodesk.Revit.ApplicationServices
 {
@@ -20,6 +19,17 @@ namespace Autodesk.Revit.ApplicationServices
         public string VersionName => "CAD Host 2027";
 
         public string SubVersionNumber => "2027.0";
+
+        public ProductType Product => ProductType.Revit;
+
+        /// <summary>Whether a user is signed in: nobody is here.</summary>
+        public static bool IsLoggedIn => false;
+
+        /// <summary>The signed-in user's id: empty, as nobody is signed in.</summary>
+        public string LoginUserId => "";
+
+        /// <summary>The user name the session records in journals: the operating system's.</summary>
+        public string Username => System.Environment.UserName;
 
         /// <summary>Whether this session is a preview release: it is not.</summary>
         public static bool IsPreviewRelease() => false;
@@ -109,13 +119,37 @@ namespace Autodesk.Revit.ApplicationServices
 
         public void SendAdpData(AddInId addInId, Core data) => AdpData.Add((addInId, data ?? throw new System.ArgumentNullException(nameof(data))));
 
-        /// <summary>Registers a service; it is created once, when first looked up.</summary>
-        public void AddInternalExtendedApiService<TInterface, TImplementation>() where TImplementation : TInterface, new() =>
-            m_services[typeof(TInterface)] = new Lazy<object>(() => new TImplementation());
+        /// <summary>Registers a service; it is created once, when first looked up, its constructor's parameters taken from the
+        /// registered services and the session (the constructor with the most parameters that can all be had).</summary>
+        public void AddInternalExtendedApiService<TInterface, TImplementation>() where TImplementation : TInterface =>
+            m_services[typeof(TInterface)] = new Lazy<object>(() => CreateService(typeof(TImplementation)));
+
+        /// <summary>Registers a service object made by the caller.</summary>
+        public void AddInternalExtendedApiService<TInterface, TImplementation>(TImplementation service) where TImplementation : TInterface =>
+            m_services[typeof(TInterface)] = new Lazy<object>(() => service);
+
+        public void AddPublicExtendedApiService<TInterface, TImplementation>() where TImplementation : TInterface =>
+            AddInternalExtendedApiService<TInterface, TImplementation>();
+
+        public TInterface GetPublicExtendedApiService<TInterface>() => GetInternalExtendedApiService<TInterface>();
+
+        /// <summary>The service types registered, in the order they were first registered.</summary>
+        public IEnumerable<Type> ExtendedApiServices => m_services.Keys;
 
         public TInterface GetInternalExtendedApiService<TInterface>() =>
             m_services.TryGetValue(typeof(TInterface), out Lazy<object> service) ? (TInterface)service.Value
                 : throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), $"No service {typeof(TInterface).Name} is registered.");
+
+        private object CreateService(Type type)
+        {
+            bool known(Type t) => t == typeof(Application) || t == typeof(ControlledApplication) || m_services.ContainsKey(t);
+            System.Reflection.ConstructorInfo constructor = System.Linq.Enumerable.FirstOrDefault(
+                System.Linq.Enumerable.OrderByDescending(type.GetConstructors(), c => c.GetParameters().Length),
+                c => System.Linq.Enumerable.All(c.GetParameters(), p => known(p.ParameterType)))
+                ?? throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), $"No constructor of {type.Name} takes services that are registered.");
+            return constructor.Invoke(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(constructor.GetParameters(), p =>
+                p.ParameterType == typeof(Application) ? this : p.ParameterType == typeof(ControlledApplication) ? new ControlledApplication(this) : m_services[p.ParameterType].Value)));
+        }
 
         /// <summary>The host's start-up after the applications' OnStartup: services are configured, then the session is ready.</summary>
         public void Initialize()
@@ -152,10 +186,8 @@ namespace Autodesk.Revit.ApplicationServices
         {
             Document document = NewDocument(templateFileName);
             document.IsFamilyDocument = true;
-            var family = new Family();
+            var family = new Family { Name = document.Title, FamilyCategory = new Category(new ElementId(BuiltInCategory.OST_GenericModel), "Generic Models") };
             document.AddElement(family);
-            family.Name = document.Title;
-            family.FamilyCategory = new Category(new ElementId(BuiltInCategory.OST_GenericModel), "Generic Models");
             document.OwnerFamily = family;
             return document;
         }

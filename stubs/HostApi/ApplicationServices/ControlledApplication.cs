@@ -3,7 +3,6 @@ using System;
 using Autodesk.ADPDesktopSDK.Facets;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
-using Autodesk.Revit.Services;
 
 namespace Autodesk.Revit.ApplicationServices
 {
@@ -86,6 +85,9 @@ namespace Autodesk.Revit.ApplicationServices
             add => m_application.DocumentSynchronizingWithCentral += value;
             remove => m_application.DocumentSynchronizingWithCentral -= value;
         }
+
+        /// <summary>Whether a journal is being played back (never in the stand-in).</summary>
+        public bool IsJournalPlaying() => false;
 
         public TInterface GetInternalExtendedApiService<TInterface>() => m_application.GetInternalExtendedApiService<TInterface>();
 

@@ -81,6 +81,8 @@ namespace Autodesk.Revit.DB
         OST_Sheets = -2003100,
         OST_Viewports = -2000510,
         OST_Levels = -2000240,
-        OST_Rooms = -2000160
+        OST_Rooms = -2000160,
+        OST_CoordinationModels = -2001160,
+        OST_ProjectBasePoint = -2001271
     }
 }

@@ -10,6 +10,7 @@ namespace Autodesk.Revit.DB
         FreeStandingComponents,
         MEPFixtures,
         Structure,
-        Views
+        Views,
+        SharedParameters
     }
 }

@@ -4,5 +4,7 @@ namespace Autodesk.Revit.DB
     public class DWGImportOptions : APIObject
     {
         public bool AutoCorrectAlmostVHLines { get; set; }
+
+        public bool ThisViewOnly { get; set; }
     }
 }

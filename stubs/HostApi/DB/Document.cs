@@ -130,6 +130,9 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>Imports exchange data; no exchange service is reachable here, so nothing is made.</summary>
+        /// <summary>The central model of a workshared document; null for one that is not shared.</summary>
+        public ModelPath GetWorksharingCentralModelPath() => IsWorkshared ? ModelPathUtils.ConvertUserVisiblePathToModelPath(PathName) : null;
+
         public IList<ElementId> Import(string exchangeFileUrn, FDXImportOptions options) => new List<ElementId>();
 
         public ICollection<ElementId> Delete(ICollection<ElementId> elementIds) => elementIds.ToList().SelectMany(Delete).ToList();
@@ -139,6 +142,13 @@ namespace Autodesk.Revit.DB
         public WorksetTable GetWorksetTable() => m_worksetTable;
 
         public ProjectLocation ActiveProjectLocation { get; } = new ProjectLocation();
+
+        /// <summary>
+        /// The elements changed since an episode. The stand-in keeps no episode history, so every element of the
+        /// model counts as created since any episode (a full synchronisation).
+        /// </summary>
+        public DocumentDifference GetChangedElements(Guid startingEpisode) =>
+            new DocumentDifference(m_elements.Values.Select(e => e.Id).ToList(), new List<ElementId>(), new List<ElementId>());
 
         public DisplayUnit DisplayUnitSystem { get; set; } = DisplayUnit.IMPERIAL;
 
@@ -168,14 +178,12 @@ namespace Autodesk.Revit.DB
         {
             if (!IsFamilyDocument || FamilyManager.Types.Count() == 0)
                 throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "Only a family document with types can be loaded.");
-            var family = new Family { FamilyCategory = OwnerFamily?.FamilyCategory };
+            var family = new Family { FamilyCategory = OwnerFamily?.FamilyCategory, Name = Title };
             targetDocument.AddElement(family);
-            family.Name = Title;
             foreach (FamilyType type in FamilyManager.Types)
             {
-                var symbol = new FamilySymbol { TypeId = family.Id };
+                var symbol = new FamilySymbol { TypeId = family.Id, Name = type.Name };
                 targetDocument.AddElement(symbol);
-                symbol.Name = type.Name;
                 foreach (var value in type.Values)
                     symbol.AddParameter(new Parameter(value.Key, value.Value));
             }

@@ -37,5 +37,21 @@ namespace Autodesk.Revit.DB
         public static bool operator ==(ElementId a, ElementId b) => a is null ? b is null : a.Equals(b);
 
         public static bool operator !=(ElementId a, ElementId b) => !(a == b);
+
+        public static bool operator <(ElementId a, ElementId b) => a.Value < b.Value;
+
+        public static bool operator >(ElementId a, ElementId b) => a.Value > b.Value;
+
+        public ElementId(ElementId other) : this(other.Value)
+        {
+        }
+
+        /// <summary>Reads an id written by ToString; false (and the invalid id) for anything else.</summary>
+        public static bool TryParse(string text, out ElementId id)
+        {
+            bool ok = long.TryParse(text, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out long value);
+            id = ok ? new ElementId(value) : InvalidElementId;
+            return ok;
+        }
     }
 }

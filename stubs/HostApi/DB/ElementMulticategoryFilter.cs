@@ -11,6 +11,10 @@ namespace Autodesk.Revit.DB
         public ElementMulticategoryFilter(ICollection<BuiltInCategory> categories) =>
             m_filters = categories.Select(c => new ElementCategoryFilter(c)).ToList();
 
-        public override bool PassesFilter(Element element) => m_filters.Any(f => f.PassesFilter(element));
+        public ElementMulticategoryFilter(ICollection<BuiltInCategory> categories, bool inverted) : this(categories) => m_inverted = inverted;
+
+        private readonly bool m_inverted;
+
+        public override bool PassesFilter(Element element) => m_filters.Any(f => f.PassesFilter(element)) != m_inverted;
     }
 }

@@ -13,6 +13,7 @@ namespace Autodesk.Revit.DB
         ANSI_B,
         ANSI_C,
         ANSI_D,
-        ANSI_E
+        ANSI_E,
+        Letter
     }
 }

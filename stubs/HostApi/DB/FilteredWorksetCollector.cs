@@ -17,6 +17,8 @@ namespace Autodesk.Revit.DB
             return this;
         }
 
+        public FilteredWorksetCollector OfKind(WorksetKind worksetKind) => WherePasses(new WorksetKindFilter(worksetKind));
+
         public IEnumerator<Workset> GetEnumerator() => m_worksets.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

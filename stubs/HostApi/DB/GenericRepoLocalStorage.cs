@@ -22,6 +22,9 @@ namespace Autodesk.Revit.DB
         /// <summary>Sets the named repository to a copy of the entries.</summary>
         public void SetRepoData(string name, IDictionary<string, string> data) => m_repos[name] = new Dictionary<string, string>(data);
 
+        /// <summary>Removes the named repository; false when there is none.</summary>
+        public bool RemoveRepo(string name) => name != null && m_repos.Remove(name);
+
         /// <summary>Registers an undo item with the current transaction: undoing it calls the helper server's Undo with this id.</summary>
         public void RegisterUndoInfo(Guid id) => m_undoInfos.Add(id);
 

@@ -13,6 +13,17 @@ namespace Autodesk.Revit.DB
 
         public int PixelSize { get; set; } = 512;
 
+        public ImageFileType ShadowViewsFileType { get; set; } = ImageFileType.BMP;
+
+        public ImageFileType HLRandWFViewsFileType { get; set; } = ImageFileType.BMP;
+
+        public ImageResolution ImageResolution { get; set; } = ImageResolution.DPI_72;
+
+        /// <summary>The views and sheets a set export writes.</summary>
+        public System.Collections.Generic.IList<ElementId> ViewsAndSheets { get; private set; } = new System.Collections.Generic.List<ElementId>();
+
+        public void SetViewsAndSheets(System.Collections.Generic.IList<ElementId> viewsAndSheets) => ViewsAndSheets = new System.Collections.Generic.List<ElementId>(viewsAndSheets);
+
         /// <summary>Writes a white square bitmap of the given size: the stand-in draws no model.</summary>
         internal static void WriteBlankImage(string path, int size)
         {

@@ -39,6 +39,11 @@ namespace Autodesk.Revit.DB
             list.AddRange(elements ?? new List<ElementId>());
         }
 
+        /// <summary>The add-in's associations changed; the host refreshes what shows them (the stand-in counts the notes).</summary>
+        public int AssociationsChangedNotes { get; private set; }
+
+        public void AssociationsRepoChanged(Document document) => AssociationsChangedNotes++;
+
         public void ChangesRequestForElementExecuted(Document document, ElementId elementId, string changeType) =>
             ExecutedChangesRequests.Add($"{changeType} {elementId}");
 

@@ -1,4 +1,6 @@
 // Stand-in for the CAD host's data-model API: Material.
+using System.Linq;
+
 namespace Autodesk.Revit.DB
 {
     public class Material : Element
@@ -27,5 +29,16 @@ namespace Autodesk.Revit.DB
                 m_transparency = value;
             }
         }
-    }
+    
+        /// <summary>A copy of the material under the name, which no other material may have; needs an open transaction.</summary>
+        public Material Duplicate(string name)
+        {
+            if (string.IsNullOrWhiteSpace(name) || Document.Elements.OfType<Material>().Any(m => m.Name == name))
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The name is empty or in use.", "name");
+            var copy = new Material { Category = Category, Color = Color, Transparency = Transparency };
+            Document.CreateElement(copy);
+            copy.Name = name;
+            return copy;
+        }
+}
 }

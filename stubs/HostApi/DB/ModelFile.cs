@@ -5,6 +5,7 @@
 // A rebar set: {"class": "Structure.Rebar", "typeId": BAR_TYPE, "rebar": {"curves": [[[x, y, z], [x, y, z]], ...],
 //   "direction": [x, y, z], "layout": "FixedNumber", "spacings": [1, 1], "shapeId": SHAPE}};
 // a bar type's lap lengths by splice type: "lapLengths": {"SPLICE_TYPE_ID": 2.5}.
+// The project's place on earth: "siteLocation": {"latitude": 51.5, "longitude": -0.12} (degrees).
 using System;
 using System.IO;
 using System.Linq;
@@ -23,6 +24,12 @@ namespace Autodesk.Revit.DB
                 PathName = path,
                 Title = (string)model["title"] ?? Path.GetFileNameWithoutExtension(path)
             };
+            if (model["siteLocation"] is JsonObject site)
+            {
+                document.SiteLocation.Latitude = (double)site["latitude"] * Math.PI / 180;
+                document.SiteLocation.Longitude = (double)site["longitude"] * Math.PI / 180;
+            }
+
             foreach (JsonNode node in model["elements"]?.AsArray() ?? new JsonArray())
             {
                 string className = (string)node["class"] ?? nameof(Element);

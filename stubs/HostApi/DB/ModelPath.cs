@@ -7,6 +7,8 @@ namespace Autodesk.Revit.DB
     {
         private readonly Guid m_projectGuid, m_modelGuid;
 
+        public bool IsValidObject => true;
+
         public ModelPath(string region, Guid projectGuid, Guid modelGuid)
         {
             Region = region;

@@ -1,7 +1,7 @@
 // Stand-in for the CAD host's data-model API: ProjectLocation, the document's placement in shared coordinates.
 namespace Autodesk.Revit.DB
 {
-    public class ProjectLocation : APIObject
+    public class ProjectLocation : Element
     {
         private ProjectPosition m_position = new ProjectPosition(0, 0, 0, 0);
 

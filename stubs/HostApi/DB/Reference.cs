@@ -14,10 +14,14 @@ namespace Autodesk.Revit.DB
 
         public ElementId ElementId { get; }
 
+        /// <summary>This reference (into a linked document) as seen from the host document through the link instance.</summary>
+        public Reference CreateLinkReference(RevitLinkInstance linkInstance) =>
+            new Reference(linkInstance) { LinkedElementId = ElementId, ExternalObjectKey = ExternalObjectKey };
+
         /// <summary>The key of the external object (of a link instance) the reference points at; -1 for none.</summary>
         public int ExternalObjectKey { get; set; } = -1;
 
-        public ElementId LinkedElementId { get; } = ElementId.InvalidElementId;
+        public ElementId LinkedElementId { get; private set; } = ElementId.InvalidElementId;
 
         public ElementReferenceType ElementReferenceType { get; } = ElementReferenceType.REFERENCE_TYPE_NONE;
 

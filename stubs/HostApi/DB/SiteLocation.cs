@@ -3,7 +3,7 @@ using Autodesk.Revit.DB.Geolocation;
 
 namespace Autodesk.Revit.DB
 {
-    public class SiteLocation : APIObject
+    public class SiteLocation : Element
     {
         private GeolocationBase m_geolocation;
 

@@ -72,6 +72,9 @@ namespace Autodesk.Revit.DB
 
         public void SetCategoryOverrides(ElementId categoryId, OverrideGraphicSettings overrideGraphicSettings) => SetOverrides(m_categoryOverrides, categoryId, overrideGraphicSettings);
 
+        /// <summary>Whether the view can draw the category otherwise: a category the UI lists.</summary>
+        public bool IsCategoryOverridable(ElementId categoryId) => Document != null && Category.GetCategory(Document, categoryId)?.IsVisibleInUI == true;
+
         private void SetOverrides(System.Collections.Generic.Dictionary<long, OverrideGraphicSettings> map, ElementId id, OverrideGraphicSettings settings)
         {
             bool had = map.TryGetValue(id.Value, out OverrideGraphicSettings old);

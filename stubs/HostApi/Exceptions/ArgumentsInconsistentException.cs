@@ -6,5 +6,9 @@ namespace Autodesk.Revit.Exceptions
         public ArgumentsInconsistentException(FunctionId id, string message) : base(id, message, (string)null)
         {
         }
+
+        public ArgumentsInconsistentException(string message) : this(new FunctionId(), message)
+        {
+        }
     }
 }

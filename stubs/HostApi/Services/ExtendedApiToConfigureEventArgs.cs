@@ -1,7 +1,7 @@
 // Stand-in for the CAD host's data-model API: ExtendedApiToConfigureEventArgs, raised while add-ins register their services.
-namespace Autodesk.Revit.Services
+namespace Autodesk.Revit.DB.Events
 {
-    public class ExtendedApiToConfigureEventArgs : DB.Events.RevitAPISingleEventArgs
+    public class ExtendedApiToConfigureEventArgs : RevitAPISingleEventArgs
     {
     }
 }

@@ -8,6 +8,7 @@ namespace LightboxCore.Model
         public string ProjectRegion { get; set; }
         public string LineageId { get; set; }
         public int LastKnownVersion { get; set; } = -1;
+        public int RulesSetId { get; set; } = -1;
         /// <summary>Set for a reference to an element of the local project rather than a model.</summary>
         public string ElementId { get; set; }
 

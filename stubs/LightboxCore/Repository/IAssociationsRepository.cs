@@ -10,6 +10,7 @@ namespace LightboxCore.Repository
         IEnumerable<Association> FindByExternalId(int referenceId, string externalId);
         IEnumerable<Association> FindByExternalReferenceId(int referenceId);
         IEnumerable<Association> FindByReference(int referenceId);
+        IEnumerable<Association> FindByRulesSetId(int rulesSetId);
         void RemoveByReference(int referenceId);
     }
 }

@@ -9,6 +9,7 @@ namespace LightboxCore.Repository
         /// <summary>The group of this reference holding exactly these element ids, or null.</summary>
         ElementsGroup Find(int referenceId, IEnumerable<string> elementIds);
         ElementsGroup FindByGroupId(string groupId);
+        ElementsGroup FindByGroupId(int groupId);
         IEnumerable<ElementsGroup> FindByElemIdAndRefId(string elementId, int referenceId);
     }
 }

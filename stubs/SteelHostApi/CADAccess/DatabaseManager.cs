@@ -8,6 +8,8 @@ namespace Autodesk.AdvanceSteel.CADAccess
         public static FilerObject Open(ObjectId id) => id == null ? null : FilerObject.Find(id.AsOldId());
 
         /// <summary>The id of the object's drawing representation (the object's own id here).</summary>
+        public static ObjectId GetFilerObjectId(ObjectId reprId) => reprId;
+
         public static ObjectId GetReprId(FilerObject obj) => obj.GetObjectId();
     }
 }

@@ -48,7 +48,9 @@ namespace Autodesk.AdvanceSteel.CADAccess
             kWeld,
             kFeature,
             kUserDefinedPoint,
-            kJoint
+            kJoint,
+            kSolid,
+            kBeamObj = kBeam
         }
 
         /// <summary>The objects written to the model, in order (the host stand-in prints them).</summary>
@@ -76,6 +78,7 @@ namespace Autodesk.AdvanceSteel.CADAccess
             if (IsInDb) return;
             IsInDb = true;
             lock (WrittenObjects) WrittenObjects.Add(this);
+            DocumentManagement.DocumentManager.GetCurrentDocument().CurrentCADDatabase.Objects.Add(this);
         }
 
         /// <summary>Takes the object out of the model.</summary>
@@ -84,6 +87,8 @@ namespace Autodesk.AdvanceSteel.CADAccess
             IsInDb = false;
             lock (WrittenObjects) WrittenObjects.Remove(this);
         }
+
+        public static FilerObject GetFilerObject(ObjectId id) => Find(id.AsOldId());
 
         internal static FilerObject Find(long id)
         {

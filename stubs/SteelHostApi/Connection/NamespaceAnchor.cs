@@ -1,4 +1,4 @@
-// Stand-in for the steel host's managed API: its namespace Autodesk.AdvanceSteel.Connection, which part 017 imports but uses nothing from.
+// Stand-in for the steel host's managed API: its namespace Autodesk.AdvanceSteel.Connection, which parts import but use nothing from.
 namespace Autodesk.AdvanceSteel.Connection
 {
     internal static class NamespaceAnchor

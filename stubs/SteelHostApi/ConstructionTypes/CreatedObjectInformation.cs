@@ -3,7 +3,7 @@ using Autodesk.AdvanceSteel.CADAccess;
 
 namespace Autodesk.AdvanceSteel.ConstructionTypes
 {
-    public struct CreatedObjectInformation
+    public class CreatedObjectInformation
     {
         public FilerObject CreatedObject { get; set; }
         public string JointTransferId { get; set; }

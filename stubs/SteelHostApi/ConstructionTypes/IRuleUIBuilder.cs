@@ -16,6 +16,7 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
         enum eSheetDimension
         {
             esSmall,
+            esdSmall = esSmall,
             esMedium,
             esLarge
         }
@@ -29,6 +30,8 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
         int BuildRulePage(int titlePromptId, int parentPage, int bitmapId);
 
         void AddTextBox(int page, string label, string name, Type type);
+
+        void AddTextBox(int page, string label, string name, Type type, DotNetRoots.Units.Unit.eUnitType unitType);
 
         void AddCheckBox(int page, string label, string name);
 

@@ -3,8 +3,16 @@ namespace Autodesk.AdvanceSteel.DocumentManagement
 {
     public static class DocumentManager
     {
-        private static readonly ASDocument s_Current = new ASDocument();
+        private static readonly Document s_Current = new Document();
 
-        public static ASDocument GetCurrentDocument() => s_Current;
+        public static Document GetCurrentDocument() => s_Current;
+
+        public static void LockCurrentDocument()
+        {
+        }
+
+        public static void UnlockCurrentDocument()
+        {
+        }
     }
 }

@@ -11,6 +11,15 @@ namespace Autodesk.AdvanceSteel.Geometry
         {
         }
 
+        public static Matrix3d kIdentity => new Matrix3d();
+
+        /// <summary>The transformation taking the first coordinate system onto the second.</summary>
+        public static Matrix3d GetAlignCoordSys(Point3d fromOrigin, Vector3d fromX, Vector3d fromY, Vector3d fromZ, Point3d toOrigin, Vector3d toX, Vector3d toY, Vector3d toZ)
+        {
+            Matrix3d from = new Matrix3d().SetCoordSystem(fromOrigin, new Vector3d(fromX).Normalize(), new Vector3d(fromY).Normalize(), new Vector3d(fromZ).Normalize()).Invert();
+            return new Matrix3d().SetCoordSystem(toOrigin, new Vector3d(toX).Normalize(), new Vector3d(toY).Normalize(), new Vector3d(toZ).Normalize()).Multiply(from);
+        }
+
         public Matrix3d(Matrix3d other)
         {
             m = (double[,])other.m.Clone();

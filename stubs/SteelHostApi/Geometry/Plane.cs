@@ -13,10 +13,34 @@ namespace Autodesk.AdvanceSteel.Geometry
             Normal = new Vector3d(normal).Normalize();
         }
 
+        /// <summary>The plane through the point spanned by the two vectors.</summary>
+        public Plane(Point3d pointOnPlane, Vector3d u, Vector3d v) : this(pointOnPlane, u.CrossProduct(v))
+        {
+        }
+
+        public static Plane kXYPlane => new Plane(new Point3d(), Vector3d.kZAxis);
+
         public double OriginZ => PointOnPlane.z;
-        public Vector3d Normal { get; }
-        public Point3d PointOnPlane { get; }
+        public Vector3d Normal { get; private set; }
+        public Point3d PointOnPlane { get; private set; }
+        public Point3d Origin => PointOnPlane;
 
         public double DistanceTo(Point3d p) => System.Math.Abs(p.Subtract(PointOnPlane).DotProduct(Normal));
+
+        public bool IsParallel(Plane other, Tol tol) => Normal.IsParallelTo(other.Normal, tol);
+
+        /// <summary>Where the line crosses the plane; false when it runs parallel to it.</summary>
+        public bool IntersectWith(Line3d line, out Point3d intersection, Tol tol)
+        {
+            intersection = null;
+            return line.IntersectWith(this, ref intersection);
+        }
+
+        public Plane TransformBy(Matrix3d m)
+        {
+            PointOnPlane = new Point3d(PointOnPlane).TransformBy(m);
+            Normal = new Vector3d(Normal).TransformBy(m).Normalize();
+            return this;
+        }
     }
 }

@@ -60,6 +60,12 @@ namespace Autodesk.AdvanceSteel.Geometry
             return Set(r[0], r[1], r[2]);
         }
 
+        public static Point3d operator +(Point3d p, Vector3d v) => new Point3d(p.x + v.x, p.y + v.y, p.z + v.z);
+
+        public static Point3d operator -(Point3d p, Vector3d v) => new Point3d(p.x - v.x, p.y - v.y, p.z - v.z);
+
+        public static Vector3d operator -(Point3d a, Point3d b) => a.Subtract(b);
+
         public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.#}, {1:0.#}, {2:0.#})", x, y, z);
     }
 }

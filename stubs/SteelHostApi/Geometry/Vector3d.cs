@@ -66,6 +66,9 @@ namespace Autodesk.AdvanceSteel.Geometry
             return Math.Atan2(CrossProduct(v).GetLength(), DotProduct(v));
         }
 
+        /// <summary>The angle between the vector and the plane, -pi/2..pi/2 (positive on the normal's side).</summary>
+        public double GetAngleTo(Plane plane) => Math.Atan2(DotProduct(plane.Normal), CrossProduct(plane.Normal).GetLength());
+
         /// <summary>The angle from this vector to v turning about the reference vector, 0..2pi.</summary>
         public double GetAngleTo(Vector3d v, Vector3d reference)
         {
@@ -85,6 +88,11 @@ namespace Autodesk.AdvanceSteel.Geometry
         public bool IsParallelTo(Vector3d v) => IsParallelTo(v, new Tol(1e-6, 1e-6));
 
         public bool IsCodirectionalTo(Vector3d v) => IsParallelTo(v) && DotProduct(v) > 0;
+
+        public bool IsCodirectionalTo(Vector3d v, Tol tol) => IsParallelTo(v, tol) && DotProduct(v) > 0;
+
+        /// <summary>A new unit vector along this one.</summary>
+        public Vector3d GetNormal() => new Vector3d(this).Normalize();
 
         public bool IsPerpendicularTo(Vector3d v)
         {
@@ -106,6 +114,16 @@ namespace Autodesk.AdvanceSteel.Geometry
             double[] r = m.Apply(x, y, z, 0);
             return Set(r[0], r[1], r[2]);
         }
+
+        public static Vector3d operator *(Vector3d v, double f) => new Vector3d(v.x * f, v.y * f, v.z * f);
+
+        public static Vector3d operator *(double f, Vector3d v) => new Vector3d(v.x * f, v.y * f, v.z * f);
+
+        public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.x + b.x, a.y + b.y, a.z + b.z);
+
+        public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.x - b.x, a.y - b.y, a.z - b.z);
+
+        public static Vector3d operator -(Vector3d v) => new Vector3d(-v.x, -v.y, -v.z);
 
         public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", x, y, z);
     }

@@ -14,6 +14,17 @@ namespace Autodesk.AdvanceSteel.Geometry
             Normal = normal;
         }
 
+        /// <summary>An arc vertex: centre, normal, radius (the tolerance is not kept).</summary>
+        public VertexInfo Set(Point3d center, Vector3d normal, double radius, double tolerance) => Set(radius, center, normal);
+
+        public VertexInfo Set(double radius, Point3d center, Vector3d normal)
+        {
+            Radius = radius;
+            Center = center;
+            Normal = normal;
+            return this;
+        }
+
         public double Radius { get; set; }
         public Point3d Center { get; set; }
         public Vector3d Normal { get; set; }

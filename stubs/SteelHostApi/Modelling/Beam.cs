@@ -1,4 +1,5 @@
 // Stand-in for the steel host's modelling API: a beam (section, system line from start to end, orientation, body).
+using Autodesk.AdvanceSteel.ConstructionTypes;
 using System;
 using Autodesk.AdvanceSteel.CADAccess;
 using Autodesk.AdvanceSteel.Geometry;
@@ -13,7 +14,23 @@ namespace Autodesk.AdvanceSteel.Modelling
         {
             kStart,
             kEnd,
-            kBoth
+            kBoth,
+            kAEnd = kStart,
+            kZEnd = kEnd
+        }
+
+        /// <summary>Where the system line runs in the section.</summary>
+        public enum eRefAxis
+        {
+            kCenterCenter = 0,
+            kUpperLeft,
+            kUpperCenter,
+            kUpperRight,
+            kMidLeft,
+            kMidRight,
+            kLowerLeft,
+            kLowerCenter,
+            kLowerRight
         }
 
         protected Point3d m_start;
@@ -34,7 +51,7 @@ namespace Autodesk.AdvanceSteel.Modelling
         public string ProfName { get; }
 
         /// <summary>The section's reference axis (0 = centre).</summary>
-        public int RefAxis { get; set; }
+        public eRefAxis RefAxis { get; set; }
 
         public double Angle { get; set; }
 
@@ -51,6 +68,20 @@ namespace Autodesk.AdvanceSteel.Modelling
         public virtual Point3d CenterPoint => new Point3d((m_start.x + m_end.x) / 2, (m_start.y + m_end.y) / 2, (m_start.z + m_end.z) / 2);
 
         public double GetLength() => m_start.DistanceTo(m_end);
+
+        /// <summary>Weight from the section's outline area (steel, 7.85e-6 kg/mm³); the kind argument is ignored.</summary>
+        public double GetStandardWeight(int kind)
+        {
+            Profiles.ProfileDSTVValues v = m_profile.GetDSTVValues();
+            double area = v.Thickness > 0 ? 2 * (v.H + v.B) * v.Thickness : v.H * v.B;
+            return area * GetLength() * 7.85e-6;
+        }
+
+        public override Matrix3d CS
+        {
+            get => GetCoordSystem();
+            set => base.CS = value;
+        }
 
         /// <summary>The beam's coordinate system: x along the axis, z towards its up vector.</summary>
         public Matrix3d GetCoordSystem()

@@ -12,10 +12,8 @@ namespace Autodesk.AdvanceSteel.Modelling
             CS = placement;
         }
 
-        public Matrix3d CS { get; set; }
         public Arranger Arranger { get; set; }
         public Hole Hole { get; set; }
-        public int ReprMode { get; set; }
         public Hole.eHoleType HoleType { get; private set; }
 
         public void SetHoleType(Hole.eHoleType type) => HoleType = type;

@@ -1,9 +1,10 @@
 // Stand-in for the steel host's modelling API: a processing feature of a part (hole, shortening, notch, contour).
+using Autodesk.AdvanceSteel.ConstructionTypes;
 using Autodesk.AdvanceSteel.CADAccess;
 
 namespace Autodesk.AdvanceSteel.Modelling
 {
-    public class Feature : FilerObject
+    public class Feature : ActiveConstructionElement
     {
         public string Role { get; set; } = "";
 

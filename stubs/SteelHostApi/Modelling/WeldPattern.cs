@@ -1,4 +1,5 @@
 // Stand-in for the steel host's modelling API: a weld joining parts (seam position, weld type, thickness).
+using Autodesk.AdvanceSteel.ConstructionTypes;
 using System.Collections.Generic;
 using Autodesk.AdvanceSteel.CADAccess;
 

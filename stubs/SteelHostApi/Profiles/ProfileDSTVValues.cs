@@ -14,12 +14,16 @@ namespace Autodesk.AdvanceSteel.Profiles
             eProfileT,
             eProfileC,
             eProfileM,
-            eProfileSO
+            eProfileSO,
+            kU = eProfileU
         }
 
         public eDSTVType DSTVType { get; set; }
         public double H { get; set; }
         public double B { get; set; }
+        /// <summary>Height (or diameter) and width under the host's other names.</summary>
+        public double H1 => H;
+        public double B1 => B;
         public double W1 { get; set; }
         public double W2 { get; set; }
         public double Thickness { get; set; }

@@ -4,5 +4,7 @@ namespace Autodesk.AdvanceSteel.Profiles
     public static class ProfilesManager
     {
         public static ProfileType GetProfileType(string sectionClass, string sectionName) => new ProfileType(sectionClass, sectionName);
+
+        public static ProfileType GetProfileType(ProfileName name) => new ProfileType(name.SectionClass, name.SectionName);
     }
 }

@@ -12,6 +12,12 @@ namespace DynamoRevitExtensionsTeltaLia.DynHelpers.ActualLocationHelpers
         private readonly Revit.Elements.Element _element = null;
         private T _elementRvt = null;
 
+        protected ActualLocationHelper(Revit.Elements.Element element)
+        {
+            _element = element;
+            _elementRvt = element?.InternalElement as T;
+        }
+
         public Revit.Elements.Element Element => _element;
         public T RVTElement => _elementRvt;
 

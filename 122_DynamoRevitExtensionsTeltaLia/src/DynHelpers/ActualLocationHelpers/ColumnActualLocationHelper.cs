@@ -9,6 +9,7 @@ using DynamoRevitExtensionsTeltaLia.RvtElementsSuppsDynRvt;
 using Revit.GeometryConversion;
 using Line = Autodesk.DesignScript.Geometry.Line;
 using Point = Autodesk.DesignScript.Geometry.Point;
+using Solid = Autodesk.Revit.DB.Solid;
 
 namespace DynamoRevitExtensionsTeltaLia.DynHelpers.ActualLocationHelpers
 {

@@ -6,6 +6,8 @@ using DynamoCoreExtensionsTeltaLia;
 using DynamoRevitExtensionsTeltaLia.RvtElementsSuppsDynRvt;
 using Revit.GeometryConversion;
 using Element = Autodesk.Revit.DB.Element;
+using Face = Autodesk.Revit.DB.Face;
+using UV = Autodesk.Revit.DB.UV;
 using Plane = Autodesk.DesignScript.Geometry.Plane;
 using Surface = Autodesk.DesignScript.Geometry.Surface;
 

@@ -6,6 +6,7 @@ namespace Autodesk.Revit.DB
         Invalid,
         Default,
         DeleteElements,
-        FixElements
+        FixElements,
+        DetachElements
     }
 }

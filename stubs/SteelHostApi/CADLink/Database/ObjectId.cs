@@ -10,6 +10,10 @@ namespace Autodesk.AdvanceSteel.CADLink.Database
             m_Id = id;
         }
 
+        public ObjectId(System.IntPtr oldId) : this(oldId.ToInt64())
+        {
+        }
+
         public long AsOldId() => m_Id;
 
         public override bool Equals(object obj) => obj is ObjectId other && other.m_Id == m_Id;

@@ -8,6 +8,9 @@ namespace Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess
     {
         public static AstorSettings Instance { get; } = new AstorSettings();
 
+        public string GetDefaultString(string name) =>
+            Convert.ToString(DSCODBCCOMLib.HostDatabase.Scalar("SELECT Value FROM Defaults WHERE Name = $n", ("$n", name)) ?? throw new ArgumentException("No default " + name), CultureInfo.InvariantCulture);
+
         public double GetDefaultDouble(string name) =>
             Convert.ToDouble(DSCODBCCOMLib.HostDatabase.Scalar("SELECT Value FROM Defaults WHERE Name = $n", ("$n", name)) ?? throw new ArgumentException("No default " + name), CultureInfo.InvariantCulture);
     }

@@ -55,6 +55,15 @@ namespace Autodesk.Revit.UI
         #endregion
 
         #region Public Properties
+        /// <summary>The selected dataset's lineage URN, filled in by the link dialog.</summary>
+        public string LineageUrn { get; set; }
+
+        /// <summary>The project the dataset belongs to.</summary>
+        public string ProjectId { get; set; }
+
+        /// <summary>The region of the document.</summary>
+        public string Region { get; set; }
+
         /// <summary>
         /// Returns whether the ExtendedPropertiesLinkUIData is a valid object
         /// </summary>

@@ -1,8 +1,7 @@
 // Stand-in for the steel host's managed API: a selection filter by object type.
 using System.Collections.Generic;
-using Autodesk.AdvanceSteel.CADAccess;
 
-namespace Autodesk.AdvanceSteel.ConstructionTypes
+namespace Autodesk.AdvanceSteel.CADAccess
 {
     public class ClassTypeFilter
     {

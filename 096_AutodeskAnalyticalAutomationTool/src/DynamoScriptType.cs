@@ -1,0 +1,10 @@
+namespace Autodesk.AnalyticalAutomationTools
+{
+    /// <summary>The automation graphs.</summary>
+    internal enum DynamoScriptType
+    {
+        AnToPhyScript,
+        PhyToAnScript,
+        GeneratePlanes
+    }
+}

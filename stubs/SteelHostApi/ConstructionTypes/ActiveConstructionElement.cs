@@ -1,0 +1,17 @@
+// Stand-in for the steel host's modelling API: an element placed by a coordinate system.
+using Autodesk.AdvanceSteel.Geometry;
+
+namespace Autodesk.AdvanceSteel.ConstructionTypes
+{
+    public class ActiveConstructionElement : ConstructionElement
+    {
+        private Matrix3d m_cs;
+
+        /// <summary>The element's coordinate system.</summary>
+        public virtual Matrix3d CS
+        {
+            get => m_cs ?? new Matrix3d();
+            set => m_cs = value;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the steel host's modelling API: the base of elements drawn in the model (representation mode).
+using Autodesk.AdvanceSteel.CADAccess;
+
+namespace Autodesk.AdvanceSteel.ConstructionTypes
+{
+    public class ConstructionElement : FilerObject
+    {
+        /// <summary>The representation modes (the host stores the mode as a number).</summary>
+        public static class eReprMode
+        {
+            public const int kBase = 0;
+            public const int kElement = 1;
+        }
+
+        public int ReprMode { get; set; }
+    }
+}
