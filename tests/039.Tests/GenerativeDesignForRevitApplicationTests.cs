@@ -40,7 +40,7 @@ namespace GenerativeDesignForRevit.Tests
         [Fact]
         public void WithoutTheAppStartUpSucceedsWithNoServerAndShutDownStillWorks()
         {
-            File.Delete(AppPath);
+            if (File.Exists(AppPath)) File.Delete(AppPath);
             var uiApp = new UIControlledApplication(new Application());
             var addIn = new GenerativeDesignForRevitApplication();
 

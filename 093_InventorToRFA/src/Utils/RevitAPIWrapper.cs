@@ -47,20 +47,20 @@ namespace InventorToRFA.Utils
             revitIFCVersion = IFCVersion.Default;
             switch (ifcFileVersion)
             {
-                case global::InventorToRFA.Utils.DerivedSubstituteIFCExportSettings.IFCFileVersion.IFC4:
+                case global::InventorToRFA.DerivedSubstituteIFCExportSettings.IFCFileVersion.IFC4:
                     revitIFCVersion = IFCVersion.IFC4;
                     break;
-                case global::InventorToRFA.Utils.DerivedSubstituteIFCExportSettings.IFCFileVersion.IFC4DTV:
+                case global::InventorToRFA.DerivedSubstituteIFCExportSettings.IFCFileVersion.IFC4DTV:
                     revitIFCVersion = IFCVersion.IFC4DTV;
                     break;
-                case global::InventorToRFA.Utils.DerivedSubstituteIFCExportSettings.IFCFileVersion.IFC4RV:
+                case global::InventorToRFA.DerivedSubstituteIFCExportSettings.IFCFileVersion.IFC4RV:
                     revitIFCVersion = IFCVersion.IFC4RV;
                     isSupported = false;
                     break;
-                case global::InventorToRFA.Utils.DerivedSubstituteIFCExportSettings.IFCFileVersion.IFC2x3:
+                case global::InventorToRFA.DerivedSubstituteIFCExportSettings.IFCFileVersion.IFC2x3:
                     revitIFCVersion = IFCVersion.IFC2x3;
                     break;
-                case global::InventorToRFA.Utils.DerivedSubstituteIFCExportSettings.IFCFileVersion.IFC4x3:
+                case global::InventorToRFA.DerivedSubstituteIFCExportSettings.IFCFileVersion.IFC4x3:
                     revitIFCVersion = IFCVersion.IFC4x3;
                     break;
                 default:

@@ -53,6 +53,14 @@ namespace Autodesk.AdvanceSteel.CADAccess
             kBeamObj = kBeam
         }
 
+        public enum eFilletTypes
+        {
+            kNone,
+            kConvexArc,
+            kConcaveArc,
+            kStraight
+        }
+
         /// <summary>The objects written to the model, in order (the host stand-in prints them).</summary>
         public static List<FilerObject> WrittenObjects { get; } = new List<FilerObject>();
 

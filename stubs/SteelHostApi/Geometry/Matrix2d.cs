@@ -1,7 +1,18 @@
-// Stand-in for the steel host's managed API: a 2D transformation (the placement of an arranger in its plane).
+// Stand-in for the steel host's managed API: a 2D placement (origin and axes in a plane).
 namespace Autodesk.AdvanceSteel.Geometry
 {
     public class Matrix2d
     {
+        public Point2d Origin { get; private set; } = new Point2d(0, 0);
+        public Vector2d XAxis { get; private set; } = new Vector2d(1, 0);
+        public Vector2d YAxis { get; private set; } = new Vector2d(0, 1);
+
+        public Matrix2d SetCoordSystem(Point2d origin, Vector2d xAxis, Vector2d yAxis)
+        {
+            Origin = origin;
+            XAxis = xAxis;
+            YAxis = yAxis;
+            return this;
+        }
     }
 }

@@ -1,0 +1,12 @@
+namespace InventorToRFA.Utils
+{
+    internal interface IDerivedSubstituteFamilyCreatorFactory
+    {
+        IFamilyParameterCreator GetFamilyParameterCreator();
+        IMatrixCreator GetMatrixCreator();
+        IDerivedSubstituteGeometriesCreator GetGeometriesCreator();
+        IConnectorCreator GetConnectorCreator();
+        IConnectorLinkCreator GetConnectorLinkCreator();
+        IComponentDescriptionCreator GetComponentDescriptionCreator();
+    }
+}

@@ -1,0 +1,9 @@
+using Autodesk.Revit.DB;
+
+namespace InventorToRFA.Utils
+{
+    internal interface IMatrixCreator
+    {
+        Transform Create(Matrix matrix);
+    }
+}
