@@ -1,6 +1,5 @@
 using AddInLoader.Interfaces;
 using AddInLoader.Utilities;
-using Autodesk.Utilities;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.IO;

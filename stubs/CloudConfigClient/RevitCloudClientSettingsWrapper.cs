@@ -59,6 +59,14 @@ namespace Autodesk.Revit.Config.Client
         public async Task<IEnumerable<EndpointElement>> GetInsightSupportURLsAsync() =>
             (await GetSettingsAsync().ConfigureAwait(false)).Insight?.SupportURLs ?? new List<EndpointElement>();
 
+        public async Task<string> GetS3BucketRegionAsync(string geoRegionName) => (await GetS3BucketAsync(geoRegionName).ConfigureAwait(false)).Region;
+
+        public async Task<string> GetS3BucketNameAsync(string geoRegionName) => (await GetS3BucketAsync(geoRegionName).ConfigureAwait(false)).Name;
+
+        private async Task<S3BucketElement> GetS3BucketAsync(string geoRegionName) =>
+            Find((await GetSettingsAsync().ConfigureAwait(false)).S3Buckets, geoRegionName)
+                ?? throw new KeyNotFoundException($"The cloud configuration has no storage bucket for region '{geoRegionName}'.");
+
         private static T Find<T>(Dictionary<string, T> map, string key) where T : class =>
             key == null || map == null ? null : map.FirstOrDefault(e => string.Equals(e.Key, key, StringComparison.OrdinalIgnoreCase)).Value;
 

@@ -25,6 +25,9 @@ namespace Autodesk.Revit
         /// <summary>No staging servers here: the session is on production.</summary>
         public bool IsUsingStagingServer() => false;
 
+        /// <summary>No development servers here either.</summary>
+        public bool IsUsingDevelopmentServer() => false;
+
         public AdWebServicesEnvironment Environment => IsUsingStagingServer() ? AdWebServicesEnvironment.Staging : AdWebServicesEnvironment.Production;
 
         /// <summary>The signed-in user's token; empty when nobody is signed in or the sign-in ran out.</summary>

@@ -9,7 +9,7 @@ namespace SteelHost
 {
     public static class Program
     {
-        const string Usage = "usage: SteelHost PLUGIN.dll [--run COMMAND]... [--rule RULECLASS --model MODEL.json [--rule-assembly RULE.dll]]\n" +
+        const string Usage = "usage: SteelHost PLUGIN.dll [--run COMMAND]... [--rule RULECLASS]... [--model MODEL.json [--rule-assembly RULE.dll]]\n" +
                              "   or: SteelHost --create ASSEMBLY.dll:CLASS [--call MEMBER[:ARG,ARG...]]... [--create ...]";
 
         public static int Main(string[] args)
@@ -22,14 +22,15 @@ namespace SteelHost
             }
             if (args.Length == 0 || args[0].StartsWith("--")) { Console.Error.WriteLine(Usage); return 2; }
             var run = new List<string>();
-            string rule = null, model = null, ruleAssembly = null;
+            var rules = new List<string>();
+            string model = null, ruleAssembly = null;
             for (int i = 1; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
                 switch (args[i])
                 {
                     case "--run": run.Add(value); i++; break;
-                    case "--rule": rule = value; i++; break;
+                    case "--rule": rules.Add(value); i++; break;
                     case "--model": model = value; i++; break;
                     case "--rule-assembly": ruleAssembly = value; i++; break;
                     default: Console.Error.WriteLine(Usage); return 2;
@@ -69,7 +70,7 @@ namespace SteelHost
                 }
             }
 
-            if (rule != null)
+            foreach (string rule in rules)
             {
                 Assembly ruleAsm = ruleAssembly == null ? plugin : Assembly.LoadFrom(Path.GetFullPath(ruleAssembly));
                 if (model == null) { Console.Error.WriteLine(Usage); return 2; }

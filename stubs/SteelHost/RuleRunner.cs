@@ -18,6 +18,8 @@ namespace SteelHost
     {
         public static int Run(Assembly assembly, string ruleClass, string modelFile, TextWriter output)
         {
+            Type netRule = PluginCommand.LoadableTypes(assembly).FirstOrDefault(t => (t.Name == ruleClass || t.FullName == ruleClass) && typeof(Autodesk.AdvanceSteel.ConstructionTypes.IRule).IsAssignableFrom(t));
+            if (netRule != null) return NetRuleRunner.Run(netRule, modelFile, output);
             Type ruleType = PluginCommand.LoadableTypes(assembly).FirstOrDefault(t => (t.Name == ruleClass || t.FullName == ruleClass) && typeof(ASBaseLibrary.ASRuleBase).IsAssignableFrom(t));
             if (ruleType == null) { output.WriteLine("No connection rule " + ruleClass + " in " + assembly.GetName().Name); return 1; }
 

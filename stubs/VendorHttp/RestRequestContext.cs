@@ -7,5 +7,8 @@ namespace Autodesk.Http
     {
         /// <summary>The request; its URI may be relative to the client's host.</summary>
         public HttpRequestMessage HttpRequest { get; set; }
+
+        /// <summary>The name the caller gave the request (for logs).</summary>
+        public string RequestName { get; set; }
     }
 }

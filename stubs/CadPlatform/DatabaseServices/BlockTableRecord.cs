@@ -12,6 +12,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public string Name { get; set; }
 
+        public UnitsValue Units { get; set; }
+
+        public BlockScaling BlockScaling { get; set; }
+
+        /// <summary>Moves the entities into this block.</summary>
+        public void AssumeOwnershipOf(ObjectIdCollection ids)
+        {
+            foreach (ObjectId id in ids)
+                if (id.Object is Entity e && !m_entities.Contains(e)) AppendEntity(e);
+        }
+
         public IEnumerator<ObjectId> GetEnumerator()
         {
             foreach (Entity e in m_entities) yield return e.ObjectId;

@@ -14,6 +14,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Database Database { get; internal set; }
 
+        public void Close()
+        {
+        }
+
+        public void UpgradeOpen()
+        {
+        }
+
         public void Dispose()
         {
         }

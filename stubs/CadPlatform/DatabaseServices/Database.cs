@@ -64,6 +64,21 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
+        public void ReadDwgFile(string fileName, FileShare share, bool allowCPConversion, string password) =>
+            ReadDwgFile(fileName, FileOpenMode.OpenForReadAndAllShare, allowCPConversion, password);
+
+        /// <summary>Copies the source drawing's model space into a new block of that name; its id.</summary>
+        public ObjectId Insert(string blockName, Database source, bool preserveSourceDatabase)
+        {
+            var block = new BlockTableRecord { Name = blockName, Units = source.Insunits };
+            ObjectId id = m_blockTable.Add(block);
+            var sourceSpace = (BlockTableRecord)source.m_blockTable[BlockTableRecord.ModelSpace].GetObject(OpenMode.ForRead);
+            var ids = new ObjectIdCollection();
+            foreach (ObjectId e in sourceSpace) ids.Add(e);
+            block.AssumeOwnershipOf(ids);
+            return id;
+        }
+
         public void CloseInput(bool closeFile)
         {
         }

@@ -25,6 +25,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public bool IsValid => Object != null;
 
+        /// <summary>The database the object belongs to.</summary>
+        public Database Database => Object?.Database;
+
         public bool IsNull => Object == null && m_handle == 0;
 
         public long OldIdPtr => m_handle;

@@ -15,5 +15,8 @@ namespace Autodesk.Revit.Config.Client.Configuration
         public InsightConfiguration Insight { get; set; } = new InsightConfiguration();
 
         public RevitConfiguration Revit { get; set; } = new RevitConfiguration();
+
+        /// <summary>Model-data storage by region: <c>"S3Buckets": {"US": {"Region": "us-east-1", "Name": "…"}}</c>.</summary>
+        public Dictionary<string, S3BucketElement> S3Buckets { get; set; } = new Dictionary<string, S3BucketElement>();
     }
 }

@@ -14,5 +14,9 @@ namespace DataStorageServices
 
         /// <summary>The product's build: the entry assembly's version.</summary>
         public static string getVersionBuild() => Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? string.Empty;
+
+        /// <summary>The build label of the product's source: the entry assembly's informational version, else its version.</summary>
+        public static string getCrsVersionString() =>
+            Assembly.GetEntryAssembly()?.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion ?? getVersionBuild();
     }
 }

@@ -18,6 +18,12 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string VersionName => "CAD Host 2027";
 
+        /// <summary>The session's ini settings by section and key; the stand-in reads no ini file, so only what a test sets.</summary>
+        public static IDictionary<(string Section, string Key), string> IniSettings { get; } = new Dictionary<(string, string), string>();
+
+        public static string ReadRevitIniString(string section, string key) =>
+            IniSettings.TryGetValue((section, key), out string value) ? value : string.Empty;
+
         public string SubVersionNumber => "2027.0";
 
         public ProductType Product => ProductType.Revit;
@@ -54,6 +60,7 @@ namespace Autodesk.Revit.ApplicationServices
         public event EventHandler<DocumentOpenedEventArgs> DocumentOpened;
         public event EventHandler<DocumentSynchronizingWithCentralEventArgs> DocumentSynchronizingWithCentral;
         public event EventHandler<DocumentSynchronizedWithCentralEventArgs> DocumentSynchronizedWithCentral;
+        public event EventHandler<DocumentReadyToSaveToCentralEventArgs> DocumentReadyToSaveToCentral;
         public event EventHandler<ExtendedApiToConfigureEventArgs> ExtendedApiToConfigure;
         public event EventHandler<ApplicationInitializedEventArgs> ApplicationInitialized;
         public event EventHandler<DocumentClosingEventArgs> DocumentClosing;
@@ -63,6 +70,7 @@ namespace Autodesk.Revit.ApplicationServices
         public event EventHandler<DocumentSavedAsEventArgs> DocumentSavedAs;
         public event EventHandler<DocumentReloadedLatestEventArgs> DocumentReloadedLatest;
         public event EventHandler<DocumentOpeningEventArgs> DocumentOpening;
+        public event EventHandler<DocumentSavingEventArgs> DocumentSaving;
         public event EventHandler<DocumentChangedEventArgs> DocumentChanged;
         public event EventHandler<DocumentReloadingLatestEventArgs> DocumentReloadingLatest;
         public event EventHandler<ExternalDataInstanceAddedIntoDocumentEventArgs> ExternalDataInstanceAddedIntoDocument;
@@ -158,6 +166,9 @@ namespace Autodesk.Revit.ApplicationServices
             ApplicationInitialized?.Invoke(this, new ApplicationInitializedEventArgs());
         }
 
+        /// <summary>Whether a journal is being played back (never in the stand-in).</summary>
+        public bool IsJournalPlaying() => false;
+
         public void WriteJournalComment(string comment, bool timeStamp) =>
             Journal.Add(timeStamp ? $"{DateTime.Now:yyyy-MM-dd HH:mm:ss} {comment}" : comment);
 
@@ -247,5 +258,11 @@ namespace Autodesk.Revit.ApplicationServices
 
         internal void RaiseDocumentSynchronizedWithCentral(Document document) =>
             DocumentSynchronizedWithCentral?.Invoke(this, new DocumentSynchronizedWithCentralEventArgs(document));
+
+        internal void RaiseDocumentReadyToSaveToCentral(DocumentReadyToSaveToCentralEventArgs args) =>
+            DocumentReadyToSaveToCentral?.Invoke(this, args);
+
+        /// <summary>The signed-in user's data folder, where add-ins keep their files.</summary>
+        public string CurrentUsersDataFolderPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "host-user-data");
     }
 }

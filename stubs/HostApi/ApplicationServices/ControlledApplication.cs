@@ -32,6 +32,12 @@ namespace Autodesk.Revit.ApplicationServices
 
         public void SendAdpData(Core data) => m_application.SendAdpData(ActiveAddInId, data);
 
+        public event EventHandler<DocumentSavingEventArgs> DocumentSaving
+        {
+            add => m_application.DocumentSaving += value;
+            remove => m_application.DocumentSaving -= value;
+        }
+
         public event EventHandler<DocumentOpeningEventArgs> DocumentOpening
         {
             add => m_application.DocumentOpening += value;
@@ -108,6 +114,14 @@ namespace Autodesk.Revit.ApplicationServices
             add => m_application.DocumentSynchronizedWithCentral += value;
             remove => m_application.DocumentSynchronizedWithCentral -= value;
         }
+
+        public event EventHandler<DocumentReadyToSaveToCentralEventArgs> DocumentReadyToSaveToCentral
+        {
+            add => m_application.DocumentReadyToSaveToCentral += value;
+            remove => m_application.DocumentReadyToSaveToCentral -= value;
+        }
+
+        public string CurrentUsersDataFolderPath => m_application.CurrentUsersDataFolderPath;
 
         public event EventHandler<DocumentClosingEventArgs> DocumentClosing
         {

@@ -10,6 +10,25 @@ namespace Autodesk.Revit.Creation
 
         internal Document(Autodesk.Revit.DB.Document document) => m_document = document;
 
+        public Autodesk.Revit.DB.Architecture.RoomTag NewRoomTag(LinkElementId roomId, UV point, ElementId viewId) =>
+            NewTag(new Autodesk.Revit.DB.Architecture.RoomTag(), roomId.HostElementId, point, viewId);
+
+        public Autodesk.Revit.DB.Mechanical.SpaceTag NewSpaceTag(Autodesk.Revit.DB.Mechanical.Space space, UV point, View view) =>
+            NewTag(new Autodesk.Revit.DB.Mechanical.SpaceTag(), space.Id, point, view.Id);
+
+        public AreaTag NewAreaTag(ViewPlan areaView, Area area, UV point) => NewTag(new AreaTag(), area.Id, point, areaView.Id);
+
+        /// <summary>Places the tag of the room, space or area in the view at the point; needs an open transaction.</summary>
+        private T NewTag<T>(T tag, ElementId taggedId, UV point, ElementId viewId) where T : SpatialElementTag
+        {
+            if (!(m_document.GetElement(taggedId) is SpatialElement) || !(m_document.GetElement(viewId) is View))
+                throw new Autodesk.Revit.Exceptions.ArgumentException(new Autodesk.Revit.Exceptions.FunctionId(), "The element or the view does not exist.", "viewId");
+            tag.TaggedId = taggedId;
+            tag.OwnerViewId = viewId;
+            tag.Location = new LocationPoint(new XYZ(point.U, point.V, 0));
+            return m_document.CreateElement(tag);
+        }
+
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, StructuralType structuralType)
         {
             if (symbol == null || !symbol.IsActive)

@@ -83,6 +83,7 @@ namespace Autodesk.Revit.DB
         OST_Levels = -2000240,
         OST_Rooms = -2000160,
         OST_CoordinationModels = -2001160,
-        OST_ProjectBasePoint = -2001271
+        OST_ProjectBasePoint = -2001271,
+        OST_ColorFillSchema = -2000027
     }
 }

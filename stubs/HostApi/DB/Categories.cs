@@ -12,8 +12,11 @@ namespace Autodesk.Revit.DB
         internal Categories(Document document) => m_document = document;
 
         /// <summary>The category of that id in use by an element of the document, or null.</summary>
+        [System.Runtime.CompilerServices.IndexerName("Entry")]
         public Category this[BuiltInCategory category] =>
             m_document.Elements.Select(e => e.Category).FirstOrDefault(c => c != null && c.Id.Value == (long)category);
+
+        public Category get_Item(BuiltInCategory category) => this[category];
 
         /// <summary>Each category in use, once.</summary>
         public IEnumerator<Category> GetEnumerator() =>

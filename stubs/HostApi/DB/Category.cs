@@ -53,6 +53,27 @@ namespace Autodesk.Revit.DB
             new[] { "Walls", "Doors", "Windows", "Floors", "Roofs", "Columns", "StructuralColumns", "StructuralFraming", "GenericModel" }
                 .Select(name => new ForgeTypeId("autodesk.revit.category.family:" + name.ToLowerInvariant() + "-1.0.0")).ToList();
 
+        /// <summary>Whether the id names a built-in category ("autodesk.revit.category.family:NAME-VERSION", see <see cref="GetBuiltInCategoryTypeId"/>).</summary>
+        public static bool IsBuiltInCategory(ForgeTypeId categoryTypeId) => FindBuiltInCategory(categoryTypeId) != BuiltInCategory.INVALID;
+
+        public static BuiltInCategory GetBuiltInCategory(ForgeTypeId categoryTypeId)
+        {
+            BuiltInCategory category = FindBuiltInCategory(categoryTypeId);
+            return category != BuiltInCategory.INVALID ? category
+                : throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The id is not a built-in category.", "categoryTypeId");
+        }
+
+        private static BuiltInCategory FindBuiltInCategory(ForgeTypeId categoryTypeId)
+        {
+            const string prefix = "autodesk.revit.category.family:";
+            string id = categoryTypeId?.TypeId ?? "";
+            if (!id.StartsWith(prefix))
+                return BuiltInCategory.INVALID;
+            string name = System.Text.RegularExpressions.Regex.Replace(id.Substring(prefix.Length), @"-\d+\.\d+\.\d+$", "");
+            return System.Enum.GetValues<BuiltInCategory>().FirstOrDefault(c => IsBuiltInCategoryValid(c) && string.Equals(c.ToString().Substring(4), name, System.StringComparison.OrdinalIgnoreCase),
+                BuiltInCategory.INVALID);
+        }
+
         public static bool IsBuiltInCategoryValid(BuiltInCategory category) =>
             category != BuiltInCategory.INVALID && System.Enum.IsDefined(category) && category.ToString().StartsWith("OST_");
     }

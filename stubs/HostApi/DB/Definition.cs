@@ -1,4 +1,6 @@
 // Stand-in for the CAD host's data-model API: Definition, a parameter's name.
+using System.Linq;
+
 namespace Autodesk.Revit.DB
 {
     public class Definition
@@ -24,6 +26,10 @@ namespace Autodesk.Revit.DB
         public BuiltInParameter BuiltInParameter { get; }
 
         public ElementId Id => new ElementId(BuiltInParameter);
+
+        /// <summary>The definition of the parameter with the given id on any element of the document; null when none has it.</summary>
+        public static InternalDefinition GetParamDef(Document document, ElementId parameterId) =>
+            document.Elements.SelectMany(e => e.GetOrderedParameters()).FirstOrDefault(p => p.Id == parameterId)?.Definition as InternalDefinition;
 
         /// <summary>Shown in the properties palette.</summary>
         public bool Visible { get; set; } = true;

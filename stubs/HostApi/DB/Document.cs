@@ -43,6 +43,13 @@ namespace Autodesk.Revit.DB
 
         public SiteLocation SiteLocation { get; } = new SiteLocation();
 
+        /// <summary>The central model's episode and version this local copy was last synchronized with.</summary>
+        private Guid m_episode = Guid.NewGuid();
+        private int m_centralVersion = 1;
+
+        /// <summary>Whether this document is the central model itself rather than a local copy.</summary>
+        public bool IsCentralModel { get; set; }
+
         /// <summary>Set when the document is a cloud model, with the ids below.</summary>
         public ModelPath CloudModelPath { get; set; }
 
@@ -324,8 +331,20 @@ namespace Autodesk.Revit.DB
             }
 
             Application?.RaiseDocumentSynchronizingWithCentral(this);
-            Save();
+            var ready = new Events.DocumentReadyToSaveToCentralEventArgs(this, Events.SaveToCentralStage.PreTransferredToCloud, m_episode, m_centralVersion);
+            Application?.RaiseDocumentReadyToSaveToCentral(ready);
+            if (!ready.IsSaveToCentralAborted)
+            {
+                Save();
+                var saved = new Events.DocumentReadyToSaveToCentralEventArgs(this, Events.SaveToCentralStage.PostModelUpToDateStatusUpdate, m_episode, m_centralVersion);
+                Application?.RaiseDocumentReadyToSaveToCentral(saved);
+                (m_episode, m_centralVersion) = (Guid.NewGuid(), m_centralVersion + 1);
+            }
             Application?.RaiseDocumentSynchronizedWithCentral(this);
+            if (ready.IsSaveToCentralAborted)
+            {
+                throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "An add-in aborted the save to central.");
+            }
         }
 
         public bool Close(bool saveModified = false)

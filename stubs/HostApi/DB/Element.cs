@@ -123,6 +123,9 @@ namespace Autodesk.Revit.DB
             return old;
         }
 
+        /// <summary>The view a view-specific element (a tag, a text note) belongs to; invalid for a model element.</summary>
+        public ElementId OwnerViewId { get; internal set; } = ElementId.InvalidElementId;
+
         public bool IsHidden(View view) => view != null && view.IsElementHidden(Id);
 
         /// <summary>Whether the view can hide the element: any element but a view.</summary>

@@ -42,6 +42,10 @@ namespace Autodesk.Revit.DB
 
         public static bool operator >(ElementId a, ElementId b) => a.Value > b.Value;
 
+        public static bool operator <=(ElementId a, ElementId b) => a.Value <= b.Value;
+
+        public static bool operator >=(ElementId a, ElementId b) => a.Value >= b.Value;
+
         public ElementId(ElementId other) : this(other.Value)
         {
         }

@@ -6,5 +6,13 @@ namespace Autodesk.Revit.DB
         public XYZ Center { get; protected set; }
 
         public XYZ Normal { get; protected set; }
+
+        public double RadiusX { get; protected set; }
+
+        public double RadiusY { get; protected set; }
+
+        public XYZ XDirection { get; protected set; }
+
+        public XYZ YDirection { get; protected set; }
     }
 }

@@ -35,10 +35,10 @@ namespace Autodesk.Revit.DB
 
         public static ExternalDataType GetExternalDataType(Document doc, ElementId typeId) => (doc.GetElement(typeId) as ExternalDataHandleType)?.Data;
 
-        public static IList<ElementId> GetInstancesOfExternalDataType(Document doc, ExternalDataType data)
+        public static ISet<ElementId> GetInstancesOfExternalDataType(Document doc, ExternalDataType data)
         {
             ExternalDataHandleType type = doc.Elements.OfType<ExternalDataHandleType>().FirstOrDefault(t => t.Data == data || t.Data != null && data != null && t.Data.Id == data.Id);
-            return type == null ? new List<ElementId>() : Instances(doc, type.Id).Select(e => e.Id).ToList();
+            return type == null ? new HashSet<ElementId>() : Instances(doc, type.Id).Select(e => e.Id).ToHashSet();
         }
 
         /// <summary>Gives the link type new data (needs an open transaction).</summary>

@@ -5,6 +5,11 @@ namespace Autodesk.Revit.DB
     {
         public ForgeTypeId(string typeId) => TypeId = typeId ?? "";
 
+        /// <summary>The empty id.</summary>
+        public ForgeTypeId() : this("")
+        {
+        }
+
         public string TypeId { get; }
 
         /// <summary>"namespace:name-major.minor.patch" (the version part optional), e.g. "autodesk.spec.aec:length-2.0.0".</summary>

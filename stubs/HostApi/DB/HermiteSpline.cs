@@ -10,6 +10,8 @@ namespace Autodesk.Revit.DB
 
         public IList<XYZ> ControlPoints => m_points.ToList();
 
+        public bool IsPeriodic { get; private set; }
+
         public static HermiteSpline Create(IList<XYZ> controlPoints, bool periodic) => Create(controlPoints, periodic, null);
 
         public static HermiteSpline Create(IList<XYZ> controlPoints, bool periodic, HermiteSplineTangents tangents)
@@ -18,6 +20,7 @@ namespace Autodesk.Revit.DB
                 throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "A spline needs two points or more.", "controlPoints");
             var spline = new HermiteSpline { m_points = controlPoints.ToList() };
             if (periodic) spline.m_points.Add(controlPoints[0]);
+            spline.IsPeriodic = periodic;
             spline.MakeBound(0, Enumerable.Range(1, spline.m_points.Count - 1).Sum(i => spline.m_points[i].DistanceTo(spline.m_points[i - 1])));
             return spline;
         }

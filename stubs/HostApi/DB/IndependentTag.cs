@@ -12,6 +12,17 @@ namespace Autodesk.Revit.DB
     {
         internal const string TaggedElementParameter = "Tagged Element";
 
+        /// <summary>Tags the referenced element in the view with its head at the point; needs an open transaction.</summary>
+        public static IndependentTag Create(Document document, ElementId ownerViewId, Reference referenceToTag, bool addLeader,
+            TagMode tagMode, TagOrientation tagOrientation, XYZ tagHeadPosition)
+        {
+            if (!(document.GetElement(ownerViewId) is View) || document.GetElement(referenceToTag?.ElementId) == null)
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The view or the tagged element does not exist.", "referenceToTag");
+            var tag = new IndependentTag { OwnerViewId = ownerViewId, Location = new LocationPoint(tagHeadPosition) };
+            tag.AddParameter(new Parameter(TaggedElementParameter, (int)referenceToTag.ElementId.Value));
+            return document.CreateElement(tag);
+        }
+
         public ISet<LinkElementId> GetTaggedElementIds() => GetOrderedParameters()
             .Where(p => p.Definition.Name == TaggedElementParameter)
             .Select(p => new ElementId(p.StorageType == StorageType.Double ? (long)p.AsDouble() : p.AsInteger()))

@@ -5,6 +5,16 @@ namespace Autodesk.Revit.DB
 {
     public static class LabelUtils
     {
+        /// <summary>The user-visible name of a parameter group ("autodesk.parameter.group:identityData-1.0.0" gives "Identity Data").</summary>
+        public static string GetLabelForGroup(ForgeTypeId groupTypeId)
+        {
+            string id = groupTypeId?.TypeId ?? "";
+            int start = id.IndexOf(':') + 1, end = id.LastIndexOf('-');
+            string name = end > start ? id.Substring(start, end - start) : id.Substring(start);
+            var words = System.Text.RegularExpressions.Regex.Split(name, "(?<=[a-z])(?=[A-Z])");
+            return string.Join(" ", System.Linq.Enumerable.Select(words, w => w.Length > 0 ? char.ToUpperInvariant(w[0]) + w.Substring(1) : w));
+        }
+
         /// <summary>The category's name, from its id: OST_GenericModel gives "Generic Model".</summary>
         public static string GetLabelFor(BuiltInCategory category) =>
             Category.IsBuiltInCategoryValid(category) ? Regex.Replace(category.ToString().Substring(4), "(?<=[a-z])(?=[A-Z])", " ")

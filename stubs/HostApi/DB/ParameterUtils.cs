@@ -9,5 +9,9 @@ namespace Autodesk.Revit.DB
         /// <summary>A cloud region code the host knows: "US", "EMEA", "AUS" and the like (upper-case letters, 2 to 4).</summary>
         public static bool IsValidRegionCode(string region) =>
             region != null && System.Text.RegularExpressions.Regex.IsMatch(region, "^[A-Z]{2,4}$");
+
+        /// <summary>Whether the id names one of the built-in parameter groups (<see cref="GroupTypeId"/>), in any version.</summary>
+        public static bool IsBuiltInGroup(ForgeTypeId groupTypeId) =>
+            groupTypeId != null && System.Linq.Enumerable.Any(typeof(GroupTypeId).GetProperties(), p => ((ForgeTypeId)p.GetValue(null)).NameEquals(groupTypeId));
     }
 }

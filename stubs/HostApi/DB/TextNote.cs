@@ -9,8 +9,6 @@ namespace Autodesk.Revit.DB
     {
         public string Text { get; set; } = "";
 
-        public ElementId OwnerViewId { get; private set; } = ElementId.InvalidElementId;
-
         public static TextNote Create(Document document, ElementId viewId, XYZ position, string text, TextNoteOptions options)
         {
             if (!(document.GetElement(viewId) is View))

@@ -15,6 +15,7 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId UsSurveyFeet => Unit("usSurveyFeet");
         public static ForgeTypeId Degrees => Unit("degrees");
         public static ForgeTypeId Radians => Unit("radians");
+        public static ForgeTypeId Gradians => Unit("gradians");
 
         private static ForgeTypeId Unit(string name) => new ForgeTypeId($"autodesk.unit.unit:{name}-2.0.0");
     }

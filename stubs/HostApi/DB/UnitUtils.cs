@@ -10,7 +10,7 @@ namespace Autodesk.Revit.DB
         private static readonly Dictionary<string, double> s_perInternal = new Dictionary<string, double>
         {
             ["feet"] = 1, ["inches"] = 12, ["meters"] = 0.3048, ["centimeters"] = 30.48, ["millimeters"] = 304.8,
-            ["radians"] = 1, ["degrees"] = 180 / Math.PI
+            ["radians"] = 1, ["degrees"] = 180 / Math.PI, ["gradians"] = 200 / Math.PI, ["usSurveyFeet"] = 0.3048 * 3937 / 1200
         };
 
         public static double ConvertToInternalUnits(double value, ForgeTypeId unitTypeId) => value / PerInternal(unitTypeId);

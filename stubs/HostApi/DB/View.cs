@@ -5,7 +5,7 @@ namespace Autodesk.Revit.DB
     public class View : Element
     {
         private BoundingBoxXYZ m_cropBox = new BoundingBoxXYZ();
-        private readonly DirectContext3DHandleOverrides m_handleOverrides = new DirectContext3DHandleOverrides();
+        private readonly DirectContext3D.DirectContext3DHandleOverrides m_handleOverrides = new DirectContext3D.DirectContext3DHandleOverrides();
 
         /// <summary>The view's temporary modes (reveal hidden elements and so on).</summary>
         public TemporaryViewModes TemporaryViewModes { get; } = new TemporaryViewModes();
@@ -16,7 +16,7 @@ namespace Autodesk.Revit.DB
         public bool AreCoordinationModelHandlesHidden { get; set; }
 
         /// <summary>The view's visibility and graphics overrides of direct-context handles.</summary>
-        public DirectContext3DHandleOverrides GetDirectContext3DHandleOverrides() => m_handleOverrides;
+        public DirectContext3D.DirectContext3DHandleOverrides GetDirectContext3DHandleOverrides() => m_handleOverrides;
         private int m_scale = 100;
         private DisplayStyle m_displayStyle = DisplayStyle.Wireframe;
         private ElementId m_viewTemplateId = ElementId.InvalidElementId;
@@ -49,6 +49,18 @@ namespace Autodesk.Revit.DB
         internal bool IsElementHidden(ElementId id) => m_hidden.Contains(id);
 
         private readonly System.Collections.Generic.Dictionary<long, bool> m_hiddenCategories = new System.Collections.Generic.Dictionary<long, bool>();
+
+        private readonly System.Collections.Generic.Dictionary<long, ElementId> m_colorFillSchemes = new System.Collections.Generic.Dictionary<long, ElementId>();
+
+        public ElementId GetColorFillSchemeId(ElementId categoryId) =>
+            m_colorFillSchemes.TryGetValue(categoryId.Value, out ElementId id) ? id : ElementId.InvalidElementId;
+
+        public void SetColorFillSchemeId(ElementId categoryId, ElementId schemeId)
+        {
+            ElementId old = GetColorFillSchemeId(categoryId);
+            Modify(() => m_colorFillSchemes[categoryId.Value] = old);
+            m_colorFillSchemes[categoryId.Value] = schemeId;
+        }
 
         public bool GetCategoryHidden(ElementId categoryId) => m_hiddenCategories.TryGetValue(categoryId.Value, out bool hidden) && hidden;
 

@@ -16,6 +16,18 @@ namespace LightboxCore.Model
         {
         }
 
+        public Association(Association other)
+        {
+            Id = other.Id;
+            LocalId = other.LocalId;
+            ReferenceId = other.ReferenceId;
+            ExternalId = other.ExternalId;
+            RulesSetId = other.RulesSetId;
+            Version = other.Version;
+            IsLocalGroup = other.IsLocalGroup;
+            IsExternalGroup = other.IsExternalGroup;
+        }
+
         public Association(string localId, int referenceId, string externalId, int rulesSetId, int version)
         {
             LocalId = localId;

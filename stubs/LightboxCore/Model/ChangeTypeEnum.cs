@@ -6,6 +6,7 @@ namespace LightboxCore.Model
         Unchanged,
         Added,
         Modified,
-        Deleted
+        Deleted,
+        Delete = Deleted
     }
 }

@@ -9,7 +9,7 @@ namespace LightboxCore.Model
         public HashSet<string> ModifiedObjectIds { get; set; } = new HashSet<string>();
         public HashSet<string> DeletedObjectIds { get; set; } = new HashSet<string>();
         public Dictionary<string, List<string>> ModificationTypes { get; set; } = new Dictionary<string, List<string>>();
-        public List<ChangeInfo> ChangesInfo { get; set; } = new List<ChangeInfo>();
+        public List<ChangeInfo> ElementChanges { get; set; } = new List<ChangeInfo>();
 
         public bool Any()
         {

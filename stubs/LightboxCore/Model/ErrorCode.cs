@@ -4,6 +4,7 @@ namespace LightboxCore.Model
     public enum ErrorCode
     {
         Success,
-        Failure
+        Failure,
+        Generic
     }
 }

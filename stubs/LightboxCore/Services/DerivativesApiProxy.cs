@@ -13,7 +13,7 @@ namespace LightboxCore.Services
             return Task.FromException<Manifest>(new HttpRequestException("The derivative service is not reachable."));
         }
 
-        public Task<Stream> GetDerivativeAsync(string base64VersionId, string derivativeUrn, string region)
+        public Task<MemoryStream> GetDerivativeAsync(string base64VersionId, string derivativeUrn, string region)
         {
             return Task.FromException<Stream>(new HttpRequestException("The derivative service is not reachable."));
         }

@@ -20,7 +20,7 @@ namespace LightboxCore.Services
             return _proxy.GetManifestAsync(base64VersionId, region);
         }
 
-        public Task<Stream> GetDerivativeStream(string base64VersionId, string derivativeUrn, string region)
+        public Task<MemoryStream> GetDerivativeStream(string base64VersionId, string derivativeUrn, string region)
         {
             return _proxy.GetDerivativeAsync(base64VersionId, derivativeUrn, region);
         }

@@ -8,6 +8,6 @@ namespace LightboxCore.Services
     public interface IDerivativesApiProxy
     {
         Task<Manifest> GetManifestAsync(string base64VersionId, string region);
-        Task<Stream> GetDerivativeAsync(string base64VersionId, string derivativeUrn, string region);
+        Task<MemoryStream> GetDerivativeAsync(string base64VersionId, string derivativeUrn, string region);
     }
 }

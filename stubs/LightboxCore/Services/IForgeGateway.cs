@@ -8,6 +8,6 @@ namespace LightboxCore.Services
     public interface IForgeGateway
     {
         Task<Manifest> GetVersionManifest(string base64VersionId, string region);
-        Task<Stream> GetDerivativeStream(string base64VersionId, string derivativeUrn, string region);
+        Task<MemoryStream> GetDerivativeStream(string base64VersionId, string derivativeUrn, string region);
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the host's collaboration sign-in calls (ManageSSO), over the sign-in stand-in.
 using System;
-using Autodesk.Revit.DB.ExceptionHelper;
+using Autodesk.Revit.ExceptionHelper;
 
 namespace Autodesk.Revit.DB.Collaborate
 {

@@ -2,7 +2,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Autodesk.Revit.DB.ExceptionHelper
+namespace Autodesk.Revit.ExceptionHelper
 {
     public sealed class NativeExceptionHelper : IDisposable
     {

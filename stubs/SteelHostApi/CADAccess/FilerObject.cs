@@ -53,6 +53,12 @@ namespace Autodesk.AdvanceSteel.CADAccess
             kBeamObj = kBeam
         }
 
+        public enum NoteUsedForNumbering
+        {
+            Not_Used,
+            Show_On_All_Items
+        }
+
         public enum eFilletTypes
         {
             kNone,

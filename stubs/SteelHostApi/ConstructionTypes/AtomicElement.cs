@@ -19,6 +19,15 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
         public string Role { get; set; } = "";
         public string Material { get; set; } = "";
         public string Coating { get; set; } = "";
+        public enum EStructuralMember
+        {
+            eUndef = 0,
+            eBeam,
+            eColumn,
+            eBracing,
+            eOtherMember
+        }
+
         public enum eFalseTrue
         {
             kFalse = 0,

@@ -5,12 +5,12 @@ namespace Autodesk.AdvanceSteel.DocumentManagement
 {
     public class DocumentAccess : IDisposable
     {
-        public DocumentAccess(Document document, bool readOnly = false)
+        public DocumentAccess(ASDocument document, bool readOnly = false)
         {
             Document = document;
         }
 
-        public Document Document { get; }
+        public ASDocument Document { get; }
 
         public void Commit()
         {

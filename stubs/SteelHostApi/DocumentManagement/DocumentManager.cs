@@ -3,9 +3,9 @@ namespace Autodesk.AdvanceSteel.DocumentManagement
 {
     public static class DocumentManager
     {
-        private static readonly Document s_Current = new Document();
+        private static readonly ASDocument s_Current = new ASDocument();
 
-        public static Document GetCurrentDocument() => s_Current;
+        public static ASDocument GetCurrentDocument() => s_Current;
 
         public static void LockCurrentDocument()
         {

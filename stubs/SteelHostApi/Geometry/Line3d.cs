@@ -52,6 +52,20 @@ namespace Autodesk.AdvanceSteel.Geometry
             return true;
         }
 
+        /// <summary>The one point both curves pass through (within the tolerance); segments must contain it.</summary>
+        public bool IntersectWith(Line3d other, out Point3d[] intersections, Tol tol)
+        {
+            intersections = new Point3d[0];
+            Point3d p = null, q = null;
+            if (!IntersectWith(other, ref p) || !other.IntersectWith(this, ref q)) return false;
+            if (p.DistanceTo(q) > tol.EqualPoint) return false;
+            if (GetClosestPointTo(p).DistanceTo(p) > tol.EqualPoint || other.GetClosestPointTo(p).DistanceTo(p) > tol.EqualPoint) return false;
+            intersections = new[] { p };
+            return true;
+        }
+
+        public override EntityType GetType() => EntityType.kLine;
+
         public override Point3d GetClosestPointTo(Point3d p)
         {
             Vector3d d = new Vector3d(Direction).Normalize();

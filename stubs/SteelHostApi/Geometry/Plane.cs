@@ -36,6 +36,16 @@ namespace Autodesk.AdvanceSteel.Geometry
             return line.IntersectWith(this, ref intersection);
         }
 
+        /// <summary>Where a line segment (or line) crosses the plane.</summary>
+        public bool IntersectWith(Curve3d curve, ref Point3d[] intersections, Tol tol)
+        {
+            Point3d hit = null;
+            if (!(curve is Line3d line) || !line.IntersectWith(this, ref hit)) return false;
+            if (curve is LineSeg3d seg && hit.DistanceTo(seg.GetClosestPointTo(hit)) > tol.EqualPoint) return false;
+            intersections = new[] { hit };
+            return true;
+        }
+
         public Plane TransformBy(Matrix3d m)
         {
             PointOnPlane = new Point3d(PointOnPlane).TransformBy(m);

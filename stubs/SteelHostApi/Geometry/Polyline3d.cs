@@ -25,6 +25,17 @@ namespace Autodesk.AdvanceSteel.Geometry
 
         public void Append(Point3d p) => m_vertices.Add(new Point3d(p));
 
+        public override EntityType GetType() => EntityType.kPolyline;
+
+        /// <summary>The polyline's segments, in order (corners are kept sharp).</summary>
+        public void GetCurves(out Curve3d[] curves)
+        {
+            var list = new List<Curve3d>();
+            for (int i = 0; i + 1 < m_vertices.Count; i++) list.Add(new LineSeg3d(m_vertices[i], m_vertices[i + 1]));
+            if (IsClosed && m_vertices.Count > 2) list.Add(new LineSeg3d(m_vertices[m_vertices.Count - 1], m_vertices[0]));
+            curves = list.ToArray();
+        }
+
         public override Point3d GetClosestPointTo(Point3d p)
         {
             Point3d best = null;

@@ -30,7 +30,9 @@ namespace Autodesk.AdvanceSteel.Modelling
             kMidRight,
             kLowerLeft,
             kLowerCenter,
-            kLowerRight
+            kLowerRight,
+            kGravityAxis,
+            kSystemAxis = kCenterCenter
         }
 
         protected Point3d m_start;
@@ -49,6 +51,12 @@ namespace Autodesk.AdvanceSteel.Modelling
         }
 
         public string ProfName { get; }
+
+        public string Note { get; set; } = "";
+
+        public FilerObject.NoteUsedForNumbering NoteUsedForNumbering { get; set; }
+
+        public AtomicElement.EStructuralMember StructuralMember { get; set; }
 
         /// <summary>The section's reference axis (0 = centre).</summary>
         public eRefAxis RefAxis { get; set; }

@@ -16,7 +16,7 @@ namespace Autodesk.Http.Pipeline
         public HttpSenderHandler(RestClientOptions options)
         {
             _baseAddress = options?.Host?.Host == null ? null : options.Host.ToUri();
-            var handler = new SocketsHttpHandler { PooledConnectionLifetime = TimeSpan.FromMinutes(2) };
+            var handler = new SocketsHttpHandler { PooledConnectionLifetime = options?.PooledConnectionLifetime ?? TimeSpan.FromMinutes(2) };
             if (options?.ConnectionLimit > 0)
                 handler.MaxConnectionsPerServer = options.ConnectionLimit;
             _invoker = new HttpMessageInvoker(handler, disposeHandler: true);
@@ -29,6 +29,9 @@ namespace Autodesk.Http.Pipeline
             var copy = new HttpRequestMessage(request.Method, Resolve(request.RequestUri)) { Version = request.Version };
             foreach (var header in request.Headers)
                 copy.Headers.TryAddWithoutValidation(header.Key, header.Value);
+            var userAgent = context.Options?.UserAgent;
+            if (userAgent?.App != null && !copy.Headers.UserAgent.Any())
+                copy.Headers.TryAddWithoutValidation("User-Agent", userAgent.ToString());
             if (request.Content != null)
             {
                 await request.Content.LoadIntoBufferAsync().ConfigureAwait(false);

@@ -11,6 +11,12 @@ namespace Autodesk.Http.Pipeline
     {
         RestClientOptions Options { get; }
 
+        /// <summary>Retry events of the pipeline's retry stages.</summary>
+        Autodesk.Http.Retry.PipelineRetriers Retriers { get; }
+
+        /// <summary>Circuit-breaker events of the pipeline's circuit stages.</summary>
+        Autodesk.Http.CircuitBreaker.PipelineCircuits Circuits { get; }
+
         /// <summary>Sends the request (URI relative to the options' host, or absolute) through every stage; the context holds the last response.</summary>
         Task<IRestClientContext> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken);
     }

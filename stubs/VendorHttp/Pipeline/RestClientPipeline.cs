@@ -19,9 +19,15 @@ namespace Autodesk.Http.Pipeline
             Options = options;
             _stages = stages.Append(sender).ToArray();
             _sender = sender;
+            foreach (var retry in _stages.OfType<Autodesk.Http.Retry.RetryHandler>())
+                retry.Retrying += (context, count, delay) => Retriers.Raise(this, new Autodesk.Http.Retry.HttpRetryEventArgs(retry.GetType().Name, count, context));
         }
 
         public RestClientOptions Options { get; }
+
+        public Autodesk.Http.Retry.PipelineRetriers Retriers { get; } = new Autodesk.Http.Retry.PipelineRetriers();
+
+        public Autodesk.Http.CircuitBreaker.PipelineCircuits Circuits { get; } = new Autodesk.Http.CircuitBreaker.PipelineCircuits();
 
         public async Task<IRestClientContext> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {

@@ -26,7 +26,11 @@ namespace Autodesk.Revit.DB.ExternalService
             [ExternalServices.BuiltInExternalServices.RebarSpliceService] =
                 new MultiServerService(ExternalServices.BuiltInExternalServices.RebarSpliceService),
             [ExternalServices.BuiltInExternalServices.RebarUpdateService] =
-                new MultiServerService(ExternalServices.BuiltInExternalServices.RebarUpdateService)
+                new MultiServerService(ExternalServices.BuiltInExternalServices.RebarUpdateService),
+            [ExternalServices.BuiltInExternalServices.ForgeSchemaService] =
+                new SingleServerService(ExternalServices.BuiltInExternalServices.ForgeSchemaService),
+            [ExternalServices.BuiltInExternalServices.NumberingUIService] =
+                new SingleServerService(ExternalServices.BuiltInExternalServices.NumberingUIService)
         };
 
         public static IList<ExternalService> GetServices() => new List<ExternalService>(s_services.Values);

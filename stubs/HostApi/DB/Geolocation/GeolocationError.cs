@@ -4,6 +4,8 @@ namespace Autodesk.Revit.DB.Geolocation
     public enum GeolocationError
     {
         Success,
+        /// <summary>No error: the same value as Success, under the name the UI side reads.</summary>
+        None = Success,
         Unknown,
         UnknownUnitCode,
         UnknownScaleMethod,

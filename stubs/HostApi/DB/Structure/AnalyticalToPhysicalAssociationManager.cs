@@ -34,6 +34,27 @@ namespace Autodesk.Revit.DB.Structure
             return category != null && s_physical.Contains(category);
         }
 
+        private readonly List<(HashSet<ElementId> Analytical, HashSet<ElementId> Physical)> m_associations = new List<(HashSet<ElementId>, HashSet<ElementId>)>();
+
+        /// <summary>Associates the analytical elements with the physical ones (the host's own relation).</summary>
+        public void AddAssociation(ISet<ElementId> analyticalIds, ISet<ElementId> physicalIds) =>
+            m_associations.Add((new HashSet<ElementId>(analyticalIds), new HashSet<ElementId>(physicalIds)));
+
+        /// <summary>Removes the associations the element is in.</summary>
+        public void RemoveAssociation(ElementId id) => m_associations.RemoveAll(a => a.Analytical.Contains(id) || a.Physical.Contains(id));
+
+        /// <summary>The elements associated with the element on the other side.</summary>
+        public ISet<ElementId> GetAssociatedElementIds(ElementId id)
+        {
+            var result = new HashSet<ElementId>();
+            foreach (var (analytical, physical) in m_associations)
+            {
+                if (analytical.Contains(id)) result.UnionWith(physical);
+                if (physical.Contains(id)) result.UnionWith(analytical);
+            }
+            return result;
+        }
+
         public static void SetAssociationsChanged(Document document, ISet<ElementId> ids) =>
             GetAnalyticalToPhysicalAssociationManager(document)?.ChangedElements.UnionWith(ids);
     }

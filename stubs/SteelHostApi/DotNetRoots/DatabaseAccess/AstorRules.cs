@@ -5,16 +5,9 @@ using System.Windows.Forms;
 
 namespace Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess
 {
-    public class AstorRules
+    public class AstorRules : DatabaseAccessBasis
     {
         public static AstorRules Instance { get; } = new AstorRules();
-
-        public bool TableExist(string tableName) =>
-            DSCODBCCOMLib.HostDatabase.Scalar("SELECT name FROM sqlite_master WHERE type = 'table' AND name = $n", ("$n", DSCODBCCOMLib.HostDatabase.TableOf(tableName))) != null;
-
-        /// <summary>All rows of a rules table, in row order.</summary>
-        public DataTable ReadTable(string tableName) =>
-            DSCODBCCOMLib.HostDatabase.Query("SELECT * FROM \"" + DSCODBCCOMLib.HostDatabase.TableOf(tableName).Replace("\"", "") + "\"");
 
         /// <summary>Fills a combo box with the first column of a rules table, in row order.</summary>
         public void fillComboWithItemsFromTable(string tableName, ref ComboBox combo)

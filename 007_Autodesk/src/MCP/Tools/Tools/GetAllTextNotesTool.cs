@@ -73,7 +73,7 @@ namespace Autodesk.MCP.Tools.Tools
             }
 
             var collector = new FilteredElementCollector(doc)
-                .OfClass(typeof(TextNote));
+                .OfClass(typeof(Autodesk.Revit.DB.TextNote));
 
             // Filter by view if specified
             if (targetView != null)
@@ -81,14 +81,14 @@ namespace Autodesk.MCP.Tools.Tools
                 // The view-scoped collector replaces the project-wide one, so only notes visible
                 // in that view are gathered.
                 collector = new FilteredElementCollector(doc, targetView.Id)
-                    .OfClass(typeof(TextNote));
+                    .OfClass(typeof(Autodesk.Revit.DB.TextNote));
             }
 
             var resultArray = new JArray();
 
             foreach (Element elem in collector)
             {
-                if (elem is TextNote textNote)
+                if (elem is Autodesk.Revit.DB.TextNote textNote)
                 {
                     // A null Text is treated as empty so it can be filtered and serialized.
                     string content = textNote.Text ?? string.Empty;

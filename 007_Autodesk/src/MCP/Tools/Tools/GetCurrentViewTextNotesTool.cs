@@ -37,13 +37,13 @@ namespace Autodesk.MCP.Tools.Tools
 
             // Scoping the collector to the active view returns only notes visible there.
             var collector = new FilteredElementCollector(doc, activeView.Id)
-                .OfClass(typeof(TextNote));
+                .OfClass(typeof(Autodesk.Revit.DB.TextNote));
 
             var resultArray = new JArray();
 
             foreach (Element elem in collector)
             {
-                if (elem is TextNote textNote)
+                if (elem is Autodesk.Revit.DB.TextNote textNote)
                 {
                     string content = textNote.Text ?? string.Empty;
 

@@ -44,7 +44,7 @@ namespace Autodesk.MCP.Tools.Tools
             var ductNetwork = mechanicalSystem.DuctNetwork;
 
             var ducts = new JArray();
-            foreach (var ductId in ductNetwork)
+            foreach (ElementId ductId in ductNetwork.Cast<Element>().Select(e => e.Id))
             {
                 // The element may not resolve; its Id is still reported with an empty name.
                 var duct = doc.GetElement(ductId);

@@ -25,6 +25,8 @@ namespace Autodesk.Revit.UI
 
     public string GetTitle() => m_proxy.Title;
 
+    public void SetTitle(string title) => m_proxy.Title = title;
+
     internal DockablePaneProviderData Data => m_proxy.Data as DockablePaneProviderData;
 
     public bool IsShown() => m_proxy.IsShown;

@@ -6,7 +6,7 @@ namespace Autodesk.Revit.UI
     /// <summary>
     /// The INumberingUIServer provides UI invoke functionality from Revit to the INumberingServer instances.
     /// </summary>
-    internal interface INumberingUICallback : IExternalServer
+    public interface INumberingUICallback : IExternalServer
     {
         /// <summary>
         /// Calls the Numbering/Partition Server to open the Numbering/Partition specific UI, given a ParameterElement.

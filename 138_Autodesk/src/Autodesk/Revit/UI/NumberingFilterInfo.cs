@@ -7,9 +7,20 @@ namespace Autodesk.Revit.UI
     /// <summary>
     /// Disposable holder of the native numbering filter info proxy.
     /// </summary>
-    internal class NumberingFilterInfo : IDisposable
+    public class NumberingFilterInfo : IDisposable
     {
         internal NumberingFilterInfoProxy m_proxy;
+
+        /// <summary>A filter of the document, as the numbering dialogs list it.</summary>
+        internal NumberingFilterInfo(Autodesk.Revit.DB.ElementId id, string name)
+        {
+            Id = id;
+            Name = name;
+        }
+
+        public Autodesk.Revit.DB.ElementId Id { get; }
+
+        public string Name { get; }
 
         internal NumberingFilterInfo(object proxy)
         {

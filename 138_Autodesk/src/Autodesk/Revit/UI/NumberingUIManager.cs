@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Autodesk.Revit.Proxy.UI;
 
@@ -7,9 +8,35 @@ namespace Autodesk.Revit.UI
     /// <summary>
     /// Disposable holder of the native numbering UI manager proxy.
     /// </summary>
-    internal class NumberingUIManager : IDisposable
+    public class NumberingUIManager : IDisposable
     {
         internal NumberingUIManagerProxy m_proxy;
+
+        private static NumberingUIManager s_instance;
+
+        /// <summary>The session's numbering UI manager.</summary>
+        public static NumberingUIManager GetInstance() => s_instance ??= new NumberingUIManager(null);
+
+        /// <summary>Registers the add-in's dialog callback as the server of the host's numbering UI service.</summary>
+        public void RegisterExtCallback(INumberingUICallback callback)
+        {
+            if (Autodesk.Revit.DB.ExternalService.ExternalServiceRegistry.GetService(callback.GetServiceId()) is Autodesk.Revit.DB.ExternalService.SingleServerService service)
+            {
+                if (service.GetServer(callback.GetServerId()) == null)
+                    service.AddServer(callback);
+                service.SetActiveServer(callback.GetServerId());
+            }
+        }
+
+        /// <summary>The document's parameter filters.</summary>
+        public static System.Collections.Generic.IList<NumberingFilterInfo> GetFilterList(Autodesk.Revit.DB.Document document) =>
+            new Autodesk.Revit.DB.FilteredElementCollector(document).OfClass(typeof(Autodesk.Revit.DB.ParameterFilterElement))
+                .Select(e => new NumberingFilterInfo(e.Id, e.Name)).ToList();
+
+        /// <summary>Opens the host's filters dialog; the host shows no dialog here.</summary>
+        public static void DisplayProjectFiltersDialog(Autodesk.Revit.DB.Document document)
+        {
+        }
 
         internal NumberingUIManager(object proxy)
         {

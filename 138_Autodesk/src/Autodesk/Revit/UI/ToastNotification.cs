@@ -14,6 +14,8 @@ namespace Autodesk.Revit.UI
     internal enum AToastNotificationIcon
     {
         Information = 0,
+        /// <summary>The same icon under the name the geolocation UI uses.</summary>
+        Info = Information,
         Success = 1,
         Warning = 2,
         Error = 3,

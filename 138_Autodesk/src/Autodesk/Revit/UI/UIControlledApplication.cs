@@ -82,6 +82,15 @@ namespace Autodesk.Revit.UI
       remove { m_application.ThemeChanged -= value; }
     }
 
+    /// <summary>The session's UI application (as the host's own field).</summary>
+    public UIApplication m_uiapplication => m_application;
+
+    public event EventHandler<SelectionChangedEventArgs> SelectionChanged
+    {
+      add { m_application.SelectionChanged += value; }
+      remove { m_application.SelectionChanged -= value; }
+    }
+
     public event EventHandler<DockableFrameVisibilityChangedEventArgs> DockableFrameVisibilityChanged
     {
       add { m_application.DockableFrameVisibilityChanged += value; }

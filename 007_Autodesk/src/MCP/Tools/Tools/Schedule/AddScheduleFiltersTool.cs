@@ -44,22 +44,22 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
             // Validate filter types
             foreach (var f in filterFields)
             {
-                if (string.IsNullOrWhiteSpace(f.filterType))
+                if (string.IsNullOrWhiteSpace(f.FilterType))
                 {
-                    throw new McpException($"Argument exception for filter on field '{f.fieldName}': Filter type cannot be empty.");
+                    throw new McpException($"Argument exception for filter on field '{f.FieldName}': Filter type cannot be empty.");
                 }
 
                 // Parsing here means the Enum.TryParse in Execute cannot fail, so its result there
                 // can be used without checking it.
-                if (!Enum.TryParse<ScheduleFilterType>(f.filterType, out _))
+                if (!Enum.TryParse<ScheduleFilterType>(f.FilterType, out _))
                 {
-                    throw new McpException($"Argument exception for 'filterType': Unknown filter type '{f.filterType}'. Valid values are: 'Equal', 'NotEqual', 'Contains', 'NotContains', 'GreaterThan', 'LessThan', 'GreaterThanOrEqual', 'LessThanOrEqual', 'BeginsWith', 'EndsWith', 'HasNoValue', 'HasValue'.");
+                    throw new McpException($"Argument exception for 'filterType': Unknown filter type '{f.FilterType}'. Valid values are: 'Equal', 'NotEqual', 'Contains', 'NotContains', 'GreaterThan', 'LessThan', 'GreaterThanOrEqual', 'LessThanOrEqual', 'BeginsWith', 'EndsWith', 'HasNoValue', 'HasValue'.");
                 }
 
                 // Validate numeric values
-                if (f.isNumeric && !double.TryParse(f.value, out _))
+                if (f.IsNumeric && !double.TryParse(f.Value, out _))
                 {
-                    throw new McpException($"Argument exception for 'value': Invalid numeric value '{f.value}' for field '{f.fieldName}'.");
+                    throw new McpException($"Argument exception for 'value': Invalid numeric value '{f.Value}' for field '{f.FieldName}'.");
                 }
             }
 
@@ -94,45 +94,45 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
 
                 foreach (var filterField in m_filterFields)
                 {
-                    var scheduleField = ToolsHelper.FindScheduleField(definition, filterField.fieldName);
+                    var scheduleField = ToolsHelper.FindScheduleField(definition, filterField.FieldName);
                     if (scheduleField == null)
                     {
                         // This plain Exception is caught below and rewrapped, so the caller still
                         // receives an McpException with this message.
-                        throw new Exception($"Schedule field '{filterField.fieldName}' not found.");
+                        throw new Exception($"Schedule field '{filterField.FieldName}' not found.");
                     }
 
-                    Enum.TryParse<ScheduleFilterType>(filterField.filterType, out var scheduleFilterType);
+                    Enum.TryParse<ScheduleFilterType>(filterField.FilterType, out var scheduleFilterType);
 
                     ScheduleFilter filter;
-                    if (filterField.isNumeric)
+                    if (filterField.IsNumeric)
                     {
                         // Parse the numeric value before adding the filter.
-                        double.TryParse(filterField.value, out var numericValue);
+                        double.TryParse(filterField.Value, out var numericValue);
                         filter = new ScheduleFilter(scheduleField.FieldId, scheduleFilterType, numericValue);
-                        uiApp.Application.WriteJournalComment($"Added numeric filter on field '{filterField.fieldName}': {scheduleFilterType} {numericValue}", false);
+                        uiApp.Application.WriteJournalComment($"Added numeric filter on field '{filterField.FieldName}': {scheduleFilterType} {numericValue}", false);
                     }
-                    else if (ShouldTryElementIdFilter(scheduleFilterType, filterField.value))
+                    else if (ShouldTryElementIdFilter(scheduleFilterType, filterField.Value))
                     {
-                        if (TryResolveElementIdFromValue(doc, schedule, scheduleField, filterField.value, out var resolvedElementId, out var suggestions))
+                        if (TryResolveElementIdFromValue(doc, schedule, scheduleField, filterField.Value, out var resolvedElementId, out var suggestions))
                         {
                             filter = new ScheduleFilter(scheduleField.FieldId, scheduleFilterType, resolvedElementId);
-                            uiApp.Application.WriteJournalComment($"Added elementId filter on field '{filterField.fieldName}': {scheduleFilterType} {resolvedElementId.Value}", false);
+                            uiApp.Application.WriteJournalComment($"Added elementId filter on field '{filterField.FieldName}': {scheduleFilterType} {resolvedElementId.Value}", false);
                         }
                         else if (suggestions.Count > 0)
                         {
-                            throw new McpException($"Value '{filterField.value}' not found for field '{filterField.fieldName}'. Available values: {string.Join(", ", suggestions)}");
+                            throw new McpException($"Value '{filterField.Value}' not found for field '{filterField.FieldName}'. Available values: {string.Join(", ", suggestions)}");
                         }
                         else
                         {
-                            filter = new ScheduleFilter(scheduleField.FieldId, scheduleFilterType, filterField.value);
-                            uiApp.Application.WriteJournalComment($"Added text filter on field '{filterField.fieldName}': {scheduleFilterType} '{filterField.value}'", false);
+                            filter = new ScheduleFilter(scheduleField.FieldId, scheduleFilterType, filterField.Value);
+                            uiApp.Application.WriteJournalComment($"Added text filter on field '{filterField.FieldName}': {scheduleFilterType} '{filterField.Value}'", false);
                         }
                     }
                     else
                     {
-                        filter = new ScheduleFilter(scheduleField.FieldId, scheduleFilterType, filterField.value);
-                        uiApp.Application.WriteJournalComment($"Added text filter on field '{filterField.fieldName}': {scheduleFilterType} '{filterField.value}'", false);
+                        filter = new ScheduleFilter(scheduleField.FieldId, scheduleFilterType, filterField.Value);
+                        uiApp.Application.WriteJournalComment($"Added text filter on field '{filterField.FieldName}': {scheduleFilterType} '{filterField.Value}'", false);
                     }
 
                     definition.AddFilter(filter);

@@ -65,27 +65,27 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
 
                 foreach (var group in m_groupFields)
                 {
-                    var scheduleField = ToolsHelper.FindScheduleField(definition, group.fieldName);
+                    var scheduleField = ToolsHelper.FindScheduleField(definition, group.FieldName);
                     if (scheduleField == null)
                     {
-                        throw new McpException($"Schedule field '{group.fieldName}' not found.");
+                        throw new McpException($"Schedule field '{group.FieldName}' not found.");
                     }
 
                     // Grouping options are copied from the input as given. The sort direction is
                     // always ascending, because the input has no direction.
                     var sortField = new ScheduleSortGroupField(scheduleField.FieldId, ScheduleSortOrder.Ascending)
                     {
-                        ShowHeader = group.showHeader,
-                        ShowFooter = group.showFooter,
-                        ShowFooterTitle = group.showFooterTitle,
-                        ShowFooterCount = group.showFooterCount,
-                        ShowBlankLine = group.showBlankLine
+                        ShowHeader = group.ShowHeader,
+                        ShowFooter = group.ShowFooter,
+                        ShowFooterTitle = group.ShowFooterTitle,
+                        ShowFooterCount = group.ShowFooterCount,
+                        ShowBlankLine = group.ShowBlankLine
                     };
 
                     definition.AddSortGroupField(sortField);
                     groupCount++;
 
-                    uiApp.Application.WriteJournalComment($"Added grouping on field '{group.fieldName}' (Header: {group.showHeader}, Footer: {group.showFooter})", false);
+                    uiApp.Application.WriteJournalComment($"Added grouping on field '{group.FieldName}' (Header: {group.ShowHeader}, Footer: {group.ShowFooter})", false);
                 }
 
                 t.Commit();

@@ -4,6 +4,8 @@ using System.ComponentModel;
 using Autodesk.MCP.Tools.Properties;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
+using ApplicationException = Autodesk.Revit.Exceptions.ApplicationException;
+using ArgumentException = Autodesk.Revit.Exceptions.ArgumentException;
 using Autodesk.Revit.UI;
 
 using ModelContextProtocol;

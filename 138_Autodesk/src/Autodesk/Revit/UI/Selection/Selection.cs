@@ -329,6 +329,17 @@ namespace Autodesk.Revit.UI.Selection
         /// </remarks>
         /// <exception cref="Autodesk.Revit.Exceptions.ArgumentException">Object type is invalid.</exception>
         /// <exception cref="Autodesk.Revit.Exceptions.ArgumentNullException">Selection filter is null.</exception>
+        /// <summary>As the three-argument form, the given references preselected: they are part of the result unless the pick is cancelled.</summary>
+        public System.Collections.Generic.IList<Reference> PickObjects(ObjectType objectType, Autodesk.Revit.UI.Selection.ISelectionFilter selectionFilter, string statusPrompt, System.Collections.Generic.IList<Reference> pPreSelected)
+        {
+            System.Collections.Generic.IList<Reference> picked = PickObjects(objectType, selectionFilter, statusPrompt);
+            var result = new System.Collections.Generic.List<Reference>(pPreSelected ?? new System.Collections.Generic.List<Reference>());
+            foreach (Reference r in picked ?? new System.Collections.Generic.List<Reference>())
+                if (!result.Exists(x => x.ElementId == r.ElementId))
+                    result.Add(r);
+            return result;
+        }
+
         public System.Collections.Generic.IList<Reference> PickObjects(ObjectType objectType, Autodesk.Revit.UI.Selection.ISelectionFilter selectionFilter, string statusPrompt)
         {
             unsafe

@@ -1,0 +1,12 @@
+// Stands in for the design-system library's icon names.
+namespace Autodesk.Weave.Wpf.Enums
+{
+    public enum WeaveIconName
+    {
+        None,
+        Alert,
+        Info,
+        Error,
+        Check
+    }
+}

@@ -1,9 +1,0 @@
-// Stand-in for the CAD host's data-model API: DirectContext3DGraphicsSettings, the visibility and color of a group of handle graphics.
-namespace Autodesk.Revit.DB
-{
-    public class DirectContext3DGraphicsSettings : APIObject
-    {
-        public bool Visibility { get; set; } = true;
-        public Color Color { get; set; }
-    }
-}

@@ -1,9 +1,0 @@
-// Stand-in for the CAD host's data-model API: DirectContext3DGraphicsType, what a group of handle graphics is keyed by.
-namespace Autodesk.Revit.DB
-{
-    public enum DirectContext3DGraphicsType
-    {
-        Category,
-        ExtensibleStorageSchemaName
-    }
-}

@@ -1,0 +1,7 @@
+// Stand-in for the CAD host's data-model API: MEPCurveType, the type of a duct, pipe, conduit or wire.
+namespace Autodesk.Revit.DB
+{
+    public class MEPCurveType : ElementType
+    {
+    }
+}
