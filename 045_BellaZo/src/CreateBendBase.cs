@@ -106,7 +106,7 @@ namespace BellaZo
             // The document is locked only while the new database is created and registered.
             DocumentManager.LockCurrentDocument();
             Autodesk.AdvanceSteel.CADLink.Database.Database NewDB = Autodesk.AdvanceSteel.CADLink.Database.Database.CreateDatabase(true, false);
-            Document MyDoc = DocumentManager.GetCurrentDocument();
+            var MyDoc = DocumentManager.GetCurrentDocument();
             OpenDatabase MyAsDb = MyDoc.registerDatabase(NewDB);
             DocumentManager.UnlockCurrentDocument();
 

@@ -12,6 +12,7 @@ using System.Linq;
 using Microsoft.VisualBasic;
 using Database = Autodesk.AdvanceSteel.CADLink.Database.Database;
 using ObjectId = Autodesk.AutoCAD.DatabaseServices.ObjectId;
+using OpenMode = Autodesk.AutoCAD.DatabaseServices.OpenMode;
 using Polyline3d = Autodesk.AdvanceSteel.Geometry.Polyline3d;
 
 namespace BellaZo
@@ -240,7 +241,7 @@ namespace BellaZo
 
             DocumentManager.LockCurrentDocument();
             Database TempDB = Database.CreateDatabase(true, false);
-            Document curDoc = DocumentManager.GetCurrentDocument();
+            var curDoc = DocumentManager.GetCurrentDocument();
             OpenDatabase TempDBID = curDoc.registerDatabase(TempDB);
             DocumentManager.UnlockCurrentDocument();
 

@@ -15,6 +15,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
+using ProjectData = Microsoft.VisualBasic.CompilerServices.ProjectData;
 
 namespace BellaZo
 {

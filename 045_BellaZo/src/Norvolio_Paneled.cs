@@ -1158,7 +1158,9 @@ namespace BellaZo
                                                 myHRObj.OffSet = 0.0d;
                                                 myHRObj.InitialiseGeometry();
                                                 railCounter = isTopRail ? topCounter : midCounter;
-                                                if (!myHRObj.Create(ref CreatedEntityCollection, ref railBeam, postHandRail, ref railCounter))
+                                                bool railMade = myHRObj.Create(ref CreatedEntityCollection, ref railBeam, postHandRail, ref railCounter);
+                                                if (isTopRail) topCounter = railCounter; else midCounter = railCounter;
+                                                if (!railMade)
                                                     continue;
                                                 railObjs.Add(railBeam);
                                                 continue;
@@ -1182,6 +1184,7 @@ namespace BellaZo
                                                 railCounter = isTopRail ? topCounter : midCounter;
                                                 if (myHRObj.Create(ref CreatedEntityCollection, ref tempRails, angleBendlength[isTopRail ? 0 : 1], railBendlength[isTopRail ? 0 : 1], horizBendlength[0], m_iWeld, m_dWeldSize, ref weldCounter, postHandRail, ref railCounter, ref fittingCounter))
                                                     railObjs.AddRange(tempRails);
+                                                if (isTopRail) topCounter = railCounter; else midCounter = railCounter;
                                                 break;
                                             }
 
@@ -1779,7 +1782,9 @@ namespace BellaZo
                                                 railJoint.OffSet = 0.0d;
                                                 railJoint.InitialiseGeometry();
                                                 railCounter = isTopRail ? topCounter : midCounter;
-                                                if (!railJoint.Create(ref CreatedEntityCollection, ref railJoinBeam, postMidHandRail, ref railCounter))
+                                                bool railMade = railJoint.Create(ref CreatedEntityCollection, ref railJoinBeam, postMidHandRail, ref railCounter);
+                                                if (isTopRail) topCounter = railCounter; else midCounter = railCounter;
+                                                if (!railMade)
                                                     continue;
                                                 railJoinObjs.Add(railJoinBeam);
                                                 continue;
@@ -1801,7 +1806,7 @@ namespace BellaZo
                                                 railCounter = isTopRail ? topCounter : midCounter;
                                                 if (railJoint.Create(ref CreatedEntityCollection, ref tempRails, angleBendlength[isTopRail ? 0 : 1], railBendlength[isTopRail ? 0 : 1], horizBendlength[0], m_iWeld, m_dWeldSize, ref weldCounter, postMidHandRail, ref railCounter, ref fittingCounter))
                                                     railJoinObjs.AddRange(tempRails);
-
+                                                if (isTopRail) topCounter = railCounter; else midCounter = railCounter;
                                                 break;
                                             }
 

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Autodesk.AutoCAD.ApplicationServices;
+using OpenMode = Autodesk.AutoCAD.DatabaseServices.OpenMode;
 
 namespace ZalviRo
 {

@@ -219,7 +219,7 @@ namespace ZalviRo
         /// Builds one tie from the given corner points and returns the created objects. Nothing is
         /// created, and TieCOunt is left unchanged, when fewer than two points result.
         /// </summary>
-        public static List<CADAccess.FilerObject> CreateTieBars(string TieBarProfile, List<Geometry.Point3d> TieBarPoints, double BendRadius, double Offset, bool DoubleUpFirstPoint, bool CreateAsStriaghts, double EdgeOffset, ref List<CreatedObjectInformation> arrCOI, ref int TieCOunt, bool ForceCirclePoly = false, Geometry.Point3d CentrePoint = null)
+        public static List<CADAccess.FilerObject> CreateTieBars(string TieBarProfile, List<Autodesk.AdvanceSteel.Geometry.Point3d> TieBarPoints, double BendRadius, double Offset, bool DoubleUpFirstPoint, bool CreateAsStriaghts, double EdgeOffset, ref List<CreatedObjectInformation> arrCOI, ref int TieCOunt, bool ForceCirclePoly = false, Autodesk.AdvanceSteel.Geometry.Point3d CentrePoint = null)
         {
             List<CADAccess.FilerObject> tieCreated = new List<CADAccess.FilerObject> { };
             // +++++++++++++++  TieBeams ++++++++++++++++++++++
@@ -281,7 +281,7 @@ namespace ZalviRo
         public static IEnumerable<CADAccess.FilerObject> SelectQueryForBasePlate(ref IUI UI)
         {
             IEnumerable<CADAccess.FilerObject> SelectQueryForBasePlateRet = new CADAccess.FilerObject[0];
-            Geometry.Point3d connectionPoint = new Geometry.Point3d();
+            Autodesk.AdvanceSteel.Geometry.Point3d connectionPoint = new Autodesk.AdvanceSteel.Geometry.Point3d();
             eUIErrorCodes UIError = eUIErrorCodes.UI_ERROR_NONE;
             var SelectedFirstBeam = UI.SelectObjects(eUIObjectToSelect.UI_OBJECT_TO_SELECT_BEAM, ref UIError);
             switch (UIError)

@@ -6,7 +6,7 @@ using Autodesk.AdvanceSteel.ConstructionTypes;
 using Autodesk.AdvanceSteel.Modelling;
 using Autodesk.AdvanceSteel.CADAccess;
 using Autodesk.AdvanceSteel.Geometry;
-using Common;
+using static ZalviRo.Common;
 using System.Data;
 using Autodesk.AdvanceSteel.Contours;
 using Autodesk.AdvanceSteel.Connection;

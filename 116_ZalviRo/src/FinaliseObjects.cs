@@ -22,7 +22,7 @@ namespace ZalviRo
     /// transfer id of the form Role#RoleIndex. For example, Role "Plate" with RoleIndex 3 gives
     /// "Plate#3". The overloads differ only in object type and attribute flags.
     /// </summary>
-    public static class FinaliseObjects
+    public static partial class FinaliseObjects
     {
         /// <summary>
         /// Integrates the object into the arrCOI variable as a CreatedObjectInformation (the list is used to create the macro)

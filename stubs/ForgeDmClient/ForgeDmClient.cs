@@ -1,5 +1,6 @@
 // Stand-in for the vendor's data-management client: ForgeDmClient, JSON:API calls through the vendor HTTP pipeline, signed with the desktop token.
 using System;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
@@ -38,8 +39,19 @@ namespace Autodesk.Forge.Dm.Client
 
         public async Task<GetItemResponse> GetItemAsync(string hubId, string projectId, string itemId, CancellationToken cancellationToken)
         {
-            var resource = (await SendAsync(HttpMethod.Get, $"data/v1/projects/{Uri.EscapeDataString(projectId)}/items/{Uri.EscapeDataString(itemId)}", null, "GetItem", cancellationToken).ConfigureAwait(false)).System;
-            return new GetItemResponse { ResourceId = resource.Id, DisplayName = (string)resource.Attributes["displayName"] };
+            var response = await SendAsync(HttpMethod.Get, $"data/v1/projects/{Uri.EscapeDataString(projectId)}/items/{Uri.EscapeDataString(itemId)}?includePathInProject=true", null, "GetItem", cancellationToken).ConfigureAwait(false);
+            var resource = response.System;
+            var tipId = resource.Relationships.TryGetValue("tip", out var tip) ? tip.Data?.FirstOrDefault()?.Id : null;
+            var tipVersion = (response.Json["included"] as JArray)?.OfType<JObject>().FirstOrDefault(v => (string)v["id"] == tipId);
+            return new GetItemResponse
+            {
+                ResourceId = resource.Id,
+                DisplayName = (string)resource.Attributes["displayName"],
+                PathInProject = (string)resource.Attributes["pathInProject"],
+                ParentFolderId = resource.Relationships.TryGetValue("parent", out var parent) ? parent.Data?.FirstOrDefault()?.Id : null,
+                TipVersionId = tipId,
+                TipVersionNumber = (string)tipVersion?["attributes"]?["versionNumber"]
+            };
         }
 
         public Task<JsonApiResponse> ExecuteCommand(CommandRequest request, CancellationToken cancellationToken)

@@ -1,5 +1,6 @@
 // Stand-in for the CAD host's user interface: links a local file through the external-data servers (drawing the link once) and deletes an element, printing what the add-ins did.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -45,6 +46,7 @@ namespace Host
             if (document == null) { Console.WriteLine("Delete: no model is open"); return 1; }
             var elementId = new ElementId(long.Parse(id));
             int posted = document.PostedFailures.Count;
+            PrintStorage(document);
             using (var transaction = new Transaction(document, "Delete"))
             {
                 transaction.Start();
@@ -62,7 +64,16 @@ namespace Host
             }
             foreach (Autodesk.Revit.DB.FailureMessage failure in document.PostedFailures.Skip(posted))
                 Console.WriteLine($"  posted {failure.GetSeverity()}: {failure.GetDescriptionText()}");
+            PrintStorage(document);
             return 0;
+        }
+
+        /// <summary>The document's generic storage (where add-ins keep their repositories): each repository and its entries.</summary>
+        private static void PrintStorage(Document document)
+        {
+            GenericRepoLocalStorage storage = GenericRepoLocalStorage.GetGenericRepoLocalStorage(document);
+            foreach (string name in storage?.GetRepoNames() ?? new List<string>())
+                Console.WriteLine($"  storage {name}: {string.Join("; ", storage.GetRepoData(name).Select(e => e.Value))}");
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Host
 {
     public static class Program
     {
-        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]...";
+        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--debug-mode NAME]... [--sync]";
 
         public static int Main(string[] args)
         {
@@ -25,6 +25,7 @@ namespace Host
             var links = new List<string>();
             var deletes = new List<string>();
             string model = null, select = null, pick = null;
+            bool sync = false;
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -36,6 +37,8 @@ namespace Host
                     case "--run": run.Add(value); i++; break;
                     case "--link": links.Add(value); i++; break;
                     case "--delete": deletes.Add(value); i++; break;
+                    case "--debug-mode": Application.DebugModes.Add(value); i++; break;
+                    case "--sync": sync = true; break;
                     case "--pane-message" when i + 2 < args.Length: paneMessages.Add((value, args[i + 2])); i += 2; break;
                     default:
                         if (args[i].StartsWith("--")) { Console.Error.WriteLine(Usage); return 2; }
@@ -44,6 +47,13 @@ namespace Host
                 }
             }
             if (run.Contains(null) || manifests.Count == 0 && model == null) { Console.Error.WriteLine(Usage); return 2; }
+
+            // The desktop base library's stand-in beside the host, for add-ins built against the desktop framework: the runtime's
+            // own library of that name is an older facade without the types they name.
+            var desktopBase = new Lazy<System.Reflection.Assembly>(() =>
+                new System.Runtime.Loader.AssemblyLoadContext("WindowsBase").LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "WindowsBase.dll")));
+            System.Runtime.Loader.AssemblyLoadContext.Default.Resolving += (context, name) =>
+                name.Name == "WindowsBase" && File.Exists(Path.Combine(AppContext.BaseDirectory, "WindowsBase.dll")) ? desktopBase.Value : null;
 
             // The host's own ribbon tabs, which add-ins put their panels on.
             foreach (string tab in new[] { "Add-Ins", "Analyze" })
@@ -56,6 +66,8 @@ namespace Host
             UIApplicationProxy session = UIApplicationProxy.ForApplication(application);
             var uiApp = new UIApplication(application);
             var addIns = new AddInSession(application);
+            // The host's own service for writing a cloud model's data.
+            application.AddInternalExtendedApiService<Autodesk.Revit.CloudWorksharing.ModelData.IModelDataWriteService, Autodesk.Revit.CloudWorksharing.ModelData.ModelDataWriteService>();
 
             foreach (string path in manifests)
             {
@@ -73,6 +85,7 @@ namespace Host
             }
 
             // The host's start-up after every OnStartup: services are configured, then the session is ready.
+            Console.WriteLine("Raise ExtendedApiToConfigure, ApplicationInitialized");
             application.Initialize();
             Registrations.Print(session, addIns);
 
@@ -99,6 +112,16 @@ namespace Host
                 rc |= runner.Run(name);
             foreach (string id in deletes)
                 rc |= ExternalDataRun.Delete(document, id);
+
+            if (sync && document != null)
+            {
+                Console.WriteLine("Synchronize with central: raise DocumentSynchronizingWithCentral, DocumentReadyToSaveToCentral, DocumentSynchronizedWithCentral");
+                int journaled = application.Journal.Count;
+                try { document.SynchronizeWithCentral(null, null); }
+                catch (Exception e) { Console.WriteLine("Synchronize with central failed: " + e.Message); rc |= 1; }
+                foreach (string comment in application.Journal.Skip(journaled))
+                    Console.WriteLine("Journal: " + comment);
+            }
 
             ModelSnapshot before = ModelSnapshot.Take(document);
             foreach (var (name, json) in paneMessages)

@@ -45,6 +45,8 @@ namespace Host
                     Console.WriteLine($"External server \"{server.GetName()}\" ({server.GetVendorId()}) of service {service.ServiceId.Guid}");
                 }
             }
+            foreach (Type service in session.Application.ExtendedApiServices)
+                Console.WriteLine("Extended API service " + TypeName(service));
             foreach (var (id, name) in Autodesk.Assistant.ServerRegistry.ServerRegistry.Instance.Servers)
                 Console.WriteLine($"MCP server \"{name}\" ({id}) in the assistant's server registry");
             foreach (string command in session.BoundCommands)
@@ -68,6 +70,10 @@ namespace Host
             foreach (Autodesk.Windows.RibbonItem child in children)
                 PrintItem(child, apiItems, indent + "  ");
         }
+
+        private static string TypeName(Type type) => type.IsGenericType
+            ? $"{type.Namespace}.{type.Name.Split('`')[0]}<{string.Join(", ", type.GetGenericArguments().Select(TypeName))}>"
+            : type.IsNested || type.Namespace == null ? type.FullName : type.Namespace + "." + type.Name;
 
         /// <summary>The data-model events of <paramref name="target"/> that have handlers, with how many each has.</summary>
         internal static IEnumerable<KeyValuePair<string, int>> EventHandlerCounts(object target) =>

@@ -1,4 +1,4 @@
-// The steel-detailing host's stand-in: runs a .NET joint rule (IRule) on a model read from a JSON file: scripted picks, Query, Save, CreateObjects, then a save/load round trip, and prints what it made.
+// The steel-detailing host's stand-in: runs a .NET joint rule (IRule) on a model read from a JSON file: scripted picks, Query, CreateObjects, Save, then a Load of what was saved and a Save again, and prints what it made.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +25,7 @@ namespace SteelHost
             public RuleFiler Reloaded;
             public RulePageRecorder Pages;
             public string Status;
+            public Exception Exception;
         }
 
         public static Outcome Execute(Type ruleType, string modelFile)
@@ -50,8 +51,8 @@ namespace SteelHost
             try
             {
                 rule.Query(ui);
-                rule.Save(run.Saved);
                 rule.CreateObjects();
+                rule.Save(run.Saved);
                 rule.GetRulePages(run.Pages);
                 var reloaded = (IRule)Activator.CreateInstance(ruleType);
                 reloaded.JointId = run.Joint.GetObjectId();
@@ -61,7 +62,9 @@ namespace SteelHost
             }
             catch (Exception e)
             {
-                run.Status = "failed: " + e.GetType().Name + ": " + e.Message;
+                run.Exception = e;
+                string where = new System.Diagnostics.StackTrace(e).GetFrames().Select(f => f.GetMethod()).FirstOrDefault(m => m?.DeclaringType?.Assembly == ruleType.Assembly)?.Name;
+                run.Status = "failed: " + e.GetType().Name + ": " + e.Message + (where != null ? " (in " + where + ")" : "");
             }
             return run;
         }
@@ -79,6 +82,8 @@ namespace SteelHost
             }
             bool same = run.Saved.Items.Count == run.Reloaded.Items.Count &&
                 run.Saved.Items.Zip(run.Reloaded.Items, (a, b) => a.Key == b.Key && Equals(Convert.ToString(a.Value, System.Globalization.CultureInfo.InvariantCulture), Convert.ToString(b.Value, System.Globalization.CultureInfo.InvariantCulture))).All(x => x);
+            foreach (var pair in run.Saved.Items.Zip(run.Reloaded.Items, (a, b) => (a, b)).Where(p => Convert.ToString(p.a.Value, System.Globalization.CultureInfo.InvariantCulture) != Convert.ToString(p.b.Value, System.Globalization.CultureInfo.InvariantCulture)).Take(5))
+                output.WriteLine("    differs: " + pair.a.Key + " = " + pair.a.Value + " / " + pair.b.Key + " = " + pair.b.Value);
             output.WriteLine("  parameters saved: " + run.Saved.Items.Count + " (version " + run.Saved.Version + "), after load and save again: " + (same ? "the same" : "different"));
             output.WriteLine("  property pages: " + run.Pages.Pages.Count + " (" + run.Pages.Pages.Sum(p => p.Count) + " controls)");
             output.WriteLine("  status: " + run.Status);

@@ -10,6 +10,9 @@ namespace Autodesk.UI.Windows
         /// <summary>Makes the window a child of the given native window, so that it closes and minimizes with it.</summary>
         public void SetParent(IntPtr parentHandle) => new WindowInteropHelper(this).Owner = parentHandle;
 
+        /// <summary>Centres the window on the given native window.</summary>
+        protected void CenterOnWindow(IntPtr parentHandle) => WindowStartupLocation = WindowStartupLocation.CenterOwner;
+
         /// <summary>Opens the window's help; true when the window handled the request.</summary>
         protected virtual bool OnContextHelp() => false;
 

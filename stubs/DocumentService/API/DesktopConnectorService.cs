@@ -31,7 +31,9 @@ namespace Autodesk.DesktopConnector.API
         public IEnumerable<Item> GetFolderContents(ItemId folder) { return NotConnected<IEnumerable<Item>>(); }
         public IEnumerable<WorkspacePathToItemResult> GetItemsByWorkspacePaths(IEnumerable<string> paths) { return NotConnected<IEnumerable<WorkspacePathToItemResult>>(); }
         public IEnumerable<Item> GetItemsByRelativePaths(System.Guid driveId, IEnumerable<string> relativePaths) { return NotConnected<IEnumerable<Item>>(); }
-        public IDictionary<ItemId, PropertyValue> GetProperties(IEnumerable<ItemId> ids, IEnumerable<string> names) { return NotConnected<IDictionary<ItemId, PropertyValue>>(); }
+        public PropertyValues GetProperties(IEnumerable<ItemId> ids, IEnumerable<string> names) { return NotConnected<PropertyValues>(); }
+        public IEnumerable<PropertyDefinition> GetPropertyDefinitions(System.Guid driveId) { return NotConnected<IEnumerable<PropertyDefinition>>(); }
+        public void Discover() { NotConnected<bool>(); }
         public Item GetOrCreateFolder(ItemId parent, string name) { return NotConnected<Item>(); }
         public bool CanAddFiles(ItemId folder, IEnumerable<string> files) { return NotConnected<bool>(); }
         public CommandResult AddFiles(ItemId folder, IEnumerable<string> files) { return NotConnected<CommandResult>(); }

@@ -5,5 +5,6 @@ namespace Autodesk.DesktopConnector.API
     {
         public string Name { get; set; }
         public object Value { get; set; }
+        public string PropertyDefinitionId { get; set; }
     }
 }

@@ -6,6 +6,10 @@ namespace Autodesk.DesktopConnector.API
         Success,
         FileNotFound,
         NoLongerExists,
-        Failure
+        Failure,
+        SUCCEEDED = Success,
+        ERROR_NOT_FOUND = FileNotFound,
+        ERROR_NO_DRIVE_FOUND,
+        ERROR_NOT_LOGGED_IN
     }
 }

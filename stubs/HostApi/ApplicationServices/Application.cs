@@ -28,6 +28,12 @@ namespace Autodesk.Revit.ApplicationServices
 
         public ProductType Product => ProductType.Revit;
 
+        /// <summary>The disciplines the session's options turn on: all of them, as in the full product, unless a test changes them.</summary>
+        public bool IsArchitectureEnabled { get; set; } = true;
+        public bool IsStructureEnabled { get; set; } = true;
+        public bool IsStructuralAnalysisEnabled { get; set; } = true;
+        public bool IsPipingEnabled { get; set; } = true;
+
         /// <summary>Whether a user is signed in: nobody is here.</summary>
         public static bool IsLoggedIn => false;
 

@@ -25,6 +25,8 @@ namespace Autodesk.Revit.ApplicationServices
 
         public LanguageType Language => m_application.Language;
 
+        public ProductType Product => m_application.Product;
+
         public void WriteJournalComment(string comment, bool timeStamp) => m_application.WriteJournalComment(comment, timeStamp);
 
         /// <summary>Sends an analytics data set on behalf of the add-in.</summary>

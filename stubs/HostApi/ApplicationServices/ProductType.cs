@@ -8,6 +8,8 @@ namespace Autodesk.Revit.ApplicationServices
         MEP,
         Architecture,
         Structure,
-        LT
+        LT,
+        AEC,
+        Docs
     }
 }

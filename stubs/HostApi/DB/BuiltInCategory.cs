@@ -84,6 +84,18 @@ namespace Autodesk.Revit.DB
         OST_Rooms = -2000160,
         OST_CoordinationModels = -2001160,
         OST_ProjectBasePoint = -2001271,
-        OST_ColorFillSchema = -2000027
+        OST_ColorFillSchema = -2000027,
+        OST_FabricationPipework = -2008208,
+        OST_FabricationDuctwork = -2008193,
+        OST_Coupler = -2009030,
+        OST_FabricReinforcement = -2009009,
+        OST_Assemblies = -2000267,
+        OST_HVAC_Zones = -2008107,
+        OST_FabricAreas = -2009008,
+        OST_DetailComponents = -2002000,
+        OST_PathRein = -2009011,
+        OST_AreaRein = -2009012,
+        OST_Areas = -2003200,
+        OST_MEPSpaces = -2003600
     }
 }

@@ -50,6 +50,10 @@ namespace Autodesk.Revit.DB
         {
         }
 
+        /// <summary>Reads an id written by ToString.</summary>
+        public static ElementId Parse(string text) => TryParse(text, out ElementId id) ? id
+            : throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The text is not an element id.", "text");
+
         /// <summary>Reads an id written by ToString; false (and the invalid id) for anything else.</summary>
         public static bool TryParse(string text, out ElementId id)
         {

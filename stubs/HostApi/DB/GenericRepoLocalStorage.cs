@@ -22,6 +22,9 @@ namespace Autodesk.Revit.DB
         /// <summary>Sets the named repository to a copy of the entries.</summary>
         public void SetRepoData(string name, IDictionary<string, string> data) => m_repos[name] = new Dictionary<string, string>(data);
 
+        /// <summary>The names of the repositories set, in order.</summary>
+        public IList<string> GetRepoNames() => new List<string>(m_repos.Keys);
+
         /// <summary>Removes the named repository; false when there is none.</summary>
         public bool RemoveRepo(string name) => name != null && m_repos.Remove(name);
 

@@ -6,6 +6,7 @@
 //   "direction": [x, y, z], "layout": "FixedNumber", "spacings": [1, 1], "shapeId": SHAPE}};
 // a bar type's lap lengths by splice type: "lapLengths": {"SPLICE_TYPE_ID": 2.5}.
 // The project's place on earth: "siteLocation": {"latitude": 51.5, "longitude": -0.12} (degrees).
+// A workshared cloud model: "cloud": {"region": "US", "projectGuid": GUID, "modelGuid": GUID, "hubId": "b.…", "projectId": "b.…", "urn": "…"}.
 using System;
 using System.IO;
 using System.Linq;
@@ -24,6 +25,12 @@ namespace Autodesk.Revit.DB
                 PathName = path,
                 Title = (string)model["title"] ?? Path.GetFileNameWithoutExtension(path)
             };
+            if (model["cloud"] is JsonObject cloud)
+            {
+                // a workshared cloud model: {"region": "US", "projectGuid": "…", "modelGuid": "…", "hubId": "b.…", "projectId": "b.…", "urn": "…"}
+                document.CloudModelPath = new ModelPath((string)cloud["region"], Guid.Parse((string)cloud["projectGuid"]), Guid.Parse((string)cloud["modelGuid"]));
+                (document.HubId, document.ProjectId, document.CloudModelUrn, document.IsWorkshared) = ((string)cloud["hubId"], (string)cloud["projectId"], (string)cloud["urn"], true);
+            }
             if (model["siteLocation"] is JsonObject site)
             {
                 document.SiteLocation.Latitude = (double)site["latitude"] * Math.PI / 180;

@@ -15,7 +15,7 @@ namespace LightboxCore.Services
 
         public Task<MemoryStream> GetDerivativeAsync(string base64VersionId, string derivativeUrn, string region)
         {
-            return Task.FromException<Stream>(new HttpRequestException("The derivative service is not reachable."));
+            return Task.FromException<MemoryStream>(new HttpRequestException("The derivative service is not reachable."));
         }
     }
 }

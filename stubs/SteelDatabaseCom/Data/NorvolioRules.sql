@@ -5,24 +5,23 @@ CREATE TABLE RULE_Norvolio_Handrail (Comment TEXT, HandRailType INTEGER, RailCon
  BoltDiameterKP REAL, BoltTolKP REAL, BoltTypeKP TEXT, BoltSetNameKP TEXT, BoltGradeKP TEXT);
 INSERT INTO RULE_Norvolio_Handrail VALUES
  ('Default', 0, 2, 300, 0, 300, 0, 100, 2, 1500, 140, 1, 3, 12, 2, 'ISO 4014', 'Nut', '8.8', 10, 2, 'ISO 4017', 'Nut', '8.8');
--- The paneled rule's defaults: as above, with the panel length.
-CREATE TABLE RULE_Norvolio_Handrail_P (Comment TEXT, HandRailType INTEGER, RailConType INTEGER, StartOff REAL, StartConType INTEGER, EndOff REAL, EndConType INTEGER,
- RailInsertLength REAL, KPBoltFix INTEGER, MaxSpacing REAL, BendRadius REAL, Weld INTEGER, WeldSize REAL, BoltDiameter REAL, BoltTol REAL, BoltType TEXT, BoltSetName TEXT, BoltGrade TEXT,
- BoltDiameterKP REAL, BoltTolKP REAL, BoltTypeKP TEXT, BoltSetNameKP TEXT, BoltGradeKP TEXT, MaxPanelLength REAL);
+-- The paneled rule's defaults: handrail type, rail connection, rail insert, bend radius, weld, corner tolerance, bolts.
+CREATE TABLE RULE_Norvolio_Handrail_P (Comment TEXT, HandRailType INTEGER, RailConType INTEGER, RailInsertLength REAL, BendRadius REAL, Weld INTEGER, WeldSize REAL, CornerTol REAL,
+ BoltDiameter REAL, BoltTol REAL, BoltType TEXT, BoltSetName TEXT, BoltGrade TEXT, BoltDiameterKP REAL, BoltTolKP REAL, BoltTypeKP TEXT, BoltSetNameKP TEXT, BoltGradeKP TEXT);
 INSERT INTO RULE_Norvolio_Handrail_P VALUES
- ('Default', 0, 2, 300, 0, 300, 0, 100, 2, 1500, 140, 1, 3, 12, 2, 'ISO 4014', 'Nut', '8.8', 10, 2, 'ISO 4017', 'Nut', '8.8', 3000);
+ ('Default', 0, 2, 100, 140, 1, 3, 1, 12, 2, 'ISO 4014', 'Nut', '8.8', 10, 2, 'ISO 4017', 'Nut', '8.8');
 -- Handrail types by key: rail, mid-rail and post sections (class#@§@#name), bend radius, ball, material, the bend label lists (hand rail, mid rail).
 CREATE TABLE RULE_Norvolio_HandrailType (Key INTEGER, Name TEXT, HandRailProfile TEXT, MidRailProfile TEXT, PostProfile TEXT, StandardRadius REAL, AngleBendOffset REAL, HorizBendOffset REAL,
  BallDiameter REAL, Material TEXT, AngleBendLabelDef TEXT, RailBendLabelDef TEXT, HorizBendLabelDef TEXT);
 INSERT INTO RULE_Norvolio_HandrailType VALUES
  (0, 'Tube rail', 'CHS#@§@#CHS 42.4x3.2', 'CHS#@§@#CHS 33.7x3.2', 'CHS#@§@#CHS 48.3x3.2', 140, 100, 100, 60, 'S235', 'AB-HR,AB-MR', 'RB-HR,RB-MR', 'HB');
 -- Post types by key: name, post style (Norvolio_Enums.mwPostType), start and end values, base plate (length, width, thickness, offsets), holes (diameter, nx, ny, dx, dy),
--- rail heights on the post, the handrail kind, side offset, kick-plate distances (-1: none), bolted to the beam, mass.
-CREATE TABLE RULE_Norvolio_PostType (Key INTEGER, Name TEXT, PostName TEXT, PostType INTEGER, StartValue REAL, EndValue REAL, PlateLength REAL, PlateWidth REAL, PlateThickness REAL,
+-- rail heights on the post (each above the one before), the handrail kind, side offset, kick-plate distances (-1: none), bolted to the beam, mass.
+CREATE TABLE RULE_Norvolio_PostType (Key INTEGER, Name TEXT, PostName TEXT, PostType INTEGER, StartValue REAL, EndValue REAL, Length REAL, Width REAL, Thickness REAL,
  PlateXOffset REAL, PlateYOffset REAL, PlateZOffset REAL, HoleDia REAL, HoleNX INTEGER, HoleNY INTEGER, HoleDX REAL, HoleDY REAL, RailHeights TEXT,
  HandRailType INTEGER, YOffset REAL, PostToKPBack REAL, PostToKPBrktToe REAL, PostBolted INTEGER, PostMass REAL);
 INSERT INTO RULE_Norvolio_PostType VALUES
- (0, 'Top mounted', 'Post_Top', 0, 0, 1100, 150, 150, 10, 0, 0, 0, 14, 2, 2, 100, 100, '500,1100', 4, 0, -1, -1, 0, 9.5);
+ (0, 'Top mounted', 'Post_Top', 0, 0, 1100, 150, 150, 10, 0, 0, 0, 14, 2, 2, 100, 100, '500,600', 4, 0, -1, -1, 0, 9.5);
 -- Angle-dependent post offsets: angle range (min inclusive, max exclusive), the post keys it applies to (each followed by a comma), offset.
 CREATE TABLE RULE_Norvolio_AMPostOffsets (AngleMin REAL, AngleMax REAL, PostKeys TEXT, Offset REAL);
 INSERT INTO RULE_Norvolio_AMPostOffsets VALUES (0, 90, '0,', 0);

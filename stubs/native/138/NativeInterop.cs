@@ -28,8 +28,9 @@ internal static class NativeInterop
 
     internal static IList<Reference> PickReferences(SelectionProxy scope, ObjectType objectType, bool multiple, ISelectionFilter filter, string statusPrompt, IList<Reference> preselected) =>
         Pick(scope, multiple, element => filter == null || filter.AllowElement(element)
-            // Each pick that passes as an element is then offered as a reference, at the point picked.
-            && filter.AllowReference(new Reference(element), PickedPoint(element)))
+            // A pick of a face, edge or point that passes as an element is then offered as a reference, at the point
+            // picked; a pick of whole elements asks the element filter only.
+            && (objectType == ObjectType.Element || filter.AllowReference(new Reference(element), PickedPoint(element))))
         .Select(element => new Reference(element)).ToList();
 
     internal static IList<Element> PickElementsByRectangle(SelectionProxy scope, ISelectionFilter filter, string statusPrompt) =>

@@ -19,7 +19,7 @@ namespace Autodesk.Revit.DB.Structure
             if (document == null)
                 return null;
             if (!s_managers.TryGetValue(document, out AnalyticalToPhysicalAssociationManager manager))
-                s_managers[document] = manager = new AnalyticalToPhysicalAssociationManager();
+                s_managers[document] = manager = new AnalyticalToPhysicalAssociationManager { m_document = document };
             return manager;
         }
 
@@ -34,23 +34,28 @@ namespace Autodesk.Revit.DB.Structure
             return category != null && s_physical.Contains(category);
         }
 
-        private readonly List<(HashSet<ElementId> Analytical, HashSet<ElementId> Physical)> m_associations = new List<(HashSet<ElementId>, HashSet<ElementId>)>();
+        private Document m_document;
 
-        /// <summary>Associates the analytical elements with the physical ones (the host's own relation).</summary>
+        /// <summary>
+        /// Associates the analytical elements with the physical ones. The host keeps these
+        /// associations through the association add-in's client callback; none registered, nothing is kept.
+        /// </summary>
         public void AddAssociation(ISet<ElementId> analyticalIds, ISet<ElementId> physicalIds) =>
-            m_associations.Add((new HashSet<ElementId>(analyticalIds), new HashSet<ElementId>(physicalIds)));
+            LightboxClientManager.GetInstance().ClientCallback?.AddAssociationBetweenLocalElements(m_document, analyticalIds, physicalIds);
 
-        /// <summary>Removes the associations the element is in.</summary>
-        public void RemoveAssociation(ElementId id) => m_associations.RemoveAll(a => a.Analytical.Contains(id) || a.Physical.Contains(id));
+        /// <summary>Removes the associations the element is in (through the client callback).</summary>
+        public void RemoveAssociation(ElementId id) =>
+            LightboxClientManager.GetInstance().ClientCallback?.RemoveAssociationsForLocalElement(m_document, id);
 
-        /// <summary>The elements associated with the element on the other side.</summary>
+        /// <summary>The elements associated with the element (through the client callback; empty without one).</summary>
         public ISet<ElementId> GetAssociatedElementIds(ElementId id)
         {
+            var client = LightboxClientManager.GetInstance().ClientCallback;
             var result = new HashSet<ElementId>();
-            foreach (var (analytical, physical) in m_associations)
+            if (client != null)
             {
-                if (analytical.Contains(id)) result.UnionWith(physical);
-                if (physical.Contains(id)) result.UnionWith(analytical);
+                result.UnionWith(client.GetExternalCounterParts(m_document, id) ?? new HashSet<ElementId>());
+                result.UnionWith(client.GetLocalCounterParts(m_document, id) ?? new HashSet<ElementId>());
             }
             return result;
         }

@@ -1,0 +1,8 @@
+// Stand-in for the vendor's logging extensions: IConciseLogFormatterFactory, makes concise formatters.
+namespace Autodesk.Serilog.Extensions
+{
+    public interface IConciseLogFormatterFactory
+    {
+        IConciseLogFormatter Create();
+    }
+}

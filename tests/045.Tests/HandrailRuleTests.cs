@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using Autodesk.AdvanceSteel.ConstructionTypes;
+using Autodesk.AdvanceSteel.Modelling;
+using SteelHost;
+using Xunit;
+
+namespace BellaZo.Tests
+{
+    /// <summary>Both handrail rules run through the steel host's stand-in on the two-beam model (an L of two HEA200 edge beams).</summary>
+    public class HandrailRuleTests
+    {
+        private static string Model => Path.Combine(AppContext.BaseDirectory, "handrail.json");
+
+        private static NetRuleRunner.Outcome Run(Type rule)
+        {
+            var run = NetRuleRunner.Execute(rule, Model);
+            Assert.True(run.Status == "created", run.Status + "\n" + run.Exception);
+            return run;
+        }
+
+        private static T[] Created<T>(NetRuleRunner.Outcome run, string role = null) where T : class =>
+            run.Joint.CreatedObjects.Select(c => c.CreatedObject as T).Where(o => o != null && (role == null || ((AtomicElement)(object)o).Role == role)).ToArray();
+
+        [Fact]
+        public void OneRunPutsPostsOnBothBeamsAndBendsTheRailsRoundTheCorner()
+        {
+            var run = Run(typeof(Norvolio_OneRun));
+
+            SpecialPart[] posts = Created<SpecialPart>(run, "HR_Post");
+            Assert.Equal(7, posts.Length);
+            Assert.All(posts, p => Assert.Equal("Post_Top", p.BlockName));
+            // Four posts stand along the first beam, three along the second, all on the beams' top.
+            Assert.Equal(4, posts.Count(p => Math.Abs(p.Placement.Apply0().y + 50) < 1));
+            Assert.All(posts, p => Assert.Equal(3100, p.Placement.Apply0().z, 3));
+
+            StraightBeam[] handRails = Created<StraightBeam>(run, "HR_HandRail");
+            StraightBeam[] midRails = Created<StraightBeam>(run, "HR_MidRail");
+            Assert.Equal(2, handRails.Length);
+            Assert.Equal(2, midRails.Length);
+            Assert.All(handRails, r => Assert.Equal(4200, r.GetPointAtStart().z, 3));
+            Assert.All(midRails, r => Assert.Equal(3600, r.GetPointAtStart().z, 3));
+
+            // One bend per rail at the corner, from the end of the first straight to the start of the second.
+            BentBeam[] bends = Created<BentBeam>(run);
+            Assert.Equal(2, bends.Length);
+            Assert.True(bends.Single(b => b.ProfName.EndsWith("42.4x3.2")).GetPointAtStart().IsEqualTo(handRails[0].GetPointAtEnd()));
+            Assert.Equal("HB", bends[0].ItemName);
+
+            WeldPoint[] welds = Created<WeldPoint>(run);
+            Assert.Equal(18, welds.Length);
+            Assert.All(welds, w => Assert.Equal(2, w.Connected.Count));
+            Assert.Equal(run.Joint.CreatedObjects.Count, run.Joint.CreatedObjects.Select(c => c.JointTransferId).Distinct().Count());
+        }
+
+        [Fact]
+        public void PaneledRailsEachPanelBetweenItsPostsWithDistinctTransferIds()
+        {
+            var run = Run(typeof(Norvolio_Paneled));
+
+            Assert.Equal(8, Created<SpecialPart>(run, "HR_Post").Length);
+            StraightBeam[] handRails = Created<StraightBeam>(run, "HR_HandRail");
+            Assert.Equal(4, handRails.Length);
+            Assert.Equal(4, Created<StraightBeam>(run, "HR_MidRail").Length);
+            Assert.Equal(8, Created<SpecialPart>(run, "HR_Fitting").Length);
+            Assert.Equal(40, Created<WeldPoint>(run).Length);
+            // Every rail keeps its own transfer id, so the joint can match them again on an update.
+            Assert.Equal(run.Joint.CreatedObjects.Count, run.Joint.CreatedObjects.Select(c => c.JointTransferId).Distinct().Count());
+        }
+
+        [Fact]
+        public void ParametersSavedByThePaneledRuleLoadBackUnchanged()
+        {
+            var run = Run(typeof(Norvolio_Paneled));
+
+            Assert.Equal(2, run.Saved.Version);
+            Assert.Equal(run.Saved.Items.Select(i => i.Key), run.Reloaded.Items.Select(i => i.Key));
+            Assert.Equal(run.Saved.Items.Select(i => Convert.ToString(i.Value)), run.Reloaded.Items.Select(i => Convert.ToString(i.Value)));
+            Assert.Equal(2, Convert.ToInt32(run.Saved.ReadItem("BeamCount")));
+        }
+
+        [Fact]
+        public void OneRunReloadKeepsItsSettingsAndSegments()
+        {
+            var run = Run(typeof(Norvolio_OneRun));
+
+            Assert.Equal(4, run.Saved.Version);
+            foreach (string name in new[] { "HandRailType", "RailConType", "MaxSpacing", "BendRadius", "WeldSize", "SegmentCount", "Seg_0_PostCount", "Seg_1_PostCount" })
+                Assert.Equal(Convert.ToString(run.Saved.ReadItem(name)), Convert.ToString(run.Reloaded.ReadItem(name)));
+            Assert.Equal(2, Convert.ToInt32(run.Saved.ReadItem("SegmentCount")));
+        }
+
+        [Fact]
+        public void ARunWithoutItsEndPointIsRefused()
+        {
+            string model = Path.Combine(Path.GetTempPath(), "handrail-one-point.json");
+            File.WriteAllText(model, File.ReadAllText(Model).Replace("[ [0, 0, 3100], [4000, 3000, 3100] ]", "[ [0, 0, 3100] ]"));
+
+            var run = NetRuleRunner.Execute(typeof(Norvolio_OneRun), model);
+
+            Assert.IsType<InvalidOperationException>(run.Exception);
+            Assert.Empty(run.Joint.CreatedObjects);
+        }
+    }
+
+    internal static class MatrixExtensions
+    {
+        public static Autodesk.AdvanceSteel.Geometry.Point3d Apply0(this Autodesk.AdvanceSteel.Geometry.Matrix3d m)
+        {
+            m.GetCoordSystem(out var origin, out _, out _, out _);
+            return origin;
+        }
+    }
+}
