@@ -14,6 +14,7 @@ using Autodesk.Revit.CloudWorksharing.Clients.Versioning;
 using Autodesk.Revit.CloudWorksharing.Shared;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
+using Autodesk.Revit.Services;
 
 namespace Autodesk.Revit.CloudWorksharing.Clients
 {

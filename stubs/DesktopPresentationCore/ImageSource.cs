@@ -1,7 +1,7 @@
 // Stand-in for the desktop presentation core (runs where that framework is missing): ImageSource.
 namespace System.Windows.Media
 {
-    public abstract class ImageSource : System.Windows.Freezable
+    public abstract class ImageSource
     {
     }
 }

@@ -5,4 +5,7 @@ public static class AutoNameService
 {
     /// <summary>The product's release number: the host's version number.</summary>
     public static string getProductReleaseNumber() => "2027";
+
+    /// <summary>The path of the running product's executable.</summary>
+    public static string getProductExecutablePath() => System.Environment.ProcessPath;
 }

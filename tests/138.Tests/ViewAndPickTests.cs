@@ -80,7 +80,7 @@ public class ViewAndPickTests
     }
 
     [Theory]
-    [InlineData(ObjectType.Element, false, "13", "element 12, element 11, reference 11 at 0, element 13, reference 13 at 5", 0)]
+    [InlineData(ObjectType.Element, false, "11", "element 12, element 11", 1)]
     [InlineData(ObjectType.Face, true, "13", "element 12, element 11, reference 11 at 0, element 13, reference 13 at 5", 0)]
     public void APickTakesTheQueuedPicksTheAddInsFilterAllows(ObjectType objectType, bool multiple, string picked, string asked, int left)
     {

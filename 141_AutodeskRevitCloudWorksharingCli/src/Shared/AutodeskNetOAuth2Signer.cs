@@ -5,6 +5,7 @@ using Autodesk.Revit.DB.Collaborate;
 using DataStorageClient.Exceptions;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading;
 using System.Threading.Tasks;
@@ -48,19 +49,19 @@ namespace Autodesk.Revit.CloudWorksharing.Clients.Shared
 
             }
 
-            return Task.FromResult<Autodesk.Extensions.Maybe<AuthenticationHeaderValue>>(header);
+            return Task.FromResult(Autodesk.Extensions.Maybe<AuthenticationHeaderValue>.From(header));
         }
 
         /// <inheritdoc />
         public Task<Autodesk.Extensions.Maybe<string>> SignAsPayload(IRestClientContext context, CancellationToken cancellationToken)
         {
             // Only header signing is used. Payload and custom signing always return empty.
-            return Task.FromResult(Autodesk.Extensions.Maybe.Empty<string>());
+            return Task.FromResult(Autodesk.Extensions.Maybe<string>.None);
         }
         
         public Task<Autodesk.Extensions.Maybe<T>> SignAsCustom<T>(IRestClientContext context, CancellationToken cancellationToken) where T : class
         {
-            return Task.FromResult(Autodesk.Extensions.Maybe.Empty<T>());
+            return Task.FromResult(Autodesk.Extensions.Maybe<T>.None);
         }
         
         /// <summary>
@@ -70,5 +71,16 @@ namespace Autodesk.Revit.CloudWorksharing.Clients.Shared
         {
             // no caching
         }
+
+        /// <summary>The HTTP framework's signing call: the header from <see cref="SignAsHeader"/>.</summary>
+        public async Task SignAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            var header = await SignAsHeader(null, cancellationToken).ConfigureAwait(false);
+            if (header.HasValue)
+                request.Headers.Authorization = header.Value;
+        }
+
+        /// <summary>No token is cached, so a 401 is not tried again with a renewed one.</summary>
+        public Task<bool> RefreshAsync(CancellationToken cancellationToken) => Task.FromResult(false);
     }
 }

@@ -59,11 +59,6 @@ namespace Autodesk.Revit.CloudWorksharing.Clients.Versioning
             // Modifiers already on the options are kept, and these are appended after them.
             var pipelineModifiers = restOptions.PipelineModifiers ?? new();
 
-            // Switches off per-handler yielding for the versioning pipeline.
-            pipelineModifiers.Add((pipe, provider) =>
-            {
-                ((IRestRequestClientPipeline)pipe).Options.YieldPerHandler = false;
-            });
             // Each modifier inserts its handler at the front, so a handler added later sits ahead
             // of one added earlier.
             pipelineModifiers.Add((pipe, provider) =>

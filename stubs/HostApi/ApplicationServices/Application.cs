@@ -9,6 +9,9 @@ namespace Autodesk.Revit.ApplicationServices
 {
     public class Application : APIObject
     {
+        /// <summary>The background colour of the drawing area.</summary>
+        public Autodesk.Revit.DB.Color BackgroundColor { get; set; } = new Autodesk.Revit.DB.Color(255, 255, 255);
+
         public string VersionNumber => "2027";
 
         /// <summary>The shortest curve the host makes (in feet).</summary>
@@ -257,7 +260,7 @@ namespace Autodesk.Revit.ApplicationServices
 
         internal void RaiseDocumentClosing(Document document) => DocumentClosing?.Invoke(this, new DocumentClosingEventArgs(document));
 
-        internal void RaiseDocumentClosed() => DocumentClosed?.Invoke(this, new DocumentClosedEventArgs());
+        internal void RaiseDocumentClosed(int documentId = 0) => DocumentClosed?.Invoke(this, new DocumentClosedEventArgs { DocumentId = documentId });
 
         internal void RaiseDocumentSynchronizingWithCentral(Document document) =>
             DocumentSynchronizingWithCentral?.Invoke(this, new DocumentSynchronizingWithCentralEventArgs(document));

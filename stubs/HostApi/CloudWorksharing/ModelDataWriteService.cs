@@ -15,7 +15,7 @@ namespace Autodesk.Revit.CloudWorksharing.ModelData
                 Path = $"projects/{metadata.ProjectGuid}/models/{metadata.CentralModelGuid}/".ToLowerInvariant() + "{0}",
                 AccessKey = "local",
                 SecretAccessKey = "local",
-                SessionToken = string.Empty
+                SessionToken = "local"
             };
         }
     }

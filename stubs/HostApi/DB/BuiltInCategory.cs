@@ -63,6 +63,10 @@ namespace Autodesk.Revit.DB
         OST_Views = -2000904,
         OST_TextNotes = -2000905,
         OST_DoorTags = -2000906,
+        OST_IOSDetailGroups = -2000095,
+        OST_AttachedDetailGroups = -2000096,
+        OST_WallTags = -2000220,
+        OST_WindowTags = -2000937,
         // the categories the site (connected-design) adapters map to; numbered by the stand-in
         OST_Columns = -2000910,
         OST_Entourage = -2000911,

@@ -29,6 +29,9 @@ namespace Autodesk.Revit.DB
 
         public string Title { get; set; } = "Untitled";
 
+        /// <summary>The GUID the document got when it was created (here: when it was opened).</summary>
+        public Guid CreationGUID { get; } = Guid.NewGuid();
+
         public string PathName { get; set; } = "";
 
         public bool IsValidObject { get; private set; } = true;
@@ -354,7 +357,7 @@ namespace Autodesk.Revit.DB
             if (saveModified && PathName.Length > 0) Save();
             Application?.Documents.Items.Remove(this);
             IsValidObject = false;
-            Application?.RaiseDocumentClosed();
+            Application?.RaiseDocumentClosed(GetHashCode());
             return true;
         }
 

@@ -178,6 +178,9 @@ namespace Autodesk.Revit.DB
             m_entities[key] = new Entity(entity);
         }
 
+        /// <summary>The GUIDs of the schemas of the entities the element holds.</summary>
+        public IList<Guid> GetEntitySchemaGuids() => m_entities.Keys.ToList();
+
         /// <summary>Removes the element's entity of the schema; true when there was one.</summary>
         public bool DeleteEntity(Schema schema)
         {

@@ -3,6 +3,9 @@ namespace Autodesk.Revit.DB
 {
     public class FamilyInstance : Element
     {
+        /// <summary>The direction of the instance's hand (along its host wall for a door or window).</summary>
+        public XYZ HandOrientation { get; set; } = XYZ.BasisX;
+
         /// <summary>The stand-in keeps no family geometry, so none is modified.</summary>
         public bool HasModifiedGeometry() => false;
 

@@ -55,6 +55,12 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId Stationing => new ForgeTypeId("autodesk.spec.aec.infrastructure:stationing-1.0.0");
 
         public static ForgeTypeId Length => new ForgeTypeId("autodesk.spec.aec:length-2.0.0");
+        public static ForgeTypeId LinearForce => new ForgeTypeId("autodesk.spec.aec.structural:linearForce-2.0.0");
+        public static ForgeTypeId LinearMoment => new ForgeTypeId("autodesk.spec.aec.structural:linearMoment-2.0.0");
+        public static ForgeTypeId Moment => new ForgeTypeId("autodesk.spec.aec.structural:moment-2.0.0");
+        public static ForgeTypeId ReinforcementArea => new ForgeTypeId("autodesk.spec.aec.structural:reinforcementArea-2.0.0");
+        public static ForgeTypeId ReinforcementAreaPerUnitLength => new ForgeTypeId("autodesk.spec.aec.structural:reinforcementAreaPerUnitLength-2.0.0");
+        public static ForgeTypeId Custom => new ForgeTypeId("autodesk.spec:custom-1.0.0");
 
         public static ForgeTypeId ReinforcementSpacing => new ForgeTypeId("autodesk.spec.aec.structural:reinforcementSpacing-2.0.0");
     }

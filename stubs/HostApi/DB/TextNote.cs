@@ -1,4 +1,6 @@
 // Stand-in for the CAD host's data-model API: TextNote, a text annotation placed in a view.
+using System.Linq;
+
 namespace Autodesk.Revit.DB
 {
     /// <summary>
@@ -8,6 +10,18 @@ namespace Autodesk.Revit.DB
     public class TextNote : Element
     {
         public string Text { get; set; } = "";
+
+        public XYZ BaseDirection => XYZ.BasisX;
+
+        public HorizontalTextAlignment HorizontalAlignment { get; set; }
+
+        public VerticalTextAlignment VerticalAlignment { get; set; }
+
+        private readonly System.Collections.Generic.List<Leader> m_leaders = new System.Collections.Generic.List<Leader>();
+
+        public int LeaderCount => m_leaders.Count;
+
+        public System.Collections.Generic.IList<Leader> GetLeaders() => m_leaders.ToList();
 
         public static TextNote Create(Document document, ElementId viewId, XYZ position, string text, TextNoteOptions options)
         {

@@ -17,6 +17,10 @@ namespace Autodesk.Revit.DB
 
         public TransactionStatus GetStatus() => m_status;
 
+        public string GetName() => m_name;
+
+        public void SetName(string name) => m_name = name;
+
         public bool HasStarted() => m_status != TransactionStatus.Uninitialized;
 
         public TransactionStatus Start() => Start(m_name);

@@ -34,6 +34,15 @@ namespace Autodesk.Revit.DB
 
         public XYZ BasisZ { get; set; }
 
+        /// <summary>Sets basis vector 0 (X), 1 (Y) or 2 (Z).</summary>
+        public void set_Basis(int index, XYZ basis)
+        {
+            if (index == 0) BasisX = basis;
+            else if (index == 1) BasisY = basis;
+            else if (index == 2) BasisZ = basis;
+            else throw new Exceptions.ArgumentOutOfRangeException(new Exceptions.FunctionId(), "The index must be 0, 1 or 2.", "index");
+        }
+
         public double Determinant => BasisX.TripleProduct(BasisY, BasisZ);
 
         public bool HasReflection => Determinant < 0;

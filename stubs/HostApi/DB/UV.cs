@@ -17,6 +17,9 @@ namespace Autodesk.Revit.DB
 
         public double V { get; }
 
+        /// <summary>Coordinate 0 (U) or 1 (V).</summary>
+        public double this[int index] => index == 0 ? U : index == 1 ? V : throw new System.IndexOutOfRangeException();
+
         public UV Add(UV source) => new UV(U + source.U, V + source.V);
 
         public UV Multiply(double value) => new UV(U * value, V * value);

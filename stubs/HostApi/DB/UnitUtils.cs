@@ -10,7 +10,14 @@ namespace Autodesk.Revit.DB
         private static readonly Dictionary<string, double> s_perInternal = new Dictionary<string, double>
         {
             ["feet"] = 1, ["inches"] = 12, ["meters"] = 0.3048, ["centimeters"] = 30.48, ["millimeters"] = 304.8,
-            ["radians"] = 1, ["degrees"] = 180 / Math.PI, ["gradians"] = 200 / Math.PI, ["usSurveyFeet"] = 0.3048 * 3937 / 1200
+            ["radians"] = 1, ["degrees"] = 180 / Math.PI, ["gradians"] = 200 / Math.PI, ["usSurveyFeet"] = 0.3048 * 3937 / 1200,
+            // structural units: internal force is kg·ft/s², moment kg·ft²/s², area ft²
+            ["newtons"] = 0.3048, ["kips"] = 0.3048 / 4448.2216152605, ["newtonMeters"] = 0.3048 * 0.3048,
+            ["kipFeet"] = 0.3048 / 4448.2216152605, ["newtonsPerMeter"] = 1, ["kipsPerFoot"] = 0.3048 / 4448.2216152605,
+            ["newtonMetersPerMeter"] = 0.3048, ["kipFeetPerFoot"] = 0.3048 / 4448.2216152605, ["newtonsPerSquareMeter"] = 1 / 0.3048,
+            ["kipsPerSquareFoot"] = 1 / 0.3048 / (4448.2216152605 / (0.3048 * 0.3048)), ["squareFeet"] = 1, ["squareMeters"] = 0.3048 * 0.3048,
+            ["squareInches"] = 144, ["squareCentimeters"] = 929.0304, ["squareMillimeters"] = 92903.04, ["squareMetersPerMeter"] = 0.3048,
+            ["squareInchesPerFoot"] = 144
         };
 
         public static double ConvertToInternalUnits(double value, ForgeTypeId unitTypeId) => value / PerInternal(unitTypeId);

@@ -25,5 +25,10 @@ namespace Autodesk.Revit.DB
         public ICollection<ElementId> GetModifiedElementIds() => m_modified;
 
         public ICollection<ElementId> GetDeletedElementIds() => m_deleted;
+
+        /// <summary>Whether the element's change of this kind (addition, modification or deletion) triggered the updater.</summary>
+        public bool IsChangeTriggered(ElementId id, ChangeType type) =>
+            (type.Kinds & ChangeType.Addition) != 0 && m_added.Contains(id) || (type.Kinds & ChangeType.Modification) != 0 && m_modified.Contains(id) ||
+            (type.Kinds & ChangeType.Deletion) != 0 && m_deleted.Contains(id);
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the CAD host's data-model API: View.
+using System.Collections.Generic;
 using System.Linq;
 namespace Autodesk.Revit.DB
 {
@@ -22,6 +23,18 @@ namespace Autodesk.Revit.DB
         private ElementId m_viewTemplateId = ElementId.InvalidElementId;
 
         public ViewType ViewType { get; set; } = ViewType.Undefined;
+
+        public ViewDiscipline Discipline { get; set; } = ViewDiscipline.Architectural;
+
+        /// <summary>The model-to-projection transforms of the view, each with the region it holds in: one, the identity, here.</summary>
+        public IList<TransformWithBoundary> GetModelToProjectionTransforms() =>
+            new List<TransformWithBoundary> { new TransformWithBoundary(Transform.Identity, new CurveLoop()) };
+
+        /// <summary>True for a view of an assembly.</summary>
+        public bool IsAssemblyView { get; set; }
+
+        /// <summary>True when the view maps model to sheet coordinates; a plan, section or drafting view here.</summary>
+        public bool HasViewTransforms() => ViewType != ViewType.Undefined && ViewType != ViewType.Schedule && ViewType != ViewType.DrawingSheet;
 
         public ViewDetailLevel DetailLevel { get; set; } = ViewDetailLevel.Medium;
 

@@ -20,5 +20,9 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The level the plan shows.</summary>
         public Level GenLevel { get; private set; }
+
+        private readonly PlanViewRange m_viewRange = new PlanViewRange();
+
+        public PlanViewRange GetViewRange() => m_viewRange;
     }
 }

@@ -13,6 +13,12 @@ namespace Autodesk.Revit.DB
 
         public XYZ GetBoxCenter() => m_boxCenter;
 
+        /// <summary>The viewport's outline on the sheet: here a point at its centre.</summary>
+        public Outline GetBoxOutline() => new Outline(m_boxCenter, m_boxCenter);
+
+        /// <summary>Maps the view's projection onto the sheet: a move to the viewport's centre.</summary>
+        public Transform GetProjectionToSheetTransform() => Transform.CreateTranslation(m_boxCenter);
+
         public void SetBoxCenter(XYZ point)
         {
             XYZ old = m_boxCenter;

@@ -13,6 +13,9 @@ namespace Autodesk.Revit.DB.Collaborate
             return string.IsNullOrEmpty(token) ? string.Empty : "Bearer " + token;
         }
 
+        /// <summary>The authorization that signs a request to the URL with the HTTP method: the signed-in user's header; empty when nobody is signed in.</summary>
+        public static string getSignedUrl(string url, string action) => getOAuth2Header();
+
         /// <summary>Asks the user to sign in; there is no sign-in screen here, so nobody new is signed in and the helper's exception is thrown.</summary>
         public static void logIntoA360(ref string message, NativeExceptionHelper helper)
         {

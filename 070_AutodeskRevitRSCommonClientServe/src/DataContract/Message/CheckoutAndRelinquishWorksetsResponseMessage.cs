@@ -15,7 +15,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Message
             Namespace = "http://Autodesk.Revit.RS.Common.ClientServer.DataContract.Message"
             ,Order = 0
             )]
-        public System.IO.Stream PermissionsWorksetsUpdateData { get; set; }
+        public global::System.IO.Stream PermissionsWorksetsUpdateData { get; set; }
 
         #region IDisposable Members
         public CheckoutAndRelinquishWorksetsResponseMessage() { }

@@ -7,7 +7,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Message {
     /// their own resources by overriding Dispose(bool).
     /// </summary>
     [MessageContract(WrapperName = "ForceRelinquishExceptPermissionsResponseMessage", WrapperNamespace = Namespaces.MESSAGE_NAMESPACE, IsWrapped = true)]
-    public class ForceRelinquishExceptPermissionsResponseMessage: System.IDisposable {
+    public class ForceRelinquishExceptPermissionsResponseMessage: global::System.IDisposable {
         [MessageBodyMember(Namespace = Namespaces.MESSAGE_NAMESPACE, Order = 0)]
         public bool DidSucceed { get; set; }
 
@@ -24,7 +24,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Message {
             // touch managed members.
             Dispose(true);
             // The object is already cleaned up, so any finalizer run is skipped.
-            System.GC.SuppressFinalize(this);
+            global::System.GC.SuppressFinalize(this);
         }
 
         protected virtual void Dispose(bool disposing) {

@@ -8,7 +8,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Message {
     /// because Dispose closes it.
     /// </summary>
     [MessageContract(WrapperName="GrantDenyRetractEditingRequestsResponseMessage", WrapperNamespace=Namespaces.MESSAGE_NAMESPACE, IsWrapped=true)]
-    public class GrantDenyRetractEditingRequestsResponseMessage: System.IDisposable {
+    public class GrantDenyRetractEditingRequestsResponseMessage: global::System.IDisposable {
         [MessageBodyMember(Namespace = Namespaces.MESSAGE_NAMESPACE, Order = 0)]
         public Stream PermissionsRequestsUpdateData { get; set; }
 

@@ -8,7 +8,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Message {
     /// add their fields as headers only, and they inherit this disposal.
     /// </summary>
     [MessageContract(WrapperName = "PermissionsUpdatesResponseMessage", WrapperNamespace = Namespaces.MESSAGE_NAMESPACE, IsWrapped = true)]
-    public class PermissionsUpdatesResponseMessage: System.IDisposable {
+    public class PermissionsUpdatesResponseMessage: global::System.IDisposable {
         [MessageBodyMember(Namespace = Namespaces.MESSAGE_NAMESPACE, Order = 0)]
         public Stream PermissionsUpdatesData { get; set; }
 
@@ -23,7 +23,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Message {
         public void Dispose() {
             // This call passes true, so the stream is closed here and not left to a finalizer.
             Dispose(true);
-            System.GC.SuppressFinalize(this);
+            global::System.GC.SuppressFinalize(this);
         }
 
         protected virtual void Dispose(bool disposing) {

@@ -122,7 +122,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
         {
             if (ModelDataResourceType.ElementStream == type || ModelDataResourceType.SteelIncrementStream == type || ModelDataResourceType.ElementIndexesStream == type)
             {
-                throw new System.ArgumentException(type.GetType().Name + " = " + type.ToString() + " is not a non-element resource.");
+                throw new global::System.ArgumentException(type.GetType().Name + " = " + type.ToString() + " is not a non-element resource.");
             }
 
             // The following assume that non-element resources won't have a resource number.

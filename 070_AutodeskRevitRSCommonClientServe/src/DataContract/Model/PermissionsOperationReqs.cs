@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using System.Collections.Generic;
-using Autodesk.Revit.RS.Common.ClientServer.DataContract.ReportDataModel;
 
 namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 {

@@ -1,8 +1,8 @@
 namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 {
-    using System;
-    using System.IO;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.IO;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Orders transactions first by permissions identity and then by transaction id.

@@ -1,9 +1,9 @@
 namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 {
-    using System;
-    using System.IO;
-    using System.Collections.Generic;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.IO;
+    using global::System.Collections.Generic;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Response to update request containing an update to local permissions mirror.

@@ -2,9 +2,9 @@ using Newtonsoft.Json;
 
 namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Newtonsoft writes this map as an array rather than as a JSON object.

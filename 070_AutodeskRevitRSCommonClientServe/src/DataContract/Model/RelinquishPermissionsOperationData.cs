@@ -1,7 +1,7 @@
 namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 {
-    using System.Collections.Generic;
-    using System.Runtime.Serialization;
+    using global::System.Collections.Generic;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Describes what a relinquish should release. A null collection means all items, and an empty

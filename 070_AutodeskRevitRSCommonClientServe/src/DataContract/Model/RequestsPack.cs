@@ -1,8 +1,8 @@
 namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 {
-    using System;
-    using System.IO;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.IO;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Pairs pending element permission requests with readable info for the elements they involve.

@@ -1,9 +1,9 @@
 namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 {
     using Newtonsoft.Json;
-    using System;
-    using System.Collections.Generic;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// SortedSet implementation.
@@ -66,7 +66,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
         /// Implements IEnumerable interface.
         /// </summary>
         /// <returns>Enumerator for iteration.</returns>
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator()
         {
             return new Enumerator(m_set.Keys.GetEnumerator());
         }
@@ -238,7 +238,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
             /// <summary>
             /// Current property.
             /// </summary>
-            object System.Collections.IEnumerator.Current
+            object global::System.Collections.IEnumerator.Current
             {
                 get
                 {
@@ -278,7 +278,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
             /// </summary>
             public void Reset()
             {
-                (mEnumerator as System.Collections.IEnumerator).Reset();
+                (mEnumerator as global::System.Collections.IEnumerator).Reset();
             }
         }
     }

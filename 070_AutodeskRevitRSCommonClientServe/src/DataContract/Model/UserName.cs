@@ -60,7 +60,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
         /// <summary>
         /// An N byte+N char encoding string can actually take up to 1 + N + 3N bytes depending on the encoding
         /// </summary>
-        public int serializationByteCount(System.Text.Encoding encoding) 
+        public int serializationByteCount(global::System.Text.Encoding encoding) 
         {
             // One length byte plus the payload estimate; for encodings of two or more bytes per
             // character this figure exceeds the actual size.
@@ -92,7 +92,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 			{
 				// Reads 2 bytes per character; "Bob" needs 6 bytes after its length byte of 3.
 				Byte[] bytes = reader.ReadBytes(2*(int)count);
-				Char[] chars = System.Text.Encoding.Unicode.GetChars(bytes);
+				Char[] chars = global::System.Text.Encoding.Unicode.GetChars(bytes);
 				// A short read gives fewer characters, reported as end of stream.
 				if (chars == null || chars.Length!=count)
 				{

@@ -21,6 +21,13 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 		public WorksetPermissionInfo()
 		{}
 
+		/// <summary>Workset permissions carry no grant date.</summary>
+		public override EpisodeId GrantDate
+		{
+			get { return EpisodeId.Invalid; }
+			set { }
+		}
+
 		public override string ToString()
 		{
 			return "WorksetPermissionInfo" + mUserId.ToString();

@@ -80,13 +80,13 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.ModelAccess
             return "ModelDataAccessToken" + AccessGuid.ToString();
         }
 
-        public virtual void serialize(System.IO.BinaryWriter writer)
+        public virtual void serialize(global::System.IO.BinaryWriter writer)
         {
             // Only the access GUID goes on the wire; CreationDate is left out.
             this.AccessGuid.serialize(writer);
         }
 
-        public virtual void deserialize(System.IO.BinaryReader reader)
+        public virtual void deserialize(global::System.IO.BinaryReader reader)
         {
             // Writes into the existing AccessGuid, which is null after the default constructor.
             this.AccessGuid.deserialize(reader);

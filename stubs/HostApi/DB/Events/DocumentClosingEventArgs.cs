@@ -8,5 +8,8 @@ namespace Autodesk.Revit.DB.Events
         public DocumentClosingEventArgs(Document document) => Document = document;
 
         public Document Document { get; }
+
+        /// <summary>A number for the document, which its closed event gives again.</summary>
+        public int DocumentId => Document?.GetHashCode() ?? 0;
     }
 }

@@ -6,6 +6,7 @@ namespace Autodesk.Revit.DB.Events
         TransactionCommitted,
         TransactionUndone,
         TransactionRedone,
-        TransactionGroupRolledBack
+        TransactionGroupRolledBack,
+        TransactionRolledBack
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the CAD host's extensible storage: Entity, the values of a schema's fields.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB.ExtensibleStorage
 {
@@ -13,6 +14,10 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public Entity(Schema schema) : this() =>
             Schema = schema ?? throw new Exceptions.ArgumentNullException(new Exceptions.FunctionId(), "schema");
+
+        public Entity(Guid schemaGuid) : this(Schema.Lookup(schemaGuid))
+        {
+        }
 
         internal Entity(Entity source)
         {
@@ -34,7 +39,31 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return m_values.TryGetValue(fieldName, out object value) ? (T)value : default;
         }
 
+        /// <summary>Reads a number field (or a list of numbers, or a point) in the given unit; stored values are in internal units.</summary>
+        public T Get<T>(Field field, ForgeTypeId unitTypeId) => Get<T>(field.FieldName, unitTypeId);
+
+        public T Get<T>(string fieldName, ForgeTypeId unitTypeId) => (T)Convert(Get<T>(fieldName), unitTypeId, UnitUtils.ConvertFromInternalUnits);
+
         public void Set<T>(Field field, T value) => Set(field.FieldName, value);
+
+        public void Set<T>(Field field, T value, ForgeTypeId unitTypeId) => Set(field.FieldName, value, unitTypeId);
+
+        public void Set<T>(string fieldName, T value, ForgeTypeId unitTypeId) => Set(fieldName, (T)Convert(value, unitTypeId, UnitUtils.ConvertToInternalUnits));
+
+        /// <summary>Resets the field to its empty value.</summary>
+        public void Clear(Field field) => m_values.Remove(field.FieldName);
+
+        private static object Convert(object value, ForgeTypeId unitTypeId, Func<double, ForgeTypeId, double> convert)
+        {
+            if (!UnitUtils.IsUnit(unitTypeId)) return value;
+            return value switch
+            {
+                double d => convert(d, unitTypeId),
+                XYZ p => new XYZ(convert(p.X, unitTypeId), convert(p.Y, unitTypeId), convert(p.Z, unitTypeId)),
+                IList<double> list => list.Select(d => convert(d, unitTypeId)).ToList(),
+                _ => value
+            };
+        }
 
         public void Set<T>(string fieldName, T value)
         {
@@ -46,9 +75,9 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         {
             Field field = Schema?.GetField(fieldName) ??
                 throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), $"The schema has no field '{fieldName}'.", "fieldName");
-            if (field.ValueType != typeof(T))
+            if (field.StoredType != typeof(T))
             {
-                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), $"The field '{fieldName}' holds {field.ValueType.Name}, not {typeof(T).Name}.", "fieldName");
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), $"The field '{fieldName}' holds {field.StoredType.Name}, not {typeof(T).Name}.", "fieldName");
             }
         }
     }

@@ -18,7 +18,13 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             ReadAccessLevel = read;
             WriteAccessLevel = write;
             m_fields = fields.ToList();
+            foreach (Field field in m_fields)
+                field.Schema = this;
         }
+
+        public string Documentation { get; internal set; }
+
+        public IList<Field> ListFields() => new List<Field>(m_fields);
 
         public Guid GUID { get; }
 

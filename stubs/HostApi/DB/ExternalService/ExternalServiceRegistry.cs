@@ -21,6 +21,8 @@ namespace Autodesk.Revit.DB.ExternalService
                 new MultiServerService(ExternalServices.BuiltInExternalServices.ExternalDataTypeService),
             [ExternalServices.BuiltInExternalServices.DirectContext3DService] =
                 new MultiServerService(ExternalServices.BuiltInExternalServices.DirectContext3DService),
+            [ExternalServices.BuiltInExternalServices.EntitlementExternalService] =
+                new SingleServerService(ExternalServices.BuiltInExternalServices.EntitlementExternalService),
             [ExternalServices.BuiltInExternalServices.GenericRepoHelperService] =
                 new SingleServerService(ExternalServices.BuiltInExternalServices.GenericRepoHelperService),
             [ExternalServices.BuiltInExternalServices.RebarSpliceService] =

@@ -18,5 +18,6 @@ namespace Autodesk.Revit.UI
         ContextId,
         Url,
         ChmFile,
+        OnlineHelp,
     }
 }

@@ -14,6 +14,9 @@ namespace Autodesk.Revit.UI
 
         internal ProjectParamsDlgUtilsProxy getProxy() => m_proxy;
 
+        /// <summary>Opens the host's project parameters dialog; true when it changed the document. No dialog shows here.</summary>
+        public static bool DisplayProjectParametersDialog(Autodesk.Revit.DB.Document document) => false;
+
         public void Dispose()
         {
             m_proxy?.Dispose();

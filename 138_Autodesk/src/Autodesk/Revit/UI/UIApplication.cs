@@ -301,6 +301,12 @@ namespace Autodesk.Revit.UI
       remove { removeEvent("TagByExample", value); }
     }
 
+    public event EventHandler<DisplayingOptionsDialogEventArgs> DisplayingOptionsDialog
+    {
+      add { UIApplicationDisplayingOptionsDialogEventHelper helper = new UIApplicationDisplayingOptionsDialogEventHelper(this); addEvent("DisplayingOptionsDialog", value, (s, a) => helper.DisplayingOptionsDialogEventHandler(s, (DisplayingOptionsDialogEventArgsProxy)a)); }
+      remove { removeEvent("DisplayingOptionsDialog", value); }
+    }
+
     public event EventHandler<ThemeChangedEventArgs> ThemeChanged
     {
       add { UIApplicationThemeChangedEventHelper helper = new UIApplicationThemeChangedEventHelper(this); addEvent("ThemeChanged", value, (s, a) => helper.ThemeChangedEventHandler(s, (ThemeChangedEventArgsProxy)a)); }

@@ -16,6 +16,9 @@ namespace Autodesk.Revit.UI
 
     public Document Document => getProxy().Document;
 
+    /// <summary>The UI session the document is shown in.</summary>
+    public UIApplication Application => new UIApplication(UIApplicationProxy.ForApplication(Document.Application));
+
     public View ActiveView
     {
       get { return Document.ActiveView; }

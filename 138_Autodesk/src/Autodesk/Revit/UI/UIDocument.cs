@@ -68,6 +68,13 @@ public partial class UIDocument : IDisposable
   /// If it's null reference an ArgumentException will be thrown.
   /// If the Document that the view is associated to does not match the Document of this UIDocument,
   /// an InvalidOperationException will be thrown.</param>
+  /// <summary>Zooms the active view to the elements within the outline; there is no screen here, so only the elements are checked.</summary>
+  public void ShowElementsWithOutline(System.Collections.Generic.ICollection<ElementId> elementIds, Outline outline)
+  {
+    if (elementIds == null || System.Linq.Enumerable.Any(elementIds, id => Document.GetElement(id) == null))
+      throw new Autodesk.Revit.Exceptions.ArgumentException(new Autodesk.Revit.Exceptions.FunctionId(), "An element is not in the document.", "elementIds");
+  }
+
   public void RequestViewChange(View view)
   {
     ViewChangeImpl(view, false);

@@ -39,7 +39,8 @@ namespace Autodesk.Revit.UI.Selection
             {
                 throw new Autodesk.Revit.Exceptions.ArgumentNullException("options");
             }
-            return PickObjects(ObjectType.Element, selectionFilter, statusPrompt);
+            // The targets may lie in linked models: each element that passes is offered as a reference too.
+            return PickObjects(ObjectType.LinkedElement, selectionFilter, statusPrompt);
         }
 
         public IList<Reference> GetReferences()

@@ -1,0 +1,27 @@
+using System;
+using Autodesk.Gateway.Client.Forge;
+using Autodesk.Http;
+using Autodesk.Revit.CloudConfiguration;
+using Autodesk.Revit.CloudWorksharing.Clients.Shared;
+using Autodesk.Revit.CloudWorksharing.Shared;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Autodesk.Revit.CloudWorksharing.Clients.Gateway
+{
+    /// <summary>
+    /// Provides Forge data-management gateway clients for the region's gateway endpoint.
+    /// </summary>
+    public class ForgeDmClientProvider : CloudServiceClientProviderBase<IForgeDmClient>
+    {
+        public ForgeDmClientProvider(ICloudConfigurationProvider cloudConfigurationProvider, IProductInfoProvider productInfoProvider)
+            : base(cloudConfigurationProvider, productInfoProvider)
+        {
+        }
+
+        protected override string ServiceName => _cloudConfigurationProvider.GatewayServiceName;
+
+        /// <inheritdoc />
+        protected override void AddClient(ServiceCollection sc, RestClientOptions restOptions) =>
+            throw new NotSupportedException("The gateway's Forge data-management client library is not available here.");
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for the STEP toolkit's base of simple, defined and enumeration values.
+namespace EbInstanceModel
+{
+    public abstract class BaseType : P21Base
+    {
+    }
+}

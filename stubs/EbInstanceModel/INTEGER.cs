@@ -1,0 +1,25 @@
+// Stands in for the STEP toolkit's INTEGER simple type.
+using System.Globalization;
+using System.IO;
+
+namespace EbInstanceModel
+{
+    public class INTEGER : BaseType
+    {
+        public long Value;
+
+        public INTEGER() { }
+        public INTEGER(long value) { Value = value; }
+
+        public static implicit operator INTEGER(long value) { return new INTEGER(value); }
+        public static implicit operator long(INTEGER value) { return value.Value; }
+        public static explicit operator int(INTEGER value) { return (int)value.Value; }
+
+        public override void WriteToP21(StreamWriter p21File)
+        {
+            p21File.Write(Value.ToString(CultureInfo.InvariantCulture));
+        }
+
+        public override string ToString() { return Value.ToString(CultureInfo.InvariantCulture); }
+    }
+}

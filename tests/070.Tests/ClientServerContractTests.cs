@@ -1,0 +1,45 @@
+using System.IO;
+using System.Text;
+using Autodesk.Revit.RS.Common.ClientServer.DataContract.Locks;
+using Autodesk.Revit.RS.Common.ClientServer.DataContract.Model;
+using Autodesk.Revit.RS.Common.ClientServer.Helper.Utils;
+using Xunit;
+
+namespace ClientServer.Tests
+{
+    public class ClientServerContractTests
+    {
+        [Fact]
+        public void NonExclusiveLockIsIncludedInTheExclusiveOneAndNamesRoundTrip()
+        {
+            uint nonExclusiveWrite = (uint)(ModelLockOption.LockWrite | ModelLockOption.LockNonExclusiveReadOrWrite);
+
+            Assert.True(ModelLockOptionUtils.IsModelLockOptionIncluded(nonExclusiveWrite, (uint)ModelLockOption.LockWrite));
+            Assert.False(ModelLockOptionUtils.IsModelLockOptionIncluded((uint)ModelLockOption.LockWrite, nonExclusiveWrite));
+            Assert.Equal((uint)ModelLockOption.LockWrite, ModelLockOptionUtils.ConvertModelLockOptionToExclusive(nonExclusiveWrite));
+            Assert.Equal("LockWriteLockNonExclusiveReadOrWrite", ModelLockOptionUtils.LockOptionToString(nonExclusiveWrite));
+            Assert.Equal(nonExclusiveWrite, ModelLockOptionUtils.StringToLockOption("LockWriteLockNonExclusiveReadOrWrite"));
+        }
+
+        [Fact]
+        public void UserNamesCrossTheWireAsLengthAndUtf16AndNoOneAsZero()
+        {
+            var stream = new MemoryStream();
+            using (var writer = new BinaryWriter(stream, Encoding.Unicode, leaveOpen: true))
+            {
+                new UserName("Bob").serialize(writer);
+                new UserName().serialize(writer);
+            }
+
+            Assert.Equal(new byte[] { 3, (byte)'B', 0, (byte)'o', 0, (byte)'b', 0, 0 }, stream.ToArray());
+            stream.Position = 0;
+            var reader = new BinaryReader(stream);
+            var bob = new UserName();
+            bob.deserialize(reader);
+            var noOne = new UserName("x");
+            noOne.deserialize(reader);
+            Assert.Equal(new UserName("Bob"), bob);
+            Assert.True(noOne.isNoOne());
+        }
+    }
+}
