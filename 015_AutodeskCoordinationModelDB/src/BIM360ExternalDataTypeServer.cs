@@ -364,6 +364,11 @@ namespace Autodesk.CoordinationModelDB
             ItemId,
             ModelViewUrl,
             ProjectRegion,
+            LinkType,
+            ModelViewPath,
+            ModelViewName,
+            ModelViewMinVersion,
+            ModelViewMaxVersion,
         };
 
 

@@ -8,7 +8,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.DirectContext3D;
 using Autodesk.Revit.DB.ExternalData;
 using Autodesk.Revit.DB.ExternalService;
-using Autodesk.Revit.DB.ExternalService.ExternalServices;
+using static Autodesk.Revit.DB.ExternalService.ExternalServices;
 using Autodesk.Revit.DB.SharpGLTFWrapper;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.FCC.FormaConnected;
@@ -101,8 +101,8 @@ namespace Autodesk.CoordinationModelDB
         public ExternalServiceId GetServiceId() => BuiltInExternalServices.ExternalDataTypeService;
 
         public string GetVendorId() => "Autodesk";
-        public string GetName() => "GLB/GLTF ExternalDataType Server";
-        public string GetDescription() => "Local .glb/.gltf link provider (DirectContext3D)";
+        public string GetName() => "Forma Data ExternalDataType Server";
+        public string GetDescription() => "Forma terrain, roads and buildings link provider (DirectContext3D)";
 
         public IList<ExternalDataPropertyInfo> GetTypePropertiesNames() => s_properties;
 
@@ -302,7 +302,7 @@ namespace Autodesk.CoordinationModelDB
         private static int GetVertexStride(VertexLayout layout) =>
             layout switch
             {
-                VertexLayout.PositionOnly => 3 + ColorFloats,
+                VertexLayout.PositionColor => 3 + ColorFloats,
                 VertexLayout.PositionNormalColor => GLBFloatsPerVertex,
                 _ => 0,
             };

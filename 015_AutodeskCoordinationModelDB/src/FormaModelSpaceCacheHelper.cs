@@ -60,14 +60,14 @@ namespace Autodesk.CoordinationModelDB
         /// With bOnlyRemoveSnapShot set, the provider is asked to keep the transform and drop only
         /// the snapshot.
         /// </summary>
-        internal static void Clear(Document doc, string dataSource, bool bOnlyRemoveSnapShot=false)
+        internal static void Clear(Document doc, string dataSource, bool writeCache=false)
         {
             if (string.IsNullOrEmpty(dataSource) || doc == null)
                 return;
 
             var provider = doc.Application
                 ?.GetInternalExtendedApiService<IFormaDataModelSpaceCacheProvider>();
-            provider?.Clear(dataSource, bOnlyRemoveSnapShot);
+            provider?.Clear(dataSource, writeCache);
         }
 
     }

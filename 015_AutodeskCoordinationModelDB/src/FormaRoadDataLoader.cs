@@ -28,7 +28,7 @@ namespace Autodesk.CoordinationModelDB
         {
             // A null data object gives a null property, and this loader then reports that it does
             // not handle the data.
-            return ScenarioModelTypes.ToScenarioModelType(data?.GetProperty("ScenarioModelType")) == SupportedDataType.Road;
+            return ScenarioModelTypes.ToScenarioModelType(data?.GetProperty("ScenarioModelType")) == SupportedDataType.Roads;
         }
 
         public CacheEntry Load(Document doc, ExternalDataType data)

@@ -20,7 +20,7 @@ namespace Autodesk.CoordinationModelDB
         /// <summary>
         /// Other code looks up this server by this id, so the value must stay the same.
         /// </summary>
-        public static readonly Guid Id = new Guid("AA7D64A4-2C60-4F24-B7D3-5E4A9A1F3A10");
+        public static readonly Guid Id = new Guid("6E1C2F3B-8D47-4A95-B0E2-71C9D4A85F26");
         const int BackgroundBrightnessThreshold = 128;
         const int RevealColorDarkBg_Red = 0;
         const int RevealColorDarkBg_Green = 191;  // Cyan for dark backgrounds

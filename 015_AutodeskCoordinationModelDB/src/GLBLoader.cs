@@ -52,7 +52,7 @@ namespace Autodesk.CoordinationModelDB
 
             // The content comes through the connected-UI service's cache. Null means it is
             // unavailable and is treated as "nothing to load", not as an error.
-            return service.GetCachedRepresentationContent(doc, glbUrl);
+            return service.GetCachedRepresentationContent(doc, glbUrl)?.Bytes;
         }
 
         #endregion

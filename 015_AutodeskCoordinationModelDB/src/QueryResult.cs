@@ -33,5 +33,39 @@ namespace Autodesk.CoordinationModelDB
         /// Catch-all for outcomes that match no other member.
         /// </summary>
         eUndefined = 8,// something other didn't match
+
+        Success,
+
+        Failed,
+
+        ConnectionIssue,
+
+        NoAccess,
+
+        BadReference,
+
+        StillProcessing,
+
+        JobNotFound,
+
+        InvalidVersion,
+
+        ReferenceNotChanged,
+
+        Unauthorized,
+
+        NotFound,
+
+        Processing,
+
+        InvalidCurrVersion,
+
+        InvalidPrevVersion,
+
+        UnsupportedFormat,
+
+        NoInternet,
+
+        Undefined,
     }
 }

@@ -63,7 +63,7 @@ namespace Autodesk.LightboxUI
                             int extRef = -1;
                             string externalId = null;
                             int extVer = 0;
-                            Autodesk.LightboxDB.Utils.GetDataFor_Reference_ToExternalElement(uiDoc.Document, reference, ref extRef, ref externalId, ref extVer);
+                            Autodesk.LightboxDB.Utils.GetDataFor_Reference_ToExternalElement(uiDoc.Document, reference, out extRef, out externalId, out extVer);
                             if (extRef > -1 && !string.IsNullOrEmpty(externalId))
                             {
                                 assocs = assocRepo.FindByExternalId(extRef, externalId);

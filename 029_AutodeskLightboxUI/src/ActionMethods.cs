@@ -114,7 +114,7 @@ namespace Autodesk.LightboxUI
 							if ((null != assoc) && (false == string.IsNullOrEmpty(assoc.LocalId)))
 							{
 								ElementId locElemId = ElementId.InvalidElementId;
-								if (true == ElementId.TryParse(assoc.LocalId, ref locElemId))
+								if (true == ElementId.TryParse(assoc.LocalId, out locElemId))
 								{
 									// Only ids above InvalidElementId refer to a real element.
 									if (locElemId > ElementId.InvalidElementId)
@@ -921,7 +921,7 @@ namespace Autodesk.LightboxUI
 						ElementId locElemId = ElementId.InvalidElementId;
 						// Ids that fail to parse or are not above InvalidElementId count as having
 						// no local element.
-						if ((false == ElementId.TryParse(assoc.LocalId, ref locElemId)) ||
+						if ((false == ElementId.TryParse(assoc.LocalId, out locElemId)) ||
 							(locElemId <= ElementId.InvalidElementId))
 						{
 							// element is not in associated Revit model

@@ -58,7 +58,7 @@ namespace Autodesk.LightboxUI
                             int nExtRef = -1;
                             string strExternalId = "";
                             int extVer = 0;
-                            Autodesk.LightboxDB.Utils.GetDataFor_Reference_ToExternalElement(doc.Document, refElem, ref nExtRef, ref strExternalId, ref extVer);
+                            Autodesk.LightboxDB.Utils.GetDataFor_Reference_ToExternalElement(doc.Document, refElem, out nExtRef, out strExternalId, out extVer);
                             if (nExtRef > -1 && !string.IsNullOrWhiteSpace(strExternalId))
                             {
                                 string strLightboxProjId = Autodesk.LightboxDB.RevitRepoStorageHelper.GetOrCreateLightboxProjectId(doc.Document);

@@ -53,7 +53,7 @@ namespace Autodesk.LightboxUI
                                 int extVer = 0;
                                 // The external lookup comes first. The local id is tried only when
                                 // the element has no external associations.
-                                Autodesk.LightboxDB.Utils.GetDataFor_Reference_ToExternalElement(doc.Document, refElem, ref nExtRef, ref strExternalId, ref extVer);
+                                Autodesk.LightboxDB.Utils.GetDataFor_Reference_ToExternalElement(doc.Document, refElem, out nExtRef, out strExternalId, out extVer);
                                 if (nExtRef > -1 && !string.IsNullOrWhiteSpace(strExternalId))
                                 {
 

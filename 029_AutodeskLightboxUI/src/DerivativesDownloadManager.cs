@@ -1,7 +1,7 @@
 using Autodesk.CoordinationModelDB.ForgeUtils;
 using Autodesk.Revit.ApplicationServices;
 using LightboxCore.Derivatives;
-using LightboxCore.Engine;
+using static LightboxCore.Engine;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -5,7 +5,7 @@ using System.Collections.Concurrent;
 using System.Threading.Tasks;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.CoordinationModelDB.ForgeUtils;
-using LightboxCore.Engine;
+using static LightboxCore.Engine;
 using Newtonsoft.Json;
 using Autodesk.UI.Windows;
 

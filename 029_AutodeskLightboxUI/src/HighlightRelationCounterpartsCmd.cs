@@ -37,7 +37,7 @@ namespace Autodesk.LightboxUI
             // This also refills _selectedReferencesWithAssoc, so ExecuteImpl works on the
             // selection filtered during the latest availability check rather than reading the
             // selection again.
-            canExecute = Utils.KeepRvtReferencesWithAssociations(uiDoc?.Document, selectedRefs, ref _selectedReferencesWithAssoc);
+            canExecute = Utils.KeepRvtReferencesWithAssociations(uiDoc?.Document, selectedRefs, out _selectedReferencesWithAssoc);
           }
         }
       }
@@ -65,7 +65,7 @@ namespace Autodesk.LightboxUI
             // Filled by the helper with external-data instance id mapped to unique ids of the
             // linked external objects; it is read only when the debug mode is set.
             Dictionary<ElementId, HashSet<string>> edidToUniqueidSet = new Dictionary<ElementId, HashSet<string>>(); // a bit overkill. 
-            RevitAssociationsHelper.GetValidCounterpartsForElement(uiDoc.Document, refWithAssoc, ref localValidCounterpartsRefs, ref edidToUniqueidSet);
+            RevitAssociationsHelper.GetValidCounterpartsForElement(uiDoc.Document, refWithAssoc, out localValidCounterpartsRefs, out edidToUniqueidSet);
 
             if (localValidCounterpartsRefs is not null && localValidCounterpartsRefs.Any())
             {
@@ -164,7 +164,7 @@ namespace Autodesk.LightboxUI
           if (selectedElementRefs is not null && selectedElementRefs.Count > 0)
           {
             // Caches the filtered references that ExecuteImpl later removes associations from.
-            enabled = Utils.KeepRvtReferencesWithAssociations(uiDoc.Document, selectedElementRefs, ref _selectedReferencesToRemoveAssoc);
+            enabled = Utils.KeepRvtReferencesWithAssociations(uiDoc.Document, selectedElementRefs, out _selectedReferencesToRemoveAssoc);
           }
         }
       }

@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Media;
+using Transform = Autodesk.Revit.DB.Transform;
 using UserInterfaceUtility.Framework.APIHandlers;
 
 namespace Autodesk.LightboxUI

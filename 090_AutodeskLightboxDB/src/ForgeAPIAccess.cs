@@ -21,7 +21,7 @@ namespace Autodesk.LightboxDB
             {
                 // The environment is re-evaluated on every read.
                 return (Authenticator.Instance.IsUsingStagingServer()) ?
-                    ServiceEnvironment.Staging : ServiceEnvironment.Prod; 
+                    ServiceEnvironment.Staging : ServiceEnvironment.Production; 
             }
         }
 

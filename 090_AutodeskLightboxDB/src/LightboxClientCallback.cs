@@ -7,6 +7,7 @@ using Autodesk.Revit.DB.Structure;
 using System.Linq;
 using Autodesk.CoordinationModelDB;
 using Autodesk.LightboxDB.Properties;
+using Reference = Autodesk.Revit.DB.Reference;
 
 namespace Autodesk.LightboxDB
 {
@@ -296,8 +297,8 @@ namespace Autodesk.LightboxDB
                     IDictionary<string, string> propsInfo = externalDataType.GetPropertiesInformation();
                     string externalProjectId = null;
                     string externalModelId = null;
-                    propsInfo.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.LinkedProjectGuid.ToString(), out externalProjectId);
-                    propsInfo.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.LinkedModelGuid.ToString(), out externalModelId);
+                    propsInfo.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.ProjectId.ToString(), out externalProjectId);
+                    propsInfo.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.ItemId.ToString(), out externalModelId);
 
                     var refRepo = Engine.GetReferencesRepository(lightboxProjectId);
                     if (refRepo != null)

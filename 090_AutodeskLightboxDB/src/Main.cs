@@ -14,6 +14,7 @@ using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
 using Autodesk.CoordinationModelDB;
+using Reference = LightboxCore.Model.Reference;
 
 namespace Autodesk.LightboxDB
 {

@@ -40,7 +40,7 @@ namespace Autodesk.LightboxDB
             // get type properties
             string lightboxProjectId = RevitRepoStorageHelper.GetOrCreateLightboxProjectId(doc);
             IDictionary<string, string> properties = inst.GetPropertiesInformation();
-            properties.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.HubProjectId.ToString(), out var modelProjectId);
+            properties.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.ProjectId.ToString(), out var modelProjectId);
             properties.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.ItemId.ToString(), out var modelItemId);
 
             IReferencesRepository _repo = Engine.GetReferencesRepository(lightboxProjectId);

@@ -290,7 +290,7 @@ namespace Autodesk.LightboxDB
                                     else
                                     {
                                         ElementId etId = ElementId.InvalidElementId;
-                                        ExternalDataType externalDataType = ExternalDataTypeUtils.GetExternalDataTypeInstance(doc, assocRef.ProjectId, assocRef.LineageId, ref etId);
+                                        ExternalDataType externalDataType = ExternalDataTypeUtils.GetExternalDataTypeInstance(doc, assocRef.ProjectId, assocRef.LineageId, out etId);
                                         if (null != externalDataType)
                                         {
                                             System.Collections.Generic.HashSet<string> elemIds = null;
@@ -626,7 +626,7 @@ namespace Autodesk.LightboxDB
                     }
 
                     Autodesk.Revit.DB.Structure.AnalyticalToPhysicalAssociationManager.SetAssociationsChanged(doc, changedIds);
-                    LightboxClientManager.GetInstance().AssociationsRepoChanged(doc);
+                    Autodesk.Revit.DB.LightboxClientManager.GetInstance().AssociationsRepoChanged(doc);
                 }
             }
         }
@@ -648,10 +648,10 @@ namespace Autodesk.LightboxDB
                 var props = edi.GetPropertiesInformation();
 
                 string projectIdKvp = null;
-                props.TryGetValue(Autodesk.CoordinationModelDB.BIM360ExternalDataTypeServer.LinkProperties.LINK_PROJECT_ID.ToString(), out projectIdKvp);
+                props.TryGetValue(Autodesk.CoordinationModelDB.BIM360ExternalDataTypeServer.LinkProperties.ProjectId.ToString(), out projectIdKvp);
 
                 string projectLineageKvp = null;
-                props.TryGetValue(Autodesk.CoordinationModelDB.BIM360ExternalDataTypeServer.LinkProperties.LINK_LINEAGE_ID.ToString(), out projectLineageKvp);
+                props.TryGetValue(Autodesk.CoordinationModelDB.BIM360ExternalDataTypeServer.LinkProperties.ItemId.ToString(), out projectLineageKvp);
 
                 int referenceId = referencesRepo.FindReferenceId(projectIdKvp, projectLineageKvp);
 

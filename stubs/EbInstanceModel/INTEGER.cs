@@ -6,14 +6,13 @@ namespace EbInstanceModel
 {
     public class INTEGER : BaseType
     {
-        public long Value;
+        public int Value;
 
         public INTEGER() { }
-        public INTEGER(long value) { Value = value; }
+        public INTEGER(int value) { Value = value; }
 
-        public static implicit operator INTEGER(long value) { return new INTEGER(value); }
-        public static implicit operator long(INTEGER value) { return value.Value; }
-        public static explicit operator int(INTEGER value) { return (int)value.Value; }
+        public static implicit operator INTEGER(int value) { return new INTEGER(value); }
+        public static implicit operator int(INTEGER value) { return value.Value; }
 
         public override void WriteToP21(StreamWriter p21File)
         {

@@ -1,5 +1,6 @@
 // Stands in for the STEP toolkit's aggregate writer: a list written as "(a,b,...)".
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 
 namespace EbInstanceModel
@@ -10,7 +11,12 @@ namespace EbInstanceModel
         /// Writes an aggregate: records by reference ("#N"), values inline, select values through their own writer,
         /// nested lists in parentheses; a missing list is "$".
         /// </summary>
-        public static void WriteToP21(this IEnumerable list, StreamWriter p21File)
+        public static void WriteToP21<T>(this IEnumerable<T> list, StreamWriter p21File)
+        {
+            WriteList(list, p21File);
+        }
+
+        private static void WriteList(IEnumerable list, StreamWriter p21File)
         {
             if (list == null)
             {
@@ -41,7 +47,7 @@ namespace EbInstanceModel
             else if (item is double d)
                 p21File.Write(REAL.Format(d));
             else if (item is IEnumerable nested)
-                WriteToP21(nested, p21File);
+                WriteList(nested, p21File);
             else if (item.GetType().IsValueType && item.GetType().GetMethod("WriteToP21") != null)
                 item.GetType().GetMethod("WriteToP21").Invoke(item, new object[] { p21File });
             else

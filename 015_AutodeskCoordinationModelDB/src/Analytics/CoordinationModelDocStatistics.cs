@@ -131,7 +131,7 @@ namespace Autodesk.CoordinationModelDB.Analytics
                         attributes[ADPUtils.GetCoordinationModalAttributeName("Guid")] = kv.Value.Id.ToString();
 
                         // the number of coordination model instances
-                        IList<ElementId> instances = ExternalDataTypeManager.GetInstancesOfExternalDataType(_doc, kv.Value);
+                        ICollection<ElementId> instances = ExternalDataTypeManager.GetInstancesOfExternalDataType(_doc, kv.Value);
 
                         int count = instances.Count;
                         totalInstances += count;

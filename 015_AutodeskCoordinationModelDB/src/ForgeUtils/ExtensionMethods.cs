@@ -14,6 +14,12 @@ public static class ExtensionMethods
   /// Only strings starting with "urn:", in any case, are encoded; anything else is returned
   /// unchanged on the assumption it is already encoded.
   /// </summary>
+  /// <summary>The manifest's files worth downloading (see DerivativeManifestsUtils).</summary>
+  public static System.Collections.Generic.List<DerivativeResourceInfo> FindRelevantResources(this LightboxCore.Derivatives.Manifest manifest) => DerivativeManifestsUtils.FindRelevantResources(manifest);
+
+  /// <summary>The urn's path below the project's base urn (see DerivativeManifestsUtils).</summary>
+  public static string ExtractLocalPath(this string urn, string projectBaseUrn) => DerivativeManifestsUtils.ExtractLocalPath(urn, projectBaseUrn);
+
   public static string AsDerivativeServiceUrn(this string urn)
   {
     if (!urn.StartsWith("urn:", System.StringComparison.OrdinalIgnoreCase))

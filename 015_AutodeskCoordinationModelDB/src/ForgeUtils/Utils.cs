@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Autodesk.Revit.DB.ExternalData;
 using LightboxCore.DM;
 using Newtonsoft.Json;
-using LightboxCore.Engine;
+using static LightboxCore.Engine;
 using LightboxCoreImpl;
 using LightboxCore.Derivatives;
 using Newtonsoft.Json.Linq;

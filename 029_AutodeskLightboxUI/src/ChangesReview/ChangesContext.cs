@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using Autodesk.Revit.ApplicationServices;
 using System.Linq;
-using static Autodesk.LightboxUI.ChangesReview.HighlightHelper;
+using static Autodesk.LightboxUI.HighlightHelper;
 
 namespace Autodesk.LightboxUI.ChangesReview
 {

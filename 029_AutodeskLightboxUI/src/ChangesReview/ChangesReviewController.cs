@@ -17,6 +17,8 @@ using Autodesk.LightboxUI.Event;
 using Autodesk.LightboxUI.Properties;
 using LightboxCore;
 using LightboxCore.Model;
+using Utils = Autodesk.CoordinationModelDB.ForgeUtils.Utils;
+using LightboxClientManager = Autodesk.Revit.DB.LightboxClientManager;
 
 namespace Autodesk.LightboxUI.ChangesReview
 {
@@ -402,7 +404,7 @@ namespace Autodesk.LightboxUI.ChangesReview
                                         {
                                             // try to get the model from the space
                                             List<BIMVersion>? bimVersions = null;
-                                            BIM360ExternalDataTypeServer.GetAllVersionsForCloudCoordinationModel(jsCM.ProjectId, jsCM.ItemId, ref bimVersions);
+                                            BIM360ExternalDataTypeServer.GetAllVersionsForCloudCoordinationModel(jsCM.ProjectId, jsCM.ItemId, out bimVersions);
                                             if (bimVersions != null)
                                             {
                                                 // The cloud version is matched by comparing its
@@ -648,7 +650,7 @@ namespace Autodesk.LightboxUI.ChangesReview
                                                     // The query result is kept so an authorization or
                                                     // lookup failure can be reported on the model.
                                                     // Whatever versions came back are still listed.
-                                                    QueryResult result = BIM360ExternalDataTypeServer.GetAllVersionsForCloudCoordinationModel(projectId, itemId, ref versions);
+                                                    QueryResult result = BIM360ExternalDataTypeServer.GetAllVersionsForCloudCoordinationModel(projectId, itemId, out versions);
                                                     if(versions != null)
                                                     {
                                                         int versCount = versions.Count;

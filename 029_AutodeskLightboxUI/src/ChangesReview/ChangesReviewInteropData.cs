@@ -3,8 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Lightbox.Utils;
-using Autodesk.LightboxCore;
-using Autodesk.LightboxCoreImpl;
 using Autodesk.LightboxDB;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;

@@ -7,7 +7,9 @@ namespace Autodesk.Revit.FCC.FormaAnalysis;
 public enum RepresentationType
 {
     Terrain,
-    Blocking
+    Blocking,
+    Default,
+    Proposal
 };
 public interface IFormaAnalysisScenarioGeometryCollector
 {

@@ -19,4 +19,9 @@ public enum SupportedDataType
     Parcels = 1 << 2,
     Roads = 1 << 3,
     Vegetation = 1 << 4,
+    BuildingLevels = 1 << 5,
+    FormaData = 1 << 6,
+    DesignLink = 1 << 7,
+    Mesh = 1 << 8,
+    Proposal = 1 << 9,
 }

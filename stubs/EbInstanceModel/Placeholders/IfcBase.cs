@@ -1,7 +1,7 @@
 // Stands in for the STEP toolkit's older namespace IfcBase, which files import but use nothing from.
 namespace IfcBase
 {
-    internal static class NamespacePlaceholder
+    public static class NamespacePlaceholder
     {
     }
 }

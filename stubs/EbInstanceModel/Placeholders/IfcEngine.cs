@@ -1,7 +1,7 @@
 // Stands in for the STEP toolkit's older namespace IfcEngine, which files import but use nothing from.
 namespace IfcEngine
 {
-    internal static class NamespacePlaceholder
+    public static class NamespacePlaceholder
     {
     }
 }

@@ -63,6 +63,7 @@ namespace Autodesk.Revit.DB
         OST_Views = -2000904,
         OST_TextNotes = -2000905,
         OST_DoorTags = -2000906,
+        OST_GbBuildingType = -2009700,
         OST_IOSDetailGroups = -2000095,
         OST_AttachedDetailGroups = -2000096,
         OST_WallTags = -2000220,

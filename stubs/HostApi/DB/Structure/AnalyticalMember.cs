@@ -1,7 +1,7 @@
 // Stand-in for the CAD host's data-model API: AnalyticalMember, a linear analytical element; here only its curve rule.
 namespace Autodesk.Revit.DB.Structure
 {
-    public class AnalyticalMember : Element
+    public class AnalyticalMember : AnalyticalElement
     {
         /// <summary>A member's curve is a bound line or arc no shorter than the host's short-curve tolerance.</summary>
         public static bool IsValidCurve(Curve curve)

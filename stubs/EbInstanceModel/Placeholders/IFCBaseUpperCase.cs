@@ -1,7 +1,7 @@
 // Stands in for the STEP toolkit's older namespace IFCBase, which files import but use nothing from.
 namespace IFCBase
 {
-    internal static class NamespacePlaceholder
+    public static class NamespacePlaceholder
     {
     }
 }

@@ -1,0 +1,11 @@
+namespace Autodesk.LightboxUI.ChangesReview
+{
+    /// <summary>
+    /// The two changes panes.
+    /// </summary>
+    public enum ChangesDockablePaneEnum
+    {
+        Review,
+        Details
+    }
+}

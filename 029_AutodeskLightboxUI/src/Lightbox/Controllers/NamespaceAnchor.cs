@@ -1,0 +1,9 @@
+namespace Autodesk.Lightbox.Controllers
+{
+    /// <summary>
+    /// Holds the namespace while it has no types of its own.
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}

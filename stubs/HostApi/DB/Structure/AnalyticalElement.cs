@@ -1,0 +1,11 @@
+// Stand-in for the CAD host's data-model API: AnalyticalElement, the base of analytical members and panels, with its local axes.
+namespace Autodesk.Revit.DB.Structure
+{
+    public class AnalyticalElement : Element
+    {
+        /// <summary>The element's local coordinate system; the global one unless the model sets another.</summary>
+        public Transform LocalTransform { get; set; } = Transform.Identity;
+
+        public Transform GetTransform() => LocalTransform;
+    }
+}
