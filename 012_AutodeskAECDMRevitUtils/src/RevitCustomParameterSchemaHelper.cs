@@ -308,7 +308,7 @@ public class RevitCustomParameterSchemaHelper
                 // Schema ids are built from the account id without dashes plus definition id and
                 // version, e.g. "parameters.<account>:<uuid>-<version>".
                 var checkResult = await schemaServiceClient.BatchCheckSchemasExistenceAsync(
-                    batch.Select(p => MapLocalParameterIdAndVersionToASRSchemaId(accountId, p)).ToList()).ConfigureAwait(false);
+                    batch.Select(p => MapLocalParameterIdAndVersionToASRSchemaId(accountId, p)).ToList(), default).ConfigureAwait(false);
 
                 // Return ASR parameter def IDs for existing schemas
                 foreach (var existingSchemaId in checkResult.Exists)
@@ -346,8 +346,8 @@ public class RevitCustomParameterSchemaHelper
         {
             // Any failure leaves one or both ids null, which the caller treats as a failed setup
             // instead of an exception.
-            tenantId = await administrationClient.GetAccountTenantIdAsync(accountGuid);
-            userGroupId = await authernticationClient.GetAccountEveryoneUserGroupIdAsync(tenantId!);
+            tenantId = await administrationClient.GetAccountTenantIdAsync(accountGuid, default);
+            userGroupId = await authernticationClient.GetAccountEveryoneUserGroupIdAsync(tenantId!, default);
             _logger?.LogInformation($"Get tenant id {tenantId} and everyone group id {userGroupId} succeeded.");
         }
         catch (ArgumentException ex)
@@ -370,7 +370,7 @@ public class RevitCustomParameterSchemaHelper
     {
         try
         {
-            await parameterServiceClient.DeleteParameterGroupAsync(accountGuid, apsGroupId).ConfigureAwait(false);
+            await parameterServiceClient.DeleteParameterGroupAsync(accountGuid, apsGroupId, default).ConfigureAwait(false);
             _logger?.LogInformation($"Delete parameter group {apsGroupId} succeeded.");
         }
         catch (Exception ex)
@@ -383,7 +383,7 @@ public class RevitCustomParameterSchemaHelper
     {
         try
         {
-            await parameterServiceClient.DeleteParameterCollectionAsync(accountGuid, apsGroupId, apsCollectionId).ConfigureAwait(false);
+            await parameterServiceClient.DeleteParameterCollectionAsync(accountGuid, apsGroupId, apsCollectionId, default).ConfigureAwait(false);
             _logger?.LogInformation($"Delete parameter group {apsGroupId} and collection {apsCollectionId} Succeeded.");
         }
         catch (ArgumentException ex)
@@ -408,13 +408,13 @@ public class RevitCustomParameterSchemaHelper
         {
             // The parameter service must be activated for the account before a group can be
             // created in it.
-            var serviceResponse = await parameterServiceClient.ActiveParameterServiceAsync(aecdsAccountId, tenantId, serviceId).ConfigureAwait(false);
+            var serviceResponse = await parameterServiceClient.ActiveParameterServiceAsync(aecdsAccountId, tenantId, serviceId, default).ConfigureAwait(false);
             if (serviceResponse == null || !serviceResponse.IsActivated)
             {
                 _logger?.LogError($"Activate parameter service for account {aecdsAccountId} failed. {serviceResponse?.Message}");
                 return APSCreationStatus.Failed;
             }
-            createGroupResult = await parameterServiceClient.CreateParameterGroupAsync(accountGuid, apsGroupId).ConfigureAwait(false);
+            createGroupResult = await parameterServiceClient.CreateParameterGroupAsync(accountGuid, apsGroupId, default).ConfigureAwait(false);
             if (createGroupResult == null || createGroupResult.Status == APSCreationStatus.Failed)
             {
                 _logger?.LogError(createGroupResult?.Message);
@@ -422,7 +422,7 @@ public class RevitCustomParameterSchemaHelper
             }
             _logger?.LogInformation(createGroupResult.Message);
             // Group permissions are granted to the account's everyone group for the given service.
-            var groupPermissionRes = await parameterServiceClient.PatchParameterGroupPermissionsAsync(accountGuid, apsGroupId, userGroupId, serviceId).ConfigureAwait(false);
+            var groupPermissionRes = await parameterServiceClient.PatchParameterGroupPermissionsAsync(accountGuid, apsGroupId, userGroupId, serviceId, default).ConfigureAwait(false);
             if (groupPermissionRes == null || !groupPermissionRes.IsPatched)
             {
                 _logger?.LogError($"Patch parameter group {apsGroupId} permissions failed because of: {groupPermissionRes?.Message}.");
@@ -450,14 +450,14 @@ public class RevitCustomParameterSchemaHelper
     {
         try
         {
-            var createCollectionResult = await parameterServiceClient.CreateParameterCollectionAsync(accountGuid, apsGroupId, apsCollectionId).ConfigureAwait(false);
+            var createCollectionResult = await parameterServiceClient.CreateParameterCollectionAsync(accountGuid, apsGroupId, apsCollectionId, default).ConfigureAwait(false);
             if (createCollectionResult == null || createCollectionResult.Status == APSCreationStatus.Failed)
             {
                 _logger?.LogError(createCollectionResult?.Message);
                 return false;
             }
             _logger?.LogInformation(createCollectionResult.Message);
-            var collectionPermissionRes = await parameterServiceClient.PatchParameterCollectionPermissionsAsync(accountGuid, apsGroupId, apsCollectionId, userGroupId, serviceId).ConfigureAwait(false);
+            var collectionPermissionRes = await parameterServiceClient.PatchParameterCollectionPermissionsAsync(accountGuid, apsGroupId, apsCollectionId, userGroupId, serviceId, default).ConfigureAwait(false);
             if (collectionPermissionRes == null || !collectionPermissionRes.IsPatched)
             {
                 _logger?.LogError($"Patch parameter collection {apsCollectionId} permissions failed because of: {collectionPermissionRes?.Message}.");

@@ -100,7 +100,7 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
         /// variable need a new command instance. The secret, by contrast, is read each time.
         /// </summary>
         private readonly string _clientId = Environment.GetEnvironmentVariable("rvt_aecdm_key") ?? "";
-        private const HttpHeaderWorkflowName _workflowName = HttpHeaderWorkflowName.RevitAECDMTransmitterPlugin;
+        private const HttpHeaderWorkflowName _workflowName = HttpHeaderWorkflowName.Publish;
         private const bool _monitor = true;
         private string _configuredClientId;
         private string _configuredClientSecret;
@@ -769,7 +769,7 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
 
                 // Opaque means the setting could not be read. It is never cached, so the next
                 // refresh fetches again instead of backing off on an unknown answer.
-                if (result == EnableFCCOption.Opaque)
+                if (result == EnableFCCOption.Unknown)
                 {
                     _cachedFccStatus = null;
                     _cachedFccStatusFetchedAtUtc = null;
@@ -797,7 +797,7 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
             {
                 // Any failure, including network, token and parse errors, is shown as "unknown"
                 // rather than as "not enabled".
-                result = EnableFCCOption.Opaque;
+                result = EnableFCCOption.Unknown;
                 cacheInfo = $"fetch failed: {ex.Message}";
             }
 
@@ -866,7 +866,7 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
             var token = await tokenProvider.GetTokenAsync().ConfigureAwait(false);
             // A missing token yields Opaque without any HTTP call.
             if (string.IsNullOrEmpty(token))
-                return EnableFCCOption.Opaque;
+                return EnableFCCOption.Unknown;
 
             var url = $"/dm/v3/projects/{escapedProjectId}/settings?fields[0]=formaConnectSettings";
             using var request = new HttpRequestMessage(HttpMethod.Get, url);
@@ -884,7 +884,7 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
             }
 
             if (!response.IsSuccessStatusCode)
-                return EnableFCCOption.Opaque;
+                return EnableFCCOption.Unknown;
 
             var responseContent = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
             try
@@ -902,10 +902,10 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
             }
             catch (System.Text.Json.JsonException)
             {
-                return EnableFCCOption.Opaque;
+                return EnableFCCOption.Unknown;
             }
 
-            return EnableFCCOption.Opaque;
+            return EnableFCCOption.Unknown;
         }
 
         private bool IsFccStatusCacheExpired()
@@ -1655,7 +1655,7 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
                 }
                 
                 // Log payload generation metrics
-                exportMetrics.LogSkippedParamtersAndElements(ExportMetricsVerbosity.HeadCountSummaryOnly);
+                exportMetrics.LogSkippedParamtersAndElements(ExportMetricsVerbosity.Normal);
                 
                 _lastGeneratedFiles = generatedFiles;
                 return generatedFiles;
@@ -2213,8 +2213,8 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
 
             var allowAllComponent = ComponentFilter.CreateAllowAll();
             var allowAllEntity = EntityProviderFilter.CreateAllowAll();
-            var identityProvider = new StableIdentityProvider(effectiveLineageUrn, enableLegacyIdentity: false);
-            var legacyIdentityProvider = new LegacyIdentityProvider(effectiveLineageUrn, enableLegacyIdentity: false);
+            var identityProvider = new StableIdentityProvider(effectiveLineageUrn, generateElementIdMapping: false);
+            var legacyIdentityProvider = new LegacyIdentityProvider(effectiveLineageUrn, generateElementIdMapping: false);
             var binaryDataStore = new BinaryDataStore();
             var revitProxy = new RevitProxy(document);
             var dependencyCollector = new DependencyCollector(revitProxy);

@@ -105,17 +105,17 @@ namespace Autodesk.AECDM.Revit.RevitAPIProxy
         {
             if (this.ParameterCache.IsBuiltInParameter)
             {
-                return Abstractions.ParameterType.BuiltInParameter;
+                return Abstractions.ParameterType.BuiltIn;
             }
             if (this.ParameterCache.TypeId.StartsWith("revit.local."))
             {
-                return Abstractions.ParameterType.LocalParameter;
+                return Abstractions.ParameterType.Local;
             }
             if (this.ParameterCache.TypeId.StartsWith("parameters."))
             {
-                return Abstractions.ParameterType.GlobalParameter;
+                return Abstractions.ParameterType.Shared;
             }
-            return Abstractions.ParameterType.ElementTrackingParameter;
+            return Abstractions.ParameterType.Unknown;
         }
 
         /// <summary>

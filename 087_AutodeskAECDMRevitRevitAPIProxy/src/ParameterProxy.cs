@@ -108,7 +108,7 @@ namespace Autodesk.AECDM.Revit.RevitAPIProxy
         {
             if (this.IsBuiltInParameter())
             {
-                return Abstractions.ParameterType.BuiltInParameter;
+                return Abstractions.ParameterType.BuiltIn;
             }
             // Unlike the cached proxy, a null or empty type id falls through to element tracking
             // instead of throwing.
@@ -117,14 +117,14 @@ namespace Autodesk.AECDM.Revit.RevitAPIProxy
             {
                 if (proptypeId.StartsWith("revit.local."))
                 {
-                    return Abstractions.ParameterType.LocalParameter;
+                    return Abstractions.ParameterType.Local;
                 }
                 if (proptypeId.StartsWith("parameters."))
                 {
-                    return Abstractions.ParameterType.GlobalParameter;
+                    return Abstractions.ParameterType.Shared;
                 }
             }
-            return Abstractions.ParameterType.ElementTrackingParameter;
+            return Abstractions.ParameterType.Unknown;
         }
 
         public int AsInteger()

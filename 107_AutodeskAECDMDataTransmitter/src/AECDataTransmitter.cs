@@ -15,6 +15,8 @@ namespace Autodesk.AECDM.DataTransmitter
     using System.Threading.Tasks;
     using PollJobResponse = Abstractions.PollJobResponse;
     using GetRevisionsResponse = Abstractions.GetRevisionsResponse;
+    using CreateJobResponse = Abstractions.CreateJobResponse;
+    using Pagination = Abstractions.Pagination;
 
     /// <summary>
     /// This class is used to send data to AECDS Cloud API service.
@@ -278,8 +280,7 @@ namespace Autodesk.AECDM.DataTransmitter
 
             try
             {
-                // ignoreCache forces a fresh read, so a group created just before is found.
-                var response = await _aecdsGroupsClient.GetGroupByIdV3Async(hubId, groupId, identifier.UserId, identifier.ServiceId, identifier.Region, ignoreCache: true, cancellationToken: cancellationToken);
+                var response = await _aecdsGroupsClient.GetGroupByIdV3Async(hubId, groupId, identifier.UserId, identifier.ServiceId, identifier.Region, cancellationToken: cancellationToken);
                 result.IsSuccess = true;
                 result.RequestId = GetRequestIdFromHeaders(response.Headers);
                 result.GroupId = response.Result?.Result?.Data?.ElementGroupId.ToString();
@@ -806,9 +807,9 @@ namespace Autodesk.AECDM.DataTransmitter
                         var jobState = (JobState)Enum.Parse(typeof(JobState), res.JobStatus);
 
                         //Check Job Status
-                        if (jobState == JobState.Failed ||
-                            jobState == JobState.Completed ||
-                            jobState == JobState.Canceled)
+                        if (jobState == JobState.FAILED ||
+                            jobState == JobState.SUCCESS ||
+                            jobState == JobState.CANCELED)
                         {
                             result.JobStatus = jobState.ToString();
                             result.RequestId = res.RequestId;

@@ -10,6 +10,7 @@ using Autodesk.AECDM;
 using Autodesk.AECDM.ComponentProvider.Abstractions;
 using Autodesk.AECDM.DataConverter;
 using Autodesk.AECDM.DataConverter.Composer;
+using Autodesk.AECDM.DataTransmitter;
 using Autodesk.AECDM.Http;
 using Autodesk.AECDM.ParameterServiceClient;
 using Autodesk.AECDM.ParameterServiceClient.Abstractions;
@@ -410,7 +411,7 @@ namespace Autodesk.Revit.AECDMTransmitter
             serviceDescriptors.AddSingleton<ITokenProvider>(tokenProvider);
             var context = new HttpHeaderContext
             {
-                WorkflowName = HttpHeaderWorkflowName.ApplicationWorkflow,
+                WorkflowName = HttpHeaderWorkflowName.Sync,
                 WorkflowId = () => Guid.NewGuid().ToString("N").ToLower(),
                 ClientId = "Revit",
                 Monitor = false
@@ -728,7 +729,7 @@ namespace Autodesk.Revit.AECDMTransmitter
                 pipeline.Finish();
 
                 session.WriteToResourceFiles(exportedObj, pipeline.Context.BinaryStore);
-                var metricsData = AssembleAnalysisData(transmitterMetric, transmitterMetrics.GetSessionMetrics(), analytics: null);
+                var metricsData = AssembleAnalysisData(transmitterMetric, transmitterMetrics.GetSessionMetrics(), sessionMetrics: null);
                 session.WriteAnalytics(metricsData);
 
                 transmitterMetric.LogSkippedParamtersAndElements(AECDMDebugModes.IsVerboseAECDMTransmitterLoggingEnabled() ? ExportMetricsVerbosity.Verbose : ExportMetricsVerbosity.Normal);
@@ -853,7 +854,7 @@ namespace Autodesk.Revit.AECDMTransmitter
             var projectId = document.GetProjectId();
             var aecdmStatusManager = GlobalProvider!.GetService<IAecdmStatusManager>();
             var aecdmStatusResult = GetAecdmStatus(aecdmStatusManager, hubId, projectId, urn, region);
-            return aecdmStatusResult.Status == EnableFCCOption.Enable || aecdmStatusResult.Status == EnableFCCOption.Unknown;
+            return aecdmStatusResult.Status == EnableFCCOption.Enabled || aecdmStatusResult.Status == EnableFCCOption.Unknown;
         }
 
         private static string GetRevitBuildLabel()

@@ -148,7 +148,7 @@ namespace Autodesk.Revit.AECDMTransmitter
                         (enabledProperty.ValueKind == JsonValueKind.True || enabledProperty.ValueKind == JsonValueKind.False))
                     {
                         // Extract the 'enabled' value from the formaConnectSettings object
-                        return enabledProperty.GetBoolean() ? EnableFCCOption.Enable : EnableFCCOption.Disable;
+                        return enabledProperty.GetBoolean() ? EnableFCCOption.Enabled : EnableFCCOption.Disabled;
                     }
                     
                     // If enabled field not found or invalid, return Unknown - this suggests an API design change or response format change

@@ -218,13 +218,13 @@ namespace Autodesk.Revit.AECDMTransmitter
                 var trimmedHubId = hubId.Replace("b.", "");
                 // The stable group id is tried first. The legacy id is only tried when this
                 // request is not successful.
-                var resp = await _dataTransmitter.GetGroupAsync(trimmedHubId, stableIdentity.GetElementGroupId(), metadata).ConfigureAwait(false);
+                var resp = await _dataTransmitter.GetGroupAsync(trimmedHubId, stableIdentity.GetElementGroupId(), metadata, default).ConfigureAwait(false);
                 if (!resp.IsSuccess)
                 {
                     _logger.LogInformation($"IsLegacyGroupAsync - failed to GetGroupAsync for model URN {modelUrn}: "
                         + $"with using groupId: {stableIdentity.GetElementGroupId()} due to {resp.Error.Message}.");
                     var legacyIdentity = new LegacyIdentityProvider(modelUrn, false);
-                    resp = await _dataTransmitter.GetGroupAsync(trimmedHubId, legacyIdentity.GetElementGroupId(), metadata).ConfigureAwait(false);
+                    resp = await _dataTransmitter.GetGroupAsync(trimmedHubId, legacyIdentity.GetElementGroupId(), metadata, default).ConfigureAwait(false);
                     if (!resp.IsSuccess)
                     {
                         _logger.LogInformation($"IsLegacyGroupAsync - failed to GetGroupAsync for model URN {modelUrn}: "

@@ -36,7 +36,7 @@ namespace Autodesk.Revit.AECDMTransmitter
         {
             // Forces a refresh even if the current token looks valid, which the 401 retry relies
             // on to obtain a different token.
-            AdWebServicesBase.GetInstance()?.RefreshOAuth2Token(force: true);
+            AdWebServicesBase.GetInstance()?.RefreshOAuth2Token(true);
         }
     }
 

@@ -3,5 +3,6 @@ namespace System.Windows.Controls
 {
     public class ContentControl : FrameworkElement
     {
+        public object Content { get; set; }
     }
 }

@@ -6,6 +6,13 @@ namespace System.Windows.Media.Imaging
 {
     public class BitmapImage : ImageSource
     {
+        public BitmapImage()
+        {
+        }
+
+        /// <summary>An image of the file at the address; nothing is read or decoded.</summary>
+        public BitmapImage(Uri uriSource) => UriSource = uriSource;
+
         public BitmapCacheOption CacheOption { get; set; }
 
         public Stream StreamSource { get; set; }

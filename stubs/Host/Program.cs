@@ -15,7 +15,7 @@ namespace Host
 {
     public static class Program
     {
-        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--debug-mode NAME]... [--sync]";
+        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--debug-mode NAME]... [--sync] [--drop MANIFEST.addin]...";
 
         public static int Main(string[] args)
         {
@@ -24,6 +24,7 @@ namespace Host
             var paneMessages = new List<(string Name, string Json)>();
             var links = new List<string>();
             var deletes = new List<string>();
+            var drops = new List<string>();
             string model = null, select = null, pick = null;
             bool sync = false;
             for (int i = 0; i < args.Length; i++)
@@ -37,6 +38,7 @@ namespace Host
                     case "--run": run.Add(value); i++; break;
                     case "--link": links.Add(value); i++; break;
                     case "--delete": deletes.Add(value); i++; break;
+                    case "--drop": drops.Add(value); i++; break;
                     case "--debug-mode": Application.DebugModes.Add(value); i++; break;
                     case "--sync": sync = true; break;
                     case "--pane-message" when i + 2 < args.Length: paneMessages.Add((value, args[i + 2])); i += 2; break;
@@ -57,7 +59,10 @@ namespace Host
 
             // The host's own ribbon tabs, which add-ins put their panels on.
             foreach (string tab in new[] { "Add-Ins", "Analyze" })
+            {
                 ComponentManager.Ribbon.Tabs.Add(new RibbonTab { Id = tab, Name = tab, Title = tab });
+                UIApplication.RibbonItemDictionary.TryAdd(tab, new Dictionary<string, Autodesk.Revit.UI.RibbonPanel>());
+            }
             var application = new Application();
             // The session's journal, beside which add-ins write their diagnostics.
             string journals = Path.Combine(Path.GetTempPath(), "host-journals");
@@ -66,6 +71,10 @@ namespace Host
             UIApplicationProxy session = UIApplicationProxy.ForApplication(application);
             var uiApp = new UIApplication(application);
             var addIns = new AddInSession(application);
+            // The host's add-in folders, and its loader for manifests found after start-up.
+            Directory.CreateDirectory(application.CurrentUserAddinsLocation);
+            Directory.CreateDirectory(application.AllUsersAddinsLocation);
+            UIApplication.AddInManifestLoader = file => addIns.Load(AddInManifestUtility.GetRevitAddInManifest(file));
             // The host's own service for writing a cloud model's data.
             application.AddInternalExtendedApiService<Autodesk.Revit.CloudWorksharing.ModelData.IModelDataWriteService, Autodesk.Revit.CloudWorksharing.ModelData.ModelDataWriteService>();
 
@@ -123,6 +132,14 @@ namespace Host
                     Console.WriteLine("Journal: " + comment);
             }
 
+            // The user installing add-ins while the session runs: manifests copied into the current user's add-in folder.
+            foreach (string file in drops)
+            {
+                Console.WriteLine($"Copy {file} into {application.CurrentUserAddinsLocation}");
+                File.Copy(file, Path.Combine(application.CurrentUserAddinsLocation, Path.GetFileName(file)), true);
+            }
+            if (drops.Count > 0)
+                System.Threading.Thread.Sleep(1000);
             ModelSnapshot before = ModelSnapshot.Take(document);
             foreach (var (name, json) in paneMessages)
                 rc |= PaneMessages.Send(uiApp, name, json);

@@ -7,6 +7,8 @@ namespace Autodesk.Revit
         Staging,
         FedRAMP,
         /// <summary>The same environment under the name the collaboration code uses.</summary>
-        Fedramp = FedRAMP
+        Fedramp = FedRAMP,
+        /// <summary>The same environment under the name the web UI code uses.</summary>
+        FedRamp = FedRAMP
     }
 }

@@ -10,6 +10,8 @@ namespace ASRepository
         DetailsBase,
         Gratings,
         Profiles,
-        Rules
+        Rules,
+        kInternal,
+        kUser
     }
 }

@@ -92,7 +92,7 @@ namespace Autodesk.AECDM.DataTransmitter.Writer
             {
                 // Blocks on the async call inside the constructor. A failure here leaves no object
                 // to dispose.
-                var responseCreate = _transmitter.BatchAPICreateJobAsync(accountId, groupId, revisionJson, _identifier).Result;
+                var responseCreate = _transmitter.BatchAPICreateJobAsync(accountId, groupId, revisionJson, _identifier, default).Result;
                 if (responseCreate == null || !responseCreate.IsSuccess)
                 {
                     throw new DataTransmitterWriterException($"Failed to create AEC Data Service batch job for element group {groupId}: requestId = {responseCreate?.RequestId}.");
@@ -145,7 +145,7 @@ namespace Autodesk.AECDM.DataTransmitter.Writer
                 catch
                 { }
 
-                _transmitter.BatchAPICancelJobAsync(_accountId, _groupId, _jobId, _identifier).Wait();
+                _transmitter.BatchAPICancelJobAsync(_accountId, _groupId, _jobId, _identifier, default).Wait();
                 _logger.LogInformation("Job(" + JobId + ") canceled.");
                 _jobId = null;
             }
@@ -207,7 +207,7 @@ namespace Autodesk.AECDM.DataTransmitter.Writer
             try
             {
                 _logger.LogInformation("Closing job " + _jobId + ".");
-                var responseClose = _transmitter.BatchAPICloseJobAsync(_accountId, _groupId, _jobId, _identifier).Result;
+                var responseClose = _transmitter.BatchAPICloseJobAsync(_accountId, _groupId, _jobId, _identifier, default).Result;
                 if (responseClose == null || !responseClose.IsSuccess)
                 {
                     throw new DataTransmitterWriterException("Failed to close AEC Data Service batch job " + _jobId + ".");

@@ -4,7 +4,7 @@ using Autodesk.AECDM.DataTypes.Aec;
 using Autodesk.AECDM.DataTypes.Aec.Geometry;
 using Autodesk.AECDM.DataTypes.Geometry;
 using Autodesk.AECDM.DataTypes.Revit.Parameter;
-using Autodesk.AECDM.DataTypes.Unit.Length;
+using static Autodesk.AECDM.DataTypes.Unit.Length;
 using Autodesk.AECDM.RevitConversion.Aec.Geometry;
 using Autodesk.AECDM.RevitConversion.Utilities;
 using Autodesk.AECDM.TraversalAPI.Abstractions;
@@ -72,7 +72,7 @@ internal class AxisCurveComponentConverter : IConverter
     internal override ComplexSingleBase ConvertImpl(Autodesk.Revit.DB.Element element)
     {
         var revitElement = Context.Convert<Autodesk.Revit.DB.Element>(element);
-        Conversion.To(revitElement, out AxisRepresentationComponent axisComponent);
+        Geometry.Conversion.To(revitElement, out AxisRepresentationComponent axisComponent);
         return axisComponent;
     }
 }

@@ -5,7 +5,7 @@ using IConverter = Autodesk.AECDM.RevitConversion.Interface.Converter;
 using Autodesk.AECDM.RevitConversion.Utilities;
 using Autodesk.AECDM.RevitConversion.Aec.Geometry;
 using Autodesk.AECDM.DataTypes.Aec;
-using Autodesk.AECDM.DataTypes.Unit.Length;
+using static Autodesk.AECDM.DataTypes.Unit.Length;
 
 namespace Autodesk.AECDM.RevitConversion.Aec;
 
@@ -30,7 +30,7 @@ internal class OriginPointComponentConverter : IConverter
     internal override ComplexSingleBase ConvertImpl(Autodesk.Revit.DB.Element element)
     {
         var revitElement = Context.Convert<Autodesk.Revit.DB.Element>(element);
-        Conversion.To(revitElement, out OriginPoint aecdmComponent);
+        Geometry.Conversion.To(revitElement, out OriginPoint aecdmComponent);
         return aecdmComponent;
     }
 

@@ -14,6 +14,15 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string VersionNumber => "2027";
 
+        /// <summary>The library paths set in the host's options, by name.</summary>
+        public IDictionary<string, string> GetLibraryPaths() => LibraryPaths;
+
+        /// <summary>The library paths set in the host's options (empty until a user sets one).</summary>
+        public Dictionary<string, string> LibraryPaths { get; } = new Dictionary<string, string>();
+
+        /// <summary>The systems-analysis workflows the host has installed.</summary>
+        public IList<string> GetSystemsAnalysisWorkflowNames() => new List<string> { "Annual Building Energy Simulation", "HVAC Systems Loads and Sizing" };
+
         /// <summary>The shortest curve the host makes (in feet).</summary>
         public double ShortCurveTolerance => 0.00256;
 
@@ -272,6 +281,10 @@ namespace Autodesk.Revit.ApplicationServices
             DocumentReadyToSaveToCentral?.Invoke(this, args);
 
         /// <summary>The signed-in user's data folder, where add-ins keep their files.</summary>
+        /// <summary>The folders the host reads add-in manifests from, for the current user and for all users (under the host's temp folder here).</summary>
+        public string CurrentUserAddinsLocation { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "host-addins", "user", "2027");
+        public string AllUsersAddinsLocation { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "host-addins", "all", "2027");
+
         public string CurrentUsersDataFolderPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "host-user-data");
     }
 }

@@ -125,6 +125,10 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string CurrentUsersDataFolderPath => m_application.CurrentUsersDataFolderPath;
 
+        public string CurrentUserAddinsLocation => m_application.CurrentUserAddinsLocation;
+
+        public string AllUsersAddinsLocation => m_application.AllUsersAddinsLocation;
+
         public event EventHandler<DocumentClosingEventArgs> DocumentClosing
         {
             add => m_application.DocumentClosing += value;

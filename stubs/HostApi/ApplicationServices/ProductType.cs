@@ -10,6 +10,7 @@ namespace Autodesk.Revit.ApplicationServices
         Structure,
         LT,
         AEC,
-        Docs
+        Docs,
+        DiscoveryLT
     }
 }

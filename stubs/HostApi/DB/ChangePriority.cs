@@ -11,6 +11,7 @@ namespace Autodesk.Revit.DB
         MEPFixtures,
         Structure,
         Views,
-        SharedParameters
+        SharedParameters,
+        FormaViewer
     }
 }

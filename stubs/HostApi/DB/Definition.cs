@@ -31,6 +31,18 @@ namespace Autodesk.Revit.DB
         public static InternalDefinition GetParamDef(Document document, ElementId parameterId) =>
             document.Elements.SelectMany(e => e.GetOrderedParameters()).FirstOrDefault(p => p.Id == parameterId)?.Definition as InternalDefinition;
 
+        /// <summary>The value as the document shows it (internal units, invariant culture).</summary>
+        public string FormatStringOfDouble(Document document, double value, FormatOptions options) =>
+            value.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
+
+        /// <summary>Reads a value typed in the document's units; false with a message when the text is no number.</summary>
+        public bool ScanStringOfDouble(Document document, string text, FormatOptions options, out double value, out string message)
+        {
+            bool ok = double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+            message = ok ? "" : "The value is not a number.";
+            return ok;
+        }
+
         /// <summary>Shown in the properties palette.</summary>
         public bool Visible { get; set; } = true;
 

@@ -62,6 +62,14 @@ namespace Autodesk.Revit.DB
 
         public string CloudModelUrn { get; set; } = "";
 
+        /// <summary>The cloud model's GUID (empty for a local model).</summary>
+        public Guid CloudModelGUID => CloudModelPath?.GetModelGUID() ?? Guid.Empty;
+
+        /// <summary>The URN of the cloud folder the model sits in (set with the cloud ids).</summary>
+        public string CloudFolderId { get; set; } = "";
+
+        public string GetCloudFolderId(bool forceRefresh) => IsModelInCloud ? CloudFolderId : "";
+
         public bool IsModelInCloud => CloudModelPath != null;
 
         public bool IsModifiable => m_transaction != null;
@@ -221,6 +229,25 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>Writes the family instances of the model as an IFC (STEP) file of building element proxies.</summary>
+        /// <summary>Writes the model as gbXML: a campus with one building and a space per room (its area in square feet).</summary>
+        public bool Export(string folder, string name, GBXMLExportOptions options)
+        {
+            if (!Directory.Exists(folder)) return false;
+            System.Xml.Linq.XNamespace gb = "http://www.gbxml.org/schema";
+            var building = new System.Xml.Linq.XElement(gb + "Building", new System.Xml.Linq.XAttribute("id", "aim0001"), new System.Xml.Linq.XAttribute("buildingType", "Office"));
+            foreach (Element room in m_elements.Values.Where(e => e.Category?.Id.Value == (long)BuiltInCategory.OST_Rooms))
+            {
+                double area = room.LookupParameter("Area")?.AsDouble() ?? 0;
+                building.Add(new System.Xml.Linq.XElement(gb + "Space", new System.Xml.Linq.XAttribute("id", "aim" + room.Id.Value),
+                    new System.Xml.Linq.XElement(gb + "Name", room.Name),
+                    new System.Xml.Linq.XElement(gb + "Area", area.ToString(System.Globalization.CultureInfo.InvariantCulture))));
+            }
+            var gbxml = new System.Xml.Linq.XElement(gb + "gbXML", new System.Xml.Linq.XAttribute("version", "0.37"), new System.Xml.Linq.XAttribute("areaUnit", "SquareFeet"),
+                new System.Xml.Linq.XElement(gb + "Campus", new System.Xml.Linq.XAttribute("id", "cmps-1"), new System.Xml.Linq.XElement(gb + "Name", Title), building));
+            gbxml.Save(Path.Combine(folder, name));
+            return true;
+        }
+
         public bool Export(string folder, string name, IFCExportOptions options)
         {
             if (!Directory.Exists(folder)) return false;

@@ -6,6 +6,12 @@ namespace Autodesk.Revit.DB
         /// <summary>The direction of the instance's hand (along its host wall for a door or window).</summary>
         public XYZ HandOrientation { get; set; } = XYZ.BasisX;
 
+        /// <summary>True when the instance is mirrored across its facing direction.</summary>
+        public bool FacingFlipped { get; set; }
+
+        /// <summary>True when the instance is mirrored across its hand direction.</summary>
+        public bool HandFlipped { get; set; }
+
         /// <summary>The stand-in keeps no family geometry, so none is modified.</summary>
         public bool HasModifiedGeometry() => false;
 

@@ -40,5 +40,10 @@ namespace Autodesk.Revit.DB
         public Guid GetProjectGUID() => m_projectGuid;
 
         public Guid GetModelGUID() => m_modelGuid;
+
+        /// <summary>The cloud model's version URN (set by whoever opens the model; empty otherwise).</summary>
+        public string VersionUrn { get; set; } = "";
+
+        public string GetVersionUrn() => VersionUrn;
     }
 }

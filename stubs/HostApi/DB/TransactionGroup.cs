@@ -8,6 +8,8 @@ namespace Autodesk.Revit.DB
         private int m_mark;
         private TransactionStatus m_status = TransactionStatus.Uninitialized;
 
+        public bool HasStarted() => m_status != TransactionStatus.Uninitialized;
+
         public TransactionGroup(Document document, string name = null)
         {
             m_document = document;

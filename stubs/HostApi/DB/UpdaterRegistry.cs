@@ -36,6 +36,14 @@ namespace Autodesk.Revit.DB
 
         public static bool IsUpdaterRegistered(UpdaterId id) => s_updaters.Any(r => r.Updater.GetUpdaterId().Equals(id));
 
+        /// <summary>Whether the updater is registered for the document (or for every document).</summary>
+        public static bool IsUpdaterRegistered(UpdaterId id, Document document) =>
+            s_updaters.Any(r => r.Updater.GetUpdaterId().Equals(id) && (r.Document == null || r.Document == document));
+
+        /// <summary>Unregisters the updater's registration for the document.</summary>
+        public static void UnregisterUpdaterInternal(UpdaterId id, Document document) =>
+            s_updaters.RemoveAll(r => r.Updater.GetUpdaterId().Equals(id) && (r.Document == null || r.Document == document));
+
         public static void AddTrigger(UpdaterId id, ElementFilter filter, ChangeType change) => AddTrigger(id, null, filter, change);
 
         /// <summary>Adds a trigger that fires for changes in the given document only.</summary>

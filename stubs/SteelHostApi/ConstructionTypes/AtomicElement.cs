@@ -4,7 +4,7 @@ using Autodesk.AdvanceSteel.CADAccess;
 
 namespace Autodesk.AdvanceSteel.ConstructionTypes
 {
-    public class AtomicElement : ActiveConstructionElement
+    public class AtomicElement : MainAlias
     {
         public enum eAssemblyLocation
         {

@@ -3,7 +3,7 @@ using Autodesk.AdvanceSteel.Geometry;
 
 namespace Autodesk.AdvanceSteel.Modelling
 {
-    public class BentBeam : Beam
+    public class BentBeam : BentBeamBase
     {
         public BentBeam(string sectionName, Vector3d up, Point3d start, Point3d end, Point3d pointOnArc) : base(sectionName, start, end, up)
         {

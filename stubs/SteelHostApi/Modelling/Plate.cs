@@ -5,7 +5,7 @@ using Autodesk.AdvanceSteel.Geometry;
 
 namespace Autodesk.AdvanceSteel.Modelling
 {
-    public class Plate : AtomicElement
+    public class Plate : PlateBase
     {
         public Plate(Plane plane, Point3d center, double length, double width)
         {

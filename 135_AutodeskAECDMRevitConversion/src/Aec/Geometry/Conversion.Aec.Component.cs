@@ -32,7 +32,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geometry
                 elementPoint = locationCurve.Curve?.GetEndPoint(0);
             }
 
-            converting.Context.Convert(elementPoint ?? XYZ.Zero).To(out var origin);
+            converting.Context.Convert(elementPoint ?? XYZ.Zero).To(out Autodesk.AECDM.DataTypes.Math.Point3d origin);
 
             result = new OriginPoint(origin);
         }
@@ -56,7 +56,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geometry
 
                 result = Representation.Axis(axis);
             }
-            catch (ApplicationException)
+            catch (Autodesk.Revit.Exceptions.ApplicationException)
             {
                 result = null;
             }

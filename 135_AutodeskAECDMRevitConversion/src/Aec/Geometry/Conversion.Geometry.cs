@@ -15,7 +15,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geometry
         /// Only curves, points and polylines are converted; any other geometry type leaves the
         /// result null.
         /// </summary>
-        public static void To(this Converting<GeometryObject> converting, out DtGeometry result)
+        public static void To(this Converting<Autodesk.Revit.DB.GeometryObject> converting, out DtGeometry result)
         {
             #region Init Locals
             var geometryIn = converting.From;
@@ -57,7 +57,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geometry
                     }
                 }
             }
-            catch (ApplicationException)
+            catch (Autodesk.Revit.Exceptions.ApplicationException)
             {
 
             }

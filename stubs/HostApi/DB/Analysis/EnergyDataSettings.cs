@@ -31,6 +31,36 @@ namespace Autodesk.Revit.DB.Analysis
             set { HVACLoadLoadsReportType old = m_reportType; Modify(() => m_reportType = old); m_reportType = value; }
         }
 
+        private AnalysisMode m_analysisType = AnalysisMode.ConceptualMassAndBuildingElement;
+        private ElementId m_exportCategory = new ElementId(BuiltInCategory.OST_Rooms);
+        private string m_reportsFolder = "";
+
+        public AnalysisMode AnalysisType
+        {
+            get => m_analysisType;
+            set { AnalysisMode old = m_analysisType; Modify(() => m_analysisType = old); m_analysisType = value; }
+        }
+
+        /// <summary>The category (rooms or spaces) a schematic analysis exports.</summary>
+        public ElementId ExportCategory
+        {
+            get => m_exportCategory;
+            set { ElementId old = m_exportCategory; Modify(() => m_exportCategory = old); m_exportCategory = value; }
+        }
+
+        /// <summary>The systems-analysis reports folder as entered; it may hold environment variables.</summary>
+        public string ReportsFolder => m_reportsFolder;
+
+        public void SetReportsFolder(string folder)
+        {
+            string old = m_reportsFolder;
+            Modify(() => m_reportsFolder = old);
+            m_reportsFolder = folder ?? "";
+        }
+
+        /// <summary>The reports folder with its environment variables expanded.</summary>
+        public string GetReportsFolderParsed() => System.Environment.ExpandEnvironmentVariables(m_reportsFolder);
+
         public bool UseHeatingCredits
         {
             get => m_useHeatingCredits;

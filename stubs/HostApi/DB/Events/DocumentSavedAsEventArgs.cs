@@ -8,5 +8,9 @@ namespace Autodesk.Revit.DB.Events
         public DocumentSavedAsEventArgs(Document document) => Document = document;
 
         public Document Document { get; }
+
+        public bool IsSavingAsCentralFile { get; set; }
+
+        public RevitAPIEventStatus Status { get; set; } = RevitAPIEventStatus.Succeeded;
     }
 }

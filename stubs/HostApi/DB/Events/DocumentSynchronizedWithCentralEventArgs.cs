@@ -8,5 +8,7 @@ namespace Autodesk.Revit.DB.Events
         public DocumentSynchronizedWithCentralEventArgs(Document document) => Document = document;
 
         public Document Document { get; }
+
+        public RevitAPIEventStatus Status { get; set; } = RevitAPIEventStatus.Succeeded;
     }
 }

@@ -36,7 +36,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         public T Get<T>(string fieldName)
         {
             CheckField<T>(fieldName);
-            return m_values.TryGetValue(fieldName, out object value) ? (T)value : default;
+            return m_values.TryGetValue(fieldName, out object value) ? (T)value : Empty<T>(Schema.GetField(fieldName));
         }
 
         /// <summary>Reads a number field (or a list of numbers, or a point) in the given unit; stored values are in internal units.</summary>
@@ -52,6 +52,14 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         /// <summary>Resets the field to its empty value.</summary>
         public void Clear(Field field) => m_values.Remove(field.FieldName);
+
+        /// <summary>The value of a field never set: an invalid entity, an empty array or map, else the type's default.</summary>
+        private static T Empty<T>(Field field) => field.ContainerType switch
+        {
+            ContainerType.Array => (T)Activator.CreateInstance(typeof(List<>).MakeGenericType(field.ValueType)),
+            ContainerType.Map => (T)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(field.KeyType, field.ValueType)),
+            _ => typeof(T) == typeof(Entity) ? (T)(object)new Entity() : default
+        };
 
         private static object Convert(object value, ForgeTypeId unitTypeId, Func<double, ForgeTypeId, double> convert)
         {

@@ -31,6 +31,8 @@ namespace Autodesk.Revit.DB.ExternalService
                 new MultiServerService(ExternalServices.BuiltInExternalServices.RebarUpdateService),
             [ExternalServices.BuiltInExternalServices.ForgeSchemaService] =
                 new SingleServerService(ExternalServices.BuiltInExternalServices.ForgeSchemaService),
+            [ExternalServices.BuiltInExternalServices.IFCConfigurationUpgradeService] =
+                new SingleServerService(ExternalServices.BuiltInExternalServices.IFCConfigurationUpgradeService),
             [ExternalServices.BuiltInExternalServices.NumberingUIService] =
                 new SingleServerService(ExternalServices.BuiltInExternalServices.NumberingUIService)
         };

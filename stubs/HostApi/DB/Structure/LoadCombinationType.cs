@@ -5,6 +5,7 @@ namespace Autodesk.Revit.DB.Structure
     {
         Combination,
         Envelope,
-        Linear
+        /// <summary>The older name of Combination.</summary>
+        Linear = Combination
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the CAD host's UI framework services: DebugWarnService, the in-house debug warnings (written to the error stream).
+// Stand-in for the CAD host's native UI framework services compiled into part 013: DebugWarnService, the in-house debug warnings (written to the error stream).
 using System;
 
 namespace UIFrameworkServices;

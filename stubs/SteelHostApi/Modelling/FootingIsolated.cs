@@ -1,0 +1,9 @@
+// Stand-in for the steel host's modelling API: FootingIsolated.
+using Autodesk.AdvanceSteel.ConstructionTypes;
+
+namespace Autodesk.AdvanceSteel.Modelling
+{
+    public class FootingIsolated : PlateBase
+    {
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the steel host's database repository library: selects the row whose columns equal the values.
+namespace ASRepository.Criteria
+{
+    public class SingleSelByMultipleProps<T> : ICriterion<T>
+    {
+        public SingleSelByMultipleProps(string[] propertyNames, object[] values)
+        {
+            Columns = propertyNames;
+            Values = values;
+        }
+
+        public string[] Columns { get; }
+        public object[] Values { get; }
+    }
+}

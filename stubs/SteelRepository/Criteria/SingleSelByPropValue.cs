@@ -1,0 +1,15 @@
+// Stand-in for the steel host's database repository library: selects the row whose column equals a value.
+namespace ASRepository.Criteria
+{
+    public class SingleSelByPropValue<T, TValue> : ICriterion<T>
+    {
+        public SingleSelByPropValue(string propertyName, TValue value)
+        {
+            Columns = new[] { propertyName };
+            Values = new object[] { value };
+        }
+
+        public string[] Columns { get; }
+        public object[] Values { get; }
+    }
+}
