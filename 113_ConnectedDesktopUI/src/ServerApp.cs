@@ -24,6 +24,8 @@ namespace ConnectedDesktopUI
             // Must be set before any load results arrive, since reporting writes to the journal
             // through this application.
             ValvaVelUIUtils.Application = application.ControlledApplication;
+            // The database-side server whose internal errors the UI server reports; nothing else registers it.
+            ExternalServiceRegistry.GetService(ExternalServices.BuiltInExternalServices.ExternalResourceService)?.AddServer(new ConnectedDesktopDB.ValvaVelServer());
             IExternalResourceUIServer valvaVelUIServer = new ConnectedDesktopUIServer();
             if (valvaVelUIServer != null)
             {

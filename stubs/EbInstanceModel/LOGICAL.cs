@@ -8,6 +8,10 @@ namespace EbInstanceModel
         /// <summary>Null is unknown.</summary>
         public bool? Value;
 
+        public static readonly LOGICAL dbTrue = new LOGICAL(true);
+        public static readonly LOGICAL dbFalse = new LOGICAL(false);
+        public static readonly LOGICAL dbUnknown = new LOGICAL(null);
+
         public LOGICAL() { }
         public LOGICAL(bool? value) { Value = value; }
 

@@ -97,6 +97,9 @@ namespace Host
             Console.WriteLine("Raise ExtendedApiToConfigure, ApplicationInitialized");
             application.Initialize();
             Registrations.Print(session, addIns);
+            // The host idles as soon as it is up, before the user opens anything.
+            Console.WriteLine("Raise Idling");
+            session.RaiseIdling(session);
 
             Document document = null;
             if (model != null)

@@ -18,6 +18,13 @@ namespace AddInJournalClient
             action?.Invoke();
         }
 
+        /// <summary>Journals an add-in's event (a line the journal engine plays back).</summary>
+        public static void WriteAddInEvent(string record)
+        {
+            lock (s_entries)
+                s_entries.Add(record);
+        }
+
         public static void WriteComment(string comment)
         {
             lock (s_entries)

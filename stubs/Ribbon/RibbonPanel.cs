@@ -9,6 +9,9 @@ public class RibbonPanel
 
     public bool IsVisible { get; set; } = true;
 
+    /// <summary>What the host keeps with the panel.</summary>
+    public object Tag { get; set; }
+
     public bool IsEnabled { get; set; } = true;
 
     public bool CanToggleOrientation { get; set; } = true;

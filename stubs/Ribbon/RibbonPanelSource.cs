@@ -9,5 +9,7 @@ public class RibbonPanelSource
 
     public string Title { get; set; }
 
+    public string Description { get; set; }
+
     public RibbonItemCollection Items { get; } = new RibbonItemCollection();
 }

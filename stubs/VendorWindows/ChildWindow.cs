@@ -16,6 +16,9 @@ namespace Autodesk.UI.Windows
         /// <summary>Opens the window's help; true when the window handled the request.</summary>
         protected virtual bool OnContextHelp() => false;
 
+        /// <summary>The settings the window's placement is saved in; none unless a window makes them.</summary>
+        protected virtual Settings.WindowSettings CreateWindowSettings() => null;
+
         /// <summary>The handler of the window's help link.</summary>
         protected void OnHelpClick(object sender, RoutedEventArgs e) => OnContextHelp();
     }

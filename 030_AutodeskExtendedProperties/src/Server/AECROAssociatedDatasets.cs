@@ -149,13 +149,10 @@ namespace Autodesk.ExtendedProperties.Server
                 }
 
                 var resp = await client.GetReferencingItemsAsync(
-                    parameter: request,
-                    project: location.ProjectId,
-                    item: location.DocumentURN,
-                    branch: null,
-                    version: null,
+                    body: request,
+                    projectId: location.ProjectId,
+                    documentUrn: location.DocumentURN,
                     region: location.Region,
-                    injected: null,
                     cancellationToken: token
                 );
 

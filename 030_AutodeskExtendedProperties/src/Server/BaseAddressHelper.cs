@@ -15,7 +15,8 @@ namespace Autodesk.ExtendedProperties.Server
 
             // Staging host is picked once, at construction, from the Revit web services setting.
             var network = webServices.IsUsingStagingServer() ? "developer-stg" : "developer";
-            BaseURI = new Uri($"https://{network}.api.autodesk.com/");
+            // The setting EXTENDED_PROPERTIES_BASE_ADDRESS (an environment variable) points runs and tests at another server.
+            BaseURI = new Uri(Environment.GetEnvironmentVariable("EXTENDED_PROPERTIES_BASE_ADDRESS") ?? $"https://{network}.api.autodesk.com/");
         }
     }
 }

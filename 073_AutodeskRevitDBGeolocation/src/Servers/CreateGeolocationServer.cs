@@ -101,7 +101,7 @@ namespace Autodesk.Revit.DB.Geolocation.Servers
                 // other exception type passes to the caller.
                 return e.AsGeolocationError();
             }
-            catch (Exceptions.GeolocationException e)
+            catch (GeolocationException e)
             {
                 return e.ErrorCode;
             }
@@ -151,7 +151,7 @@ namespace Autodesk.Revit.DB.Geolocation.Servers
             {
                 return e.AsGeolocationError();
             }
-            catch (Exceptions.GeolocationException e)
+            catch (GeolocationException e)
             {
                 return e.ErrorCode;
             }
@@ -176,7 +176,7 @@ namespace Autodesk.Revit.DB.Geolocation.Servers
                 data.SetGeolocation(derived);
                 return GeolocationError.Success;
             }
-            catch (Exceptions.GeolocationException e)
+            catch (GeolocationException e)
             {
                 return e.ErrorCode;
             }
@@ -213,7 +213,7 @@ namespace Autodesk.Revit.DB.Geolocation.Servers
             {
                 return e.AsGeolocationError();
             }
-            catch (Exceptions.GeolocationException e)
+            catch (GeolocationException e)
             {
                 return e.ErrorCode;
             }
@@ -287,7 +287,7 @@ namespace Autodesk.Revit.DB.Geolocation.Servers
             var bHeightInt = 0.0;
             // The projection converts longitude/latitude to CRS X/Y in place. After this call the
             // variables hold projected coordinates, not degrees.
-            projection.Project(ref bLongitudeInt, ref bLatitudeInt, ref bHeightInt);
+            projection.Project(out bLongitudeInt, out bLatitudeInt, out bHeightInt);
 
             double initialValueCrsX = bLongitudeInt;
             double initialValueCrsY = bLatitudeInt;

@@ -24,7 +24,7 @@ namespace Autodesk.Revit.DB.Geolocation.Servers
                 if (pGeolocProvider == null)  return Autodesk.Revit.DB.Transform.Identity;
 
                 // The residual information is discarded; only the matrix is returned.
-                var transform = Wrapper.GetPsGeolocService().CalcTransMatrixGeoToCRS(pGeolocProvider, targetCRS, (transformType == TransformationType.Forward) ? eTransformationType.Forward : eTransformationType.Inverse, out sResidualInfo residualInfo);
+                var transform = Wrapper.GetPsGeolocService().CalcTransMatrixGeoToCRS(pGeolocProvider, targetCRS, (transformType == TransformationType.Similarity) ? eTransformationType.SIMILARITY : eTransformationType.RIGIDBODY, out sResidualInfo residualInfo);
                 return transform.AsTransform();
             }
             catch (EObveLixException e)
@@ -46,7 +46,7 @@ namespace Autodesk.Revit.DB.Geolocation.Servers
                 CGeolocation pTargetGeolocation = Wrapper.GetPsGeolocService().LoobveLixFromJson(targetGeolocationJson);
                 if (pTargetGeolocation == null) return Autodesk.Revit.DB.Transform.Identity;
 
-                var transform = Wrapper.GetPsGeolocService().CalcTransMatrixGeoToGeo(pSourceGeolocation, pTargetGeolocation, transformType == TransformationType.Forward ? eTransformationType.Forward : eTransformationType.Inverse, out sResidualInfo residualInfo);
+                var transform = Wrapper.GetPsGeolocService().CalcTransMatrixGeoToGeo(pSourceGeolocation, pTargetGeolocation, transformType == TransformationType.Similarity ? eTransformationType.SIMILARITY : eTransformationType.RIGIDBODY, out sResidualInfo residualInfo);
                 return transform.AsTransform();
             }
             catch (EObveLixException e)

@@ -46,14 +46,14 @@ internal static class GeolocationConversions
 
         am360Geolocation.CombinedScaleFactor = geolocation.GetCombinedScale();
         sCoordinate referencePoint = new();
-        geolocation.GetReferencePoint(ref referencePoint);
+        geolocation.GetReferencePoint(out referencePoint);
         am360Geolocation.ReferencePoint = referencePoint.AsXYZ(linearUnit, desiredUnits);
         // The same sCoordinate is reused; the second call overwrites the reference point, which
         // has already been converted and copied.
-        geolocation.GetLocalReferencePoint(ref referencePoint);
+        geolocation.GetLocalReferencePoint(out referencePoint);
         am360Geolocation.LocalReferencePoint = referencePoint.AsXYZ(linearUnit, desiredUnits);
         sScaleOption scaleOption = new();
-        geolocation.GetScaleOption(ref scaleOption);
+        geolocation.GetScaleOption(out scaleOption);
         // The ellipsoid height is always taken as meters, unlike the points above which use the
         // record's unit.
         am360Geolocation.EllipsoidHeight =

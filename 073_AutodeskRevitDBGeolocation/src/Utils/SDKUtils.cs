@@ -145,7 +145,7 @@ public static class SDKUtils
 
         try
         {
-            CGeolocationService geolocationService = Wrapper.GetPsGeolocService();
+            CPsGeolocService geolocationService = Wrapper.GetPsGeolocService();
             CGeolocation geolocation = geolocationService.LoobveLixFromJson(geolocationJson);
 
             // Advanced records keep their datum in the base CRS; basic and derived records in the
@@ -243,7 +243,7 @@ public static class SDKUtils
             double elevation = coordinate.Elevation;
 
             // The SDK takes longitude before latitude, and the values are updated in place.
-            transformer.Transform(ref longitude, ref latitude, ref elevation);
+            transformer.Transform(out longitude, out latitude, out elevation);
 
             return new GeographicCoordinateValues { Latitude = latitude, Longitude = longitude, Elevation = elevation };
         }

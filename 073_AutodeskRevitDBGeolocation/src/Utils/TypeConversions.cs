@@ -243,15 +243,15 @@ public static class TypeConversions
     /// </summary>
     private static Dictionary<CrsEncodingType, eCrsEncodingTypeEnum> CrsEncodingTypeMap { get; } = new()
     {
-        [CrsEncodingType.JalranixXmlDefinition] = eCrsEncodingTypeEnum.eXmlUtf8,
-        [CrsEncodingType.Wkt2Definition] = eCrsEncodingTypeEnum.eWkt2Utf8
+        [CrsEncodingType.JalranixXmlDefinition] = eCrsEncodingTypeEnum.ADSKXML,
+        [CrsEncodingType.Wkt2Definition] = eCrsEncodingTypeEnum.WKT2
     };
 
     private static Dictionary<ForgeTypeId, eUnitCodes> UnitTypeIdToUnitCodesMap { get; } = new()
     {
-        [UnitTypeId.Meters] = eUnitCodes.eMeters,
-        [UnitTypeId.UsSurveyFeet] = eUnitCodes.eUsFeet,
-        [UnitTypeId.Feet] = eUnitCodes.eInternationalFeet
+        [UnitTypeId.Meters] = eUnitCodes.METERS,
+        [UnitTypeId.UsSurveyFeet] = eUnitCodes.USSURVEYFEET,
+        [UnitTypeId.Feet] = eUnitCodes.INTERNATIONALFEET
     };
 
     /// <summary>
@@ -266,8 +266,8 @@ public static class TypeConversions
 
     private static Dictionary<ScaleFactorEstimationMethod, eScaleEstimationMethod> ScaleEstimationMethodsMap { get; } = new()
     {
-        { ScaleFactorEstimationMethod.AtEllipsoidalHeight, eScaleEstimationMethod.eEllipsoidHeight },
-        { ScaleFactorEstimationMethod.InverseProjection, eScaleEstimationMethod.eInverseProjection },
-        { ScaleFactorEstimationMethod.UseScaleFactor, eScaleEstimationMethod.eUseScaleFactor }
+        { ScaleFactorEstimationMethod.AtEllipsoidalHeight, eScaleEstimationMethod.REFERENCE_POINT },
+        { ScaleFactorEstimationMethod.InverseProjection, eScaleEstimationMethod.UNITY },
+        { ScaleFactorEstimationMethod.UseScaleFactor, eScaleEstimationMethod.USER_DEFINED }
     };
 }

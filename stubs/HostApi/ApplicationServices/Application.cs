@@ -20,8 +20,16 @@ namespace Autodesk.Revit.ApplicationServices
         /// <summary>The library paths set in the host's options (empty until a user sets one).</summary>
         public Dictionary<string, string> LibraryPaths { get; } = new Dictionary<string, string>();
 
-        /// <summary>The systems-analysis workflows the host has installed.</summary>
-        public IList<string> GetSystemsAnalysisWorkflowNames() => new List<string> { "Annual Building Energy Simulation", "HVAC Systems Loads and Sizing" };
+        /// <summary>The folder of the systems-analysis workflows and work files.</summary>
+        public string SystemsAnalysisWorkfilesRootPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SystemsAnalysis");
+
+        /// <summary>The installed systems-analysis workflows (the .osw files of the root folder) by name.</summary>
+        public IDictionary<string, string> GetSystemsAnalysisWorkflows() => !System.IO.Directory.Exists(SystemsAnalysisWorkfilesRootPath)
+            ? new Dictionary<string, string>()
+            : System.Linq.Enumerable.ToDictionary(System.IO.Directory.GetFiles(SystemsAnalysisWorkfilesRootPath, "*.osw"), f => System.IO.Path.GetFileNameWithoutExtension(f), f => f);
+
+        /// <summary>The names of the installed systems-analysis workflows.</summary>
+        public IList<string> GetSystemsAnalysisWorkflowNames() => new List<string>(GetSystemsAnalysisWorkflows().Keys);
 
         /// <summary>The shortest curve the host makes (in feet).</summary>
         public double ShortCurveTolerance => 0.00256;

@@ -127,6 +127,9 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string CurrentUserAddinsLocation => m_application.CurrentUserAddinsLocation;
 
+        /// <summary>The folder where add-ins keep the current user's data (beside the user's add-ins folder).</summary>
+        public string CurrentUsersAddinsDataFolderPath => System.IO.Path.Combine(m_application.CurrentUserAddinsLocation, "AddinsData");
+
         public string AllUsersAddinsLocation => m_application.AllUsersAddinsLocation;
 
         public event EventHandler<DocumentClosingEventArgs> DocumentClosing

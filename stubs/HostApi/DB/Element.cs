@@ -24,6 +24,9 @@ namespace Autodesk.Revit.DB
 
         public string UniqueId { get; internal set; } = "";
 
+        /// <summary>Identifies the element's current version.</summary>
+        public Guid VersionGuid { get; set; } = Guid.NewGuid();
+
         public Category Category { get; internal set; }
 
         public DesignOption DesignOption { get; set; }
@@ -86,6 +89,20 @@ namespace Autodesk.Revit.DB
 
         /// <summary>An element takes part in phasing once it has a phase it was created in.</summary>
         public bool HasPhases() => m_createdPhaseId != ElementId.InvalidElementId;
+
+        /// <summary>Where the element stands in the phase: by the order of the document's phases against its created and demolished phases.</summary>
+        public ElementOnPhaseStatus GetPhaseStatus(ElementId phaseId)
+        {
+            if (!HasPhases() || Document == null)
+                return ElementOnPhaseStatus.NotApplicable;
+            var order = Document.Elements.OfType<Phase>().Select(p => p.Id).ToList();
+            int phase = order.IndexOf(phaseId), created = order.IndexOf(m_createdPhaseId), demolished = order.IndexOf(DemolishedPhaseId);
+            if (phase < 0) return ElementOnPhaseStatus.None;
+            if (phase < created) return ElementOnPhaseStatus.Future;
+            if (demolished >= 0 && phase > demolished) return ElementOnPhaseStatus.Past;
+            if (phase == demolished) return ElementOnPhaseStatus.Demolished;
+            return phase == created ? ElementOnPhaseStatus.New : ElementOnPhaseStatus.Existing;
+        }
 
         public virtual BoundingBoxXYZ get_BoundingBox(View view) => null;
 

@@ -3,6 +3,8 @@ namespace Autodesk.Revit.DB
 {
     public class FamilyInstance : Element
     {
+        public bool Invisible { get; set; }
+
         /// <summary>The direction of the instance's hand (along its host wall for a door or window).</summary>
         public XYZ HandOrientation { get; set; } = XYZ.BasisX;
 

@@ -13,6 +13,11 @@ namespace Autodesk.Revit.DB
 
         public Transform Transform { get; }
 
+        /// <summary>The id of the symbol's geometry; null when the instance has no symbol.</summary>
+        public SymbolGeometryId SymbolGeometryId { get; set; }
+
+        public SymbolGeometryId GetSymbolGeometryId() => SymbolGeometryId;
+
         /// <summary>The symbol's geometry placed by the transform (curves are moved; solids only when the transform is the identity).</summary>
         public GeometryElement GetInstanceGeometry() => Transform == null || Transform.IsIdentity ? SymbolGeometry
             : new GeometryElement(System.Linq.Enumerable.Select(SymbolGeometry, g => g is Curve curve ? curve.CreateTransformed(Transform)

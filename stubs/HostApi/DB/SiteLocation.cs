@@ -13,6 +13,12 @@ namespace Autodesk.Revit.DB
         {
         }
 
+        /// <summary>The weather station chosen for the site; none until a user picks one.</summary>
+        public string WeatherStationName { get; set; } = "";
+
+        /// <summary>Downloads the station's weather file; the stand-in reaches no weather service and writes nothing.</summary>
+        public bool DownloadWeatherFile(string path) => false;
+
         public double Latitude { get; set; }
 
         public double Longitude { get; set; }

@@ -24,6 +24,8 @@ namespace Autodesk.Revit.DB
 
         public static double ConvertFromInternalUnits(double value, ForgeTypeId unitTypeId) => value * PerInternal(unitTypeId);
 
+        public static XYZ ConvertPointFromInternalUnits(XYZ point, ForgeTypeId unitTypeId) => point * PerInternal(unitTypeId);
+
         public static double Convert(double value, ForgeTypeId currentUnitTypeId, ForgeTypeId desiredUnitTypeId) =>
             ConvertFromInternalUnits(ConvertToInternalUnits(value, currentUnitTypeId), desiredUnitTypeId);
 

@@ -22,6 +22,8 @@ namespace Autodesk.AdvanceSteel.Geometry
         public Point3d Origin { get; private set; }
         public Vector3d Direction { get; private set; }
 
+        public Point3d PointOnLine => Origin;
+
         public Line3d Set(Point3d from, Point3d to) => Set(from, to.Subtract(from));
 
         public Line3d Set(Point3d point, Vector3d direction)

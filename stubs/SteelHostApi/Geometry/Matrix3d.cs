@@ -93,5 +93,32 @@ namespace Autodesk.AdvanceSteel.Geometry
             m = r;
             return this;
         }
-    }
+    
+        public Matrix3d GetInverse() => new Matrix3d(this).Invert();
+
+        /// <summary>True when the transformation turns a right-handed system into a left-handed one.</summary>
+        public bool IsMirroring()
+        {
+            double det = m[0, 0] * (m[1, 1] * m[2, 2] - m[1, 2] * m[2, 1]) - m[0, 1] * (m[1, 0] * m[2, 2] - m[1, 2] * m[2, 0]) + m[0, 2] * (m[1, 0] * m[2, 1] - m[1, 1] * m[2, 0]);
+            return det < 0;
+        }
+
+        /// <summary>Sets the translation part, keeping the rotation.</summary>
+        public Matrix3d SetTranslation(Vector3d v)
+        {
+            m[0, 3] = v.x;
+            m[1, 3] = v.y;
+            m[2, 3] = v.z;
+            return this;
+        }
+
+        public static Matrix3d GetRotation(double angle, Vector3d axis) => new Matrix3d().SetToRotation(angle, axis, new Point3d());
+
+        public static Matrix3d GetRotation(double angle, Vector3d axis, Point3d center) => new Matrix3d().SetToRotation(angle, axis, center);
+
+        public static Matrix3d GetTranslation(Vector3d v) => new Matrix3d().SetToTranslation(v);
+
+        /// <summary>a * b: b applied first, then a.</summary>
+        public static Matrix3d operator *(Matrix3d a, Matrix3d b) => new Matrix3d(a).Multiply(b);
+}
 }

@@ -28,6 +28,9 @@ namespace Autodesk.AdvanceSteel.Geometry
         public static Vector3d kYAxis => new Vector3d(0, 1, 0);
         public static Vector3d kZAxis => new Vector3d(0, 0, 1);
 
+        /// <summary>The zero vector.</summary>
+        public static Vector3d kIdentity => new Vector3d(0, 0, 0);
+
         public Vector3d Set(double x, double y, double z)
         {
             this.x = x;
@@ -126,5 +129,7 @@ namespace Autodesk.AdvanceSteel.Geometry
         public static Vector3d operator -(Vector3d v) => new Vector3d(-v.x, -v.y, -v.z);
 
         public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", x, y, z);
-    }
+    
+        public bool IsPerpendicularTo(Vector3d v, Tol tol) => Math.Abs(new Vector3d(this).Normalize().DotProduct(new Vector3d(v).Normalize())) <= tol.EqualVector;
+}
 }

@@ -3,12 +3,12 @@ using System.IO;
 using System.Reflection;
 
 using Autodesk.UI.Windows.WebOnDesktop.Controls;
-using Autodesk.UI.Windows.WebOnDesktop.Core;
 using ChildWindow = Autodesk.UI.Windows.ChildWindow;
 using System;
 using System.Windows.Threading;
 using System.Windows;
 using Autodesk.Revit.UI;
+using Autodesk.ExtendedProperties;
 
 namespace Autodesk.ExtendedPropertiesUI
 {

@@ -8,6 +8,7 @@ namespace Autodesk.Revit.DB.Analysis
         ConceptualMassesAndBuildingElements,
         Schematic,
         Conceptual,
-        ConceptualMassAndBuildingElement
+        ConceptualMassAndBuildingElement,
+        RoomsAndSpaces
     }
 }

@@ -10,6 +10,6 @@ namespace Autodesk.Revit.DB.Analysis
         /// <summary>The day schedule of each day of the year (0-based); a missing day has none.</summary>
         public Dictionary<int, BuildingOperatingDaySchedule> Days { get; } = new Dictionary<int, BuildingOperatingDaySchedule>();
 
-        public BuildingOperatingDaySchedule GetScheduleForDay(int day) => Days.TryGetValue(day, out BuildingOperatingDaySchedule s) ? s : null;
+        public BuildingOperatingDaySchedule GetScheduleForDay(System.DateTime day) => Days.TryGetValue(day.DayOfYear - 1, out BuildingOperatingDaySchedule s) ? s : null;
     }
 }

@@ -11,6 +11,8 @@ namespace Autodesk.Revit.DB.Analysis
 
         public double ThermalTransmittance { get; set; } = double.NaN;
 
+        public double Absorptance { get; set; } = double.NaN;
+
         /// <summary>The construction's material layers, outside first.</summary>
         public List<ElementId> MaterialIds { get; set; } = new List<ElementId>();
 

@@ -9,6 +9,13 @@ namespace Autodesk.Revit.DB.Analysis
         public static EnergyAnalysisDetailModel GetMainEnergyAnalysisDetailModel(Document document) =>
             document.Elements.OfType<EnergyAnalysisDetailModel>().FirstOrDefault();
 
+        /// <summary>The model's spaces, surfaces and openings: the elements of those kinds in its document.</summary>
+        public System.Collections.Generic.IList<EnergyAnalysisSpace> GetAnalyticalSpaces() => Document.Elements.OfType<EnergyAnalysisSpace>().ToList();
+
+        public System.Collections.Generic.IList<EnergyAnalysisSurface> GetAnalyticalSurfaces() => Document.Elements.OfType<EnergyAnalysisSurface>().ToList();
+
+        public System.Collections.Generic.IList<EnergyAnalysisOpening> GetAnalyticalOpenings() => Document.Elements.OfType<EnergyAnalysisOpening>().ToList();
+
         /// <summary>Creates the document's energy model, replacing the one it had.</summary>
         public static EnergyAnalysisDetailModel Create(Document document)
         {

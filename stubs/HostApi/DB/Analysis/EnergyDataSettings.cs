@@ -35,6 +35,9 @@ namespace Autodesk.Revit.DB.Analysis
         private ElementId m_exportCategory = new ElementId(BuiltInCategory.OST_Rooms);
         private string m_reportsFolder = "";
 
+        /// <summary>The phase whose elements the energy model is built from.</summary>
+        public ElementId ProjectPhase { get; set; } = ElementId.InvalidElementId;
+
         public AnalysisMode AnalysisType
         {
             get => m_analysisType;

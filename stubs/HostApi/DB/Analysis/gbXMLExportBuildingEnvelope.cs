@@ -4,6 +4,7 @@ namespace Autodesk.Revit.DB.Analysis
     public enum gbXMLExportBuildingEnvelope
     {
         UseFunctionParameter,
-        IdentifyExteriorElements
+        IdentifyExteriorElements,
+        gbXMLSurfacesAtAnGivenHeight
     }
 }

@@ -15,6 +15,9 @@ namespace Autodesk.Revit.DB.Geolocation
         public XYZ LocalReferencePoint { get; set; } = XYZ.Zero;
 
         public double EllipsoidHeight { get; set; }
+        public double Rotation { get; set; }
+        public IDictionary<CrsEncodingType, string> GetBaseCoordinateReferenceSystem() => new Dictionary<CrsEncodingType, string>(m_baseCrs);
+        public IDictionary<CrsEncodingType, string> GetBaseVerticalCoordinateReferenceSystem() => new Dictionary<CrsEncodingType, string>(m_baseVerticalCrs);
 
         public ScaleFactorEstimationMethod ScaleFactorEstimationMethod { get; set; }
 

@@ -14,6 +14,7 @@ namespace Autodesk.Revit.DB.Geolocation
 
         public GeographicalCoordinate GetGeographicReferencePoint() => m_point;
 
+        public IDictionary<CrsEncodingType, string> GetGeographicReferencePointCRS() => new Dictionary<CrsEncodingType, string>(m_pointCrs);
         public void AddGeographicReferencePointCRS(CrsEncodingType encoding, string definition) => m_pointCrs[encoding] = definition;
     }
 }

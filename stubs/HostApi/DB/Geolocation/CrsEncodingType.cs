@@ -4,6 +4,8 @@ namespace Autodesk.Revit.DB.Geolocation
     public enum CrsEncodingType
     {
         JalranixXmlDefinition,
-        Wkt2Definition
+        Wkt2Definition,
+        Proj4,
+        WellKnownText
     }
 }

@@ -34,6 +34,13 @@ namespace Autodesk.Revit.DB.Geolocation
 
         public void AddPrimaryCRS(CrsEncodingType encoding, string definition) => m_primaryCrs[encoding] = definition;
 
+        public IDictionary<CrsEncodingType, string> GetPrimaryCrsMap() => new Dictionary<CrsEncodingType, string>(m_primaryCrs);
+        public ForgeTypeId GetLinearUnit() => m_record?.GetLinearUnit() ?? UnitTypeId.Meters;
+        public GeolocationType GetGeolocationType() => this switch
+        {
+            AdvancedGeolocation => GeolocationType.Advanced, EngineeringGeolocation => GeolocationType.Engineering,
+            DerivedGeolocation => GeolocationType.Derived, _ => GeolocationType.Basic
+        };
         public string GetPrimaryCRS(CrsEncodingType encoding) => m_primaryCrs.TryGetValue(encoding, out string definition) ? definition : "";
     }
 }

@@ -5,6 +5,9 @@ namespace Autodesk.Revit.DB.Geolocation
     {
         AtEllipsoidalHeight,
         InverseProjection,
-        UseScaleFactor
+        UseScaleFactor,
+        UseSpecificCenter,
+        UseAverage,
+        MatchToPointScale
     }
 }

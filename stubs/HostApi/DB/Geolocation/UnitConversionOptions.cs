@@ -3,8 +3,8 @@ namespace Autodesk.Revit.DB.Geolocation.Services
 {
     public class UnitConversionOptions
     {
-        private readonly ForgeTypeId m_linearUnit;
-        private readonly ForgeTypeId m_angleUnit;
+        private ForgeTypeId m_linearUnit;
+        private ForgeTypeId m_angleUnit;
 
         /// <summary>Internal units: feet and radians.</summary>
         public UnitConversionOptions() : this(UnitTypeId.Feet, UnitTypeId.Radians)
@@ -20,5 +20,7 @@ namespace Autodesk.Revit.DB.Geolocation.Services
         public ForgeTypeId GetLinearUnit() => m_linearUnit;
 
         public ForgeTypeId GetAngleUnit() => m_angleUnit;
+        public void SetLinearUnit(ForgeTypeId unit) => m_linearUnit = unit;
+        public void SetAngleUnit(ForgeTypeId unit) => m_angleUnit = unit;
     }
 }

@@ -290,6 +290,24 @@ namespace Autodesk.Revit.UI
       }
     }
     private EventHandler<ComboBoxCurrentChangedEventArgs> m_currentChangedCallback;
+
+    public event EventHandler<ComboBoxCurrentChangedEventArgs> CurrentChanged
+    {
+      add { m_currentChangedCallback += value; }
+      remove { m_currentChangedCallback -= value; }
+    }
+
+    public event EventHandler<ComboBoxDropDownOpenedEventArgs> DropDownOpened
+    {
+      add { m_dropDownOpenedCallback += value; }
+      remove { m_dropDownOpenedCallback -= value; }
+    }
+
+    public event EventHandler<ComboBoxDropDownClosedEventArgs> DropDownClosed
+    {
+      add { m_dropDownClosedCallback += value; }
+      remove { m_dropDownClosedCallback -= value; }
+    }
   }
 
   /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Autodesk.Revit.Proxy.UI;
 
 namespace Autodesk.Revit.UI
@@ -13,6 +14,16 @@ namespace Autodesk.Revit.UI
         }
 
         internal FormaScenarioOperationUtilProxy getProxy() => m_proxy;
+
+        /// <summary>Syncs the document with its scenario through the registered scenario-operation server.</summary>
+        internal static void SyncWithScenario(Autodesk.Revit.DB.Document document, SyncWithScenarioData data)
+        {
+            IFormaOperationServer server = Autodesk.Revit.DB.ExternalService.ExternalServiceRegistry.GetServices()
+                .SelectMany(service => service.GetRegisteredServerIds().Select(service.GetServer))
+                .OfType<IFormaOperationServer>().FirstOrDefault()
+                ?? throw new Autodesk.Revit.Exceptions.InvalidOperationException(new Autodesk.Revit.Exceptions.FunctionId(), "No scenario operation server is registered.");
+            server.SyncWithScenario(document, data);
+        }
 
         public void Dispose()
         {

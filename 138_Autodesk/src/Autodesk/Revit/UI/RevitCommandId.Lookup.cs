@@ -19,5 +19,13 @@ namespace Autodesk.Revit.UI
         {
             return string.IsNullOrEmpty(name) ? null : new RevitCommandId(name, 0);
         }
+
+        /// <summary>The host command an add-in may post, by its journal name.</summary>
+        public static RevitCommandId LookupPostableCommandId(PostableCommand postableCommand) => postableCommand switch
+        {
+            PostableCommand.Save => LookupCommandId("ID_REVIT_FILE_SAVE"),
+            PostableCommand.SynchronizeNow => LookupCommandId("ID_FILE_SAVE_TO_MASTER_SHORTCUT"),
+            _ => null
+        };
     }
 }

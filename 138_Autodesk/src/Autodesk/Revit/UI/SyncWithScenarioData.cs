@@ -21,6 +21,9 @@ internal class SyncWithScenarioData : IExternalData,  IDisposable
 		}
 	}
 
+	/// <summary>Whether the sync first checks that the document is still connected to its scenario.</summary>
+	public bool CheckDisconnect { get; set; } = true;
+
 	internal SyncWithScenarioData(object proxy)
 	{
 		// An argument of the wrong type leaves m_proxy null rather than throwing here.

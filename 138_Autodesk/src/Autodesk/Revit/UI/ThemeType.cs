@@ -4,5 +4,6 @@ namespace Autodesk.Revit.UI
     {
         UITheme,
         HasBackgroundChanged,
+        System,
     }
 }

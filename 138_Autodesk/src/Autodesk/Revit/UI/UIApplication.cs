@@ -50,6 +50,9 @@ namespace Autodesk.Revit.UI
     /// <summary>The session's UI application: the one last made for a session.</summary>
     public static UIApplication Instance { get; private set; }
 
+    /// <summary>The add-in whose code runs now (the host sets it while it calls into an add-in).</summary>
+    public AddInId ActiveAddInId { get; internal set; }
+
     /// <summary>The external applications the host has loaded.</summary>
     public ExternalApplicationArray LoadedApplications => new ExternalApplicationArray(APIExternalApplications.g_ExternalApplications ?? new System.Collections.ArrayList());
 
@@ -222,6 +225,37 @@ namespace Autodesk.Revit.UI
     internal void unRegisterCommandEvent(RevitCommandId commandId, CommandEventType eventType, Delegate handler)
     {
       m_proxy.RemoveCommandHandler(commandId.getProxy(), (int)eventType, handler);
+    }
+    #endregion
+
+    #region Add-ins
+    /// <summary>The host's add-in loader: loads and starts the add-ins a manifest file names (the host sets it at start-up).</summary>
+    internal static Action<string> AddInManifestLoader { get; set; }
+
+    /// <summary>Loads and starts the add-ins of a manifest file; with <paramref name="journal"/> the load is written to the journal.</summary>
+    public void LoadAddIn(string manifestPath, bool journal)
+    {
+      Module1.ofo(manifestPath, "manifestPath");
+      if (!System.IO.File.Exists(manifestPath))
+        throw new Autodesk.Revit.Exceptions.ArgumentException(new FunctionId(), "The manifest " + manifestPath + " does not exist.", "manifestPath");
+      Action<string> loader = AddInManifestLoader ?? throw new Autodesk.Revit.Exceptions.InvalidOperationException(new FunctionId(), "The host loads no add-ins.");
+      if (journal)
+        Application.WriteJournalComment("Load add-in " + manifestPath, true);
+      loader(manifestPath);
+    }
+
+    /// <summary>Loads the add-in manifests a bundle's PackageContents.xml names as components (paths relative to the bundle folder).</summary>
+    public void LoadPackageContents(string packageContentsPath, bool journal)
+    {
+      Module1.ofo(packageContentsPath, "packageContentsPath");
+      string bundle = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(packageContentsPath));
+      System.Xml.Linq.XDocument package = System.Xml.Linq.XDocument.Load(packageContentsPath);
+      foreach (System.Xml.Linq.XElement entry in package.Descendants("ComponentEntry"))
+      {
+        string module = (string)entry.Attribute("ModuleName");
+        if (module != null && module.EndsWith(".addin", StringComparison.OrdinalIgnoreCase))
+          LoadAddIn(System.IO.Path.Combine(bundle, module.TrimStart('.', '/', '\\').Replace('\\', System.IO.Path.DirectorySeparatorChar)), journal);
+      }
     }
     #endregion
 
