@@ -12,7 +12,6 @@ using Autodesk.LCASUIClient.Interop;
 using Autodesk.LCASUIClient.Interop.Helpers;
 using Newtonsoft.Json;
 using WindowsControl = System.Windows.Controls;
-using Autodesk.Revit.WebUI.Abstractions;
 using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Windows.Interop;

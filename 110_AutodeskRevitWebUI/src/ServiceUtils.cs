@@ -14,7 +14,7 @@ namespace Autodesk.Revit.WebUI
 
       public static string GetActiveRegion()
       {
-         var configProvider = GetCloudConfigurationProvider(UserInterfaceUtility.Framework.ApiUtils.UIApplicationInstance?.Application);
+         var configProvider = GetCloudConfigurationProvider(UIApplication.Instance?.Application);
 
          // Pieces of code in flux or unclear if they require access to docs and/or region should switching contexts.
          // We'll go with the narrow checks first and admit broader cases as can be observed and determined as needed.
@@ -28,7 +28,7 @@ namespace Autodesk.Revit.WebUI
          Document document = default;
          try
          {
-            document = UserInterfaceUtility.Framework.ApiUtils.UIApplicationInstance?.ActiveUIDocument?.Document;
+            document = UIApplication.Instance?.ActiveUIDocument?.Document;
          }
          catch (Autodesk.Revit.Exceptions.ArgumentException) //we get this when the ActiveUIDocument exists but has no document which some customers have encountered (see UXP-33358 "Exception on opening new external file")
          {

@@ -83,9 +83,9 @@ namespace Autodesk.Revit.UI.Geolocation
 
             return uri.Host switch
             {
-                "dev.mapservice.example" => OuiHostEnv.DEVELOPMENT,
-                "stg.mapservice.example" => OuiHostEnv.STAGING,
-                "prd.mapservice.example" => OuiHostEnv.PRODUCTION,
+                "dev.mapservice.example" => OuiHostEnv.Dev,
+                "stg.mapservice.example" => OuiHostEnv.Stg,
+                "prd.mapservice.example" => OuiHostEnv.Prd,
                 _ => null,
             };
         }

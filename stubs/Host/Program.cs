@@ -71,6 +71,16 @@ namespace Host
             UIApplicationProxy session = UIApplicationProxy.ForApplication(application);
             var uiApp = new UIApplication(application);
             var addIns = new AddInSession(application);
+            // Showing or hiding a dockable pane raises the host's visibility event, as the frame does.
+            Autodesk.Revit.Proxy.UI.DockablePaneProxy.ShownChanged += pane =>
+            {
+                Console.WriteLine($"Dockable pane \"{pane.Title}\" {(pane.IsShown ? "shown" : "hidden")}: raise DockableFrameVisibilityChanged");
+                session.RaiseEvent("DockableFrameVisibilityChanged", session, new Autodesk.Revit.Proxy.UI.Events.DockableFrameVisibilityChangedEventArgsProxy
+                {
+                    PaneId = new Autodesk.Revit.Proxy.UI.DockablePaneIdProxy(pane.Id),
+                    DockableFrameShown = pane.IsShown
+                });
+            };
             // The host's add-in folders, and its loader for manifests found after start-up.
             Directory.CreateDirectory(application.CurrentUserAddinsLocation);
             Directory.CreateDirectory(application.AllUsersAddinsLocation);

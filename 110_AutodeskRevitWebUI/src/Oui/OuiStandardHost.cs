@@ -120,7 +120,7 @@ public sealed class OuiStandardHost : IAdWebServicesObserver
     /// Returns the current locale setting
     /// e.g. "en-US"
     /// </summary>
-    public string Locale => LocaleHelper.LanguageCodeString(UIApplicationInstance.Application.Language);
+    public string Locale => LocaleHelper.LanguageCodeString(UIApplication.Instance.Application.Language);
 
     /// <summary>
     /// Returns the current user's active region

@@ -53,7 +53,7 @@ public partial class GeolocationDialog : Autodesk.UI.Windows.ChildWindow
     protected override void OnInitialized(EventArgs e)
     {
         base.OnInitialized(e);
-        Title = !string.IsNullOrEmpty(_config.Title) ? _config.Title : Resources.String_Geolocation_Title;
+        Title = !string.IsNullOrEmpty(_config.Title) ? _config.Title : Properties.Resources.String_Geolocation_Title;
     }
 
     protected override void OnClosing(CancelEventArgs e)

@@ -7,8 +7,8 @@ namespace Autodesk.DesktopConnector.API
         FileNotFound,
         NoLongerExists,
         Failure,
-        SUCCEEDED = Success,
-        ERROR_NOT_FOUND = FileNotFound,
+        SUCCEEDED,
+        ERROR_NOT_FOUND,
         ERROR_NO_DRIVE_FOUND,
         ERROR_NOT_LOGGED_IN
     }

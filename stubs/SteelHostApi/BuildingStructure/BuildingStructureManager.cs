@@ -22,5 +22,8 @@ namespace Autodesk.AdvanceSteel.BuildingStructure
         public string GetStructureName(BuildingStructureObject structure) => structure.ItemName;
 
         internal BuildingStructureObject Find(string name) => Structures.Find(s => s.ItemName == name);
-    }
+    
+        /// <summary>The drawing's structures as a list.</summary>
+        public BuildingStructureList ListObject => new BuildingStructureList(this);
+}
 }

@@ -44,5 +44,8 @@ namespace Autodesk.AdvanceSteel.BuildingStructure
                     return item;
             return null;
         }
-    }
+    
+        /// <summary>The structure's tree of levels.</summary>
+        public BuildingStructureTreeObjectData LevelTreeObject => Trees[TreeViewType.kLevel];
+}
 }

@@ -74,5 +74,17 @@ namespace Autodesk.AdvanceSteel.BuildingStructure
             foreach (var child in Childs)
                 child.RemoveObject(item);
         }
-    }
+    
+        /// <summary>The objects of the tree (folders left out).</summary>
+        public List<BuildingStructureItem> StructureItems
+        {
+            get
+            {
+                var items = new List<BuildingStructureItem>();
+                foreach (var node in All())
+                    if (node.RelatedObject is BuildingStructureItem item) items.Add(item);
+                return items;
+            }
+        }
+}
 }

@@ -31,5 +31,8 @@ namespace Autodesk.AdvanceSteel.BuildingStructure
         }
 
         public void MoveMainPlaneToAbsoluteHeight(double height) => MainWorkingPlane?.setAltitude(height);
-    }
+    
+        /// <summary>The ids of the model objects placed on this level.</summary>
+        public System.Collections.Generic.List<CADLink.Database.ObjectId> LinkedObjectsIds { get; } = new System.Collections.Generic.List<CADLink.Database.ObjectId>();
+}
 }

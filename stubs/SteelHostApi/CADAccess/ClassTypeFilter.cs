@@ -8,5 +8,12 @@ namespace Autodesk.AdvanceSteel.CADAccess
         public List<FilerObject.eObjectType> AcceptedClasses { get; } = new List<FilerObject.eObjectType>();
 
         public void AppendAcceptedClass(FilerObject.eObjectType type) => AcceptedClasses.Add(type);
+
+        /// <summary>Accepts objects of the type and of every type that is a kind of it.</summary>
+        public void AppendAcceptedBaseClass(FilerObject.eObjectType type) => AcceptedBaseClasses.Add(type);
+
+        public List<FilerObject.eObjectType> AcceptedBaseClasses { get; } = new List<FilerObject.eObjectType>();
+
+        public bool Accepts(FilerObject obj) => AcceptedClasses.Contains(obj.Type()) || AcceptedBaseClasses.Exists(obj.IsKindOf);
     }
 }

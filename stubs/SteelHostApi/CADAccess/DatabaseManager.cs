@@ -11,5 +11,15 @@ namespace Autodesk.AdvanceSteel.CADAccess
         public static ObjectId GetFilerObjectId(ObjectId reprId) => reprId;
 
         public static ObjectId GetReprId(FilerObject obj) => obj.GetObjectId();
+
+        /// <summary>The ids of the current drawing's model objects the filter accepts.</summary>
+        public static void GetModelObjectIds(ref ObjectId[] ids, ClassTypeFilter filter)
+        {
+            var list = new System.Collections.Generic.List<ObjectId>();
+            foreach (FilerObject obj in DocumentManagement.DocumentManager.GetCurrentDocument().CurrentCADDatabase.Objects)
+                if (obj.IsInDb && filter.Accepts(obj))
+                    list.Add(obj.GetObjectId());
+            ids = list.ToArray();
+        }
     }
 }

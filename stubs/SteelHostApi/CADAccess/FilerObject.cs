@@ -50,6 +50,23 @@ namespace Autodesk.AdvanceSteel.CADAccess
             kUserDefinedPoint,
             kJoint,
             kSolid,
+            kWeldPattern,
+            kConnection,
+            kPlSlabWall,
+            kGrid,
+            kIsolatedFooting,
+            kCompoundBeam,
+            kFolded_Plate,
+            kSubelement,
+            kMainAssembly,
+            kModelGroup,
+            kWeldFilletSegment,
+            kScrewBoltPattern,
+            kHullElement,
+            kGridGeneric,
+            kDbBeam,
+            kConnector,
+            kAssembly,
             kBeamObj = kBeam
         }
 
@@ -84,6 +101,12 @@ namespace Autodesk.AdvanceSteel.CADAccess
         public virtual bool IsKindOf(eObjectType type) => type == Type();
 
         public ObjectId GetObjectId() => new ObjectId(m_Id);
+
+        /// <summary>The object's handle in the drawing.</summary>
+        public long ASId => m_Id;
+
+        /// <summary>A stable unique id made from the object's handle.</summary>
+        public System.Guid GetUniqueId() => new System.Guid((int)(m_Id >> 32), (short)0x5354, (short)0x4545, System.BitConverter.GetBytes(m_Id));
 
         public bool IsReadOnlyInWorkingDb() => ReadOnly;
 

@@ -11,14 +11,15 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
             kInShop,
             kOnSite,
             kSiteDrill,
-            kOnSiteDrill
+            kOnSiteDrill,
+            kOBSOLeTE_ASSEMBLY_LOCATION_FACTORY,
+            kAll
         }
 
         private readonly List<FilerObject> m_features = new List<FilerObject>();
 
-        public string Role { get; set; } = "";
-        public string Material { get; set; } = "";
         public string Coating { get; set; } = "";
+        public string CoatingDescription { get; set; } = "";
         public enum EStructuralMember
         {
             eUndef = 0,
@@ -60,5 +61,33 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
         }
 
         public override string ToString() => GetType().Name + (Role != "" ? " " + Role : "");
-    }
+    
+        /// <summary>The ids of the parts this element joins; the second argument is not used.</summary>
+        public void GetConnectedElements(out IEnumerable<Autodesk.AdvanceSteel.CADLink.Database.ObjectId> ids, long reserved = 0)
+        {
+            IEnumerable<Autodesk.AdvanceSteel.CADLink.Database.ObjectId> found = null;
+            GetConnectedElements(ref found, (int)reserved);
+            ids = found;
+        }
+
+        public int NumFeatures() => m_features.Count;
+
+        /// <summary>The ids of the part's features; the flag is not used.</summary>
+        public IEnumerable<Autodesk.AdvanceSteel.CADLink.Database.ObjectId> GetFeatures(bool reserved)
+        {
+            var ids = new List<Autodesk.AdvanceSteel.CADLink.Database.ObjectId>();
+            foreach (FilerObject f in m_features) ids.Add(f.GetObjectId());
+            return ids;
+        }
+
+        /// <summary>The part's bodies (one box body, when the part knows its extent).</summary>
+        public void GetModelerBodyList(Modeler.BodyContext.eBodyContext context, out Modeler.ModelerBody[] bodies)
+        {
+            Modeler.Body body = GetBody(context);
+            bodies = body == null ? new Modeler.ModelerBody[0] : new[] { new Modeler.ModelerBody(body) };
+        }
+
+        /// <summary>The part's body as a box; null for parts without one.</summary>
+        protected virtual Modeler.Body GetBody(Modeler.BodyContext.eBodyContext context) => null;
+}
 }

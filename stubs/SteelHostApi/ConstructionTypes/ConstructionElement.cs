@@ -13,5 +13,10 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
         }
 
         public int ReprMode { get; set; }
+
+        public string Role { get; set; } = "";
+
+        /// <summary>The drawing layer the element is on.</summary>
+        public string Layer { get; set; } = "0";
     }
 }

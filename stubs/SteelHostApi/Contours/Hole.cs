@@ -8,7 +8,14 @@ namespace Autodesk.AdvanceSteel.Contours
             kRound,
             kSlotted,
             kCountersunk,
-            kThreaded
+            kThreaded,
+            kSlotTent,
+            kSlotStandard,
+            kSlotCircular,
+            kSlotButtonEnd,
+            kRectangular,
+            kEllipse,
+            kCustomProfile
         }
 
         public enum eSlottedHoleOrientation
@@ -24,5 +31,7 @@ namespace Autodesk.AdvanceSteel.Contours
         }
 
         public double Diameter { get; }
-    }
+    
+        public eHoleType Type { get; set; }
+}
 }

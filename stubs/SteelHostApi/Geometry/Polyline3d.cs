@@ -6,6 +6,7 @@ namespace Autodesk.AdvanceSteel.Geometry
     public class Polyline3d : Curve3d
     {
         private readonly List<Point3d> m_vertices = new List<Point3d>();
+        private readonly List<VertexInfo> m_infos = new List<VertexInfo>();
 
         public Polyline3d()
         {
@@ -14,6 +15,7 @@ namespace Autodesk.AdvanceSteel.Geometry
         public Polyline3d(Point3d[] vertices, VertexInfo[] vertexInfo, bool closed, bool reserved)
         {
             foreach (Point3d p in vertices) m_vertices.Add(new Point3d(p));
+            for (int i = 0; i < m_vertices.Count; i++) m_infos.Add(vertexInfo != null && i < vertexInfo.Length && vertexInfo[i] != null ? vertexInfo[i] : new VertexInfo());
             IsClosed = closed;
         }
 
@@ -23,7 +25,48 @@ namespace Autodesk.AdvanceSteel.Geometry
 
         public int VertexCount => m_vertices.Count;
 
-        public void Append(Point3d p) => m_vertices.Add(new Point3d(p));
+        public void Append(Point3d p)
+        {
+            m_vertices.Add(new Point3d(p));
+            m_infos.Add(new VertexInfo());
+        }
+
+        /// <summary>The arc data of each vertex (parallel to Vertices).</summary>
+        public VertexInfo[] VertexInformation => m_infos.ToArray();
+
+        /// <summary>A full circle: one vertex whose arc data gives centre and radius.</summary>
+        public bool IsCircle => m_vertices.Count == 1 && m_infos[0].Type == VertexInfo.VertexInfoType.kArc;
+
+        public void GetVertexAt(int index, out Point3d point) => point = new Point3d(m_vertices[index]);
+
+        /// <summary>The normal of the polyline's plane (Newell's method; z when degenerate).</summary>
+        public Vector3d Normal
+        {
+            get
+            {
+                if (IsCircle && m_infos[0].Normal != null) return new Vector3d(m_infos[0].Normal);
+                var n = new Vector3d();
+                for (int i = 0; i < m_vertices.Count; i++)
+                {
+                    Point3d a = m_vertices[i], b = m_vertices[(i + 1) % m_vertices.Count];
+                    n.x += (a.y - b.y) * (a.z + b.z);
+                    n.y += (a.z - b.z) * (a.x + b.x);
+                    n.z += (a.x - b.x) * (a.y + b.y);
+                }
+                return n.IsZeroLength() ? Vector3d.kZAxis : n.Normalize();
+            }
+        }
+
+        public Polyline3d TransformBy(Matrix3d m)
+        {
+            foreach (Point3d p in m_vertices) p.TransformBy(m);
+            foreach (VertexInfo info in m_infos)
+            {
+                info.Center?.TransformBy(m);
+                info.Normal?.TransformBy(m);
+            }
+            return this;
+        }
 
         public override EntityType GetType() => EntityType.kPolyline;
 
@@ -49,5 +92,7 @@ namespace Autodesk.AdvanceSteel.Geometry
             }
             return best ?? (m_vertices.Count > 0 ? new Point3d(m_vertices[0]) : null);
         }
-    }
+    
+        public override Polyline3d GetPolyline3d() => this;
+}
 }

@@ -25,6 +25,15 @@ namespace Autodesk.AdvanceSteel.Geometry
             return this;
         }
 
+        public enum VertexInfoType
+        {
+            kNone,
+            kArc
+        }
+
+        /// <summary>An arc vertex when it has a radius and centre.</summary>
+        public VertexInfoType Type => Radius > 0 && Center != null ? VertexInfoType.kArc : VertexInfoType.kNone;
+
         public double Radius { get; set; }
         public Point3d Center { get; set; }
         public Vector3d Normal { get; set; }

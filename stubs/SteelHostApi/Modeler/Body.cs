@@ -44,5 +44,17 @@ namespace Autodesk.AdvanceSteel.Modeler
             points = hits.ToArray();
             return true;
         }
-    }
+    
+        /// <summary>The box's eight corners (x fastest, then y, then z).</summary>
+        public Point3d[] GetCorners()
+        {
+            var corners = new Point3d[8];
+            for (int i = 0; i < 8; i++)
+            {
+                double x = (i & 1) == 0 ? m_min[0] : m_max[0], y = (i & 2) == 0 ? m_min[1] : m_max[1], z = (i & 4) == 0 ? m_min[2] : m_max[2];
+                corners[i] = new Point3d(m_origin).Add(new Vector3d(m_axes[0]).Multiply(x)).Add(new Vector3d(m_axes[1]).Multiply(y)).Add(new Vector3d(m_axes[2]).Multiply(z));
+            }
+            return corners;
+        }
+}
 }

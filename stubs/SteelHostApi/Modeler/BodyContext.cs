@@ -8,7 +8,8 @@ namespace Autodesk.AdvanceSteel.Modeler
             kNormal,
             kDetailed,
             kMaxDetailed,
-            kUnNotched
+            kUnNotched,
+            kModelContext
         }
     }
 }

@@ -121,5 +121,28 @@ namespace Autodesk.AdvanceSteel.Modelling
         }
 
         public override string ToString() => base.ToString() + " " + m_profile.SectionName + " " + m_start + " -> " + m_end;
-    }
+    
+        public string ProfSectionName => m_profile.SectionName;
+
+        public string ProfSectionType => m_profile.SectionClass;
+
+        /// <summary>Length of the system line.</summary>
+        public double SysLength => GetLength();
+
+        /// <summary>The section's coordinate system: x across, y up, z along the system line from the start.</summary>
+        public Matrix3d GetMatProfToWCS()
+        {
+            GetCoordSystem().GetCoordSystem(out Point3d o, out Vector3d x, out Vector3d y, out Vector3d z);
+            return new Matrix3d().SetCoordSystem(o, y, z, x);
+        }
+
+        /// <summary>How far the body runs past the system line at start and end (shortenings are not modelled: 0).</summary>
+        public void GetBodyLengthDeltas(ref double startDelta, ref double endDelta)
+        {
+            startDelta = 0;
+            endDelta = 0;
+        }
+
+        protected override Body GetBody(BodyContext.eBodyContext context) => GetModeler(context);
+}
 }

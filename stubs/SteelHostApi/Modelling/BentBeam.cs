@@ -12,6 +12,8 @@ namespace Autodesk.AdvanceSteel.Modelling
 
         public Point3d PointOnArc { get; }
 
+        protected override Point3d ArcPoint => PointOnArc;
+
         public override eObjectType Type() => eObjectType.kBentBeam;
 
         public override string ToString() => base.ToString() + " via " + PointOnArc;

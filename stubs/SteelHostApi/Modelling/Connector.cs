@@ -5,5 +5,9 @@ namespace Autodesk.AdvanceSteel.Modelling
 {
     public class Connector : AtomicElement
     {
+        public double Diameter { get; set; }
+        public double Length { get; set; }
+
+        public override bool IsKindOf(eObjectType type) => type == eObjectType.kConnector || type == eObjectType.kConnection || base.IsKindOf(type);
     }
 }

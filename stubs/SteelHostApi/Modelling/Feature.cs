@@ -4,10 +4,8 @@ using Autodesk.AdvanceSteel.CADAccess;
 
 namespace Autodesk.AdvanceSteel.Modelling
 {
-    public class Feature : ActiveConstructionElement
+    public class Feature : FeatureObject
     {
-        public string Role { get; set; } = "";
-
         public AtomicElement Owner { get; internal set; }
 
         public override eObjectType Type() => eObjectType.kFeature;

@@ -2,7 +2,8 @@
 using Autodesk.AdvanceSteel.ConstructionTypes;
 namespace Autodesk.AdvanceSteel.Modelling
 {
-    public class FoldedPlate : AtomicElement
+    public class FoldedPlate : Plate
     {
+        public override bool IsKindOf(eObjectType type) => type == eObjectType.kFolded_Plate || type == eObjectType.kFoldedPlate || base.IsKindOf(type);
     }
 }

@@ -5,5 +5,6 @@ namespace Autodesk.AdvanceSteel.Modelling
 {
     public class FootingIsolated : PlateBase
     {
+        public override bool IsKindOf(eObjectType type) => type == eObjectType.kIsolatedFooting || base.IsKindOf(type);
     }
 }

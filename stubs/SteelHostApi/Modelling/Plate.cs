@@ -7,6 +7,11 @@ namespace Autodesk.AdvanceSteel.Modelling
 {
     public class Plate : PlateBase
     {
+        /// <summary>A plate in the XY plane at the origin, sized later.</summary>
+        protected Plate() : this(Plane.kXYPlane, new Point3d(), 0, 0)
+        {
+        }
+
         public Plate(Plane plane, Point3d center, double length, double width)
         {
             PlatePlane = plane;
@@ -27,16 +32,38 @@ namespace Autodesk.AdvanceSteel.Modelling
             Thickness = thickness;
         }
 
-        /// <summary>Which side of its plane the plate's thickness lies (0 above, 1 below, 0.5 centred).</summary>
-        public double Portioning { get; set; }
-
         public Plane PlatePlane { get; }
         public Point3d Center { get; }
         public double Length { get; }
         public double Width { get; }
-        public double Thickness { get; set; } = 10;
-
         public override eObjectType Type() => eObjectType.kPlate;
+
+        public override bool IsKindOf(eObjectType type) => type == eObjectType.kPlSlabWall || base.IsKindOf(type);
+
+        public override Matrix3d CS
+        {
+            get => GetDefinitionPlaneCS();
+            set => base.CS = value;
+        }
+
+        /// <summary>The rectangle's corners in the given coordinate system.</summary>
+        public override Polyline3d GetOuterContour(Matrix3d cs, bool reserved1, bool reserved2, Modeler.BodyContext.eBodyContext context)
+        {
+            GetDefinitionPlaneCS().GetCoordSystem(out Point3d o, out Vector3d x, out Vector3d y, out Vector3d z);
+            Matrix3d toLocal = cs.GetInverse();
+            var contour = new Polyline3d();
+            foreach (var (u, v) in new[] { (-1, -1), (1, -1), (1, 1), (-1, 1) })
+                contour.Append(new Point3d(Center).Add(new Vector3d(x).Multiply(u * Length / 2)).Add(new Vector3d(y).Multiply(v * Width / 2)).TransformBy(toLocal));
+            contour.IsClosed = true;
+            return contour;
+        }
+
+        protected override Modeler.Body GetBody(Modeler.BodyContext.eBodyContext context)
+        {
+            GetDefinitionPlaneCS().GetCoordSystem(out Point3d o, out Vector3d x, out Vector3d y, out Vector3d z);
+            double below = -Portioning * Thickness;
+            return new Modeler.Body(o, x, y, z, new[] { -Length / 2, -Width / 2, below }, new[] { Length / 2, Width / 2, below + Thickness });
+        }
 
         /// <summary>The plate's coordinate system: origin at its centre, z along its normal.</summary>
         public Matrix3d GetDefinitionPlaneCS()

@@ -15,6 +15,8 @@ namespace Autodesk.AdvanceSteel.Modelling
 
         public Polyline3d GetPolyline() => Polyline;
 
+        public void GetSystemlineCurve(ref Curve3d curve) => curve = Polyline;
+
         public override eObjectType Type() => eObjectType.kPolyBeam;
     }
 }

@@ -8,7 +8,10 @@ namespace Autodesk.AdvanceSteel.Modelling
         public enum eID
         {
             PROJECT_NAME,
-            PROJECT_NUMBER
+            PROJECT_NUMBER,
+            specifier,
+            NAME = PROJECT_NAME,
+            kProjectNumber = PROJECT_NUMBER
         }
 
         private readonly Dictionary<eID, string> m_data = new Dictionary<eID, string>();

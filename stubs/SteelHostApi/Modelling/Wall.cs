@@ -5,5 +5,6 @@ namespace Autodesk.AdvanceSteel.Modelling
 {
     public class Wall : PlateBase
     {
+        public override bool IsKindOf(eObjectType type) => type == eObjectType.kPlSlabWall || base.IsKindOf(type);
     }
 }

@@ -11,7 +11,9 @@ namespace Autodesk.AdvanceSteel.Modelling
         {
             eSeamPositionSingle,
             kLeft,
-            kRight
+            kRight,
+            kFront,
+            kBack
         }
 
         public enum eWeldType
@@ -39,5 +41,27 @@ namespace Autodesk.AdvanceSteel.Modelling
 
         /// <summary>Joins the parts with this weld.</summary>
         public void Connect(FilerObject[] objects, eAssemblyLocation location) => Connected.AddRange(objects);
-    }
+    
+        public eWeldType GetWeldType() => WeldType;
+
+        /// <summary>The main seam's effective throat (its thickness).</summary>
+        public double MainEffectiveThroat => Thickness;
+
+        public double Length { get; set; }
+
+        public eAssemblyLocation AssemblyLocation { get; set; }
+
+        public string AdditionalData { get; set; } = "";
+
+        public Geometry.Point3d CenterPoint
+        {
+            get
+            {
+                CS.GetCoordSystem(out Geometry.Point3d o, out Geometry.Vector3d x, out Geometry.Vector3d y, out Geometry.Vector3d z);
+                return o;
+            }
+        }
+
+        public override bool IsKindOf(eObjectType type) => type == eObjectType.kWeldPattern || base.IsKindOf(type);
+}
 }

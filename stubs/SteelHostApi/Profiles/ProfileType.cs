@@ -33,5 +33,59 @@ namespace Autodesk.AdvanceSteel.Profiles
         public string SectionName { get; }
 
         public ProfileDSTVValues GetDSTVValues() => m_values;
-    }
+    
+        public string RunName => SectionName;
+
+        /// <summary>The section's outer outline in its plane (x across, y up, centred): an I, a circle or a rectangle.</summary>
+        public void GetOuterAugPolygons(bool reserved1, double tolerance, bool reserved2, out Geometry.Polyline3d[] polylines)
+        {
+            ProfileDSTVValues v = m_values;
+            double h = v.H / 2, b = v.B / 2;
+            if (v.DSTVType == ProfileDSTVValues.eDSTVType.eProfileI)
+            {
+                double w = v.TS / 2, f = v.TG;
+                polylines = new[] { Outline(new[] { -b, -h, b, -h, b, -h + f, w, -h + f, w, h - f, b, h - f, b, h, -b, h, -b, h - f, -w, h - f, -w, -h + f, -b, -h + f }) };
+            }
+            else if (v.DSTVType == ProfileDSTVValues.eDSTVType.eProfileRO)
+                polylines = new[] { Circle(h) };
+            else
+                polylines = new[] { Outline(new[] { -b, -h, b, -h, b, h, -b, h }) };
+        }
+
+        /// <summary>The holes of a hollow section (a wall thickness in its name); none for other sections.</summary>
+        public void GetInnerAugPolygons(bool reserved1, double tolerance, bool reserved2, out Geometry.Polyline3d[] polylines)
+        {
+            ProfileDSTVValues v = m_values;
+            double h = v.H / 2 - v.Thickness, b = v.B / 2 - v.Thickness;
+            bool hollow = v.Thickness > 0 && h > 0 && b > 0;
+            if (hollow && v.DSTVType == ProfileDSTVValues.eDSTVType.eProfileRO)
+                polylines = new[] { Circle(h) };
+            else if (hollow && v.DSTVType == ProfileDSTVValues.eDSTVType.eProfileRR)
+                polylines = new[] { Outline(new[] { -b, -h, b, -h, b, h, -b, h }) };
+            else
+                polylines = new Geometry.Polyline3d[0];
+        }
+
+        /// <summary>The holes of each outer outline (one outline here).</summary>
+        public void GetInnerAugPolygons(bool reserved1, double tolerance, bool reserved2, out Geometry.Polyline3d[][] polylines)
+        {
+            GetInnerAugPolygons(reserved1, tolerance, reserved2, out Geometry.Polyline3d[] inner);
+            polylines = new[] { inner };
+        }
+
+        private static Geometry.Polyline3d Outline(double[] xy)
+        {
+            var poly = new Geometry.Polyline3d();
+            for (int i = 0; i < xy.Length; i += 2) poly.Append(new Geometry.Point3d(xy[i], xy[i + 1], 0));
+            poly.IsClosed = true;
+            return poly;
+        }
+
+        private static Geometry.Polyline3d Circle(double radius)
+        {
+            var info = new Geometry.VertexInfo(radius, new Geometry.Point3d(), Geometry.Vector3d.kZAxis);
+            var poly = new Geometry.Polyline3d(new[] { new Geometry.Point3d(radius, 0, 0) }, new[] { info }, true, false);
+            return poly;
+        }
+}
 }

@@ -8,6 +8,9 @@ namespace Autodesk.AdvanceSteel.CADLink.Database
     {
         public List<FilerObject> Objects { get; } = new List<FilerObject>();
 
+        /// <summary>Named handle-to-text maps kept in the drawing.</summary>
+        internal Dictionary<string, Dictionary<long, string>> ExternMaps { get; } = new Dictionary<string, Dictionary<long, string>>();
+
         public static Database CreateDatabase(bool buildDefaultDrawing, bool noDocument) => new Database();
     }
 }

@@ -14,7 +14,11 @@ namespace Autodesk.AdvanceSteel.CADLink.Database
         {
         }
 
-        public long AsOldId() => m_Id;
+        public System.IntPtr AsOldId() => (System.IntPtr)m_Id;
+
+        public static ObjectId kNull => new ObjectId(0);
+
+        public bool IsNull() => m_Id == 0;
 
         public override bool Equals(object obj) => obj is ObjectId other && other.m_Id == m_Id;
 

@@ -341,6 +341,21 @@ namespace Autodesk.Revit.UI
       remove { removeEvent("DisplayingOptionsDialog", value); }
     }
 
+    /// <summary>The host asks the add-ins to show one of its dialogs (the event's dialog options say which).</summary>
+    internal event EventHandler<ManagedCallEventArgs> ManagedCall
+    {
+      add
+      {
+        addEvent("ManagedCall", value, (s, a) =>
+        {
+          object sender = null;
+          global::Module1.ConvertObjectFromProxy(s, ref sender);
+          (m_proxy.getCurrentPublicEventHandler() as EventHandler<ManagedCallEventArgs>)?.Invoke(sender, new ManagedCallEventArgs(a));
+        });
+      }
+      remove { removeEvent("ManagedCall", value); }
+    }
+
     public event EventHandler<ThemeChangedEventArgs> ThemeChanged
     {
       add { UIApplicationThemeChangedEventHelper helper = new UIApplicationThemeChangedEventHelper(this); addEvent("ThemeChanged", value, (s, a) => helper.ThemeChangedEventHandler(s, (ThemeChangedEventArgsProxy)a)); }

@@ -20,7 +20,14 @@ namespace Autodesk.Revit.DB.DialogOptions
         internal NameDialogOptions(uint helpId, string dialogIdDescriptor, CharFilter charFilter)
             : base(global::Module1.CreateNameDialogOptionsProxy(helpId, dialogIdDescriptor, charFilter))
         {
+            DialogIdDescriptor = dialogIdDescriptor;
+            CharFilter = charFilter;
         }
+
+        /// <summary>The name shown, and the name entered once the dialog is accepted.</summary>
+        public string Name { get; set; }
+
+        internal CharFilter CharFilter { get; }
 
         /// <summary>
         /// Yields null if the base proxy is of another type.

@@ -21,7 +21,16 @@ namespace Autodesk.Revit.DB.DialogOptions
         /// Builds a new native proxy from the old and new names, help id and dialog descriptor.
         /// </summary>
         internal RenameDialogOptions(String oldName, String newName, uint helpId, String dialogIdDescriptor) : base(global::Module1.CreateRenameDialogOptionsProxy(oldName, newName, helpId, dialogIdDescriptor))
-        { }
+        {
+            OldName = oldName;
+            NewName = newName;
+            DialogIdDescriptor = dialogIdDescriptor;
+        }
+
+        public String OldName { get; set; }
+
+        /// <summary>The name proposed, and the name entered once the dialog is accepted.</summary>
+        public String NewName { get; set; }
         internal RenameDialogOptions() : base(global::Module1.CreateRenameDialogOptionsProxy())
         { }
     }

@@ -15,5 +15,9 @@ namespace Autodesk.Revit.DB.DialogOptions
         /// </summary>
         internal SheetTitleDialogOptions(object proxy) : base(proxy as global::Autodesk.Revit.Proxy.DB.DialogOptions.SheetTitleDialogOptionsProxy)
         { }
+
+        public string NewNumber { get; set; }
+
+        public string NewName { get; set; }
     }
 }

@@ -18,8 +18,13 @@ namespace Autodesk.Revit.Proxy.UI
             Id = id;
             Title = title;
             Data = data;
-            IsShown = shown;
+            m_shown = shown;
         }
+
+        private bool m_shown;
+
+        /// <summary>A pane was shown or hidden; the host raises the dockable frame visibility event from it.</summary>
+        public static event Action<DockablePaneProxy> ShownChanged;
 
         public Guid Id { get; }
 
@@ -28,7 +33,17 @@ namespace Autodesk.Revit.Proxy.UI
         /// <summary>What the pane's provider set up (its content and first placement).</summary>
         public object Data { get; }
 
-        public bool IsShown { get; set; }
+        public bool IsShown
+        {
+            get => m_shown;
+            set
+            {
+                if (m_shown == value)
+                    return;
+                m_shown = value;
+                ShownChanged?.Invoke(this);
+            }
+        }
 
         /// <summary>The panes registered so far, in registration order.</summary>
         public static IList<DockablePaneProxy> RegisteredPanes

@@ -14,6 +14,10 @@ namespace Autodesk.Revit.UI.DialogHelper
 
         internal NameDialogHelperProxy getProxy() => m_proxy;
 
+        /// <summary>Checks the entered name: it is refused when blank or when it holds a control character.</summary>
+        internal static bool TrySaveAndValidate(Autodesk.Revit.DB.DialogOptions.NameDialogOptions options) =>
+            options != null && !string.IsNullOrWhiteSpace(options.Name) && !System.Linq.Enumerable.Any(options.Name, char.IsControl);
+
         public void Dispose()
         {
             m_proxy?.Dispose();

@@ -14,6 +14,10 @@ namespace Autodesk.Revit.UI.DialogHelper
 
         internal RenameDialogHelperProxy getProxy() => m_proxy;
 
+        /// <summary>Checks the entered name: it is refused when blank or when it holds a control character.</summary>
+        internal static bool TrySaveAndValidate(Autodesk.Revit.DB.DialogOptions.RenameDialogOptions options) =>
+            options != null && !string.IsNullOrWhiteSpace(options.NewName) && !System.Linq.Enumerable.Any(options.NewName, char.IsControl);
+
         public void Dispose()
         {
             m_proxy?.Dispose();

@@ -11,5 +11,13 @@ namespace Autodesk.Revit.UI.Events
         {
             m_proxy = proxy as ManagedCallEventArgsProxy;
         }
+
+        internal Autodesk.Revit.DB.DialogOptions.DialogOptionsBase GetDialogOptions() => m_proxy?.DialogOptions as Autodesk.Revit.DB.DialogOptions.DialogOptionsBase;
+
+        public int Result
+        {
+            get => m_proxy.Result;
+            set => m_proxy.Result = value;
+        }
     }
 }

@@ -15,6 +15,6 @@ namespace Autodesk.Revit.WebUI.Oui.OuiMetadata
         /// <summary>
         /// What an update of the entry requires.
         /// </summary>
-        Optional, Reload, HostRestart
+        Optional, Reload, HostRestart, None
     }
 }

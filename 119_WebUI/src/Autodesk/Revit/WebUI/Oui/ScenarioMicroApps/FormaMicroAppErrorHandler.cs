@@ -66,8 +66,8 @@ namespace Autodesk.Revit.WebUI.Oui.ScenarioMicroApps
             _errorHost = WebUIErrorHost.SetupErrorHost(
                 new UIApplicationAdapter(_uiApp),
                 _browserControl,
-                retryAction: () => _retryAction?.Invoke(),
-                closeAction: () => _closeAction?.Invoke());
+                onRetryCallback: () => _retryAction?.Invoke(),
+                onCloseCallback: () => _closeAction?.Invoke());
         }
     }
 }

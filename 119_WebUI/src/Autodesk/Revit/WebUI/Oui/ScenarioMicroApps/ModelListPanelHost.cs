@@ -176,21 +176,21 @@ namespace Autodesk.Revit.WebUI.Oui.ScenarioMicroApps
         {
             // The page gets a started event first, then exactly one succeeded or failed event, and
             // the same final status is returned from the call.
-            this.FireEvent(OwnerShipTransferStatusEventName, OwnershipTransferStatusEnum.TransferStarted.ToString());
+            this.FireEvent(OwnerShipTransferStatusEventName, OwnershipTransferStatusEnum.IN_PROGRESS.ToString());
 
             var converter = _uiApp.Application.GetInternalExtendedApiService<IContextualDataConverter>();
             bool transferResult = await converter.Convert(ownershipTransferData);
 
             if (transferResult)
             {
-                this.FireEvent(OwnerShipTransferStatusEventName, OwnershipTransferStatusEnum.TransferSucceeded.ToString());
+                this.FireEvent(OwnerShipTransferStatusEventName, OwnershipTransferStatusEnum.DONE.ToString());
             }
             else
             {
-                this.FireEvent(OwnerShipTransferStatusEventName, OwnershipTransferStatusEnum.TransferFailed.ToString());
+                this.FireEvent(OwnerShipTransferStatusEventName, OwnershipTransferStatusEnum.FAILED.ToString());
             }
 
-            return transferResult ? OwnershipTransferStatusEnum.TransferSucceeded.ToString() : OwnershipTransferStatusEnum.TransferFailed.ToString();
+            return transferResult ? OwnershipTransferStatusEnum.DONE.ToString() : OwnershipTransferStatusEnum.FAILED.ToString();
         }
 
         #endregion

@@ -11,7 +11,6 @@ using Autodesk.Revit.UI.Events;
 using UserInterfaceUtility.Framework;
 
 using Autodesk.UI.Windows.WebOnDesktop.Controls;
-using Autodesk.Revit.WebUI.Oui.Bases;
 using Autodesk.Revit.WebUI.Oui.Scripts;
 
 using OuiApplication = Autodesk.Revit.ApplicationServices.Application;

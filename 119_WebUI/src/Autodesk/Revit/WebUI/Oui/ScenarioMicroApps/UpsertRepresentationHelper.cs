@@ -45,10 +45,10 @@ internal sealed class UpsertRepresentationHelper {
 
         // Blocks the calling thread until each GLB is produced; the two are fetched one after the
         // other.
-        var buildingRepresentationData = representationProvider.GetGLBRepresentationAsync(RepresentationType.BuildingsOnly).GetAwaiter().GetResult();
+        var buildingRepresentationData = representationProvider.GetGLBRepresentationAsync(RepresentationType.Blocking).GetAwaiter().GetResult();
         var buildingRepresentationAsBase64 = Convert.ToBase64String(buildingRepresentationData);
 
-        var terrainRepresentationData = representationProvider.GetGLBRepresentationAsync(RepresentationType.TerrainOnly).GetAwaiter().GetResult();
+        var terrainRepresentationData = representationProvider.GetGLBRepresentationAsync(RepresentationType.Terrain).GetAwaiter().GetResult();
         var terrainRepresentationAsBase64 = Convert.ToBase64String(terrainRepresentationData);
 
         // Base64 of an empty array is empty, so empty models are left out of the payload. A

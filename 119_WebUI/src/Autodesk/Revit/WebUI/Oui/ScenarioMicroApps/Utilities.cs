@@ -19,7 +19,7 @@ public class Utilities {
     /// <summary>
     /// Vegetation is left out of the defaults and has no entry in DataTypeToStringMap.
     /// </summary>
-    public static readonly SupportedDataType DefaultSupportedDataTypes = SupportedDataType.Terrain | SupportedDataType.BuildingShell | SupportedDataType.Parcel | SupportedDataType.Road;
+    public static readonly SupportedDataType DefaultSupportedDataTypes = SupportedDataType.Terrain | SupportedDataType.Buildings | SupportedDataType.Parcels | SupportedDataType.Roads;
 
     public const string VIEW_3D_REP = "autodesk.aec.forma:representation-viewable-3d-1.0.0";
     public const string TERRAIN_SURFACE_REP = "autodesk.aec:component.terrainSurface-1.0.0";
@@ -35,9 +35,9 @@ public class Utilities {
     private static readonly System.Collections.Generic.Dictionary<SupportedDataType, string> DataTypeToStringMap = new System.Collections.Generic.Dictionary<SupportedDataType, string>
         {
             { SupportedDataType.Terrain, TERRAIN_DATA_TYPE },
-            { SupportedDataType.BuildingShell, BUILDINGS_DATA_TYPE},
-            { SupportedDataType.Parcel, PARCEL_DATA_TYPE},
-            { SupportedDataType.Road, ROAD_DATA_TYPE}
+            { SupportedDataType.Buildings, BUILDINGS_DATA_TYPE},
+            { SupportedDataType.Parcels, PARCEL_DATA_TYPE},
+            { SupportedDataType.Roads, ROAD_DATA_TYPE}
         };
 
     public static string[] GetSupportedDataTypes(SupportedDataType types) {
@@ -58,13 +58,13 @@ public class Utilities {
             return SupportedDataType.Terrain;
         }
         if (representation.Name.Contains("buildingRepresentation")) {
-            return SupportedDataType.BuildingShell;
+            return SupportedDataType.Buildings;
         }
         if (representation.Name.Contains("roadRepresentation")) {
-            return SupportedDataType.Road;
+            return SupportedDataType.Roads;
         }
         if (representation.Name.Contains("parcelRepresentation")) {
-            return SupportedDataType.Parcel;
+            return SupportedDataType.Parcels;
         }
         if (representation.Name.Contains("treeRepresentation"))
         {

@@ -5,7 +5,6 @@ using System.Text.Json;
 using System.Windows;
 using System.Windows.Controls;
 using Autodesk.FCC.Abstractions;
-using Autodesk.FCC.RevitWrapper;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.WebUI.Oui.ScenarioMicroApps.Properties;
 using Autodesk.UI.Windows.WebOnDesktop;

@@ -1,0 +1,15 @@
+// Stand-in for the steel host's modelling API: a hole a connection makes in a part.
+using Autodesk.AdvanceSteel.Contours;
+
+namespace Autodesk.AdvanceSteel.Modelling
+{
+    public class ConnectionHoleFeature : Feature
+    {
+        public ConnectionHoleFeature(Hole hole)
+        {
+            Hole = hole;
+        }
+
+        public Hole Hole { get; }
+    }
+}

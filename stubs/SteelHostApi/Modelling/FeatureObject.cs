@@ -1,0 +1,12 @@
+// Stand-in for the steel host's modelling API: the base of features, with the recipe their body is cut by.
+using Autodesk.AdvanceSteel.ConstructionTypes;
+using Autodesk.AdvanceSteel.Contours;
+
+namespace Autodesk.AdvanceSteel.Modelling
+{
+    public class FeatureObject : ActiveConstructionElement
+    {
+        /// <summary>How the feature's body is built; null when it has none.</summary>
+        public IBodyRecipe Recipe { get; set; }
+    }
+}
