@@ -8,7 +8,6 @@ using System.Globalization;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.DB.ResultsBuilder.RemoteResults;
 using Autodesk.Revit.DB.ResultsBuilder.Storage;
-using System.Windows;
 
 namespace Autodesk.Revit.DB.ResultsBuilder
 {
@@ -512,7 +511,7 @@ namespace Autodesk.Revit.DB.ResultsBuilder
 
             // Only provider-located descriptors not yet loaded are loaded now. Others return a
             // package that has its provider attached but no data loaded.
-            if (descriptor.Type == LocationType.ResultsProvider && descriptor.State != ResultsPackageState.Loaded)
+            if (descriptor.Type == ResultsPackageProviderType.ResultsProvider && descriptor.State != ResultsPackageState.Loaded)
             {
                 Exception exceptionWhileLoading = null;
 
@@ -589,7 +588,19 @@ namespace Autodesk.Revit.DB.ResultsBuilder
         {
             NoVersion = 0x0,
             LatestVersion = 0x1,
-            Version15 = 0x2
+            Version15 = 0x2,
+            LegacyStaticVersion = Version15,
+            StaticCheckV1_0_0 = Version15
+        }
+
+        /// <summary>
+        /// How a measurement's values are stored; read back as ResultsPackage.ValuesMode, so the numbers must match.
+        /// </summary>
+        internal enum MeasurementValuesMode
+        {
+            mUnknown,
+            mValues,
+            mForceZero
         }
 
         /// <summary>

@@ -6,9 +6,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.DB.ResultsBuilder.Internals;
-using Autodesk.Revit.DB.ResultsBuilder.RemoteResults.Nodes;
-using Autodesk.Revit.DB.ResultsBuilder.RemoteResults.Lines;
 
 namespace Autodesk.Revit.DB.ResultsBuilder
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using ResultsBuilderApplicationIds;
 
 
 
@@ -327,6 +326,20 @@ namespace Autodesk.Revit.DB.ResultsBuilder
         /// ExternalEvent.Create must run in a valid Revit API context. Each call replaces both the
         /// handler and the event.
         /// </summary>
+        /// <summary>
+        /// Registers the results updater (once), triggered by additions, changes and deletions of the model's elements.
+        /// </summary>
+        internal static void RegisterResultsBuilderUpdater()
+        {
+            if (updater == null)
+                updater = new ResultsBuilderDynamicUpdater(myAddinId);
+            if (UpdaterRegistry.IsUpdaterRegistered(updater.GetUpdaterId()))
+                return;
+            UpdaterRegistry.RegisterUpdater(updater, true);
+            ElementFilter filter = new ElementIsElementTypeFilter(true);
+            UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), filter, ChangeType.ConcatenateChangeTypes(Element.GetChangeTypeAny(), ChangeType.ConcatenateChangeTypes(Element.GetChangeTypeElementAddition(), Element.GetChangeTypeElementDeletion())));
+        }
+
         internal static void InitializeUpdaterExternalEvent()
         {
             externalEventHandler = new UpdaterExternalEventHandler();

@@ -6,7 +6,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.DB.ExtensibleStorage;
 
-using ResultsBuilderApplicationIds;
 
 
 using Autodesk.Revit.DB.ResultsBuilder.RemoteResults;

@@ -1,8 +1,6 @@
-using Autodesk.Revit.DB.ResultsAccess;
 using Autodesk.Revit.DB.ResultsBuilder.RemoteResults;
 using System;
 using System.Collections.Generic;
-using System.IO.Packaging;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Autodesk.Revit.DB;
@@ -13,17 +11,6 @@ namespace Autodesk.Revit.DB.ResultsBuilder
 {
   public partial class ResultsPackage
   {
-    struct EnvelopeCoefficients {
-      internal double min;
-      internal double max;
-
-      internal EnvelopeCoefficients(double _min, double _max)
-      {
-        min = _min;
-        max = _max;
-      }
-    };
-
     /// <summary>
     /// Flattens load cases and combinations into a map from a simple load id to the lowest and
     /// highest factor it gets. Envelope combinations are expanded into their components with the

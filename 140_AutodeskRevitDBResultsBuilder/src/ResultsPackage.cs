@@ -321,7 +321,7 @@ namespace Autodesk.Revit.DB.ResultsBuilder
                 // The package's own measurements serve as both the index list and the target
                 // units, and the provider's measurements give the source units. Nothing happens
                 // without stored results and an attached provider.
-                CalculateResultsUnits(resultsTreeStorage, measurements, providerDescriptor.Measurements, measurements);
+                CalculateResultsUnits(resultsTreeStorage, measurements, new List<MeasurementDescription>(providerDescriptor.Measurements), measurements);
             }
         }
 

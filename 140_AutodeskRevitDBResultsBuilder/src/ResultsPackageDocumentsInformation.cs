@@ -2,13 +2,6 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.DB.ExtensibleStorage;
-using Autodesk.ResultAccess.AnalysisDataAccess.TypeInformation;
-using Autodesk.Revit.DB.ResultAccess.ResultBuilder.DataAccess.Reader;
-using Autodesk.Revit.DB.ResultAccess.ResultBuilder.DataAccess.Writer;
-using ResultAccess.PackageFormat.Core;
-using AnalysisDataAccess;
-using System.Windows;
-using System.Runtime.Serialization.Formatters.Binary;
 
 
 namespace Autodesk.Revit.DB.ResultsBuilder

@@ -234,7 +234,7 @@ public sealed class ApplicationAdapter : IApplication, IDisposable
         {
             // The context refresh is posted before the web page loads, so the page sees the
             // current document and view when it starts.
-            _scopedRevitEventQueue.Post<RefreshCurrentContextRevitEvent>();
+            _scopedRevitEventQueue.Post<RefreshCurrentContextRevitEvent>(CancellationToken.None);
             _issuesWebBrowser.LoadMainUri();
         }
     }
@@ -500,7 +500,7 @@ public sealed class ApplicationAdapter : IApplication, IDisposable
 
         // After sign-in the context is refreshed first, and the main page is then loaded with the
         // flag set to true.
-        _scopedRevitEventQueue.Post<RefreshCurrentContextRevitEvent>();
+        _scopedRevitEventQueue.Post<RefreshCurrentContextRevitEvent>(CancellationToken.None);
         _issuesWebBrowser.LoadMainUri(true);
     }
 

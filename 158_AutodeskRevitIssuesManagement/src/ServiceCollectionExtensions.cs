@@ -131,14 +131,15 @@ public static class ServiceCollectionExtensions
                     Options.DefaultName,
                     options =>
                     {
-                        // ForgeApiUri must be an absolute URI; only its scheme and host are used,
-                        // so any path in it is dropped for this client.
+                        // ForgeApiUri must be an absolute URI; only its scheme, host and port are
+                        // used, so any path in it is dropped for this client.
                         var uri = new Uri(configProvider.ForgeApiUri);
                         options.RestClientOptions = new RestClientOptions {
 
                             Host = new UriFragment {
                                 Scheme = uri.Scheme,
-                                Host = uri.Host
+                                Host = uri.Host,
+                                Port = uri.IsDefaultPort ? null : uri.Port
                             },
                             ConnectionLimit = 10
                         };
@@ -289,5 +290,128 @@ public static class ServiceCollectionExtensions
                 pipeline.Retriers.Retrying -= logger.LogRetry;
             });
 
+    }
+
+    /// <summary>
+    /// Registers everything the add-in's application adapter needs: options, logging, the cloud
+    /// clients, the browser and its host objects, and the add-in's own services.
+    /// </summary>
+    public static IServiceCollection AddAddinDependencies(this IServiceCollection services)
+    {
+        Check.IsNotNull(services, nameof(services));
+
+        services.AddOptions();
+        services.AddLogging();
+        services.AddWebBrowser();
+        services.AddForgeClient();
+        services.AddHttpClient(OssUploader.S3UploadClientIdentifier);
+
+        services.TryAddSingleton<ITime, Time>();
+        services.TryAddSingleton<IGuid, GuidFactory>();
+        services.TryAddSingleton<IConciseLogFormatterFactory, ConciseLogFormatterFactory>();
+        services.TryAddSingleton<global::Serilog.Formatting.ITextFormatter, LogTextFormatter>();
+        // The add-in's log goes to the host's journal in batches, through the journal comment event.
+        services.TryAddSingleton<global::Serilog.ILogger>(sp => new LoggerConfiguration()
+            .MinimumLevel.Debug()
+            .WriteTo.Sink(new JournalLogger(sp.GetRequiredService<IScopedRevitEventQueue>(), sp.GetRequiredService<global::Serilog.Formatting.ITextFormatter>()), new global::Serilog.Configuration.BatchingOptions())
+            .CreateLogger());
+
+        services.TryAddSingleton<UIApplicationProvider>();
+        services.TryAddSingleton<IUIApplicationProvider>(sp => sp.GetRequiredService<UIApplicationProvider>());
+        services.TryAddSingleton<IUIApplicationProviderInitializer>(sp => sp.GetRequiredService<UIApplicationProvider>());
+        services.TryAddSingleton<IssuesWebBrowser>();
+        services.TryAddSingleton<IIssuesWebBrowser>(sp => sp.GetRequiredService<IssuesWebBrowser>());
+        services.TryAddSingleton<IIssuesHostObjectAccessor>(sp => sp.GetRequiredService<IssuesWebBrowser>());
+        services.TryAddSingleton<DesktopConnector.IDesktopConnectorFacade>(_ => new DesktopConnector.DesktopConnectorFacade());
+        services.TryAddSingleton(typeof(Caching.IExpensiveLookupCache<,>), typeof(Caching.ExpensiveLookupCache<,>));
+        services.TryAddSingleton<IList<IIssuesCmdBinding>>(sp => new List<IIssuesCmdBinding>
+        {
+            ActivatorUtilities.CreateInstance<ToggleIssuesPaneCmdBinding>(sp)
+        });
+
+        services.TryAddSingleton<IApplicationState, ApplicationState>();
+        services.TryAddSingleton<Background.IBackgroundQueue, Background.BackgroundQueue>();
+        services.TryAddSingleton<IAssociatedModelsHostObjectImpl, AssociatedModelsHostObjectImpl>();
+        services.TryAddSingleton<IAssociatedModelsWebBrowserOptions, AssociatedModelsWebBrowserOptions>();
+        services.TryAddSingleton<ICommonWebBrowserOptions, CommonWebBrowserOptions>();
+        services.TryAddSingleton<IDialogWebBrowserControlFactory, DialogWebBrowserControlFactory>();
+        services.TryAddSingleton<IIssueCreatingModeWebBrowserOptions, IssueCreatingModeWebBrowserOptions>();
+        services.TryAddSingleton<IIssuePickingModeWebBrowserOptions, IssuePickingModeWebBrowserOptions>();
+        services.TryAddSingleton<IIssuesModeChanger, IssuesModeChanger>();
+        services.TryAddSingleton<IIssuesWebBrowserOptions, IssuesWebBrowserOptions>();
+        services.TryAddSingleton<IPushPinModificationHostObjectImpl, PushPinModificationHostObjectImpl>();
+        services.TryAddSingleton<ISharedHostObjectImpl, SharedHostObjectImpl>();
+        services.TryAddSingleton<IShowDialogHostObjectImpl, ShowDialogHostObjectImpl>();
+        services.TryAddSingleton<ITemplateProvider, TemplateProvider>();
+        services.TryAddSingleton<IViewSettingsHostObjectImpl, ViewSettingsHostObjectImpl>();
+        services.TryAddSingleton<IViewSettingsWebBrowserOptions, ViewSettingsWebBrowserOptions>();
+        services.TryAddSingleton<Caching.IDocumentModelInfoMap, Caching.DocumentModelInfoMap>();
+        services.TryAddSingleton<Caching.IRegionCache, Caching.RegionCache>();
+        services.TryAddSingleton<Caching.IRegionLookup, Caching.RegionLookup>();
+        services.TryAddSingleton<Caching.ITwoDimensionalViewableTransformsCache, Caching.TwoDimensionalViewableTransformsCache>();
+        services.TryAddSingleton<Caching.ITwoDimensionalViewableTransformsLookup, Caching.TwoDimensionalViewableTransformsLookup>();
+        services.TryAddSingleton<Caching.IViewableIdentifiersCache, Caching.ViewableIdentifiersCache>();
+        services.TryAddSingleton<Caching.IViewableIdentifiersLookup, Caching.ViewableIdentifiersLookup>();
+        services.TryAddSingleton<IAddinDataEnvironmentProvider, AddinDataEnvironmentProvider>();
+        services.TryAddSingleton<IAddinUIEnvironmentProvider, AddinUIEnvironmentProvider>();
+        services.TryAddSingleton<IHelpLinkProvider, HelpLinkProvider>();
+        services.TryAddSingleton<Eventing.IRequestCoordinator, Eventing.RequestCoordinator>();
+        services.TryAddSingleton<Eventing.IRequestHandlerFactory, Eventing.RequestHandlerFactory>();
+        services.TryAddSingleton<IHttpLogging, HttpLogging>();
+        services.TryAddSingleton<ITwoDimensionalViewablePushPinCalculator, TwoDimensionalViewablePushPinCalculator>();
+        services.TryAddSingleton<Helpers.ICustomViewManager, Helpers.CustomViewManager>();
+        services.TryAddSingleton<Helpers.IDispatcherAdapter, Helpers.DispatcherAdapter>();
+        services.TryAddSingleton<Helpers.IDispatcherProvider, Helpers.DispatcherProvider>();
+        services.TryAddSingleton<Helpers.IHelpLauncher, Helpers.HelpLauncher>();
+        services.TryAddSingleton<Helpers.IModelUnitsProvider, Helpers.ModelUnitsProvider>();
+        services.TryAddSingleton<Helpers.IPathAdapter, Helpers.PathAdapter>();
+        services.TryAddSingleton<Helpers.IViewHelpers, Helpers.ViewHelpers>();
+        services.TryAddSingleton<IImageHelper, ImageHelper>();
+        services.TryAddSingleton<IssueCreation.ICreateIssueSnapshotter, IssueCreation.CreateIssueSnapshotter>();
+        services.TryAddSingleton<IssueCreation.ICreateIssueStatusChecker, IssueCreation.CreateIssueStatusChecker>();
+        services.TryAddSingleton<IssueCreation.IIssueCreatableSelectionFilter, IssueCreation.IssueCreatableSelectionFilter>();
+        services.TryAddSingleton<IssueCreation.IIssueCreationSequencer, IssueCreation.IssueCreationSequencer>();
+        services.TryAddSingleton<IssueCreation.IIssueCreator, IssueCreation.IssueCreator>();
+        services.TryAddSingleton<IssueCreation.INewIssueAttributesConverter, IssueCreation.NewIssueAttributesConverter>();
+        services.TryAddSingleton<IssueCreation.IPublishedViewChecker, IssueCreation.PublishedViewChecker>();
+        services.TryAddSingleton<IssueCreation.IPushPinViewClearer, IssueCreation.PushPinViewClearer>();
+        services.TryAddSingleton<IssueCreation.IReferencePicker, IssueCreation.ReferencePicker>();
+        services.TryAddSingleton<IssueCreation.IRevitCloudCameraConverter, IssueCreation.RevitCloudCameraConverter>();
+        services.TryAddSingleton<IModelCollectionJsonProvider, ModelCollectionJsonProvider>();
+        services.TryAddSingleton<ModelProvision.ICloudPropsLoader, ModelProvision.CloudPropsLoader>();
+        services.TryAddSingleton<ModelProvision.IDesktopConnectorPropsLoader, ModelProvision.DesktopConnectorPropsLoader>();
+        services.TryAddSingleton<ModelProvision.IDocumentViewContextValidator, ModelProvision.DocumentViewContextValidator>();
+        services.TryAddSingleton<IModelCollectionProvider, ModelProvision.ModelCollectionProvider>();
+        services.TryAddSingleton<ModelProvision.IModelErrorsFactory, ModelProvision.ModelErrorsFactory>();
+        services.TryAddSingleton<ModelProvision.IModelInfoLoadingSequencer, ModelProvision.ModelInfoLoadingSequencer>();
+        services.TryAddSingleton<ModelProvision.IModelPropsSanitiser, ModelProvision.ModelPropsSanitiser>();
+        services.TryAddSingleton<ModelProvision.IPropsProvider, ModelProvision.PropsProvider>();
+        services.TryAddSingleton<ModelProvision.IRelatedDataCache, ModelProvision.RelatedDataCache>();
+        services.TryAddSingleton<ModelProvision.IViewActivatedSequencer, ModelProvision.ViewActivatedSequencer>();
+        services.TryAddSingleton<Persistence.IUserDataPersister, Persistence.UserDataPersister>();
+        services.TryAddSingleton<PushPins.IPushPinDrawingCoordinator, PushPins.PushPinDrawingCoordinator>();
+        services.TryAddSingleton<PushPins.IDrawPushPinsSequencer, PushPins.DrawPushPinsSequencer>();
+        services.TryAddSingleton<PushPins.IPushPin2DAccPositionProvider, PushPins.PushPin2DAccPositionProvider>();
+        services.TryAddSingleton<PushPins.IPushPinChangeCalculator, PushPins.PushPinChangeCalculator>();
+        services.TryAddSingleton<PushPins.IPushPinConverter, PushPins.PushPinConverter>();
+        services.TryAddSingleton<PushPins.IPushPinCoordinator, PushPins.PushPinCoordinator>();
+        services.TryAddSingleton<PushPins.IPushPinToDrawOnView2DCalculator, PushPins.PushPinToDrawOnView2DCalculator>();
+        services.TryAddSingleton<PushPins.ISetAllPushPinsCoordinator, PushPins.SetAllPushPinsCoordinator>();
+        services.TryAddSingleton<PushPins.IVisibleToDrawablePushPinConverter, PushPins.VisibleToDrawablePushPinConverter>();
+        services.TryAddSingleton<IRevitSso, RevitSso>();
+        services.TryAddSingleton<ITaskFactory, TaskFactory>();
+        services.TryAddSingleton<PushPins.IPushPinDrawer, TemporaryGraphics.PushPinTemporaryGraphicsDrawer>();
+        services.TryAddSingleton<APIUI.Wrappers.ITemporaryGraphicsHandler, TemporaryGraphics.TemporaryGraphicsHandler>();
+        services.TryAddSingleton<UI.IAssociatedModelsDialogSettingsFactory, UI.AssociatedModelsDialogSettingsFactory>();
+        services.TryAddSingleton<UI.IBrowserDialogFactory, UI.BrowserDialogFactory>();
+        services.TryAddSingleton<UI.IBrowserDialogLookup, UI.BrowserDialogLookup>();
+        services.TryAddSingleton<UI.IIssuesPane, UI.IssuesPane>();
+        services.TryAddSingleton<UI.IIssuesPanePage, UI.IssuesPanePage>();
+        services.TryAddSingleton<UI.IRevitUiConfigurator, UI.RevitUiConfigurator>();
+        services.TryAddSingleton<UI.IRiaDockabledPaneDataConfigurator, UI.RiaDockablePaneDataConfigurator>();
+        services.TryAddSingleton<UI.IViewSettingsDialogSettingsFactory, UI.ViewSettingsDialogSettingsFactory>();
+        services.TryAddSingleton<Views.IPushPinViewActivator, Views.PushPinViewActivator>();
+
+        return services;
     }
 }

@@ -6,6 +6,7 @@ namespace System.Windows.Forms
     public static class MessageBox
     {
         public static DialogResult Show(string text) => Show(text, null, MessageBoxButtons.OK, MessageBoxIcon.None);
+        public static DialogResult Show(string text, string caption) => Show(text, caption, MessageBoxButtons.OK, MessageBoxIcon.None);
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) => Show(text, caption, buttons, MessageBoxIcon.None);
 
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)

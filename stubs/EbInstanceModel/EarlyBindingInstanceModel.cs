@@ -132,7 +132,7 @@ namespace EbInstanceModel
 
         private static void Collect(object value, List<P21Instance> result, int depth)
         {
-            if (value == null || depth > 4)
+            if (value == null || depth > 4 || (value is P21Base written && written.IsDerived))
                 return;
             if (value is P21Instance instance)
                 result.Add(instance);

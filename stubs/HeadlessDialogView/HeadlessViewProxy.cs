@@ -57,9 +57,11 @@ namespace HeadlessDialogView
                 GeneratedUIJournalManager.PlayEvent?.Invoke(line);
         }
 
+        /// <summary>The user closes the window: played as the journal's window close, which also ends the dialog's automation.</summary>
         private void CloseByUser(IDialog dialog)
         {
-            ((IDialogUiAccessor)dialog).RecordToJournal_WindowClosed();
+            if (GeneratedUIJournalManager.PlayEvent != null)
+                GeneratedUIJournalManager.PlayEvent($"GeneratedUI({dialog.Id}).CloseWindow()");
             CloseView();
         }
     }

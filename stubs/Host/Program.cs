@@ -15,7 +15,7 @@ namespace Host
 {
     public static class Program
     {
-        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--debug-mode NAME]... [--sync] [--drop MANIFEST.addin]...";
+        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--debug-mode NAME]... [--sync] [--drop MANIFEST.addin]... [--rename-dialog NAME]...";
 
         public static int Main(string[] args)
         {
@@ -25,6 +25,7 @@ namespace Host
             var links = new List<string>();
             var deletes = new List<string>();
             var drops = new List<string>();
+            var renames = new List<string>();
             string model = null, select = null, pick = null;
             bool sync = false;
             for (int i = 0; i < args.Length; i++)
@@ -39,6 +40,7 @@ namespace Host
                     case "--link": links.Add(value); i++; break;
                     case "--delete": deletes.Add(value); i++; break;
                     case "--drop": drops.Add(value); i++; break;
+                    case "--rename-dialog": renames.Add(value); i++; break;
                     case "--debug-mode": Application.DebugModes.Add(value); i++; break;
                     case "--sync": sync = true; break;
                     case "--pane-message" when i + 2 < args.Length: paneMessages.Add((value, args[i + 2])); i += 2; break;
@@ -156,6 +158,15 @@ namespace Host
             ModelSnapshot before = ModelSnapshot.Take(document);
             foreach (var (name, json) in paneMessages)
                 rc |= PaneMessages.Send(uiApp, name, json);
+            // The host asking the add-ins to show its rename dialog (the user's input, if any, is the journal being played back).
+            foreach (string name in renames)
+            {
+                var options = new Autodesk.Revit.DB.DialogOptions.RenameDialogOptions(name, name, 0, "Rename");
+                var call = new ManagedCallEventArgsProxy { DialogOptions = options };
+                Console.WriteLine($"Raise ManagedCall: rename \"{name}\"");
+                session.RaiseEvent("ManagedCall", session, call);
+                Console.WriteLine($"ManagedCall result {call.Result}, new name \"{options.NewName}\"");
+            }
             Console.WriteLine("Raise Idling");
             session.RaiseIdling(session);
             Console.WriteLine("External events run: " + ExternalEvent.RunPending(uiApp));

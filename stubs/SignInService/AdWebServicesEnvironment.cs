@@ -9,6 +9,8 @@ namespace Autodesk.Revit
         /// <summary>The same environment under the name the collaboration code uses.</summary>
         Fedramp = FedRAMP,
         /// <summary>The same environment under the name the web UI code uses.</summary>
-        FedRamp = FedRAMP
+        FedRamp = FedRAMP,
+        /// <summary>The same environment under the name the profile add-in uses.</summary>
+        PROD_FedRAMP_Cloud = FedRAMP
     }
 }

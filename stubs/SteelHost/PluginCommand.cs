@@ -10,15 +10,19 @@ namespace SteelHost
     {
         private static readonly Dictionary<Type, object> s_instances = new Dictionary<Type, object>();
 
-        public PluginCommand(string name, string group, MethodInfo method)
+        public PluginCommand(string name, string group, MethodInfo method, string localName = null)
         {
             Name = name;
+            LocalName = localName;
             Group = group;
             Method = method;
         }
 
         public string Name { get; }
         public string Group { get; }
+
+        /// <summary>The command's local name (the attribute's localized name id; the host has no resources, so the id itself).</summary>
+        public string LocalName { get; }
         public MethodInfo Method { get; }
 
         /// <summary>Runs the command; an instance method's class is created once and kept, as the host does.</summary>
@@ -54,7 +58,8 @@ namespace SteelHost
                         if (at.Name != "CommandMethodAttribute") continue;
                         string name = (string)at.GetProperty("GlobalName").GetValue(attr);
                         string group = (string)at.GetProperty("GroupName")?.GetValue(attr);
-                        commands.Add(new PluginCommand(name, group, method));
+                        string local = (string)at.GetProperty("LocalizedNameId")?.GetValue(attr);
+                        commands.Add(new PluginCommand(name, group, method, local));
                     }
                 }
             }

@@ -9,7 +9,7 @@ namespace SteelHost
 {
     public static class Program
     {
-        const string Usage = "usage: SteelHost PLUGIN.dll [--run COMMAND]... [--rule RULECLASS]... [--model MODEL.json [--rule-assembly RULE.dll]]\n" +
+        const string Usage = "usage: SteelHost PLUGIN.dll [--run COMMAND]... [--answer TEXT]... [--rule RULECLASS]... [--model MODEL.json [--rule-assembly RULE.dll]]\n" +
                              "   or: SteelHost --create ASSEMBLY.dll:CLASS [--call MEMBER[:ARG,ARG...]]... [--create ...]";
 
         public static int Main(string[] args)
@@ -33,10 +33,12 @@ namespace SteelHost
                     case "--rule": rules.Add(value); i++; break;
                     case "--model": model = value; i++; break;
                     case "--rule-assembly": ruleAssembly = value; i++; break;
+                    case "--answer": Autodesk.AutoCAD.EditorInput.Editor.ScriptedInput.Enqueue(value); i++; break;
                     default: Console.Error.WriteLine(Usage); return 2;
                 }
             }
 
+            HostAssemblies.Place(args[0]);
             Assembly plugin = Assembly.LoadFrom(Path.GetFullPath(args[0]));
             Console.WriteLine("Loaded " + plugin.GetName().Name);
 
@@ -50,12 +52,17 @@ namespace SteelHost
             List<PluginCommand> commands = PluginCommand.Find(plugin);
             Console.WriteLine("Commands (" + commands.Count + "):");
             foreach (PluginCommand c in commands)
-                Console.WriteLine("  " + c.Name + "  [" + c.Group + "]  " + c.Method.DeclaringType.FullName + "." + c.Method.Name);
+                Console.WriteLine("  " + c.Name + (c.LocalName != null && c.LocalName != c.Name ? " (" + c.LocalName + ")" : "") + "  [" + c.Group + "]  " + c.Method.DeclaringType.FullName + "." + c.Method.Name);
 
             int rc = 0;
+            if (model != null && rules.Count == 0)
+            {
+                Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.Open(Path.GetFullPath(model), false);
+                ModelLoader.Load(model, Console.Out);
+            }
             foreach (string name in run)
             {
-                PluginCommand command = commands.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
+                PluginCommand command = commands.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase) || string.Equals(c.LocalName, name, StringComparison.OrdinalIgnoreCase));
                 if (command == null) { Console.WriteLine("Unknown command: " + name); rc = 1; continue; }
                 Console.WriteLine("Run " + command.Name);
                 try

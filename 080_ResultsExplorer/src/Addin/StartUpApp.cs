@@ -211,7 +211,7 @@ namespace ResultsExplorer.Addin
             // thread.
             ForcedCulture = new CultureInfo(GetLocale()); //used for translations
 
-            StructuralRibbonPanel ribbonPanel = StructuralRibbonIntegrator.AnalyzePanel(ribbonName: "Structural Analysis", panelName: Resources.SA_panelName, order: 100);
+            StructuralRibbonPanel ribbonPanel = StructuralRibbonIntegrator.AnalyzePanel(panelName: "Structural Analysis", panelTitle: Resources.SA_panelName, panelOrder: 100);
             var ReferencingAssembly = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (!DebugModeHelper.IsNewResultsExplorer())
             {

@@ -667,24 +667,6 @@ namespace ResultsExplorer.Explorer
     #endregion
 
     #region Fields - Enums
-    /// <summary>
-    /// Members are written one per line with leading commas, so adding a value touches a single
-    /// line.
-    /// </summary>
-    private enum EActionExternal : int
-    {
-      Null
-      ,
-      OnInitializeStyles
-      ,
-      OnClearVisualization
-      ,
-      OnExecuteAction
-      ,
-      OnCreateVisualization
-      ,
-      OnExecuteManager
-    }
     #endregion
     #endregion
 

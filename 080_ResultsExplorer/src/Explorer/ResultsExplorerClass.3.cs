@@ -1,4 +1,4 @@
-using RevitHelpers;
+using static RevitHelpers;
 using RevitHelpers.Dialog.Controls;
 using RevitHelpers.Resources;
 using ResultsExplorer.Avf;

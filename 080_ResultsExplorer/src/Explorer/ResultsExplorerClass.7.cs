@@ -27,7 +27,7 @@ using ResultsExplorer.Sdx;
 using ResultsExplorer.UserInterface;
 using ResultsExplorer.UserInterface.Data;
 using ResultsExplorer.Verification;
-using ResultsExplorer.Wpf.HostInteropData;
+using static ResultsExplorer.Wpf.HostInteropData;
 using ResultsExplorer.Wpf.Interop;
 using ResultsExplorer.Wpf.Interop.Browser;
 using System;

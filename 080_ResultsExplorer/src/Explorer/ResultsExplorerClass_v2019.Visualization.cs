@@ -12,7 +12,7 @@ using Autodesk.Revit.DB.ResultsBuilder.RemoteResults;
 using ResultsExplorer.Forms;
 using ResultsExplorer.Resources;
 using ResultsExplorer.Sdx;
-using ResultsExplorer.Sdx.SdxData;
+using static ResultsExplorer.Sdx.SdxData;
 using ResultsExplorer.Wpf;
 using REX.Common;
 

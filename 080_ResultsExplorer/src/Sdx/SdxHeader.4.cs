@@ -18,10 +18,8 @@ namespace ResultsExplorer.Sdx
     /// descriptions keyed by an int id. The element entries are filled before the result entries
     /// that describe them.
     /// </summary>
-    public class SdxHeader : SdxMultiFormatItem
+    public partial class SdxHeader : SdxMultiFormatItem
     {
-        public SdxDictionary<long, SdxModelItem> Element { get; set; }
-        public SdxDictionary<int, SdxResultInfo> Result { get; set; }
 
         /// <summary>
         /// Adds one model item per surface-type element and one result entry per measurement.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Autodesk.Revit.DB.IFC;
 using System.Collections;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB;

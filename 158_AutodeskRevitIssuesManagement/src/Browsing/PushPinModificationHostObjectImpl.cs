@@ -105,6 +105,26 @@ namespace Autodesk.Revit.Issues.Management.Browsing
         }
 
         /// <inheritdoc/>
+        public void RemovePushPin(string identifier)
+        {
+            // An identifier that is not a GUID or names no pin changes nothing and draws nothing.
+            if (Guid.TryParse(identifier, out var id) && _pushPinCoordinator.TryRemove(id))
+            {
+                _drawPushPinsSequencer.TriggerPushPinDrawing();
+            }
+        }
+
+        public void SelectPushPin(string identifier)
+        {
+            // The selection is stored before the event is queued, so the event activates the view of
+            // this pin; an identifier that is not a GUID clears the selection.
+            _pushPinCoordinator.SelectedPushPinId = Guid.TryParse(identifier, out var id) ? id : Guid.Empty;
+            if (id != Guid.Empty)
+            {
+                _scopedRevitEventQueue.Post<Eventing.PushPins.ActivatePushPinViewRevitEvent>(CancellationToken.None);
+            }
+        }
+
         public void ClearPushPins()
         {
             // The pins are cleared before the redraw, so the drawing reflects the empty set.

@@ -66,16 +66,8 @@ public sealed class ForgeClient : IForgeClient
         GetHubResponse hub = await _forgeDmClient.GetHubAsync(hubId, cancellationToken)
             .ConfigureAwait(false);
 
-        // The match against the enum names ignores case, so any casing of a known region name
-        // works.
-        if (Enum.TryParse(hub.Attributes.Region, ignoreCase: true, out Entities.Region region))
-        {
-            return region;
-        }
-
-        // An unknown or unparsable region name returns the enum's default value instead of
-        // throwing, so callers cannot tell it apart from a real value that equals the default.
-        return default;
+        // The region keeps the hub's code in upper case, so any casing of a region name works.
+        return new Entities.Region(hub.Attributes.Region);
     }
 
     public async Task<Entities.Acc2DIssuesPositionsResponse> GetAcc2DIssuesPositions(Guid projectId,
@@ -96,7 +88,7 @@ public sealed class ForgeClient : IForgeClient
         // both successful placements and errors for different issues.
         return new Entities.Acc2DIssuesPositionsResponse()
         {
-            Data = response.Data.Select(r => new Entities.Acc2DIssuePosition()
+            Results = response.Data.Select(r => new Entities.Acc2DIssuePosition()
             {
                 IssueId = r.IssueId,
                 PlacementTransform = r.PlacementTransform.ToArray()
@@ -119,15 +111,11 @@ public sealed class ForgeClient : IForgeClient
                     versionUrn, viewableId, cancellationToken)
                 .ConfigureAwait(false);
 
-        // The try-file transforms and the reference-sheet try-file transform are optional and stay
-        // null when absent. The reference-file transform is always copied.
+        // Both transforms are copied as flat arrays; a missing one stays null.
         return new TwoDimensionalViewableTransforms()
         {
-            TryFileTransform = response.Data.TryFtwoDTransform?.ToArray(),
-            TryFileScaleFactor = response.Data.TryFtwoDScaleFactor,
-            ReferenceFileTransform = response.Data.ReferenceFtwoDTransform.ToArray(),
-            ReferenceFileScaleFactor = response.Data.ReferenceFtwoDScaleFactor,
-            RefSheetTryFileTransform = response.Data.RefSheetTryFtwoDTransform?.ToArray(),
+            UnitToLmvPageTransform = response.Data.UnitToLmvPageTransform?.ToArray(),
+            LmvPageToLocalTransform = response.Data.LmvPageToLocalTransform?.ToArray(),
         };
     }
 
@@ -211,7 +199,15 @@ public sealed class ForgeClient : IForgeClient
 
         return new ModelVersion
         {
-            Id = item.ResourceId
+            AccountId = hubId,
+            ProjectId = projectId,
+            ItemId = item.ResourceId,
+            VersionId = item.TipVersionId,
+            VersionNumber = item.TipVersionNumber,
+            FileName = item.DisplayName,
+            FolderPath = item.PathInProject,
+            FilePath = item.PathInProject + "/" + item.DisplayName,
+            ParentId = item.ParentFolderId
         };
     }
 
@@ -241,7 +237,7 @@ public sealed class ForgeClient : IForgeClient
     }
 
     /// <summary>
-    /// Assignees must not be null, because it is dereferenced directly.
+    /// With no assignee the issue is created unassigned.
     /// </summary>
     public async Task<Guid> CreateIssue(string region, Guid projectId, AccIssuePushpin pushpin, AccIssuePushpinCamera view,
         AccNewIssueAttributes newIssueAttributes, CancellationToken cancellationToken)
@@ -253,42 +249,47 @@ public sealed class ForgeClient : IForgeClient
                 Attributes = new CreateIssueMinimalAttributesDefinition
                 {
                     Title = newIssueAttributes.Title,
-                    IssueSubtypeId = newIssueAttributes.Subtype,
+                    IssueSubtypeId = newIssueAttributes.IssueTypeId,
                     Description = newIssueAttributes.Description,
-                    CommentAttributes = newIssueAttributes.Comment,
                     PushpinAttributes = new CreateIssuePushpinAttributesDefinition
                     {
-                        ObjectId = pushpin.ObjectId,
-                        ObjectName = pushpin.ObjectName,
-                        Type = (AccItemType)pushpin.Type,
+                        ObjectId = pushpin.ExternalId,
+                        ObjectName = pushpin.ViewableName,
+                        Type = pushpin.Is3D ? AccItemType.ThreeDVectorPushpin : AccItemType.TwoDVectorPushpin,
                         Location = new ThreeDimensionalLocationDefinition
                         {
-                            Position = pushpin.Position,
-                            CameraPosition = pushpin.CameraPosition,
-                            TargetPosition = pushpin.TargetPosition,
-                            FieldOfView = pushpin.FieldOfView,
-                            ViewableId = pushpin.ViewableId
+                            Position = new[] { pushpin.PositionX, pushpin.PositionY, pushpin.PositionZ },
+                            CameraPosition = new[] { view.EyeX, view.EyeY, view.EyeZ },
+                            TargetPosition = new[] { view.TargetX, view.TargetY, view.TargetZ },
+                            FieldOfView = view.OrthographicHeightOrFieldOfView,
+                            ViewableId = pushpin.ViewableId,
+                            ViewableGuid = pushpin.ViewableGuid,
+                            ExternalItemUrn = pushpin.ExternalItemUrn,
+                            ExternalVersionUrn = pushpin.ExternalVersionUrn,
+                            ExternalVersionNumber = pushpin.ExternalVersionNumber
                         }
                     },
                     RootCauseId = newIssueAttributes.RootCauseId,
-                    Status = (CreateIssueMinimalAttributesDefinitionStatus?)newIssueAttributes.Status,
-                    SnapshotUrn = newIssueAttributes.SnapshotUrn,
+                    Status = newIssueAttributes.Status == null ? null : Enum.Parse<CreateIssueMinimalAttributesDefinitionStatus>(newIssueAttributes.Status, true),
                     OriginatingSystemId = new System.Guid("00000000-0000-0000-0000-000000000000"),
-                    OriginatingSystemItemId = newIssueAttributes.OriginatingSystemItemId,
                     LocationDetails = newIssueAttributes.LocationDetails,
-                    Assignees = newIssueAttributes.Assignees!
-                        .Select(a => new IssueAssigneeRequestDefinition
+                    Assignees = string.IsNullOrEmpty(newIssueAttributes.AssignedTo)
+                        ? Array.Empty<IssueAssigneeRequestDefinition>()
+                        : new[]
                         {
-                            Id = a.UserId, Type = (AccUser)a.Type, NotificationType = null
-                        })
-                        .ToArray()
+                            new IssueAssigneeRequestDefinition
+                            {
+                                Id = newIssueAttributes.AssignedTo, Type = Enum.Parse<AccUser>(newIssueAttributes.AssignedToType ?? "user", true), NotificationType = null
+                            }
+                        },
+                    CustomAttributes = newIssueAttributes.CustomAttributes == null ? null : IssueAttributesConverter.CustomAttributeCollectionFromAccNewIssueCustomAttributesArray(newIssueAttributes.CustomAttributes)
                 }
             }
         };
 
         // The view name is passed to the client as its own argument, apart from the request body.
         var issue = await _issuesClient
-            .AddIssueAsync(region, projectId, request, view.Name, cancellationToken)
+            .AddIssueAsync(region, projectId, request, pushpin.ViewableName, cancellationToken)
             .ConfigureAwait(false);
 
         // Only the new issue's id is returned. The rest of the created issue is discarded.

@@ -76,6 +76,24 @@ namespace Autodesk.Revit.Issues.Management.Forge
         /// both a bucket and an object part, throws FormatException here. The content type is
         /// always image/jpeg, whatever the file name.
         /// </summary>
+        public async Task<string?> UploadIssueSnapshot(Guid projectId, Guid issueId, byte[] snapshot, CancellationToken cancellationToken)
+        {
+            Check.IsNotNull(snapshot, nameof(snapshot));
+            _logger.LogDebug("{Step} upload of the snapshot of issue {IssueId}", Start, issueId);
+
+            // The file is named after the issue and the time, so two snapshots of an issue don't clash.
+            var fileName = $"Snapshot_{issueId:N}_{_dateTimeProvider.UtcNow:yyyyMMddHHmmss}.jpg";
+            var storage = await _docsClient.CreateStorageAsync(projectId, new CreateStorageRequest { FileName = fileName, ContentType = "image/jpeg" }, cancellationToken).ConfigureAwait(false);
+
+            await UploadObject(storage.Urn, snapshot, fileName, cancellationToken).ConfigureAwait(false);
+
+            // The issue points at the uploaded object only once the upload is complete.
+            await _issuesClient.PatchIssueAsync(projectId, issueId, new UpdateIssueDefinition { SnapshotUrn = storage.Urn }, cancellationToken).ConfigureAwait(false);
+
+            _logger.LogDebug("{Step} upload of the snapshot of issue {IssueId}", End, issueId);
+            return storage.Urn;
+        }
+
         private async Task UploadObject(string storageUrn, byte[] snapshot, string fileName, CancellationToken cancellationToken)
         {
             var ossObject = new OssObject(storageUrn);

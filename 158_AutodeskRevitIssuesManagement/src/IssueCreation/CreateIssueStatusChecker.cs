@@ -40,6 +40,6 @@ public class CreateIssueStatusChecker : ICreateIssueStatusChecker
         // among the viewables for this exact version URN.
         var isActiveViewPublished = await _publishedViewChecker.IsViewPublished(activeViewUniqueId, projectId, versionUrn, ct).ConfigureAwait(false);
 
-        return isActiveViewPublished ? CreateIssueStatus.Ready : CreateIssueStatus.NotPublished;
+        return isActiveViewPublished ? CreateIssueStatus.Enabled : CreateIssueStatus.ViewNotPublished;
     }
 }

@@ -14,5 +14,5 @@ public interface IIssueCreator
     /// Create an ACC Issue at a 3d location.
     /// </summary>
     /// <param name="context">All the information needed to create an issue at a 3d position.</param>
-    Task<(Guid Id, string? DownloadUrl)> Create3DIssue(ICreateIssue3DContext context, AccNewIssueAttributes newIssueAttributes, CancellationToken ct);
+    Task<(Guid IssueId, string? Message)> Create3DIssue(ICreateIssue3DContext context, AccNewIssueAttributes newIssueAttributes, CancellationToken ct);
 }

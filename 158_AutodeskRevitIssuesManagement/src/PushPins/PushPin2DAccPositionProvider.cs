@@ -91,7 +91,7 @@ namespace Autodesk.Revit.Issues.Management.PushPins
                     };
                     // A fresh success always replaces whatever was cached for the issue, including
                     // an earlier error.
-                    _positionResults.AddOrUpdate(result.Id, positionResult, (key, existingVal) => positionResult);
+                    _positionResults.AddOrUpdate(result.IssueId, positionResult, (key, existingVal) => positionResult);
                 }
 
                 var issuesWithErrors = positionResults
@@ -109,7 +109,7 @@ namespace Autodesk.Revit.Issues.Management.PushPins
                     };
                     // An error never overwrites a cached success, so a position that was resolved
                     // once stays usable even if a later batch reports an error for the same issue.
-                    _positionResults.AddOrUpdate(issueError.Id, positionResult, (key, existingVal) => existingVal.Status != PositionRetrievalStatus.Success ? positionResult : existingVal);
+                    _positionResults.AddOrUpdate(issueError.IssueId, positionResult, (key, existingVal) => existingVal.Status != PositionRetrievalStatus.Success ? positionResult : existingVal);
                 }
             }
             catch (Exception ex)
@@ -119,18 +119,11 @@ namespace Autodesk.Revit.Issues.Management.PushPins
 
             void TrackErrorIfAnnotationNotFound(Acc2DIssuePositionError result)
             {
-                if (string.Equals(result.Code, AnnotationNotFoundError, StringComparison.OrdinalIgnoreCase))
+                // The service's error title carries the code; the telemetry library that recorded the
+                // view and model of the error is not part of this build, so the error is logged.
+                if (string.Equals(result.Title, AnnotationNotFoundError, StringComparison.OrdinalIgnoreCase))
                 {
-                    _logger.LogMessage()
-                        .WithOperationName(OperationName.PushPinJumpAcc2DError)
-                        .WithAdditionalInfo(nameof(AcmElementId2D), result.ViewElementId.ToString())
-                        .WithAdditionalInfo(nameof(Model.AccViewItemId), result.ViewItemId)
-                        .WithAdditionalInfo("AccViewItemVersion", result.ViewItemVersion)
-                        .WithAdditionalInfo(nameof(Model.ModelUrn), result.ModelUrn)
-                        .WithAdditionalInfo("ViewType", AcmLocationDataType.View.ToString())
-                        .WithRequestIdOf(result.RawData)
-                        .WithSeverity(LogEntrySeverity.Error)
-                        .LogAndTraceError();
+                    _logger.LogError("PushPinJumpAcc2DError: issue {IssueId} ({ErrorType}): {Detail}, ViewType View", result.IssueId, result.Type, result.Detail);
                 }
             }
         }

@@ -34,7 +34,7 @@ namespace Autodesk.Revit.Issues.Management.Sso
 
         public string SignUrlForBrowser(string rawUrl, bool isEncoded = false) => _baseSso.GetSignedUrl(rawUrl, isEncoded);
 
-        public void RefreshToken() => _baseSso.RefreshToken(value: true);
+        public void RefreshToken() => _baseSso.RefreshToken(true);
 
         public bool SignIn() => _baseSsoUi.Login();
 

@@ -44,6 +44,9 @@ namespace Autodesk.Revit.ApplicationServices
         public static string ReadRevitIniString(string section, string key) =>
             IniSettings.TryGetValue((section, key), out string value) ? value : string.Empty;
 
+        public static int ReadRevitIniInteger(string section, string key, int defaultValue) =>
+            int.TryParse(ReadRevitIniString(section, key), out int value) ? value : defaultValue;
+
         public string SubVersionNumber => "2027.0";
 
         public ProductType Product => ProductType.Revit;

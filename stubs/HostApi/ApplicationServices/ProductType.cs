@@ -11,6 +11,7 @@ namespace Autodesk.Revit.ApplicationServices
         LT,
         AEC,
         Docs,
-        DiscoveryLT
+        DiscoveryLT,
+        Autodesk360Exported
     }
 }

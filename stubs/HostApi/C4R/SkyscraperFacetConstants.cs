@@ -11,5 +11,17 @@ namespace Autodesk.Revit.C4R
         public const string GenerateAECDMPayloadTime = "GenerateAECDMPayloadTime";
         public const string ParametersUploaded = "ParametersUploaded";
         public const string SyncedWC = "SyncedWC";
+        public const string BlackBoxCloudConnect = "BlackBoxCloudConnect";
+        public const string BlackBoxCloudSync = "BlackBoxCloudSync";
+        public const string BlackBoxPanel = "BlackBoxPanel";
+        public const string ElementCount = "ElementCount";
+        public const string DocumentTabCount = "DocumentTabCount";
+        public const string CloudModelGuid = "CloudModelGuid";
+        public const string WorksharingProjectGuid = "WorksharingProjectGuid";
+        public const string PageName = "PageName";
+        public const string TabArea = "TabArea";
+        public const string LocalCollaoration = "LocalCollaboration";
+        public const string EntitlementRegion = "EntitlementRegion";
+        public const string Duration = "Duration";
     }
 }

@@ -72,6 +72,28 @@ namespace Autodesk.Revit.DB
 
         public bool IsModelInCloud => CloudModelPath != null;
 
+        /// <summary>The worksharing project's GUID of a cloud model (empty for a local model).</summary>
+        public Guid WorksharingProjectGUID => CloudModelPath?.GetProjectGUID() ?? Guid.Empty;
+
+        /// <summary>Saves the model to a cloud folder: the document becomes a cloud model of that project.</summary>
+        public void SaveAsCloudModel(Guid accountId, Guid projectId, string folderId, string modelName)
+        {
+            if (string.IsNullOrEmpty(modelName))
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The model name is empty.", "modelName");
+            CloudModelPath = new ModelPath(CloudModelPath?.Region ?? "US", projectId, Guid.NewGuid());
+            ProjectId = projectId.ToString();
+            CloudFolderId = folderId ?? "";
+            Title = modelName;
+        }
+
+        /// <summary>Turns a cloud model into a workshared cloud model.</summary>
+        public void EnableCloudWorksharing()
+        {
+            if (!IsModelInCloud)
+                throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The document is not a cloud model.");
+            IsWorkshared = true;
+        }
+
         public bool IsModifiable => m_transaction != null;
 
         public View ActiveView { get; set; }

@@ -136,5 +136,49 @@ namespace Autodesk.Revit.DB
             doc.Application?.RaiseExternalDataInstanceAddedIntoDocument(doc, typeId, instanceId, data);
             return instanceId;
         }
+
+        /// <summary>Places one more instance of the link whose data this is (in a transaction); returns its id.</summary>
+        public static ElementId AddLink(Document doc, ExternalDataType data)
+        {
+            ExternalDataHandleType type = doc.Elements.OfType<ExternalDataHandleType>().FirstOrDefault(t => t.Data == data || t.Data != null && data != null && t.Data.Id == data.Id);
+            if (type == null)
+                throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The data belongs to no link type.", "data");
+            ElementId instanceId;
+            using (var transaction = new Transaction(doc, "Place Instance"))
+            {
+                transaction.Start();
+                DirectShape instance = doc.CreateElement(new DirectShape());
+                instance.TypeId = type.Id;
+                instance.SetDirectContextTransform(data.GetInitialTransform());
+                instanceId = instance.Id;
+                transaction.Commit();
+            }
+            doc.Application?.RaiseExternalDataInstanceAddedIntoDocument(doc, type.Id, instanceId, data);
+            return instanceId;
+        }
+
+        /// <summary>The host's add-link command: its file browser opens, and here the user cancels it.</summary>
+        public static void OnAddLink_Click(Document doc, Guid serverId, bool cloud) { }
+
+        /// <summary>Reloads a link: from its own source through its server; reloading from another source asks for a file, which the user cancels here.</summary>
+        public static void ReloadLink(Document doc, ElementId typeId, bool newSource)
+        {
+            if (!newSource)
+                UpdateLinkToLatestExternalData(doc, typeId);
+        }
+
+        /// <summary>Unloads a link; nothing is drawn in this session, so there is nothing to release.</summary>
+        public static void UnloadLink(Document doc, ElementId typeId) { }
+
+        /// <summary>Removes a link type and its instances (in a transaction).</summary>
+        public static void RemoveLinkType(Document doc, ElementId typeId)
+        {
+            using (var transaction = new Transaction(doc, "Remove Link"))
+            {
+                transaction.Start();
+                doc.Delete(Instances(doc, typeId).Select(e => e.Id).Append(typeId).ToList());
+                transaction.Commit();
+            }
+        }
     }
 }

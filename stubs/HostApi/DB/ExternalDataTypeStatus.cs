@@ -12,6 +12,8 @@ namespace Autodesk.Revit.DB
         ExternalDataAvailable,
         ExternalDataNotAvailable,
         ExternalDataNotString,
-        ExternalDataLocationCorrupt
+        ExternalDataLocationCorrupt,
+        LinkPermissionDenied,
+        Unknown
     }
 }

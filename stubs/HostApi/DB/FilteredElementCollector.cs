@@ -29,6 +29,8 @@ namespace Autodesk.Revit.DB
 
         public IList<Element> ToElements() => this.ToList();
 
+        public int GetElementCount() => this.Count();
+
         public ICollection<ElementId> ToElementIds() => this.Select(e => e.Id).ToList();
 
         public FilteredElementCollector WherePasses(ElementFilter filter)

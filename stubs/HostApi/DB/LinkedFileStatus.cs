@@ -10,6 +10,9 @@ namespace Autodesk.Revit.DB
         InClosedWorkset,
         LocallyUnloaded,
         NotLoaded,
-        Imported
+        Imported,
+        Missing,
+        PermissionDenied,
+        NotSupported
     }
 }

@@ -18,6 +18,9 @@ namespace Autodesk.Revit.DB
         public static ModelPath ConvertUserVisiblePathToModelPath(string path) =>
             IsValidUserVisibleFullServerPath(path) ? new ModelPath(path) : new FilePath(path);
 
+        public static ModelPath ConvertCloudGUIDsToCloudPath(string region, System.Guid projectGuid, System.Guid modelGuid) =>
+            new ModelPath(region, projectGuid, modelGuid);
+
         public static bool IsValidUserVisibleFullServerPath(string path) =>
             path != null && path.StartsWith("RSN://", System.StringComparison.OrdinalIgnoreCase) && path.IndexOf('/', 6) > 6 && !path.EndsWith("/");
     }

@@ -23,7 +23,7 @@ namespace Autodesk.AdvanceSteel.BuildingStructure
 
         internal BuildingStructureObject Find(string name) => Structures.Find(s => s.ItemName == name);
     
-        /// <summary>The drawing's structures as a list.</summary>
-        public BuildingStructureList ListObject => new BuildingStructureList(this);
+        /// <summary>The drawing's structures as a list; null when the drawing has none.</summary>
+        public BuildingStructureList ListObject => Structures.Count == 0 ? null : new BuildingStructureList(this);
 }
 }

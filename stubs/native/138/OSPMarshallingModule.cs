@@ -6,21 +6,24 @@ using Autodesk.Revit.UI;
 
 internal static class OSPMarshallingModule
 {
-    internal static ExternalDataManagerCommandProxy CreateExternalDataManagerCommand(ExternalDataManagerCommandId id) => new ExternalDataManagerCommandProxy();
+    internal static ExternalDataManagerCommandProxy CreateExternalDataManagerCommand(ExternalDataManagerCommandId id) => new ExternalDataManagerCommandProxy { Id = id };
 
-    internal static ExternalDataManagerCommandProxy CreateExternalDataManagerCommand(ExternalDataManagerCommand other) => new ExternalDataManagerCommandProxy();
+    internal static ExternalDataManagerCommandProxy CreateExternalDataManagerCommand(ExternalDataManagerCommand other) =>
+        new ExternalDataManagerCommandProxy { Id = other.Id, Name = other.Name, Executable = other.Executable, SupportMultiItems = other.SupportMultiItems };
 
-    internal static ExternalDataManagerDataItemProxy CreateExternalDataManagerDataItem(ExternalDataManagerDataItemId id) => new ExternalDataManagerDataItemProxy();
+    internal static ExternalDataManagerDataItemProxy CreateExternalDataManagerDataItem(ExternalDataManagerDataItemId id) => new ExternalDataManagerDataItemProxy { ItemId = id };
 
-    internal static ExternalDataManagerDataItemProxy CreateExternalDataManagerDataItem(ExternalDataManagerDataItem other) => new ExternalDataManagerDataItemProxy();
+    internal static ExternalDataManagerDataItemProxy CreateExternalDataManagerDataItem(ExternalDataManagerDataItem other) =>
+        (ExternalDataManagerDataItemProxy)other.getProxy().Copy();
 
-    internal static ExternalDataManagerDataItemIdProxy CreateExternalDataManagerDataItemId(long id) => new ExternalDataManagerDataItemIdProxy();
+    internal static ExternalDataManagerDataItemIdProxy CreateExternalDataManagerDataItemId(long id) => new ExternalDataManagerDataItemIdProxy { Id = id };
 
-    internal static ExternalDataManagerDataItemIdProxy CreateExternalDataManagerDataItemId(ExternalDataManagerDataItemId other) => new ExternalDataManagerDataItemIdProxy();
+    internal static ExternalDataManagerDataItemIdProxy CreateExternalDataManagerDataItemId(ExternalDataManagerDataItemId other) => new ExternalDataManagerDataItemIdProxy { Id = other.Id };
 
-    internal static ExternalDataManagerToolProxy CreateExternalDataManagerTool(ExternalDataManagerCommandId commandId) => new ExternalDataManagerToolProxy();
+    internal static ExternalDataManagerToolProxy CreateExternalDataManagerTool(ExternalDataManagerCommandId commandId) => new ExternalDataManagerToolProxy { CommandId = commandId };
 
-    internal static ExternalDataManagerToolProxy CreateExternalDataManagerTool(ExternalDataManagerTool other) => new ExternalDataManagerToolProxy();
+    internal static ExternalDataManagerToolProxy CreateExternalDataManagerTool(ExternalDataManagerTool other) =>
+        new ExternalDataManagerToolProxy { CommandId = other.CommandId, ChildCommandIds = other.GetChildCommandIds() };
 
     internal static ElectricalAnalyticalLoadCombinationUIDataProxy CreateElectricalAnalyticalLoadCombinationUIData() => new ElectricalAnalyticalLoadCombinationUIDataProxy();
 }

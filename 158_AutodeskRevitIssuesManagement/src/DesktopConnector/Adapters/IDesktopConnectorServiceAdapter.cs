@@ -26,7 +26,7 @@ internal interface IDesktopConnectorServiceAdapter : IDisposable
     /// <summary>
     /// Returns only the property definitions listed in requiredPropDefIds.
     /// </summary>
-    IPropertyValuesAdapter GetProperties(IItemIdAdapter[] itemIds, string[] requiredPropDefIds);
+    IPropertyValuesAdapter GetProperties(IItemIdAdapter[] itemIds, params string[] requiredPropDefIds);
     IEnumerable<IItemAdapter> GetFolderContents(IItemIdAdapter itemId);
     IEnumerable<IItemAdapter> GetItemsByRelativePaths(Guid driveId, string[] relativePaths);
     /// <summary>

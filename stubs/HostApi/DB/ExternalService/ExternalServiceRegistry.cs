@@ -19,6 +19,8 @@ namespace Autodesk.Revit.DB.ExternalService
                 new MultiServerService(ExternalServices.BuiltInExternalServices.GeolocationServices),
             [ExternalServices.BuiltInExternalServices.ExternalDataTypeService] =
                 new MultiServerService(ExternalServices.BuiltInExternalServices.ExternalDataTypeService),
+            [ExternalServices.BuiltInExternalServices.ExternalDataManagerService] =
+                new MultiServerService(ExternalServices.BuiltInExternalServices.ExternalDataManagerService),
             [ExternalServices.BuiltInExternalServices.DirectContext3DService] =
                 new MultiServerService(ExternalServices.BuiltInExternalServices.DirectContext3DService),
             [ExternalServices.BuiltInExternalServices.EntitlementExternalService] =

@@ -109,6 +109,43 @@ namespace Autodesk.Revit.UI
 
         internal Autodesk.Revit.Proxy.UI.ExternalDataManagerUtilsProxy m_proxy;
 
+        /// <summary>The servers registered with the external data manager service, in registration order.</summary>
+        internal static System.Collections.Generic.IList<IExternalDataManagerServer> GetServers()
+        {
+            var service = ExternalServiceRegistry.GetService(ExternalServices.BuiltInExternalServices.ExternalDataManagerService);
+            var servers = new System.Collections.Generic.List<IExternalDataManagerServer>();
+            if (service != null)
+            {
+                foreach (Guid id in service.GetRegisteredServerIds())
+                {
+                    if (service.GetServer(id) is IExternalDataManagerServer server) servers.Add(server);
+                }
+            }
+            return servers;
+        }
+
+        /// <summary>The registered servers that manage links and their path types.</summary>
+        internal static System.Collections.Generic.IList<IManageLinkServerBase> GetNativeServers() =>
+            System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<IManageLinkServerBase>(GetServers()));
+
+        /// <summary>Every command registered with the external data manager.</summary>
+        internal static System.Collections.Generic.IList<ExternalDataManagerCommand> GetAllCommands() =>
+            ExternalDataManagerCommandProxy.Registered.ConvertAll(p => new ExternalDataManagerCommand(p));
+
+        /// <summary>The session disables no link command here.</summary>
+        internal static bool IsLinkCommandDisabledInDocument(Document document) => false;
+
+        /// <summary>No in-place edit is ever pending in this session.</summary>
+        internal static void CompleteDocEditing(Document document) { }
+
+        internal static void OnClose() { }
+
+        /// <summary>Links here carry no attach/overlay reference type, so there is nothing to change.</summary>
+        internal static void OnReferenceTypesChanged(Document document, System.Collections.Generic.IList<long> ids, string referenceType) { }
+
+        /// <summary>Views are not drawn in this session.</summary>
+        internal static void UpdateAllViews(Document document) { }
+
         #region IDisposable Members
 
         /// <summary>

@@ -24,6 +24,9 @@ internal class SyncWithScenarioData : IExternalData,  IDisposable
 	/// <summary>Whether the sync first checks that the document is still connected to its scenario.</summary>
 	public bool CheckDisconnect { get; set; } = true;
 
+	/// <summary>Whether the sync runs at once instead of being deferred.</summary>
+	public bool SyncImmediately { get; set; }
+
 	internal SyncWithScenarioData(object proxy)
 	{
 		// An argument of the wrong type leaves m_proxy null rather than throwing here.

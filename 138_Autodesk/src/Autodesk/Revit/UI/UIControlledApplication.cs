@@ -28,6 +28,9 @@ namespace Autodesk.Revit.UI
     /// <summary>The UI session behind this start-up view of it.</summary>
     public UIApplication getUIApplication() => m_application;
 
+    /// <summary>The host's main window: none here.</summary>
+    public IntPtr MainWindowHandle => IntPtr.Zero;
+
     public ControlledApplication ControlledApplication => m_application.getProxyAsUIApplicationProxy().ControlledApplication;
 
     /// <summary>The id of the add-in being started.</summary>

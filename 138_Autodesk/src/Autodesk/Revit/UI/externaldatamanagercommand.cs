@@ -90,6 +90,19 @@ namespace Autodesk.Revit.UI
         }
         #endregion
 
+        public ExternalDataManagerCommandId Id { get => getProxy().Id; set => getProxy().Id = value; }
+        public string Name { get => getProxy().Name; set => getProxy().Name = value; }
+        public bool Executable { get => getProxy().Executable; set => getProxy().Executable = value; }
+        public bool SupportMultiItems { get => getProxy().SupportMultiItems; set => getProxy().SupportMultiItems = value; }
+
+        /// <summary>Registers a copy of the command with the external data manager; a later registration of the same id replaces it.</summary>
+        public static void RegisterCommand(ExternalDataManagerCommand command)
+        {
+            var registered = ExternalDataManagerCommandProxy.Registered;
+            registered.RemoveAll(c => c.Id == command.Id);
+            registered.Add(new ExternalDataManagerCommand(command).getProxy());
+        }
+
         #region Conversion from/to proxy
         /// <exclude />
         internal ExternalDataManagerCommandProxy getProxy()

@@ -94,6 +94,21 @@ namespace Autodesk.Revit.UI
         }
         #endregion
 
+        /// <summary>The id of the item.</summary>
+        public ExternalDataManagerDataItemId GetId() => getProxy().ItemId;
+        public string Name { get => getProxy().Name; set => getProxy().Name = value; }
+        public string Path { get => getProxy().Path; set => getProxy().Path = value; }
+        public int Size { get => getProxy().Size; set => getProxy().Size = value; }
+        public Autodesk.Revit.DB.LinkedFileStatus Status { get => getProxy().Status; set => getProxy().Status = value; }
+        public string ReferenceType { get => getProxy().ReferenceType; set => getProxy().ReferenceType = value; }
+        public string PathType { get => getProxy().PathType; set => getProxy().PathType = value; }
+        public string Resolution { get => getProxy().Resolution; set => getProxy().Resolution = value; }
+        public string Version { get => getProxy().Version; set => getProxy().Version = value; }
+        public string LocalAlias { get => getProxy().LocalAlias; set => getProxy().LocalAlias = value; }
+        public int Count { get => getProxy().Count; set => getProxy().Count = value; }
+        public int PositionsNotSaved { get => getProxy().PositionsNotSaved; set => getProxy().PositionsNotSaved = value; }
+        public string ScenarioName { get => getProxy().ScenarioName; set => getProxy().ScenarioName = value; }
+
         #region Conversion from/to proxy
         /// <exclude />
         internal ExternalDataManagerDataItemProxy getProxy()

@@ -93,6 +93,9 @@ namespace Autodesk.Revit.UI
         }
         #endregion
 
+        /// <summary>The id value.</summary>
+        public long Id => getProxy().Id;
+
         #region Conversion from/to proxy
         /// <exclude />
         internal ExternalDataManagerDataItemIdProxy getProxy()

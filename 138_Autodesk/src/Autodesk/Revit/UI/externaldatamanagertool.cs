@@ -91,6 +91,10 @@ namespace Autodesk.Revit.UI
         }
         #endregion
 
+        public ExternalDataManagerCommandId CommandId => getProxy().CommandId;
+        public System.Collections.Generic.IList<ExternalDataManagerCommandId> GetChildCommandIds() => getProxy().ChildCommandIds;
+        public void SetChildCommandIds(System.Collections.Generic.IList<ExternalDataManagerCommandId> ids) => getProxy().ChildCommandIds = ids;
+
         #region Conversion from/to proxy
         /// <exclude />
         internal ExternalDataManagerToolProxy getProxy()

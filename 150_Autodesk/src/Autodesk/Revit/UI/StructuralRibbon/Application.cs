@@ -409,9 +409,9 @@ namespace Autodesk.Revit.UI.StructuralRibbon
       UIFramework.ShortcutsHelper.ReloadCommands();
     }
 
-    public static void EnableItem(string name, bool enable)
+    public static void EnableItem(string internalName, bool suppress)
     {
-      tabs.EnableButton(name, enable);
+      tabs.EnableButton(internalName, suppress);
     }
 
     public static StructuralRibbonPanel AnalyzePanel(string panelName, string panelTitle, long panelOrder)
@@ -489,38 +489,38 @@ namespace Autodesk.Revit.UI.StructuralRibbon
         largeImagePath == null ? null : new BitmapImage(new Uri(largeImagePath)), toolTip, toolTipDescription, tooltipImagePath == null ? null : new BitmapImage(new Uri(tooltipImagePath)), helpPath, helpType, keyTip);
     }
 
-    public static StructuralRibbonItem PushButton(string tabName, string panelName, string buttonName, string buttonText, long buttonOrder, string assemblyName, string className,
-      System.Windows.Media.ImageSource image, System.Windows.Media.ImageSource largeImage, string toolTip = null, string toolTipDescription = null, System.Windows.Media.ImageSource tooltipImage = null, string helpPath = null,
-      ContextualHelpType helpType = ContextualHelpType.None, string keyTip = null)
+    public static StructuralRibbonItem PushButton(string tabName, string panelName, string name, string text, long order, string assemblyPath, string commandId,
+      System.Windows.Media.ImageSource image, System.Windows.Media.ImageSource largeImage, string toolTip = null, string longDescription = null, System.Windows.Media.ImageSource tooltipImage = null, string contextualHelpId = null,
+      ContextualHelpType contextualHelpType = ContextualHelpType.None, string uiAutomationID = null)
     {
       StructuralRibbonPanel panel = tabs.FindPanel(tabName, panelName);
 
       if (panel != null)
       {
-        if (string.IsNullOrEmpty(buttonName))
+        if (string.IsNullOrEmpty(name))
         {
           // Separators are never de-duplicated, so each call adds another one.
-          panel.Add(new StructuralRibbonItem() { IsSeparator = true, Order = buttonOrder });
+          panel.Add(new StructuralRibbonItem() { IsSeparator = true, Order = order });
         }
         else
         {
           // Duplicate names are ignored: the first registration wins and the existing item is
           // returned unchanged.
-          StructuralRibbonItem item = panel.Find(i => i.Name == buttonName);
+          StructuralRibbonItem item = panel.Find(i => i.Name == name);
 
           if (item == null)
           {
-            item = new StructuralRibbonItem() { Name = buttonName, Text = buttonText, Order = buttonOrder };
-            item.AssemblyName = assemblyName;
-            item.ClassName = className;
+            item = new StructuralRibbonItem() { Name = name, Text = text, Order = order };
+            item.AssemblyName = assemblyPath;
+            item.ClassName = commandId;
             item.Image = image;
             item.LargeImage = largeImage;
             item.ToolTip = toolTip;
-            item.ToolTipDescription = toolTipDescription;
+            item.ToolTipDescription = longDescription;
             item.ToolTipImage = tooltipImage;
-            item.HelpPath = helpPath;
-            item.HelpType = helpType;
-            item.KeyTip = keyTip;
+            item.HelpPath = contextualHelpId;
+            item.HelpType = contextualHelpType;
+            item.KeyTip = uiAutomationID;
 
             panel.Add(item);
 

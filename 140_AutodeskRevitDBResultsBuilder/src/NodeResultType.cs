@@ -1,0 +1,14 @@
+namespace Autodesk.Revit.DB.ResultsBuilder
+{
+    /// <summary>
+    /// Result types of nodes: each a vector of three components.
+    /// </summary>
+    public enum NodeResultType
+    {
+        Unknown,
+        Force,
+        Moment,
+        Displacement,
+        Rotation
+    }
+}
