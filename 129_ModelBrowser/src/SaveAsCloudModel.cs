@@ -88,7 +88,7 @@ namespace ModelBrowser
                 if (e.IsBrowserInitialized) ResetBrowserBackgroundColor();
             };
             SourceInitialized += SaveAsCloudModelWindow_SourceInitialized;
-            Title = Resources.String_Revit_SaveAsCloudModelDialogTitle;
+            Title = Properties.Resources.String_Revit_SaveAsCloudModelDialogTitle;
             RegisterJsObjects();
             RegisterBrowserHandlers();
             browser.Address = AddressHelper.GetSaveAsPageUrl(defaultModelName);

@@ -17,11 +17,12 @@ using Newtonsoft.Json.Linq;
 using UserInterfaceUtility.Framework.ADP;
 using UserInterfaceUtility.Framework.Extensions;
 using UserInterfaceUtility.Framework.Processes;
-using UIFrameworkServices = UserInterfaceUtility.Framework.UIFrameworkServices;
 using UserInterfaceUtility.UI.ExtendedWebBrowser;
 
 namespace ModelBrowser
 {
+    using UIFrameworkServices = UserInterfaceUtility.Framework.UIFrameworkServices;
+
     public partial class WebViewer : UserControl, IEventObserver
     {
         public System.Guid Id { get; } = Guid.NewGuid();
@@ -109,7 +110,7 @@ namespace ModelBrowser
             {
               // Aborted loads are marked handled, since a navigation cancelled in OnFrameLoadStart
               // would otherwise surface as a load error.
-              if (e.ErrorStatus.Category == WebErrorCategory.Aborted)
+              if (e.ErrorStatus.Category == WebErrorCategory.OperationCanceled)
               {
                   e.Handled = true;
               }

@@ -18,7 +18,9 @@ namespace Autodesk.ADPDesktopSDK.Facets
             OSA = 128,
             SESSION = 256,
             EVENT = 512,
-            APPLICATION = 1024
+            APPLICATION = 1024,
+            Application = APPLICATION,
+            Session = SESSION
         }
 
         [Flags]
@@ -29,7 +31,8 @@ namespace Autodesk.ADPDesktopSDK.Facets
             Component = 4,
             Usage = 8,
             Waypoint = 16,
-            USAGE = 32
+            USAGE = 32,
+            Event = 64
         }
 
         /// <summary>A data set over the given JSON object, or a new one.</summary>

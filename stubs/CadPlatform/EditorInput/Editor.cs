@@ -6,6 +6,12 @@ namespace Autodesk.AutoCAD.EditorInput
         /// <summary>What the user types at the command line, in order (the host scripts it); none left means the prompt is cancelled.</summary>
         public static System.Collections.Generic.Queue<string> ScriptedInput { get; } = new System.Collections.Generic.Queue<string>();
 
+        /// <summary>Selects what crosses a window; no drawing entities are shown here, so nothing is selected.</summary>
+        public PromptSelectionResult SelectCrossingWindow(Geometry.Point3d corner1, Geometry.Point3d corner2)
+        {
+            return new PromptSelectionResult(PromptStatus.Error);
+        }
+
         public void WriteMessage(string message)
         {
             System.Console.Write(message);

@@ -20,6 +20,9 @@ namespace Autodesk.Revit.ApplicationServices
         /// <summary>The library paths set in the host's options (empty until a user sets one).</summary>
         public Dictionary<string, string> LibraryPaths { get; } = new Dictionary<string, string>();
 
+        /// <summary>Whether the energy analysis features are available in this session.</summary>
+        public bool IsEnergyAnalysisEnabled { get; set; } = true;
+
         /// <summary>The folder of the systems-analysis workflows and work files.</summary>
         public string SystemsAnalysisWorkfilesRootPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SystemsAnalysis");
 

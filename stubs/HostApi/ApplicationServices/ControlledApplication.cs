@@ -125,6 +125,8 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string CurrentUsersDataFolderPath => m_application.CurrentUsersDataFolderPath;
 
+        public string RecordingJournalFilename => m_application.RecordingJournalFilename;
+
         public string CurrentUserAddinsLocation => m_application.CurrentUserAddinsLocation;
 
         /// <summary>The folder where add-ins keep the current user's data (beside the user's add-ins folder).</summary>

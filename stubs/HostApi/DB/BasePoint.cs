@@ -6,7 +6,8 @@ namespace Autodesk.Revit.DB
         public bool IsShared { get; set; }
 
         public bool Clipped { get; set; }
-        public XYZ Position { get; set; } = XYZ.Zero;
+        /// <summary>Where the point stands: its location point.</summary>
+        public XYZ Position => (Location as LocationPoint)?.Point ?? XYZ.Zero;
 
         /// <summary>The document's survey point, added the first time it is asked for.</summary>
         public static BasePoint GetSurveyPoint(Document document)

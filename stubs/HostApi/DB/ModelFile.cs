@@ -5,6 +5,8 @@
 // A rebar set: {"class": "Structure.Rebar", "typeId": BAR_TYPE, "rebar": {"curves": [[[x, y, z], [x, y, z]], ...],
 //   "direction": [x, y, z], "layout": "FixedNumber", "spacings": [1, 1], "shapeId": SHAPE}};
 // a bar type's lap lengths by splice type: "lapLengths": {"SPLICE_TYPE_ID": 2.5}.
+// A link type: {"class": "ExternalDataHandleType", "externalData": {"serverId": GUID, "dataSource": "…", "properties": {"ModelName": "…"}}}; its instances
+//   are {"class": "DirectShape", "typeId": TYPE}.
 // The project's place on earth: "siteLocation": {"latitude": 51.5, "longitude": -0.12} (degrees).
 // A workshared cloud model: "cloud": {"region": "US", "projectGuid": GUID, "modelGuid": GUID, "hubId": "b.…", "projectId": "b.…", "urn": "…"}.
 using System;
@@ -58,6 +60,10 @@ namespace Autodesk.Revit.DB
 
                 foreach (var (spliceType, length) in node["lapLengths"]?.AsObject() ?? new JsonObject())
                     ((Structure.RebarBarType)element).SetLapLength(new ElementId(long.Parse(spliceType)), (double)length);
+                if (node["externalData"] is JsonObject data)
+                    ((ExternalDataHandleType)element).Data = new ExternalDataType(Guid.NewGuid(), Guid.Parse((string)data["serverId"]),
+                        data["properties"]?.AsObject().ToDictionary(p => p.Key, p => (string)p.Value) ?? new System.Collections.Generic.Dictionary<string, string>())
+                        { DataSource = (string)data["dataSource"] ?? "" };
                 element.Name = (string)node["name"] ?? "";
                 element.TypeId = new ElementId((long?)node["typeId"] ?? -1);
                 if (node["levelId"] != null) element.LevelId = new ElementId((long)node["levelId"]);

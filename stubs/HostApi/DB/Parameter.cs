@@ -61,7 +61,8 @@ namespace Autodesk.Revit.DB
             _ => m_value as string
         };
 
-        public int AsInteger() => m_value is int i ? i : 0;
+        // a model file's whole numbers come in as doubles
+        public int AsInteger() => m_value is int i ? i : m_value is double d && d == System.Math.Floor(d) ? (int)d : 0;
 
         public double AsDouble() => m_value is double d ? d : 0.0;
 

@@ -23,6 +23,9 @@ namespace Autodesk.Revit.DB
 
         public bool HasStarted() => m_status != TransactionStatus.Uninitialized;
 
+        /// <summary>True once the transaction was committed or rolled back.</summary>
+        public bool HasEnded() => m_status == TransactionStatus.Committed || m_status == TransactionStatus.RolledBack;
+
         public TransactionStatus Start() => Start(m_name);
 
         public TransactionStatus Start(string name)

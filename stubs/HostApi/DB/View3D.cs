@@ -5,6 +5,12 @@ namespace Autodesk.Revit.DB
 {
     public class View3D : View
     {
+        /// <summary>Hides the analytical model's categories in the view.</summary>
+        public bool AreAnalyticalModelCategoriesHidden { get; set; }
+
+        /// <summary>True for a category the view can hide: any category but the view's own annotations.</summary>
+        public bool CanCategoryBeHidden(ElementId categoryId) => categoryId != null && categoryId != ElementId.InvalidElementId;
+
         private bool m_isPerspective;
 
         private readonly RenderingSettings m_renderingSettings = new RenderingSettings();

@@ -12,6 +12,31 @@ namespace Autodesk.AdvanceSteel.Geometry
             IncludedAngle = includedAngle;
         }
 
+        /// <summary>The arc from start through the point on it to end.</summary>
+        public CircArc3d(Point3d start, Point3d pointOnArc, Point3d end)
+        {
+            Vector3d ab = pointOnArc - start, ac = end - start;
+            Vector3d n = ab.CrossProduct(ac);
+            double n2 = n.DotProduct(n);
+            StartPoint = new Point3d(start);
+            if (n2 < 1e-12)
+            {
+                Center = new Point3d(start);
+                Normal = Vector3d.kZAxis;
+                return;
+            }
+            Vector3d toCenter = (n.CrossProduct(ab) * ac.DotProduct(ac) + ac.CrossProduct(n) * ab.DotProduct(ab)) * (1 / (2 * n2));
+            Center = start + toCenter;
+            Normal = new Vector3d(n).Normalize();
+            Radius = toCenter.GetLength();
+            Vector3d r0 = start - Center, r1 = end - Center;
+            double angle = System.Math.Atan2(r0.CrossProduct(r1).DotProduct(Normal), r0.DotProduct(r1));
+            IncludedAngle = angle < 0 ? angle + 2 * System.Math.PI : angle;
+        }
+
+        /// <summary>The unit tangent at the point (in the arc's direction).</summary>
+        public Vector3d GetTangentVector(Point3d point) => Normal.CrossProduct(point - Center).Normalize();
+
         public Point3d Center { get; }
         public Vector3d Normal { get; }
         public double Radius { get; }

@@ -73,5 +73,14 @@ namespace Autodesk.AdvanceSteel.Geometry
             Vector3d d = new Vector3d(Direction).Normalize();
             return new Point3d(Origin).Add(d.Multiply(p.Subtract(Origin).DotProduct(new Vector3d(Direction).Normalize())));
         }
-    }
+    
+        public Line3d TransformBy(Matrix3d m)
+        {
+            Origin = new Point3d(Origin).TransformBy(m);
+            Direction = new Vector3d(Direction).TransformBy(m);
+            return this;
+        }
+
+        public double DistanceTo(Point3d p) => GetClosestPointTo(p).DistanceTo(p);
+}
 }

@@ -120,5 +120,19 @@ namespace Autodesk.AdvanceSteel.Geometry
 
         /// <summary>a * b: b applied first, then a.</summary>
         public static Matrix3d operator *(Matrix3d a, Matrix3d b) => new Matrix3d(a).Multiply(b);
+
+        /// <summary>The reflection in the plane.</summary>
+        public static Matrix3d GetMirroring(Plane plane)
+        {
+            Vector3d n = new Vector3d(plane.Normal).Normalize();
+            Func<Vector3d, Vector3d> reflect = v => v - n * (2 * v.DotProduct(n));
+            Vector3d o = n * (2 * (plane.PointOnPlane - new Point3d()).DotProduct(n));
+            return new Matrix3d().SetCoordSystem(new Point3d(o.x, o.y, o.z), reflect(Vector3d.kXAxis), reflect(Vector3d.kYAxis), reflect(Vector3d.kZAxis));
+        }
+
+        public Matrix3d SetToRotation(double angle, Vector3d axis) => SetToRotation(angle, axis, new Point3d());
+
+        /// <summary>Becomes this * other (the other applied first).</summary>
+        public Matrix3d PostMultBy(Matrix3d other) => Multiply(other);
 }
 }

@@ -52,5 +52,21 @@ namespace Autodesk.AdvanceSteel.Geometry
             Normal = new Vector3d(Normal).TransformBy(m).Normalize();
             return this;
         }
-    }
+    
+        public Plane(Plane other) : this(new Point3d(other.PointOnPlane), new Vector3d(other.Normal))
+        {
+        }
+
+        /// <summary>A coordinate system on the plane: origin at its point, z along its normal.</summary>
+        public void GetCoordSystem(out Point3d origin, out Vector3d xAxis, out Vector3d yAxis, out Vector3d zAxis)
+        {
+            origin = new Point3d(PointOnPlane);
+            zAxis = new Vector3d(Normal);
+            xAxis = zAxis.GetPerpVector().Normalize();
+            yAxis = zAxis.CrossProduct(xAxis).Normalize();
+        }
+
+        /// <summary>The same plane with the same orientation, within the tolerance.</summary>
+        public bool IsEqualTo(Plane other, Tol tol) => Normal.IsCodirectionalTo(other.Normal, tol) && DistanceTo(other.PointOnPlane) <= tol.EqualPoint;
+}
 }

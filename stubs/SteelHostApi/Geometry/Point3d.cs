@@ -67,5 +67,7 @@ namespace Autodesk.AdvanceSteel.Geometry
         public static Vector3d operator -(Point3d a, Point3d b) => a.Subtract(b);
 
         public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.#}, {1:0.#}, {2:0.#})", x, y, z);
-    }
+    
+        public Vector3d AsVector() => new Vector3d(x, y, z);
+}
 }

@@ -12,6 +12,11 @@ namespace Autodesk.AdvanceSteel.Geometry
         {
         }
 
+        public Polyline3d(bool closed)
+        {
+            IsClosed = closed;
+        }
+
         public Polyline3d(Point3d[] vertices, VertexInfo[] vertexInfo, bool closed, bool reserved)
         {
             foreach (Point3d p in vertices) m_vertices.Add(new Point3d(p));

@@ -7,6 +7,53 @@ namespace Autodesk.AdvanceSteel.Profiles
     public class ProfileType
     {
         private readonly ProfileDSTVValues m_values = new ProfileDSTVValues();
+        private readonly System.Collections.Generic.Dictionary<eCommonData, double> m_data = new System.Collections.Generic.Dictionary<eCommonData, double>();
+
+        /// <summary>The kinds of parametric sections.</summary>
+        public enum eProfType
+        {
+            PT_UNKNOWN,
+            PT_I,
+            PT_U,
+            PT_L,
+            PT_T,
+            PT_W,
+            PT_O,
+            PT_Q,
+            PT_F
+        }
+
+        /// <summary>The dimensions every parametric section has.</summary>
+        public enum eCommonData
+        {
+            PT_ALFA,
+            PT_B,
+            PT_B1,
+            PT_B2,
+            PT_H,
+            PT_H1,
+            PT_H2,
+            PT_TF,
+            PT_TW
+        }
+
+        /// <summary>A parametric section of a kind, its dimensions set one by one.</summary>
+        protected ProfileType(eProfType type) : this("", "")
+        {
+            m_values.H = m_values.B = 0;
+            Type = type;
+        }
+
+        public eProfType Type { get; }
+
+        /// <summary>A common dimension: the one set, else the height and width read from the name (0 for the rest).</summary>
+        public double GetGeometricalData(eCommonData data)
+        {
+            if (m_data.TryGetValue(data, out double value)) return value;
+            return data == eCommonData.PT_H ? m_values.H : data == eCommonData.PT_B ? m_values.B : 0;
+        }
+
+        public void SetGeometricalData(eCommonData data, double value) => m_data[data] = value;
 
         public ProfileType(string sectionClass, string sectionName)
         {
@@ -27,6 +74,12 @@ namespace Autodesk.AdvanceSteel.Profiles
             m_values.Thickness = sizes.Count > 2 ? double.Parse(sizes[2].Value, CultureInfo.InvariantCulture) : 0;
             m_values.W1 = m_values.DSTVType == ProfileDSTVValues.eDSTVType.eProfileL ? b / 2 : b / 4;
             m_values.W2 = b / 2;
+            Type = m_values.DSTVType == ProfileDSTVValues.eDSTVType.eProfileI ? eProfType.PT_I
+                : m_values.DSTVType == ProfileDSTVValues.eDSTVType.eProfileU ? eProfType.PT_U
+                : m_values.DSTVType == ProfileDSTVValues.eDSTVType.eProfileL ? eProfType.PT_L
+                : m_values.DSTVType == ProfileDSTVValues.eDSTVType.eProfileRO ? eProfType.PT_O
+                : m_values.DSTVType == ProfileDSTVValues.eDSTVType.eProfileRR ? eProfType.PT_Q
+                : eProfType.PT_F;
         }
 
         public string SectionClass { get; }

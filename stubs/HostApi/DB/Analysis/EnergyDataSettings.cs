@@ -10,6 +10,10 @@ namespace Autodesk.Revit.DB.Analysis
         private HVACLoadLoadsReportType m_reportType = HVACLoadLoadsReportType.Standard;
         private bool m_useHeatingCredits;
 
+        /// <summary>The project's construction set: the document's first MEPBuildingConstruction.</summary>
+        public static ElementId GetBuildingConstructionSetElementId(Document document) =>
+            document.Elements.OfType<MEPBuildingConstruction>().FirstOrDefault()?.Id ?? ElementId.InvalidElementId;
+
         /// <summary>The document's settings element, or null when it has none.</summary>
         public static EnergyDataSettings GetEnergyDataSettings(Document document) => document.Elements.OfType<EnergyDataSettings>().FirstOrDefault();
 
@@ -34,6 +38,20 @@ namespace Autodesk.Revit.DB.Analysis
         private AnalysisMode m_analysisType = AnalysisMode.ConceptualMassAndBuildingElement;
         private ElementId m_exportCategory = new ElementId(BuiltInCategory.OST_Rooms);
         private string m_reportsFolder = "";
+
+        /// <summary>The level taken as the ground plane.</summary>
+        public ElementId GroundPlane { get; set; } = ElementId.InvalidElementId;
+
+        /// <summary>Whether conceptual zones are split into perimeter and core zones.</summary>
+        public bool DividePerimeter { get; set; }
+
+        /// <summary>The depth of the perimeter zones, in feet.</summary>
+        public double CoreOffset { get; set; } = 15;
+
+        /// <summary>The target glazing of conceptual masses, 0 to 1.</summary>
+        public double PercentageGlazing { get; set; } = 0.4;
+
+        public gbXMLBuildingType BuildingType { get; set; } = gbXMLBuildingType.Office;
 
         /// <summary>The phase whose elements the energy model is built from.</summary>
         public ElementId ProjectPhase { get; set; } = ElementId.InvalidElementId;

@@ -18,6 +18,8 @@ namespace Autodesk.Revit.DB.Analysis
         FreestandingColumn,
         EmbeddedColumn,
         NoOfSurfaceTypes,
-        NonSlabOnGrade
+        NonSlabOnGrade,
+        SurfaceAir,
+        ExposedFloor
     }
 }

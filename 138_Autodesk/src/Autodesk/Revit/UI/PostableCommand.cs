@@ -4,6 +4,10 @@ namespace Autodesk.Revit.UI
     public enum PostableCommand
     {
         Save,
-        SynchronizeNow
+        SynchronizeNow,
+        NewFamily,
+        NewProject,
+        Open,
+        TileWindows
     }
 }

@@ -25,6 +25,10 @@ namespace Autodesk.Revit.UI
         {
             PostableCommand.Save => LookupCommandId("ID_REVIT_FILE_SAVE"),
             PostableCommand.SynchronizeNow => LookupCommandId("ID_FILE_SAVE_TO_MASTER_SHORTCUT"),
+            PostableCommand.NewFamily => LookupCommandId("ID_FAMILY_NEW"),
+            PostableCommand.NewProject => LookupCommandId("ID_FILE_NEW_CHOOSE_TEMPLATE"),
+            PostableCommand.Open => LookupCommandId("ID_REVIT_FILE_OPEN"),
+            PostableCommand.TileWindows => LookupCommandId("ID_WINDOW_TILE"),
             _ => null
         };
     }

@@ -27,6 +27,9 @@ public class BeforeExecutedEventArgs : CommandEventArgs
 
   #endregion
 
+  /// <summary>Whether the command's journal data is used; an add-in that replays the command itself clears it.</summary>
+  public bool UsingCommandData { get; set; } = true;
+
   #region Properties Implementation
   #region getProxyAsBeforeExecutedEventArgsProxy
   internal BeforeExecutedEventArgsProxy getProxyAsBeforeExecutedEventArgsProxy()

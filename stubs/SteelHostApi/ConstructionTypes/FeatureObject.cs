@@ -1,8 +1,7 @@
 // Stand-in for the steel host's modelling API: the base of features, with the recipe their body is cut by.
-using Autodesk.AdvanceSteel.ConstructionTypes;
 using Autodesk.AdvanceSteel.Contours;
 
-namespace Autodesk.AdvanceSteel.Modelling
+namespace Autodesk.AdvanceSteel.ConstructionTypes
 {
     public class FeatureObject : ActiveConstructionElement
     {

@@ -1,0 +1,41 @@
+// Stand-in for the CAD host's data-model API: gbXMLBuildingType, the building types of a gbXML export.
+namespace Autodesk.Revit.DB.Analysis
+{
+    public enum gbXMLBuildingType
+    {
+        AutomotiveFacility,
+        ConventionCenter,
+        Courthouse,
+        DiningBarLoungeOrLeisure,
+        DiningCafeteriaFastFood,
+        DiningFamily,
+        Dormitory,
+        ExerciseCenter,
+        FireStation,
+        Gymnasium,
+        HospitalOrHealthcare,
+        Hotel,
+        Library,
+        Manufacturing,
+        Motel,
+        MotionPictureTheatre,
+        MultiFamily,
+        Museum,
+        Office,
+        ParkingGarage,
+        Penitentiary,
+        PerformingArtsTheater,
+        PoliceStation,
+        PostOffice,
+        ReligiousBuilding,
+        Retail,
+        SchoolOrUniversity,
+        SingleFamily,
+        SportsArena,
+        TownHall,
+        Transportation,
+        Warehouse,
+        Workshop,
+        NoOfBuildingTypes
+    }
+}
