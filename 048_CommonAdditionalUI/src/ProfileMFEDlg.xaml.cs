@@ -147,7 +147,7 @@ namespace CommonAdditionalUI
             string[] params_ = new[]
             {
                 "locale=" + ProfileMFEHelper.ConvertLanguageToMFE(App.Language),
-                "cancelText=" +  Resources.String_Profile_Skip,
+                "cancelText=" +  Properties.Resources.String_Profile_Skip,
                 ADPInformation.URLQueryParams(),
             };
 

@@ -128,7 +128,7 @@ public class EnergyModelGuideApplication : IExternalApplication
     private void OnThemeChanged(object sender, ThemeChangedEventArgs e)
     {
         // Only changes of the SystemMode kind are acted on.
-        if (e.ThemeChangedType != ThemeType.SystemMode)
+        if (e.ThemeChangedType != ThemeType.System)
             return;
 
         // _mainPage is null until the pane has been registered.
@@ -138,12 +138,12 @@ public class EnergyModelGuideApplication : IExternalApplication
     /// <summary>
     /// Any theme other than Light or Dark falls back to Dark.
     /// </summary>
-    public Utils.ThemeId RevitThemeToWeaveTheme(UITheme theme)
+    public Autodesk.Weave.Wpf.Utils.ThemeId RevitThemeToWeaveTheme(UITheme theme)
         => theme switch
         {
-            UITheme.Dark => Utils.ThemeId.Dark,
-            UITheme.Light => Utils.ThemeId.Light,
-            _ => Utils.ThemeId.Dark
+            UITheme.Dark => Autodesk.Weave.Wpf.Utils.ThemeId.Dark,
+            UITheme.Light => Autodesk.Weave.Wpf.Utils.ThemeId.Light,
+            _ => Autodesk.Weave.Wpf.Utils.ThemeId.Dark
         };
 
     private void RegisterDockablePane(UIControlledApplication app)

@@ -50,18 +50,18 @@ public partial class DialogInstance : ChildWindow
 
         ResizeMode = dialog.ResizeMode switch
         {
-            DialogResizeMode.None => ResizeMode.NoResize,
+            DialogResizeMode.NoResize => ResizeMode.NoResize,
             _ => ResizeMode.CanResize,
         };
 
-        // MaximizeOnly and MinimizeOnly both map to CanResize above; the resize orientation then
+        // HorizontalResizeOnly and VerticalResizeOnly both map to CanResize above; the resize orientation then
         // limits dragging to one axis.
-        if(dialog.ResizeMode == DialogResizeMode.MaximizeOnly)
+        if(dialog.ResizeMode == DialogResizeMode.HorizontalResizeOnly)
         {
             SetValue(WindowProperties.ResizeOrientationProperty, WindowProperties.WindowResizeOrientation.Horizontal);
         }
 
-        if (dialog.ResizeMode == DialogResizeMode.MinimizeOnly)
+        if (dialog.ResizeMode == DialogResizeMode.VerticalResizeOnly)
         {
             SetValue(WindowProperties.ResizeOrientationProperty, WindowProperties.WindowResizeOrientation.Vertical);
         }

@@ -60,7 +60,7 @@ namespace Autodesk.Revit.GeneratedUi.Generator.Wpf
 						Window.Width = bounds.Width;
 						Window.Height = bounds.Height;
 					}
-					else if (dialogModel.ResizeMode == DialogResizeMode.CanResizeHeight)
+					else if (dialogModel.ResizeMode == DialogResizeMode.HorizontalResizeOnly)
 					{
 						Window.SizeToContent = SizeToContent.Manual;
 						Window.Width = bounds.Width;
@@ -69,7 +69,7 @@ namespace Autodesk.Revit.GeneratedUi.Generator.Wpf
 						if (double.IsNaN(dialogModel.Height))
 						{ Window.SizeToContent = SizeToContent.Height; }
 					}
-					else if (dialogModel.ResizeMode == DialogResizeMode.CanResizeWidth)
+					else if (dialogModel.ResizeMode == DialogResizeMode.VerticalResizeOnly)
 					{
 						Window.SizeToContent = SizeToContent.Manual;
 						Window.Height = bounds.Height;

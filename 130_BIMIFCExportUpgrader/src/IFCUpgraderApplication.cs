@@ -1,7 +1,7 @@
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExternalService;
-using Autodesk.Revit.DB.ExternalService.ExternalServices;
+using static Autodesk.Revit.DB.ExternalService.ExternalServices;
 using Autodesk.Revit.DB.IFC;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.Exceptions;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.EnergyModelGuide.Application.Constants;
 using Autodesk.EnergyModelGuide.Application.Models;
-using Autodesk.EnergyModelGuide.Application.Revit.Transactions.Delegates;
+using static Autodesk.EnergyModelGuide.Application.Revit.Transactions.Delegates;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using AddInJournalClient;

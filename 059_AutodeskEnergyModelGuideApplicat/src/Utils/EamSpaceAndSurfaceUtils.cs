@@ -6,7 +6,7 @@ using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.Exceptions;
-using Autodesk.EnergyModelGuide.Application.SurfaceTypesDecomposition;
+
 
 namespace Autodesk.EnergyModelGuide.Application.Utils
 {

@@ -1,6 +1,7 @@
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
+using InvalidOperationException = Autodesk.Revit.Exceptions.InvalidOperationException;
 using Autodesk.Revit.DB.Analysis;
 
 namespace Autodesk.EnergyModelGuide.Application.Utils

@@ -1,4 +1,4 @@
-using Autodesk.Weave.Wpf.Utils;
+using static Autodesk.Weave.Wpf.Utils;
 
 namespace Autodesk.EnergyModelGuide.Application.Utils
 {

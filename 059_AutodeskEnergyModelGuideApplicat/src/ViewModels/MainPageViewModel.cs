@@ -957,7 +957,7 @@ public class MainPageViewModel : BaseVM
         spacesGroup.Children.Add(spaceLevelGroup);
         spacesGroup.Children.Add(spaceTypeGroup);
         // populate space properties
-        spacesGroup.Children[1].Children = EamSpaceAndSurfaceUtils.GetSpacesByType(spaces);
+        spacesGroup.Children[1].Children = EamSpaceAndSurfaceUtils.GetSpacesByType(spaces, string.Empty);
 
         foreach (var spaceType in spaceTypes)
         {

@@ -15,7 +15,7 @@ namespace Autodesk.Revit.GeneratedUi.Framework.ViewModel
     /// <summary>
     /// New layouts start at medium spacing rather than the enum's default member.
     /// </summary>
-    private Spacing _spacing = Spacing.M;
+    private Spacing _spacing = Spacing.Medium;
 
     /// <summary>
     /// Gets or sets a value indicating whether the layout uses shared sizing.

@@ -5,12 +5,13 @@ namespace Autodesk.Revit.GeneratedUi.Framework.ViewModel;
 /// </summary>
 public enum Spacing
 {
-	None,
-	Xxs,
-	Xs,
-	S,
-	M,
-	L,
-	Xl,
-	Xxl
+	Unspecified,
+	Tiny,
+	Small,
+	Medium,
+	Normal,
+	Large,
+	Wide,
+	Button,
+	Window
 }

@@ -5,6 +5,7 @@ namespace Autodesk.Revit.GeneratedUi.Framework.ViewModel;
 /// </summary>
 public enum WindowAnchorCorner
 {
+	None,
 	TopLeft,
 	TopRight,
 	BottomLeft,

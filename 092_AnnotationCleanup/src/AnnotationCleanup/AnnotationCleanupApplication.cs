@@ -296,22 +296,22 @@ namespace AnnotationCleanup
 
         private void AnnotationCleanupExecuteFunc(UIDocument uiDoc)
         {
-            AnnotationCleanupCommands.CleanupAnnotations(uiDoc, csv: false, bitmap: false, bboxbitmap: false);
+            AnnotationCleanupCommands.CleanupAnnotations(uiDoc, dumpCSV: false, dumpBitmap: false, dumpBBoxBitmap: false);
         }
 
         private void AnnotationCleanupCSVExecuteFunc(UIDocument uiDoc)
         {
-            AnnotationCleanupCommands.CleanupAnnotations(uiDoc, csv: true, bitmap: false, bboxbitmap: false);
+            AnnotationCleanupCommands.CleanupAnnotations(uiDoc, dumpCSV: true, dumpBitmap: false, dumpBBoxBitmap: false);
         }
 
         private void AnnotationCleanupBitmapExecuteFunc(UIDocument uiDoc)
         {
-            AnnotationCleanupCommands.CleanupAnnotations(uiDoc, csv: false, bitmap: true, bboxbitmap: false);
+            AnnotationCleanupCommands.CleanupAnnotations(uiDoc, dumpCSV: false, dumpBitmap: true, dumpBBoxBitmap: false);
         }
 
         private void AnnotationCleanupBBoxBitmapExecuteFunc(UIDocument uiDoc)
         {
-            AnnotationCleanupCommands.CleanupAnnotations(uiDoc, csv: false, bitmap: false, bboxbitmap: true);
+            AnnotationCleanupCommands.CleanupAnnotations(uiDoc, dumpCSV: false, dumpBitmap: false, dumpBBoxBitmap: true);
         }
 
         private void AnnotationsCleanupOptionsLoadFunc(UIDocument uiDoc)

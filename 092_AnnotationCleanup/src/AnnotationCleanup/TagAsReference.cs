@@ -96,7 +96,7 @@ namespace AnnotationCleanup
                 return;
             }
             // Construct the script path and base directory
-            var executableDir = Path.GetDirectoryName(AutoNameService.getProductExecutablePath());
+            var executableDir = Path.GetDirectoryName(UIFrameworkServices.AutoNameService.getProductExecutablePath());
             var scriptPath = Path.Combine(executableDir, @"Addins\AnnotationCleanup\ScriptsPY\main.py");
 
             // Configure the process start info
@@ -178,6 +178,26 @@ namespace AnnotationCleanup
             // parallel. IsAlmostEqualTo also compares length, so both vectors need the same
             // length.
             return direction.IsAlmostEqualTo(vec) || direction.IsAlmostEqualTo(vec * -1);
+        }
+
+        /// <summary>
+        /// How the host runs on the bitmap: a wall along its curve, a door or window along its
+        /// host wall (its hand direction); anything else, or a slanted host, is Other.
+        /// </summary>
+        static HostOrientation GetHostOrientation(Element host, Transform modelToBmpTrf)
+        {
+            XYZ direction = host.Location is LocationCurve locationCurve
+                ? locationCurve.Curve.GetEndPoint(1) - locationCurve.Curve.GetEndPoint(0)
+                : (host as FamilyInstance)?.HandOrientation;
+            if (direction == null || direction.IsZeroLength())
+                return HostOrientation.Other;
+            var onBitmap = modelToBmpTrf.OfVector(direction);
+            onBitmap = new XYZ(onBitmap.X, onBitmap.Y, 0).Normalize();
+            if (ArVectorsParallel(XYZ.BasisX, onBitmap))
+                return HostOrientation.Horizontal;
+            if (ArVectorsParallel(XYZ.BasisY, onBitmap))
+                return HostOrientation.Vertical;
+            return HostOrientation.Other;
         }
 
         static HostElementData CalculateHostElementData(Autodesk.Revit.DB.View view, Transform modelToBmpTrf, ElementId hostId)

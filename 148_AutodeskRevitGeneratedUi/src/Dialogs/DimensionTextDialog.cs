@@ -21,7 +21,7 @@ namespace Autodesk.Revit.GeneratedUi.Dialogs
             HasTopPadding = HasBottomPadding = true;
             // Auto truncation keeps a long localized note from widening the dialog past its fixed
             // width.
-            StaticText note = new StaticText(Revit.GeneratedUi.Properties.Resource.DimensionTextDialog_Note) { TruncationType = TruncationType.Auto };
+            StaticText note = new StaticText(Revit.GeneratedUi.Properties.Resource.DimensionTextDialog_Note) { TruncationType = TruncationType.Default };
             Stack radio = CreateDimensionValues();
 
             Item textFields = CreateTextFields();

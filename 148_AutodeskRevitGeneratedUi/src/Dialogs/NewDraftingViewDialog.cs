@@ -114,13 +114,13 @@ internal class NewDraftingViewDialog : Dialog
         _contentRoot = new Stack
         {
             IsSharedSizeScope = true,
-            Spacing = Spacing.WindowContent
+            Spacing = Spacing.Window
         };
         _actionContentRoot = new Stack
         {
             Orientation = Orientation.Horizontal,
             HorizontalAlignment = HorizontalAlignment.Right,
-            Spacing = Spacing.ButtonStack
+            Spacing = Spacing.Button
         };
         ResizeMode = DialogResizeMode.NoResize;
         HasBottomPadding = HasTopPadding = true;

@@ -265,7 +265,7 @@ internal class NewPlanViewDialog : Framework.DialogModel.Dialog
         _notDuplicateInput = new BooleanInput { Id = "Control_RoomAreaPlan_NewPlanChkbox", Value = true,
                                                 Caption = Properties.Resource.NewPlanViewDialog_String_DoNotDuplicate };
         var areaPlanTypeRow = new Stack { Orientation = Orientation.Horizontal, Spacing = Spacing.Small }; 
-        areaPlanTypeRow.AddItem(_planTypeChoiceInput, isFixed: true);
+        areaPlanTypeRow.AddItem(_planTypeChoiceInput);
         areaPlanTypeRow.AddItem(_areaPlanTypeEditButton);
         _viewScaleChoiceInput = new() { Id = "Control_RoomAreaPlan_ViewScaleDropdown" };
         
@@ -275,7 +275,7 @@ internal class NewPlanViewDialog : Framework.DialogModel.Dialog
         content.AddItem(areaPlanTypeRow);
         content.AddItem(selectLevelsTitle);
         // The view scale dropdown sits in the title bar below, not in this content stack.
-        content.AddItem(_levelChoiceInput, isFixed: true);
+        content.AddItem(_levelChoiceInput);
         content.AddItem(_notDuplicateInput);
         Content = content;
 
@@ -285,7 +285,7 @@ internal class NewPlanViewDialog : Framework.DialogModel.Dialog
         buttons.AddItem(new SimpleCommand { Caption = Properties.Resource.General_CancelString, IsCancel = true, Id = "IDCANCEL" });
         //Build the title bar action portion of the dialog
         var titleBar = new Stack { Orientation = Orientation.Horizontal, Spacing = Spacing.Large };
-        titleBar.AddItem(_viewScaleChoiceInput, isFixed: true);
+        titleBar.AddItem(_viewScaleChoiceInput);
         titleBar.AddItem(buttons);
         ActionContent = titleBar;
 

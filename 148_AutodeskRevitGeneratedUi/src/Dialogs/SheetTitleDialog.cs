@@ -31,7 +31,7 @@ internal class SheetTitleDialog : Dialog
         _contentRoot = new Stack
         {
             IsSharedSizeScope = true,
-            Spacing = Spacing.XSmall
+            Spacing = Spacing.Small
         };
 
         _actionContentRoot = new Stack
@@ -105,7 +105,7 @@ internal class SheetTitleDialog : Dialog
                 ? string.Empty 
                 : _newNameInput.Value.Trim();
 
-            Close(DialogResult.OK);
+            Close(DialogResult.Ok);
         };
     }
 }

@@ -93,9 +93,9 @@ internal class SynchronizeWithCentralDialog : Dialog
             Caption = Resource.SynchronizeWithCentralDialog_BrowseButtonCaption
         };
 
-        var inputWithBrowse = new Stack { Orientation = Orientation.Horizontal, Spacing = Spacing.XSmall };
+        var inputWithBrowse = new Stack { Orientation = Orientation.Horizontal, Spacing = Spacing.Small };
         // Only the text box stretches, so the Browse button keeps its natural width.
-        inputWithBrowse.AddItem(_centralModelLocationInput, stretch: true);
+        inputWithBrowse.AddItem(_centralModelLocationInput, isStretched: true);
         inputWithBrowse.AddItem(_browseButton);
 
         line.AddItem(inputWithBrowse);
@@ -123,7 +123,7 @@ internal class SynchronizeWithCentralDialog : Dialog
     /// </summary>
     private Field CreateAfterSyncElementsField()
     {
-        var displayedValues = new Stack { Spacing = Spacing.XXSmall };
+        var displayedValues = new Stack { Spacing = Spacing.Tiny };
 
         _projectStandardWorkSetsInput = new BooleanInput
         {
@@ -233,7 +233,7 @@ internal class SynchronizeWithCentralDialog : Dialog
         actionBar.AddItem(helpButton);
         // The button row stretches and aligns right, which pushes OK and Cancel to the far edge
         // and leaves help on the left.
-        actionBar.AddItem(buttonRow, stretch: true);
+        actionBar.AddItem(buttonRow, isStretched: true);
 
         return actionBar;
     }
@@ -321,6 +321,6 @@ internal class SynchronizeWithCentralDialog : Dialog
         // object only through the Browse handler.
         syncOption.Comment = _commentInput!.Value;
 
-        Close(DialogResult.OK);
+        Close(DialogResult.Ok);
     }
 }

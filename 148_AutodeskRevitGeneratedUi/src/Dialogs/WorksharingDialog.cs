@@ -50,7 +50,7 @@ namespace Autodesk.Revit.GeneratedUi.Dialogs {
             _worksharingOptions.LevelsGridsViewsName = _levelsGridsViewsNameInput.Value;
             _worksharingOptions.OtherName = _otherNameInput.Value;
             if (_worksharingOptions.IsValid()) {
-                Close((int)DialogResult.OK);
+                Close((int)DialogResult.Ok);
             }
         }
 
@@ -72,7 +72,7 @@ namespace Autodesk.Revit.GeneratedUi.Dialogs {
             
             // Main part of the dialog box
             StaticText staticText1 = new StaticText(Resource.WorksharingDialog_String_Text1);
-            StaticText staticText2 = new StaticText(Resource.WorksharingDialog_String_Text2){ TruncationType = TruncationType.EndOfLine };
+            StaticText staticText2 = new StaticText(Resource.WorksharingDialog_String_Text2){ TruncationType = TruncationType.Truncated };
 
             _levelsGridsViewsNameInput = new TextInput() { Id = LevelsInputId, Value = @"Selected Levels and Grids" };
 	        Field field1 = new Field(Resource.WorksharingDialog_String_Label1, _levelsGridsViewsNameInput, SharedSizeGroup);

@@ -430,7 +430,7 @@ namespace Autodesk.NumberingUI.GUI
             }
 
             var allParameters =
-                new List<ParameterInfo>(ParameterInfo.GetAllFromCategories(Document, categories));
+                new List<ParameterInfo>(ParameterInfo.GetAllFromCategories(Document, categories, ElementId.InvalidElementId));
             var sources =
                 new List<ParametersSource>(ParametersSource.GetParametersSourcesFromCategories(Document, categories,
                     allParameters));

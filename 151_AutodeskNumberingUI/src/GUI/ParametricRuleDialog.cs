@@ -9,12 +9,10 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Markup;
-using Autodesk.NumberingUI.Resources;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.UI.Windows;
 using Autodesk.Weave.Wpf.Controls;
-using NumberingUI.Base;
 using NumberingUI.Properties;
 
 namespace Autodesk.NumberingUI.GUI

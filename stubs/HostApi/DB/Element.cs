@@ -159,6 +159,10 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        /// <summary>Adds a parameter with the given id and value (a string value is stored as text).</summary>
+        public void AddParam(ElementId parameterId, ParameterValue value) =>
+            AddParameter(new Parameter(parameterId.ToString(), (value as StringParameterValue)?.Value, (BuiltInParameter)parameterId.Value));
+
         /// <summary>Gives the element a parameter (the stand-in's way to fill a model).</summary>
         public void AddParameter(Parameter parameter)
         {

@@ -4,8 +4,13 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public static class FormaRoad
+    public class FormaRoad
     {
+        /// <summary>A road along the points of its centre line.</summary>
+        public FormaRoad(IList<XYZ> points) => Points = points.ToList();
+
+        public IList<XYZ> Points { get; }
+
         /// <summary>One mesh per region, its outer loop triangulated and lifted onto the terrain (height 0 where none covers it).</summary>
         public static IList<FormaTriangleMesh> ClampRegionsToTerrain(FormaRoadRegions regions, IList<FormaTriangleMesh> terrains)
         {

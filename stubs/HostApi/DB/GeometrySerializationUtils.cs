@@ -9,7 +9,8 @@ namespace Autodesk.Revit.DB
     {
         /// <summary>
         /// Each blob starts with the element's external id; a mesh then holds its vertices and triangle indices,
-        /// a solid its face count and bounding box. Other geometry gets no blob.
+        /// a solid its face count and bounding box, in millimetres for meshes and centimetres for solids (serializer
+        /// version 1). Other geometry gets no blob.
         /// </summary>
         private static IEnumerable<Blob> SerializeGeometryAsBinaries(Document document, ElementId elementId, List<GeometryObject> geometries,
             IATFGeometrySerializationIdConverter converter)
@@ -21,6 +22,7 @@ namespace Autodesk.Revit.DB
                 {
                     writer.Write(converter.GetExternalId(elementId));
                     IEnumerable<XYZ> points;
+                    double scale = geometry is Mesh ? 304.8 : 30.48;
                     if (geometry is Mesh mesh)
                     {
                         writer.Write(mesh.Vertices.Count);
@@ -36,9 +38,9 @@ namespace Autodesk.Revit.DB
                         continue;
                     foreach (XYZ point in points)
                     {
-                        writer.Write(point.X);
-                        writer.Write(point.Y);
-                        writer.Write(point.Z);
+                        writer.Write(point.X * scale);
+                        writer.Write(point.Y * scale);
+                        writer.Write(point.Z * scale);
                     }
                     if (geometry is Mesh triangles)
                         foreach (int i in Enumerable.Range(0, triangles.NumTriangles))

@@ -12,6 +12,12 @@ namespace Autodesk.AdvanceSteel.CADAccess
 
         public static ObjectId GetReprId(FilerObject obj) => obj.GetObjectId();
 
+        public static void GetModelObjectIds(out ObjectId[] ids, ClassTypeFilter filter, bool reserved = false)
+        {
+            ids = null;
+            GetModelObjectIds(ref ids, filter);
+        }
+
         /// <summary>The ids of the current drawing's model objects the filter accepts.</summary>
         public static void GetModelObjectIds(ref ObjectId[] ids, ClassTypeFilter filter)
         {

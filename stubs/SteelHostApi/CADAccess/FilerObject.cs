@@ -67,6 +67,7 @@ namespace Autodesk.AdvanceSteel.CADAccess
             kDbBeam,
             kConnector,
             kAssembly,
+            kUnknownRX,
             kBeamObj = kBeam
         }
 
@@ -81,7 +82,9 @@ namespace Autodesk.AdvanceSteel.CADAccess
             kNone,
             kConvexArc,
             kConcaveArc,
-            kStraight
+            kStraight,
+            kChord,
+            kAsymmetric
         }
 
         /// <summary>The objects written to the model, in order (the host stand-in prints them).</summary>
@@ -110,12 +113,13 @@ namespace Autodesk.AdvanceSteel.CADAccess
 
         public bool IsReadOnlyInWorkingDb() => ReadOnly;
 
-        public void WriteToDb()
+        public ObjectId WriteToDb()
         {
-            if (IsInDb) return;
+            if (IsInDb) return GetObjectId();
             IsInDb = true;
             lock (WrittenObjects) WrittenObjects.Add(this);
             DocumentManagement.DocumentManager.GetCurrentDocument().CurrentCADDatabase.Objects.Add(this);
+            return GetObjectId();
         }
 
         /// <summary>Takes the object out of the model.</summary>

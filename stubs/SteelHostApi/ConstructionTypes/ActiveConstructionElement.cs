@@ -13,5 +13,7 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
             get => m_cs ?? new Matrix3d();
             set => m_cs = value;
         }
+
+        public override void TransformBy(Matrix3d m) => m_cs = m * CS;
     }
 }

@@ -16,6 +16,11 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
 
         public string Role { get; set; } = "";
 
+        /// <summary>Moves the element by the transformation (elements without a placement stay).</summary>
+        public virtual void TransformBy(Geometry.Matrix3d m)
+        {
+        }
+
         /// <summary>The drawing layer the element is on.</summary>
         public string Layer { get; set; } = "0";
     }

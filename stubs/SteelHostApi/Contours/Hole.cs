@@ -15,7 +15,13 @@ namespace Autodesk.AdvanceSteel.Contours
             kSlotButtonEnd,
             kRectangular,
             kEllipse,
-            kCustomProfile
+            kCustomProfile,
+            kSimple,
+            kCountersunk60,
+            kCountersunk90,
+            kCounterbore,
+            kCounterborebore,
+            kTapping
         }
 
         public enum eSlottedHoleOrientation
@@ -30,7 +36,7 @@ namespace Autodesk.AdvanceSteel.Contours
             Diameter = diameter;
         }
 
-        public double Diameter { get; }
+        public double Diameter { get; set; }
     
         public eHoleType Type { get; set; }
 }

@@ -7,7 +7,8 @@ namespace Autodesk.AdvanceSteel.Contours
         {
             kXY,
             kX,
-            kY
+            kY,
+            kXaxis
         }
 
         public SlottedHole(double diameter, double slotLength, eDirection direction) : base(diameter)

@@ -14,5 +14,9 @@ namespace Autodesk.AdvanceSteel.Geometry
             YAxis = yAxis;
             return this;
         }
-    }
+    
+        public static Matrix2d kIdentity => new Matrix2d();
+
+        public Matrix2d SetToTranslation(Vector2d v) => SetCoordSystem(new Point2d(v.x, v.y), new Vector2d(1, 0), new Vector2d(0, 1));
+}
 }

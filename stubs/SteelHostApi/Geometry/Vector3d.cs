@@ -131,5 +131,7 @@ namespace Autodesk.AdvanceSteel.Geometry
         public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", x, y, z);
     
         public bool IsPerpendicularTo(Vector3d v, Tol tol) => Math.Abs(new Vector3d(this).Normalize().DotProduct(new Vector3d(v).Normalize())) <= tol.EqualVector;
+
+        public static Vector3d operator /(Vector3d v, double f) => new Vector3d(v.x / f, v.y / f, v.z / f);
 }
 }

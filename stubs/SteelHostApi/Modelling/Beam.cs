@@ -16,6 +16,8 @@ namespace Autodesk.AdvanceSteel.Modelling
             kEnd,
             kBoth,
             kAEnd = kStart,
+            kEnd1 = kStart,
+            kFinish = kEnd,
             kZEnd = kEnd
         }
 
@@ -144,5 +146,30 @@ namespace Autodesk.AdvanceSteel.Modelling
         }
 
         protected override Body GetBody(BodyContext.eBodyContext context) => GetModeler(context);
+
+        /// <summary>Offsets of the section from the system line.</summary>
+        public Vector2d Offsets { get; set; } = new Vector2d(0, 0);
+
+        public string SinglePartPrefix { get; set; } = "";
+
+        public bool CrossSectionMirrored { get; private set; }
+
+        public void SetCrossSectionMirrored(bool mirrored) => CrossSectionMirrored = mirrored;
+
+        /// <summary>Turns the section about the system line to the angle (degrees).</summary>
+        public void SetXRotation(double degrees) => Angle = degrees;
+
+        /// <summary>The coordinate system at the start of the system line.</summary>
+        public Matrix3d SysCSStart => GetCoordSystem();
+
+        /// <summary>The joint that created the beam; null for a beam drawn by hand.</summary>
+        public UserAutoConstructionObject Joint { get; set; }
+
+        public override void TransformBy(Matrix3d m)
+        {
+            m_start.TransformBy(m);
+            m_end.TransformBy(m);
+            m_up.TransformBy(m);
+        }
 }
 }

@@ -21,5 +21,10 @@ namespace Autodesk.AdvanceSteel.Modelling
         }
 
         public override bool IsKindOf(eObjectType type) => type == eObjectType.kCompoundBeam || base.IsKindOf(type);
-    }
+    
+        /// <summary>Builds the parts the compound beam is made of (none are modelled here: the beam stays one part).</summary>
+        public void CreateComponents()
+        {
+        }
+}
 }

@@ -10,6 +10,9 @@ namespace Autodesk.AdvanceSteel.Modelling
             Hole = hole;
         }
 
-        public Hole Hole { get; }
+        public Hole Hole { get; set; }
+
+        /// <summary>How the holes are arranged (one hole when none is set).</summary>
+        public Arrangement.Arranger Arranger { get; set; }
     }
 }

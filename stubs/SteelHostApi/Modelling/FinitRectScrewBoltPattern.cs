@@ -3,7 +3,7 @@ using Autodesk.AdvanceSteel.Geometry;
 
 namespace Autodesk.AdvanceSteel.Modelling
 {
-    public class FinitRectScrewBoltPattern : ScrewBoltPattern
+    public class FinitRectScrewBoltPattern : CountableScrewBoltPattern
     {
         public FinitRectScrewBoltPattern(Point3d corner1, Point3d corner2, Vector3d xAxis, Vector3d yAxis)
         {

@@ -32,10 +32,35 @@ namespace Autodesk.AdvanceSteel.Modelling
             Thickness = thickness;
         }
 
-        public Plane PlatePlane { get; }
-        public Point3d Center { get; }
-        public double Length { get; }
-        public double Width { get; }
+        public Plane PlatePlane { get; private set; }
+        public Point3d Center { get; private set; }
+        public double Length { get; private set; }
+        public double Width { get; private set; }
+
+        /// <summary>A plate in the plane at the point, sized later.</summary>
+        public Plate(Plane plane, Point3d center) : this(plane, center, 0, 0)
+        {
+        }
+
+        /// <summary>Sets the length; the flag (keep the centre) is not used.</summary>
+        public void SetLength(double length, bool keepCenter) => Length = length;
+
+        public void SetWidth(double width, bool keepCenter) => Width = width;
+
+        public override void TransformBy(Matrix3d m)
+        {
+            PlatePlane = new Plane(PlatePlane).TransformBy(m);
+            Center = new Point3d(Center).TransformBy(m);
+        }
+
+        /// <summary>The plate's faces: the plane offset by its thickness above and below per its portioning.</summary>
+        public void GetUpperAndLowerPlane(out Plane upper, out Plane lower)
+        {
+            Vector3d n = new Vector3d(PlatePlane.Normal).Normalize();
+            double below = -Portioning * Thickness;
+            lower = new Plane(new Point3d(Center).Add(new Vector3d(n).Multiply(below)), n);
+            upper = new Plane(new Point3d(Center).Add(new Vector3d(n).Multiply(below + Thickness)), n);
+        }
         public override eObjectType Type() => eObjectType.kPlate;
 
         public override bool IsKindOf(eObjectType type) => type == eObjectType.kPlSlabWall || base.IsKindOf(type);

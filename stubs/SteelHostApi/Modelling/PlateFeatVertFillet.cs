@@ -3,6 +3,11 @@ namespace Autodesk.AdvanceSteel.Modelling
 {
     public class PlateFeatVertFillet : Feature
     {
+        public PlateFeatVertFillet(int contourIndex, short cornerIndex, double length, CADAccess.FilerObject.eFilletTypes filletType) : this(contourIndex, cornerIndex, length)
+        {
+            FilletType = filletType;
+        }
+
         public PlateFeatVertFillet(int contourIndex, short cornerIndex, double length)
         {
             ContourIndex = contourIndex;

@@ -10,6 +10,7 @@ namespace Autodesk.AdvanceSteel.Modelling
             PROJECT_NAME,
             PROJECT_NUMBER,
             specifier,
+            DESIGNATION,
             NAME = PROJECT_NAME,
             kProjectNumber = PROJECT_NUMBER
         }

@@ -1,3 +1,4 @@
+using System.Windows.Controls;
 namespace Autodesk.EnergyModelGuide.Application.Views.Pages;
 
 public partial class CreateAddElements : Page

@@ -1,3 +1,4 @@
+using System.Windows.Controls;
 using Autodesk.EnergyModelGuide.Application.ViewModels;
 
 namespace Autodesk.EnergyModelGuide.Application.Views.Pages;

@@ -7,12 +7,13 @@ using Color = System.Windows.Media.Color;
 
 namespace EnergyAnalysis.Dialogs
 {
-    class Util
+    using Application = Autodesk.Revit.ApplicationServices.Application;
+    static class Util
     {
         /// <summary>
         /// Posts a debug warning, without throwing, for any status other than Committed.
         /// </summary>
-        public static void ExpectCommitted(TransactionStatus status)
+        public static void ExpectCommitted(this TransactionStatus status)
         {
             if (status != TransactionStatus.Committed)
             {

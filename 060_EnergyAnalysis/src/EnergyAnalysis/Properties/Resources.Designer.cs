@@ -58,6 +58,144 @@ namespace EnergyAnalysis.Properties {
             }
         }
         
+        public static string StringInsightErrorService {
+            get {
+                return ResourceManager.GetString("StringInsightErrorService", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorPrivilege {
+            get {
+                return ResourceManager.GetString("StringInsightErrorPrivilege", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorAccount {
+            get {
+                return ResourceManager.GetString("StringInsightErrorAccount", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorGBXML {
+            get {
+                return ResourceManager.GetString("StringInsightErrorGBXML", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorDuplicate {
+            get {
+                return ResourceManager.GetString("StringInsightErrorDuplicate", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorTitle {
+            get {
+                return ResourceManager.GetString("StringInsightErrorTitle", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorTitleLen {
+            get {
+                return ResourceManager.GetString("StringInsightErrorTitleLen", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorAddress {
+            get {
+                return ResourceManager.GetString("StringInsightErrorAddress", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorLatitue {
+            get {
+                return ResourceManager.GetString("StringInsightErrorLatitue", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorLongitude {
+            get {
+                return ResourceManager.GetString("StringInsightErrorLongitude", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorBuildingType {
+            get {
+                return ResourceManager.GetString("StringInsightErrorBuildingType", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorSchedule {
+            get {
+                return ResourceManager.GetString("StringInsightErrorSchedule", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorHVAC {
+            get {
+                return ResourceManager.GetString("StringInsightErrorHVAC", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorLocation {
+            get {
+                return ResourceManager.GetString("StringInsightErrorLocation", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorElecCost {
+            get {
+                return ResourceManager.GetString("StringInsightErrorElecCost", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorFuelCost {
+            get {
+                return ResourceManager.GetString("StringInsightErrorFuelCost", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorWeatherId {
+            get {
+                return ResourceManager.GetString("StringInsightErrorWeatherId", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorNoWeather {
+            get {
+                return ResourceManager.GetString("StringInsightErrorNoWeather", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorWeatherInfo {
+            get {
+                return ResourceManager.GetString("StringInsightErrorWeatherInfo", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorWeatherYear {
+            get {
+                return ResourceManager.GetString("StringInsightErrorWeatherYear", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightErrorUser {
+            get {
+                return ResourceManager.GetString("StringInsightErrorUser", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightFailedSubmission {
+            get {
+                return ResourceManager.GetString("StringInsightFailedSubmission", resourceCulture);
+            }
+        }
+        
+        public static string StringInsightUploadFailedTitle {
+            get {
+                return ResourceManager.GetString("StringInsightUploadFailedTitle", resourceCulture);
+            }
+        }
+        
         public static string STRING_LABEL_TOU_DLG {
             get {
                 return ResourceManager.GetString("STRING_LABEL_TOU_DLG", resourceCulture);

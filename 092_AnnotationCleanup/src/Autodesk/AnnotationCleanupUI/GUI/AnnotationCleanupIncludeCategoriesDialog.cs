@@ -6,21 +6,14 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Autodesk.Weave.Wpf.Data;
-using Autodesk.Weave.Wpf.Helper;
-using Autodesk.Weave.Wpf.Serialization;
 using System.Windows.Markup;
 using System.Windows.Controls;
 using System.Windows;
-using RTEditor;
 using System.Collections;
 using Autodesk.Weave.Wpf;
-using Autodesk.Weave.Wpf.Events;
-using Autodesk.Weave.Wpf.ViewModels;
 using System.Dynamic;
 using System.Windows.Input;
 using System.Windows.Data;
-using Autodesk.Weave.Wpf.Views;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Automation.Peers;
@@ -455,7 +448,7 @@ namespace Autodesk.AnnotationCleanupUI.GUI
             // generated. The toggle then does nothing.
             if (MainDiagIncludeTags.ItemContainerGenerator.ContainerFromItem(item) is DataGridRow row)
             {
-                return FindVisualChild<CheckBox>(row);
+                return WindowsUtils.FindVisualChild<CheckBox>(row);
             }
             return null;
         }

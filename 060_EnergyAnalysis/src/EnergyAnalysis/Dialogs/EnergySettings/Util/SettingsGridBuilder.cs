@@ -17,6 +17,7 @@ using Binding = System.Windows.Data.Binding;
 using Grid = System.Windows.Controls.Grid;
 
 namespace EnergyAnalysis.Dialogs.EnergySettings.Util;
+using Application = Autodesk.Revit.ApplicationServices.Application;
 
 public class SettingsGridBuilder
 {

@@ -1,0 +1,10 @@
+// Stand-in for the CAD host's data-model API: StringParameterValue, a text parameter value.
+namespace Autodesk.Revit.DB
+{
+    public class StringParameterValue : ParameterValue
+    {
+        public StringParameterValue(string value) => Value = value;
+
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for the steel host's CAD access API: a model transaction (changes are kept as made; commit and abort end it).
+using System;
+
+namespace Autodesk.AdvanceSteel.CADAccess
+{
+    public class Transaction : IDisposable
+    {
+        public bool Committed { get; private set; }
+
+        public void Commit() => Committed = true;
+
+        public void Abort()
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

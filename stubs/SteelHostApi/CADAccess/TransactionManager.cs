@@ -1,0 +1,8 @@
+// Stand-in for the steel host's CAD access API: starts model transactions.
+namespace Autodesk.AdvanceSteel.CADAccess
+{
+    public static class TransactionManager
+    {
+        public static Transaction StartTransaction() => new Transaction();
+    }
+}
