@@ -57,7 +57,7 @@ namespace IFCUnitTests
                 case 0:
                     Utilities.TestCreateBeamAndPlate(300, 200, 1000);
                     InitializeProjectData("MyTestProjectName", "MyTestBuildingName");
-                    ExportCurrModel(IFCPlugin.ViewType.COORDINATION_VIEW);
+                    ExportCurrModel(IFCPlugin.ViewType.kCoordination);
                     break;
                 case 1:
                     ImportModel();
@@ -69,7 +69,7 @@ namespace IFCUnitTests
                     // Empty names check that the exporter replaces them with some non-empty
                     // default instead of writing the empty string.
                     InitializeProjectData("", "");
-                    ExportCurrModel(IFCPlugin.ViewType.COORDINATION_VIEW);
+                    ExportCurrModel(IFCPlugin.ViewType.kCoordination);
                     break;
                 case 3:
                     ImportModel();
@@ -102,7 +102,7 @@ namespace IFCUnitTests
             DocumentManager.UnlockCurrentDocument();
         }
 
-        private void ExportCurrModel(IFCPlugin.ViewType viewType = IFCPlugin.ViewType.DESIGN_TRANSFER_VIEW)
+        private void ExportCurrModel(IFCPlugin.ViewType viewType = IFCPlugin.ViewType.kFabrication)
         {
             // The drawing is saved first so that the export writes next to a file at _strPath.
             AcadApp.DocumentManager.MdiActiveDocument.Database.SaveAs(_strPath, Autodesk.AutoCAD.DatabaseServices.DwgVersion.Current);
@@ -110,10 +110,10 @@ namespace IFCUnitTests
             string strCmd = "";
             switch (viewType)
             {
-                case IFCPlugin.ViewType.DESIGN_TRANSFER_VIEW:
+                case IFCPlugin.ViewType.kFabrication:
                     strCmd = "IFCExport ";
                     break;
-                case IFCPlugin.ViewType.COORDINATION_VIEW:
+                case IFCPlugin.ViewType.kCoordination:
                     strCmd = "IFCExportCV ";
                     break;
                 default:

@@ -64,7 +64,7 @@ namespace IFCUnitTests
                   }
                   DocumentManager.UnlockCurrentDocument();
 
-                  ExportCurrModel(ViewType.CoordinationViewWith2dProfile);
+                  ExportCurrModel(ViewType.kCoordination);
                   break;
                }
             case (1):
@@ -81,7 +81,7 @@ namespace IFCUnitTests
          return nCurrStep += 1;
       }
 
-      private void ExportCurrModel(ViewType viewType = ViewType.CoordinationView)
+      private void ExportCurrModel(ViewType viewType = ViewType.kFabrication)
       {
          // The drawing is saved first so that the export reads the current model from the path it
          // is given.
@@ -89,12 +89,12 @@ namespace IFCUnitTests
          var strExportCmd = "";
          switch (viewType)
          {
-            case (ViewType.CoordinationView):
+            case (ViewType.kFabrication):
                {
                   strExportCmd = "IFCExport ";
                }
                break;
-            case (ViewType.CoordinationViewWith2dProfile):
+            case (ViewType.kCoordination):
                {
                   // The 2D-profile variant is used so that the custom section comes out as an
                   // arbitrary profile with voids rather than as a standard profile.

@@ -81,6 +81,34 @@ namespace IFCUnitTests
     }
 
 
+    /// <summary>
+    /// The planes of the half spaces the product's body is clipped by, in world coordinates (normal
+    /// reversed where the agreement flag is set); null when the body is not clipped.
+    /// </summary>
+    public static Plane[] GetCutPlanes(IfcProduct product)
+    {
+      List<Plane> planes = new List<Plane>();
+      Matrix3d toWorld = GetMatrix3d(product.ObjectPlacement);
+      foreach (IfcRepresentation rep in product.Representation.Representations)
+      {
+        foreach (IfcRepresentationItem item in rep.Items)
+        {
+          IfcBooleanResult result = item as IfcBooleanResult;
+          while (result != null)
+          {
+            IfcHalfSpaceSolid halfSpace = result.SecondOperand.Value as IfcHalfSpaceSolid;
+            IfcPlane surface = halfSpace == null ? null : halfSpace.BaseSurface as IfcPlane;
+            if (surface != null)
+            {
+              planes.Add(GetPlane(surface.Position, halfSpace.AgreementFlag).TransformBy(toWorld));
+            }
+            result = result.FirstOperand.Value as IfcBooleanResult;
+          }
+        }
+      }
+      return planes.Count == 0 ? null : planes.ToArray();
+    }
+
     public static void TestIFCLocalPlacementRelative(Point3d ptExpected, IfcObjectPlacement placement)
     {
       Assert.IsTrue(placement is IfcLocalPlacement);
@@ -515,13 +543,13 @@ namespace IFCUnitTests
                     IfcPropertySingleValue ifcSingle = prop as IfcPropertySingleValue;
                     // An expected value of null or "" matches only a property whose text value is
                     // null; any other property types fall through to the checks below.
-                    if ((propValue == null || (propValue is string && propValue == "")) && null == ifcSingle.NominalValue.AIfcSimpleValue.AIfcText)
+                    if ((propValue == null || (propValue is string && propValue == "")) && null == ifcSingle.NominalValue.AIfcText)
                     {
                       bFound = true;
                       break;
                     }
 
-                    if (propValue is string && ifcSingle.NominalValue.AIfcSimpleValue.AIfcText == propValue)
+                    if (propValue is string && ifcSingle.NominalValue.AIfcText == propValue)
                     {
                       bFound = true;
                       break;
@@ -532,21 +560,21 @@ namespace IFCUnitTests
                       // An int expectation reads the IFC integer slot and a double reads the IFC
                       // real slot, so the expected value's C# type must match how the exporter
                       // typed the property, or the cast fails.
-                      int nnVal = (int)ifcSingle.NominalValue.AIfcSimpleValue.AIfcInteger;
+                      int nnVal = (int)ifcSingle.NominalValue.AIfcInteger;
                       Assert.AreEqual(nnVal, propValue, _Tol);
                       bFound = true;
                       break;
                     }
                     else if (propValue is double)
                     {
-                      double nnVal = (double)ifcSingle.NominalValue.AIfcSimpleValue.AIfcReal;
+                      double nnVal = (double)ifcSingle.NominalValue.AIfcReal;
                       Assert.AreEqual(nnVal, propValue, _Tol);
                       bFound = true;
                       break;
                     }
                     else if (propValue is bool)
                     {
-                      bool nnVal = (bool)ifcSingle.NominalValue.AIfcSimpleValue.AIfcBoolean;
+                      bool nnVal = (bool)ifcSingle.NominalValue.AIfcBoolean;
                       Assert.AreEqual(nnVal, propValue);
                       bFound = true;
                       break;
@@ -564,7 +592,7 @@ namespace IFCUnitTests
                       IfcValue enumVal = val;
                       // Only the first enumeration value is compared: if it does not match, the
                       // assert below fails the test before any later value is tried.
-                      if ((propValue is string && enumVal.AIfcSimpleValue.AIfcLabel == propValue) || (propValue is double && enumVal.AIfcSimpleValue.AIfcReal == propValue))
+                      if ((propValue is string && enumVal.AIfcLabel == propValue) || (propValue is double && enumVal.AIfcReal == propValue))
                       {
                         bFound = true;
                         break;
@@ -582,7 +610,7 @@ namespace IFCUnitTests
 
                       // As with enumerations, only the first list value is compared; a mismatch
                       // there fails the test rather than searching on.
-                      if ((propValue is string && enumVal.AIfcSimpleValue.AIfcLabel == propValue) || (propValue is double && enumVal.AIfcSimpleValue.AIfcReal == propValue))
+                      if ((propValue is string && enumVal.AIfcLabel == propValue) || (propValue is double && enumVal.AIfcReal == propValue))
                       {
                         bFound = true;
                         break;

@@ -11,6 +11,7 @@ using Autodesk.AutoCAD.ApplicationServices.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using IFCPlugin;
 using Utilities = IFCUnitTests.Utilities;
 
 namespace IFCUnitTests

@@ -9,8 +9,8 @@ using Autodesk.AdvanceSteel.Geometry;
 using Autodesk.AdvanceSteel.Modelling;
 using Autodesk.AdvanceSteel.ConstructionTypes;
 using Autodesk.AdvanceSteel.Connection;
-using IFC2X3 = IFC2X3;
 using Autodesk.AdvanceSteel.CADAccess;
+using Autodesk.AdvanceSteel.CADLink.TransactionManagement;
 using ObjectId = Autodesk.AdvanceSteel.CADLink.Database.ObjectId;
 
 using IFCPlugin;
@@ -92,7 +92,7 @@ namespace IFCUnitTests
       // Deactivate all dialogues. If they will be activated this will block testing.
       //
       DocumentManager.LockCurrentDocument();
-      using (Autodesk.AdvanceSteel.CADAccess.Transaction trans =
+      using (Autodesk.AdvanceSteel.CADLink.TransactionManagement.Transaction trans =
         Autodesk.AdvanceSteel.CADAccess.TransactionManager.StartTransaction())
       {
         // Silent mode 1 suppresses dialogs that would otherwise block an unattended test run.
@@ -153,7 +153,7 @@ namespace IFCUnitTests
       Utilities.Cleanup();
 
       DocumentManager.LockCurrentDocument();
-      using (Autodesk.AdvanceSteel.CADAccess.Transaction trans =
+      using (Autodesk.AdvanceSteel.CADLink.TransactionManagement.Transaction trans =
         Autodesk.AdvanceSteel.CADAccess.TransactionManager.StartTransaction())
       {
         // Reads silent mode again before the restore. This replaces the value Init recorded with
@@ -235,7 +235,7 @@ namespace IFCUnitTests
         case 0:
           // create test elements for export test
           DocumentManager.LockCurrentDocument();
-          using (Autodesk.AdvanceSteel.CADAccess.Transaction trans =
+          using (Autodesk.AdvanceSteel.CADLink.TransactionManagement.Transaction trans =
             Autodesk.AdvanceSteel.CADAccess.TransactionManager.StartTransaction())
           {
             Point3d ptStart =
@@ -683,7 +683,7 @@ namespace IFCUnitTests
           break;
         case 2:
           {
-            ExportCurrModel(IFCPlugin.ViewType.kCoordinationView);
+            ExportCurrModel(IFCPlugin.ViewType.kCoordination);
           }
           break;
         case 3:
@@ -727,7 +727,7 @@ namespace IFCUnitTests
           break;
         case 2:
           {
-            ExportCurrModel(IFCPlugin.ViewType.kReferenceView);
+            ExportCurrModel(IFCPlugin.ViewType.kFabrication);
           }
           break;
         case 3:
@@ -758,7 +758,7 @@ namespace IFCUnitTests
           {
             CreateAssemblyModelForMVDTests();
 
-            ExportCurrModel(IFCPlugin.ViewType.kCoordinationView);
+            ExportCurrModel(IFCPlugin.ViewType.kCoordination);
           }
           break;
         case 1:
@@ -787,7 +787,7 @@ namespace IFCUnitTests
         case 0:
           {
             Utilities.CreateSlab();
-            ExportCurrModel(IFCPlugin.ViewType.kCoordinationView);
+            ExportCurrModel(IFCPlugin.ViewType.kCoordination);
           }
           break;
         case 1:
@@ -816,7 +816,7 @@ namespace IFCUnitTests
           {
             Utilities.CreateWall();
 
-            ExportCurrModel(IFCPlugin.ViewType.kCoordinationView);
+            ExportCurrModel(IFCPlugin.ViewType.kCoordination);
           }
           break;
         case 1:
@@ -845,7 +845,7 @@ namespace IFCUnitTests
           {
             Utilities.CreateIsolatedFooting();
 
-            ExportCurrModel(IFCPlugin.ViewType.kCoordinationView);
+            ExportCurrModel(IFCPlugin.ViewType.kCoordination);
           }
           break;
         case 1:
@@ -874,7 +874,7 @@ namespace IFCUnitTests
           {
             Utilities.CreateConcreteBeam();
 
-            ExportCurrModel(IFCPlugin.ViewType.kCoordinationView);
+            ExportCurrModel(IFCPlugin.ViewType.kCoordination);
           }
           break;
         case 1:
@@ -903,7 +903,7 @@ namespace IFCUnitTests
           {
             Utilities.CreateContinuousFooting();
 
-            ExportCurrModel(IFCPlugin.ViewType.kCoordinationView);
+            ExportCurrModel(IFCPlugin.ViewType.kCoordination);
           }
           break;
         case 1:
@@ -1743,7 +1743,7 @@ namespace IFCUnitTests
     /// Any view other than the coordination view falls back to "IFCExport".
     /// </summary>
     void ExportCurrModel(IFCPlugin.ViewType viewType =
-      IFCPlugin.ViewType.kReferenceView)
+      IFCPlugin.ViewType.kFabrication)
     {
       Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database.SaveAs(m_strPath,
         Autodesk.AutoCAD.DatabaseServices.DwgVersion.Newest);
@@ -1752,11 +1752,11 @@ namespace IFCUnitTests
        "";
       switch (viewType)
       {
-        case ViewType.kReferenceView:
+        case ViewType.kFabrication:
           att =
             "IFCExport ";
           break;
-        case ViewType.kCoordinationView:
+        case ViewType.kCoordination:
           att =
             "IFCExportCV ";
           break;

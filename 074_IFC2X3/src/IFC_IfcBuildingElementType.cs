@@ -4,33 +4,6 @@ using System.Linq;
 using System.IO;
 
 using EbInstanceModel;
-using EbMeasureResource;
-using EbExternalReferenceResource;
-using EbGeometryResource;
-using EbPresentationAppearanceResource;
-using EbPresentationDefinitionResource;
-using EbTopologyResource;
-using EbRepresentationResource;
-using EbProductExtension;
-using EbMaterialResource;
-using EbProfileResource;
-using EbPresentationStyleAssignmentResource;
-using EbStructuralElementsDomain;
-using EbGeometricConstraintResource;
-using EbApprovalResource;
-using EbProcessExtension;
-using EbProductDefinitionResource;
-using EbConstraintResource;
-using EbCostResource;
-using EbActorResource;
-using EbControlResource;
-using EbDateTimeResource;
-using EbKernel;
-using EbPropertyResource;
-using EbQuantityResource;
-using EbRepresentationAppearanceResource;
-using EbResourceLayer;
-using EbSharedFacilitiesElementsDomain;
 
 namespace IFC2X3
 {

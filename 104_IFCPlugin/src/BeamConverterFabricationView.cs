@@ -12,7 +12,6 @@ using ASDataObjects.ModelerBase;
 using EbInstanceModel;
 using IfcEngine;
 using IFC2X3;
-using IFCPlugin.Properties;
 
 namespace IFCPlugin
 {

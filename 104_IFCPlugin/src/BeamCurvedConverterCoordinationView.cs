@@ -13,7 +13,6 @@ using ASDataObjects.ModelerBase;
 using EbInstanceModel;
 using IfcEngine;
 using IFC2X3;
-using IFCPlugin.Properties;
 using System.Windows.Forms;
 
 namespace IFCPlugin

@@ -143,7 +143,7 @@ namespace IFCPlugin
         /// object's own unique id, so the same object gets the same GUID on every export. With the
         /// map, a GUID stored for the object is reused.
         /// </summary>
-        public IFC2X3.IfcGloballyUniqueId GetIfcGloballyUniqueId(Autodesk.AdvanceSteel.CADAccess.FilerObject obj)
+        public IFC2X3.IfcGloballyUniqueId GetIfcGloballyUniqueId(Autodesk.AdvanceSteel.CADAccess.FilerObject obj = null)
         {
             IFC2X3.IfcGloballyUniqueId id;
             if (obj == null)
@@ -431,7 +431,7 @@ namespace IFCPlugin
         /// 0.000001 &lt; 0.00001; plate 12 adds a set of 12 on the same IfcMaterial; a 0-thickness
         /// element adds the plain material.
         /// </summary>
-        public void UpdateMaterialDict(Autodesk.AdvanceSteel.ConstructionTypes.AtomicElement obj, IFC2X3.IfcRoot elemIfc, string strMaterialKey, string matRunName)
+        public void UpdateMaterialDict(Autodesk.AdvanceSteel.ConstructionTypes.MainAlias obj, IFC2X3.IfcRoot elemIfc, string strMaterialKey, string matRunName)
         {
             // Only plates, walls, slabs and isolated footings carry a thickness. Every other
             // element keeps 0 and gets a plain material.
@@ -529,7 +529,7 @@ namespace IFCPlugin
         /// The run name is looked up in the internal database first, then the user database. If
         /// neither knows the key, the element gets no material.
         /// </summary>
-        public void AddToMaterialDict(Autodesk.AdvanceSteel.ConstructionTypes.AtomicElement obj, IFC2X3.IfcRoot elemIfc)
+        public void AddToMaterialDict(Autodesk.AdvanceSteel.ConstructionTypes.MainAlias obj, IFC2X3.IfcRoot elemIfc)
         {
             string strMaterialKey = obj.Material;
             if (!_MaterialSelectDict.ContainsKey(strMaterialKey))

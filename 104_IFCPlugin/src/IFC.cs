@@ -96,7 +96,7 @@ namespace IFCPlugin
           ObjectExport objExport = null;
           ObjectConverterFactory objConvFactory = null;
           // switch depending on view type
-          if (viewType == ViewType.Fabrication)
+          if (viewType == ViewType.kFabrication)
           {
             objExport = new ObjectExportFabricationView();
             objConvFactory = new ObjectConverterFabricationViewFactory();

@@ -1,7 +1,6 @@
 using System;
 using Autodesk.AdvanceSteel.CADAccess;
 using IFC2X3;
-using IFC2X3.TypeEnums;
 
 namespace IFCPlugin
 {

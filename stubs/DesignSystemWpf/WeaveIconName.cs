@@ -7,6 +7,14 @@ namespace Autodesk.Weave.Wpf.Enums
         Alert,
         Info,
         Error,
-        Check
+        Check,
+        CommonErrorFilled,
+        IconError,
+        IconInfo,
+        IconWarning,
+        StatusError,
+        StatusInformation,
+        StatusOk,
+        Update
     }
 }

@@ -122,6 +122,8 @@ namespace Autodesk.Revit.ApplicationServices
 
         public static void PostInHouseDbgWarn(string message) => DebugWarnings.Add(message);
 
+        public static void PostInHouseDbgWarn(string message, string owner) => DebugWarnings.Add(message);
+
         public static void PostInHouseDbgWarn(string message, string owner, string date, int line, string file = null) => DebugWarnings.Add(message);
 
         /// <summary>The in-house debug notes posted in this session.</summary>

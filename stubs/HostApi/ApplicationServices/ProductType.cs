@@ -12,6 +12,7 @@ namespace Autodesk.Revit.ApplicationServices
         AEC,
         Docs,
         DiscoveryLT,
-        Autodesk360Exported
+        Autodesk360Exported,
+        FamilyFramework
     }
 }

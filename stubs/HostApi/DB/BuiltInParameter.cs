@@ -4,6 +4,21 @@ namespace Autodesk.Revit.DB
     public enum BuiltInParameter
     {
         INVALID = -1,
+        // the members the sizing calculator (part 062) names
+        RBS_CURVE_DIAMETER_PARAM = -1962100,
+        RBS_SYSTEM_FLOW_PARAM = -1962101,
+        RBS_PIPING_SYSTEM_TYPE_PARAM = -1962102,
+        FAMILY_CONTENT_PART_TYPE = -1962103,
+        RBS_PIPE_INNER_DIAM_PARAM = -1962104,
+        RBS_AIRFLOW_PARAM = -1962105,
+        RBS_CURVE_PIPE_SYSTEM_ROUGHNESS = -1962106,
+        RBS_CURVE_DUCT_SYSTEM_ROUGHNESS = -1962107,
+        FABRICATION_PART_WIDTH = -1962108,
+        FABRICATION_PART_HEIGHT = -1962109,
+        RBS_DUCT_ROUGHNESS = -1962110,
+        RBS_PIPE_ROUGHNESS_PARAM = -1962111,
+        RBS_DUCT_SYSTEM_TYPE_PARAM = -1962112,
+        RBS_PIPE_SEGMENT_PARAM = -1962113,
         // the members the family builder (part 093) names
         ALL_MODEL_COST = -1195000,
         ALL_MODEL_DESCRIPTION = -1195001,
@@ -195,6 +210,12 @@ namespace Autodesk.Revit.DB
         MATERIAL_COMPANY = -1140190,
         MATERIAL_URL = -1140191,
         MATERIAL_WEBSITE = -1140192,
-        STRUCTURAL_LAYER_FUNCTION = -1140193
+        STRUCTURAL_LAYER_FUNCTION = -1140193,
+        // the members the analytical-automation nodes (part 103) name
+        STRUCTURAL_ANALYTICAL_NODE_LEVEL = -1960040,
+        STRUCTURAL_ANALYTICAL_NODE_DISTANCE_FROM_LEVEL_DATUM = -1960041,
+        // the view-title offsets the results explorer (part 080) sets
+        VIEW_TITLE_OFFSET_FROM_LEFT = -1990101,
+        VIEW_TITLE_OFFSET_FROM_TOP = -1990102
     }
 }

@@ -12,6 +12,7 @@ namespace Autodesk.Revit.DB
         Structure,
         Views,
         SharedParameters,
-        FormaViewer
+        FormaViewer,
+        FloorsRoofsStructuralWalls
     }
 }

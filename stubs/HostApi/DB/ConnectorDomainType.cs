@@ -8,6 +8,9 @@ namespace Autodesk.Revit.DB
         Electrical,
         Piping,
         CableTrayConduit,
-        StructuralAnalytical
+        StructuralAnalytical,
+        // the sizing calculator's domains (part 062)
+        HvacDuct,
+        PipeSegment
     }
 }

@@ -70,6 +70,8 @@ namespace Autodesk.Revit.DB
 
         public string GetCloudFolderId(bool forceRefresh) => IsModelInCloud ? CloudFolderId : "";
 
+        public string GetCloudFolderId() => GetCloudFolderId(false);
+
         public bool IsModelInCloud => CloudModelPath != null;
 
         /// <summary>The worksharing project's GUID of a cloud model (empty for a local model).</summary>
@@ -121,6 +123,9 @@ namespace Autodesk.Revit.DB
         public Element GetElement(string uniqueId) => m_elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);
 
         public Units GetUnits() => m_units;
+
+        /// <summary>The id the document's units are changed under.</summary>
+        public ElementId GetUnitsElementId() => new ElementId(-2000);
 
         /// <summary>The default family type of the category: the first of its family types in the document, else invalid.</summary>
         public ElementId GetDefaultFamilyTypeId(ElementId familyCategoryId) =>

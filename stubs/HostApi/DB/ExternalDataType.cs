@@ -31,6 +31,9 @@ namespace Autodesk.Revit.DB
         public string DisplayName { get; set; }
         public bool AutoUpdate { get; set; }
 
+        /// <summary>Whether the data is drawn; placeholders for unsupported data are not.</summary>
+        public bool IsDrawable { get; set; } = true;
+
         public string GetProperty(string key) => key != null && m_properties.TryGetValue(key, out string value) ? value : null;
 
         public void SetProperty(string key, string value) => m_properties[key] = value;

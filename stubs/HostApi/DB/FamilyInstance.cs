@@ -3,6 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public class FamilyInstance : Element
     {
+        public MEPModel MEPModel { get; set; }
         public bool Invisible { get; set; }
 
         /// <summary>The direction of the instance's hand (along its host wall for a door or window).</summary>

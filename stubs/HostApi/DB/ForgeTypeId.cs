@@ -12,6 +12,8 @@ namespace Autodesk.Revit.DB
 
         public string TypeId { get; }
 
+        public bool Empty() => TypeId.Length == 0;
+
         /// <summary>"namespace:name-major.minor.patch" (the version part optional), e.g. "autodesk.spec.aec:length-2.0.0".</summary>
         public static bool IsValidIdentifier(string typeId) =>
             typeId != null && System.Text.RegularExpressions.Regex.IsMatch(typeId, @"^[A-Za-z0-9_.]+:[A-Za-z0-9_.]+(-\d+\.\d+\.\d+)?$");

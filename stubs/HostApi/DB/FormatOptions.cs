@@ -19,6 +19,11 @@ namespace Autodesk.Revit.DB
 
         public void SetUnitTypeId(ForgeTypeId unitTypeId) => m_unitTypeId = unitTypeId;
 
+        public ForgeTypeId GetSymbolTypeId() => m_symbolTypeId ?? new ForgeTypeId();
+
+        public void SetSymbolTypeId(ForgeTypeId symbolTypeId) => m_symbolTypeId = symbolTypeId;
+        private ForgeTypeId m_symbolTypeId;
+
         /// <summary>The step values are rounded to when shown.</summary>
         public double Accuracy { get; set; } = 1.0 / 256;
 

@@ -13,6 +13,9 @@ namespace Autodesk.Revit.DB
 
         public LinkLoadResultType LoadResult { get; }
 
+        /// <summary>The created link type.</summary>
+        public ElementId ElementId { get; set; } = ElementId.InvalidElementId;
+
         public ModelPath GetModelName() => m_modelName;
     }
 }

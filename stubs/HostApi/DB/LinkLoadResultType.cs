@@ -15,6 +15,7 @@ namespace Autodesk.Revit.DB
         LinkLoadServerMissing,
         LinkLoadLinkExists,
         LinkLoadFailedToChangeViewReference,
-        LinkLoadUsedExistingResult
+        LinkLoadUsedExistingResult,
+        LinkLoaded = LinkLoadSuccess
     }
 }

@@ -3,5 +3,8 @@ namespace Autodesk.Revit.DB
 {
     public class MEPCurveType : ElementType
     {
+        public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
+        public double Roughness { get; set; }
+        public RoutingPreferenceManager RoutingPreferenceManager { get; set; }
     }
 }

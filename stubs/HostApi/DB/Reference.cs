@@ -14,6 +14,13 @@ namespace Autodesk.Revit.DB
 
         public ElementId ElementId { get; }
 
+        /// <summary>The element's unique id (its stable form here).</summary>
+        public string ConvertToStableRepresentation(Document document) => document.GetElement(ElementId)?.UniqueId ?? ElementId.Value.ToString();
+
+        public static Reference ParseFromStableRepresentation(Document document, string representation) =>
+            document.GetElement(representation) is Element e ? new Reference(e)
+                : throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The representation is not a reference of the document.", "representation");
+
         /// <summary>This reference (into a linked document) as seen from the host document through the link instance.</summary>
         public Reference CreateLinkReference(RevitLinkInstance linkInstance) =>
             new Reference(linkInstance) { LinkedElementId = ElementId, ExternalObjectKey = ExternalObjectKey };

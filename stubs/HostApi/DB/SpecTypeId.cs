@@ -3,6 +3,24 @@ namespace Autodesk.Revit.DB
 {
     public static class SpecTypeId
     {
+        // the MEP sizing specs (part 062)
+        public static ForgeTypeId AirFlow => new ForgeTypeId("autodesk.spec.aec.hvac:airFlow-2.0.0");
+        public static ForgeTypeId DuctSize => new ForgeTypeId("autodesk.spec.aec.hvac:ductSize-2.0.0");
+        public static ForgeTypeId HvacDensity => new ForgeTypeId("autodesk.spec.aec.hvac:density-2.0.0");
+        public static ForgeTypeId HvacFriction => new ForgeTypeId("autodesk.spec.aec.hvac:friction-2.0.0");
+        public static ForgeTypeId HvacRoughness => new ForgeTypeId("autodesk.spec.aec.hvac:roughness-2.0.0");
+        public static ForgeTypeId HvacViscosity => new ForgeTypeId("autodesk.spec.aec.hvac:viscosity-2.0.0");
+        public static ForgeTypeId Flow => new ForgeTypeId("autodesk.spec.aec.piping:flow-2.0.0");
+        public static ForgeTypeId PipeSize => new ForgeTypeId("autodesk.spec.aec.piping:pipeSize-2.0.0");
+        public static ForgeTypeId PipingDensity => new ForgeTypeId("autodesk.spec.aec.piping:density-2.0.0");
+        public static ForgeTypeId PipingFriction => new ForgeTypeId("autodesk.spec.aec.piping:friction-2.0.0");
+        public static ForgeTypeId PipingRoughness => new ForgeTypeId("autodesk.spec.aec.piping:roughness-2.0.0");
+        public static ForgeTypeId PipingTemperature => new ForgeTypeId("autodesk.spec.aec.piping:temperature-2.0.0");
+        public static ForgeTypeId PipingVelocity => new ForgeTypeId("autodesk.spec.aec.piping:velocity-2.0.0");
+        public static ForgeTypeId PipingViscosity => new ForgeTypeId("autodesk.spec.aec.piping:viscosity-2.0.0");
+        public static ForgeTypeId AreaForce => new ForgeTypeId("autodesk.spec.aec:areaForce-2.0.0");
+        public static ForgeTypeId Displacement => new ForgeTypeId("autodesk.spec.aec:displacement-2.0.0");
+        public static ForgeTypeId Rotation => new ForgeTypeId("autodesk.spec.aec:rotation-2.0.0");
         public static ForgeTypeId Angle => new ForgeTypeId("autodesk.spec.aec:angle-2.0.0");
 
         public static ForgeTypeId Area => new ForgeTypeId("autodesk.spec.aec:area-2.0.0");

@@ -3,6 +3,6 @@ namespace Autodesk.AdvanceSteel.CADAccess
 {
     public static class TransactionManager
     {
-        public static Transaction StartTransaction() => new Transaction();
+        public static CADLink.TransactionManagement.Transaction StartTransaction() => new CADLink.TransactionManagement.Transaction();
     }
 }

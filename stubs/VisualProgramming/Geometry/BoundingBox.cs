@@ -17,6 +17,8 @@ namespace Autodesk.DesignScript.Geometry
 
         public Point MaxPoint { get; }
 
+        public static BoundingBox ByCorners(Point min, Point max) => new BoundingBox(min, max);
+
         public static BoundingBox ByGeometry(Geometry geometry) => ByGeometry(new[] { geometry });
 
         public static BoundingBox ByGeometry(IEnumerable<Geometry> geometry)

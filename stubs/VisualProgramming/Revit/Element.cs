@@ -13,6 +13,16 @@ namespace Revit.Elements
 
         public string Name => InternalElement.Name;
 
+        /// <summary>The host element's bounding box in graph units; null when the host gives none.</summary>
+        public BoundingBox BoundingBox
+        {
+            get
+            {
+                var box = InternalElement.get_BoundingBox(null);
+                return box == null ? null : BoundingBox.ByCorners(box.Min.ToPoint(true), box.Max.ToPoint(true));
+            }
+        }
+
         /// <summary>The element's location point or curve in graph units; null for an element without one.</summary>
         public Autodesk.DesignScript.Geometry.Geometry GetLocation()
         {
@@ -28,5 +38,7 @@ namespace Revit.Elements
         }
 
         public override string ToString() => $"{GetType().Name}(Id = {Id})";
+
+        public virtual string ToString(string format, System.IFormatProvider formatProvider) => ToString();
     }
 }

@@ -7,6 +7,7 @@ namespace Autodesk.Revit.DB.Events
         TransactionUndone,
         TransactionRedone,
         TransactionGroupRolledBack,
-        TransactionRolledBack
+        TransactionRolledBack,
+        TransactionFailedAndRolledBack
     }
 }

@@ -21,6 +21,8 @@ namespace Autodesk.Revit.DB.ExternalService
                 new MultiServerService(ExternalServices.BuiltInExternalServices.ExternalDataTypeService),
             [ExternalServices.BuiltInExternalServices.ExternalDataManagerService] =
                 new MultiServerService(ExternalServices.BuiltInExternalServices.ExternalDataManagerService),
+            [ExternalServices.BuiltInExternalServices.FormaOperationService] =
+                new SingleServerService(ExternalServices.BuiltInExternalServices.FormaOperationService),
             [ExternalServices.BuiltInExternalServices.DirectContext3DService] =
                 new MultiServerService(ExternalServices.BuiltInExternalServices.DirectContext3DService),
             [ExternalServices.BuiltInExternalServices.EntitlementExternalService] =

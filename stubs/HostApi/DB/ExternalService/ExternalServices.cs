@@ -14,6 +14,7 @@ namespace Autodesk.Revit.DB.ExternalService
             public static readonly ExternalServiceId ExtendedPropertiesUIService = new ExternalServiceId(new Guid("8a5c2e1f-4b6d-4e3a-9c7b-1d0e2f3a4b54"));
             public static readonly ExternalServiceId GeolocationServices = new ExternalServiceId(new Guid("8a5c2e1f-4b6d-4e3a-9c7b-1d0e2f3a4b53"));
             public static readonly ExternalServiceId ExternalDataManagerService = new ExternalServiceId(new Guid("3a6e2c1d-4b7f-4e8a-9c5d-0f1e2d3c4b5b"));
+            public static readonly ExternalServiceId FormaOperationService = new ExternalServiceId(new Guid("5e2b7c41-8d3a-4f69-b0e1-7a9c2d4f6b18"));
             public static readonly ExternalServiceId ExternalDataTypeService = new ExternalServiceId(new Guid("3a6e2c1d-4b7f-4e8a-9c5d-0f1e2d3c4b5a"));
             public static readonly ExternalServiceId DirectContext3DService = new ExternalServiceId(new Guid("e9f1c0a2-6b3d-4f5e-8a7c-1d2e3f4a5b6c"));
             public static readonly ExternalServiceId EntitlementExternalService = new ExternalServiceId(new Guid("a92e5c7d-1b4f-4d8e-9a63-2c5f7e0b1d44"));

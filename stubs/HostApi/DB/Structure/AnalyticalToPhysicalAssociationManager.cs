@@ -60,6 +60,14 @@ namespace Autodesk.Revit.DB.Structure
             return result;
         }
 
+        /// <summary>The first element associated with the element; invalid when it has none.</summary>
+        public ElementId GetAssociatedElementId(ElementId id)
+        {
+            foreach (var associated in GetAssociatedElementIds(id))
+                return associated;
+            return ElementId.InvalidElementId;
+        }
+
         public static void SetAssociationsChanged(Document document, ISet<ElementId> ids) =>
             GetAnalyticalToPhysicalAssociationManager(document)?.ChangedElements.UnionWith(ids);
     }

@@ -1,7 +1,7 @@
-// Stand-in for the steel host's CAD access API: a model transaction (changes are kept as made; commit and abort end it).
+// Stand-in for the steel host's transaction API: a model transaction (changes are kept as made; commit and abort end it).
 using System;
 
-namespace Autodesk.AdvanceSteel.CADAccess
+namespace Autodesk.AdvanceSteel.CADLink.TransactionManagement
 {
     public class Transaction : IDisposable
     {

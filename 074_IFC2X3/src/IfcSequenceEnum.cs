@@ -1,0 +1,29 @@
+using EbInstanceModel;
+
+namespace IFC2X3
+{
+    /// <summary>
+    /// Enumeration IfcSequenceEnum: the static fields are its only instances, written in the dotted form (.NAME.).
+    /// </summary>
+    public class IfcSequenceEnum : BaseType
+    {
+        private readonly string ename;
+
+        private IfcSequenceEnum(string enumName)
+        {
+            this.ename = enumName;
+        }
+
+        public override void WriteToP21(System.IO.StreamWriter writer)
+        {
+            writer.Write("." + this.ename + ".");
+        }
+
+        public override string ToString()
+        {
+            return this.ename;
+        }
+
+        public static readonly IfcSequenceEnum NOTDEFINED = new IfcSequenceEnum("NOTDEFINED");
+    }
+}

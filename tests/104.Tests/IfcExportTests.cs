@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.AdvanceSteel.CADAccess;
+using Autodesk.AdvanceSteel.CADLink.Database;
+using EbInstanceModel;
+using IFCPlugin;
+using Xunit;
+
+namespace IFCPlugin.Tests
+{
+    // The drawing and the IFC instance model are static: the tests run one after the other.
+    [Collection("drawing")]
+    public class IfcExportTests
+    {
+        private static readonly Dictionary<string, FilerObject> s_model = SteelHost.ModelLoader.Load("ifc-frame.json", TextWriter.Null);
+
+        private static IEnumerable<ObjectId> Ids() => s_model.Values.Select(o => o.GetObjectId());
+
+        /// <summary>Exports the objects as the command line does (no prompts, no file) and writes and reads back the model.</summary>
+        private static Dictionary<FilerObject, P21Instance> ExportAndReadBack(ViewType view, out string path)
+        {
+            Dictionary<FilerObject, P21Instance> map = new IFC().RunIFCExport(view, "", ExportUnitType.Metric, Ids());
+            path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ifc");
+            EarlyBindingInstanceModel.Write(path);
+            EarlyBindingInstanceModel.Read(path);
+            return map;
+        }
+
+        [Fact]
+        public void CoordinationViewExportOfASmallFrameReadsBackWithItsParts()
+        {
+            Dictionary<FilerObject, P21Instance> map = ExportAndReadBack(ViewType.kCoordination, out string path);
+
+            Assert.Equal(6, map.Count);
+            Assert.Single(EarlyBindingInstanceModel.GetDataByType("IfcBeam"));
+            Assert.Equal(2, EarlyBindingInstanceModel.GetDataByType("IfcColumn").Count);
+            Assert.Equal(2, EarlyBindingInstanceModel.GetDataByType("IfcPlate").Count);
+            Assert.Single(EarlyBindingInstanceModel.GetDataByType("IfcMechanicalFastener"));
+            Assert.Empty(EarlyBindingInstanceModel.GetDataByType("IfcElementAssembly"));
+            var beam = (IFC2X3.IfcBeam)EarlyBindingInstanceModel.GetDataByType("IfcBeam").Values.Single();
+            Assert.Equal("IPE300", (string)beam.Description);
+        }
+
+        [Fact]
+        public void FabricationViewPutsEachMainPartInAnAssembly()
+        {
+            ExportAndReadBack(ViewType.kFabrication, out string path);
+
+            Assert.Equal(6, EarlyBindingInstanceModel.GetDataByType("IfcElementAssembly").Count);
+            Assert.Equal(2, EarlyBindingInstanceModel.GetDataByType("IfcPlate").Count);
+        }
+    }
+}
