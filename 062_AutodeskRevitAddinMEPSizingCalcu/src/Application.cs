@@ -34,6 +34,12 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator {
 
         private readonly RevitSelection _rawSelection = new RevitSelection();
 
+        // Files of this add-in's namespaces that call Application.PostInHouseDbgWarn find this class
+        // before the host's Application: pass the warning on.
+        internal static void PostInHouseDbgWarn(string message) => ApplicationServices.Application.PostInHouseDbgWarn(message);
+        internal static void PostInHouseDbgWarn(string message, string owner, string date) => ApplicationServices.Application.PostInHouseDbgWarn(message, owner, date);
+        internal static void PostInHouseDbgWarn(string message, string owner, string date, int line, string file) => ApplicationServices.Application.PostInHouseDbgWarn(message, owner, date, line, file);
+
         public Result OnStartup(UIControlledApplication application) {
             //Skip Family Editor
             if (application.ControlledApplication.Product == Autodesk.Revit.ApplicationServices.ProductType.FamilyFramework) {

@@ -14,10 +14,9 @@ public class CmdEntryA : IExternalCommand, IExternalCommandAvailability
       ref string message,
       ElementSet elements)
   {
-    // The view model builds and shows its own dialog, so this command only supplies the document.
-    Document document = commandData.Application.ActiveUIDocument.Document;
-    var viewModel = new ViewModels.MEPSizingCalculator(document);
-    viewModel.ShowDialog();
+    // The calculator is the application's dockable pane (a page built at start-up, not a dialog
+    // made from the document): the command shows it.
+    commandData.Application.GetDockablePane(Application.PaneId).Show();
     return Result.Succeeded;
   }
 

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Autodesk.Revit.Addin.MEPSizingCalculator.Models;
 using System.Runtime.CompilerServices;
 
 namespace Autodesk.Revit.Addin.MEPSizingCalculator;

@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using Autodesk.AECDM;
 using Autodesk.AECDM.Conversion.Tools;
 using Autodesk.AECDM.Revit.Conversion.Tools;
+using Autodesk.AECDM.RevitConversion.Interface;
 using Autodesk.AECDM.Revit.RevitAPIProxy.Abstractions;
 using Autodesk.AECDM.TraversalAPI.Abstractions;
 using Microsoft.Extensions.Logging;
@@ -14,7 +15,7 @@ namespace Autodesk.AECDMGeometry.ComponentProviders
     /// This component provider generates an axis representation component for the given element proxy.
     /// </summary>
     [Export(typeof(IComponentProvider))]
-    public sealed class AxisRepresentationComponentProvider : ComponentProviderBase<IElementProxy>
+    public sealed class AxisRepresentationComponentProvider : Autodesk.AECDM.Conversion.Tools.ComponentProviderBase<IElementProxy>
     {
         /// <summary>
         /// Set once in the constructor and never replaced, so every call on this instance uses the

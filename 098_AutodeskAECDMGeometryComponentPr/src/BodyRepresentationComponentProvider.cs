@@ -5,6 +5,7 @@ using Autodesk.AECDM;
 using Autodesk.AECDM.ComponentProvider.Abstractions;
 using Autodesk.AECDM.Conversion.Tools;
 using Autodesk.AECDM.Revit.Conversion.Tools;
+using Autodesk.AECDM.RevitConversion.Interface;
 using Autodesk.AECDM.Revit.RevitAPIProxy.Abstractions;
 using Autodesk.AECDM.TraversalAPI.Abstractions;
 using Microsoft.Extensions.Logging;
@@ -16,7 +17,7 @@ namespace Autodesk.AECDMGeometry.ComponentProviders
     /// This Component Provider generates the Body Representation component for a given Revit element.
     /// </summary>
     [Export(typeof(IComponentProvider))]
-    public sealed class BodyRepresentationComponentProvider : ComponentProviderBase<IElementProxy>
+    public sealed class BodyRepresentationComponentProvider : Autodesk.AECDM.Conversion.Tools.ComponentProviderBase<IElementProxy>
     {
         private readonly IConverter _geometryComponentConverter;
 

@@ -14,7 +14,7 @@ namespace Autodesk.AECDMGeometry.ComponentProviders
     /// This component provider generates a set of subelements for a deleted element.
     /// </summary>
     [Export(typeof(IComponentProvider<long>))]
-    public sealed class DeleteGeometryElementProvider : ComponentProviderBase<long>
+    public sealed class DeleteGeometryElementProvider : Autodesk.AECDM.Conversion.Tools.ComponentProviderBase<long>
     {
 
         [Import] private IParameterUtilProxy ParameterUtil { get; set; } = null!;

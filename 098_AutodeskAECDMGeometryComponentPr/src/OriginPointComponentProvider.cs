@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using Autodesk.AECDM;
 using Autodesk.AECDM.Conversion.Tools;
 using Autodesk.AECDM.Revit.Conversion.Tools;
+using Autodesk.AECDM.RevitConversion.Interface;
 using Autodesk.AECDM.Revit.RevitAPIProxy.Abstractions;
 using Autodesk.AECDM.TraversalAPI.Abstractions;
 using Microsoft.Extensions.Logging;
@@ -14,7 +15,7 @@ namespace Autodesk.AECDMGeometry.ComponentProviders
     /// This component provider generates an origin point component for the given element proxy.
     /// </summary>
     [Export(typeof(IComponentProvider))]
-    public sealed class OriginPointComponentProvider : ComponentProviderBase<IElementProxy>
+    public sealed class OriginPointComponentProvider : Autodesk.AECDM.Conversion.Tools.ComponentProviderBase<IElementProxy>
     {
         private readonly IConverter _originPointComponentConverter;
 

@@ -14,6 +14,10 @@ namespace Autodesk.AECDM.DataTypes.Data
             AutodeskBRep,
             AutodeskChangeset,
             AutodeskMesh,
+            Primitive,
+            Mesh = AutodeskMesh,
+            Solid = AutodeskBRep,
+            Parasolid = AutodeskBRep,
         }
 
         public BinaryFormat(Format format) : base(ToTypeId(format)) { }
@@ -33,6 +37,9 @@ namespace Autodesk.AECDM.DataTypes.Data
 
                 case Format.AutodeskMesh:
                     return "autodesk.data.format:autodeskMesh-1.0.0";
+
+                case Format.Primitive:
+                    return "autodesk.data.format:autodeskPrimitive-1.0.0";
 
                 default:
                     throw new ArgumentException("Invalid format type", "format");

@@ -13,12 +13,15 @@ namespace Autodesk.AECDM.DataTypes.Unit
             Centimeters,
             Feet,
             Meters,
+            Millimeter,
+            Centimeter = Centimeters,
+            Foot = Feet,
         }
 
         public Length(Unit unit) : base(ToTypeId(unit)) { }
 
         /// <summary>
-        /// Any value outside the three listed members, for example one cast from an int, throws.
+        /// Any value outside the listed members, for example one cast from an int, throws.
         /// </summary>
         public static string ToTypeId(Unit unit)
         {
@@ -32,6 +35,9 @@ namespace Autodesk.AECDM.DataTypes.Unit
 
                 case Unit.Meters:
                     return "autodesk.unit.unit:meters-2.0.0";
+
+                case Unit.Millimeter:
+                    return "autodesk.unit.unit:millimeters-2.0.0";
 
                 default:
                     throw new ArgumentException("Invalid unit type", "unit");

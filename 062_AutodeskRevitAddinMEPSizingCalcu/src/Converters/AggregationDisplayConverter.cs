@@ -8,7 +8,7 @@ using Autodesk.Revit.DB;
 using UserInterfaceUtility.Framework.Converters;
 using Autodesk.Revit.Addin.MEPSizingCalculator.Utils;
 using Autodesk.Revit.Addin.MEPSizingCalculator.Properties;
-using Autodesk.Revit.Addin.MEPSizingCalculator.Models.Aggregation;
+using static Autodesk.Revit.Addin.MEPSizingCalculator.Models.Aggregation;
 
 namespace Autodesk.Revit.Addin.MEPSizingCalculator.Converters;
 

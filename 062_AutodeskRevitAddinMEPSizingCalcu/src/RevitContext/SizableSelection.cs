@@ -74,7 +74,7 @@ public sealed class SizableSelection : BaseViewModel
         List<ElementTraits> traits = wrapped.Select(el =>
                 new ElementTraits(
                     IsPipe:      el.IsPipe,
-                    ProfileType: el.Profile.GetType()))
+                    ShapeType: el.Profile.GetType()))
             .ToList();
 
         // Type is set before Elements, so listeners to Elements already see the matching

@@ -12,8 +12,8 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.Utils
 		internal static T AndReturn<T>(
 			T fallback,
 			string message,
-			string name,
-			string date,
+			string name = "",
+			string date = "",
 			[CallerMemberName] string caller = "",
 			[CallerFilePath] string file = "",
 			[CallerLineNumber] int line = 0)
@@ -21,5 +21,13 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.Utils
 			Application.PostInHouseDbgWarn("[" + caller + "] " + message, name, date, line, file);
 			return fallback;
 		}
+
+		/// <summary>Posts a debug warning.</summary>
+		internal static void Message(string message, [CallerMemberName] string caller = "") =>
+			Application.PostInHouseDbgWarn("[" + caller + "] " + message);
+
+		/// <summary>Posts a debug warning for a state the code never expects.</summary>
+		internal static void Impossible(string message, [CallerMemberName] string caller = "") =>
+			Application.PostInHouseDbgWarn("[" + caller + "] impossible: " + message);
 	}
 }

@@ -104,7 +104,7 @@ public partial class MEPSizingCalculator : Page, IDockablePaneProvider
         }
 
         this.SubtitlePanel.Children.Add(
-            new TextBlock().Apply(TextBlockProperties.SetVariant, TextVariant.Title).With(it => it.SetBinding(TextBlock.TextProperty, new Binding(nameof(this.CurrentPanel.Subtitle)))));
+            new TextBlock().Apply(TextBlockProperties.SetVariant, TextVariant.Title).With(it => it.SetBinding(TextBlock.TextProperty, new Binding(nameof(ActiveSizingPanel.Subtitle)))));
 
         this.SizingMethodSection.Children.Add(MakeSectionHeader(Res.Header_SizingMethod));
         this._sizingMethodGrid = MakeRowsGrid();
@@ -278,7 +278,7 @@ public partial class MEPSizingCalculator : Page, IDockablePaneProvider
 
         var checkBox = new CheckBox { VerticalAlignment = VerticalAlignment.Center };
         // Binds to Filter.ShowOnlyFrontier on the current panel.
-        checkBox.SetBinding(ToggleButton.IsCheckedProperty, new Binding($"{nameof(this.CurrentPanel.Filter)}.{nameof(FrontierFilter.ShowOnlyFrontier)}"));
+        checkBox.SetBinding(ToggleButton.IsCheckedProperty, new Binding($"{nameof(ActiveSizingPanel.Filter)}.{nameof(Models.SizeFilter.ShowOnlyFrontier)}"));
         // The negative left margin pulls the label up to the checkbox. Target hands the access key
         // to the checkbox.
         var checkBoxLabel = new Label
@@ -369,7 +369,7 @@ public partial class MEPSizingCalculator : Page, IDockablePaneProvider
             .Apply(TextBlockProperties.SetVariant, TextVariant.Body);
         // WarningSplashText is bound on the base SizingPanel, so the overlay binding resolves
         // whichever panel type is current.
-        description.SetBinding(TextBlock.TextProperty, new Binding(nameof(SizingPanels.SizingPanel.WarningSplashText)));
+        description.SetBinding(TextBlock.TextProperty, new Binding(nameof(SizingPanels.WarningSizingPanel.WarningSplashText)));
         panel.Children.Add(description);
 
         this.WarningOverlay.Children.Add(panel);
@@ -396,9 +396,9 @@ public partial class MEPSizingCalculator : Page, IDockablePaneProvider
         // Resolves to "Apply.", so the button binds Apply.Command, Apply.CouldApply and
         // Apply.HintText on the current panel.
         const string applyPrefix = $"{nameof(this.CurrentPanel.Apply)}.";
-        apply.SetBinding(ButtonBase.CommandProperty, new Binding($"{applyPrefix}{nameof(ApplyControl.Command)}"));
-        apply.SetBinding(IsEnabledProperty, new Binding($"{applyPrefix}{nameof(ApplyControl.CouldApply)}"));
-        apply.SetBinding(ToolTipProperty, new Binding($"{applyPrefix}{nameof(ApplyControl.HintText)}"));
+        apply.SetBinding(ButtonBase.CommandProperty, new Binding($"{applyPrefix}{nameof(ApplyButtonState.Command)}"));
+        apply.SetBinding(IsEnabledProperty, new Binding($"{applyPrefix}{nameof(ApplyButtonState.CouldApply)}"));
+        apply.SetBinding(ToolTipProperty, new Binding($"{applyPrefix}{nameof(ApplyButtonState.HintText)}"));
         this.BottomBar.Children.Add(apply);
     }
 
@@ -423,19 +423,19 @@ public partial class MEPSizingCalculator : Page, IDockablePaneProvider
 
     public void SetToCurrentTheme()
     {
-        this.ApplyTheme(this.RevitThemeToWeaveTheme(UIThemeManager.CurrentTheme));
+        ApplyTheme(this, this.RevitThemeToWeaveTheme(UIThemeManager.CurrentTheme));
     }
 
     public void OnThemeChanged(object sender, ThemeChangedEventArgs e)
     {
         // Only changes to the active theme are applied. Other theme change kinds are ignored.
-        if (e.ThemeChangedType != ThemeType.ActiveTheme)
+        if (e.ThemeChangedType != ThemeType.UITheme)
         {
             return;
         }
 
         var theme = UIThemeManager.CurrentTheme;
 
-        this.ApplyTheme(this.RevitThemeToWeaveTheme(theme));
+        ApplyTheme(this, this.RevitThemeToWeaveTheme(theme));
     }
 }

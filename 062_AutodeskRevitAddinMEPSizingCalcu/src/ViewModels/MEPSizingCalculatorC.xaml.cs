@@ -8,6 +8,8 @@ using System.Windows.Input;
 using Autodesk.Revit.Addin.MEPSizingCalculator.Converters;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Analysis;
+using Autodesk.Revit.Addin.MEPSizingCalculator.Models;
+using Autodesk.Revit.Addin.MEPSizingCalculator.RevitContext;
 using Autodesk.Weave.Wpf.Commands;
 
 namespace Autodesk.Revit.Addin.MEPSizingCalculator.ViewModels;
@@ -242,7 +244,7 @@ public partial class MEPSizingCalculatorC
 
     private void InitializeData()
     {
-        var oneLineDuct = _sizingCalculator.GetDuctSizes();
+        var oneLineDuct = _sizingCalculator.GetDesignDuctSizes().OfType<RectangularProfile>();
         // Each size from the calculator is wrapped once; velocity and friction are filled in by
         // RefreshTable.
         AllDuctData = new ObservableCollection<DuctDataC>(oneLineDuct.Select(r => new DuctDataC { Profile = r }));

@@ -86,19 +86,19 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.ViewModels
          // one unit.
          var diameterUnit = _panel.Filter.Width.Unit;
 
-         SetColumnBinding(_colNominalSize, $"{nameof(AggregatedProfileTable.Row.NominalDiameter)}.{nameof(AggregatedProperty<double>.Width)}", diameterUnit);
-         SetColumnBinding(_colWidth, $"{nameof(AggregatedProfileTable.Row.Profile)}.{nameof(AggregatedProfile.Width)}", diameterUnit);
-         SetColumnBinding(_colHeight, $"{nameof(AggregatedProfileTable.Row.Profile)}.{nameof(AggregatedProfile.Height)}", diameterUnit);
-         SetColumnBinding(_colInnerDiameter, $"{nameof(AggregatedProfileTable.Row.Profile)}.{nameof(AggregatedProfile.Width)}", diameterUnit);
-         SetColumnBinding(_colEquivDiameter, $"{nameof(AggregatedProfileTable.Row.Profile)}.{nameof(AggregatedProfile.EquivalentDiameter)}", diameterUnit);
+         SetColumnBinding(_colNominalSize, $"{nameof(SizeRow.NominalDiameter)}.{nameof(Profile.Width)}", diameterUnit);
+         SetColumnBinding(_colWidth, $"{nameof(SizeRow.Profile)}.{nameof(Profile.Width)}", diameterUnit);
+         SetColumnBinding(_colHeight, $"{nameof(SizeRow.Profile)}.{nameof(Profile.Height)}", diameterUnit);
+         SetColumnBinding(_colInnerDiameter, $"{nameof(SizeRow.Profile)}.{nameof(Profile.Width)}", diameterUnit);
+         SetColumnBinding(_colEquivDiameter, $"{nameof(SizeRow.Profile)}.{nameof(Profile.EquivalentDiameter)}", diameterUnit);
 
-         _colRatio.Binding = new Binding($"{nameof(AggregatedProfileTable.Row.Profile)}.{nameof(AggregatedProfile.Ratio)}")
+         _colRatio.Binding = new Binding($"{nameof(SizeRow.Profile)}.{nameof(Profile.Ratio)}")
          {
             Converter = new AspectRatioConverter()
          };
 
-         SetColumnBinding(_colVelocity, nameof(AggregatedProfileTable.Row.Velocity), _panel.Filter.Velocity.Unit);
-         SetColumnBinding(_colFriction, nameof(AggregatedProfileTable.Row.Friction), _panel.Filter.Friction.Unit);
+         SetColumnBinding(_colVelocity, nameof(SizeRow.Velocity), _panel.Filter.Velocity.Unit);
+         SetColumnBinding(_colFriction, nameof(SizeRow.Friction), _panel.Filter.Friction.Unit);
 
          _colWarning.CellTemplate = MakeWarningCellTemplate();
 
@@ -231,9 +231,9 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.ViewModels
          // tooltip.
          border.SetValue(Border.BackgroundProperty, System.Windows.Media.Brushes.Transparent);
          border.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
-         border.SetBinding(FrameworkElement.ToolTipProperty, new Binding(nameof(AggregatedProfileTable.Row.WarningMessage)));
+         border.SetBinding(FrameworkElement.ToolTipProperty, new Binding(nameof(SizeRow.WarningMessage)));
          // Icon and tooltip appear only when the row has a warning message; null collapses them.
-         border.SetBinding(UIElement.VisibilityProperty, new Binding(nameof(AggregatedProfileTable.Row.WarningMessage))
+         border.SetBinding(UIElement.VisibilityProperty, new Binding(nameof(SizeRow.WarningMessage))
             { Converter = new ConverterFromFunction<string?, Visibility>(s => s is not null ? Visibility.Visible : Visibility.Collapsed) });
          border.AppendChild(icon);
 

@@ -13,7 +13,7 @@ using Autodesk.AECDM.DataTypes.Aec;
 using Autodesk.AECDM.DataTypes.Aec.Geometry;
 using Autodesk.AECDM.DataTypes.Data;
 using Autodesk.AECDM.DataTypes.Parameter;
-using Autodesk.AECDM.DataTypes.Unit.Length;
+using static Autodesk.AECDM.DataTypes.Unit.Length;
 using Autodesk.AECDM.DataTypes.Utility;
 using Autodesk.AECDM.Revit.RevitAPIProxy.Abstractions;
 using Document = Autodesk.Revit.DB.Document;
@@ -112,7 +112,7 @@ internal class GeometryComponentConverter : IConverter
     {
         // Serialization is batched over all source elements so shared symbols can go through one
         // cache.
-        var serializer = new GeometrySerializer(sourceElements, _resultsCache);
+        var serializer = new GeometrySerializer(sourceElements.Where(CanConvert), _resultsCache);
         foreach (var result in serializer.Serialize())
         {
             var proxy = result.Datum?.element as IElementProxy;

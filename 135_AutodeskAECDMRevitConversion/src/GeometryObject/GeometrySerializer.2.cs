@@ -155,7 +155,7 @@ public class ConverterProxy : DispatchProxy
     /// </summary>
     private sealed class IATFGeometrySerializationIdConverterImpl : HasAECDMContext
     {
-        internal IATFGeometrySerializationIdConverterImpl(HasAECDMContext parent) : base(parent) { }
+        internal IATFGeometrySerializationIdConverterImpl(HasAECDMContext parent) : base(parent.Context) { }
 
         public string GetExternalId(Autodesk.Revit.DB.ElementId elementId)
         {

@@ -144,7 +144,7 @@ internal sealed class GeometrySerializer : HasAECDMContext
     {
         // TryPush fails for elements already cached or in progress, so the cached or failure
         // result is returned without a second traversal.
-        if (_resultsCache.TryPush(elementProxy) is var preresult && preresult.Status != SerializationStatus.Success)
+        if (_resultsCache.TryPush(elementProxy) is var preresult && preresult.Status != SerializationStatus.Pending)
             return preresult;
 
         // Recursively serialize the element, GeometryInstances may recurse

@@ -1,11 +1,11 @@
 using Autodesk.AECDM.ApsJsonSerializer;
 using Autodesk.AECDM.DataTypes.Aec.Geometry;
 using Autodesk.AECDM.DataTypes.Aec;
-using Autodesk.AECDM.DataTypes.Data.BinaryFormat;
+using static Autodesk.AECDM.DataTypes.Data.BinaryFormat;
 using Autodesk.AECDM.DataTypes.Data;
 using Autodesk.AECDM.DataTypes.Geometry;
 using Autodesk.AECDM.DataTypes.Revit.Parameter;
-using Autodesk.AECDM.DataTypes.Unit.Length;
+using static Autodesk.AECDM.DataTypes.Unit.Length;
 using Autodesk.AECDM.DataTypes.Utility;
 using Autodesk.AECDM.DataTypes;
 using Autodesk.AECDM.Revit.RevitAPIProxy.Abstractions;
@@ -202,7 +202,7 @@ internal sealed class PieceRegistry : HasAECDMContext
     /// <param name="hashValue">The GeometryObject hash key (as string).</param>
     /// <returns>Tuple of owning datum, piece name, and binary format.</returns>
     /// <exception cref="ArgumentException">Thrown when no entry exists for the given key.</exception>
-    public (SerializationData, string, Format) GetPieceInfo(string hashValue)
+    public (SerializationData dataSource, string pieceName, Format format) GetPieceInfo(string hashValue)
     {
         if (_pieceInfos.TryGetValue(hashValue, out var info))
             return (info.datum, info.name, info.format);
@@ -315,7 +315,7 @@ internal sealed class SerializationData : HasAECDMContext
     public void Add(int id, Autodesk.Revit.DB.GeometryInstance instance, SerializationResult symbol)
     {
         var transform = Context.Convert<Autodesk.Revit.DB.GeometryInstance>(instance);
-        Conversion.To(transform, out Piece piece);
+        Aec.Geometry.Conversion.To(transform, out Piece piece);
 
         InstancePieces.Add(NamingHelper.GetUniquePieceName("instance", id), new InstanceEntry(piece, symbol));
 

@@ -68,7 +68,8 @@ namespace Autodesk.AECDM.RevitConversion.Interface
         /// </summary>
         public bool CanConvert(IElementProxy element)
         {
-            var revitElement = GetRevitElement(element);
+            if (element.GetElement() is not Element revitElement)
+                return false;
 
             try
             {
@@ -184,6 +185,9 @@ namespace Autodesk.AECDM.RevitConversion.Interface
         /// Runs again for each factory instance, clearing the map and rebuilding it.
         /// </summary>
         private bool _isRegistered = RegisterAll();
+
+        /// <summary>One factory serves every host API version here.</summary>
+        public static IConverterFactory GetFactory(Version apiVersion) => new ConverterFactory();
 
         public ConverterFactory()
         {

@@ -1,6 +1,7 @@
 using Autodesk.AECDM.Conversion.Tools;
 using Autodesk.AECDM.DataTypes.Constants;
 using Autodesk.AECDM.Revit.Conversion.Tools;
+using Autodesk.AECDM.RevitConversion.Interface;
 using Autodesk.AECDM.Revit.RevitAPIProxy.Abstractions;
 using Autodesk.AECDM.TraversalAPI.Abstractions;
 using Microsoft.Extensions.Logging;
@@ -24,7 +25,7 @@ namespace Autodesk.AECDM.ComponentProviders
     /// AECDM Geolocation component provider for Revit
     /// </summary>
     [Export(typeof(IComponentProvider<IElementProxy>))]
-    public sealed class GeolocationComponentProvider : ComponentProviderBase<IElementProxy>
+    public sealed class GeolocationComponentProvider : Autodesk.AECDM.Conversion.Tools.ComponentProviderBase<IElementProxy>
     {
         /// <summary>
         /// Chosen once at construction from the Revit API version, so it stays fixed for the

@@ -1,6 +1,7 @@
 using Autodesk.AECDM.Conversion.Tools;
 using Autodesk.AECDM.DataTypes.Constants;
 using Autodesk.AECDM.Revit.Conversion.Tools;
+using Autodesk.AECDM.RevitConversion.Interface;
 using Autodesk.AECDM.Revit.RevitAPIProxy.Abstractions;
 using Autodesk.AECDM.TraversalAPI.Abstractions;
 using Microsoft.Extensions.Logging;
@@ -24,7 +25,7 @@ namespace Autodesk.AECDM.ComponentProviders
     /// AECDM survey point component provider for Revit
     /// </summary>
     [Export(typeof(IComponentProvider<IElementProxy>))]
-    public sealed class SurveyPointComponentProvider : ComponentProviderBase<IElementProxy>
+    public sealed class SurveyPointComponentProvider : Autodesk.AECDM.Conversion.Tools.ComponentProviderBase<IElementProxy>
     {
         private readonly IConverter _surveyPointComponentConverter;
 

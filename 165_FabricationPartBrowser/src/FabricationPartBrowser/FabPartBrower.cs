@@ -7,6 +7,8 @@ using Autodesk.Revit.UI.Events;
 
 namespace FabricationPartBrowser
 {
+    using EditorInteractionType = Autodesk.Revit.UI.EditorInteractionType;
+
     public class FabPartBrowerPane
     {
         public static DockablePaneId PaneId { get { return m_PaneId; } }

@@ -19,6 +19,8 @@ namespace Autodesk.Revit.DB
         RBS_PIPE_ROUGHNESS_PARAM = -1962111,
         RBS_DUCT_SYSTEM_TYPE_PARAM = -1962112,
         RBS_PIPE_SEGMENT_PARAM = -1962113,
+        RBS_PIPE_FLUID_TYPE_PARAM = -1962114,
+        RBS_PIPE_FLUID_TEMPERATURE_PARAM = -1962115,
         // the members the family builder (part 093) names
         ALL_MODEL_COST = -1195000,
         ALL_MODEL_DESCRIPTION = -1195001,
@@ -214,6 +216,11 @@ namespace Autodesk.Revit.DB
         // the members the analytical-automation nodes (part 103) name
         STRUCTURAL_ANALYTICAL_NODE_LEVEL = -1960040,
         STRUCTURAL_ANALYTICAL_NODE_DISTANCE_FROM_LEVEL_DATUM = -1960041,
+        START_EXTENSION = -1960042,
+        END_EXTENSION = -1960043,
+        FLOOR_HEIGHTABOVELEVEL_PARAM = -1960044,
+        WALL_USER_HEIGHT_PARAM = -1960045,
+        WALL_BASE_OFFSET = -1960046,
         // the view-title offsets the results explorer (part 080) sets
         VIEW_TITLE_OFFSET_FROM_LEFT = -1990101,
         VIEW_TITLE_OFFSET_FROM_TOP = -1990102

@@ -25,6 +25,11 @@ namespace Autodesk.Revit.DB
         /// <summary>Whether a view can show or hide the category: any category the UI lists.</summary>
         public bool get_AllowsVisibilityControl(View view) => IsVisibleInUI;
 
+        /// <summary>Whether the view shows the category (its hidden-category setting).</summary>
+        public bool get_Visible(View view) => !view.GetCategoryHidden(Id);
+
+        public void set_Visible(View view, bool visible) => view.SetCategoryHidden(Id, !visible);
+
         /// <summary>The category of the id: one an element of the document has, else a built-in category.</summary>
         public static Category GetCategory(Document document, ElementId categoryId)
         {

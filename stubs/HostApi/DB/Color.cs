@@ -13,6 +13,9 @@ namespace Autodesk.Revit.DB
         /// <summary>A color made from three components is always valid.</summary>
         public bool IsValid => true;
 
+        /// <summary>The colour packed as 0x00RRGGBB.</summary>
+        public uint getAColor() => (uint)(Red << 16 | Green << 8 | Blue);
+
         public byte Red { get; set; }
 
         public byte Green { get; set; }

@@ -11,6 +11,9 @@ namespace Autodesk.Revit.DB
 
         public bool IsBound { get; private set; } = true;
 
+        /// <summary>The curve's reference when it comes from an element's geometry, else null.</summary>
+        public Reference Reference { get; internal set; }
+
         public double Length => IsBound ? (m_end - m_start) * ParameterScale : double.PositiveInfinity;
 
         public double ApproximateLength => Length;

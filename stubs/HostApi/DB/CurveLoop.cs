@@ -32,6 +32,9 @@ namespace Autodesk.Revit.DB
 
         public int NumberOfCurves() => m_curves.Count;
 
+        /// <summary>Moves the loop's curves by the transform, in place.</summary>
+        public void Transform(Transform transform) => m_curves = m_curves.Select(c => c.CreateTransformed(transform)).ToList();
+
         public bool IsOpen() => m_curves.Count == 0 || !m_curves[0].GetEndPoint(0).IsAlmostEqualTo(m_curves[m_curves.Count - 1].GetEndPoint(1), 1.0e-6);
 
         public static CurveLoop CreateViaOffset(CurveLoop original, double offsetDist, XYZ normal) =>

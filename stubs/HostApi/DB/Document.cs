@@ -425,6 +425,14 @@ namespace Autodesk.Revit.DB
             return new FailureMessageKey(PostedFailures.Count);
         }
 
+        /// <summary>Deletes the schema's entities from every element of the document.</summary>
+        public void EraseSchemaAndAllEntities(ExtensibleStorage.Schema schema)
+        {
+            RequireTransaction();
+            foreach (Element element in m_elements.Values)
+                element.DeleteEntity(schema);
+        }
+
         internal void RequireTransaction()
         {
             if (m_transaction == null)

@@ -6,5 +6,7 @@ namespace Autodesk.Revit.DB
     public class EdgeArrayArray : List<EdgeArray>
     {
         public int Size => Count;
+
+        public EdgeArrayArrayIterator ForwardIterator() => new EdgeArrayArrayIterator(this);
     }
 }

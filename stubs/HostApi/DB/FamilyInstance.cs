@@ -6,6 +6,9 @@ namespace Autodesk.Revit.DB
         public MEPModel MEPModel { get; set; }
         public bool Invisible { get; set; }
 
+        /// <summary>The element the instance is hosted by; null when it stands free.</summary>
+        public Element Host { get; set; }
+
         /// <summary>The direction of the instance's hand (along its host wall for a door or window).</summary>
         public XYZ HandOrientation { get; set; } = XYZ.BasisX;
 

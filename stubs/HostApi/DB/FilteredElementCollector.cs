@@ -6,8 +6,10 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class FilteredElementCollector : IEnumerable<Element>
+    public class FilteredElementCollector : IEnumerable<Element>, System.IDisposable
     {
+        public void Dispose() { }
+
         private readonly Document m_document;
         private readonly List<ElementFilter> m_filters = new List<ElementFilter>();
 

@@ -3,14 +3,12 @@ namespace Autodesk.Revit.DB
 {
     public class LogicalOrFilter : ElementFilter
     {
-        private readonly ElementFilter m_first, m_second;
+        private readonly System.Collections.Generic.List<ElementFilter> m_filters;
 
-        public LogicalOrFilter(ElementFilter first, ElementFilter second)
-        {
-            m_first = first;
-            m_second = second;
-        }
+        public LogicalOrFilter(ElementFilter first, ElementFilter second) => m_filters = new System.Collections.Generic.List<ElementFilter> { first, second };
 
-        public override bool PassesFilter(Element element) => m_first.PassesFilter(element) || m_second.PassesFilter(element);
+        public LogicalOrFilter(System.Collections.Generic.IList<ElementFilter> filters) => m_filters = new System.Collections.Generic.List<ElementFilter>(filters);
+
+        public override bool PassesFilter(Element element) => m_filters.Exists(f => f.PassesFilter(element));
     }
 }

@@ -8,6 +8,9 @@ namespace Autodesk.Revit.DB
         private Color m_color = new Color(127, 127, 127);
         private int m_transparency;
 
+        /// <summary>The class the material is listed under (e.g. "Concrete").</summary>
+        public string MaterialClass { get; set; } = "";
+
         public Color Color
         {
             get => m_color;

@@ -1,6 +1,6 @@
 // Stand-in for the CAD host's model file: a small JSON model read into and written from a Document.
 // {"title": "...", "elements": [{"id": 1, "class": "Phase", "category": "OST_GenericModel", "name": "...", "typeId": 2, "levelId": 3,
-//   "parameters": {"Mark": "A", "Count": 3, "Length": 2.5}, "location": [x, y, z] or [[x, y, z], [x, y, z]],
+//   "parameters": {"Mark": "A", "Count": 3, "Length": 2.5, "ELEMENT_ID_PARAM": {"id": 5}}, "location": [x, y, z] or [[x, y, z], [x, y, z]],
 //   "properties": {"BarModelDiameter": 0.1}}]}  (a built-in parameter is named by its BuiltInParameter name)
 // A rebar set: {"class": "Structure.Rebar", "typeId": BAR_TYPE, "rebar": {"curves": [[[x, y, z], [x, y, z]], ...],
 //   "direction": [x, y, z], "layout": "FixedNumber", "spacings": [1, 1], "shapeId": SHAPE}};
@@ -75,8 +75,9 @@ namespace Autodesk.Revit.DB
 
                 foreach (var (name, value) in node["parameters"]?.AsObject() ?? new JsonObject())
                 {
-                    JsonValue v = value.AsValue();
-                    object stored = v.GetValueKind() == JsonValueKind.String ? v.GetValue<string>()
+                    JsonValue v = value as JsonValue;
+                    object stored = value is JsonObject reference ? new ElementId((long)reference["id"])
+                        : v.GetValueKind() == JsonValueKind.String ? v.GetValue<string>()
                         : v.TryGetValue(out int i) ? i : v.GetValue<double>();
                     element.AddParameter(new Parameter(name, stored, Enum.TryParse(name, out BuiltInParameter builtIn) ? builtIn : BuiltInParameter.INVALID));
                 }

@@ -32,6 +32,8 @@ namespace Autodesk.Revit.DB
 
         public bool IsLocked { get; set; }
 
+        public ElementId AnalysisDisplayStyleId { get; set; } = ElementId.InvalidElementId;
+
         public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
         {
             if (document.GetElement(viewFamilyTypeId) is not ViewFamilyType { ViewFamily: ViewFamily.ThreeDimensional })

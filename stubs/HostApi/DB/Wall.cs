@@ -1,7 +1,7 @@
 // Stand-in for the CAD host's data-model API: Wall, a wall element; its type is its wall type.
 namespace Autodesk.Revit.DB
 {
-    public class Wall : Element
+    public class Wall : HostObject
     {
         public WallType WallType
         {

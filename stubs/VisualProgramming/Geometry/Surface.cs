@@ -58,6 +58,9 @@ namespace Autodesk.DesignScript.Geometry
         /// <summary>Each loop's curves' start points, in loop order: edge i runs from vertex i to the next.</summary>
         public Vertex[] Vertices => Parts.SelectMany(s => s._loops.SelectMany(l => l)).Select(c => new Vertex(c.StartPoint)).ToArray();
 
+        /// <summary>The surface's faces as separate surfaces.</summary>
+        public Geometry[] Explode() => Parts.Select(p => new Surface(p._loops)).ToArray<Geometry>();
+
         public Curve[] PerimeterCurves() => Parts.SelectMany(s => s._loops.SelectMany(l => l)).ToArray();
 
         public double Perimeter => PerimeterCurves().Sum(c => c.Length);

@@ -45,4 +45,7 @@ public sealed class Piece : GenericComplexSingle
         Transform.AttachAnyOf(ref transform);
         AddProperty(PropertyKeys.Transform, transform);
     }
+
+    public Piece(Instance instance, Length.Unit unit, GenericComplexSingle transform)
+        : this((GenericComplexSingle)instance, unit, transform) { }
 }

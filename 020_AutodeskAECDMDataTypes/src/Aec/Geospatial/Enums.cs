@@ -5,7 +5,9 @@ namespace Autodesk.AECDM.DataTypes.Aec.Geospatial;
 public enum CrsEncodingType
 {
     ADSKXML,
-    WKT2
+    WKT2,
+    Proj4,
+    WellKnownText
 }
 
 /// <summary>
@@ -13,5 +15,5 @@ public enum CrsEncodingType
 /// </summary>
 public enum ScaleEstimationMethodEnum
 {
-    UNITY, REFERENCE_POINT, USER_DEFINED
+    UNITY, REFERENCE_POINT, USER_DEFINED, UseSpecificCenter, UseAverage, MatchToPointScale
 }

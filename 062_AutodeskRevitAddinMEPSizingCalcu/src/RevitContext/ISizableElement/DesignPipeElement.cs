@@ -6,8 +6,8 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.Addin.MEPSizingCalculator.Models;
-using Autodesk.Revit.Addin.MEPSizingCalculator.Models.Extensions;
-using Autodesk.Revit.Addin.MEPSizingCalculator.Models.SizeConstraint;
+using Autodesk.Revit.Addin.MEPSizingCalculator.Extensions;
+using static Autodesk.Revit.Addin.MEPSizingCalculator.Models.SizeConstraint;
 using Autodesk.Revit.Addin.MEPSizingCalculator.Utils;
 using Autodesk.Revit.Addin.MEPSizingCalculator.Properties;
 
@@ -65,7 +65,7 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.RevitContext.ISizableElement
 
             // Several segments can list the same inner diameter, so sizes are grouped to give each
             // diameter one entry.
-            List<IGrouping<Profile, SizingCalculatorWrapper.DesignPipeSize>> grouped = specialSizes.GroupBy(s => s.InnerDiameter).ToList();
+            List<IGrouping<Profile, SizingCalculatorWrapper.DesignPipeSize>> grouped = specialSizes.GroupBy(s => (Profile)s.InnerDiameter).ToList();
 
             PreferredSizes = grouped.Select(g =>
             {
@@ -82,7 +82,7 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.RevitContext.ISizableElement
 
             // Where a group holds more than one size, only the first one's nominal diameter is
             // kept for that inner diameter.
-            NominalSizes = grouped.ToDictionary(g => g.Key, g => g.First().NominalDiameter);
+            NominalSizes = grouped.ToDictionary(g => g.Key, g => (Profile)g.First().NominalDiameter);
             PossibleSizes = new Restricted(PreferredSizes);
         }
 
@@ -94,7 +94,7 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.RevitContext.ISizableElement
             }    
             // The system type is read through the duct system type parameter id; if it is absent
             // or does not resolve to a piping system type, null is returned.
-            if (pipe.get_Parameter(BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM)?.AsElementId() is { } id)
+            if (pipe.get_Parameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM)?.AsElementId() is { } id)
             {
                 return doc.GetElement(id) as PipingSystemType;
             }

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using Autodesk.Revit.Addin.MEPSizingCalculator.Models;
-using Autodesk.Revit.Addin.MEPSizingCalculator.Models.SizeConstraint;
+using static Autodesk.Revit.Addin.MEPSizingCalculator.Models.SizeConstraint;
 using Autodesk.Revit.Addin.MEPSizingCalculator.RevitContext.ElementViews;
 using Autodesk.Revit.Addin.MEPSizingCalculator.Utils;
 using Autodesk.Revit.ApplicationServices;

@@ -116,8 +116,13 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.RevitContext.ISizableElement
             List<(Profile profile, List<Warning> warnings)>? a,
             List<(Profile profile, List<Warning> warnings)>? b)
         {
-            // Both lists are dereferenced directly here.
-            if (a!.Count != b!.Count)
+            // Null (not yet known) equals only null.
+            if (a is null || b is null)
+            {
+                return ReferenceEquals(a, b);
+            }
+
+            if (a.Count != b.Count)
             {
                 return false;
             }
@@ -143,8 +148,13 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.RevitContext.ISizableElement
             IReadOnlyDictionary<Profile, Profile>? a,
             IReadOnlyDictionary<Profile, Profile>? b)
         {
-            // Both dictionaries are dereferenced directly here.
-            if (a!.Count != b!.Count)
+            // Null (not yet known) equals only null.
+            if (a is null || b is null)
+            {
+                return ReferenceEquals(a, b);
+            }
+
+            if (a.Count != b.Count)
             {
                 return false;
             }

@@ -30,7 +30,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geometry
             var instance = converting.From;
             var context = converting.Context;
 
-            context.Convert<Autodesk.Revit.DB.Transform>(instance.Transform).To(out var transform);
+            context.Convert<Autodesk.Revit.DB.Transform>(instance.Transform).To(out Autodesk.AECDM.DataTypes.Geometry.Transform transform);
 
             // Throws before a piece is built when the instance has no valid symbol.
             converting.To(out DtData.Reference referencedObject);

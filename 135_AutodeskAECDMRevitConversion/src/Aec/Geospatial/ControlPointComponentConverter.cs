@@ -2,7 +2,7 @@ using Autodesk.AECDM.RevitConversion.Aec.Geospatial;
 using Autodesk.AECDM.RevitConversion.Interface;
 using Autodesk.AECDM.RevitConversion.Utilities;
 using Autodesk.AECDM.DataTypes.Aec.Geospatial;
-using Autodesk.AECDM.DataTypes.Unit.Length;
+using static Autodesk.AECDM.DataTypes.Unit.Length;
 using Autodesk.AECDM.TraversalAPI.Abstractions;
 using Autodesk.Revit.DB;
 using System;

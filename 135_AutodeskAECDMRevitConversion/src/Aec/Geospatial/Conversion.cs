@@ -28,6 +28,7 @@ using AECDMAdvancedGeolocation = Autodesk.AECDM.DataTypes.Aec.Geospatial.Advance
 using AECDMEngineeringGeolocation = Autodesk.AECDM.DataTypes.Aec.Geospatial.EngineeringGeolocation;
 using AECDMDerivedGeolocation = Autodesk.AECDM.DataTypes.Aec.Geospatial.DerivedGeolocation;
 using Reference = Autodesk.AECDM.DataTypes.Data.Reference;
+using GeolocationData = Autodesk.AECDM.DataTypes.Aec.Geospatial.GeolocationData;
 
 namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
 {

@@ -3,6 +3,8 @@ namespace Autodesk.AECDM.EntityProvider.ScenarioModelEntity
     using Autodesk.AECDM.Conversion.Tools;
     using Autodesk.AECDM.DataTypes.Constants;
     using Autodesk.AECDM.Revit.Conversion.Tools;
+    using Autodesk.AECDM.RevitConversion;
+    using Autodesk.AECDM.RevitConversion.Interface;
     using Autodesk.AECDM.Revit.RevitAPIProxy.Abstractions;
     using Autodesk.AECDM.Schema;
     using Autodesk.AECDM.TraversalAPI.Abstractions;

@@ -1141,5 +1141,41 @@ namespace FabricationPartBrowser.Properties {
                 return ResourceManager.GetString("StringWidth", resourceCulture);
             }
         }
+    /// <summary>
+        ///   Looks up a localized string similar to Check how many configurations your account may upload..
+        /// </summary>
+        public static string StringCheckUploadLimit {
+            get {
+                return ResourceManager.GetString("StringCheckUploadLimit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to access the cloud configurations..
+        /// </summary>
+        public static string StringUnableAccessCloudConfig {
+            get {
+                return ResourceManager.GetString("StringUnableAccessCloudConfig", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to create the remote configuration.
+        /// </summary>
+        public static string StringUnableToCreateRemoteConfiguration {
+            get {
+                return ResourceManager.GetString("StringUnableToCreateRemoteConfiguration", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to upload more configurations..
+        /// </summary>
+        public static string StringUnableUploadMoreConfigurations {
+            get {
+                return ResourceManager.GetString("StringUnableUploadMoreConfigurations", resourceCulture);
+            }
+        }
+        
     }
 }

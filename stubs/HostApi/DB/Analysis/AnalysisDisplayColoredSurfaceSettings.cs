@@ -11,6 +11,7 @@ namespace Autodesk.Revit.DB.Analysis
             ShowContourLines = other.ShowContourLines;
             GridColor = other.GridColor;
             GridLineWeight = other.GridLineWeight;
+            Transparency = other.Transparency;
         }
 
         public bool IsValidObject => true;
@@ -19,5 +20,6 @@ namespace Autodesk.Revit.DB.Analysis
         public bool ShowContourLines { get; set; }
         public Color GridColor { get; set; }
         public int GridLineWeight { get; set; }
+        public int Transparency { get; set; }
     }
 }

@@ -10,6 +10,8 @@ namespace Autodesk.Revit.DB.Analysis
             TextLabelType = other.TextLabelType;
             Rounding = other.Rounding;
             Transparency = other.Transparency;
+            GridColor = other.GridColor;
+            ShowContourLines = other.ShowContourLines;
         }
 
         public bool IsValidObject => true;
@@ -17,5 +19,7 @@ namespace Autodesk.Revit.DB.Analysis
         public AnalysisDisplayStyleDeformedShapeTextLabelType TextLabelType { get; set; }
         public double Rounding { get; set; }
         public int Transparency { get; set; }
+        public Color GridColor { get; set; }
+        public bool ShowContourLines { get; set; }
     }
 }

@@ -11,6 +11,11 @@ namespace Autodesk.Revit.DB.Analysis
 
         public FieldValues(IList<ValueAtPoint> values, IList<VectorAtPoint> vectors) : this(values) { Vectors = new List<VectorAtPoint>(vectors); }
 
+        /// <summary>Values drawn along one direction (a diagram's plane).</summary>
+        public FieldValues(IList<ValueAtPoint> values, XYZ direction) : this(values) { Direction = direction; }
+
+        public XYZ Direction { get; }
+
         public IList<ValueAtPoint> Values { get; } = new List<ValueAtPoint>();
 
         public IList<VectorAtPoint> Vectors { get; } = new List<VectorAtPoint>();

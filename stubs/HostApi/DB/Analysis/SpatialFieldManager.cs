@@ -90,5 +90,8 @@ namespace Autodesk.Revit.DB.Analysis
         public void RemoveSpatialFieldPrimitive(int index) => Primitives.Remove(index);
 
         public void Clear() => Primitives.Clear();
+
+        /// <summary>The view's legend: the manager itself stands for it here.</summary>
+        public Element GetLegend() => this;
     }
 }

@@ -8,5 +8,10 @@ namespace Autodesk.Revit.DB.Analysis
         public ValueAtPoint(IList<double> values) { Values = new List<double>(values); }
 
         public IList<double> Values { get; }
+
+        /// <summary>Display flags of the point (1: label the value).</summary>
+        public int Flags { get; private set; }
+
+        public void SetFlags(int flags) => Flags = flags;
     }
 }

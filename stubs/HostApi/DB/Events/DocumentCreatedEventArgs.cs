@@ -8,5 +8,8 @@ namespace Autodesk.Revit.DB.Events
         public DocumentCreatedEventArgs(Document document) => Document = document;
 
         public Document Document { get; }
+
+        /// <summary>Whether the document was created: the host raises the event for created documents only.</summary>
+        public RevitAPIEventStatus Status => Document != null ? RevitAPIEventStatus.Succeeded : RevitAPIEventStatus.Failed;
     }
 }

@@ -29,6 +29,9 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         /// <summary>The spec of the field's numbers, whose values are kept in internal units.</summary>
         public ForgeTypeId Spec { get; internal set; }
 
+        /// <summary>Whether a value in the unit can be stored: the field has a measurable spec and the id names a unit.</summary>
+        public bool CompatibleUnit(ForgeTypeId unit) => Spec != null && !Spec.Empty() && unit != null && unit.TypeId.StartsWith("autodesk.unit.unit:");
+
         public Schema Schema { get; internal set; }
 
         /// <summary>The type a value of the field is read and written as.</summary>

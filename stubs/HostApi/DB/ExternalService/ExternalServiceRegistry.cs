@@ -37,6 +37,8 @@ namespace Autodesk.Revit.DB.ExternalService
                 new SingleServerService(ExternalServices.BuiltInExternalServices.ForgeSchemaService),
             [ExternalServices.BuiltInExternalServices.IFCConfigurationUpgradeService] =
                 new SingleServerService(ExternalServices.BuiltInExternalServices.IFCConfigurationUpgradeService),
+            [ExternalServices.BuiltInExternalServices.FramingProfileService] =
+                new SingleServerService(ExternalServices.BuiltInExternalServices.FramingProfileService),
             [ExternalServices.BuiltInExternalServices.NumberingUIService] =
                 new SingleServerService(ExternalServices.BuiltInExternalServices.NumberingUIService)
         };

@@ -22,6 +22,7 @@ namespace Autodesk.Revit.DB.ExternalService
             public static readonly ExternalServiceId NumberingUIService = new ExternalServiceId(new Guid("B9D830F2-D3D6-4B57-8E0B-C9D28132EA62"));
             public static readonly ExternalServiceId ForgeSchemaService = new ExternalServiceId(new Guid("4d3b5a2e-9c1f-4e7b-8a60-3f2e1d0c9b84"));
             public static readonly ExternalServiceId IFCConfigurationUpgradeService = new ExternalServiceId(new Guid("6c4e2a9b-3d1f-4b7e-a852-0e9c7d3f1a26"));
+            public static readonly ExternalServiceId FramingProfileService = new ExternalServiceId(new Guid("2c7d9e41-5a3b-4f86-9d10-8e4b6a2f1c73"));
             public static readonly ExternalServiceId TemporaryGraphicsHandlerService = new ExternalServiceId(new Guid("0b9b4f7e-6d3a-4b5c-9a11-6f2a4c1e0a01"));
         }
     }

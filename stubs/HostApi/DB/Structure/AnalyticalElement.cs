@@ -7,5 +7,8 @@ namespace Autodesk.Revit.DB.Structure
         public Transform LocalTransform { get; set; } = Transform.Identity;
 
         public Transform GetTransform() => LocalTransform;
+
+        /// <summary>A reference to the selected part of the element's geometry.</summary>
+        public Reference GetReference(AnalyticalModelSelector selector) => new Reference(this, selector?.Curve);
     }
 }

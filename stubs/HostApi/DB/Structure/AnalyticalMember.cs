@@ -3,6 +3,9 @@ namespace Autodesk.Revit.DB.Structure
 {
     public class AnalyticalMember : AnalyticalElement
     {
+        /// <summary>The member's axis: its location curve.</summary>
+        public Curve GetCurve() => (Location as LocationCurve)?.Curve;
+
         /// <summary>A member's curve is a bound line or arc no shorter than the host's short-curve tolerance.</summary>
         public static bool IsValidCurve(Curve curve)
         {

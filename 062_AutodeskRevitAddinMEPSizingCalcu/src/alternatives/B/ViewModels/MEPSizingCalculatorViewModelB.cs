@@ -7,6 +7,8 @@ using System.Windows.Input;
 using Autodesk.Revit.Addin.MEPSizingCalculator.ViewModels;
 using Autodesk.Revit.Addin.MEPSizingCalculator.Converters;
 using Autodesk.Revit.DB.Analysis;
+using Autodesk.Revit.Addin.MEPSizingCalculator.Models;
+using Autodesk.Revit.Addin.MEPSizingCalculator.RevitContext;
 using Autodesk.Revit.DB;
 using Autodesk.Weave.Wpf.Commands;
 
@@ -290,7 +292,7 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.alternatives.B.ViewModels
         {
             // Initialize the table with sizing data.
             AllDuctData = new ObservableCollection<DuctData>(
-                _sizingCalculator.GetDuctSizes().Select(r => new DuctData
+                _sizingCalculator.GetDesignDuctSizes().OfType<RectangularProfile>().Select(r => new DuctData
                 {
                     Profile = r
                 }));

@@ -15,5 +15,7 @@ namespace Autodesk.Revit.UI
         Bottom = 59422,
         Floating = 59423,
         Tabbed = 59424,
+        // docked in the view area (named by part 062)
+        Viewer = 59425,
     }
 }

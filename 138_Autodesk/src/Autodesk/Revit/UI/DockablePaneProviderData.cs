@@ -17,5 +17,7 @@ namespace Autodesk.Revit.UI
     public bool VisibleByDefault { get; set; } = true;
 
     public ContextualHelp ContextualHelp { get; set; }
+
+    public EditorInteraction EditorInteraction { get; set; }
   }
 }

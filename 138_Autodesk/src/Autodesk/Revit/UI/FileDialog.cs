@@ -14,6 +14,8 @@ namespace Autodesk.Revit.UI
 
         internal FileDialogProxy getProxy() => m_proxy;
 
+        public string Title { get; set; }
+
         /// <summary>The file name the dialog opens with.</summary>
         public string InitialFileName { get; set; }
 

@@ -101,6 +101,19 @@ namespace Autodesk.Revit.UI
       return ActiveUIDocument;
     }
 
+    /// <summary>Opens a model (a cloud model too) and makes it the active one.</summary>
+    public UIDocument OpenAndActivateDocument(ModelPath modelPath, OpenOptions openOptions, bool detachAndPrompt)
+    {
+      Document document = Application.OpenDocumentFile(modelPath, openOptions);
+      m_proxy.ActiveUIDocument = new UIDocumentProxy(document);
+      return ActiveUIDocument;
+    }
+
+    /// <summary>Whether the status bar shows that the active model is connected to a scenario.</summary>
+    public bool ScenarioConnectionIndicatorShown { get; private set; }
+
+    public void ShowScenarioConnectionIndicator(bool show) => ScenarioConnectionIndicatorShown = show;
+
     #region Ribbon
     public virtual void CreateRibbonTab(string tabName)
     {
