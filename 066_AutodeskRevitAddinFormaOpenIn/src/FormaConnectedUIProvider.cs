@@ -57,7 +57,7 @@ namespace Autodesk.Revit.Addin.FormaOpenIn
                         System.IO.Directory.CreateDirectory(tempRootFolder);
                     }
 
-                    var filePath = System.IO.Path.Combine(tempRootFolder, type == RepresentationContentType.Model ? $"{Guid.NewGuid()}.glb" : $"{Guid.NewGuid()}.json");
+                    var filePath = System.IO.Path.Combine(tempRootFolder, type == RepresentationContentType.eBytes ? $"{Guid.NewGuid()}.glb" : $"{Guid.NewGuid()}.json");
                     cachedContent.WriteToFile(filePath);
                 }
             }
@@ -78,7 +78,7 @@ namespace Autodesk.Revit.Addin.FormaOpenIn
             var response = await s_httpClient.SendAsync(request).ConfigureAwait(false);
             response.EnsureSuccessStatusCode();
 
-            if (type == RepresentationContentType.Model)
+            if (type == RepresentationContentType.eBytes)
             {
                 var content = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                 if (content == null || content.Length == 0)
@@ -520,13 +520,13 @@ namespace Autodesk.Revit.Addin.FormaOpenIn
                                 var uri = new Uri(GetFormaBaseHost());
                                 representationUrl = new Uri(uri, representationUrl).ToString();
                             }
-                            docCache.SetUpCacheForRepresentation(representationUrl, RepresentationContentType.Model);
+                            docCache.SetUpCacheForRepresentation(representationUrl, RepresentationContentType.eBytes);
 
                             if (representation.Tiles != null)
                             {
                                 foreach (var tile in representation.Tiles)
                                 {
-                                    docCache.SetUpCacheForRepresentation(tile?.Location, RepresentationContentType.Model);
+                                    docCache.SetUpCacheForRepresentation(tile?.Location, RepresentationContentType.eBytes);
                                 }
                             }
                             break;
@@ -539,7 +539,7 @@ namespace Autodesk.Revit.Addin.FormaOpenIn
                                 var uri = new Uri(GetFormaBaseHost());
                                 representationUrl = new Uri(uri, representationUrl).ToString();
                             }
-                            docCache.SetUpCacheForRepresentation(representationUrl, RepresentationContentType.Metadata);
+                            docCache.SetUpCacheForRepresentation(representationUrl, RepresentationContentType.eString);
                             break;
                         }
                 }

@@ -35,7 +35,7 @@ public class PanelRegistration
     public string Title { get; }
     public Guid PanelGuid { get; }
 
-    public async Task<string> GetUriAsync(Application application)
+    public async Task<string> GetUriAsync(Autodesk.Revit.ApplicationServices.Application application)
     {
         // Specialised builders are checked first and return their own address, bypassing cloud
         // configuration and the local default.

@@ -23,6 +23,8 @@ namespace Autodesk.Revit.Addin.FormaOpenIn
     /// link models.
     /// </summary>
     Ignore = 4, //Unsupported models: link models (same as Autodesk.Revit.DB.Scenarios.ScenarioModelFormat.Ignore)
-    Unknown = 5
+    Unknown = 5,
+    IFC = 6,
+    SVF = 7
   };
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using AddInJournalClient;
 using Autodesk.CoordinationModelUI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.FCC.FormaConnected;

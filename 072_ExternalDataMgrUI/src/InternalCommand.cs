@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using AdpDataWrapper;
-using AdpSDKCSharpWrapper.Client;
 
 namespace ExternalDataMgrUI;
 

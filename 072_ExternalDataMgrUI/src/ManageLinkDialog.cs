@@ -49,7 +49,7 @@ namespace ExternalDataMgrUI
             // thumbnail stays an empty string.
             m_rowId = ElementId.InvalidElementId;
             m_imageThumbnail = "";
-            ElementId.TryParse(rowIdIn, ref m_rowId);
+            ElementId.TryParse(rowIdIn, out m_rowId);
         }
 
         private readonly ElementId m_rowId;

@@ -218,7 +218,7 @@ namespace Autodesk.CoordinationModelUI
                 if (dict.ContainsKey(eleId))
                 {
                     var eletype = BIM360ExternalDataTypeServer.GetBIM360ExternalDataTypeServer().GetStatus(m_document, eleId, dict[eleId]);
-                    if (eletype == ExternalDataTypeStatus.LinkLoaded)
+                    if (eletype == ExternalDataTypeStatus.Loaded)
                     {
                         bEnableReload = true;
                         // With a single loaded item, Show is decided here and returns at once: it
@@ -306,18 +306,18 @@ namespace Autodesk.CoordinationModelUI
                 var dataItem = new ExternalDataManagerDataItem(dataId);
                 var props = kv.Value.GetPropertiesInformation();
                 string strPropValue;
-                if (props.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.Name.ToString(), out strPropValue))
+                if (props.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.ModelName.ToString(), out strPropValue))
                 {
                     dataItem.Name = strPropValue;
 
-                    if (props.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.Folder_Name.ToString(), out strPropValue))
+                    if (props.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.ViewName.ToString(), out strPropValue))
                     {
                         if (!string.IsNullOrEmpty(strPropValue))
                         {
                             // A folder link is shown as "name:project/folder". This line assumes
                             // the Project_Name property is present whenever Folder_Name is
                             // non-empty.
-                            dataItem.Name = dataItem.Name + ":" + props[BIM360ExternalDataTypeServer.LinkProperties.Project_Name.ToString()] + "/" + strPropValue;
+                            dataItem.Name = dataItem.Name + ":" + props[BIM360ExternalDataTypeServer.LinkProperties.ProjectId.ToString()] + "/" + strPropValue;
                         }
                     }
 
@@ -347,7 +347,7 @@ namespace Autodesk.CoordinationModelUI
 
                     dataItem.Count = ExternalDataTypeManager.GetInstancesOfExternalDataType(document, kv.Value).ToList().Count;
 
-                    if (props.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.Model_Version.ToString(), out strPropValue))
+                    if (props.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.DisplayVersion.ToString(), out strPropValue))
                     {
                         dataItem.Version = strPropValue;
                     }
@@ -358,7 +358,7 @@ namespace Autodesk.CoordinationModelUI
                     // When the Path_Type property is missing and the type is not a valid Autodesk
                     // Docs link, strPropValueUN stays null. The path type then converts to an
                     // empty string and is not editable.
-                    if (props.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.Path_Type.ToString(), out string strPropValueUN))
+                    if (props.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.PathType.ToString(), out string strPropValueUN))
                     {
                         // Ignore...
                     }
@@ -515,13 +515,13 @@ namespace Autodesk.CoordinationModelUI
             var newStatus = LinkedFileStatus.NotSupported;
             switch (edTypeStatus)
             {
-                case ExternalDataTypeStatus.LinkLoaded:
+                case ExternalDataTypeStatus.Loaded:
                     newStatus = LinkedFileStatus.Loaded;
                     break;
-                case ExternalDataTypeStatus.LinkUnloaded:
+                case ExternalDataTypeStatus.Unloaded:
                     newStatus = LinkedFileStatus.Unloaded;
                     break;
-                case ExternalDataTypeStatus.LinkMissing:
+                case ExternalDataTypeStatus.Missing:
                     newStatus = LinkedFileStatus.Missing;
                     break;
                 case ExternalDataTypeStatus.LinkPermissionDenied:
@@ -696,7 +696,7 @@ namespace Autodesk.CoordinationModelUI
                 {
                     // The stored type is converted with isEditable true, so it compares as a
                     // PATHTYPE key, the same form the UI sends back for editable items.
-                    string savedPathType = ConvertPathType(edt.GetProperty(BIM360ExternalDataTypeServer.LinkProperties.Path_Type.ToString()), true);
+                    string savedPathType = ConvertPathType(edt.GetProperty(BIM360ExternalDataTypeServer.LinkProperties.PathType.ToString()), true);
                     if (newPathType != savedPathType)
                     {
                         if (newPathType == PATHTYPE_RELATIVE)
@@ -708,7 +708,7 @@ namespace Autodesk.CoordinationModelUI
                             if (!Path.IsPathRooted(szRPath))
                             {
                                 edt.SetProperty(BIM360ExternalDataTypeServer.LinkProperties.Path.ToString(), szRPath);
-                                edt.SetProperty(BIM360ExternalDataTypeServer.LinkProperties.Path_Type.ToString(), "Relative");
+                                edt.SetProperty(BIM360ExternalDataTypeServer.LinkProperties.PathType.ToString(), "Relative");
                             }
                         }
                         else if (newPathType == PATHTYPE_ABSOLUTE)
@@ -719,7 +719,7 @@ namespace Autodesk.CoordinationModelUI
                             if (Path.IsPathRooted(szAPath))
                             {
                                 edt.SetProperty(BIM360ExternalDataTypeServer.LinkProperties.Path.ToString(), szAPath);
-                                edt.SetProperty(BIM360ExternalDataTypeServer.LinkProperties.Path_Type.ToString(), "Absolute");
+                                edt.SetProperty(BIM360ExternalDataTypeServer.LinkProperties.PathType.ToString(), "Absolute");
                             }
                         }
                         // This runs for every changed item, including ones where the conversion
@@ -829,7 +829,7 @@ namespace Autodesk.CoordinationModelUI
                 if (dict.ContainsKey(elementId))
                 {
                     var dat = dict[elementId];
-                    var ptrTypeMy = dat.GetProperty(BIM360ExternalDataTypeServer.LinkProperties.Path_Type.ToString());
+                    var ptrTypeMy = dat.GetProperty(BIM360ExternalDataTypeServer.LinkProperties.PathType.ToString());
                     if (ptrTypeMy == "Cloud")
                     {
                         if (Authenticator.IsLoginValid() == false)

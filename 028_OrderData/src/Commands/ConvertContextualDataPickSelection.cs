@@ -101,7 +101,7 @@ namespace OrderData.Commands
                     if (meshes.Count == 0) { return; }
                     TerrainLoader.CreateToposolidsWithTransaction(doc, meshes, Transform.Identity, null);
                 }
-                else if (scenarioModelType == SupportedDataType.Building)
+                else if (scenarioModelType == SupportedDataType.Buildings)
                 {
                     List<MeshData> meshes = SelectByIndex(snapshot.Meshes, ids);
                     if (meshes.Count == 0) { return; }

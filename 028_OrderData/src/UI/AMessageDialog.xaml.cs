@@ -1,6 +1,5 @@
 using Autodesk.OrderData;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.ADPServices;
 using Autodesk.UI.Windows;
 using Autodesk.Weave.Wpf.Enums;
 using System.Windows;

@@ -15,10 +15,8 @@ using System.Windows;
 using System.Windows.Controls;
 using Autodesk.UI.Windows.WebOnDesktop.Controls;
 using Autodesk.Revit.WebUI.Oui.Scripts;
-using OrderData.Scripts;
 using System.Windows.Input;
 using Autodesk.FCC.Abstractions;
-using Autodesk.ADPSharedComponents.ADPCollector;
 using System.Windows.Threading;
 using Autodesk.Revit.FCC.FormaConnected;
 

@@ -1,4 +1,3 @@
-using Autodesk.FCC.RevitWrapper.AssetDataHandler;
 using Autodesk.OrderData;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.FCC.ContextualData;

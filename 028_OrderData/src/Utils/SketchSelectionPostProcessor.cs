@@ -32,10 +32,10 @@ namespace OrderData.Utils
                 var doc = uiApp.ActiveUIDocument.Document;
                 switch (modelType)
                 {
-                    case SupportedDataType.Parcel:
+                    case SupportedDataType.Parcels:
                         CreateTerrainFromSelection(doc, context.SelectedMeshes, curveLoopPoints);
                         break;
-                    case SupportedDataType.Building:
+                    case SupportedDataType.Buildings:
                         CreateBuildingFromSelection(doc, context.SelectedMeshes);
                         break;
                 }

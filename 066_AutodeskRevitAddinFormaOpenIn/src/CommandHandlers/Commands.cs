@@ -1,5 +1,4 @@
 using Autodesk.Revit.Addin.FormaOpenIn.Commands;
-using Autodesk.Revit.FCC.Abstractions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System;

@@ -64,7 +64,7 @@ namespace Autodesk.Revit.Addin.FormaOpenIn.UI
 
         private void updateCurrentScenraioInfo(string docProjectId)
         {
-            var uiProvider = Autodesk.Revit.ApplicationServices.Application.UIApp.Application.GetInternalExtendedApiService<IFormaConnectedUIProvider>();
+            var uiProvider = Autodesk.Revit.Addin.FormaOpenIn.Application.UIApp.Application.GetInternalExtendedApiService<IFormaConnectedUIProvider>();
             if (uiProvider is null)
             {
                 return;
@@ -164,7 +164,7 @@ namespace Autodesk.Revit.Addin.FormaOpenIn.UI
                         }
                         else
                         {
-                            Application.PostInHouseDbgInfo("Geolocation not set properly in the model!", "Jordan Lee", "12/11/2025");
+                            Autodesk.Revit.ApplicationServices.Application.PostInHouseDbgInfo("Geolocation not set properly in the model!", "Jordan Lee", "12/11/2025");
                         }
                     }
                     catch (Exception)

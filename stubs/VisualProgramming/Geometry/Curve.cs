@@ -27,6 +27,20 @@ namespace Autodesk.DesignScript.Geometry
 
         public abstract Curve Reverse();
 
+        /// <summary>The curve projected along the plane's normal onto the plane (lines and arcs; a polycurve piece by piece).</summary>
+        public virtual Curve PullOntoPlane(Plane plane)
+        {
+            switch (this)
+            {
+                case Line _:
+                    return Line.ByStartPointEndPoint(plane.ClosestPointTo(StartPoint), plane.ClosestPointTo(EndPoint));
+                case Arc _:
+                    return Arc.ByThreePoints(plane.ClosestPointTo(StartPoint), plane.ClosestPointTo(PointAtParameter(0.5)), plane.ClosestPointTo(EndPoint));
+                default:
+                    throw new NotSupportedException($"The geometry stand-in pulls lines and arcs only, not {GetType().Name}.");
+            }
+        }
+
         public virtual Curve ExtendStart(double distance) => throw new NotSupportedException($"The geometry stand-in extends lines only, not {GetType().Name}.");
 
         public virtual Curve ExtendEnd(double distance) => throw new NotSupportedException($"The geometry stand-in extends lines only, not {GetType().Name}.");

@@ -95,6 +95,8 @@ namespace Autodesk.DesignScript.Geometry
             return result.ToArray();
         }
 
+        public override Curve PullOntoPlane(Plane plane) => new PolyCurve(_curves.Select(c => c.PullOntoPlane(plane)).ToArray());
+
         public override Curve Reverse() => new PolyCurve(_curves.Reverse().Select(c => c.Reverse()).ToArray());
 
         internal override Curve Between(double start, double end) => throw new NotSupportedException("The geometry stand-in does not split polycurves.");

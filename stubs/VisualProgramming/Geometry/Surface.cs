@@ -70,6 +70,11 @@ namespace Autodesk.DesignScript.Geometry
 
         public Vector NormalAtParameter(double u = 0.5, double v = 0.5) => Parts[0]._plane.Normal;
 
+        /// <summary>The line of constant v (direction 0) or constant u (direction 1) across the parameter range.</summary>
+        public Curve GetIsoline(int isoDirection, double parameter) => isoDirection == 0
+            ? Line.ByStartPointEndPoint(PointAtParameter(0, parameter), PointAtParameter(1, parameter))
+            : Line.ByStartPointEndPoint(PointAtParameter(parameter, 0), PointAtParameter(parameter, 1));
+
         /// <summary>Parameters span the outer loop's extent along the plane's axes.</summary>
         public Point PointAtParameter(double u = 0.5, double v = 0.5)
         {

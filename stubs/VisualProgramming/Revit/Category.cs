@@ -7,7 +7,7 @@ namespace Revit.Elements
 
         internal Autodesk.Revit.DB.Category InternalCategory { get; }
 
-        public int Id => (int)InternalCategory.Id.Value;
+        public long Id => InternalCategory.Id.Value;
 
         public string Name => InternalCategory.Name;
 

@@ -1,12 +1,10 @@
 using Autodesk.FCC.RevitAdapter;
-using Autodesk.OrderData.CommandImpl;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.UI;
 using OrderData.Commands;
-using OrderData.ContextualData;
 using OrderData.Utils;
 using System.Collections.Generic;
 using UserInterfaceUtility.Framework;

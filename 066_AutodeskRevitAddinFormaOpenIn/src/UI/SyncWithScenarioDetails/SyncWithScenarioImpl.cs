@@ -408,13 +408,13 @@ namespace Autodesk.Revit.Addin.FormaOpenIn.UI.SyncWithScenarioDetails
             // 'OSCAR Update' changes the model type but keeps the same id.
             // When the type changes the cached tiled representation must be refreshed, so force a full reload.
             string modelTypePropertyKey = LinkProperties.ScenarioModelType.ToString();
-            // Models whose stored type maps to oscar or unused are reported as needing an update
-            // on every sync, whatever their version.
+            // Models whose stored type maps to Terrain (tiled) or to no known type are reported as
+            // needing an update on every sync, whatever their version.
             if (properties.TryGetValue(modelTypePropertyKey, out string currentModelType))
             {
                 SupportedDataType currentType = ScenarioModelTypes.ToScenarioModelType(currentModelType);
-                if (currentType == SupportedDataType.oscar ||
-                    currentType == SupportedDataType.unused)
+                if (currentType == SupportedDataType.Terrain ||
+                    currentType == SupportedDataType.None)
                 {
                     return true;
                 }
