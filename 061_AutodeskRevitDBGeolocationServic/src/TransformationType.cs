@@ -15,5 +15,10 @@ namespace Autodesk.Revit.DB.Geolocation.Services
         /// Affine transformation without scale
         /// </summary>
         RigidBody,
+
+        /// <summary>
+        /// Transformation into east-north-up coordinates
+        /// </summary>
+        TransformToEastNorthUp,
     }
 }

@@ -8,6 +8,9 @@ namespace Autodesk.Revit.DB.ResultsBuilder
         Unknown,
         LoadCaseDependent,
         LoadCaseIndependent,
-        Any
+        Any,
+        Analytical,
+        Envelope,
+        Global,
     }
 }

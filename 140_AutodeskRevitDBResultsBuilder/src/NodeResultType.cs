@@ -9,6 +9,13 @@ namespace Autodesk.Revit.DB.ResultsBuilder
         Force,
         Moment,
         Displacement,
-        Rotation
+        Rotation,
+        DISPLACEMENTS,
+        MOMENTS,
+        MX,
+        NaN,
+        REACTIONS,
+        ROTATIONS,
+        Reaction,
     }
 }

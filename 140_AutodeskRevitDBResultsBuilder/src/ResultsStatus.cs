@@ -8,6 +8,7 @@ namespace Autodesk.Revit.DB.ResultsBuilder
         Unknown,
         Succeeded,
         Interim,
-        OutOfDate
+        OutOfDate,
+        InProgress,
     }
 }

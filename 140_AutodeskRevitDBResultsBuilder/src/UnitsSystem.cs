@@ -7,6 +7,8 @@ namespace Autodesk.Revit.DB.ResultsBuilder
     {
         Unknown,
         Metric,
-        Imperial
+        Imperial,
+        Field,
+        SI,
     }
 }

@@ -55,7 +55,7 @@ namespace OrderData.Commands
 
             // Try to parse as ContextualModels schema first (parcel detection)
             var contextualModels = System.Text.Json.JsonSerializer.Deserialize<OrderData.Utils.JsonSchema.ScenarioRootInfo>(content);
-            if (contextualModels != null)
+            if (contextualModels?.Models != null)
             {
                 bool isParcel = false;
                 foreach (var model in contextualModels.Models)

@@ -22,10 +22,10 @@ namespace ResultsExplorer.Addin
         /// Records an exception into the Revit journal so that we can see details about the 
         /// problem if the customer provides their journal.
         /// </summary>
-        /// <param name="msg"></param>
-        /// <param name="ex"></param>
+        /// <param name="functionId"></param>
+        /// <param name="exception"></param>
         /// <param name="doc"></param>
-        internal static void LogException(string msg, System.Exception ex, Document doc = null)
+        internal static void LogException(string functionId, System.Exception exception, Document doc = null)
         {
             // Journal writing must never throw back into the caller, so any failure here is
             // swallowed; with no document nothing is recorded.
@@ -34,9 +34,9 @@ namespace ResultsExplorer.Addin
                 if (doc != null)
                 {
                     doc.Application.WriteJournalComment("Results Explorer Error:"
-                        + msg
+                        + functionId
                         + " - "
-                        + ex.ToString(), true
+                        + exception.ToString(), true
                         );
                 }
             }
@@ -300,7 +300,7 @@ namespace ResultsExplorer.Addin
                 bool changed = false;
                 // For each changed package, finds its matching package and stored result set and
                 // updates the stored status only when it differs.
-                foreach (var g in e.ChangedPackages)
+                foreach (var g in e.PackageGuids)
                 {
                     foreach (var p in remoteResultsAccess.ResultsPackages)
                     {

@@ -9,6 +9,7 @@ using Autodesk.Revit.DB.Events;
 using System.IO;
 using Autodesk.Revit.UI.StructuralRibbon;
 using Autodesk.Revit.Attributes;
+using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB.Structure;
 using ResultsExplorer.Wpf;
 using System.Collections.Generic;
@@ -279,7 +280,7 @@ namespace ResultsExplorer.Addin
             // The singleton may not be up yet, so it is fetched lazily when needed
             analysisDisplayStyleUpdater = new AnalysisDisplayStyleUpdater(
                 id,
-                GetRE: () => ResultsExplorerClass.Instance
+                explorerGetter: () => ResultsExplorerClass.Instance
             );
 
             ElementClassFilter analysisDisplayStyleFilter = new ElementClassFilter(typeof(AnalysisDisplayStyle));
@@ -950,7 +951,7 @@ namespace ResultsExplorer.Addin
                 case LanguageType.Hungarian:
                     strlocale = "hu-HU";
                     break;
-                case LanguageType.Brazillian_Portuguese:
+                case LanguageType.Brazilian_Portuguese:
                     strlocale = "pt-BR";
                     break;
                 default:

@@ -365,9 +365,9 @@ namespace ResultsExplorer.Avf
         /// Resolves a default style by its generated name. Returns null when no such style is
         /// cached.
         /// </summary>
-        protected StyleKey GetStyle(int idVisualization, int idMeasure = 0, bool complementary = false)
+        protected StyleKey GetStyle(int idVisualization, int idMeasure = 0, bool toCheck = false)
         {
-            string name = GetDefaultGeneratedName(idVisualization, idMeasure, complementary);
+            string name = GetDefaultGeneratedName(idVisualization, idMeasure, toCheck);
             if (false == GetStyle(StyleKey.Fake(name), out AnalysisDisplayStyle style))
             { return null; }
             return StyleKey.FromStyle(style);

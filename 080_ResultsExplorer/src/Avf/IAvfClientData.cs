@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using ResultsExplorer;
-using ResultsLib;
 using Autodesk.Revit.DB.Structure;
 
 /// <summary>

@@ -1,9 +1,6 @@
 using Autodesk.Revit.DB;
 using ResultsExplorer.Avf;
-using ResultsExplorer.Graphics.Visualizer.Dependency;
-using ResultsExplorer.Graphics.Visualizer.Management.Order;
 using ResultsExplorer.Sdx;
-using ResultsExplorer.Table;
 using System;
 using System.Collections.Generic;
 

@@ -327,7 +327,7 @@ namespace ResultsExplorer.Explorer
 						double min = 0;
 						double max = 0;
 
-						resultsPackage.GetLineGraphsExtremes(loadCaseRevitIds, otherBar, ref min, ref max);
+						resultsPackage.GetLineGraphsExtremes(loadCaseRevitIds, otherBar, out min, out max);
 
 						// This test relies on the enum order. Every LinearResultType from BarArea
 						// to BarShearStressZ is scaled by 1e-6, for example 2,500,000 becomes 2.5.
@@ -542,7 +542,7 @@ namespace ResultsExplorer.Explorer
 
 						// The node extremes come back as vectors, and the switch below picks the
 						// component that matches the requested physical id.
-						resultsPackage.GetNodeResultsExtremes(loadCaseRevitIds, convertedOtherNode, ref min, ref max);
+						resultsPackage.GetNodeResultsExtremes(loadCaseRevitIds, convertedOtherNode, out min, out max);
 
 						SdxResultInfo result = Project_Header.Result[idPhysical];
 
@@ -1020,7 +1020,7 @@ namespace ResultsExplorer.Explorer
 							double min = 0;
 							double max = 0;
 
-							resultsPackage.GetSurfaceGraphsExtremes(loadCaseRevitIds, new List<SurfaceResultType> { convertedOtherSurf }, ref min, ref max);
+							resultsPackage.GetSurfaceGraphsExtremes(loadCaseRevitIds, new List<SurfaceResultType> { convertedOtherSurf }, out min, out max);
 
 							// This scaling also depends on the enum order: in-plane trajectory
 							// stresses from StressX to ShearStress are multiplied by 1e-6, the
@@ -1155,7 +1155,7 @@ namespace ResultsExplorer.Explorer
 									double min = 0;
 									double max = 0;
 
-									resultsPackage.GetSurfaceLineGraphsExtremes(loadCaseRevitIds, new List<SurfaceResultType> { convertedTuboRes }, ref min, ref max);
+									resultsPackage.GetSurfaceLineGraphsExtremes(loadCaseRevitIds, new List<SurfaceResultType> { convertedTuboRes }, out min, out max);
 
 									SdxExtreme me = Project_Header.Result[idPhysical].LoadCaseExtremes[loadCase.Id];
 									me.Max = Math.Max(max, me.Max);
@@ -1167,7 +1167,7 @@ namespace ResultsExplorer.Explorer
 								double min = 0;
 								double max = 0;
 
-								resultsPackage.GetSurfaceLineGraphsExtremes(loadCaseRevitIds, new List<SurfaceResultType> { convertedTuboRes }, ref min, ref max);
+								resultsPackage.GetSurfaceLineGraphsExtremes(loadCaseRevitIds, new List<SurfaceResultType> { convertedTuboRes }, out min, out max);
 
 								SdxResultInfo result = Project_Header.Result[idPhysical];
 

@@ -4,21 +4,10 @@ using Autodesk.Revit.DB.ResultsBuilder;
 using Autodesk.Revit.DB.ResultsBuilder.RemoteResults;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
-using ResultsExplorer.AppBase;
 using ResultsExplorer.Avf;
-using ResultsExplorer.Avf.Annotations;
-using ResultsExplorer.Avf.Requests;
-using ResultsExplorer.Avf.Responses;
-using ResultsExplorer.Avf.ViewRangeControl;
-using ResultsExplorer.Config;
 using ResultsExplorer.Dialog;
-using ResultsExplorer.Filters.Model;
-using ResultsExplorer.Legend;
-using ResultsExplorer.Res;
 using ResultsExplorer.Resources;
 using ResultsExplorer.Sdx;
-using ResultsExplorer.Sdx.Annotations;
-using ResultsExplorer.Utils.Logger;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -163,7 +152,7 @@ namespace ResultsExplorer.Explorer
                                 // The bottom envelope type reads BottomPoints; every other type
                                 // reads TopPoints. U is the position along the member and V the
                                 // value.
-                                foreach (UV uv in envelopeType == SdxData.EEnvelopeType.I_ENV_BOTTOM ? linEnv.BottomPoints : linEnv.TopPoints)
+                                foreach (UV uv in envelopeType == SdxData.EEnvelopeType.I_ENV_BOTTOM ? linEnv.BottomValues : linEnv.TopValues)
                                 {
                                     ipoint++;
                                     // Positions from the results package are in metres while the

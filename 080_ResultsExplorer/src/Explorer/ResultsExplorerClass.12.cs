@@ -447,6 +447,24 @@ namespace ResultsExplorer.Explorer
       {
         Id = id;
       }
+
+      public VisualizationData(long id, long modelElementId, int typeIndex, bool isComplementary) : this(id)
+      {
+        ModelElementId = modelElementId;
+        TypeIndex = typeIndex;
+        IsComplementary = isComplementary;
+      }
+
+      public long ModelElementId { get; private set; }
+      public int TypeIndex { get; private set; }
+      public bool IsComplementary { get; private set; }
+      public string Title { get; private set; }
+
+      /// <summary>Names the data after its element and kind (regular or complementary results).</summary>
+      public void SetTitle()
+      {
+        Title = string.Format("{0} {1}", Id, IsComplementary ? "complementary" : "regular");
+      }
       #endregion
 
       #region Delegates

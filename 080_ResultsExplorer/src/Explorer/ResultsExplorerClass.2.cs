@@ -15,7 +15,6 @@ namespace ResultsExplorer.Explorer
     using Autodesk.Revit.DB.ResultsBuilder.RemoteResults;
     using Autodesk.Revit.DB.Structure;
     using Autodesk.Revit.UI;
-    using ResultsExplorer.UiWindows;
     using Plane = Autodesk.Revit.DB.Plane;
     using ResultsExplorer.Dialog;
     using ResultsExplorer.Forms;
@@ -61,7 +60,7 @@ namespace ResultsExplorer.Explorer
             }
             catch (Exception e)
             {
-                this.HandleException(e);
+                HandleException(e);
             }
             finally
             {
@@ -119,7 +118,7 @@ namespace ResultsExplorer.Explorer
                     lock (this.syncDialogDataSet)
                     {
                         this.Dialog_DataSet.Project = project;
-                        this.DataCache_UpdateProject(project.Id, this.Dialog_DataSet.Project);
+                        DataCache_UpdateProject(project.Id, this.Dialog_DataSet.Project);
                         this.Dialog_DataSet.View = view;
                     }
 
@@ -134,7 +133,7 @@ namespace ResultsExplorer.Explorer
             }
             catch (Exception e)
             {
-                this.HandleException(e);
+                HandleException(e);
             }
             finally
             {
@@ -471,7 +470,7 @@ namespace ResultsExplorer.Explorer
             }
             catch (Exception ex)
             {
-                this.HandleException(ex);
+                HandleException(ex);
                 return false;
             }
         }
@@ -490,13 +489,13 @@ namespace ResultsExplorer.Explorer
             {
                 lock (this.syncDialogDataSet)
                 {
-                    dataView = this.DataCache_GetView(dataProject.Id, idView);
+                    dataView = DataCache_GetView(dataProject.Id, idView);
                     // A cached view is discarded when its model or analysis no longer exists in
                     // the project, so a stale selection is never restored; the method then returns
                     // false and callers build a fresh view.
                     if ((dataView == null) || !dataProject.DataAnalysis.Keys.Contains(dataView.SelectedModelId) || !dataProject.DataAnalysis[dataView.SelectedModelId].Keys.Contains(dataView.SelectedAnalysisId))
                     {
-                        this.DataCache_RemoveView(dataProject.Id, idView);
+                        DataCache_RemoveView(dataProject.Id, idView);
                     }
                     else
                     {
@@ -511,8 +510,8 @@ namespace ResultsExplorer.Explorer
                                 // Before replacing a valid header that is not yet cached, store it
                                 // so switching back later does not reread the file.
                                 if (this.Project_Header != null && this.Project_Header.IsValid() && !DataCacheSdxHeader.ContainsKey(this.Project_Header.CurrentPackageName))
-                                    this.DataCache_UpdateSdxHeader(this.Project_Header.CurrentPackageName, this.Project_Header);
-                                this.Project_Header = this.DataCache_GetSdxHeader(dataView.SelectedAnalysisId);
+                                    DataCache_UpdateSdxHeader(this.Project_Header.CurrentPackageName, this.Project_Header);
+                                this.Project_Header = DataCache_GetSdxHeader(dataView.SelectedAnalysisId);
                             }
                             else
                             {
@@ -523,12 +522,12 @@ namespace ResultsExplorer.Explorer
                                 // reported; the view itself stays in the cache.
                                 if (this.GetSdxHeader(dataView.SelectedAnalysisId, out projHeader, out error) == false)
                                 {
-                                    this.HandleError(error);
+                                    HandleError(error);
                                     return false;
                                 }
 
                                 this.Project_Header = projHeader;
-                                this.DataCache_UpdateSdxHeader(dataView.SelectedAnalysisId, projHeader);
+                                DataCache_UpdateSdxHeader(dataView.SelectedAnalysisId, projHeader);
                             }
                         }
 
@@ -543,7 +542,7 @@ namespace ResultsExplorer.Explorer
             }
             catch (Exception ex)
             {
-                this.HandleException(ex);
+                HandleException(ex);
                 return false;
             }
         }
@@ -679,7 +678,7 @@ namespace ResultsExplorer.Explorer
                     catch (Exception ex)
                     {
                         bLoaded = false;
-                        this.HandleException(ex);
+                        HandleException(ex);
                     }
                     finally
                     {
@@ -717,7 +716,7 @@ namespace ResultsExplorer.Explorer
                     catch (Exception ex)
                     {
                         bLoaded = false;
-                        this.HandleException(ex);
+                        HandleException(ex);
                     }
                     finally
                     {
@@ -741,7 +740,7 @@ namespace ResultsExplorer.Explorer
                     catch (Exception ex)
                     {
                         bLoaded = false;
-                        this.HandleException(ex);
+                        HandleException(ex);
                     }
                     finally
                     {
@@ -768,7 +767,7 @@ namespace ResultsExplorer.Explorer
                     catch (Exception ex)
                     {
                         bLoaded = false;
-                        this.HandleException(ex);
+                        HandleException(ex);
                     }
                     finally
                     {
@@ -783,11 +782,11 @@ namespace ResultsExplorer.Explorer
                 // data is stored, so the next open shows it and skips rerunning.
                 if (bLoaded)
                 {
-                    this.DataCache_RemoveVerification(this.RevitDocument.PathName);
+                    DataCache_RemoveVerification(this.RevitDocument.PathName);
                 }
                 else
                 {
-                    this.DataCache_UpdateVerification(this.RevitDocument.PathName, this.Dialog_ResultsForm.GetVerificationPanelData());
+                    DataCache_UpdateVerification(this.RevitDocument.PathName, this.Dialog_ResultsForm.GetVerificationPanelData());
                 }
 
                 // A cancellation during any phase makes the result false even when the last phase
@@ -944,7 +943,7 @@ namespace ResultsExplorer.Explorer
             }
             else
             {
-                this.HandleError(error);
+                HandleError(error);
                 this.Dialog_TryToInvoke(new DelegateToSetElementId(this.Dialog_ResultsForm.SetSelectedLoadCase), this.Dialog_DataSet.View.SelectedLoadCaseId);
             }
         }
@@ -978,7 +977,7 @@ namespace ResultsExplorer.Explorer
 
         protected virtual bool Dialog_SetNewVerificationPanel(string path)
         {
-            VerificationTablePanel.VerificationData verificationData = this.DataCache_GetVerification(path);
+            VerificationTablePanel.VerificationData verificationData = DataCache_GetVerification(path);
             // No cached verification: build a fresh four-row panel with all rows Unknown and
             // return true so verification runs.
             if (verificationData == null)
@@ -991,7 +990,7 @@ namespace ResultsExplorer.Explorer
                     Resources.Dialog_Verification_SetData
                 };
 
-                verificationData = new VerificationTablePanel.VerificationData(maxCount: 4);
+                verificationData = new VerificationTablePanel.VerificationData(capacity: 4);
 
                 this.Dialog_TryToInvoke(new DelegateToSetDialogVerificationData(this.Dialog_ResultsForm.SetVerificationPanelData), verificationData);
                 // The panel is created once; later calls only reset its text and row states.

@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ResultsBuilder;
 using Autodesk.Revit.DB.ResultsBuilder.RemoteResults;
 using Autodesk.Revit.UI;
-using ResultsExplorer.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,7 +37,7 @@ namespace ResultsExplorer.Explorer
             KeyValuePair<Document, Autodesk.Revit.DB.View> selectedDocView = (KeyValuePair<Document, Autodesk.Revit.DB.View>)args;
             // This check does not return, so a null key or value still reaches the dialog if it is
             // visible.
-            if (selectedDocView.Key == null || selectedDocView.Value == null) { this.HandleError(Resources.Resources.Exception_DataNotConsistent, true); }
+            if (selectedDocView.Key == null || selectedDocView.Value == null) { HandleError(Resources.Resources.Exception_DataNotConsistent, true); }
             if (Dialog_IsVisible())
             {
                 this.Dialog_OnChangedDocumentView(selectedDocView.Key, selectedDocView.Value);
@@ -50,7 +49,7 @@ namespace ResultsExplorer.Explorer
         {
             try
             {
-                if (string.IsNullOrEmpty(path)) { this.HandleError(Resources.Resources.Exception_DataNotConsistent, true); return; }
+                if (string.IsNullOrEmpty(path)) { HandleError(Resources.Resources.Exception_DataNotConsistent, true); return; }
 
                 // The flag is cleared before the caches are purged. A later OnClosedAllDocuments
                 // then closes the dialog unless another document opened meanwhile.
@@ -58,10 +57,10 @@ namespace ResultsExplorer.Explorer
 
                 // Every per-project cache is keyed by the document path, so all four caches are
                 // purged with the same key.
-                this.DataCache_RemoveVerification(path);
-                this.DataCache_RemoveProject(path);
-                this.DataCache_RemoveAnalysisByViewInProject(path);
-                this.DataCache_RemoveView(path);
+                DataCache_RemoveVerification(path);
+                DataCache_RemoveProject(path);
+                DataCache_RemoveAnalysisByViewInProject(path);
+                DataCache_RemoveView(path);
 
                 // The dialog's project is dropped only when the closing document is the one it
                 // shows. Closing any other document leaves the selection in place.
@@ -97,7 +96,7 @@ namespace ResultsExplorer.Explorer
                 NitrogenId id = args as NitrogenId;
                 // There is no return after the error, so a null id is still passed to the handler.
                 // Any exception it throws is swallowed, and the finish signal is still sent.
-                if (id == null) { this.HandleError(Resources.Resources.Exception_DataNotConsistent, true); }
+                if (id == null) { HandleError(Resources.Resources.Exception_DataNotConsistent, true); }
                 Project_UpdateDialogData_RemoveAnalysis_Handle(null, id);
             }
             catch (Exception ex)
@@ -110,7 +109,7 @@ namespace ResultsExplorer.Explorer
             try
             {
                 NitrogenId id = args as NitrogenId;
-                if (id == null) { this.HandleError(Resources.Resources.Exception_DataNotConsistent, true); }
+                if (id == null) { HandleError(Resources.Resources.Exception_DataNotConsistent, true); }
                 Project_UpdateDialogData_AddAnalysis_Handle(id);
             }
             catch { }
@@ -121,7 +120,7 @@ namespace ResultsExplorer.Explorer
             try
             {
                 NitrogenId id = args as NitrogenId;
-                if (id == null) { this.HandleError(Resources.Resources.Exception_DataNotConsistent, true); }
+                if (id == null) { HandleError(Resources.Resources.Exception_DataNotConsistent, true); }
                 Project_UpdateDialogData_ModifiedAnalysis_Handle(id);
             }
             catch { }

@@ -15,14 +15,11 @@ using ResultsExplorer.Avf;
 using ResultsExplorer.Dialog;
 using ResultsExplorer.Explorer;
 using ResultsExplorer.Forms;
-using ResultsExplorer.Forms.Routines;
-using ResultsExplorer.Images;
 using ResultsExplorer.Sdx;
 using ResultsExplorer.Wpf;
 
 using AVF = ResultsExplorer.Avf;
 using Resource = ResultsExplorer.Resources.Resources;
-using ResultsExplorer.Forms.Results_Preview_Control;
 
 namespace ResultsExplorer.Explorer
 {

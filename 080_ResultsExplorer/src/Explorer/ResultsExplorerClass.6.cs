@@ -244,7 +244,7 @@ namespace ResultsExplorer.Explorer
                 {
                     continue;
                 }
-                else if (!physMeasureUnits.TryGetValue((int)emeasure, out List<KeyValuePair<string, double>> units))
+                if (!physMeasureUnits.TryGetValue((int)emeasure, out List<KeyValuePair<string, double>> units))
                 {
                     continue;
                 }

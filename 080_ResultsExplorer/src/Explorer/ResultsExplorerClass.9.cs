@@ -7,7 +7,6 @@ using Autodesk.Revit.DB;
 
 using Autodesk.UI.Windows;
 
-using Autodesk.ResultsManager.Application;
 
 using ResultsExplorer.Avf;
 

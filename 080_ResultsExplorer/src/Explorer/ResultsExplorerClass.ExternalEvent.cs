@@ -8,14 +8,12 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.ResultsBuilder;
 using Autodesk.Revit.DB.ResultsBuilder.RemoteResults;
 using Autodesk.Revit.UI;
-using Autodesk.ResultsBuilderExternals;
 using ResultsExplorer.Avf;
 using ResultsExplorer.Dialog;
 using ResultsExplorer.Forms;
 using ResultsExplorer.Properties;
 using ResultsExplorer.Resources;
 using ResultsExplorer.Wpf;
-using ResultsExplorer.Wpf.ResultsExplorerUI;
 
 namespace ResultsExplorer.Explorer;
 

@@ -675,7 +675,7 @@ namespace ResultsExplorer.Explorer
         #region Results events
         public void ResultsProvidersEventsManager_ProviderEvent(object sender, ResultsProviderEventArgs e)
         {
-            if (e.Type == ResultsProviderEventType.Error)
+            if (e.EventType == ResultsProviderEventType.Error)
             {
                 // Only error events are handled; the message box shows the description and the
                 // internal event is finished so processing continues.
@@ -708,7 +708,7 @@ namespace ResultsExplorer.Explorer
         {
             // The model name is looked up from the current project's analysis data; when no model
             // holds the package, an empty model name is passed on.
-            foreach (Guid packageId in e.DeletedPackages)
+            foreach (Guid packageId in e.PackageGuids)
             {
                 string modelName = String.Empty;
                 foreach (string model in Dialog_DataSet.Project.DataAnalysis.Keys)
@@ -728,7 +728,7 @@ namespace ResultsExplorer.Explorer
             try
             {
                 ResultsAccess resultsAccess = ResultsAccess.CreateResultsAccess(e.Document);
-                foreach (Guid packageId in e.ChangedPackages)
+                foreach (Guid packageId in e.PackageGuids)
                 {
                     ResultsPackage package = resultsAccess.GetResultsPackage(packageId);
                     // The change event is raised once for every package in the access object, so
@@ -750,7 +750,7 @@ namespace ResultsExplorer.Explorer
             try
             {
                 ResultsAccess resultsAccess = ResultsAccess.CreateResultsAccess(e.Document);
-                foreach (Guid packageId in e.AddedPackages)
+                foreach (Guid packageId in e.PackageGuids)
                 {
                     ResultsPackage package = resultsAccess.GetResultsPackage(packageId);
                     OnEvent_Revit_AnalysisCompleted(e.Document.PathName, package.ModelName, package.GUID, package.AnalysisName);
@@ -769,7 +769,7 @@ namespace ResultsExplorer.Explorer
                 ResultsAccess resultsAccess = ResultsAccess.CreateResultsAccess(e.Document);
                 // Only the packages listed as added in the modified arguments are handled as
                 // modifications.
-                foreach (Guid packageId in e.AddedPackages)
+                foreach (Guid packageId in e.PackageGuids)
                 {
                     ResultsPackage package = resultsAccess.GetResultsPackage(packageId);
                     OnEvent_Revit_AnalysisModified(e.Document.PathName, package.ModelName, package.GUID, package.AnalysisName);

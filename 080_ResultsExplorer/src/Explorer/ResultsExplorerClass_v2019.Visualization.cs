@@ -125,7 +125,7 @@ namespace ResultsExplorer.Explorer
                 List<DialogGridTreeResult> resultComplementary;
                 if (Downloader_InitializeAsyncDownload(Downloader_Manager, out resultRegular, out resultComplementary))
                 {
-                    if (resultRegular.IsNullOrEmpty<DialogGridTreeResult>())
+                    if (resultRegular.IsNullOrEmpty())
                     {
                         resultRegular = Dialog_DataSet.View.GetCheckedResults();
                     }
@@ -429,7 +429,7 @@ namespace ResultsExplorer.Explorer
                                 VisualizationData data = visualizationData;
                                 visualizationData.SetTitle();
 
-                                if (Visualizer_SetElementResultData(data, resultsDataDictionaryForType[typeIndex], dictionaryWithResultByPhysical, measureNameDictionaryByPhysical, maxDictionaryByPhysical, minDictionaryByPhysical, maxLimitDictionaryByPhysical, minLimitDictionaryByPhysical) 
+                                if (Visualizer_SetElementResultData(data, resultsDataDictionaryForType[typeIndex], dictionaryWithResultByPhysical, measureNameDictionaryByPhysical, maxDictionaryByPhysical, minDictionaryByPhysical, maxLimitDictionaryByPhysical, minLimitDictionaryByPhysical, data.IsComplementary) 
                                     && Visualizer_SetElementResultValues(data, resultsDataDictionaryForType[typeIndex]) 
                                     && Visualizer_SetElementResultUnits(data, Dialog_DataSet.Project, Dialog_DataSet.View))
                                 {

@@ -269,9 +269,9 @@ namespace ResultsExplorer.Forms
       panelDovecote.Initialize(labels);
     }
 
-    public void SetVerificationBreak(int index, string info)
+    public void SetVerificationBreak(int FirstFailed, string Message)
     {
-        panelDovecote.SetBreakInfoAndHide(index, info, true);
+        panelDovecote.SetBreakInfoAndHide(FirstFailed, Message, true);
     }
 
 

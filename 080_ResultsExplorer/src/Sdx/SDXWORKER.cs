@@ -9,7 +9,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 
-using Autodesk.ResultsBuilder.DB;
 
 namespace ResultsExplorer.Sdx
 {

@@ -65,6 +65,13 @@ namespace ResultsExplorer.Sdx
             I_VG_LTD_SURF = 8,
             I_VG_LTD_LIVE_LOAD_REDUCTION = 9,
             I_VG_LTD_REACTIONS = 10,
+            I_VG_RESULT_SURFACE_PRIN = 11,
+            I_VG_RESULT_SURFACE_UPPER = 12,
+            I_VG_RESULT_SURFACE_LOWER = 13,
+            I_VG_WALL_CORE = 14,
+            I_VG_RESULT_CIRCLE = 15,
+            I_VG_RESULT_LINE = 16,
+            I_VG_RESULTS_IN_MESSAGES = 17,
         }
 
         /// <summary>

@@ -113,18 +113,18 @@ namespace ResultsExplorer.Sdx
       if (hasNodeResults)
       {
         if (nodeReactions.Count > 0)
-          this.SetHeaderElementsReactions(false, package.ElementIds, revitDoc, (IList<MeasurementDescription>) nodeReactions);
+          this.SetHeaderElementsReactions(false, package.ElementIds, revitDoc, nodeReactions);
         if (barNodeReactions.Count > 0)
-          this.SetHeaderElementsReactionsBars(package.ElementIds, revitDoc, (IList<MeasurementDescription>) barNodeReactions);
+          this.SetHeaderElementsReactionsBars(package.ElementIds, revitDoc, barNodeReactions);
         if (surfaceNodeReactions.Count > 0)
-          this.SetHeaderElementsReactionsSurfaces(package.ResultsPackageType, package.ElementIds, revitDoc, (IList<MeasurementDescription>) surfaceNodeReactions);
+          this.SetHeaderElementsReactionsSurfaces(package.ResultsPackageType, package.ElementIds, revitDoc, surfaceNodeReactions);
         if (otherNodeResults.Count > 0)
-          this.SetHeaderElementsReactions(false, package.ElementIds, revitDoc, (IList<MeasurementDescription>) otherNodeResults);
+          this.SetHeaderElementsReactions(false, package.ElementIds, revitDoc, otherNodeResults);
       }
       if (hasBarResults && barElements.Count > 0)
-        this.SetHeaderElementsBars(package.ElementIds, revitDoc, (IList<MeasurementDescription>) barElements);
+        this.SetHeaderElementsBars(package.ElementIds, revitDoc, barElements);
       if (hasSurfaceResults && surfaceElements.Count > 0)
-        this.SetHeaderElementsSurfaces(package.ElementIds, revitDoc, (IList<MeasurementDescription>) surfaceElements);
+        this.SetHeaderElementsSurfaces(package.ElementIds, revitDoc, surfaceElements);
       // The result dictionary is keyed by the physical id of each result info.
       this.Result = new SdxDictionary<int, SdxResultInfo>((SdxItem) this, "s_res", SdxItem.GetMemberInfo<SdxResultInfo, int>((Expression<Func<SdxResultInfo, int>>) (p => p.IdPhysical)).Name);
       if (hasNodeResults)

@@ -1,6 +1,6 @@
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB.ResultsBuilder;
-using ResultsExplorer.SdxData;
+using static ResultsExplorer.Sdx.SdxData;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;

@@ -321,28 +321,28 @@ namespace ResultsExplorer.Sdx
                         // and later takes the Z extremes.
                         localPhysicals.Add(SdxData.EPhysical.I_LTD_REACTIONS_POINT);
                         package.GetNodeResultsExtremes(new List<ElementId>() { firstLoadcase.Id },
-                                                                NodeResultType.Reaction, ref minValues, ref maxValues);
+                                                                NodeResultType.Reaction, out minValues, out maxValues);
                         break;
                     case "Moment":
                         localPhysicals.Add(SdxData.EPhysical.I_EVT_REACTION_MX);
                         localPhysicals.Add(SdxData.EPhysical.I_EVT_REACTION_MY);
                         localPhysicals.Add(SdxData.EPhysical.I_EVT_REACTION_MZ);
                         package.GetNodeResultsExtremes(new List<ElementId>() { firstLoadcase.Id },
-                                                                NodeResultType.Moment, ref minValues, ref maxValues);
+                                                                NodeResultType.Moment, out minValues, out maxValues);
                         break;
                     case "Displacement":
                         localPhysicals.Add(SdxData.EPhysical.I_EVT_DISPLACEMENT_NODE_UX);
                         localPhysicals.Add(SdxData.EPhysical.I_EVT_DISPLACEMENT_NODE_UY);
                         localPhysicals.Add(SdxData.EPhysical.I_EVT_DISPLACEMENT_NODE_UZ);
                         package.GetNodeResultsExtremes(new List<ElementId>() { firstLoadcase.Id },
-                                                                NodeResultType.Displacement, ref minValues, ref maxValues);
+                                                                NodeResultType.Displacement, out minValues, out maxValues);
                         break;
                     case "Rotation":
                         localPhysicals.Add(SdxData.EPhysical.I_EVT_DISPLACEMENT_NODE_RX);
                         localPhysicals.Add(SdxData.EPhysical.I_EVT_DISPLACEMENT_NODE_RY);
                         localPhysicals.Add(SdxData.EPhysical.I_EVT_DISPLACEMENT_NODE_RZ);
                         package.GetNodeResultsExtremes(new List<ElementId>() { firstLoadcase.Id },
-                                                                NodeResultType.Rotation, ref minValues, ref maxValues);
+                                                                NodeResultType.Rotation, out minValues, out maxValues);
                         break;
                 }
                 // This list is cleared after each measurement, so only the kinds added by the

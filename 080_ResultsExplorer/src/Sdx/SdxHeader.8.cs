@@ -95,7 +95,7 @@ namespace ResultsExplorer.Sdx
                             }
                             else
                             {
-                                package.GetLineGraphsExtremes(new List<ElementId>() { this.LoadCase[0].Id }, new List<LinearResultType>() { SdxData.PhysicalTooLinearResult[resInfo.Physical] }, ref min, ref max);
+                                package.GetLineGraphsExtremes(new List<ElementId>() { this.LoadCase[0].Id }, new List<LinearResultType>() { SdxData.PhysicalTooLinearResult[resInfo.Physical] }, out min, out max);
 
                                 // Linear result types numbered 1015 to 1023 come back from the
                                 // package on a larger scale, so their extremes are multiplied by
@@ -149,7 +149,7 @@ namespace ResultsExplorer.Sdx
                             }
                             else
                             {
-                                package.GetSurfaceGraphsExtremes(new List<ElementId>() { this.LoadCase[0].Id }, new List<SurfaceResultType>() { SdxData.PhysicalToSurfaceResult[resInfo.Physical] }, ref min, ref max);
+                                package.GetSurfaceGraphsExtremes(new List<ElementId>() { this.LoadCase[0].Id }, new List<SurfaceResultType>() { SdxData.PhysicalToSurfaceResult[resInfo.Physical] }, out min, out max);
 
                                 // Surface result types numbered 20 to 24 are scaled by 1e-06 in
                                 // the same way as the bar range above. Types outside that range
@@ -186,7 +186,7 @@ namespace ResultsExplorer.Sdx
                         // Surface line results read graph extremes for the first load case only.
                         // They have no envelope branch and no scaling.
                         case MeasurementResultType.SurfaceLineResult:
-                            package.GetSurfaceLineGraphsExtremes(new List<ElementId>() { this.LoadCase[0].Id }, new List<SurfaceResultType>() { SdxData.PhysicalToSurfaceResult[resInfo.Physical] }, ref min, ref max);
+                            package.GetSurfaceLineGraphsExtremes(new List<ElementId>() { this.LoadCase[0].Id }, new List<SurfaceResultType>() { SdxData.PhysicalToSurfaceResult[resInfo.Physical] }, out min, out max);
                             break;
                     }
 
@@ -240,7 +240,7 @@ namespace ResultsExplorer.Sdx
                 SdxExtreme mRes = SdxExtreme.Create(resInfo);
                 mRes.IdLoadCase = this.LoadCase[0].Id;
                 double min = 0.0, max = 0.0;
-                package.GetLineGraphsExtremes(new List<ElementId>() { this.LoadCase[0].Id }, new List<LinearResultType>() { LinearResultType.PercentageShadingUnreduced }, ref min, ref max);
+                package.GetLineGraphsExtremes(new List<ElementId>() { this.LoadCase[0].Id }, new List<LinearResultType>() { LinearResultType.PercentageShadingUnreduced }, out min, out max);
                 // Each extreme x becomes x * (1 - x) * 100. For example, an unreduced value of 0.2
                 // gives 0.2 * 0.8 * 100 = 16, and 0 or 1 both give 0.
                 min = min * (1 - min) * 100.0;

@@ -6,9 +6,6 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
 
 using ResultsExplorer.Avf;
-using ResultsExplorer.UI;
-using ResultsExplorer.Utility;
-using ResultsExplorer.Cpp;
 using ResultsExplorer.Dialog;
 using ResultsExplorer.Addin;
 
@@ -19,6 +16,8 @@ namespace ResultsExplorer.Wpf
     /// </summary>
     public class ExpandedItemsInfo
     {
+        public enum EGroupId { ACCORDION_GRIDTREE, ACCORDION_SETTING }
+
         public int GroupId { get; set; }        
         public string[] Items { get; set; } = Array.Empty<string>();
     }

@@ -8,11 +8,9 @@ using System.Windows.Threading;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
-using Autodesk.ResultsBuilder.DBApplication;
 using Autodesk.UI.Windows.WebOnDesktop.Controls;
-using Autodesk.ResultsExplorer.Analytics;
-using ResultsExplorer.Cpp;
 using ResultsExplorer.Addin;
+using Autodesk.ResultsExplorer.Analytics;
 
 namespace ResultsExplorer.Wpf
 {

@@ -6,9 +6,7 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Newtonsoft.Json;
 using ResultsExplorer.Avf;
-using ResultsExplorer.Cpp;
 using ResultsExplorer.Dialog;
-using ResultsExplorer.Utility;
 using ResultsExplorer.Addin;
 
 namespace ResultsExplorer.Wpf

@@ -16,22 +16,18 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ResultsBuilder;
 using Autodesk.Revit.DB.ResultsBuilder.RemoteResults;
-using Autodesk.Revit.DB.ResultsBuilder.HealthChecker;
 using Autodesk.Revit.Attributes;
 
 using Autodesk.UI.Windows;
 using Autodesk.UI.Windows.WebOnDesktop;
 using Autodesk.UI.Windows.WebOnDesktop.Controls;
-using Autodesk.UI.Windows.WebOnDesktop.Interop;
 
 using ResultsExplorer.Dialog;
 using ResultsExplorer.Addin;
 using ResultsExplorer.Resources;
 using ResultsExplorer.Explorer;
-using ResultsExplorer.Utilities;
 using ResultsExplorer.Sdx;
 
-using Autodesk.ResultsExplorer.Interop;
 
 namespace ResultsExplorer.Wpf
 {

@@ -6,7 +6,6 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 using ResultsExplorer.Explorer;
 using Autodesk.Revit.DB;
 using ResultsExplorer.Dialog;
-using Autodesk.ResultsBuilder.DBApplication;
 using Newtonsoft.Json;
 using Autodesk.Revit.DB.Analysis;
 
@@ -31,7 +30,7 @@ namespace ResultsExplorer.Wpf
                 return new DisplayStyle()
                 {
                     Name = style.Name,
-                    Id = style.Id.ToString(),
+                    Id = style.Id.Value,
                     Visualizations = new int[0]
                 };
             }).ToList();
@@ -40,13 +39,13 @@ namespace ResultsExplorer.Wpf
             var project = ResultsExplorerClass.DataCache_GetProject(document.PathName);
             if(project != null)
             {
-                var dict = project.DataStyle;
+                var dict = project.VisualisationToDataStyleMap;
                 foreach(var item  in list)
                 {
                     // Matching uses Contains on each DataStyle value, so a style whose name
                     // appears there is tied to that key; keys whose value does not match are left
                     // out.
-                    var vis = dict.Where(ds => ds.Value.Contains(item.Name)).Select(ds => ds.Key);
+                    var vis = dict.Where(ds => ds.Value.Contains(ResultsExplorer.Avf.StyleKey.FromData(item.Name, item.Id))).Select(ds => ds.Key);
                     item.Visualizations = vis.ToArray();
                 }
             }

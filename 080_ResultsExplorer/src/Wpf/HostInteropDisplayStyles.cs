@@ -6,8 +6,6 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 using System.Windows.Threading;
 
 using ResultsExplorer.Avf;
-using ResultsExplorer.UI;
-using ResultsExplorer.Utility;
 using ResultsExplorer.Addin;
 
 namespace ResultsExplorer.Wpf

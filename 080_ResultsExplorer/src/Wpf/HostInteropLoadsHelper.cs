@@ -6,7 +6,6 @@ using Autodesk.Revit.DB.Structure;
 using Newtonsoft.Json;
 using ResultsExplorer.Addin;
 using ResultsExplorer.Avf;
-using ResultsExplorer.UI;
 
 namespace ResultsExplorer.Wpf
 {

@@ -7,9 +7,6 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
 
 using ResultsExplorer.Avf;
-using ResultsExplorer.UI;
-using ResultsExplorer.Utility;
-using ResultsExplorer.Cpp;
 using ResultsExplorer.Dialog;
 using ResultsExplorer.Addin;
 

@@ -9,9 +9,6 @@ using Autodesk.Revit.UI.Events;
 using Autodesk.Revit.DB.Structure;
 
 using ResultsExplorer.Avf;
-using ResultsExplorer.UI;
-using ResultsExplorer.Utility;
-using ResultsExplorer.Cpp;
 using ResultsExplorer.Dialog;
 using ResultsExplorer.Addin;
 

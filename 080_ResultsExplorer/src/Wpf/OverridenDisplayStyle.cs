@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using ResultsExplorer.Cpp;
 using ResultsExplorer.Addin;
 using ResultsExplorer.Avf;
 

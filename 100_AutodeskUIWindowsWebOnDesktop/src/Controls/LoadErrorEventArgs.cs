@@ -24,6 +24,19 @@ public enum WebErrorCategory
     /// Malformed or unsupported responses from the server.
     /// </summary>
     ProtocolError = 6,
+    Request = 7,
+    ConnectionReset = 8,
+    ServerUnreachable = 9,
+}
+
+/// <summary>
+/// Which side a web error is attributed to.
+/// </summary>
+public enum BrowserSource
+{
+    Unknown = 0,
+    Client = 1,
+    ServerIssue = 2,
 }
 
 /// <summary>
@@ -42,13 +55,19 @@ public class WebErrorStatus
     public int OriginalErrorCode { get; }
 
     /// <summary>
+    /// Gets the side the web error is attributed to.
+    /// </summary>
+    public BrowserSource Source { get; }
+
+    /// <summary>
     /// Keeps the platform's own error number next to the neutral category, since several codes can
     /// map to one category.
     /// </summary>
-    public WebErrorStatus(WebErrorCategory category, int originalErrorCode)
+    public WebErrorStatus(WebErrorCategory category, int originalErrorCode, BrowserSource source = BrowserSource.Unknown)
     {
         Category = category;
         OriginalErrorCode = originalErrorCode;
+        Source = source;
     }
 
     /// <summary>

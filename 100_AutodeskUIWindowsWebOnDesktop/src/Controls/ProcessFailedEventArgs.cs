@@ -15,6 +15,7 @@ public enum BrowserProcessFailedKind
     FrameRenderProcessExited,
     GpuProcessExited,
     UtilityProcessExited,
+    Crashed,
     /// <summary>
     /// Kept last as the fallback for kinds the platform reports that map to no other member.
     /// </summary>

@@ -24,6 +24,10 @@ using AnalyticalAutomation.InPlanAlignment;
 
 namespace AnalyticalAutomation.AnalyticalAdjustment
 {
+  // The namespace AnalyticalAutomation.Geometry would hide the geometry type.
+  using Geometry = Autodesk.DesignScript.Geometry.Geometry;
+  using ActualLocationHelpers = DynamoRevitExtensionsTeltaLia.DynHelpers.ActualLocationHelpers;
+
   public static partial class AnalyticalAdjustment
   {
     /// <summary>

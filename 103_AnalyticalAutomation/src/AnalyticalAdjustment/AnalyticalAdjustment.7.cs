@@ -9,7 +9,6 @@ using RevitExtensionsTeltaLia;
 using DynamoUnits;
 using DynamoRevitExtensionsTeltaLia.RvtElementsSuppsDynRvt;
 using AnalyticalAutomation.Utilities;
-using RevitShared = RevitExtensionsTeltaLia.Extensions;
 using Autodesk.Revit.UI;
 using Element = Revit.Elements.Element;
 using Curve = Autodesk.DesignScript.Geometry.Curve;

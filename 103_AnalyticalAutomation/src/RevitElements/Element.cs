@@ -7,6 +7,7 @@ using Autodesk.Revit.DB;
 using Dynamo.Graph.Nodes;
 using DynamoRevitExtensionsTeltaLia.DynElementsSuppsDynRvt;
 using DynamoRevitExtensionsTeltaLia.DynHelpers;
+using ActualLocationHelpers = DynamoRevitExtensionsTeltaLia.DynHelpers.ActualLocationHelpers;
 using DynamoElement = Revit.Elements.Element;
 
 namespace AnalyticalAutomation.RevitElements

@@ -4,7 +4,7 @@ using Autodesk.DesignScript.Geometry;
 
 namespace DynamoCoreExtensionsTeltaLia.SuppsDynCore.Geometry
 {
-    /// <summary>A surface's outer boundaries: each face's external loop, without its holes.</summary>
+    /// <summary>A surface's boundaries: each face's external loop, and its holes.</summary>
     public class SurfaceSuppsDynCore : BaseSuppsDynCore<Surface>
     {
         private readonly bool _skipInvalid;
@@ -33,6 +33,17 @@ namespace DynamoCoreExtensionsTeltaLia.SuppsDynCore.Geometry
                 {
                 }
             }
+            return result;
+        }
+
+        /// <summary>Per face, one polycurve for each of its holes (inner loops).</summary>
+        public List<List<PolyCurve>> GetInnerPolyCurves()
+        {
+            var result = new List<List<PolyCurve>>();
+            if (Item == null)
+                return result;
+            foreach (var face in Item.Faces)
+                result.Add(face.Loops.Where(l => !l.IsExternal).Select(l => PolyCurve.ByJoinedCurves(l.CoEdges.Select(c => c.Edge.CurveGeometry))).ToList());
             return result;
         }
 

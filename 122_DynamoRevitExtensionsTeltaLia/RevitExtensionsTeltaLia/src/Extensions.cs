@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using RevitServices.Persistence;
@@ -49,6 +50,12 @@ namespace RevitExtensionsTeltaLia
             Write($"{caller} took {stopwatch.ElapsedMilliseconds} ms");
         }
 
+        /// <summary>Logs an error with the reason code a helper gave.</summary>
+        public static void WriteError(Enum error, string message)
+        {
+            WriteError($"{error}: {message}");
+        }
+
         public static void WriteError(string message)
         {
             CurrentException = message;
@@ -61,6 +68,11 @@ namespace RevitExtensionsTeltaLia
             Write(title + ": " + string.Join(", ", elements));
         }
 
+        public static void WriteInfoAlignmentToLevel(string title, IEnumerable<long> elementIds)
+        {
+            WriteInfoAlignmentToLevel(title, elementIds.Select(id => id.ToString()));
+        }
+
         public static void ClearCache()
         {
             CurrentException = null;
@@ -70,6 +82,11 @@ namespace RevitExtensionsTeltaLia
         public static void StartCreateNewElement(ElementId id)
         {
             CreatedElements.Add(id);
+        }
+
+        public static void StartCreateNewElement(long id)
+        {
+            StartCreateNewElement(new ElementId(id));
         }
 
         private static void Write(string line)

@@ -28,5 +28,8 @@ namespace Autodesk.Revit.DB.ResultsBuilder.RemoteResults
         public ControlType ControlType { get; private set; }
 
         public IList<IResultsProvider> Providers { get; private set; }
+
+        /// <summary>What went wrong, for an error event.</summary>
+        public ResultsProviderMessage Message { get; set; }
     }
 }

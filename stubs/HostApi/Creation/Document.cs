@@ -49,16 +49,5 @@ namespace Autodesk.Revit.Creation
             if (level != null) instance.LevelId = level.Id;
             return instance;
         }
-
-        /// <summary>A beam, brace or column instance along the curve, on the level; needs an active symbol.</summary>
-        public FamilyInstance NewFamilyInstance(Curve curve, FamilySymbol symbol, Level level, StructuralType structuralType)
-        {
-            FamilyInstance instance = NewFamilyInstance(curve.GetEndPoint(0), symbol, structuralType);
-            var category = structuralType == StructuralType.Column ? BuiltInCategory.OST_StructuralColumns : BuiltInCategory.OST_StructuralFraming;
-            instance.Category = new Category(new ElementId(category), category.ToString());
-            instance.Location = new LocationCurve(curve);
-            if (level != null) instance.LevelId = level.Id;
-            return instance;
-        }
     }
 }

@@ -105,7 +105,7 @@ namespace Autodesk.Revit.DB
         OST_Areas = -2003200,
         OST_MEPSpaces = -2003600,
         OST_AnalyticalMember = -2009661,
-        OST_AnalyticalPanel = -2009662,
+        OST_AnalyticalPanel = -2990022,
         OST_AnalyticalNodes = -2009663,
         OST_AnalyticalArea = -2990001,
         OST_AnalyticalCurtainWall = -2990002,

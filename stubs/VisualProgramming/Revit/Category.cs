@@ -11,15 +11,6 @@ namespace Revit.Elements
 
         public string Name => InternalCategory.Name;
 
-        /// <summary>The built-in category of that name (e.g. "OST_Walls" or "Walls").</summary>
-        public static Category ByName(string name)
-        {
-            string builtIn = name.StartsWith("OST_") ? name : "OST_" + name.Replace(" ", "");
-            if (!System.Enum.TryParse(builtIn, out Autodesk.Revit.DB.BuiltInCategory category))
-                throw new System.ArgumentException("Not a category: " + name);
-            return new Category(new Autodesk.Revit.DB.Category(new Autodesk.Revit.DB.ElementId(category), builtIn));
-        }
-
         public override string ToString() => Name;
     }
 }

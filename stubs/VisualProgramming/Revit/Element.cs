@@ -38,7 +38,5 @@ namespace Revit.Elements
         }
 
         public override string ToString() => $"{GetType().Name}(Id = {Id})";
-
-        public virtual string ToString(string format, System.IFormatProvider formatProvider) => ToString();
     }
 }

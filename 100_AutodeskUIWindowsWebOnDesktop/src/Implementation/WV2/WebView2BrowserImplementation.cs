@@ -895,8 +895,11 @@ internal class WebView2BrowserImplementation : IBrowserImplementation
                 break;
 
             case CoreWebView2WebErrorStatus.ConnectionAborted:
-            case CoreWebView2WebErrorStatus.ConnectionReset:
                 category = WebErrorCategory.ConnectionInterrupted;
+                break;
+
+            case CoreWebView2WebErrorStatus.ConnectionReset:
+                category = WebErrorCategory.ConnectionReset;
                 break;
 
             case CoreWebView2WebErrorStatus.HostNameNotResolved:
@@ -911,6 +914,9 @@ internal class WebView2BrowserImplementation : IBrowserImplementation
                 break;
 
             case CoreWebView2WebErrorStatus.ServerUnreachable:
+                category = WebErrorCategory.ServerUnreachable;
+                break;
+
             case CoreWebView2WebErrorStatus.ErrorHttpInvalidServerResponse:
                 category = WebErrorCategory.ProtocolError;
                 break;

@@ -8,6 +8,8 @@ namespace DynamoRevitExtensionsTeltaLia.DynHelpers.ActualLocationHelpers
         NoError,
         ColumnGeometryNotSupported,
         FloorNotStructural,
-        FloorGeometryNotSupported
+        FloorGeometryNotSupported,
+        BeamGeometryNotSupported,
+        WallGeometryNotSupported
     }
 }

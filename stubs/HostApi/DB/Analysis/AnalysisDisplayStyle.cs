@@ -53,11 +53,11 @@ namespace Autodesk.Revit.DB.Analysis
         public AnalysisDisplayColorSettings GetColorSettings() => m_color;
         public AnalysisDisplayLegendSettings GetLegendSettings() => m_legend;
 
-        public void SetColoredSurfaceSettings(AnalysisDisplayColoredSurfaceSettings settings) => m_surface = Require(m_surface) == null ? null : new AnalysisDisplayColoredSurfaceSettings(settings);
-        public void SetMarkersAndTextSettings(AnalysisDisplayMarkersAndTextSettings settings) => m_markers = Require(m_markers) == null ? null : new AnalysisDisplayMarkersAndTextSettings(settings);
-        public void SetDiagramSettings(AnalysisDisplayDiagramSettings settings) => m_diagram = Require(m_diagram) == null ? null : new AnalysisDisplayDiagramSettings(settings);
-        public void SetVectorSettings(AnalysisDisplayVectorSettings settings) => m_vector = Require(m_vector) == null ? null : new AnalysisDisplayVectorSettings(settings);
-        public void SetDeformedShapeSettings(AnalysisDisplayDeformedShapeSettings settings) => m_deformed = Require(m_deformed) == null ? null : new AnalysisDisplayDeformedShapeSettings(settings);
+        public void SetColoredSurfaceSettings(AnalysisDisplayColoredSurfaceSettings settings) { Require(m_surface); m_surface = new AnalysisDisplayColoredSurfaceSettings(settings); }
+        public void SetMarkersAndTextSettings(AnalysisDisplayMarkersAndTextSettings settings) { Require(m_markers); m_markers = new AnalysisDisplayMarkersAndTextSettings(settings); }
+        public void SetDiagramSettings(AnalysisDisplayDiagramSettings settings) { Require(m_diagram); m_diagram = new AnalysisDisplayDiagramSettings(settings); }
+        public void SetVectorSettings(AnalysisDisplayVectorSettings settings) { Require(m_vector); m_vector = new AnalysisDisplayVectorSettings(settings); }
+        public void SetDeformedShapeSettings(AnalysisDisplayDeformedShapeSettings settings) { Require(m_deformed); m_deformed = new AnalysisDisplayDeformedShapeSettings(settings); }
         public void SetColorSettings(AnalysisDisplayColorSettings settings) => m_color = new AnalysisDisplayColorSettings(settings);
         public void SetLegendSettings(AnalysisDisplayLegendSettings settings) => m_legend = new AnalysisDisplayLegendSettings(settings);
 
