@@ -112,6 +112,7 @@ namespace Host
             // The host idles as soon as it is up, before the user opens anything.
             Console.WriteLine("Raise Idling");
             session.RaiseIdling(session);
+            Registrations.PrintRibbon("Ribbon items added on Idling:");
 
             Document document = null;
             if (model != null)

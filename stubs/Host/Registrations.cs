@@ -17,20 +17,7 @@ namespace Host
         internal static void Print(UIApplicationProxy session, AddInSession addIns)
         {
             Console.WriteLine("Started: " + string.Join(", ", addIns.Started));
-            var apiItems = new Dictionary<Autodesk.Windows.RibbonItem, Autodesk.Revit.UI.RibbonItem>();
-            foreach (Autodesk.Revit.UI.RibbonItem item in CommandRunner.RibbonItems())
-                apiItems[item.getRibbonItem()] = item;
-            Console.WriteLine("Ribbon:");
-            foreach (RibbonTab tab in ComponentManager.Ribbon.Tabs)
-            {
-                Console.WriteLine($"  Tab \"{tab.Title}\"");
-                foreach (Autodesk.Windows.RibbonPanel panel in tab.Panels)
-                {
-                    Console.WriteLine($"    Panel \"{panel.Source?.Title}\"");
-                    foreach (Autodesk.Windows.RibbonItem item in panel.Source?.Items ?? new RibbonItemCollection())
-                        PrintItem(item, apiItems, "      ");
-                }
-            }
+            PrintRibbon("Ribbon:");
             foreach (RevitAddInCommand command in addIns.Commands)
                 Console.WriteLine($"External command \"{command.Text}\" -> {command.FullClassName}");
             foreach (DockablePane pane in DockablePane.RegisteredPanes)
@@ -53,6 +40,36 @@ namespace Host
                 Console.WriteLine($"Command binding {command}: {string.Join(", ", new[] { "BeforeExecuted", "Executed", "CanExecute" }.Select((e, i) => $"{e} {session.GetCommandHandlers(command, i).Count}"))}");
             IEnumerable<KeyValuePair<string, int>> handlers = session.EventHandlerCounts.Concat(EventHandlerCounts(session.Application));
             Console.WriteLine("Event handlers: " + string.Join(", ", handlers.Select(h => $"{h.Key} {h.Value}")));
+        }
+
+        private static readonly HashSet<Autodesk.Windows.RibbonItem> s_printedItems = new HashSet<Autodesk.Windows.RibbonItem>();
+        private static bool s_ribbonPrinted;
+
+        /// <summary>Prints the ribbon under <paramref name="heading"/>; after the first time, only the tabs and panels that have items not printed yet, and those items (nothing, if none).</summary>
+        internal static void PrintRibbon(string heading)
+        {
+            bool again = s_ribbonPrinted;
+            s_ribbonPrinted = true;
+            var apiItems = new Dictionary<Autodesk.Windows.RibbonItem, Autodesk.Revit.UI.RibbonItem>();
+            foreach (Autodesk.Revit.UI.RibbonItem item in CommandRunner.RibbonItems())
+                apiItems[item.getRibbonItem()] = item;
+            foreach (RibbonTab tab in ComponentManager.Ribbon.Tabs)
+            {
+                var panels = tab.Panels.Select(panel => (panel, items: (panel.Source?.Items ?? new RibbonItemCollection()).Where(s_printedItems.Add).ToList()))
+                    .Where(p => !again || p.items.Count > 0).ToList();
+                if (again && panels.Count == 0)
+                    continue;
+                if (heading != null)
+                    Console.WriteLine(heading);
+                heading = null;
+                Console.WriteLine($"  Tab \"{tab.Title}\"");
+                foreach (var (panel, items) in panels)
+                {
+                    Console.WriteLine($"    Panel \"{panel.Source?.Title}\"");
+                    foreach (Autodesk.Windows.RibbonItem item in items)
+                        PrintItem(item, apiItems, "      ");
+                }
+            }
         }
 
         private static void PrintItem(Autodesk.Windows.RibbonItem item, Dictionary<Autodesk.Windows.RibbonItem, Autodesk.Revit.UI.RibbonItem> apiItems, string indent)

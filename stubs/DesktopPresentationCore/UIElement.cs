@@ -1,0 +1,13 @@
+// Stand-in for the desktop presentation core (runs where that framework is missing): UIElement; nothing is shown here, so IsVisibleChanged is never raised.
+namespace System.Windows
+{
+    public class UIElement
+    {
+        // kept without a field, so that loading this type does not need the base library (tests run without its stand-in)
+        public event DependencyPropertyChangedEventHandler IsVisibleChanged
+        {
+            add { }
+            remove { }
+        }
+    }
+}
