@@ -12,9 +12,10 @@ using Autodesk.Revit.Addin.FormaAnalysisUI.InterfaceProviders;
 using Autodesk.Revit.Addin.FormaAnalysisUI.UI;
 using Autodesk.Revit.Addin.FormaNotificationsManager;
 using Autodesk.Revit.UI;
+using static Autodesk.Revit.UI.DockablePanes;
 using Autodesk.Revit.UI.Events;
 using Autodesk.Revit.WebUI.MicroAppManagement;
-using Autodesk.Revit.WebUI.Oui.ScenarioMicroApps.Utilities;
+using static Autodesk.Revit.WebUI.Oui.ScenarioMicroApps.Utilities;
 using Autodesk.Windows;
 using UserInterfaceUtility.Framework;
 using Panel = System.Windows.Controls.Panel;
@@ -22,6 +23,7 @@ using Application = Autodesk.Revit.ApplicationServices.Application;
 using DockablePane = Autodesk.Revit.UI.DockablePane;
 using RevitExecutionContext = Autodesk.Revit.Addin.FormaAnalysisUI.UI.RevitExecutionContext;
 using TaskDialog = Autodesk.Revit.UI.TaskDialog;
+using Result = Autodesk.Revit.UI.Result;
 
 namespace Autodesk.Revit.Addin.FormaAnalysisUI;
 

@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.DB.ExternalService;
 using Autodesk.Revit.UI;
-using Utils;
+using static Autodesk.Revit.Addin.FormaAnalysisUI.Utils;
 
 namespace Autodesk.Revit.Addin.FormaAnalysisUI
 {

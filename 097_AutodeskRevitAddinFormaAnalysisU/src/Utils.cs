@@ -8,7 +8,7 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
-using Autodesk.Revit.DB.ExternalResourceTypes;
+using static Autodesk.Revit.DB.ExternalResourceTypes;
 using Autodesk.Revit.FCC.FormaConnected;
 using Autodesk.Revit.UI;
 using Autodesk.UI.Windows.WebOnDesktop.Controls;

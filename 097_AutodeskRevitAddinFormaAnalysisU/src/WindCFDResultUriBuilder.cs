@@ -24,7 +24,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI
         /// <summary>
         /// Returns the path given at construction, ignoring the application.
         /// </summary>
-        protected override string GetPath(Application application)
+        protected override string GetPath(Autodesk.Revit.ApplicationServices.Application application)
         {
             return _microAppEndpointPath;
         }

@@ -30,5 +30,11 @@ namespace AddInJournalClient
             lock (s_entries)
                 s_entries.Add(comment);
         }
+
+        public static void WriteError(string error)
+        {
+            lock (s_entries)
+                s_entries.Add("Error: " + error);
+        }
     }
 }

@@ -12,6 +12,7 @@ using Autodesk.Revit.Addin.FormaAnalysisUI.Geometry;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Hosts;
 using Autodesk.Revit.Addin.FormaAnalysisUI.UI;
 using Autodesk.Revit.DB;
+using IUpdater = Autodesk.Revit.DB.IUpdater;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.WebUI.MicroAppManagement;
 using Autodesk.Revit.WebUI.Oui;
@@ -21,6 +22,8 @@ using Autodesk.Revit.WebUI.Oui.ScenarioMicroApps;
 using AddInJournalClient;
 using UserInterfaceUtility.Framework;
 using Autodesk.FCC.Abstractions;
+using IFormaMicroApp = Autodesk.FCC.Abstractions.IFormaMicroApp;
+using FormaMicroAppInitializeHelper = Autodesk.FCC.Abstractions.FormaMicroAppInitializeHelper;
 using Autodesk.FCC.RevitAdapter;
 using Autodesk.Revit.UI;
 using Autodesk.UI.Windows.WebOnDesktop.Controls;
@@ -330,6 +333,32 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.Connections
             document = null;
             hostV2?.Dispose();
             hostV2 = null;
+        }
+
+        /// <summary>
+        /// Registers one updater per kind of change the panel follows: terrain, buildings, design options,
+        /// coordination models and view visibility. Earlier registrations are removed first.
+        /// </summary>
+        private void RegisterUpdaters()
+        {
+            RemoveUpdaters();
+            ChangeType anyAddOrDelete = ChangeType.ConcatenateChangeTypes(Element.GetChangeTypeAny(),
+                ChangeType.ConcatenateChangeTypes(Element.GetChangeTypeElementDeletion(), Element.GetChangeTypeElementAddition()));
+            var triggers = new (DaylightPotentialUpdater.UpdaterTypes Type, ElementFilter Filter)[]
+            {
+                (DaylightPotentialUpdater.UpdaterTypes.Terrain, new ElementMulticategoryFilter(Utils.GetTerrainCategories())),
+                (DaylightPotentialUpdater.UpdaterTypes.Blocking, new ElementMulticategoryFilter(Utils.GetBuildingCategories())),
+                (DaylightPotentialUpdater.UpdaterTypes.DesignOptions, new ElementClassFilter(typeof(DesignOption))),
+                (DaylightPotentialUpdater.UpdaterTypes.CoordinationModel, new ElementCategoryFilter(BuiltInCategory.OST_Coordination_Model)),
+                (DaylightPotentialUpdater.UpdaterTypes.ViewVisibility, new ElementClassFilter(typeof(View))),
+            };
+            foreach (var (type, filter) in triggers)
+            {
+                var updater = new DaylightPotentialUpdater(_addInId, this, type);
+                UpdaterRegistry.RegisterUpdater(updater, NativeDocument, true);
+                UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), NativeDocument, filter, anyAddOrDelete);
+                updaters.Add(updater);
+            }
         }
 
         public void RemoveUpdaters()

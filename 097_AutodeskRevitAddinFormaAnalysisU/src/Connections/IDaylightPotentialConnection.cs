@@ -6,7 +6,6 @@ using Autodesk.Revit.WebUI.Oui.ScenarioMicroApps;
 using Autodesk.UI.Windows.WebOnDesktop.Controls;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Hosts;
 using Autodesk.Revit.Addin.FormaAnalysisUI.UI;
-using Autodesk.Revit.Addin.FormaAnalysisUI.UI.Helpers;
 using FormaMicroAppMetadata = Autodesk.Revit.WebUI.Oui.OuiMetadata.FormaMicroAppMetadata;
 using GridRowDefinition = System.Windows.Controls.RowDefinition;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Core.Abstractions;

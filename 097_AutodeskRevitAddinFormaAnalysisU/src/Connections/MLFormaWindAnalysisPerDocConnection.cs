@@ -1,10 +1,12 @@
 using Autodesk.FCC.Abstractions;
+using IFormaMicroApp = Autodesk.FCC.Abstractions.IFormaMicroApp;
+using FormaMicroAppInitializeHelper = Autodesk.FCC.Abstractions.FormaMicroAppInitializeHelper;
 using Autodesk.FCC.RevitAdapter;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
+using IUpdater = Autodesk.Revit.DB.IUpdater;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.WebUI.MicroAppManagement;
-using Autodesk.Revit.WebUI.Oui.BlockingVolumes;
 using Autodesk.Revit.WebUI.Oui.OuiMetadata;
 using Autodesk.Revit.WebUI.Oui.ScenarioMicroApps;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Core;

@@ -2,6 +2,7 @@ using Autodesk.Revit.Addin.FormaAnalysisUI.Core;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Geometry;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Hosts;
 using Autodesk.Revit.DB;
+using Grid = System.Windows.Controls.Grid;
 using Autodesk.Revit.WebUI.MicroAppManagement;
 using Autodesk.Revit.WebUI.Oui.FormaMicroAppRefreshHandler;
 using Autodesk.Revit.WebUI.Oui.OuiMetadata;
@@ -22,6 +23,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.Connections
     using System.Threading;
     using UI;
     using UIApplication = Autodesk.Revit.UI.UIApplication;
+    using IUpdater = Autodesk.Revit.DB.IUpdater;
 
     class MicroclimatePerDocConnection : IFormaMicroApp, IMicroclimateConnection
     {

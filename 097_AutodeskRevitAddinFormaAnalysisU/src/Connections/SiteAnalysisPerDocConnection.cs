@@ -1,6 +1,5 @@
 using Autodesk.Revit.Addin.FormaAnalysisUI.Hosts;
 using Autodesk.Revit.Addin.FormaAnalysisUI.UI;
-using Autodesk.Revit.Addin.FormaAnalysisUI.UI.Helpers;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.WebUI.MicroAppManagement;

@@ -1,3 +1,4 @@
+using System.IO;
 using AddInJournalClient;
 using Autodesk.FCC.RevitAdapter;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Core;

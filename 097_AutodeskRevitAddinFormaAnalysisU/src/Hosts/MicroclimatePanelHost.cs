@@ -14,20 +14,13 @@ using System.Threading.Tasks;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Connections;
 using System.Threading;
 using Autodesk.Revit.FCC.FormaAnalysis;
-using Autodesk.FCC.Abstractions.ApiContext;
 using Autodesk.FCC.Abstractions;
-using Autodesk.FCC.Abstractions.Context;
-using Autodesk.Revit.FCC.AnalysisAbstractions.Connections;
-using Autodesk.FCC.RevitWrapper.Context;
 using System.Linq;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Geometry;
-using Autodesk.Revit.FCC.AnalysisAbstractions.Connections.ApiContext;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Hosts.HostImpl;
 using Autodesk.Revit.FCC.FormaConnected;
 using AddInJournalClient;
 using Autodesk.Revit.DB.Collaborate;
-using DBManagedServices;
-using ScenarioMicroApps.Analysis.Web;
 using Line = Autodesk.Revit.DB.Line;
 
 namespace Autodesk.Revit.Addin.FormaAnalysisUI.Hosts

@@ -3,6 +3,8 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
 using Autodesk.FCC.Abstractions;
+using IFormaMicroApp = Autodesk.FCC.Abstractions.IFormaMicroApp;
+using FormaMicroAppInitializeHelper = Autodesk.FCC.Abstractions.FormaMicroAppInitializeHelper;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Properties;
 using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.UI;

@@ -4,6 +4,8 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
 using Autodesk.FCC.Abstractions;
+using IFormaMicroApp = Autodesk.FCC.Abstractions.IFormaMicroApp;
+using FormaMicroAppInitializeHelper = Autodesk.FCC.Abstractions.FormaMicroAppInitializeHelper;
 using Autodesk.Revit.FCC.FormaConnected;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Hosts;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Properties;

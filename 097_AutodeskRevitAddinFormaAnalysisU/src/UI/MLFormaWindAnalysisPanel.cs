@@ -6,11 +6,10 @@ using System.Windows.Markup;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Connections;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.DockablePanes;
+using static Autodesk.Revit.UI.DockablePanes;
 using Autodesk.Revit.UI.Events;
 using Autodesk.FCC.Abstractions;
 using Autodesk.FCC.RevitAdapter;
-using Autodesk.FCC.RevitWrapper;
 
 namespace Autodesk.Revit.Addin.FormaAnalysisUI.UI
 {

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using PW3D = Autodesk.Revit.Addin.FormaAnalysisUI.Properties.Resource;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Connections;
-using Autodesk.Revit.Addin.FormaAnalysisUI.Utils;
+using static Autodesk.Revit.Addin.FormaAnalysisUI.Utils;
 using Autodesk.FCC.RevitAdapter;
 
 namespace Autodesk.Revit.Addin.FormaAnalysisUI.UI

@@ -3,7 +3,9 @@ using System.Windows.Controls;
 using Autodesk.FCC.Abstractions;
 using Autodesk.FCC.RevitAdapter;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Properties;
+using Autodesk.Revit.Addin.FormaAnalysisUI.Connections;
 using Autodesk.Revit.UI;
+using static Autodesk.Revit.UI.DockablePanes;
 using Autodesk.Revit.UI.Events;
 
 namespace Autodesk.Revit.Addin.FormaAnalysisUI.UI

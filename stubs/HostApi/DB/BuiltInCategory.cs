@@ -127,6 +127,8 @@ namespace Autodesk.Revit.DB
         OST_PointLoads = -2990018,
         OST_SharedCoordinateSystem = -2990019,
         OST_SpanDirectionDiagram = -2990020,
-        OST_WallAnalytical = -2990021
+        OST_WallAnalytical = -2990021,
+        OST_VolumeOfInterest = -2000281,
+        OST_Coordination_Model = -2001161
     }
 }

@@ -223,6 +223,8 @@ namespace Autodesk.Revit.DB
         WALL_BASE_OFFSET = -1960046,
         // the view-title offsets the results explorer (part 080) sets
         VIEW_TITLE_OFFSET_FROM_LEFT = -1990101,
-        VIEW_TITLE_OFFSET_FROM_TOP = -1990102
+        VIEW_TITLE_OFFSET_FROM_TOP = -1990102,
+        VIEWER_VOLUME_OF_INTEREST_CROP = -1007302,
+        OPTION_SET_ID = -1001302
     }
 }

@@ -3,6 +3,11 @@ namespace Autodesk.Revit.DB
 {
     public class Color : APIObject
     {
+        /// <summary>From a Windows colour value 0x00BBGGRR.</summary>
+        public Color(uint colorRef) : this((byte)(colorRef & 0xFF), (byte)((colorRef >> 8) & 0xFF), (byte)((colorRef >> 16) & 0xFF))
+        {
+        }
+
         public Color(byte red, byte green, byte blue)
         {
             Red = red;

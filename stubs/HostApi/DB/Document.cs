@@ -50,6 +50,12 @@ namespace Autodesk.Revit.DB
         private Guid m_episode = Guid.NewGuid();
         private int m_centralVersion = 1;
 
+        public static DocumentVersion GetDocumentVersion(Document document) =>
+            document == null ? null : new DocumentVersion(document.m_episode, document.m_centralVersion);
+
+        /// <summary>The design option being edited (the invalid id while the main model is).</summary>
+        public ElementId ActiveDesignOptionId { get; set; } = ElementId.InvalidElementId;
+
         /// <summary>Whether this document is the central model itself rather than a local copy.</summary>
         public bool IsCentralModel { get; set; }
 

@@ -43,6 +43,8 @@ namespace Autodesk.Revit.DB
 
         public Element FirstElement() => this.FirstOrDefault();
 
+        public ElementId FirstElementId() => FirstElement()?.Id ?? ElementId.InvalidElementId;
+
         public FilteredElementIterator GetElementIterator() => new FilteredElementIterator(this.ToList());
 
         public IEnumerator<Element> GetEnumerator() =>

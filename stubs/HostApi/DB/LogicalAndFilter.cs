@@ -11,6 +11,14 @@ namespace Autodesk.Revit.DB
             m_second = second;
         }
 
-        public override bool PassesFilter(Element element) => m_first.PassesFilter(element) && m_second.PassesFilter(element);
+        private readonly System.Collections.Generic.IList<ElementFilter> m_filters;
+
+        public LogicalAndFilter(System.Collections.Generic.IList<ElementFilter> filters)
+        {
+            m_filters = filters;
+        }
+
+        public override bool PassesFilter(Element element) =>
+            m_filters != null ? System.Linq.Enumerable.All(m_filters, f => f.PassesFilter(element)) : m_first.PassesFilter(element) && m_second.PassesFilter(element);
     }
 }

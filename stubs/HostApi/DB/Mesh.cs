@@ -19,6 +19,17 @@ namespace Autodesk.Revit.DB
 
         public int NumTriangles => m_indices.Length / 3;
 
+        /// <summary>One normal per triangle, from its corners' winding.</summary>
+        public DistributionOfNormals DistributionOfNormals => DistributionOfNormals.OnEachFacet;
+
+        public IList<XYZ> GetNormals() =>
+            Enumerable.Range(0, NumTriangles).Select(t =>
+            {
+                XYZ a = Vertices[m_indices[3 * t]], b = Vertices[m_indices[3 * t + 1]], c = Vertices[m_indices[3 * t + 2]];
+                XYZ n = (b - a).CrossProduct(c - a);
+                return n.IsZeroLength() ? n : n.Normalize();
+            }).ToList();
+
         public Mesh get_Transformed(Transform transform) => new Mesh(Vertices.Select(transform.OfPoint).ToList(), m_indices);
 
         public MeshTriangle get_Triangle(int index) =>

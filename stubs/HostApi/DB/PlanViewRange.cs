@@ -15,5 +15,12 @@ namespace Autodesk.Revit.DB
         public double GetOffset(PlanViewPlane plane) => m_offsets[plane];
 
         public void SetOffset(PlanViewPlane plane, double offset) => m_offsets[plane] = offset;
+
+        private readonly Dictionary<PlanViewPlane, ElementId> m_levels = new Dictionary<PlanViewPlane, ElementId>();
+
+        /// <summary>The level a plane is offset from (the invalid id when unset).</summary>
+        public ElementId GetLevelId(PlanViewPlane plane) => m_levels.TryGetValue(plane, out var id) ? id : ElementId.InvalidElementId;
+
+        public void SetLevelId(PlanViewPlane plane, ElementId levelId) => m_levels[plane] = levelId;
     }
 }

@@ -26,6 +26,8 @@ namespace Autodesk.Revit.DB
 
         public BoundingBoxXYZ GetSectionBox() => SectionBox;
 
+        public bool IsSectionBoxActive { get; set; }
+
         public RenderingSettings GetRenderingSettings() => m_renderingSettings;
 
         public bool IsPerspective => m_isPerspective;

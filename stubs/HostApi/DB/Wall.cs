@@ -3,6 +3,12 @@ namespace Autodesk.Revit.DB
 {
     public class Wall : HostObject
     {
+        /// <summary>The exterior side's normal: the location line's direction turned a quarter left, or null without one.</summary>
+        public XYZ Orientation =>
+            (Location as LocationCurve)?.Curve is Curve curve
+                ? XYZ.BasisZ.CrossProduct((curve.GetEndPoint(1) - curve.GetEndPoint(0)).Normalize())
+                : null;
+
         public WallType WallType
         {
             get => Document?.GetElement(GetTypeId()) as WallType;

@@ -96,6 +96,15 @@ namespace Autodesk.Revit.UI
 
         internal Autodesk.Revit.Proxy.UI.FormaAnalysisRibbonProxy m_proxy;
 
+        /// <summary>The title of the Analyze tab's panel the analysis commands sit on.</summary>
+        internal const string FormaAnalysisPanelTitle = "Forma";
+
+        /// <summary>Whether an add-in has asked for the analysis panel to be shown.</summary>
+        internal static bool IsVisible { get; private set; }
+
+        /// <summary>Asks the host to show the analysis panel on the Analyze tab.</summary>
+        internal static void MarkAsVisible() => IsVisible = true;
+
         #region IDisposable Members
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -10,6 +10,21 @@ namespace Autodesk.Revit.UI;
 /// </summary>
 internal class FormaNotificationManager :  IDisposable
 {
+	private static FormaNotificationManager s_instance;
+	private IFormaNotificationManagerCallback m_callback;
+
+	/// <summary>The session's manager (the host keeps one).</summary>
+	internal static FormaNotificationManager GetInstance() =>
+		s_instance ??= new FormaNotificationManager(new Autodesk.Revit.Proxy.UI.FormaNotificationManagerProxy());
+
+	/// <summary>Sets the callback that runs a notification's link.</summary>
+	internal void RegisterExtCallback(IFormaNotificationManagerCallback callback) => m_callback = callback;
+
+	/// <summary>Shows a notification toast (here: printed).</summary>
+	internal static void PostNotification(string context, string title, string message, string linkText, string linkData,
+		FormaNotificationIcon icon, FormaNotificationDuration duration) =>
+		Console.WriteLine($"Notification [{context}] {icon}/{duration}: {title}: {message}");
+
 	internal Autodesk.Revit.Proxy.UI.FormaNotificationManagerProxy m_proxy;
 
 	public bool IsValidObject

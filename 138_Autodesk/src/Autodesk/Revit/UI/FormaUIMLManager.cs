@@ -96,6 +96,30 @@ namespace Autodesk.Revit.UI
 
         internal Autodesk.Revit.Proxy.UI.FormaUIMLManagerProxy m_proxy;
 
+        private static FormaUIMLManager s_instance;
+        private IFormaUIMLCallback m_callback;
+        private bool m_editorOpen;
+
+        /// <summary>The session's manager (the host keeps one).</summary>
+        internal static FormaUIMLManager GetInstance() =>
+            s_instance ??= new FormaUIMLManager(new Autodesk.Revit.Proxy.UI.FormaUIMLManagerProxy());
+
+        /// <summary>Sets the add-in callback the editor reports to.</summary>
+        internal void RegisterExtCallback(IFormaUIMLCallback callback) => m_callback = callback;
+
+        /// <summary>Opens the editor (the host's window; here it is only marked open).</summary>
+        internal static void StartEditor() => GetInstance().m_editorOpen = true;
+
+        /// <summary>Closes the editor if it is open, letting the callback clean up its data.</summary>
+        internal static void CloseEditorIfOpened()
+        {
+            FormaUIMLManager manager = GetInstance();
+            if (!manager.m_editorOpen)
+                return;
+            manager.m_editorOpen = false;
+            manager.m_callback?.CleanEditorData();
+        }
+
         #region IDisposable Members
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -12,6 +12,9 @@ namespace Autodesk.Revit.UI {
         Short = 0,
         Long = 1,
         AlwaysOn = 2,
+        eShort = Short,
+        eLong = Long,
+        eAlwaysOn = AlwaysOn,
     }
 
     /// <summary>
@@ -24,6 +27,10 @@ namespace Autodesk.Revit.UI {
         Success = 1,
         Warning = 2,
         Error = 3,
+        eInformation = Information,
+        eSuccess = Success,
+        eWarning = Warning,
+        eError = Error,
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.DB.ExternalService;
 using Autodesk.Revit.FCC.FormaConnected;
 using Autodesk.Revit.WebUI.MicroAppManagement;
-using Autodesk.Revit.Addin.FormaAnalysisUI.Application;
+using static Autodesk.Revit.Addin.FormaAnalysisUI.Application;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Properties;
 
 namespace Autodesk.Revit.Addin.FormaNotificationsManager

@@ -17,5 +17,8 @@ namespace Autodesk.Revit.UI.Events
 
         /// <summary>The view that has just been made active.</summary>
         public View CurrentActiveView => m_proxy.CurrentActiveView;
+
+        /// <summary>The view that was active before, or null.</summary>
+        public View PreviousActiveView => m_proxy.PreviousActiveView;
     }
 }

@@ -10,5 +10,7 @@ namespace Autodesk.Revit.Proxy.UI.Events
         public Document Document { get; set; }
 
         public View CurrentActiveView { get; set; }
+
+        public View PreviousActiveView { get; set; }
     }
 }
