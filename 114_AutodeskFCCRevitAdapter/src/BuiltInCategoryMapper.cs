@@ -6,9 +6,9 @@ namespace Autodesk.FCC.RevitAdapter;
 internal static class BuiltInCategoryMapper
 {
 	/// <summary>
-	/// Only the cases listed here are mapped; any other value, including an undefined cast, throws
-	/// ArgumentOutOfRangeException. Adding a member to BuiltInCategoryAbstraction needs a matching
-	/// arm here, or callers get that exception at run time.
+	/// Only the cases listed here, or a host category of the same name, are mapped; any other value, including an undefined cast, throws
+	/// ArgumentOutOfRangeException. Adding a member to BuiltInCategoryAbstraction without a same-named host
+	/// category needs a matching arm here, or callers get that exception at run time.
 	/// </summary>
 	internal static global::Autodesk.Revit.DB.BuiltInCategory ToRevit(BuiltInCategoryAbstraction category) =>
 		category switch
@@ -67,6 +67,7 @@ internal static class BuiltInCategoryMapper
 			BuiltInCategoryAbstraction.OST_Topography => global::Autodesk.Revit.DB.BuiltInCategory.OST_Topography,
 			(BuiltInCategoryAbstraction)52 => (global::Autodesk.Revit.DB.BuiltInCategory)(-2001122),
 			(BuiltInCategoryAbstraction)53 => (global::Autodesk.Revit.DB.BuiltInCategory)(-2000982),
+			_ when Enum.IsDefined(category) && Enum.TryParse(category.ToString(), out global::Autodesk.Revit.DB.BuiltInCategory byName) => byName,
 			_ => throw new ArgumentOutOfRangeException(nameof(category), category, null),
 		};
 }

@@ -8,7 +8,9 @@ namespace Autodesk.Weave.Wpf
         public enum ThemeId
         {
             Light,
-            Dark
+            Dark,
+            offlineFormaAccDevEuaBluetheme,
+            offlineFormaAccDevEuaAmberHighContrasttheme
         }
 
         /// <summary>Records the theme on the element; the library's theme dictionaries are not here.</summary>

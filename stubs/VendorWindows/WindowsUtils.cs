@@ -1,5 +1,7 @@
 // Stand-in for the vendor's desktop window library: WindowsUtils, helpers over the visual tree.
+using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Media;
 
@@ -19,6 +21,29 @@ namespace Autodesk.UI.Windows
                 if (descendant != null) return descendant;
             }
             return null;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct RECT { public int Left, Top, Right, Bottom; }
+
+        [DllImport("user32.dll")]
+        private static extern bool GetWindowRect(IntPtr hWnd, out RECT rect);
+
+        [DllImport("user32.dll")]
+        private static extern uint GetDpiForWindow(IntPtr hWnd);
+
+        /// <summary>The window's screen rectangle in device-independent units (1/96 inch); empty-sized when it can't be read.</summary>
+        public static Rect GetWindowRectAsLogicalUnits(IntPtr hWnd)
+        {
+            try
+            {
+                if (hWnd == IntPtr.Zero || !GetWindowRect(hWnd, out RECT r)) return new Rect();
+                uint dpi = GetDpiForWindow(hWnd);
+                double scale = dpi == 0 ? 1.0 : 96.0 / dpi;
+                return new Rect(r.Left * scale, r.Top * scale, (r.Right - r.Left) * scale, (r.Bottom - r.Top) * scale);
+            }
+            catch (DllNotFoundException) { return new Rect(); }
+            catch (EntryPointNotFoundException) { return new Rect(); }
         }
 
         /// <summary>Every descendant of the given type, depth first.</summary>

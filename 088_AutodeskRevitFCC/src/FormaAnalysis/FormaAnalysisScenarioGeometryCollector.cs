@@ -9,7 +9,13 @@ public enum RepresentationType
     Terrain,
     Blocking,
     Default,
-    Proposal
+    Proposal,
+    BlockingVolume,
+    Model,
+    Envelope,
+    GeneratedSurface,
+    WIND_DESIGNER_MESH,
+    WIND_DESIGNER_MESH_BLOCKING
 };
 public interface IFormaAnalysisScenarioGeometryCollector
 {

@@ -697,7 +697,7 @@ internal static class AnalysisMeshBuilder
             var sourceMeshes = new List<IMesh>();
             sourceMeshes.AddRange(groups.SelectMany(g => g.Meshes).Where(m => m is not null).Select(m => (IMesh)new RevitMeshAdapter(m!)));
             var (sourceVertices, sourceIndices) = MeshCreatorCore.GetTrianglesFromMeshes(
-                sourceMeshes, new TransformAdapter(revitToForma), leftHanded: false);
+                sourceMeshes, new TransformAdapter(revitToForma), ignoreFacesThatCantBeUsedForML: false);
             DaylightAnalysisDebugGlb.DumpMesh(debugPath, debugPrefix, "daylight_source", sourceVertices, sourceIndices);
 
             var formaPoints = mesh.ToFormaPoints();

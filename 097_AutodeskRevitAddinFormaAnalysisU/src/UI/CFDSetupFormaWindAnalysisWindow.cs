@@ -358,8 +358,8 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.UI
             errorHandler = new FormaMicroAppErrorHandler(
                 _application,
                 browserControl,
-                retryNavigation: () => browserControl.Address = address,
-                goBack: () => Close());
+                retryAction: () => browserControl.Address = address,
+                closeAction: () => Close());
 
             // Metadata refresh handler: reloads the page only when a newer webapp metadata build appears.
             var metaBuilder = new FormaMicroAppMetadata(metadataAddressBase);

@@ -73,7 +73,7 @@ namespace Autodesk.Revit.WebUI.MicroAppManagement
         /// Wires the host into the browser control; the bridge object is registered under the name
         /// the page script uses, so that name must match the script.
         /// </summary>
-        public static MicroAppManagementHost SetupMicroAppManagementHost(UIApplication application, Document document, WebBrowserControl browserControl, string url, string[] supportedHostAPIs, bool closeMicroAppAsync = true)
+        public static MicroAppManagementHost SetupMicroAppManagementHost(UIApplication application, Document document, WebBrowserControl browserControl, string url, string[] supportedHostAPIs, bool closeMicroAppAsync = true, bool onlyCloud = false)
         {
             MicroAppManagementHost host = new MicroAppManagementHost
             {

@@ -52,8 +52,8 @@ namespace Autodesk.Revit.WebUI.Oui.FormaMicroAppRefreshHandler
             string address,
             OuiUpdate ouiUpdate,
             Func<bool> shouldReload,
-            Action onReload,
-            Action onHostRestart)
+            Action onReload = null,
+            Action onHostRestart = null)
         {
             if (ouiUpdate.Kind == OuiUpdateKind.None)
                 return;

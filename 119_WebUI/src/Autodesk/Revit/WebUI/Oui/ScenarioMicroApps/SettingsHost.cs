@@ -30,7 +30,7 @@ namespace Autodesk.Revit.WebUI.Oui.ScenarioMicroApps {
         /// "SettingsHostBridge" and its script is injected each time the browser finishes
         /// initializing. Throws on a null application or control.
         /// </summary>
-        public static void SetupSettingsHost(UIApplication application, WebBrowserControl browserControl, bool modeless = true, bool isMainHost = false) {
+        public static void SetupSettingsHost(UIApplication application, WebBrowserControl browserControl, bool modeless = true, bool isMainHost = false, bool onlyCloud = false) {
             if (application == null) throw new ArgumentNullException(nameof(application));
             if (browserControl == null) throw new ArgumentNullException(nameof(browserControl));
 
