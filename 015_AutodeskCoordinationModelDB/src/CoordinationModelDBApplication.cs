@@ -8,7 +8,7 @@ using Autodesk.Revit.DB.ExternalService;
 namespace Autodesk.CoordinationModelDB
 {
     /// <summary>
-    /// Database-level entry point of coordination models: registers the cloud, Forma and local
+    /// Database-level entry point of coordination models: registers the cloud, site-data and local
     /// glTF external-data-type servers, keeps the local file cache of downloaded models and writes
     /// journal comments.
     /// </summary>

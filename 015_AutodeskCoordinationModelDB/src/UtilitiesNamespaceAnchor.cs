@@ -1,7 +1,7 @@
 namespace CoordinationModelDB.Utilities
 {
     /// <summary>
-    /// The namespace the Forma server imports; nothing of it is used.
+    /// The namespace the site-data server imports; nothing of it is used.
     /// </summary>
     internal static class NamespaceAnchor
     {

@@ -2,7 +2,7 @@ namespace Autodesk.AECDM.ParameterServiceClient
 {
     /// <summary>
     /// A delegating handler that sets the <c>x-ads-region</c> header on outgoing HTTP requests to the
-    /// BIM 360/ACC business unit region supplied at construction time; no region leaves the request untouched.
+    /// The cloud service business unit region supplied at construction time; no region leaves the request untouched.
     /// </summary>
     internal class RegionHandler : DelegatingHandler
     {

@@ -3,7 +3,7 @@ using Autodesk.CoordinationModelDB;
 namespace Autodesk.CoordinationModelUI
 {
     /// <summary>
-    /// Navisworks link properties formatted for display in the Coordination Model browser.
+    /// Coordination-model link properties formatted for display in the Coordination Model browser.
     /// </summary>
     public class NavisworksLinkStatus : INavisworksLinkStatus
     {

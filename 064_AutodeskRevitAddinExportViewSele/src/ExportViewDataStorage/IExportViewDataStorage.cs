@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Autodesk.Revit.Addin.ExportViewSelector.ExportViewDataStorage
 {
     /// <summary>
-    /// A store of per-view export options in a Revit document.
+    /// A store of per-view export options in a host document.
     /// </summary>
     internal interface IExportViewDataStorage
     {

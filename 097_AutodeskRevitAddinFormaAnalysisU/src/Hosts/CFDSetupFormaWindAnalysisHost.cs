@@ -63,7 +63,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.Hosts
     }
 
     /// <summary>
-    /// The analysis area centre in the page's (Forma) coordinates as JSON, or an empty string when the wind
+    /// The analysis area centre in the page's (site service) coordinates as JSON, or an empty string when the wind
     /// panel has placed none for this document.
     /// </summary>
     public string GetAnalysisAreaCenter()
