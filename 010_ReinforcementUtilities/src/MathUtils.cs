@@ -76,5 +76,47 @@ namespace ReinforcementUtilities
             double dot = unitVectors ? vector1.DotProduct(vector2) : vector1.Normalize().DotProduct(vector2.Normalize());
             return MathComparisonUtils.IsAlmostZero(dot);
         }
+        //--------------------------------------------------------------
+        public static bool isLessOrAlmostEqualThan(double value1, double value2)
+        {
+            return value1 < value2 || MathComparisonUtils.IsAlmostEqual(value1, value2);
+        }
+        //--------------------------------------------------------------
+        public static bool isGreaterThanOrAlmostEqual(double value1, double value2)
+        {
+            return value1 > value2 || MathComparisonUtils.IsAlmostEqual(value1, value2);
+        }
+        //--------------------------------------------------------------
+        // The axis-aligned box around the curves; an arc counts with its extreme points.
+        public static Outline GetCurvesOutline(System.Collections.Generic.IList<Curve> curves)
+        {
+            var points = new System.Collections.Generic.List<XYZ>();
+            foreach (Curve curve in curves)
+            {
+                points.Add(curve.GetEndPoint(0));
+                points.Add(curve.GetEndPoint(1));
+                if (curve is Arc arc)
+                {
+                    double start = arc.GetEndParameter(0), end = arc.GetEndParameter(1);
+                    double[][] axes = { new[] { arc.XDirection.X, arc.YDirection.X }, new[] { arc.XDirection.Y, arc.YDirection.Y }, new[] { arc.XDirection.Z, arc.YDirection.Z } };
+                    foreach (double[] axis in axes)
+                    {
+                        for (double angle = Math.Atan2(axis[1], axis[0]) - 4 * Math.PI; angle <= end; angle += Math.PI)
+                        {
+                            if (angle >= start)
+                                points.Add(arc.Evaluate(angle, false));
+                        }
+                    }
+                }
+            }
+            var min = new XYZ(double.MaxValue, double.MaxValue, double.MaxValue);
+            var max = new XYZ(double.MinValue, double.MinValue, double.MinValue);
+            foreach (XYZ p in points)
+            {
+                min = new XYZ(Math.Min(min.X, p.X), Math.Min(min.Y, p.Y), Math.Min(min.Z, p.Z));
+                max = new XYZ(Math.Max(max.X, p.X), Math.Max(max.Y, p.Y), Math.Max(max.Z, p.Z));
+            }
+            return new Outline(min, max);
+        }
     }
 }
