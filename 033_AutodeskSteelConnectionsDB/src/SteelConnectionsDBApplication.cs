@@ -9,7 +9,8 @@ namespace Autodesk.SteelConnectionsDB
   /// <summary>
   /// The connections database application: on start-up it keeps the controlled application for
   /// journal comments and registers the framing profile server as the active server of the host's
-  /// framing profile service; on shut-down it removes it again.
+  /// framing profile service and the steel model callback with the host's steel model manager; on shut-down it
+  /// removes them again.
   /// </summary>
   public class SteelConnectionsDBApplication : IExternalDBApplication
   {
@@ -27,6 +28,8 @@ namespace Autodesk.SteelConnectionsDB
       m_framingProfileServer = new FramingProfileServer();
       service.AddServer(m_framingProfileServer);
       service.SetActiveServer(m_framingProfileServer.GetServerId());
+
+      Autodesk.Revit.DB.Steel.SteelModelManager.GetInstance().SetSteelModelCallback(new SteelModelCallback());
       return ExternalDBApplicationResult.Succeeded;
     }
 
@@ -39,6 +42,7 @@ namespace Autodesk.SteelConnectionsDB
         service.RemoveServer(m_framingProfileServer.GetServerId());
       }
       m_framingProfileServer = null;
+      Autodesk.Revit.DB.Steel.SteelModelManager.GetInstance().SetSteelModelCallback(null);
       ApplicationUtilities.App = null;
       return ExternalDBApplicationResult.Succeeded;
     }

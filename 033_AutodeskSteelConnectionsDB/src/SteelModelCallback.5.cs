@@ -4,7 +4,7 @@ using Autodesk.AdvanceSteel.CADLink.Geometry;
 using Autodesk.AdvanceSteel.ConstructionTypes;
 using Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess;
 using Autodesk.AdvanceSteel.Geometry;
-using Autodesk.AdvanceSteel.Modeler.BodyContext;
+using Autodesk.AdvanceSteel.Modeler;
 using Autodesk.AdvanceSteel.Modelling;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Steel;

@@ -23,7 +23,7 @@ namespace Autodesk.AnalyticalAutomationTools
 
         public static DynamoScriptPlayer Instance { get; } = new DynamoScriptPlayer();
 
-        /// <summary>The headless graph host to start (a setting; beside the add-in by default).</summary>
+        /// <summary>The headless graph host to start (a setting; in the host program's folder by default).</summary>
         public string PlayerHostPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "DynamoForRevit", "DynamoWPFCLI.exe");
 
         /// <summary>Opens the graph with its own input values, and returns its inputs; null when it can't.</summary>

@@ -16,5 +16,11 @@ namespace AnalyticalAutomation
             var parameter = element?.get_Parameter(parameterId);
             return parameter != null && parameter.Set(value);
         }
+
+        public static bool SetParameterById(this Element element, BuiltInParameter parameterId, ElementId value)
+        {
+            var parameter = element?.get_Parameter(parameterId);
+            return parameter != null && parameter.Set(value);
+        }
     }
 }

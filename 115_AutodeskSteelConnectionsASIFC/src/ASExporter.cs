@@ -20,6 +20,8 @@ using Autodesk.SteelConnections.ASIFC.Properties;
 using Autodesk.SteelConnectionsDB;
 using Autodesk.SteelConnectionsDB.Utils;
 using Autodesk.SteelConnections.ASIFC.Converters;
+using RvtAS_IFC;
+using SteelModelManager = Autodesk.SteelConnectionsDB.SteelModelManager;
 
 namespace Autodesk.SteelConnections.ASIFC
 {
@@ -28,6 +30,7 @@ namespace Autodesk.SteelConnections.ASIFC
     static public double lengthScaleFactor = 1.0;
     static public double areaScaleFactor = 1.0;
     static public double volumeScaleFactor = 1.0;
+    public const double dblTol = 1.0e-5;
 
     public static IFCFile EDMFile = null;
 
@@ -186,7 +189,7 @@ namespace Autodesk.SteelConnections.ASIFC
               return null;
             }
           };
-          var asIfcProds = ifcExporter.RunIFCExport(ViewType.Model,
+          var asIfcProds = ifcExporter.RunIFCExport(IFCPlugin.ViewType.kCoordination,
             "",
             exportUnit,
             selectedObj);

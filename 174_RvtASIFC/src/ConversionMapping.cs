@@ -16,12 +16,14 @@ using Revit.IFC.Export.Exporter.PropertySet;
 using RvtAS_IFC.Converters;
 using Autodesk.Revit.DB.Steel;
 using EbInstanceModel;
+using Autodesk.SteelConnections.ASIFC;
+using Autodesk.SteelConnections.ASIFC.Converters;
 
 #endregion
 
 namespace RvtAS_IFC
 {
-    public class ConversionMapping
+    public partial class ConversionMapping
     {
         public IFCAnyHandle IFCAnyHandle { get; set; }
         public P21Instance P21Instance { get; set; }
@@ -365,9 +367,9 @@ namespace RvtAS_IFC
         /// </summary>
         void setElevation()
         {
-            if (FilerObject is CADAts.ConstructionTypes.ConstructionElement)
+            if (FilerObject is Autodesk.AdvanceSteel.ConstructionTypes.ConstructionElement)
             {
-                Autodesk.AdvanceSteel.Geometry.Extents ext = (FilerObject as CADAts.ConstructionTypes.ConstructionElement).GeomExtents;
+                Autodesk.AdvanceSteel.Geometry.Extents ext = (FilerObject as Autodesk.AdvanceSteel.ConstructionTypes.ConstructionElement).GeomExtents;
                 if (ext != null)
                 {
                     mElevation = Converters.Utils.ToScaledLength(ext.MinPoint.z);

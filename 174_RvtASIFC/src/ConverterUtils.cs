@@ -18,6 +18,7 @@ using Asds = Autodesk.AdvanceSteel.DocumentManagement;
 using Arc = Autodesk.AdvanceSteel.ConstructionTypes;
 using Autodesk.AdvanceSteel.DocumentManagement;
 using Autodesk.Revit.DB.IFC;
+using Autodesk.SteelConnections.ASIFC;
 
 #endregion
 

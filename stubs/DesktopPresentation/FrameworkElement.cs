@@ -1,4 +1,4 @@
-// Stand-in for the desktop presentation framework (runs where that framework is missing): FrameworkElement, which the add-in framework's control factory names as a type constraint; nothing lays elements out here, so Loaded and Unloaded are never raised.
+// Stand-in for the desktop presentation framework (runs where that framework is missing): FrameworkElement, which the add-in framework's control factory names as a type constraint; nothing lays elements out here, so Loaded, Unloaded and SizeChanged are never raised.
 namespace System.Windows
 {
     public class FrameworkElement : UIElement
@@ -6,5 +6,19 @@ namespace System.Windows
         public event RoutedEventHandler Loaded;
 
         public event RoutedEventHandler Unloaded;
+
+        public event SizeChangedEventHandler SizeChanged;
+
+        public string Name { get; set; }
+
+        public HorizontalAlignment HorizontalAlignment { get; set; }
+
+        public VerticalAlignment VerticalAlignment { get; set; }
+
+        /// <summary>The object the element's bindings read from; kept as set (no element tree hands it down here).</summary>
+        public object DataContext { get; set; }
+
+        /// <summary>Keeps the binding for the property; nothing evaluates it here.</summary>
+        public Data.BindingExpressionBase SetBinding(DependencyProperty dp, Data.BindingBase binding) => Data.BindingOperations.Bind(this, dp, binding);
     }
 }

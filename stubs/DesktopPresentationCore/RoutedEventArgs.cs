@@ -3,5 +3,7 @@ namespace System.Windows
 {
     public class RoutedEventArgs : EventArgs
     {
+        /// <summary>Whether a handler has dealt with the event, so that it travels no further.</summary>
+        public bool Handled { get; set; }
     }
 }

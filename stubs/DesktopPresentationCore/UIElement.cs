@@ -9,5 +9,7 @@ namespace System.Windows
             add { }
             remove { }
         }
+
+        public Visibility Visibility { get; set; }
     }
 }

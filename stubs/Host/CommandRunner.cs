@@ -147,6 +147,30 @@ namespace Host
             return 0;
         }
 
+        /// <summary>The host's physical-to-analytical command: asks the registered callback for the graph's tolerances (the user keeps them), then runs the graph on the selection.</summary>
+        internal int AnalyticalAutomation()
+        {
+            Console.WriteLine("Run physical-to-analytical automation");
+            Document document = m_uiApp.ActiveUIDocument?.Document;
+            var callback = Autodesk.Revit.DB.Structure.AnalyticalAutomationService.GetCallback();
+            if (document == null || callback == null) { Console.WriteLine("  Not available: " + (document == null ? "no model is open" : "no analytical automation callback")); return 1; }
+            ModelSnapshot before = ModelSnapshot.Take(document);
+            try
+            {
+                IList<Autodesk.Revit.DB.Structure.ToleranceParam> tolerances = callback.GetToleranceParams(document, out bool thicknessFromLayer);
+                Console.WriteLine($"  Tolerances: {string.Join(", ", tolerances.Select(t => $"{t.Type} {t.Value} [{t.MinValue}..{t.MaxValue}]"))}; panel thickness from structural layer: {thicknessFromLayer}");
+                var selected = new HashSet<ElementId>(m_session.ActiveUIDocument?.SelectedIds ?? new List<ElementId>());
+                Console.WriteLine($"  Ran on {selected.Count} element(s): {callback.RunPhysicalToAnalyticalScript(document, selected, tolerances, thicknessFromLayer)}");
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine($"  Failed: {e.GetType().Name}: {e.Message}");
+                return 1;
+            }
+            before.PrintChanges(document);
+            return 0;
+        }
+
         /// <summary>Raises a UI event that add-ins listen to, as the host's own tool of that name does when the user starts it.</summary>
         private int RaiseEvent(string name)
         {

@@ -15,7 +15,7 @@ namespace Host
 {
     public static class Program
     {
-        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--debug-mode NAME]... [--sync] [--drop MANIFEST.addin]... [--rename-dialog NAME]...";
+        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--show-pane TITLE|GUID]... [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--debug-mode NAME]... [--sync] [--analytical-automation] [--drop MANIFEST.addin]... [--rename-dialog NAME]...";
 
         public static int Main(string[] args)
         {
@@ -26,8 +26,9 @@ namespace Host
             var deletes = new List<string>();
             var drops = new List<string>();
             var renames = new List<string>();
+            var showPanes = new List<string>();
             string model = null, select = null, pick = null;
-            bool sync = false;
+            bool sync = false, analyticalAutomation = false;
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -39,10 +40,12 @@ namespace Host
                     case "--run": run.Add(value); i++; break;
                     case "--link": links.Add(value); i++; break;
                     case "--delete": deletes.Add(value); i++; break;
+                    case "--show-pane": showPanes.Add(value); i++; break;
                     case "--drop": drops.Add(value); i++; break;
                     case "--rename-dialog": renames.Add(value); i++; break;
                     case "--debug-mode": Application.DebugModes.Add(value); i++; break;
                     case "--sync": sync = true; break;
+                    case "--analytical-automation": analyticalAutomation = true; break;
                     case "--pane-message" when i + 2 < args.Length: paneMessages.Add((value, args[i + 2])); i += 2; break;
                     default:
                         if (args[i].StartsWith("--")) { Console.Error.WriteLine(Usage); return 2; }
@@ -50,7 +53,7 @@ namespace Host
                         break;
                 }
             }
-            if (run.Contains(null) || manifests.Count == 0 && model == null) { Console.Error.WriteLine(Usage); return 2; }
+            if (run.Contains(null) || showPanes.Contains(null) || manifests.Count == 0 && model == null) { Console.Error.WriteLine(Usage); return 2; }
 
             // The desktop base library's stand-in beside the host, for add-ins built against the desktop framework: the runtime's
             // own library of that name is an older facade without the types they name.
@@ -132,9 +135,27 @@ namespace Host
             int rc = 0;
             foreach (string file in links)
                 rc |= ExternalDataRun.Link(document, file);
+            // The user showing registered panes from the host's own menu (no add-in command); the host's handlers run in the API context.
+            foreach (string name in showPanes)
+            {
+                DockablePane pane = DockablePane.RegisteredPanes.FirstOrDefault(p => p.GetTitle() == name || p.Id.Guid.ToString() == name);
+                if (pane == null) { Console.WriteLine($"No dockable pane \"{name}\""); rc |= 1; continue; }
+                Console.WriteLine($"Show dockable pane \"{pane.GetTitle()}\"");
+                int updaters = UpdaterRegistry.GetRegisteredUpdaterInfos().Count;
+                try { application.RunInAPIContext(() => { pane.Show(); return 0; }); }
+                catch (Exception e) { Console.WriteLine($"  a handler threw {e.GetType().Name}: {e.Message}"); rc |= 1; }
+                foreach (UpdaterInfo updater in UpdaterRegistry.GetRegisteredUpdaterInfos().Skip(updaters))
+                    Console.WriteLine($"  updater \"{updater.UpdaterName}\" registered: {updater.AdditionalInformation}");
+                Registrations.PrintCallbacks("  ");
+            }
+            // Updaters the model changes below run, as the host's journal would show them.
+            UpdaterRegistry.Executed += (updater, data) => Console.WriteLine(
+                $"  updater \"{updater.GetUpdaterName()}\" ({updater.GetType().Name}) ran: added {data.GetAddedElementIds().Count}, modified {data.GetModifiedElementIds().Count}, deleted {data.GetDeletedElementIds().Count}");
             var runner = new CommandRunner(uiApp, session, addIns);
             foreach (string name in run)
                 rc |= runner.Run(name);
+            if (analyticalAutomation)
+                rc |= runner.AnalyticalAutomation();
             foreach (string id in deletes)
                 rc |= ExternalDataRun.Delete(document, id);
 

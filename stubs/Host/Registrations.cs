@@ -32,6 +32,11 @@ namespace Host
                     Console.WriteLine($"External server \"{server.GetName()}\" ({server.GetVendorId()}) of service {service.ServiceId.Guid}");
                 }
             }
+            if (Autodesk.Revit.DB.Steel.SteelModelManager.GetInstance().GetSteelModelCallback() is object steelCallback)
+                Console.WriteLine("Steel model callback " + steelCallback.GetType().FullName);
+            if (Autodesk.Revit.DB.Structure.AnalyticalAutomationService.GetCallback() is object automationCallback)
+                Console.WriteLine("Analytical automation callback " + automationCallback.GetType().FullName);
+            PrintCallbacks("");
             foreach (Type service in session.Application.ExtendedApiServices)
                 Console.WriteLine("Extended API service " + TypeName(service));
             foreach (var (id, name) in Autodesk.Assistant.ServerRegistry.ServerRegistry.Instance.Servers)
@@ -40,6 +45,16 @@ namespace Host
                 Console.WriteLine($"Command binding {command}: {string.Join(", ", new[] { "BeforeExecuted", "Executed", "CanExecute" }.Select((e, i) => $"{e} {session.GetCommandHandlers(command, i).Count}"))}");
             IEnumerable<KeyValuePair<string, int>> handlers = session.EventHandlerCounts.Concat(EventHandlerCounts(session.Application));
             Console.WriteLine("Event handlers: " + string.Join(", ", handlers.Select(h => $"{h.Key} {h.Value}")));
+        }
+
+        /// <summary>The callbacks add-ins gave the host's area editor and notification manager (one each; the last given is kept).</summary>
+        internal static void PrintCallbacks(string indent)
+        {
+            foreach (object manager in new object[] { FormaUIMLManager.GetInstance(), FormaNotificationManager.GetInstance() })
+            {
+                if (manager.GetType().GetField("m_callback", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(manager) is IExternalServer callback)
+                    Console.WriteLine($"{indent}{manager.GetType().Name} callback \"{callback.GetName()}\" ({callback.GetVendorId()})");
+            }
         }
 
         private static readonly HashSet<Autodesk.Windows.RibbonItem> s_printedItems = new HashSet<Autodesk.Windows.RibbonItem>();

@@ -22,6 +22,11 @@ namespace Autodesk.Revit
         /// <summary>True when a user signed in and the sign-in has run out.</summary>
         public bool IsLoginExpired() => m_userName != null && DateTime.UtcNow >= m_expires;
 
+        /// <summary>The token runs out with the sign-in.</summary>
+        public bool IsTokenExpired() => IsLoginExpired();
+
+        public void RefreshToken(bool waitToFinish) => RefreshOAuth2Token(waitToFinish);
+
         /// <summary>No staging servers here: the session is on production.</summary>
         public bool IsUsingStagingServer() => false;
 

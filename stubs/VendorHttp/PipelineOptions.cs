@@ -7,6 +7,8 @@ namespace Autodesk.Http
 {
     public class PipelineOptions
     {
+        public UriFragment Host { get; set; }
+
         /// <summary>Each modifier gets the pipeline builder and the service provider (null for bare clients).</summary>
         public List<Action<IRestClientPipelineBuilder, IServiceProvider>> PipelineModifiers { get; } = new List<Action<IRestClientPipelineBuilder, IServiceProvider>>();
 

@@ -3,8 +3,6 @@ namespace Autodesk.Http
 {
     public class RestClientOptions : PipelineOptions
     {
-        public UriFragment Host { get; set; }
-
         public AuthorizationOptions Authorization { get; set; } = new AuthorizationOptions();
 
         /// <summary>Most connections open at once to the host; 0: no limit.</summary>

@@ -7,6 +7,7 @@ using Autodesk.Revit.DB.Steel;
 using Autodesk.SteelConnectionsDB;
 using Xunit;
 
+[Collection("steel model")]
 public class SteelConnectionsDBTests : IDisposable
 {
     private readonly ControlledApplication m_app = new ControlledApplication(new Application());

@@ -1,6 +1,7 @@
 using AnalyticalAutomation.Utilities;
 using Autodesk.DesignScript.Geometry;
 using Autodesk.DesignScript.Runtime;
+using Dynamo.Graph.Nodes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using DynamoCoreExtensionsTeltaLia;
@@ -223,6 +224,10 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
                 }
             }
             public double Weight { get; set; }
+            /// <summary>The first element meeting the node.</summary>
+            public NodalElement Element => JoiningElements.FirstOrDefault();
+            /// <summary>The summed weights of the elements meeting the node.</summary>
+            public double ElementsWeightSum => JoiningElements.Sum(e => e.Weight);
             public double NodeTolerance { get; set; }
             public bool AllowedToBeMoved { get; set; } = true;
             public List<ElementId> PhysicalJoinedElements { get; set; } = new List<ElementId>();
@@ -436,7 +441,7 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
             public Node StartNode { get; set; }
             public Node EndNode { get; set; }
 
-            public NodalCurve(AAMember element, double weight) : base(element, weight)
+            public NodalCurve(AAMember element, double weight = 0) : base(element, weight)
             {
                 Element = element;
                 Weight = weight;
@@ -483,7 +488,7 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
             public Surface Surface { get; set; }
             public List<Node> BoundaryNodes { get; set; } = new List<Node>();
 
-            public NodalSurface(AAPanel element, double weight) : base(element, weight)
+            public NodalSurface(AAPanel element, double weight = 0) : base(element, weight)
             {
                 Element = element;
                 Surface = element.Surface;

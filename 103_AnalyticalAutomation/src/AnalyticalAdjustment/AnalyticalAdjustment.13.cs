@@ -7,7 +7,7 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
         /// change their numbers.
         /// </summary>
         internal enum FilterForSelectionOption {
-            RecreateAll = 0,
+            DeleteHostElement = 0,
             CreateOnlyNew = 1
         }
     }

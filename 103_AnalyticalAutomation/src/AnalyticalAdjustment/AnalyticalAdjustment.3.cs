@@ -15,6 +15,7 @@ using Point = Autodesk.DesignScript.Geometry.Point;
 using Line = Autodesk.DesignScript.Geometry.Line;
 using Curve = Autodesk.DesignScript.Geometry.Curve;
 using Surface = Autodesk.DesignScript.Geometry.Surface;
+using AnalyticalElement = AnalyticalAutomation.AnalyticalElements.AnalyticalElement;
 
 namespace AnalyticalAutomation.AnalyticalAdjustment
 {
@@ -84,10 +85,10 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
             {
                 bool nodeMoved = false;
 
-                // This skips surfaces the node's element already joins. The lowest
-                // SurroundingOffset is tried first, and the break below lets a node snap to at
+                // This skips surfaces the node already joins. The lowest
+                // SurroundingTolerance is tried first, and the break below lets a node snap to at
                 // most one surface per pass.
-                foreach (NodalSurface surface in surfaces.Where(s => !s.Element.JoiningElements.Contains(node.Element)).OrderBy(s => s.Element.SurroundingOffset))
+                foreach (NodalSurface surface in surfaces.Where(s => !node.JoiningElements.Contains(s)).OrderBy(s => s.Element.SurroundingTolerance))
                 {
                     // Each surface scales the base tolerance, e.g. 0.5 × SurroundingTolerance 2
                     // gives a snap distance of 1.0.

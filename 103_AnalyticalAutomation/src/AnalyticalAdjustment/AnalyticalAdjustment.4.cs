@@ -19,6 +19,9 @@ using AnalyticalAutomation.AnalyticalElements;
 
 namespace AnalyticalAutomation.AnalyticalAdjustment
 {
+    // The namespace AnalyticalAutomation.Geometry would hide the geometry type.
+    using Geometry = Autodesk.DesignScript.Geometry.Geometry;
+
     public static partial class AnalyticalAdjustment
     {
         /// <summary>
@@ -159,10 +162,10 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
                             // The casts assume every non-planar nodal element wraps an
                             // AnalyticalMember and every planar one wraps an AnalyticalPanel. Any
                             // other pairing throws InvalidCastException.
-                            if (!nodalElement.IsPlanar && ((AnalyticalMember)nodalElement.Element).InternalAnalyticalMember.StructuralRole == priority.StructuralRole)
+                            if (!nodalElement.IsPlanar && ((AnalyticalMember)nodalElement.Element).InternalAnalyticalMember.StructuralRole.Equals(priority.StructuralRole))
                                 nodalElement.UpdateWeight(valCat);
 
-                            else if (nodalElement.IsPlanar && ((AnalyticalPanel)nodalElement.Element).InternalAnalyticalPanel.StructuralRole == priority.StructuralRole)
+                            else if (nodalElement.IsPlanar && ((AnalyticalPanel)nodalElement.Element).InternalAnalyticalPanel.StructuralRole.Equals(priority.StructuralRole))
                                 nodalElement.UpdateWeight(valCat);
                         }
                         break;

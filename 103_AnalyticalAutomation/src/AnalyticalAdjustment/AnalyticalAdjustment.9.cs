@@ -17,6 +17,7 @@ using Plane = Autodesk.DesignScript.Geometry.Plane;
 using AnalyticalAutomation.Utilities;
 using Autodesk.Revit.DB.Analysis;
 using DynamoRevitExtensionsTeltaLia;
+using DynamoRevitExtensionsTeltaLia.RvtElementsSuppsDynRvt;
 using RevitExtensionsTeltaLia;
 using AnalyticalAutomation.Properties;
 

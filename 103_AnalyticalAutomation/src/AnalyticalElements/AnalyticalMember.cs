@@ -17,6 +17,7 @@ using Revit.GeometryConversion;
 using Dynamo.Graph.Nodes;
 using ProtoGeometry = Autodesk.DesignScript.Geometry;
 using RevitElement = Revit.Elements.Element;
+using ActualLocationHelpers = DynamoRevitExtensionsTeltaLia.DynHelpers.ActualLocationHelpers;
 
 namespace AnalyticalAutomation.AnalyticalElements
 {

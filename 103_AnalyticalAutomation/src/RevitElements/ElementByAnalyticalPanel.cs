@@ -16,6 +16,7 @@ using Floor = Autodesk.Revit.DB.Floor;
 using Level = Autodesk.Revit.DB.Level;
 using Opening = Autodesk.Revit.DB.Opening;
 using Wall = Autodesk.Revit.DB.Wall;
+using ActualLocationHelpers = DynamoRevitExtensionsTeltaLia.DynHelpers.ActualLocationHelpers;
 
 namespace AnalyticalAutomation.RevitElements
 {
@@ -172,16 +173,16 @@ namespace AnalyticalAutomation.RevitElements
                                         AnalyticalAutomation.Geometry.Floor.DetermineSlanting(analyticalSurfaceDyn);
                                     var physicalSlantingStatus =
                                         physicalSurfaceDyn is null
-                                            ? AnalyticalAutomation.Geometry.FloorSlantingStatus.Horizontal
+                                            ? AnalyticalAutomation.Geometry.Floor.SlantingOption.NotSlanted
                                             : AnalyticalAutomation.Geometry.Floor.DetermineSlanting(physicalSurfaceDyn);
 
                                     // Floor contours are edited in place only when both surfaces
                                     // are horizontal; any slope causes a rebuild.
                                     if (physicalElementDyn is Revit.Elements.Floor
                                         && (
-                                                analyticalSlantingStatus != AnalyticalAutomation.Geometry.FloorSlantingStatus.Horizontal
+                                                analyticalSlantingStatus != AnalyticalAutomation.Geometry.Floor.SlantingOption.NotSlanted
                                                 ||
-                                                physicalSlantingStatus != AnalyticalAutomation.Geometry.FloorSlantingStatus.Horizontal
+                                                physicalSlantingStatus != AnalyticalAutomation.Geometry.Floor.SlantingOption.NotSlanted
                                             )
                                     )
                                     {

@@ -321,6 +321,121 @@ namespace AnalyticalAutomation.Utilities
             return result;
         }
 
+        /// <summary>Each element's place in the list by its id (a repeated element keeps its first).</summary>
+        public static Dictionary<long, int> GetElementsIndexMap(this List<Revit.Elements.Element> elements)
+        {
+            var map = new Dictionary<long, int>();
+            for (int i = 0; i < elements.Count; i++)
+            {
+                if (elements[i]?.InternalElement != null)
+                    map.TryAdd(elements[i].InternalElement.Id.Value, i);
+            }
+            return map;
+        }
+
+        /// <summary>
+        /// Two nodes per element, for its start (0) and end (1), in that order: the mapped elements
+        /// whose boxes meet the element's box and that reach that end within the element's
+        /// tolerance, by one of their own ends (0, 1) or along their length (-1).
+        /// </summary>
+        public static List<ParentIntersectionNode> BuildIntersections(List<Revit.Elements.Element> elements,
+            Dictionary<ElementId, BoundingBoxXYZ> boundingBoxMap, List<DSGeometry> geometry, Dictionary<long, int> indexMap,
+            Dictionary<long, ElementGeometricalData> geomDataDict, InflateOptions options)
+        {
+            var result = new List<ParentIntersectionNode>();
+            foreach (var element in elements.Where(e => e?.InternalElement != null))
+            {
+                var id = element.InternalElement.Id;
+                if (!indexMap.TryGetValue(id.Value, out int index) || geometry[index] == null)
+                    continue;
+                double tolerance = ElementGeometricalData.GetTolerance(element.InternalElement, geomDataDict);
+                var joined = FindJoinedElements(element.InternalElement, boundingBoxMap, options);
+                for (int end = 0; end < 2; end++)
+                {
+                    var point = DynamoRevitExtensionsTeltaLia.RvtElementsSuppsDynRvt.Extensions.GetDefaultPoint(geometry[index], end);
+                    var children = new List<IntersectionNode>();
+                    foreach (var joinedId in joined)
+                    {
+                        var other = GetGeometry(joinedId, geometry, indexMap);
+                        int? otherEnd = other == null ? null : GetEndAt(other, point, tolerance);
+                        if (otherEnd != null)
+                            children.Add(new IntersectionNode(joinedId, otherEnd.Value));
+                    }
+                    result.Add(new ParentIntersectionNode(id, end, children));
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Adds a node (the candidate's end) for each candidate that is connected: its box meets a
+        /// support's (column or wall) box, or, when asked, it has an intersection node with
+        /// elements met in the groups. Nodes already listed are not repeated.
+        /// </summary>
+        public static void GetIntersectionNodes(InflateOptions options, Dictionary<ElementId, BoundingBoxXYZ> supportsBoundingBoxMap,
+            List<DSGeometry> geometry, Dictionary<long, int> indexMap, List<IGrouping<ElementId, ParentIntersectionNode>> intersectionGroups,
+            List<TrimExtendData> candidates, ref List<IntersectionNode> nodes, Dictionary<long, ElementGeometricalData> geomDataDict,
+            bool useIntersectionGroups)
+        {
+            foreach (var candidate in candidates.Where(c => c != null))
+            {
+                var element = RevitShared.Document.GetElement(candidate.Id);
+                bool connected = element != null && FindJoinedElements(element, supportsBoundingBoxMap, options).Count > 0;
+                if (!connected && useIntersectionGroups && intersectionGroups != null)
+                    connected = intersectionGroups.Any(g => g.Key.Value == candidate.Id.Value && g.Any(n => n.Children.Count > 0));
+                var node = new IntersectionNode(candidate.Id, candidate.End);
+                if (connected && !nodes.Contains(node))
+                    nodes.Add(node);
+            }
+        }
+
+        /// <summary>
+        /// Where the beam's end (0 start, 1 end) goes: when it is to be connected, onto the support
+        /// where the beam's line passes closest to the support's line (the support's closest point
+        /// when either is not a line); otherwise the end stays.
+        /// </summary>
+        public static DSPoint ConnectMainBeamEndWithSupportAtEnd(DSGeometry support, DSCurve beam, int end, bool connect)
+        {
+            var endPoint = end == 0 ? beam.StartPoint : beam.EndPoint;
+            if (!connect || support == null)
+                return endPoint;
+            if (support is DSLine supportLine && beam is DSLine beamLine)
+                return TrimExtendDataUtils.ClosestPointOnSecond(beamLine, supportLine) ?? supportLine.ClosestPointTo(endPoint);
+            return support.ClosestPointTo(endPoint);
+        }
+
+        /// <summary>The element's geometry: from the list when it is mapped, else its location in graph units.</summary>
+        internal static DSGeometry GetGeometry(ElementId id, List<DSGeometry> geometry, Dictionary<long, int> indexMap)
+        {
+            if (indexMap.TryGetValue(id.Value, out int index))
+                return geometry[index];
+            return RevitShared.Document.GetElement(id)?.Location is LocationCurve location
+                ? Revit.GeometryConversion.RevitToProtoCurve.ToProtoType(location.Curve, true) : null;
+        }
+
+        /// <summary>Which end of the geometry lies within the tolerance of the point (0, 1), -1 when only its length does, null when neither.</summary>
+        internal static int? GetEndAt(DSGeometry geometry, DSPoint point, double tolerance)
+        {
+            double d0 = DynamoRevitExtensionsTeltaLia.RvtElementsSuppsDynRvt.Extensions.GetDefaultPoint(geometry, 0).DistanceTo(point);
+            double d1 = DynamoRevitExtensionsTeltaLia.RvtElementsSuppsDynRvt.Extensions.GetDefaultPoint(geometry, 1).DistanceTo(point);
+            if (Math.Min(d0, d1) <= tolerance)
+                return d0 <= d1 ? 0 : 1;
+            return geometry.DistanceTo(point) <= tolerance ? -1 : null;
+        }
+
+        /// <summary>
+        /// The joined element's line moved in plan so that its lower end stands on the reference
+        /// line's upper end; other geometry gives null.
+        /// </summary>
+        public static DSGeometry AlignGeometryWithReference(DSGeometry reference, DSGeometry joined)
+        {
+            if (!(reference is DSCurve referenceCurve) || !(joined is DSCurve joinedCurve))
+                return null;
+            var top = referenceCurve.StartPoint.Z >= referenceCurve.EndPoint.Z ? referenceCurve.StartPoint : referenceCurve.EndPoint;
+            var bottom = joinedCurve.StartPoint.Z <= joinedCurve.EndPoint.Z ? joinedCurve.StartPoint : joinedCurve.EndPoint;
+            return joined.Translate(top.X - bottom.X, top.Y - bottom.Y, 0);
+        }
+
         /// <summary>The element's box, or the box around its location when the host gives none.</summary>
         internal static BoundingBoxXYZ GetBoundingBox(Element element)
         {

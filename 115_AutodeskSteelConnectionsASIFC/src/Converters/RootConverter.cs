@@ -3,6 +3,7 @@ using Autodesk.Revit.DB.IFC;
 using Revit.IFC.Common.Enums;
 using Revit.IFC.Common.Utility;
 using Revit.IFC.Export.Utility;
+using RvtAS_IFC.Converters;
 
 namespace Autodesk.SteelConnections.ASIFC.Converters
 {

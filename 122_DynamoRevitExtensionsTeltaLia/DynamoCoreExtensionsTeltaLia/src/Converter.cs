@@ -8,7 +8,7 @@ namespace DynamoCoreExtensionsTeltaLia
         /// <summary>The host's tolerance for joining curve ends, in feet.</summary>
         public static double RevitJoinTolerance => 0.0005;
 
-        public static double FromRevit(double value) => value * MetresPerFoot;
+        public static double FromRevit(this double value) => value * MetresPerFoot;
 
         public static double ToRevit(double value) => value / MetresPerFoot;
     }

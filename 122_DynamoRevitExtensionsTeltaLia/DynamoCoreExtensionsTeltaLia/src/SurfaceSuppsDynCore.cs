@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.DesignScript.Geometry;
@@ -45,6 +46,23 @@ namespace DynamoCoreExtensionsTeltaLia.SuppsDynCore.Geometry
             foreach (var face in Item.Faces)
                 result.Add(face.Loops.Where(l => !l.IsExternal).Select(l => PolyCurve.ByJoinedCurves(l.CoEdges.Select(c => c.Edge.CurveGeometry))).ToList());
             return result;
+        }
+
+        /// <summary>True when the other surface covers the same region: the same area and the same corners.</summary>
+        public bool IsEqual(Surface other)
+        {
+            if (Item == null || other == null || Math.Abs(Item.Area - other.Area) > 1e-6)
+                return false;
+            var mine = Item.Vertices.Select(v => v.PointGeometry).ToList();
+            var theirs = other.Vertices.Select(v => v.PointGeometry).ToList();
+            return mine.Count == theirs.Count && mine.All(p => theirs.Any(q => q.IsAlmostEqualTo(p))) && theirs.All(q => mine.Any(p => p.IsAlmostEqualTo(q)));
+        }
+
+        /// <summary>The holes of the face (by its place) as surfaces; none for a face it does not have.</summary>
+        public List<Surface> GetInnerSurfaces(int faceIndex)
+        {
+            var inner = GetInnerPolyCurves();
+            return faceIndex < inner.Count ? inner[faceIndex].Select(Surface.ByPatch).ToList() : new List<Surface>();
         }
 
         /// <summary>One surface per face, patched from its external loop.</summary>

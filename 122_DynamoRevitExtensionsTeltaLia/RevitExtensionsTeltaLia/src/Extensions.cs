@@ -39,15 +39,14 @@ namespace RevitExtensionsTeltaLia
             return AnalyticalAutomationService.GetCallback()?.IsOperationAborted() ?? false;
         }
 
-        public static Stopwatch TracingStart()
+        public static DateTime TracingStart()
         {
-            return Stopwatch.StartNew();
+            return DateTime.Now;
         }
 
-        public static void TracingEnd(Stopwatch stopwatch, [System.Runtime.CompilerServices.CallerMemberName] string caller = "")
+        public static void TracingEnd(DateTime start, [System.Runtime.CompilerServices.CallerMemberName] string caller = "")
         {
-            stopwatch.Stop();
-            Write($"{caller} took {stopwatch.ElapsedMilliseconds} ms");
+            Write($"{caller} took {(long)(DateTime.Now - start).TotalMilliseconds} ms");
         }
 
         /// <summary>Logs an error with the reason code a helper gave.</summary>

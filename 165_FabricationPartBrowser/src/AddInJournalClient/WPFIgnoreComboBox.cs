@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows.Automation;
 using AddInJournalClient;
-using Autodesk.Revit.UI.Events;
 using Autodesk.Revit.UI;
 using FabricationPartBrowser.Views.Controls;
 

@@ -43,6 +43,24 @@ namespace FabSettings
       // configurations view model.
       ItemFoldersContentControl.Content = new ItemFoldersUserControl(fabConfig);
     }
+    /// <summary>Progress of the running cloud download or upload, written by the cloud up- and downloaders.</summary>
+    public int MaxProgressValue { get; set; } = 1;
+    public int CurrentProgressValue { get; set; }
+
+    /// <summary>A cloud download ended: a downloaded configuration (path set) is listed from now on.</summary>
+    public void FinishConnect(string path, bool userCancelled)
+    {
+      if (path != null)
+        ViewModelStore.Instance.ConfigurationsViewModel.InitControls(m_doc, FabricationConfiguration.GetFabricationConfiguration(m_doc), m_settingsDialog);
+    }
+
+    /// <summary>An upload ended: its error is shown unless the user cancelled it.</summary>
+    public void FinishUpload(string cloudId, string errorMsg, bool userCancelled)
+    {
+      if (!userCancelled && !string.IsNullOrEmpty(errorMsg))
+        MessageBox.Show(errorMsg, FabricationPartBrowser.Properties.Resources.StringFabricationSettings, MessageBoxButton.OK, MessageBoxImage.Error);
+    }
+
     /// <summary>
     /// This can be called from a thread other than the UI thread, so the refresh is marshalled
     /// through Dispatcher.Invoke. It does nothing while the control is hidden or when no entry

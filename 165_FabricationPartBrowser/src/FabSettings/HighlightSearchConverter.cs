@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Media;
+using Autodesk.UI.Windows.Controls;
 using UIFramework;
 using UIFrameworkServices;
 

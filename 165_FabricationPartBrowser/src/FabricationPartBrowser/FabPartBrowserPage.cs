@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Events;
+using FabricationPartBrowser.ViewModels;
+using FabricationPartBrowser.Views.Controls;
 
 namespace FabricationPartBrowser
 {
@@ -22,13 +24,26 @@ namespace FabricationPartBrowser
         public int ShownServiceId { get; private set; } = -1;
         public ElementId ShownPartTypeId { get; private set; }
 
+        /// <summary>The palettes of the document's services, which the page shows.</summary>
+        public FabServicesUserControl ServicesControl { get; } = new FabServicesUserControl();
+
+        private FabPartRouteFillControl m_routeFillControl;
+        private FabPartSwapOutServicesUserControl m_serviceSwapOutControl;
+        private FabPartSwapOutSizesUserControl m_sizeSwapOutControl;
+
+        public FabPartBrowserPage()
+        {
+            Content = ServicesControl;
+        }
+
         public void InitPage(Document doc)
         {
             Document = doc;
             ShownServiceId = -1;
             ShownPartTypeId = null;
-            OpenSubPane = SubPane.None;
+            Close(OpenSubPane);
             m_partUpdates.Clear();
+            ServicesControl.InitServices(doc, -1);
             EnablePage(doc != null);
         }
 
@@ -48,6 +63,7 @@ namespace FabricationPartBrowser
         {
             ShownServiceId = serviceId;
             ShownPartTypeId = partTypeId;
+            ServicesControl.ShowService(serviceId);
         }
 
         public void ShowRouteAndFillPane(Document doc, FabricationPartBrowserChangedEventArgs args) => Open(doc, args, SubPane.RouteAndFill);
@@ -59,6 +75,8 @@ namespace FabricationPartBrowser
         public void AddPartsToListView(FabricationPartBrowserChangedEventArgs args)
         {
             m_partUpdates.Add(args);
+            if (OpenSubPane == SubPane.RouteAndFill)
+                m_routeFillControl.AddPartsToListView(args);
         }
 
         /// <summary>An update replaces the parts listed so far.</summary>
@@ -66,6 +84,8 @@ namespace FabricationPartBrowser
         {
             m_partUpdates.Clear();
             m_partUpdates.Add(args);
+            if (OpenSubPane == SubPane.RouteAndFill)
+                m_routeFillControl.UpdatePartsInListView(args);
         }
 
         public void CloseRouteAndFillPane() => Close(SubPane.RouteAndFill);
@@ -83,14 +103,47 @@ namespace FabricationPartBrowser
         {
             if (!ReferenceEquals(doc, Document))
                 InitPage(doc);
+            Close(OpenSubPane);
             OpenSubPane = pane;
-            UpdatePartsInListView(args);
+            m_partUpdates.Clear();
+            m_partUpdates.Add(args);
+            switch (pane)
+            {
+                case SubPane.RouteAndFill:
+                    m_routeFillControl ??= new FabPartRouteFillControl();
+                    m_routeFillControl.InitControls(doc, args);
+                    m_routeFillControl.AddPartsToListView(args);
+                    Content = m_routeFillControl;
+                    break;
+                case SubPane.ServiceSwapOut:
+                    FabPartSwapOutServicesViewModel services = ViewModelStore.Instance.FabPartSwapOutServicesViewModel;
+                    services.InitControls(doc, args);
+                    services.UpdateServiceSwapOutPartTypeMappings(args);
+                    services.UpdateServiceSwapOutSizeMappings(args);
+                    Content = m_serviceSwapOutControl ??= new FabPartSwapOutServicesUserControl();
+                    break;
+                case SubPane.SizeSwapOut:
+                    FabPartSwapOutSizesForChangeSizeViewModel sizes = ViewModelStore.Instance.FabPartSwapOutSizesForChangeSizeViewModel;
+                    sizes.InitControls(doc, args);
+                    sizes.UpdateMappings(args);
+                    Content = m_sizeSwapOutControl ??= new FabPartSwapOutSizesUserControl();
+                    break;
+            }
         }
 
+        /// <summary>Closing a sub-pane releases what it holds and shows the palettes again.</summary>
         private void Close(SubPane pane)
         {
-            if (OpenSubPane == pane)
-                OpenSubPane = SubPane.None;
+            if (pane == SubPane.None || OpenSubPane != pane)
+                return;
+            if (pane == SubPane.RouteAndFill)
+                m_routeFillControl.CleanUp();
+            else if (pane == SubPane.ServiceSwapOut)
+                ViewModelStore.Instance.FabPartSwapOutServicesViewModel.CleanUp();
+            else
+                ViewModelStore.Instance.FabPartSwapOutSizesForChangeSizeViewModel.CleanUp();
+            OpenSubPane = SubPane.None;
+            Content = ServicesControl;
         }
     }
 }

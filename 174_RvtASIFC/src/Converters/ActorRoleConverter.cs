@@ -3,6 +3,7 @@ using Revit.IFC.Common.Extensions;
 using Revit.IFC.Common.Utility;
 using Revit.IFC.Export.Utility;
 using Autodesk.Revit.DB.IFC;
+using Autodesk.SteelConnections.ASIFC;
 
 
 namespace RvtAS_IFC.Converters

@@ -72,6 +72,11 @@ namespace Autodesk.Revit.ApplicationServices
         /// <summary>Whether this session is a preview release: it is not.</summary>
         public static bool IsPreviewRelease() => false;
 
+        /// <summary>Set when the host runs as a worker process (a background calculation), not the user's session.</summary>
+        public static bool IsWorkerProcess { get; set; }
+
+        public static bool IsPrimaryProcess() => !IsWorkerProcess;
+
         /// <summary>Frees the API objects the add-ins released: the stand-in's objects are freed by the runtime, so there is nothing to do.</summary>
         public void PurgeReleasedAPIObjects()
         {

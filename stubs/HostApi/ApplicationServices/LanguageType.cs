@@ -19,6 +19,7 @@ namespace Autodesk.Revit.ApplicationServices
         Polish = 12,
         Hungarian = 13,
         Brazilian_Portuguese = 14,
-        English_GB = 15
+        English_GB = 15,
+        Portuguese_Brazil = Brazilian_Portuguese
     }
 }

@@ -41,6 +41,38 @@ namespace Autodesk.Revit.Creation
             return instance;
         }
 
+        /// <summary>A rectangular opening in the wall between the two corners.</summary>
+        public Opening NewOpening(Wall wall, XYZ pntStart, XYZ pntEnd)
+        {
+            return m_document.CreateElement(new Opening { Host = wall, BoundaryRect = new System.Collections.Generic.List<XYZ> { pntStart, pntEnd } });
+        }
+
+        /// <summary>An opening of the profile cut through the host (a floor, roof or ceiling).</summary>
+        public Opening NewOpening(Element hostElement, CurveArray profile, bool bPerpendicularFace)
+        {
+            return m_document.CreateElement(new Opening { Host = hostElement, BoundaryCurves = profile });
+        }
+
+        /// <summary>A model line of the curve on the sketch plane.</summary>
+        public ModelCurve NewModelCurve(Curve curve, SketchPlane sketchPlane)
+        {
+            var modelCurve = m_document.CreateElement(new ModelCurve());
+            modelCurve.Location = new LocationCurve(curve);
+            return modelCurve;
+        }
+
+        /// <summary>A beam, brace or column along the curve on the level; needs an active symbol.</summary>
+        public FamilyInstance NewFamilyInstance(Curve curve, FamilySymbol symbol, Level level, StructuralType structuralType)
+        {
+            FamilyInstance instance = NewFamilyInstance(curve.GetEndPoint(0), symbol, structuralType);
+            var category = structuralType == StructuralType.Column ? BuiltInCategory.OST_StructuralColumns : BuiltInCategory.OST_StructuralFraming;
+            instance.Category = new Category(new ElementId(category), category.ToString());
+            instance.StructuralType = structuralType;
+            instance.Location = new LocationCurve(curve);
+            if (level != null) instance.LevelId = level.Id;
+            return instance;
+        }
+
         /// <summary>An instance at the point, hosted by the element, on the level; needs an active symbol.</summary>
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, Level level, StructuralType structuralType)
         {

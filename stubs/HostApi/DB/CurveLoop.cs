@@ -87,6 +87,24 @@ namespace Autodesk.Revit.DB
 
         public bool HasPlane() => FindPlane() != null;
 
+        /// <summary>Four lines in the plane, each at a right angle to the next.</summary>
+        public bool IsRectangular(Plane plane)
+        {
+            if (m_curves.Count != 4 || m_curves.Any(c => !(c is Line)) || plane == null) return false;
+            var directions = m_curves.Select(c => (c.GetEndPoint(1) - c.GetEndPoint(0)).Normalize()).ToList();
+            return directions.All(d => System.Math.Abs(d.DotProduct(plane.Normal)) < 1.0e-6)
+                && Enumerable.Range(0, 4).All(i => System.Math.Abs(directions[i].DotProduct(directions[(i + 1) % 4])) < 1.0e-6);
+        }
+
+        /// <summary>True when the loop turns counterclockwise seen from the side the normal points to (its signed area is positive).</summary>
+        public bool IsCounterclockwise(XYZ normal)
+        {
+            var area = XYZ.Zero;
+            foreach (var curve in m_curves)
+                area = area + curve.GetEndPoint(0).CrossProduct(curve.GetEndPoint(1));
+            return area.DotProduct(normal) > 0;
+        }
+
         public Plane GetPlane() =>
             FindPlane() ?? throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), "The curve loop is not planar.");
 

@@ -63,6 +63,15 @@ namespace Autodesk.Revit.DB
 
         public bool Pinned { get; set; }
 
+        /// <summary>The openings and family instances hosted by this element that pass the filter (all of them without one).</summary>
+        public IList<ElementId> GetDependentElements(ElementFilter filter) =>
+            (Document?.Elements ?? Enumerable.Empty<Element>())
+                .Where(e => (e is Opening o && o.Host == this || e is FamilyInstance f && f.Host == this) && (filter == null || filter.PassesFilter(e)))
+                .Select(e => e.Id).ToList();
+
+        /// <summary>The group the element belongs to; invalid when it is in none.</summary>
+        public ElementId GroupId { get; set; } = ElementId.InvalidElementId;
+
         public WorksetId WorksetId { get; set; } = WorksetId.InvalidWorksetId;
 
         public ElementId CreatedPhaseId

@@ -13,6 +13,22 @@ namespace Autodesk.Revit.DB
             return this;
         }
 
+        public bool ClearAfterRollback { get; private set; }
+
+        public IFailuresPreprocessor FailuresPreprocessor { get; private set; }
+
+        public FailureHandlingOptions SetFailuresPreprocessor(IFailuresPreprocessor preprocessor)
+        {
+            FailuresPreprocessor = preprocessor;
+            return this;
+        }
+
+        public FailureHandlingOptions SetClearAfterRollback(bool value)
+        {
+            ClearAfterRollback = value;
+            return this;
+        }
+
         public FailureHandlingOptions SetDelayedMiniWarnings(bool value)
         {
             DelayedMiniWarnings = value;

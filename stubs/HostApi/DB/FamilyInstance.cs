@@ -28,6 +28,14 @@ namespace Autodesk.Revit.DB
 
         public SweptProfile GetSweptProfile() => SweptProfile;
 
+        /// <summary>The instance's structural role (beam, brace, column, ...).</summary>
+        public Structure.StructuralType StructuralType { get; set; }
+
+        public Structure.StructuralMaterialType StructuralMaterialType { get; set; }
+
+        /// <summary>True for a column placed at a slant.</summary>
+        public bool IsSlantedColumn { get; set; }
+
         public FamilySymbol Symbol
         {
             get => Document?.GetElement(GetTypeId()) as FamilySymbol;

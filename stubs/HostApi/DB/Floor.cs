@@ -15,6 +15,15 @@ namespace Autodesk.Revit.DB
         /// <summary>The slope arrow, or null for a flat floor; the floor rises along it by the slope angle.</summary>
         public Line SlopeArrow { get; private set; }
 
+        public FloorType FloorType
+        {
+            get => Document?.GetElement(GetTypeId()) as FloorType;
+            set => ChangeTypeId(value.Id);
+        }
+
+        /// <summary>The sketch holding the floor's boundary; invalid for a floor made without one.</summary>
+        public ElementId SketchId { get; set; } = ElementId.InvalidElementId;
+
         public double Slope { get; private set; }
 
         /// <summary>Makes a floor of the type on the level; needs an open transaction.</summary>

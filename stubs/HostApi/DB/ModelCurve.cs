@@ -1,8 +1,7 @@
 // Stand-in for the CAD host's data-model API: ModelCurve, a line drawn in the model.
 namespace Autodesk.Revit.DB
 {
-    public class ModelCurve : Element
+    public class ModelCurve : CurveElement
     {
-        public Curve GeometryCurve => (Location as LocationCurve)?.Curve;
     }
 }

@@ -11,5 +11,8 @@ namespace Autodesk.Revit.DB
         public IList<XYZ> BoundaryRect { get; set; }
 
         public CurveArray BoundaryCurves { get; set; } = new CurveArray();
+
+        /// <summary>The element the opening is cut in.</summary>
+        public Element Host { get; set; }
     }
 }

@@ -6,6 +6,8 @@ namespace Autodesk.Revit.DB
         // the MEP sizing specs (part 062)
         public static ForgeTypeId AirFlow => new ForgeTypeId("autodesk.spec.aec.hvac:airFlow-2.0.0");
         public static ForgeTypeId DuctSize => new ForgeTypeId("autodesk.spec.aec.hvac:ductSize-2.0.0");
+        public static ForgeTypeId CableTraySize => new ForgeTypeId("autodesk.spec.aec.electrical:cableTraySize-2.0.0");
+        public static ForgeTypeId ConduitSize => new ForgeTypeId("autodesk.spec.aec.electrical:conduitSize-2.0.0");
         public static ForgeTypeId HvacDensity => new ForgeTypeId("autodesk.spec.aec.hvac:density-2.0.0");
         public static ForgeTypeId HvacFriction => new ForgeTypeId("autodesk.spec.aec.hvac:friction-2.0.0");
         public static ForgeTypeId HvacRoughness => new ForgeTypeId("autodesk.spec.aec.hvac:roughness-2.0.0");

@@ -58,6 +58,8 @@ namespace Autodesk.Revit.DB
 
         public FailureHandlingOptions GetFailureHandlingOptions() => m_failureHandlingOptions;
 
+        public void SetFailureHandlingOptions(FailureHandlingOptions options) => m_failureHandlingOptions = options;
+
         public TransactionStatus Commit(FailureHandlingOptions options)
         {
             m_failureHandlingOptions = options;

@@ -40,6 +40,9 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>Reads a value typed in the display unit (a trailing unit symbol is allowed) into internal units.</summary>
+        public static bool TryParse(Units units, ForgeTypeId specTypeId, string stringToParse, out double value) =>
+            TryParse(units, specTypeId, stringToParse, null, out value, out _);
+
         public static bool TryParse(Units units, ForgeTypeId specTypeId, string stringToParse, ValueParsingOptions options, out double value, out string message)
         {
             FormatOptions format = options?.GetFormatOptions() ?? units.GetFormatOptions(specTypeId);

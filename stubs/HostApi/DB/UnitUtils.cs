@@ -17,7 +17,7 @@ namespace Autodesk.Revit.DB
             ["newtonMetersPerMeter"] = 0.3048, ["kipFeetPerFoot"] = 0.3048 / 4448.2216152605, ["newtonsPerSquareMeter"] = 1 / 0.3048,
             ["kipsPerSquareFoot"] = 1 / 0.3048 / (4448.2216152605 / (0.3048 * 0.3048)), ["squareFeet"] = 1, ["squareMeters"] = 0.3048 * 0.3048,
             ["squareInches"] = 144, ["squareCentimeters"] = 929.0304, ["squareMillimeters"] = 92903.04, ["squareMetersPerMeter"] = 0.3048,
-            ["squareInchesPerFoot"] = 144
+            ["squareInchesPerFoot"] = 144, ["cubicFeet"] = 1, ["cubicMeters"] = 0.3048 * 0.3048 * 0.3048
         };
 
         public static double ConvertToInternalUnits(double value, ForgeTypeId unitTypeId) => value / PerInternal(unitTypeId);

@@ -9,7 +9,9 @@ namespace Autodesk.Revit.DB
         {
             [SpecTypeId.Length] = new FormatOptions(UnitTypeId.Feet),
             [SpecTypeId.Stationing] = new FormatOptions(UnitTypeId.Feet),
-            [SpecTypeId.ReinforcementSpacing] = new FormatOptions(UnitTypeId.Feet)
+            [SpecTypeId.ReinforcementSpacing] = new FormatOptions(UnitTypeId.Feet),
+            [SpecTypeId.Area] = new FormatOptions(UnitTypeId.SquareFeet),
+            [SpecTypeId.Volume] = new FormatOptions(UnitTypeId.CubicFeet)
         };
 
         public Units()

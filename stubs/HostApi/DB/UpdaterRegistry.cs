@@ -16,6 +16,9 @@ namespace Autodesk.Revit.DB
 
         private static readonly List<Registration> s_updaters = new List<Registration>();
 
+        /// <summary>Raised after an updater ran on a commit (for the host stand-in to report), with the changes it was given.</summary>
+        public static event System.Action<IUpdater, UpdaterData> Executed;
+
         public static void RegisterUpdater(IUpdater updater, bool isOptional = false) => RegisterUpdater(updater, null, isOptional);
 
         /// <summary>Registers the updater for one document only.</summary>
@@ -67,7 +70,11 @@ namespace Autodesk.Revit.DB
                     Matching(document.m_added, ChangeType.Addition),
                     Matching(document.m_modified, ChangeType.Modification),
                     Matching(document.m_deleted, ChangeType.Deletion));
-                if (data.HasChanges) registration.Updater.Execute(data);
+                if (data.HasChanges)
+                {
+                    registration.Updater.Execute(data);
+                    Executed?.Invoke(registration.Updater, data);
+                }
             }
         }
     }

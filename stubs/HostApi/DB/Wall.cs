@@ -9,6 +9,19 @@ namespace Autodesk.Revit.DB
                 ? XYZ.BasisZ.CrossProduct((curve.GetEndPoint(1) - curve.GetEndPoint(0)).Normalize())
                 : null;
 
+        /// <summary>A wall along the curve on the level, of the given height and offset above the level.</summary>
+        public static Wall Create(Document document, Curve curve, ElementId wallTypeId, ElementId levelId, double height, double offset, bool flip, bool structural)
+        {
+            var wall = new Wall { Category = new Category(new ElementId(BuiltInCategory.OST_Walls), nameof(BuiltInCategory.OST_Walls)) };
+            document.CreateElement(wall);
+            wall.Location = new LocationCurve(curve);
+            wall.TypeId = wallTypeId;
+            wall.LevelId = levelId;
+            wall.AddParameter(new Parameter("Unconnected Height", height, BuiltInParameter.WALL_USER_HEIGHT_PARAM));
+            wall.AddParameter(new Parameter("Base Offset", offset, BuiltInParameter.WALL_BASE_OFFSET));
+            return wall;
+        }
+
         public WallType WallType
         {
             get => Document?.GetElement(GetTypeId()) as WallType;

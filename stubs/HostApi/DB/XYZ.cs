@@ -20,6 +20,10 @@ namespace Autodesk.Revit.DB
 
         public static XYZ Zero => new XYZ();
 
+        /// <summary>True when every coordinate lies within the host's modelling limit (30 miles, in feet).</summary>
+        public static bool IsWithinLengthLimits(XYZ point) =>
+            point != null && System.Math.Abs(point.X) <= 158400 && System.Math.Abs(point.Y) <= 158400 && System.Math.Abs(point.Z) <= 158400;
+
         public static XYZ BasisX => new XYZ(1, 0, 0);
 
         public static XYZ BasisY => new XYZ(0, 1, 0);

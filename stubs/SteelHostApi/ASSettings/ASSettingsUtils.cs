@@ -6,6 +6,9 @@ namespace Autodesk.AdvanceSteel.ASSettings
 {
     public static class ASSettingsUtils
     {
+        /// <summary>The settings key of the machine's environment (data paths).</summary>
+        public const string ASSettingsPath_MachineEnvironment = @"Software\Steel\Environment";
+
         /// <summary>The images folder (ending with a separator): the STEEL_HOST_IMAGES setting, else Images beside the program.</summary>
         public static string AdvanceSteelImagesPath =>
             (Environment.GetEnvironmentVariable("STEEL_HOST_IMAGES") ?? Path.Combine(AppContext.BaseDirectory, "Images")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;

@@ -11,12 +11,12 @@ namespace Autodesk.AdvanceSteel.Arrangement
             Dy = dy;
             Nx = nx;
             Ny = ny;
+            Length = (nx - 1) * dx;
+            Width = (ny - 1) * dy;
         }
 
         public double Dx { get; set; }
         public double Dy { get; set; }
-        public int Nx { get; set; }
-        public int Ny { get; set; }
 
         public override int Count => Nx * Ny;
     }

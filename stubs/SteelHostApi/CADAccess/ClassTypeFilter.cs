@@ -14,6 +14,12 @@ namespace Autodesk.AdvanceSteel.CADAccess
 
         public List<FilerObject.eObjectType> AcceptedBaseClasses { get; } = new List<FilerObject.eObjectType>();
 
-        public bool Accepts(FilerObject obj) => AcceptedClasses.Contains(obj.Type()) || AcceptedBaseClasses.Exists(obj.IsKindOf);
+        /// <summary>Rejects objects of the type and of every type that is a kind of it, even when accepted otherwise.</summary>
+        public void AppendRejectedBaseClass(FilerObject.eObjectType type) => RejectedBaseClasses.Add(type);
+
+        public List<FilerObject.eObjectType> RejectedBaseClasses { get; } = new List<FilerObject.eObjectType>();
+
+        public bool Accepts(FilerObject obj) =>
+            (AcceptedClasses.Contains(obj.Type()) || AcceptedBaseClasses.Exists(obj.IsKindOf)) && !RejectedBaseClasses.Exists(obj.IsKindOf);
     }
 }

@@ -4,7 +4,7 @@ using Autodesk.AdvanceSteel.CADLink.Database;
 
 namespace Autodesk.AdvanceSteel.CADAccess
 {
-    public class FilerObject
+    public class FilerObject : System.IDisposable
     {
         private static long s_NextId;
         private readonly long m_Id = System.Threading.Interlocked.Increment(ref s_NextId);
@@ -68,6 +68,10 @@ namespace Autodesk.AdvanceSteel.CADAccess
             kConnector,
             kAssembly,
             kUnknownRX,
+            kBeamShortening,
+            kBeamMultiContourNotch,
+            kConnectionHoleFeature,
+            kEntity,
             kBeamObj = kBeam
         }
 
@@ -105,6 +109,9 @@ namespace Autodesk.AdvanceSteel.CADAccess
 
         public ObjectId GetObjectId() => new ObjectId(m_Id);
 
+        /// <summary>The object's handle in the drawing, as hexadecimal text.</summary>
+        public string Handle => GetObjectId().Handle;
+
         /// <summary>The object's handle in the drawing.</summary>
         public long ASId => m_Id;
 
@@ -130,6 +137,11 @@ namespace Autodesk.AdvanceSteel.CADAccess
         }
 
         public static FilerObject GetFilerObject(ObjectId id) => Find(id.AsOldId());
+
+        /// <summary>Closes the opened object (it stays in the model).</summary>
+        public void Dispose()
+        {
+        }
 
         internal static FilerObject Find(long id)
         {

@@ -15,5 +15,12 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
         }
 
         public override void TransformBy(Matrix3d m) => m_cs = m * CS;
+
+        /// <summary>The objects this element drives (joints, connection objects).</summary>
+        public System.Collections.Generic.List<PassiveConstructionObject> DrivenConObjs { get; } = new System.Collections.Generic.List<PassiveConstructionObject>();
+
+        public int NumberOfDrivenConObj => DrivenConObjs.Count;
+
+        public PassiveConstructionObject GetDrivenConObj(int index) => index >= 0 && index < DrivenConObjs.Count ? DrivenConObjs[index] : null;
     }
 }

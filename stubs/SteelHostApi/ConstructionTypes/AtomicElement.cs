@@ -73,7 +73,7 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
         public int NumFeatures() => m_features.Count;
 
         /// <summary>The ids of the part's features; the flag is not used.</summary>
-        public IEnumerable<Autodesk.AdvanceSteel.CADLink.Database.ObjectId> GetFeatures(bool reserved)
+        public IEnumerable<Autodesk.AdvanceSteel.CADLink.Database.ObjectId> GetFeatures(bool reserved = false)
         {
             var ids = new List<Autodesk.AdvanceSteel.CADLink.Database.ObjectId>();
             foreach (FilerObject f in m_features) ids.Add(f.GetObjectId());

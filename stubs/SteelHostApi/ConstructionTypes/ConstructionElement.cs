@@ -23,5 +23,11 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
 
         /// <summary>The drawing layer the element is on.</summary>
         public string Layer { get; set; } = "0";
+
+        /// <summary>Drawn elements are entities of the drawing.</summary>
+        public override bool IsKindOf(FilerObject.eObjectType type) => type == FilerObject.eObjectType.kEntity || base.IsKindOf(type);
+
+        /// <summary>The box around the element's body; null for elements without a modelled body.</summary>
+        public virtual Geometry.Extents GeomExtents => null;
     }
 }

@@ -10,5 +10,11 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
         void WriteItem(object value, string name);
 
         object ReadItem(string name);
+
+        /// <summary>The number of items stored (filers that cannot count them do not say).</summary>
+        int Length() => throw new System.NotSupportedException(GetType().Name + " does not count its items");
+
+        /// <summary>The items stored, by name.</summary>
+        System.Collections.Generic.Dictionary<string, object> GetItems() => throw new System.NotSupportedException(GetType().Name + " does not list its items");
     }
 }

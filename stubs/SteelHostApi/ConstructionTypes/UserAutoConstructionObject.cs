@@ -1,8 +1,20 @@
 // Stand-in for the steel host's modelling API: the joint an element was created by.
 namespace Autodesk.AdvanceSteel.ConstructionTypes
 {
-    public class UserAutoConstructionObject : CADAccess.FilerObject
+    public class UserAutoConstructionObject : AutoConstructionObject
     {
+        /// <summary>The outcome of the joint's design calculation.</summary>
+        public enum NodeStatus
+        {
+            NoIntact,
+            Failed,
+            Warning,
+            OK
+        }
+
+        /// <summary>Set when the joint runs again once a driver's features change.</summary>
+        public bool UpdateWhenDriverFeatChanged { get; set; }
+
         private readonly System.Collections.Generic.Dictionary<string, object> m_parameters = new System.Collections.Generic.Dictionary<string, object>();
 
         /// <summary>The joint's parameters, saved to a filer.</summary>

@@ -8,7 +8,7 @@ namespace Autodesk.AdvanceSteel.DocumentManagement
     {
         private readonly List<CADLink.Database.Database> m_registered = new List<CADLink.Database.Database>();
 
-        public OpenDatabase CurrentDatabase => new OpenDatabase();
+        public OpenDatabase CurrentDatabase { get; set; } = new OpenDatabase();
 
         /// <summary>The database model objects are written to (the drawing's own unless swapped).</summary>
         public CADLink.Database.Database CurrentCADDatabase { get; set; } = CADLink.Database.Database.CreateDatabase(true, false);

@@ -10,6 +10,11 @@ namespace Autodesk.AdvanceSteel.DocumentManagement
             Document = document;
         }
 
+        /// <summary>An access that may leave the drawing's current document as it is (the third flag; not modelled).</summary>
+        public DocumentAccess(ASDocument document, bool readOnly, bool keepCurrent) : this(document, readOnly)
+        {
+        }
+
         public ASDocument Document { get; }
 
         public void Commit()

@@ -3,9 +3,11 @@ namespace Autodesk.AdvanceSteel.DocumentManagement
 {
     public static class DocumentManager
     {
-        private static readonly ASDocument s_Current = new ASDocument();
+        private static ASDocument s_Current = new ASDocument();
 
         public static ASDocument GetCurrentDocument() => s_Current;
+
+        public static void SetCurrentDocument(ASDocument document) => s_Current = document ?? s_Current;
 
         public static void LockCurrentDocument()
         {

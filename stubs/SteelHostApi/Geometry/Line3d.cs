@@ -54,6 +54,14 @@ namespace Autodesk.AdvanceSteel.Geometry
             return true;
         }
 
+        /// <summary>Where the line meets the curve; only straight segments are intersected here.</summary>
+        public bool IntersectWith(Curve3d other, out Point3d[] intersections, Tol tol)
+        {
+            if (other is Line3d line) return IntersectWith(line, out intersections, tol);
+            intersections = new Point3d[0];
+            return false;
+        }
+
         /// <summary>The one point both curves pass through (within the tolerance); segments must contain it.</summary>
         public bool IntersectWith(Line3d other, out Point3d[] intersections, Tol tol)
         {

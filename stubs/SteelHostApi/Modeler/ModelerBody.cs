@@ -3,7 +3,7 @@ using Autodesk.AdvanceSteel.Geometry;
 
 namespace Autodesk.AdvanceSteel.Modeler
 {
-    public class ModelerBody
+    public class ModelerBody : System.IDisposable
     {
         /// <summary>A face: indexes of its outer loop's vertices and of each inner loop's.</summary>
         public class FaceInfo
@@ -32,6 +32,11 @@ namespace Autodesk.AdvanceSteel.Modeler
             faces = new FaceInfo[s_BoxFaces.Length];
             for (int i = 0; i < faces.Length; i++)
                 faces[i] = new FaceInfo { OuterContour = (int[])s_BoxFaces[i].Clone() };
+        }
+
+        /// <summary>Releases the body (a managed box here: nothing to free).</summary>
+        public void Dispose()
+        {
         }
     }
 }

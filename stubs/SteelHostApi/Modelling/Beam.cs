@@ -21,6 +21,43 @@ namespace Autodesk.AdvanceSteel.Modelling
             kZEnd = kEnd
         }
 
+        public enum eSide
+        {
+            kUpper,
+            kLower
+        }
+
+        /// <summary>Which tag of the beam a side is set for.</summary>
+        public enum eTag
+        {
+            kThRef,
+            kRef
+        }
+
+        private readonly System.Collections.Generic.Dictionary<eTag, eSide> m_upDownTags = new System.Collections.Generic.Dictionary<eTag, eSide>();
+
+        /// <summary>Tags the side of the beam (above or below its system line, along its z axis) the point lies on.</summary>
+        public void SetUpDownTag(Point3d point, eTag tag)
+        {
+            GetCoordSystem().GetCoordSystem(out Point3d o, out Vector3d x, out Vector3d y, out Vector3d z);
+            m_upDownTags[tag] = (point - o).DotProduct(z) >= 0 ? eSide.kUpper : eSide.kLower;
+        }
+
+        public eSide GetTaggedUpDown(eTag tag) => m_upDownTags.TryGetValue(tag, out eSide side) ? side : eSide.kUpper;
+
+        /// <summary>The coordinate system at the end of the system line, its x axis pointing back along the beam.</summary>
+        public Matrix3d SysCSEnd
+        {
+            get
+            {
+                GetCoordSystem().GetCoordSystem(out Point3d o, out Vector3d x, out Vector3d y, out Vector3d z);
+                return new Matrix3d().SetCoordSystem(new Point3d(m_end), -x, -y, z);
+            }
+        }
+
+        /// <summary>The physical part's coordinate system at its start (the system line's: no offsets are modelled).</summary>
+        public Matrix3d PhysCSStart => GetCoordSystem();
+
         /// <summary>Where the system line runs in the section.</summary>
         public enum eRefAxis
         {
@@ -111,7 +148,7 @@ namespace Autodesk.AdvanceSteel.Modelling
             return new Body(o, x, y, z, new[] { 0, -v.B / 2, -v.H / 2 }, new[] { GetLength(), v.B / 2, v.H / 2 });
         }
 
-        public Extents GeomExtents
+        public override Extents GeomExtents
         {
             get
             {

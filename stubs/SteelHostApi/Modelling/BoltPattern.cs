@@ -9,6 +9,11 @@ namespace Autodesk.AdvanceSteel.Modelling
     public class BoltPattern : AtomicElement
     {
         public List<FilerObject> Connected { get; } = new List<FilerObject>();
+
+        /// <summary>The connection the pattern is the means of; null when none.</summary>
+        public Autodesk.AdvanceSteel.Connection.Connection ConnectionObject { get; set; }
+
+        public Autodesk.AdvanceSteel.Connection.Connection GetConnection() => ConnectionObject;
         public eAssemblyLocation AssemblyLocation { get; private set; }
 
         public override eObjectType Type() => eObjectType.kBoltPattern;

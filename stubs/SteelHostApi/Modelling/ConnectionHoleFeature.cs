@@ -12,6 +12,10 @@ namespace Autodesk.AdvanceSteel.Modelling
 
         public Hole Hole { get; set; }
 
+        public override eObjectType Type() => eObjectType.kConnectionHoleFeature;
+
+        public override bool IsKindOf(eObjectType type) => type == eObjectType.kFeature || base.IsKindOf(type);
+
         /// <summary>How the holes are arranged (one hole when none is set).</summary>
         public Arrangement.Arranger Arranger { get; set; }
     }

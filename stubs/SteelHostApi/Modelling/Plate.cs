@@ -83,6 +83,24 @@ namespace Autodesk.AdvanceSteel.Modelling
             return contour;
         }
 
+        /// <summary>The outer contour's corner nearest the point and the edge (from corner i to i+1) nearest it.</summary>
+        public void GetEdgeAndVertex(Point3d point, out int edgeIndex, out int vertexIndex)
+        {
+            Point3d[] corners = GetOuterContour(new Matrix3d(), false, false, Modeler.BodyContext.eBodyContext.kNormal).Vertices;
+            edgeIndex = vertexIndex = 0;
+            double bestVertex = double.MaxValue, bestEdge = double.MaxValue;
+            for (int i = 0; i < corners.Length; i++)
+            {
+                double d = corners[i].DistanceTo(point);
+                if (d < bestVertex) { bestVertex = d; vertexIndex = i; }
+                Point3d a = corners[i], b = corners[(i + 1) % corners.Length];
+                Vector3d ab = b - a;
+                double t = System.Math.Max(0, System.Math.Min(1, (point - a).DotProduct(ab) / System.Math.Max(ab.DotProduct(ab), 1e-12)));
+                double e = (a + ab * t).DistanceTo(point);
+                if (e < bestEdge) { bestEdge = e; edgeIndex = i; }
+            }
+        }
+
         protected override Modeler.Body GetBody(Modeler.BodyContext.eBodyContext context)
         {
             GetDefinitionPlaneCS().GetCoordSystem(out Point3d o, out Vector3d x, out Vector3d y, out Vector3d z);

@@ -33,6 +33,13 @@ namespace Autodesk.DesignScript.Geometry
             point.Y >= MinPoint.Y - Geometry.Tolerance && point.Y <= MaxPoint.Y + Geometry.Tolerance &&
             point.Z >= MinPoint.Z - Geometry.Tolerance && point.Z <= MaxPoint.Z + Geometry.Tolerance;
 
+        public Cuboid ToCuboid() => new Cuboid(MinPoint, MaxPoint);
+
+        public bool Intersects(BoundingBox other) =>
+            MinPoint.X <= other.MaxPoint.X + Geometry.Tolerance && other.MinPoint.X <= MaxPoint.X + Geometry.Tolerance &&
+            MinPoint.Y <= other.MaxPoint.Y + Geometry.Tolerance && other.MinPoint.Y <= MaxPoint.Y + Geometry.Tolerance &&
+            MinPoint.Z <= other.MaxPoint.Z + Geometry.Tolerance && other.MinPoint.Z <= MaxPoint.Z + Geometry.Tolerance;
+
         public void Dispose()
         {
         }

@@ -49,6 +49,10 @@ namespace Autodesk.DesignScript.Geometry
             throw new NotSupportedException("The geometry stand-in does not unite surfaces.");
         }
 
+        /// <summary>The region with the tools' outer regions cut out as holes (tools lying inside it, in its plane).</summary>
+        public Surface Difference(IEnumerable<Surface> tools) =>
+            new Surface(_loops.Concat(tools.Select(t => t.Parts[0]._loops[0])).ToArray());
+
         internal virtual Surface[] Parts => new[] { this };
 
         public virtual Face[] Faces => new[] { new Face(this, _loops) };
@@ -69,6 +73,9 @@ namespace Autodesk.DesignScript.Geometry
         public double Area => Parts.Sum(s => Math.Abs(s.LoopArea(s._loops[0])) - s._loops.Skip(1).Sum(l => Math.Abs(s.LoopArea(l))));
 
         public Vector NormalAtParameter(double u = 0.5, double v = 0.5) => Parts[0]._plane.Normal;
+
+        /// <summary>The normal where the point lies; the stand-in's surfaces are planar, so it is the surface's normal.</summary>
+        public Vector NormalAtPoint(Point point) => NormalAtParameter();
 
         /// <summary>The line of constant v (direction 0) or constant u (direction 1) across the parameter range.</summary>
         public Curve GetIsoline(int isoDirection, double parameter) => isoDirection == 0

@@ -44,6 +44,14 @@ namespace Autodesk.DesignScript.Geometry
 
         public Vector Reverse() => Scale(-1);
 
+        /// <summary>The vector turned about the axis by the angle in degrees (right-hand rule).</summary>
+        public Vector Rotate(Vector axis, double degrees)
+        {
+            var k = axis.Normalized();
+            double a = degrees * Math.PI / 180, cos = Math.Cos(a), sin = Math.Sin(a);
+            return Scale(cos).Add(k.Cross(this).Scale(sin)).Add(k.Scale(k.Dot(this) * (1 - cos)));
+        }
+
         /// <summary>The unit vector; a zero vector stays zero.</summary>
         public Vector Normalized() => Length < Geometry.Tolerance ? new Vector(0, 0, 0) : Scale(1 / Length);
 

@@ -11,6 +11,16 @@ namespace Revit.Elements
 
         public long Id => InternalElement.Id.Value;
 
+        /// <summary>Set by a wrapper when it takes its host element.</summary>
+        public Autodesk.Revit.DB.ElementId InternalElementId { get; protected set; }
+
+        public string InternalUniqueId { get; protected set; }
+
+        public string UniqueId => InternalElement.UniqueId;
+
+        /// <summary>Runs a wrapper's set-up.</summary>
+        protected void SafeInit(System.Action init) => init();
+
         public string Name => InternalElement.Name;
 
         /// <summary>The host element's bounding box in graph units; null when the host gives none.</summary>
@@ -38,5 +48,7 @@ namespace Revit.Elements
         }
 
         public override string ToString() => $"{GetType().Name}(Id = {Id})";
+
+        public virtual string ToString(string format, System.IFormatProvider formatProvider) => ToString();
     }
 }

@@ -17,8 +17,12 @@ namespace Revit.Elements
                     return new Floor(floor);
                 case DB.Wall wall:
                     return new Wall(wall);
+                case DB.WallType wallType:
+                    return new WallType(wallType);
                 case DB.FloorType floorType:
                     return new FloorType(floorType);
+                case DB.FamilySymbol symbol:
+                    return new FamilyType(symbol);
                 case DB.FamilyInstance instance when element.Category?.BuiltInCategory == DB.BuiltInCategory.OST_StructuralFraming ||
                                                      element.Category?.BuiltInCategory == DB.BuiltInCategory.OST_StructuralColumns:
                     return new StructuralFraming(instance);

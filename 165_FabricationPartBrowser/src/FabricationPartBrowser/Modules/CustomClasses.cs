@@ -25,6 +25,9 @@ namespace FabricationPartBrowser.Modules
         public bool m_isBad;
         public string m_badName;
         public FabricationConfigurationInfo m_configInfo;
+        public Autodesk.Fabrication.Common.Entities.Config.FabricationConfigurationInfo m_cloudInfo;
+        private bool m_isInSync;
+        private string m_syncDifferences;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -63,6 +66,20 @@ namespace FabricationPartBrowser.Modules
             {
                 return (m_configInfo != null && m_configInfo.IsCloudConfiguration);
             }
+        }
+
+        public bool IsConnected => m_configInfo != null && m_configInfo.IsConnected;
+
+        public bool IsInSync
+        {
+            get { return m_isInSync; }
+            set { m_isInSync = value; NotifyPropertyChanged(nameof(IsInSync)); }
+        }
+
+        public string SyncDifferences
+        {
+            get { return m_syncDifferences; }
+            set { m_syncDifferences = value; NotifyPropertyChanged(nameof(SyncDifferences)); }
         }
 
         /// <summary>

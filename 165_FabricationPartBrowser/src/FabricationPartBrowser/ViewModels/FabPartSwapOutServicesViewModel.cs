@@ -12,6 +12,7 @@ using Autodesk.Revit.DB.Fabrication;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
 using Autodesk.Revit.WPFFramework;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 using FabricationPartBrowser.Modules;
 

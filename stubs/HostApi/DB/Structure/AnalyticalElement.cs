@@ -8,6 +8,14 @@ namespace Autodesk.Revit.DB.Structure
 
         public Transform GetTransform() => LocalTransform;
 
+        public void SetTransform(Transform transform) => LocalTransform = transform;
+
+        public AnalyticalStructuralRole StructuralRole { get; set; } = AnalyticalStructuralRole.StructuralRoleUnassigned;
+
+        public ElementId MaterialId { get; set; } = ElementId.InvalidElementId;
+
+        internal static Category AnalyticalCategory(BuiltInCategory category) => new Category(new ElementId(category), category.ToString());
+
         /// <summary>A reference to the selected part of the element's geometry.</summary>
         public Reference GetReference(AnalyticalModelSelector selector) => new Reference(this, selector?.Curve);
     }

@@ -9,6 +9,7 @@ namespace Autodesk.Revit.DB.Structure
         StructuralRoleMember,
         StructuralRoleFloor,
         StructuralRoleWall,
-        StructuralRoleFoundation
+        StructuralRoleFoundation,
+        StructuralRoleNonStructural
     }
 }

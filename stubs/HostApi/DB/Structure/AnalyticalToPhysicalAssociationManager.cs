@@ -43,6 +43,11 @@ namespace Autodesk.Revit.DB.Structure
         public void AddAssociation(ISet<ElementId> analyticalIds, ISet<ElementId> physicalIds) =>
             LightboxClientManager.GetInstance().ClientCallback?.AddAssociationBetweenLocalElements(m_document, analyticalIds, physicalIds);
 
+        public void AddAssociation(ElementId analyticalId, ElementId physicalId) =>
+            AddAssociation(new HashSet<ElementId> { analyticalId }, new HashSet<ElementId> { physicalId });
+
+        public bool HasAssociation(ElementId id) => GetAssociatedElementIds(id).Count > 0;
+
         /// <summary>Removes the associations the element is in (through the client callback).</summary>
         public void RemoveAssociation(ElementId id) =>
             LightboxClientManager.GetInstance().ClientCallback?.RemoveAssociationsForLocalElement(m_document, id);

@@ -20,6 +20,9 @@ namespace Autodesk.AdvanceSteel.CADLink.Database
 
         public bool IsNull() => m_Id == 0;
 
+        /// <summary>The object's handle in the drawing, as hexadecimal text.</summary>
+        public string Handle => m_Id.ToString("X");
+
         public override bool Equals(object obj) => obj is ObjectId other && other.m_Id == m_Id;
 
         public override int GetHashCode() => m_Id.GetHashCode();

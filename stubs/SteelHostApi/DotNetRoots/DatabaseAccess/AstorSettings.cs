@@ -13,5 +13,13 @@ namespace Autodesk.AdvanceSteel.DotNetRoots.DatabaseAccess
 
         public double GetDefaultDouble(string name) =>
             Convert.ToDouble(DSCODBCCOMLib.HostDatabase.Scalar("SELECT Value FROM Defaults WHERE Name = $n", ("$n", name)) ?? throw new ArgumentException("No default " + name), CultureInfo.InvariantCulture);
+
+        /// <summary>The default of the class (a settings group, e.g. 800 for welds) by name.</summary>
+        public int GetDefaultInt(int classId, string name) => Convert.ToInt32(GetDefault(classId, name), CultureInfo.InvariantCulture);
+
+        public double GetDefaultDouble(int classId, string name) => Convert.ToDouble(GetDefault(classId, name), CultureInfo.InvariantCulture);
+
+        private static object GetDefault(int classId, string name) =>
+            DSCODBCCOMLib.HostDatabase.Scalar("SELECT Value FROM Defaults WHERE ClassId = $c AND Name = $n", ("$c", classId), ("$n", name)) ?? throw new ArgumentException("No default " + classId + "/" + name);
     }
 }

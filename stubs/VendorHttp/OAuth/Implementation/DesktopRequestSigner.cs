@@ -19,6 +19,11 @@ namespace Autodesk.Http.OAuth.Implementation
             _tokenInvalidate = tokenInvalidate;
         }
 
+        public DesktopRequestSigner(Func<string> tokenProvider, Action tokenInvalidate)
+            : this(tokenProvider == null ? null : _ => Task.FromResult(tokenProvider()), tokenInvalidate)
+        {
+        }
+
         /// <summary>Asks the provider for the current token each time; no token: OAuthTokenInvalidException.</summary>
         public async Task SignAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {

@@ -14,6 +14,17 @@ namespace Autodesk.Revit.UI
 
         internal ColorSelectionDialogProxy getProxy() => m_proxy;
 
+        public ColorSelectionDialog()
+        {
+        }
+
+        public Autodesk.Revit.DB.Color OriginalColor { get; set; }
+
+        public Autodesk.Revit.DB.Color SelectedColor { get; set; }
+
+        // The host stand-in shows no dialog: nothing is picked.
+        public ItemSelectionDialogResult Show() => ItemSelectionDialogResult.Canceled;
+
         public void Dispose()
         {
             m_proxy?.Dispose();

@@ -1,5 +1,6 @@
 using System.Windows;
 using FabricationPartBrowser.Modules;
+using FabSettings;
 
 namespace FabricationPartBrowser.Views.Converters
 {

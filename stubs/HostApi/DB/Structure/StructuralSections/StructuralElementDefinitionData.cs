@@ -5,5 +5,10 @@ namespace Autodesk.Revit.DB.Structure.StructuralSections
     {
         /// <summary>The curve through the section's centroids along the element.</summary>
         public Curve CenterCurve { get; set; }
+
+        /// <summary>How far the element is cut back at its start and end (feet; negative lengthens it).</summary>
+        public double StartShortening { get; set; }
+
+        public double EndShortening { get; set; }
     }
 }

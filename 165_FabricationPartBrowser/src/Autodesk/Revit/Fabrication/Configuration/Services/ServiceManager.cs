@@ -1,6 +1,5 @@
 using System;
 using Autodesk.Revit.ApplicationServices;
-using Autodesk.Revit.Fabrication.Configuration.Resources;
 using Autodesk.Revit.Fabrication.Configuration.ViewModel;
 using Autodesk.Revit.UI;
 using FabricationPartBrowser;

@@ -1,0 +1,14 @@
+// Stand-in for the steel host's structural analysis API: the forces and moments of one load case at a member end.
+namespace Autodesk.AdvanceSteel.StructuralAnalysis
+{
+    public class Effort
+    {
+        public double Fx { get; set; }
+        public double Fy { get; set; }
+        public double Fz { get; set; }
+        public double Mx { get; set; }
+        public double My { get; set; }
+        public double Mz { get; set; }
+        public string LoadCaseName { get; set; } = "";
+    }
+}

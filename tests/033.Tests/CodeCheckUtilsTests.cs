@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using Advance.AdvTranslations;
+using Autodesk.SteelConnectionsDB.Utils;
+using Xunit;
+
+[Collection("steel model")]
+public class CodeCheckUtilsTests
+{
+    [Fact]
+    public void TheIdlingTransactionNameIsReadAgainWhileTheSteelTextsDoNotHaveIt()
+    {
+        Assert.Equal("", CodeCheckUtils.IdlingTransactionName_UpdateParameters);
+
+        string folder = Path.Combine(Path.GetTempPath(), "sc-texts-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        try
+        {
+            string table = Path.Combine(folder, "UPS_PRP.xml");
+            File.WriteAllText(table, "<Prompts><Prompt Id=\"120631\" Value=\"Update connection parameters\" /></Prompts>");
+            Assert.True(Translations.AddResource(table));
+
+            Assert.Equal("Update connection parameters", CodeCheckUtils.IdlingTransactionName_UpdateParameters);
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+}
