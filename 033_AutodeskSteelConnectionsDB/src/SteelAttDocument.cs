@@ -36,6 +36,9 @@ namespace Autodesk.SteelConnectionsDB
     /// <summary>The fabrication transaction running on the steel model, null when none.</summary>
     public TransactionInfo TransInfo { get; set; }
 
+    /// <summary>The main element of each steel subelement and its key among the CAD element's subelements.</summary>
+    internal SubelementsInfo SubelementsInfo { get; } = new SubelementsInfo();
+
     /// <summary>True when the model was created for the document, not loaded from it.</summary>
     public bool NewlyCreated { get; set; }
 

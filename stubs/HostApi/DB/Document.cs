@@ -124,6 +124,9 @@ namespace Autodesk.Revit.DB
 
         public Element GetElement(ElementId id) => id != null && m_elements.TryGetValue(id.Value, out Element e) ? e : null;
 
+        /// <summary>A subelement of an element; the model file holds no subelements of their own, so it takes its element's category.</summary>
+        public Subelement GetSubelement(ElementId id, int subelementId) => GetElement(id) is Element e ? new Subelement { Category = e.Category } : null;
+
         public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
 
         public Element GetElement(string uniqueId) => m_elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);

@@ -29,5 +29,10 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
 
         /// <summary>The box around the element's body; null for elements without a modelled body.</summary>
         public virtual Geometry.Extents GeomExtents => null;
+
+        /// <summary>The joint or connection object that created the element; null for an element drawn by the user.</summary>
+        public PassiveConstructionObject DrivingPassiveConstructionObject { get; set; }
+
+        public bool HasDrivingPassiveConstructionObject => DrivingPassiveConstructionObject != null;
     }
 }

@@ -7,5 +7,8 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
     {
         /// <summary>How the feature's body is built; null when it has none.</summary>
         public IBodyRecipe Recipe { get; set; }
+
+        /// <summary>The part the feature belongs to; null until it is added to one.</summary>
+        public AtomicElement GetOwner() => (this as Modelling.Feature)?.Owner;
     }
 }
