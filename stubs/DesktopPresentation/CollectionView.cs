@@ -19,6 +19,11 @@ namespace System.Windows.Data
 
         public bool Contains(object item) => m_source.Cast<object>().Contains(item) && (Filter == null || Filter(item));
 
+        /// <summary>Nothing to recompute: the view reads its source each time it is enumerated.</summary>
+        public void Refresh()
+        {
+        }
+
         public IEnumerator GetEnumerator()
         {
             var items = m_source.Cast<object>().Where(item => Filter == null || Filter(item));

@@ -5,5 +5,13 @@ namespace System.Windows
     public class Window : Controls.ContentControl
     {
         public bool? ShowDialog() => false;
+
+        /// <summary>Nothing is open here, so there is nothing to close.</summary>
+        public void Close()
+        {
+        }
+
+        /// <summary>The window an element belongs to: here only a window itself, as no element has a parent.</summary>
+        public static Window GetWindow(DependencyObject dependencyObject) => (object)dependencyObject as Window;
     }
 }

@@ -11,5 +11,8 @@ namespace System.Windows
         }
 
         public Visibility Visibility { get; set; }
+
+        /// <summary>Never true here: nothing is shown.</summary>
+        public bool IsVisible => false;
     }
 }

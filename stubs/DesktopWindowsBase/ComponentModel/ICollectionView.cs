@@ -10,5 +10,7 @@ namespace System.ComponentModel
         SortDescriptionCollection SortDescriptions { get; }
 
         bool Contains(object item);
+
+        void Refresh();
     }
 }
