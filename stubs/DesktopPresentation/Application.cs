@@ -14,10 +14,12 @@ namespace System.Windows
         /// markup connects (named elements, elements with event handlers) is created and handed to the page's generated
         /// <see cref="IComponentConnector.Connect"/> under its connection id, as the markup loader does. Ids run from 1 in
         /// markup order until one the page does not know (generated code casts the target for every id it knows, so a
-        /// plain object tells the two apart). An element's type is found by trying the types of the page's own fields,
-        /// most derived first, on an uninitialised instance; the first connection may be the page itself (its root
-        /// element). A connection whose type is none of those (an event on an unnamed element) stays unconnected, and
-        /// so does everything once the page names a type these stand-ins lack. Nothing is laid out or rendered.
+        /// plain object tells the two apart); an id the page's <see cref="IStyleConnector"/> knows belongs to a template
+        /// and counts as known, but stays unconnected (nothing instantiates templates here). An element's type is found
+        /// by trying the types of the page's own fields, most derived first, on an uninitialised instance; the first
+        /// connection may be the page itself (its root element). A connection whose type is none of those (an event on
+        /// an unnamed element) stays unconnected, and so does everything once the page names a type these stand-ins lack.
+        /// Nothing is laid out or rendered.
         /// </summary>
         public static void LoadComponent(object component, Uri resourceLocator)
         {
@@ -31,11 +33,11 @@ namespace System.Windows
                     .Distinct()
                     .OrderByDescending(Depth)
                     .ToList();
-                for (int id = 1; Knows(connector, id); id++)
+                for (int id = 1; Knows(connector, id) || IsTemplate(component, id); id++)
                 {
-                    if (id == 1 && Connects(connector, id, component))
+                    if (IsTemplate(component, id) || id == 1 && Connects(connector.Connect, id, component))
                         continue;
-                    var type = candidates.FirstOrDefault(t => Connects(connector, id, RuntimeHelpers.GetUninitializedObject(t)));
+                    var type = candidates.FirstOrDefault(t => Connects(connector.Connect, id, RuntimeHelpers.GetUninitializedObject(t)));
                     if (type != null)
                         connector.Connect(id, Activator.CreateInstance(type));
                 }
@@ -45,14 +47,16 @@ namespace System.Windows
             }
         }
 
-        private static bool Knows(IComponentConnector connector, int id) => !Connects(connector, id, new object());
+        private static bool Knows(IComponentConnector connector, int id) => !Connects(connector.Connect, id, new object());
+
+        private static bool IsTemplate(object component, int id) => component is IStyleConnector style && !Connects(style.Connect, id, new object());
 
         // false when the target is not of the type the id casts to
-        private static bool Connects(IComponentConnector connector, int id, object target)
+        private static bool Connects(Action<int, object> connect, int id, object target)
         {
             try
             {
-                connector.Connect(id, target);
+                connect(id, target);
                 return true;
             }
             catch (InvalidCastException)

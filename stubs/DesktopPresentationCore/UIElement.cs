@@ -1,4 +1,4 @@
-// Stand-in for the desktop presentation core (runs where that framework is missing): UIElement; nothing is shown here, so IsVisibleChanged is never raised.
+// Stand-in for the desktop presentation core (runs where that framework is missing): UIElement; nothing is shown here, so IsVisibleChanged, MouseEnter and PreviewTextInput are never raised.
 namespace System.Windows
 {
     public class UIElement
@@ -9,6 +9,10 @@ namespace System.Windows
             add { }
             remove { }
         }
+
+        public event Input.MouseEventHandler MouseEnter;
+
+        public event Input.TextCompositionEventHandler PreviewTextInput;
 
         public Visibility Visibility { get; set; }
 
