@@ -301,11 +301,11 @@ namespace Autodesk.Revit.ApplicationServices
         internal void RaiseDocumentReadyToSaveToCentral(DocumentReadyToSaveToCentralEventArgs args) =>
             DocumentReadyToSaveToCentral?.Invoke(this, args);
 
-        /// <summary>The signed-in user's data folder, where add-ins keep their files.</summary>
         /// <summary>The folders the host reads add-in manifests from, for the current user and for all users (under the host's temp folder here).</summary>
         public string CurrentUserAddinsLocation { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "host-addins", "user", "2027");
         public string AllUsersAddinsLocation { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "host-addins", "all", "2027");
 
+        /// <summary>The signed-in user's data folder, where add-ins keep their files.</summary>
         public string CurrentUsersDataFolderPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "host-user-data");
     }
 }

@@ -183,10 +183,10 @@ namespace Autodesk.Revit.DB
             return element;
         }
 
-        /// <summary>Imports exchange data; no exchange service is reachable here, so nothing is made.</summary>
         /// <summary>The central model of a workshared document; null for one that is not shared.</summary>
         public ModelPath GetWorksharingCentralModelPath() => IsWorkshared ? ModelPathUtils.ConvertUserVisiblePathToModelPath(PathName) : null;
 
+        /// <summary>Imports exchange data; no exchange service is reachable here, so nothing is made.</summary>
         public IList<ElementId> Import(string exchangeFileUrn, FDXImportOptions options) => new List<ElementId>();
 
         public ICollection<ElementId> Delete(ICollection<ElementId> elementIds) => elementIds.ToList().SelectMany(Delete).ToList();
@@ -264,7 +264,6 @@ namespace Autodesk.Revit.DB
             return import.Id;
         }
 
-        /// <summary>Writes the family instances of the model as an IFC (STEP) file of building element proxies.</summary>
         /// <summary>Writes the model as gbXML: a campus with one building and a space per room (its area in square feet).</summary>
         public bool Export(string folder, string name, GBXMLExportOptions options)
         {
@@ -284,6 +283,7 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
+        /// <summary>Writes the family instances of the model as an IFC (STEP) file of building element proxies.</summary>
         public bool Export(string folder, string name, IFCExportOptions options)
         {
             if (!Directory.Exists(folder)) return false;
