@@ -13,6 +13,10 @@ namespace Autodesk.Revit.DB
         private static IEnumerable<ExternalDataHandleType> HandleTypes(Document doc, Guid serverId) =>
             doc.Elements.OfType<ExternalDataHandleType>().Where(t => t.Data != null && t.Data.ServerId == serverId);
 
+        /// <summary>The link type that holds the data (the same object or data of the same id).</summary>
+        private static ExternalDataHandleType HandleType(Document doc, ExternalDataType data) =>
+            doc.Elements.OfType<ExternalDataHandleType>().FirstOrDefault(t => t.Data == data || t.Data != null && data != null && t.Data.Id == data.Id);
+
         private static IEnumerable<DirectShape> Instances(Document doc, ElementId typeId) =>
             doc.Elements.OfType<DirectShape>().Where(e => e.GetTypeId() == typeId);
 
@@ -37,7 +41,7 @@ namespace Autodesk.Revit.DB
 
         public static ISet<ElementId> GetInstancesOfExternalDataType(Document doc, ExternalDataType data)
         {
-            ExternalDataHandleType type = doc.Elements.OfType<ExternalDataHandleType>().FirstOrDefault(t => t.Data == data || t.Data != null && data != null && t.Data.Id == data.Id);
+            ExternalDataHandleType type = HandleType(doc, data);
             return type == null ? new HashSet<ElementId>() : Instances(doc, type.Id).Select(e => e.Id).ToHashSet();
         }
 
@@ -140,7 +144,7 @@ namespace Autodesk.Revit.DB
         /// <summary>Places one more instance of the link whose data this is (in a transaction); returns its id.</summary>
         public static ElementId AddLink(Document doc, ExternalDataType data)
         {
-            ExternalDataHandleType type = doc.Elements.OfType<ExternalDataHandleType>().FirstOrDefault(t => t.Data == data || t.Data != null && data != null && t.Data.Id == data.Id);
+            ExternalDataHandleType type = HandleType(doc, data);
             if (type == null)
                 throw new Exceptions.ArgumentException(new Exceptions.FunctionId(), "The data belongs to no link type.", "data");
             ElementId instanceId;
