@@ -21,10 +21,11 @@ namespace Autodesk.Revit.DB
         public IList<FabricationItemFolder> GetItemFolders() => ItemFolders;
         public bool IsServiceUsed(int serviceId) =>
             new FilteredElementCollector(Document).OfClass(typeof(FabricationPart)).Cast<FabricationPart>().Any(x => x.ServiceId == serviceId);
-        public FabricationConfigurationInfo GetFabricationConfigurationInfo() => Info == null ? null :
-            new FabricationConfigurationInfo { Name = Info.Name, Description = Info.Description, ProductVersion = Info.ProductVersion, CloudId = Info.CloudId };
+        public FabricationConfigurationInfo GetFabricationConfigurationInfo() => Info == null ? null : Copy(Info);
         public static IList<FabricationConfigurationInfo> GetAllFabricationConfigurations(Autodesk.Revit.ApplicationServices.Application application) =>
-            Available.Select(x => new FabricationConfigurationInfo { Name = x.Name, Description = x.Description, ProductVersion = x.ProductVersion, CloudId = x.CloudId }).ToList();
+            Available.Select(Copy).ToList();
+        private static FabricationConfigurationInfo Copy(FabricationConfigurationInfo x) =>
+            new FabricationConfigurationInfo { Name = x.Name, Description = x.Description, ProductVersion = x.ProductVersion, CloudId = x.CloudId };
 
         /// <summary>Loads the services with these ids (a pending change until FinaliseConfigurationChanges); unknown ids count as failed.</summary>
         public void LoadServicesInternal(IList<int> serviceIds, ref int failed)
