@@ -442,23 +442,28 @@ namespace AnalyticalAutomation.Utilities
             var box = element?.get_BoundingBox(null);
             if (box != null)
                 return box;
-            List<XYZ> points;
-            switch (element?.Location)
-            {
-                case LocationCurve curve:
-                    points = new List<XYZ> { curve.Curve.GetEndPoint(0), curve.Curve.GetEndPoint(1) };
-                    break;
-                case LocationPoint point:
-                    points = new List<XYZ> { point.Point };
-                    break;
-                default:
-                    return null;
-            }
+            var points = GetLocationPoints(element);
+            if (points.Count == 0)
+                return null;
             return new BoundingBoxXYZ
             {
                 Min = new XYZ(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)),
                 Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z))
             };
+        }
+
+        /// <summary>The ends of the element's location line, or its location point; none without a location.</summary>
+        internal static List<XYZ> GetLocationPoints(Element element)
+        {
+            switch (element?.Location)
+            {
+                case LocationCurve curve:
+                    return new List<XYZ> { curve.Curve.GetEndPoint(0), curve.Curve.GetEndPoint(1) };
+                case LocationPoint point:
+                    return new List<XYZ> { point.Point };
+                default:
+                    return new List<XYZ>();
+            }
         }
     }
 }

@@ -18,7 +18,7 @@ namespace AnalyticalAutomation.Utilities
         public static List<ElementId> GetAnalyticalNodes(AnalyticalElement analyticalElement)
         {
             var nodes = new List<ElementId>();
-            var ends = GetEnds(analyticalElement);
+            var ends = AdjustmentUtilities.GetLocationPoints(analyticalElement);
             if (ends.Count == 0)
                 return nodes;
             foreach (var point in new FilteredElementCollector(analyticalElement.Document).OfClass(typeof(ReferencePoint)).Cast<ReferencePoint>())
@@ -57,8 +57,8 @@ namespace AnalyticalAutomation.Utilities
         /// </summary>
         public static bool GeometriesAreVerticallyAligned(AnalyticalElement first, AnalyticalElement second)
         {
-            var firstEnds = GetEnds(first);
-            var secondEnds = GetEnds(second);
+            var firstEnds = AdjustmentUtilities.GetLocationPoints(first);
+            var secondEnds = AdjustmentUtilities.GetLocationPoints(second);
             if (firstEnds.Count == 0 || secondEnds.Count == 0)
                 return false;
             return firstEnds.Any(a => secondEnds.Any(b => MathComparisonUtils.IsAlmostEqual(a.X, b.X) && MathComparisonUtils.IsAlmostEqual(a.Y, b.Y)));
@@ -76,19 +76,6 @@ namespace AnalyticalAutomation.Utilities
                 elements[group.Key] = ids = new List<long>();
             if (!ids.Contains(elementId))
                 ids.Add(elementId);
-        }
-
-        private static List<XYZ> GetEnds(Element element)
-        {
-            switch (element?.Location)
-            {
-                case LocationCurve curve:
-                    return new List<XYZ> { curve.Curve.GetEndPoint(0), curve.Curve.GetEndPoint(1) };
-                case LocationPoint point:
-                    return new List<XYZ> { point.Point };
-                default:
-                    return new List<XYZ>();
-            }
         }
     }
 }
