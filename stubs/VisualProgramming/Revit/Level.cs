@@ -8,8 +8,8 @@ namespace Revit.Elements
         public override Autodesk.Revit.DB.Element InternalElement => _level;
 
         /// <summary>The level's elevation above the project origin, in graph units.</summary>
-        public double ProjectElevation => _level.ProjectElevation * 0.3048;
+        public double ProjectElevation => _level.ProjectElevation * GeometryConversion.GeometryPrimitiveConverter.MetresPerFoot;
 
-        public double Elevation => _level.Elevation * 0.3048;
+        public double Elevation => _level.Elevation * GeometryConversion.GeometryPrimitiveConverter.MetresPerFoot;
     }
 }
