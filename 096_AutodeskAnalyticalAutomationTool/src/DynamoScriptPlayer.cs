@@ -23,6 +23,12 @@ namespace Autodesk.AnalyticalAutomationTools
 
         public static DynamoScriptPlayer Instance { get; } = new DynamoScriptPlayer();
 
+        /// <summary>A started graph host is stopped with the process, whichever worker is current then.</summary>
+        private DynamoScriptPlayer()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (_, _) => Shutdown();
+        }
+
         /// <summary>The headless graph host to start (a setting; in the host program's folder by default).</summary>
         public string PlayerHostPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "DynamoForRevit", "DynamoWPFCLI.exe");
 
@@ -149,7 +155,6 @@ namespace Autodesk.AnalyticalAutomationTools
                         worker.Kill();
                     throw new InvalidOperationException($"The graph player did not start from {PlayerHostPath}.");
                 }
-                AppDomain.CurrentDomain.ProcessExit += (_, _) => Shutdown();
                 _worker = worker;
                 _reopen = false;
                 _client = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}/"), Timeout = TimeSpan.FromMinutes(10) };
