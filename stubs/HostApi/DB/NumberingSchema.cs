@@ -10,8 +10,6 @@ namespace Autodesk.Revit.DB
         /// <summary>The largest number a sequence may start at.</summary>
         public const int MaximumStartingNumber = 999999999;
 
-        private static readonly char[] s_invalidPartitionCharacters = "{}[]|;<>?`~\\:".ToCharArray();
-
         internal AdvancedNumberingSchemaSettings Settings { get; } = new AdvancedNumberingSchemaSettings();
 
         /// <summary>While set, numbers are written at once instead of on the next idle.</summary>
@@ -149,7 +147,7 @@ namespace Autodesk.Revit.DB
         public static bool IsValidPartitionName(string name, out string message)
         {
             message = string.IsNullOrWhiteSpace(name) ? "The name is empty."
-                : name.IndexOfAny(s_invalidPartitionCharacters) >= 0 ? "The name contains a character that is not allowed." : "";
+                : !NamingUtils.IsValidName(name) ? "The name contains a character that is not allowed." : "";
             return message.Length == 0;
         }
 
