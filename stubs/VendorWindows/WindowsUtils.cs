@@ -1,6 +1,7 @@
 // Stand-in for the vendor's desktop window library: WindowsUtils, helpers over the visual tree.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Media;
@@ -10,18 +11,7 @@ namespace Autodesk.UI.Windows
     public static class WindowsUtils
     {
         /// <summary>The first descendant of the given type, depth first; null when there is none.</summary>
-        public static T FindVisualChild<T>(DependencyObject parent) where T : DependencyObject
-        {
-            if (parent == null) return null;
-            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
-            {
-                DependencyObject child = VisualTreeHelper.GetChild(parent, i);
-                if (child is T found) return found;
-                T descendant = FindVisualChild<T>(child);
-                if (descendant != null) return descendant;
-            }
-            return null;
-        }
+        public static T FindVisualChild<T>(DependencyObject parent) where T : DependencyObject => FindVisualChildren<T>(parent).FirstOrDefault();
 
         [StructLayout(LayoutKind.Sequential)]
         private struct RECT { public int Left, Top, Right, Bottom; }
