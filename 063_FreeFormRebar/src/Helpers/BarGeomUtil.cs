@@ -13,12 +13,7 @@ namespace FreeFormRebar
     public static class BarGeomUtil
     {
         /// <summary>1 when the vectors point the same way, -1 when they point opposite ways, 0 when they are not parallel.</summary>
-        public static int vecsAreParallel(XYZ first, XYZ second)
-        {
-            if (!first.Normalize().CrossProduct(second.Normalize()).IsZeroLength())
-                return 0;
-            return first.DotProduct(second) > 0 ? 1 : -1;
-        }
+        public static int vecsAreParallel(XYZ first, XYZ second) => ReinforcementUtilities.MathUtils.IsParallelApproxTo(first, second);
 
         public static bool isClosedLoop(List<IntersectionInfo> loop)
         {
