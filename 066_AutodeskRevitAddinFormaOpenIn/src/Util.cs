@@ -16,8 +16,6 @@ namespace Autodesk.Revit.Addin.FormaOpenIn
     /// </summary>
     internal static class Util
     {
-        private const double Tolerance = 1e-9;
-
         /// <summary>True for an absolute http or https address.</summary>
         public static bool IsValidHttpUrl(string url) =>
             Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
