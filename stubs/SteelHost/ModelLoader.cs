@@ -75,7 +75,7 @@ namespace SteelHost
             element.WriteToDb();
         }
 
-        private static Point3d Point(JsonElement e) => new Point3d(e[0].GetDouble(), e[1].GetDouble(), e[2].GetDouble());
+        internal static Point3d Point(JsonElement e) => new Point3d(e[0].GetDouble(), e[1].GetDouble(), e[2].GetDouble());
 
         private static Vector3d Vector(JsonElement e) => new Vector3d(e[0].GetDouble(), e[1].GetDouble(), e[2].GetDouble());
     }

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.Json;
 using Autodesk.AdvanceSteel.CADAccess;
 using Autodesk.AdvanceSteel.ConstructionTypes;
-using Autodesk.AdvanceSteel.Geometry;
 using Autodesk.AdvanceSteel.Modelling;
 
 namespace SteelHost
@@ -31,19 +30,11 @@ namespace SteelHost
         public static Outcome Execute(Type ruleType, string modelFile)
         {
             JsonElement root = JsonDocument.Parse(File.ReadAllText(modelFile)).RootElement;
-            var byId = new Dictionary<string, FilerObject>();
-            foreach (JsonElement b in root.GetProperty("beams").EnumerateArray())
-            {
-                var beam = new StraightBeam(b.GetProperty("sectionClass").GetString() + "#@§@#" + b.GetProperty("sectionName").GetString(),
-                    Point(b.GetProperty("start")), Point(b.GetProperty("end")), b.TryGetProperty("up", out JsonElement up) ? new Vector3d(up[0].GetDouble(), up[1].GetDouble(), up[2].GetDouble()) : Vector3d.kZAxis);
-                if (b.TryGetProperty("material", out JsonElement m)) beam.Material = m.GetString();
-                beam.WriteToDb();
-                byId[b.GetProperty("id").GetString()] = beam;
-            }
+            Dictionary<string, FilerObject> byId = ModelLoader.Load(modelFile, TextWriter.Null);
             var ui = new ScriptedUI();
             ui.Selections.Enqueue(root.GetProperty("picks").EnumerateArray().Select(p => byId[p.GetString()]).ToArray());
             if (root.TryGetProperty("points", out JsonElement points))
-                foreach (JsonElement p in points.EnumerateArray()) ui.Points.Enqueue(Point(p));
+                foreach (JsonElement p in points.EnumerateArray()) ui.Points.Enqueue(ModelLoader.Point(p));
 
             var rule = (IRule)Activator.CreateInstance(ruleType);
             var run = new Outcome { Joint = new Joint(rule), Saved = new RuleFiler(), Reloaded = new RuleFiler(), Pages = new RulePageRecorder() };
@@ -101,7 +92,5 @@ namespace SteelHost
             if (o is BoltPattern) return "bolts";
             return "other";
         }
-
-        private static Point3d Point(JsonElement e) => new Point3d(e[0].GetDouble(), e[1].GetDouble(), e[2].GetDouble());
     }
 }
