@@ -91,9 +91,6 @@ namespace Autodesk.AdvanceSteel.CADAccess
             kAsymmetric
         }
 
-        /// <summary>The objects written to the model, in order (the host stand-in prints them).</summary>
-        public static List<FilerObject> WrittenObjects { get; } = new List<FilerObject>();
-
         /// <summary>The object's name inside its building structure.</summary>
         public string ItemName { get; set; }
 
@@ -124,7 +121,6 @@ namespace Autodesk.AdvanceSteel.CADAccess
         {
             if (IsInDb) return GetObjectId();
             IsInDb = true;
-            lock (WrittenObjects) WrittenObjects.Add(this);
             DocumentManagement.DocumentManager.GetCurrentDocument().CurrentCADDatabase.Objects.Add(this);
             return GetObjectId();
         }
@@ -133,7 +129,6 @@ namespace Autodesk.AdvanceSteel.CADAccess
         public void DelFromDb()
         {
             IsInDb = false;
-            lock (WrittenObjects) WrittenObjects.Remove(this);
         }
 
         public static FilerObject GetFilerObject(ObjectId id) => Find(id.AsOldId());
