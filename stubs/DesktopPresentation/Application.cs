@@ -33,9 +33,12 @@ namespace System.Windows
                     .Distinct()
                     .OrderByDescending(Depth)
                     .ToList();
-                for (int id = 1; Knows(connector, id) || IsTemplate(component, id); id++)
+                for (int id = 1; ; id++)
                 {
-                    if (IsTemplate(component, id) || id == 1 && Connects(connector.Connect, id, component))
+                    bool template = IsTemplate(component, id);
+                    if (!template && !Knows(connector, id))
+                        break;
+                    if (template || id == 1 && Connects(connector.Connect, id, component))
                         continue;
                     var type = candidates.FirstOrDefault(t => Connects(connector.Connect, id, RuntimeHelpers.GetUninitializedObject(t)));
                     if (type != null)
