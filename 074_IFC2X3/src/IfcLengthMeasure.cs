@@ -16,9 +16,15 @@ namespace IFC2X3
             this.Value = value;
         }
 
+        /// <summary>A model value in the standard unit, converted through UnitsManager when one exists.</summary>
         public static implicit operator IfcLengthMeasure(double value)
         {
-            return new IfcLengthMeasure(value);
+            return new IfcLengthMeasure(UnitsManager.Instance != null ? UnitsManager.Instance.ConvertFromStandardToIFCLengthMeasure(value) : value);
+        }
+
+        public static implicit operator double(IfcLengthMeasure obj)
+        {
+            return UnitsManager.Instance != null ? UnitsManager.Instance.ConvertFromIFCLengthMeasureToStandard(obj.Value) : obj.Value;
         }
     }
 }

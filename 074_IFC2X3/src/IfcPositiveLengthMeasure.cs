@@ -16,9 +16,10 @@ namespace IFC2X3
             this.Value = value;
         }
 
+        /// <summary>A model value in the standard unit, converted through UnitsManager when one exists.</summary>
         public static implicit operator IfcPositiveLengthMeasure(double value)
         {
-            return new IfcPositiveLengthMeasure(value);
+            return new IfcPositiveLengthMeasure(UnitsManager.Instance != null ? UnitsManager.Instance.ConvertFromStandardToIFCLengthMeasure(value) : value);
         }
     }
 }

@@ -176,7 +176,7 @@ namespace IFCPlugin
                 if(ifcElem is IFC2X3.IfcBeam || ifcElem is IFC2X3.IfcMember)
                 {
                     listProps.Add(PropertiesUtils.CreatePropertySingleValue("Reference", null, typeof(IFC2X3.IfcIdentifier), beamAS.GetSinglePartPositionNumber(), unit));
-                    listProps.Add(PropertiesUtils.CreatePropertySingleValue("Span", null, typeof(IFC2X3.IfcPositiveLengthMeasure), beamAS.GetLength(), unit));
+                    listProps.Add(PropertiesUtils.CreatePropertySingleValue("Span", null, typeof(IFC2X3.IfcPositiveLengthMeasure), IFC2X3.UnitsManager.Instance?.ConvertFromStandardToIFCLengthMeasure(beamAS.GetLength()) ?? beamAS.GetLength(), unit));
                     // Slope is always written as 0 here, and IsExternal, LoadBearing and
                     // FireRating are written without a value.
                     listProps.Add(PropertiesUtils.CreatePropertySingleValue("Slope", null, typeof(IFC2X3.IfcPlaneAngleMeasure), 0.0, unit));

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Autodesk.AdvanceSteel.CADAccess;
 using Autodesk.AdvanceSteel.CADLink.Database;
 using EbInstanceModel;
@@ -40,6 +41,25 @@ namespace IFCPlugin.Tests
             Assert.Empty(EarlyBindingInstanceModel.GetDataByType("IfcElementAssembly"));
             var beam = (IFC2X3.IfcBeam)EarlyBindingInstanceModel.GetDataByType("IfcBeam").Values.Single();
             Assert.Equal("IPE300", (string)beam.Description);
+        }
+
+        [Fact]
+        public void ImperialExportWritesLengthsInInches()
+        {
+            // The units the user answers at the prompt; an export of given objects keeps the units chosen before.
+            typeof(IFC).GetMethod("SetupExportUnits", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new IFC(), new object[] { "Imperial", "Metric", "Imperial" });
+            try
+            {
+                ExportAndReadBack(ViewType.kCoordination, out string path);
+            }
+            finally
+            {
+                IFC2X3.UnitsManager.Instance = null;
+            }
+
+            var xs = EarlyBindingInstanceModel.GetDataByType("IfcColumn").Values.Cast<IFC2X3.IfcColumn>()
+                .Select(c => ((IFC2X3.IfcLocalPlacement)c.ObjectPlacement).RelativePlacement.AIfcAxis2Placement3D.Location.Coordinates[0].Value).OrderBy(x => x);
+            Assert.Equal(new[] { 0, 5000 / 25.4 }, xs);
         }
 
         [Fact]

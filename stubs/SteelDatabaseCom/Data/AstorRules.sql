@@ -36,3 +36,16 @@ INSERT INTO UK2_DFT_TrimmerConnection VALUES ('Default', 1, 'Clearance', 10, 15,
 -- Template rows matched on the secondary and main member keys.
 CREATE TABLE UK2_TPT_TrimmerConnection_Single (Id INTEGER, SecondaryMember TEXT, MainMember TEXT, Clearance INTEGER);
 INSERT INTO UK2_TPT_TrimmerConnection_Single VALUES (1, 'C14214', 'C20018', 10);
+-- The base cleat's template rows matched on the member key; the fixing bolt's type, grade and assembly.
+CREATE TABLE UK2_TPT_TrimmerConnection_BaseCleat (Id INTEGER, MainMember TEXT, Clearance INTEGER, FixingBoltType TEXT, FixingBoltGrade TEXT, BoltFixingAssembly TEXT);
+INSERT INTO UK2_TPT_TrimmerConnection_BaseCleat VALUES (1, 'C14214', 10, 'HSFG', '8.8', 'Set');
+-- The double connection's template rows matched on the main and first secondary section names; the second side's setout.
+CREATE TABLE UK2_TPT_TrimmerConnection_Double (Id INTEGER, MainMember TEXT, SecondaryMember1 TEXT, Clearance INTEGER, SecEndSetout2 TEXT, Clearance2 INTEGER);
+INSERT INTO UK2_TPT_TrimmerConnection_Double VALUES (1, 'MET C20018', 'MET C14214', 10, 'Clearance', 10);
+-- Cold-rolled accessories' member catalogue: key, section type, section name, maker, height, thickness, gauge lines (count, 1-3),
+-- allowed as side rail (10), as purlin (11), as eaves member (12), standard key.
+CREATE TABLE UK_SPT_CR_Accessories (Id INTEGER, SectionType TEXT, SectionName TEXT, Maker TEXT, Height REAL, Thickness REAL, GaugeLines INTEGER,
+ GaugeLine1 REAL, GaugeLine2 REAL, GaugeLine3 REAL, SideRail INTEGER, Purlin INTEGER, Eaves INTEGER, StandardKey TEXT);
+INSERT INTO UK_SPT_CR_Accessories VALUES
+ (1, 'Cold rolled C', 'MET C20018', 'MET', 200, 1.8, 2, 45, 155, 0, 1, 1, 1, 'C20018'),
+ (2, 'Cold rolled C', 'MET C14214', 'MET', 142, 1.4, 2, 35, 107, 0, 1, 1, 1, 'C14214');
