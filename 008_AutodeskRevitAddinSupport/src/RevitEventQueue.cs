@@ -73,14 +73,14 @@ public sealed class RevitEventQueue : IRevitEventQueue, IDisposable
         EnsureNotDisposed();
         // The same token is passed to both the enqueue and the runner, so cancelling it can stop
         // the item at either stage.
-        this._workQueue.Enqueue(new UnitOfRevitEventWorkRunner(this._backgroundEvent, new RevitPostableEventWork(_revitExceptionDispatch, work), ct), ct);
+        this.Enqueue(new UnitOfRevitEventWorkRunner(this._backgroundEvent, new RevitPostableEventWork(_revitExceptionDispatch, work), ct), ct);
     }
 
     /// <inheritdoc />
     public void Post<TArg>(Action<IUIApplication, TArg, CancellationToken> work, TArg argument, CancellationToken ct = default)
     {
         EnsureNotDisposed();
-        this._workQueue.Enqueue(new UnitOfRevitEventWorkRunner(this._backgroundEvent, new RevitPostableEventWork<TArg>(_revitExceptionDispatch, work, argument), ct), ct);
+        this.Enqueue(new UnitOfRevitEventWorkRunner(this._backgroundEvent, new RevitPostableEventWork<TArg>(_revitExceptionDispatch, work, argument), ct), ct);
     }
 
     /// <inheritdoc />
@@ -125,6 +125,14 @@ public sealed class RevitEventQueue : IRevitEventQueue, IDisposable
         var waitable = new RevitWaitableEventWork<TArg, TResult>(work, argument);
         await this.WaitForEventRun(waitable, ct).ConfigureAwait(false);
         return await waitable;
+    }
+
+    private void Enqueue(UnitOfRevitEventWorkRunner runner, CancellationToken ct)
+    {
+        // Work posted once Shutdown has completed the queue (a log sink flushing as the add-in's services are
+        // disposed) is dropped, as work still waiting at shutdown is: the poster cannot observe failures.
+        try { this._workQueue.Enqueue(runner, ct); }
+        catch (InvalidOperationException) { }
     }
 
     private async Task WaitForEventRun(IUnitOfRevitEventWork waitable, CancellationToken ct)

@@ -9,6 +9,11 @@ namespace System.Windows
 {
     public class Application
     {
+        /// <summary>A headless process has no application object, so Current stays null.</summary>
+        public static Application Current { get; protected set; }
+
+        public Window MainWindow { get; set; }
+
         /// <summary>
         /// Does the part of loading compiled markup that code depends on, without reading the markup: each element the
         /// markup connects (named elements, elements with event handlers) is created and handed to the page's generated

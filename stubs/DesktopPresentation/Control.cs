@@ -3,5 +3,6 @@ namespace System.Windows.Controls
 {
     public class Control : FrameworkElement
     {
+        public Thickness Padding { get; set; }
     }
 }

@@ -9,7 +9,22 @@ namespace System.Windows
 
         public event SizeChangedEventHandler SizeChanged;
 
+        /// <summary>Never raised here: no markup loader ends an element's initialisation.</summary>
+        public event EventHandler Initialized;
+
         public string Name { get; set; }
+
+        public double Width { get; set; } = double.NaN;
+
+        public double Height { get; set; } = double.NaN;
+
+        public double MinWidth { get; set; }
+
+        public double MinHeight { get; set; }
+
+        public double MaxWidth { get; set; } = double.PositiveInfinity;
+
+        public double MaxHeight { get; set; } = double.PositiveInfinity;
 
         public HorizontalAlignment HorizontalAlignment { get; set; }
 

@@ -6,6 +6,26 @@ namespace System.Windows
     {
         public bool? ShowDialog() => false;
 
+        /// <summary>The dispatcher of the thread asking: no window here runs a loop of its own.</summary>
+        public Threading.Dispatcher Dispatcher => Threading.Dispatcher.CurrentDispatcher;
+
+        public WindowStyle WindowStyle { get; set; } = WindowStyle.SingleBorderWindow;
+
+        public WindowStartupLocation WindowStartupLocation { get; set; }
+
+        public ResizeMode ResizeMode { get; set; } = ResizeMode.CanResize;
+
+        public SizeToContent SizeToContent { get; set; }
+
+        // never shown, so none of these is raised here
+        public event EventHandler SourceInitialized;
+
+        public event EventHandler ContentRendered;
+
+        public event ComponentModel.CancelEventHandler Closing;
+
+        public event EventHandler Closed;
+
         /// <summary>Nothing is open here, so there is nothing to close.</summary>
         public void Close()
         {

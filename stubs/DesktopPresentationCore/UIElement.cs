@@ -1,4 +1,4 @@
-// Stand-in for the desktop presentation core (runs where that framework is missing): UIElement; nothing is shown here, so IsVisibleChanged, MouseEnter and PreviewTextInput are never raised.
+// Stand-in for the desktop presentation core (runs where that framework is missing): UIElement; nothing is shown here, so IsVisibleChanged, MouseEnter, PreviewTextInput, focus and key events are never raised.
 namespace System.Windows
 {
     public class UIElement
@@ -13,6 +13,12 @@ namespace System.Windows
         public event Input.MouseEventHandler MouseEnter;
 
         public event Input.TextCompositionEventHandler PreviewTextInput;
+
+        public event RoutedEventHandler GotFocus;
+
+        public event RoutedEventHandler LostFocus;
+
+        public event Input.KeyEventHandler KeyDown;
 
         public Visibility Visibility { get; set; }
 

@@ -126,10 +126,11 @@ namespace Host
             {
                 foreach (ElementId id in m_session.ActiveUIDocument.SelectedIds)
                 {
-                    var rebar = (Autodesk.Revit.DB.Structure.Rebar)document.GetElement(id);
-                    Curve first = rebar.GetCenterlineCurves(false, true, true, Autodesk.Revit.DB.Structure.MultiplanarOption.IncludeAllMultiplanarCurves, 0)[0];
-                    Transform place = rebar.IsRebarShapeDriven() ? rebar.GetShapeDrivenAccessor().GetBarPositionTransform(0) : Transform.Identity;
-                    Transform middle = first.ComputeDerivatives(0.5, true);
+                    // another element goes to the splice servers as it is, so that their own checks answer
+                    var rebar = document.GetElement(id) as Autodesk.Revit.DB.Structure.Rebar;
+                    Curve first = rebar?.GetCenterlineCurves(false, true, true, Autodesk.Revit.DB.Structure.MultiplanarOption.IncludeAllMultiplanarCurves, 0)[0];
+                    Transform place = rebar?.IsRebarShapeDriven() == true ? rebar.GetShapeDrivenAccessor().GetBarPositionTransform(0) : Transform.Identity;
+                    Transform middle = first?.ComputeDerivatives(0.5, true) ?? Transform.Identity;
                     var at = new Autodesk.Revit.DB.Structure.RebarSpliceGeometry(place.OfPoint(middle.Origin), middle.BasisX.Normalize());
                     IList<ElementId> ids = Autodesk.Revit.DB.Structure.RebarSpliceUtils.SpliceRebar(document, id,
                         new Autodesk.Revit.DB.Structure.RebarSpliceOptions(document, spliceType, Autodesk.Revit.DB.Structure.RebarSplicePosition.Centered), new[] { at });

@@ -68,12 +68,15 @@ namespace Host
             return 0;
         }
 
-        /// <summary>The document's generic storage (where add-ins keep their repositories): each repository and its entries.</summary>
+        /// <summary>The document's generic storage (where add-ins keep their repositories): each repository and its entries; then each element's entities of the schemas built.</summary>
         private static void PrintStorage(Document document)
         {
             GenericRepoLocalStorage storage = GenericRepoLocalStorage.GetGenericRepoLocalStorage(document);
             foreach (string name in storage?.GetRepoNames() ?? new List<string>())
                 Console.WriteLine($"  storage {name}: {string.Join("; ", storage.GetRepoData(name).Select(e => e.Value))}");
+            foreach (Element element in new FilteredElementCollector(document))
+                foreach (var schema in element.GetEntitySchemaGuids().Select(Autodesk.Revit.DB.ExtensibleStorage.Schema.Lookup).Where(s => s != null))
+                    Console.WriteLine($"  storage {schema.GUID} ({schema.SchemaName}) on {element.Id}: {element.GetEntity(schema)}");
         }
     }
 }

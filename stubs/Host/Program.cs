@@ -15,7 +15,7 @@ namespace Host
 {
     public static class Program
     {
-        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--show-pane TITLE|GUID]... [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--debug-mode NAME]... [--sync] [--analytical-automation] [--drop MANIFEST.addin]... [--rename-dialog NAME]...";
+        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--show-pane TITLE|GUID]... [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--debug-mode NAME]... [--sync] [--analytical-automation] [--drop MANIFEST.addin]... [--rename-dialog NAME]... [--sign-in NAME]";
 
         public static int Main(string[] args)
         {
@@ -44,6 +44,8 @@ namespace Host
                     case "--drop": drops.Add(value); i++; break;
                     case "--rename-dialog": renames.Add(value); i++; break;
                     case "--debug-mode": Application.DebugModes.Add(value); i++; break;
+                    // The user signing in at the host's sign-in screen before start-up.
+                    case "--sign-in": Autodesk.Revit.AdWebServicesBase.GetInstance().SignIn(value, TimeSpan.FromHours(8)); i++; break;
                     case "--sync": sync = true; break;
                     case "--analytical-automation": analyticalAutomation = true; break;
                     case "--pane-message" when i + 2 < args.Length: paneMessages.Add((value, args[i + 2])); i += 2; break;
@@ -54,13 +56,11 @@ namespace Host
                 }
             }
             if (run.Contains(null) || showPanes.Contains(null) || manifests.Count == 0 && model == null) { Console.Error.WriteLine(Usage); return 2; }
-
-            // The desktop base library's stand-in beside the host, for add-ins built against the desktop framework: the runtime's
-            // own library of that name is an older facade without the types they name.
-            var desktopBase = new Lazy<System.Reflection.Assembly>(() =>
-                new System.Runtime.Loader.AssemblyLoadContext("WindowsBase").LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "WindowsBase.dll")));
-            System.Runtime.Loader.AssemblyLoadContext.Default.Resolving += (context, name) =>
-                name.Name == "WindowsBase" && File.Exists(Path.Combine(AppContext.BaseDirectory, "WindowsBase.dll")) ? desktopBase.Value : null;
+            // The parts' in-house debug warnings, shown as they are posted.
+            ((System.Collections.Specialized.INotifyCollectionChanged)Application.DebugWarnings).CollectionChanged += (_, e) =>
+            {
+                foreach (string warning in e.NewItems ?? Array.Empty<string>()) Console.WriteLine("Debug warning: " + warning);
+            };
 
             // The host's own ribbon tabs, which add-ins put their panels on.
             foreach (string tab in new[] { "Add-Ins", "Analyze" })
@@ -120,8 +120,11 @@ namespace Host
             Document document = null;
             if (model != null)
             {
-                document = uiApp.OpenAndActivateDocument(Path.GetFullPath(model)).Document;
-                document.ActiveView ??= new FilteredElementCollector(document).OfClass(typeof(View)).FirstElement() as View;
+                UIDocument opened = uiApp.OpenAndActivateDocument(Path.GetFullPath(model));
+                document = opened.Document;
+                // The host shows the model in its first view: the add-ins hear ViewActivating and ViewActivated.
+                if (document.ActiveView == null && new FilteredElementCollector(document).OfClass(typeof(View)).FirstElement() is View first)
+                    opened.ActiveView = first;
                 Console.WriteLine($"Opened \"{document.Title}\": {new FilteredElementCollector(document).Count()} elements, active view {document.ActiveView?.Name ?? "none"}");
                 Console.WriteLine("Document event handlers: " + string.Join(", ", Registrations.EventHandlerCounts(document).Select(h => $"{h.Key} {h.Value}")));
                 foreach (string id in (select ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
@@ -132,6 +135,8 @@ namespace Host
                     session.ActiveUIDocument.Picks.Add(new ElementId(long.Parse(id)));
             }
 
+            // Models the add-ins open from here on, as the host shows them.
+            application.DocumentOpened += (_, e) => Console.WriteLine(e.Document == null ? "Open failed" : $"Opened \"{e.Document.Title}\" ({e.Document.PathName}) for an add-in: {new FilteredElementCollector(e.Document).Count()} elements");
             int rc = 0;
             foreach (string file in links)
                 rc |= ExternalDataRun.Link(document, file);
@@ -191,7 +196,16 @@ namespace Host
             }
             Console.WriteLine("Raise Idling");
             session.RaiseIdling(session);
-            Console.WriteLine("External events run: " + ExternalEvent.RunPending(uiApp));
+            // The host idles until no external event has been queued for a second (the add-ins' background work queues its next
+            // one when its calls come back), at most 300 rounds of 100 ms.
+            int ran = 0;
+            for (int round = 0, quiet = 0; round < 300 && quiet < 10; round++)
+            {
+                System.Threading.Thread.Sleep(100);
+                int last = ExternalEvent.RunPending(uiApp);
+                (ran, quiet) = (ran + last, last > 0 ? 0 : quiet + 1);
+            }
+            Console.WriteLine("External events run: " + ran);
             before.PrintChanges(document);
 
             Console.WriteLine("Raise ApplicationClosing");

@@ -1,4 +1,4 @@
-// Stand-in for the host's sign-in service: AdWebServicesBase, the session's signed-in user. Nobody is signed in unless a test signs someone in.
+// Stand-in for the host's sign-in service: AdWebServicesBase, the session's signed-in user. Nobody is signed in unless the host's --sign-in or a test signs someone in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,7 +60,7 @@ namespace Autodesk.Revit
 
         public void RemoveObserver(Guid id) => m_observers.RemoveAll(o => o.GetId() == id);
 
-        /// <summary>Signs a user in for the given time (tests only: the stand-in has no sign-in screen).</summary>
+        /// <summary>Signs a user in for the given time (the host's sign-in screen, or a test).</summary>
         public void SignIn(string userName, TimeSpan validFor)
         {
             m_userName = userName ?? throw new ArgumentNullException(nameof(userName));

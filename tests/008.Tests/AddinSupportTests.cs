@@ -103,6 +103,19 @@ public class AddinSupportTests
     }
 
     [Fact]
+    public void Queue_DropsWorkPostedAfterItsShutdown()
+    {
+        using var session = new Session();
+        var queue = session.Addin.Services.GetRequiredService<IRevitEventQueue>();
+        queue.Shutdown();
+
+        queue.Post((app, ct) => TestAddin.Recorder.Lines.Add("ran"));
+
+        session.Shutdown();
+        Assert.DoesNotContain("ran", TestAddin.Recorder.Lines);
+    }
+
+    [Fact]
     public void Settings_LaterLayersOverrideEarlierOnesAndKeysKeepTheirOwn()
     {
         using var session = new Session();

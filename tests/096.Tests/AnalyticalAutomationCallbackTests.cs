@@ -13,7 +13,7 @@ namespace AnalyticalAutomationTools.Tests
 {
     /// <summary>
     /// The host's analytical-automation commands call the callback the add-in registers; its graphs
-    /// run through the graph player on the headless graph host (stubs/VisualProgrammingHost, built first).
+    /// run through the graph player in this process, on the document the callback is given.
     /// </summary>
     public class AnalyticalAutomationCallbackTests : IDisposable
     {
@@ -25,12 +25,12 @@ namespace AnalyticalAutomationTools.Tests
         {
             var application = new Application();
             _uiApp = new UIControlledApplication(application);
-            _document = new Document(application);
+            var model = Path.GetTempFileName();
+            File.WriteAllText(model, @"{""elements"": [
+                {""id"": 1, ""class"": ""Level"", ""category"": ""OST_Levels"", ""name"": ""Level 1"", ""properties"": {""Elevation"": 10}},
+                {""id"": 7, ""class"": ""FamilyInstance"", ""category"": ""OST_StructuralFraming"", ""location"": [[0, 0, 9.9], [16, 0, 9.9]]}]}");
+            _document = application.OpenDocumentFile(model);
             PathDynamoScriptInput.ScriptsFolder = Path.Combine(AppContext.BaseDirectory, "data");
-            var root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "stubs", "VisualProgrammingHost")))
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            DynamoScriptPlayer.Instance.PlayerHostPath = Path.Combine(root, "stubs", "VisualProgrammingHost", "bin", "Debug", "net10.0-windows", "VisualProgrammingHost");
             _addIn.OnStartup(_uiApp);
         }
 
@@ -49,9 +49,10 @@ namespace AnalyticalAutomationTools.Tests
             Assert.Equal((0.05, 1.0), (tolerances[4].MinValue, tolerances[4].MaxValue));
 
             tolerances[0].Value = 0.75;
-            var ran = callback.RunPhysicalToAnalyticalScript(_document, new HashSet<ElementId> { new ElementId(7L), new ElementId(9L) }, tolerances, true);
+            var ran = callback.RunPhysicalToAnalyticalScript(_document, new HashSet<ElementId> { new ElementId(7L) }, tolerances, true);
 
             Assert.True(ran);
+            Assert.Single(new FilteredElementCollector(_document).OfClass(typeof(AnalyticalMember)));
         }
 
         [Fact]

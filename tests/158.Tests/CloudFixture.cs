@@ -9,7 +9,7 @@ using Autodesk.Revit.Issues.Management.IssueCreation;
 using Autodesk.Revit.Issues.Management.ModelProvision;
 using Autodesk.Revit.Issues.Management.Sso;
 using Autodesk.Revit.SSONETUI.Wrappers;
-using IssuesCloudServer;
+using CloudServer;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
@@ -33,7 +33,7 @@ public sealed class CloudFixture : IAsyncLifetime
     public async Task InitializeAsync()
     {
         Data = CloudData.Load(Path.Combine(AppContext.BaseDirectory, "data.json"));
-        _server = CloudServer.Build(Data, 0);
+        _server = CloudService.Build(Data, 0);
         await _server.StartAsync();
         string address = _server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
 

@@ -121,7 +121,7 @@ namespace Autodesk.Revit.ApplicationServices
         private readonly Dictionary<Type, Lazy<object>> m_services = new Dictionary<Type, Lazy<object>>();
 
         /// <summary>The in-house debug warnings posted in this session.</summary>
-        public static IList<string> DebugWarnings { get; } = new List<string>();
+        public static IList<string> DebugWarnings { get; } = new System.Collections.ObjectModel.ObservableCollection<string>();
 
         public static void PostInHouseDbgWarn(string message, string owner, string date) => DebugWarnings.Add(message);
 
@@ -184,8 +184,7 @@ namespace Autodesk.Revit.ApplicationServices
         public IEnumerable<Type> ExtendedApiServices => m_services.Keys;
 
         public TInterface GetInternalExtendedApiService<TInterface>() =>
-            m_services.TryGetValue(typeof(TInterface), out Lazy<object> service) ? (TInterface)service.Value
-                : throw new Exceptions.InvalidOperationException(new Exceptions.FunctionId(), $"No service {typeof(TInterface).Name} is registered.");
+            m_services.TryGetValue(typeof(TInterface), out Lazy<object> service) ? (TInterface)service.Value : default;
 
         private object CreateService(Type type)
         {

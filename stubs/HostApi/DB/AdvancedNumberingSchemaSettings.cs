@@ -62,8 +62,7 @@ namespace Autodesk.Revit.DB
 
         public NumberingFormatSettings GetFormatting() => m_format;
 
-        /// <summary>The ids of the parameters whose values feed the given parameter set.</summary>
-        internal IEnumerable<ElementId> InputParameterIds() =>
-            m_matching.Concat(m_partitioning).Concat(m_format.GetParameters().Select(p => p.GetParameter()).Where(p => p != null)).Select(p => p.ParameterId);
+        /// <summary>The ids of the parameters whose values the numbers are computed from.</summary>
+        internal IEnumerable<ElementId> InputParameterIds() => m_matching.Concat(m_partitioning).Select(p => p.ParameterId);
     }
 }

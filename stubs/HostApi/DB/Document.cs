@@ -481,5 +481,16 @@ namespace Autodesk.Revit.DB
         }
 
         internal void ForgetUndo() => m_undo.Clear();
+
+        /// <summary>Why a document being opened must be closed again (set by an add-in's upgrade on open).</summary>
+        public enum DocumentAbortOpenStatus
+        {
+            None,
+            FailureBackOut
+        }
+
+        public static DocumentAbortOpenStatus AbortOpenFlag { get; private set; }
+
+        public static void SetAbortOpenFlag(DocumentAbortOpenStatus status) => AbortOpenFlag = status;
     }
 }

@@ -211,6 +211,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The GUIDs of the schemas of the entities the element holds.</summary>
         public IList<Guid> GetEntitySchemaGuids() => m_entities.Keys.ToList();
 
+        /// <summary>The entities by schema, as a model file reads and writes them.</summary>
+        internal Dictionary<Guid, Entity> Entities => m_entities;
+
         /// <summary>Removes the element's entity of the schema; true when there was one.</summary>
         public bool DeleteEntity(Schema schema)
         {

@@ -39,5 +39,7 @@ namespace Autodesk.Revit.DB
             Resolutions[type] = resolution;
             return this;
         }
+
+        public FailureMessage SetFailingElement(ElementId id) => SetFailingElements(new System.Collections.Generic.List<ElementId> { id });
     }
 }

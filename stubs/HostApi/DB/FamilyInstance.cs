@@ -41,5 +41,12 @@ namespace Autodesk.Revit.DB
             get => Document?.GetElement(GetTypeId()) as FamilySymbol;
             set => ChangeTypeId(value.Id);
         }
+
+        /// <summary>The material of each geometry object of the instance, by the object's id; the structural material for the others.</summary>
+        public System.Collections.Generic.Dictionary<int, ElementId> GeometryMaterials { get; } = new System.Collections.Generic.Dictionary<int, ElementId>();
+
+        public ElementId StructuralMaterialId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId GetMaterialIdForGeometryTag(int geometryId) => GeometryMaterials.TryGetValue(geometryId, out ElementId id) ? id : StructuralMaterialId;
     }
 }

@@ -11,6 +11,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The class the material is listed under (e.g. "Concrete").</summary>
         public string MaterialClass { get; set; } = "";
 
+        /// <summary>The property set element holding the material's structural asset; InvalidElementId when none.</summary>
+        public ElementId StructuralAssetId { get; set; } = ElementId.InvalidElementId;
+
         public Color Color
         {
             get => m_color;
@@ -32,7 +35,7 @@ namespace Autodesk.Revit.DB
                 m_transparency = value;
             }
         }
-    
+
         /// <summary>A copy of the material under the name, which no other material may have; needs an open transaction.</summary>
         public Material Duplicate(string name)
         {
@@ -43,5 +46,5 @@ namespace Autodesk.Revit.DB
             copy.Name = name;
             return copy;
         }
-}
+    }
 }

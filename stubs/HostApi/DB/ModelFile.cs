@@ -2,12 +2,16 @@
 // {"title": "...", "elements": [{"id": 1, "class": "Phase", "category": "OST_GenericModel", "name": "...", "typeId": 2, "levelId": 3,
 //   "parameters": {"Mark": "A", "Count": 3, "Length": 2.5, "ELEMENT_ID_PARAM": {"id": 5}}, "location": [x, y, z] or [[x, y, z], [x, y, z]],
 //   "properties": {"BarModelDiameter": 0.1}}]}  (a built-in parameter is named by its BuiltInParameter name)
+// An element's solid, extruded up from its outline: "solid": {"outline": [[x, y, z], ...], "height": h}.
 // A rebar set: {"class": "Structure.Rebar", "typeId": BAR_TYPE, "rebar": {"curves": [[[x, y, z], [x, y, z]], ...],
 //   "direction": [x, y, z], "layout": "FixedNumber", "spacings": [1, 1], "shapeId": SHAPE}};
 // a bar type's lap lengths by splice type: "lapLengths": {"SPLICE_TYPE_ID": 2.5}.
 // A link type: {"class": "ExternalDataHandleType", "externalData": {"serverId": GUID, "dataSource": "…", "properties": {"ModelName": "…"}}}; its instances
 //   are {"class": "DirectShape", "typeId": TYPE}.
 // The project's place on earth: "siteLocation": {"latitude": 51.5, "longitude": -0.12} (degrees).
+// Extensible storage as the host prints it: an element's entities "storage": {"SCHEMA_GUID": {"FIELD": value}} (ids as numbers, points as
+//   [x, y, z], sub-entities as objects); their schemas "schemas": {"SCHEMA_GUID": {"name": …, "fields": {"FIELD": {"type": "System.Int32",
+//   "container": "Array", …}}}} and the document's named repositories "storage": {"NAME": {"KEY": "VALUE"}} at the top.
 // A workshared cloud model: "cloud": {"region": "US", "projectGuid": GUID, "modelGuid": GUID, "hubId": "b.…", "projectId": "b.…", "urn": "…"}.
 using System;
 using System.IO;
@@ -78,9 +82,12 @@ namespace Autodesk.Revit.DB
                     JsonValue v = value as JsonValue;
                     object stored = value is JsonObject reference ? new ElementId((long)reference["id"])
                         : v.GetValueKind() == JsonValueKind.String ? v.GetValue<string>()
-                        : v.TryGetValue(out int i) ? i : v.GetValue<double>();
+                        : v.TryGetValue(out int i) ? (object)i : v.GetValue<double>();
                     element.AddParameter(new Parameter(name, stored, Enum.TryParse(name, out BuiltInParameter builtIn) ? builtIn : BuiltInParameter.INVALID));
                 }
+
+                foreach (var (schema, fields) in node["storage"]?.AsObject() ?? new JsonObject())
+                    element.Entities[Guid.Parse(schema)] = new ExtensibleStorage.Entity(Guid.Parse(schema), fields.AsObject());
 
                 if (node["location"] is JsonArray location)
                 {
@@ -90,7 +97,17 @@ namespace Autodesk.Revit.DB
                 }
 
                 document.AddElement(element, (long?)node["id"] ?? 0);
+                if (node["solid"] is JsonObject solid)
+                {
+                    var outline = solid["outline"].AsArray().Select(Point).ToList();
+                    element.AddGeometry(GeometryCreationUtilities.CreateExtrusionGeometry(new System.Collections.Generic.List<CurveLoop> { CurveLoop.Create(
+                        outline.Select((p, i) => (Curve)Line.CreateBound(p, outline[(i + 1) % outline.Count])).ToList()) }, XYZ.BasisZ, (double)solid["height"]));
+                }
             }
+            foreach (var (guid, schema) in model["schemas"]?.AsObject() ?? new JsonObject())
+                ExtensibleStorage.Schema.Read(Guid.Parse(guid), schema.AsObject());
+            foreach (var (name, repo) in model["storage"]?.AsObject() ?? new JsonObject())
+                GenericRepoLocalStorage.GetGenericRepoLocalStorage(document).SetRepoData(name, repo.AsObject().ToDictionary(e => e.Key, e => (string)e.Value));
 
             return document;
         }
@@ -114,18 +131,37 @@ namespace Autodesk.Revit.DB
                 JsonArray Point(XYZ p) => new JsonArray(p.X, p.Y, p.Z);
                 elements.Add(new JsonObject
                 {
-                    ["id"] = e.Id.Value, ["class"] = e.GetType().Name, ["category"] = e.Category?.Name,
+                    ["id"] = e.Id.Value, ["class"] = e.GetType().FullName.Substring("Autodesk.Revit.DB.".Length), ["category"] = e.Category?.Name,
                     ["name"] = e.Name, ["typeId"] = e.GetTypeId().Value, ["parameters"] = parameters,
                     ["location"] = e.Location switch
                     {
                         LocationPoint point => Point(point.Point),
                         LocationCurve curve => new JsonArray(Point(curve.Curve.GetEndPoint(0)), Point(curve.Curve.GetEndPoint(1))),
                         _ => null
-                    }
+                    },
+                    ["storage"] = e.Entities.Count == 0 ? null : new JsonObject(e.Entities.Select(p => new System.Collections.Generic.KeyValuePair<string, JsonNode>(p.Key.ToString(), p.Value.ToJson())))
                 });
             }
 
             var model = new JsonObject { ["title"] = document.Title, ["elements"] = elements };
+            var schemas = new JsonObject();
+            void AddSchema(Guid guid)
+            {
+                if (schemas.ContainsKey(guid.ToString()) || ExtensibleStorage.Schema.Lookup(guid) is not ExtensibleStorage.Schema schema) return;
+                schemas[guid.ToString()] = schema.ToJson();
+                foreach (ExtensibleStorage.Field field in schema.ListFields().Where(f => f.SubSchemaGUID != Guid.Empty)) AddSchema(field.SubSchemaGUID);
+            }
+            foreach (Guid guid in document.Elements.SelectMany(e => e.Entities.Keys)) AddSchema(guid);
+            if (schemas.Count > 0) model["schemas"] = schemas;
+            if (GenericRepoLocalStorage.GetGenericRepoLocalStorage(document) is GenericRepoLocalStorage storage && storage.GetRepoNames().Count > 0)
+                model["storage"] = new JsonObject(storage.GetRepoNames().Select(n => new System.Collections.Generic.KeyValuePair<string, JsonNode>(n,
+                    new JsonObject(storage.GetRepoData(n).Select(e => new System.Collections.Generic.KeyValuePair<string, JsonNode>(e.Key, e.Value))))));
+            if (document.CloudModelPath is ModelPath cloud)
+                model["cloud"] = new JsonObject
+                {
+                    ["region"] = cloud.Region, ["projectGuid"] = cloud.GetProjectGUID().ToString(), ["modelGuid"] = cloud.GetModelGUID().ToString(),
+                    ["hubId"] = document.HubId, ["projectId"] = document.ProjectId, ["urn"] = document.CloudModelUrn
+                };
             if (document.IsFamilyDocument)
             {
                 // a family document also keeps its category, parameters (with formulas) and the value of each per type
@@ -143,7 +179,7 @@ namespace Autodesk.Revit.DB
                 };
             }
 
-            File.WriteAllText(path, model.ToJsonString());
+            File.WriteAllText(path, model.ToJsonString(new JsonSerializerOptions(JsonSerializerOptions.Default) { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
         }
     }
 }

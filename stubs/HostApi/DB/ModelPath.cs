@@ -21,8 +21,8 @@ namespace Autodesk.Revit.DB
 
         private readonly string m_userVisiblePath;
 
-        /// <summary>The user-visible path (empty for a cloud path).</summary>
-        public string GetPath() => m_userVisiblePath ?? "";
+        /// <summary>The user-visible path (for a cloud path, one naming its region, project and model).</summary>
+        public string GetPath() => UserVisiblePath;
 
         public string Region { get; }
 

@@ -61,10 +61,10 @@ namespace Autodesk.Revit.DB
             _ => m_value as string
         };
 
-        // a model file's whole numbers come in as doubles
-        public int AsInteger() => m_value is int i ? i : m_value is double d && d == System.Math.Floor(d) ? (int)d : 0;
+        public int AsInteger() => m_value is int i ? i : 0;
 
-        public double AsDouble() => m_value is double d ? d : 0.0;
+        /// <summary>A model file's whole number is an integer: it reads as a double too.</summary>
+        public double AsDouble() => m_value is double d ? d : m_value is int i ? i : 0.0;
 
         public string AsString() => m_value as string;
 

@@ -3,5 +3,8 @@ namespace Autodesk.Revit.DB
 {
     public class ParameterValue : APIObject
     {
+
+        /// <summary>A copy of the value.</summary>
+        public ParameterValue Copy() => (ParameterValue)MemberwiseClone();
     }
 }

@@ -8,5 +8,8 @@ namespace Autodesk.Revit.DB
         }
 
         public XYZ FaceNormal => ComputeNormal(null);
+
+        /// <summary>A point on the face: its first vertex.</summary>
+        public XYZ Origin => Triangulate().Vertices.Count > 0 ? Triangulate().Vertices[0] : XYZ.Zero;
     }
 }

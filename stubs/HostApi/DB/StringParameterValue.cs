@@ -5,6 +5,10 @@ namespace Autodesk.Revit.DB
     {
         public StringParameterValue(string value) => Value = value;
 
+        public StringParameterValue()
+        {
+        }
+
         public string Value { get; set; }
     }
 }

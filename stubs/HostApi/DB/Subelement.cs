@@ -4,5 +4,13 @@ namespace Autodesk.Revit.DB
     public class Subelement
     {
         public Category Category { get; set; }
+
+        private readonly System.Collections.Generic.Dictionary<ElementId, ParameterValue> m_values = new System.Collections.Generic.Dictionary<ElementId, ParameterValue>();
+
+        public System.Collections.Generic.IList<ElementId> GetAllParameters() => new System.Collections.Generic.List<ElementId>(m_values.Keys);
+
+        public ParameterValue GetParameterValue(ElementId parameterId) => m_values.TryGetValue(parameterId, out ParameterValue v) ? v : null;
+
+        public void SetParameterValue(ElementId parameterId, ParameterValue value) => m_values[parameterId] = value;
     }
 }

@@ -5,5 +5,8 @@ namespace Autodesk.Revit.DB
     {
         /// <summary>The point's coordinates on the surface and its distance from it.</summary>
         public abstract void Project(XYZ point, out UV uv, out double distance);
+
+        /// <summary>True for the same surface.</summary>
+        public virtual bool IsCoincidentWith(Surface other) => ReferenceEquals(this, other);
     }
 }

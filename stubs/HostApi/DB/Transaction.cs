@@ -15,6 +15,11 @@ namespace Autodesk.Revit.DB
             m_name = name;
         }
 
+        /// <summary>A transaction the host makes for itself (not shown in the undo list).</summary>
+        public Transaction(Document document, string name, bool isInternal) : this(document, name)
+        {
+        }
+
         public TransactionStatus GetStatus() => m_status;
 
         public string GetName() => m_name;

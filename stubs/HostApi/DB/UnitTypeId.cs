@@ -84,6 +84,7 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId Megapascals => Unit("megapascals");
         public static ForgeTypeId MillimetersOfMercury => Unit("millimetersOfMercury");
         public static ForgeTypeId NewtonsPerSquareMillimeter => Unit("newtonsPerSquareMillimeter");
+        public static ForgeTypeId KilogramsPerCubicMeter => Unit("kilogramsPerCubicMeter");
         public static ForgeTypeId Pascals => Unit("pascals");
         public static ForgeTypeId PoundForceFeet => Unit("poundForceFeet");
         public static ForgeTypeId PoundForceFeetPerFoot => Unit("poundForceFeetPerFoot");

@@ -9,6 +9,8 @@ namespace Autodesk.Revit.DB
         /// <summary>Units per internal unit.</summary>
         private static readonly Dictionary<string, double> s_perInternal = new Dictionary<string, double>
         {
+            // stress internal kg/(ft·s²), density kg/ft³
+            ["newtonsPerSquareMillimeter"] = 1e-6 / 0.3048, ["kilogramsPerCubicMeter"] = 1 / (0.3048 * 0.3048 * 0.3048),
             ["feet"] = 1, ["inches"] = 12, ["meters"] = 0.3048, ["centimeters"] = 30.48, ["millimeters"] = 304.8,
             ["radians"] = 1, ["degrees"] = 180 / Math.PI, ["gradians"] = 200 / Math.PI, ["usSurveyFeet"] = 0.3048 * 3937 / 1200,
             // structural units: internal force is kg·ft/s², moment kg·ft²/s², area ft²
@@ -17,7 +19,9 @@ namespace Autodesk.Revit.DB
             ["newtonMetersPerMeter"] = 0.3048, ["kipFeetPerFoot"] = 0.3048 / 4448.2216152605, ["newtonsPerSquareMeter"] = 1 / 0.3048,
             ["kipsPerSquareFoot"] = 1 / 0.3048 / (4448.2216152605 / (0.3048 * 0.3048)), ["squareFeet"] = 1, ["squareMeters"] = 0.3048 * 0.3048,
             ["squareInches"] = 144, ["squareCentimeters"] = 929.0304, ["squareMillimeters"] = 92903.04, ["squareMetersPerMeter"] = 0.3048,
-            ["squareInchesPerFoot"] = 144, ["cubicFeet"] = 1, ["cubicMeters"] = 0.3048 * 0.3048 * 0.3048
+            ["squareInchesPerFoot"] = 144, ["cubicFeet"] = 1, ["cubicMeters"] = 0.3048 * 0.3048 * 0.3048,
+            // flow is internally ft³/s, velocity ft/s
+            ["cubicFeetPerMinute"] = 60, ["usGallonsPerMinute"] = 60 * 1728 / 231.0, ["feetPerMinute"] = 60, ["feetPerSecond"] = 1
         };
 
         public static double ConvertToInternalUnits(double value, ForgeTypeId unitTypeId) => value / PerInternal(unitTypeId);

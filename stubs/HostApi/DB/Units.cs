@@ -16,9 +16,23 @@ namespace Autodesk.Revit.DB
 
         public Units()
         {
+            // the other specs the parts format, in imperial units
+            foreach (var (spec, unit) in new[] { (SpecTypeId.Flow, "usGallonsPerMinute"), (SpecTypeId.AirFlow, "cubicFeetPerMinute"),
+                (SpecTypeId.DuctSize, "inches"), (SpecTypeId.PipeSize, "inches"), (SpecTypeId.CableTraySize, "inches"), (SpecTypeId.ConduitSize, "inches"),
+                (SpecTypeId.Displacement, "inches"), (SpecTypeId.HvacRoughness, "feet"), (SpecTypeId.PipingRoughness, "feet"),
+                (SpecTypeId.HvacVelocity, "feetPerMinute"), (SpecTypeId.PipingVelocity, "feetPerSecond"),
+                (SpecTypeId.HvacFriction, "inchesOfWater60DegreesFahrenheitPer100Feet"), (SpecTypeId.PipingFriction, "feetOfWaterPer100Feet"),
+                (SpecTypeId.HvacDensity, "poundsMassPerCubicFoot"), (SpecTypeId.PipingDensity, "poundsMassPerCubicFoot"),
+                (SpecTypeId.HvacViscosity, "poundsMassPerFootSecond"), (SpecTypeId.PipingViscosity, "poundsMassPerFootSecond"),
+                (SpecTypeId.HvacTemperature, "fahrenheit"), (SpecTypeId.PipingTemperature, "fahrenheit"), (SpecTypeId.Number, "general"),
+                (SpecTypeId.Angle, "degrees"), (SpecTypeId.Rotation, "degrees"), (SpecTypeId.Force, "kips"), (SpecTypeId.LinearForce, "kipsPerFoot"),
+                (SpecTypeId.AreaForce, "kipsPerSquareFoot"), (SpecTypeId.Moment, "kipFeet"), (SpecTypeId.LinearMoment, "kipFeetPerFoot"),
+                (SpecTypeId.Stress, "kipsPerSquareInch"), (SpecTypeId.ReinforcementArea, "squareInches"),
+                (SpecTypeId.ReinforcementAreaPerUnitLength, "squareInchesPerFoot"), (SpecTypeId.Currency, "currency") })
+                m_formats[spec] = new FormatOptions(new ForgeTypeId($"autodesk.unit.unit:{unit}-2.0.0"));
         }
 
-        public Units(UnitSystem unitSystem) => UnitSystem = unitSystem;
+        public Units(UnitSystem unitSystem) : this() => UnitSystem = unitSystem;
 
         public UnitSystem UnitSystem { get; } = UnitSystem.Imperial;
 

@@ -16,7 +16,7 @@ namespace Dynamo.Graph.Workspaces
     /// </summary>
     public class HomeWorkspaceModel : WorkspaceModel
     {
-        private readonly Dictionary<NodeModel, NodeModel[]> _sources = new Dictionary<NodeModel, NodeModel[]>();
+        private readonly Dictionary<NodeModel, (NodeModel node, int port)[]> _sources = new Dictionary<NodeModel, (NodeModel, int)[]>();
 
         public static HomeWorkspaceModel Load(string path)
         {
@@ -28,7 +28,7 @@ namespace Dynamo.Graph.Workspaces
                 Name = root.TryGetProperty("Name", out var name) ? name.GetString() : Path.GetFileNameWithoutExtension(path)
             };
             var inputPorts = new Dictionary<string, (NodeModel node, int index)>();
-            var outputPorts = new Dictionary<string, NodeModel>();
+            var outputPorts = new Dictionary<string, (NodeModel node, int port)>();
             foreach (var entry in root.GetProperty("Nodes").EnumerateArray())
             {
                 var typeName = entry.GetProperty("ConcreteType").GetString().Split(',')[0].Trim();
@@ -37,12 +37,15 @@ namespace Dynamo.Graph.Workspaces
                 node.GUID = Guid.Parse(entry.GetProperty("Id").GetString());
                 node.Name = type.Name;
                 node.Load(entry);
+                if (node is Nodes.ZeroTouch.DSFunction function)
+                    function.GraphFolder = Path.GetDirectoryName(Path.GetFullPath(path));
                 var inputs = entry.GetProperty("Inputs").EnumerateArray().Select(p => p.GetProperty("Id").GetString()).ToList();
                 for (var i = 0; i < inputs.Count; i++)
                     inputPorts[inputs[i]] = (node, i);
-                foreach (var port in entry.GetProperty("Outputs").EnumerateArray())
-                    outputPorts[port.GetProperty("Id").GetString()] = node;
-                workspace._sources[node] = new NodeModel[inputs.Count];
+                var outputs = entry.GetProperty("Outputs").EnumerateArray().Select(p => p.GetProperty("Id").GetString()).ToList();
+                for (var i = 0; i < outputs.Count; i++)
+                    outputPorts[outputs[i]] = (node, i);
+                workspace._sources[node] = new (NodeModel, int)[inputs.Count];
                 workspace.Nodes.Add(node);
             }
             foreach (var connector in root.GetProperty("Connectors").EnumerateArray())
@@ -79,11 +82,11 @@ namespace Dynamo.Graph.Workspaces
             if (!evaluated.Add(node))
                 return;
             var inputs = new List<object>();
-            foreach (var source in _sources[node])
+            foreach (var (source, port) in _sources[node])
             {
                 if (source != null)
                     Evaluate(source, evaluated);
-                inputs.Add(source?.CachedValue?.Data);
+                inputs.Add(source?.OutputValue(port));
             }
             node.NodeInfos.Clear();
             node.CachedValue = null;

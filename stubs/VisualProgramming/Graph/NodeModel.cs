@@ -36,6 +36,9 @@ namespace Dynamo.Graph.Nodes
         /// <summary>Computes the node's value from the values at its input ports.</summary>
         protected internal abstract object Evaluate(IList<object> inputs);
 
+        /// <summary>The value at an output port.</summary>
+        protected internal virtual object OutputValue(int port) => CachedValue?.Data;
+
         public XmlElement Serialize(XmlDocument xmlDoc, SaveContext context)
         {
             var element = xmlDoc.CreateElement(GetType().Name);

@@ -9,6 +9,10 @@ namespace Revit.Elements
 
         public long Id => InternalCategory.Id.Value;
 
+        /// <summary>The current document's category of that built-in name (OST_...).</summary>
+        public static Category ByName(string name) =>
+            new Category(Autodesk.Revit.DB.Category.GetCategory(RevitServices.Persistence.DocumentManager.Instance.CurrentDBDocument, System.Enum.Parse<Autodesk.Revit.DB.BuiltInCategory>(name)));
+
         public string Name => InternalCategory.Name;
 
         public override string ToString() => Name;

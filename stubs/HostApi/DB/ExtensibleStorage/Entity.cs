@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace Autodesk.Revit.DB.ExtensibleStorage
 {
@@ -12,22 +14,35 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         /// <summary>An invalid entity, of no schema.</summary>
         public Entity() => m_values = new Dictionary<string, object>();
 
-        public Entity(Schema schema) : this() =>
-            Schema = schema ?? throw new Exceptions.ArgumentNullException(new Exceptions.FunctionId(), "schema");
+        public Entity(Schema schema) : this()
+        {
+            m_schema = schema ?? throw new Exceptions.ArgumentNullException(new Exceptions.FunctionId(), "schema");
+            m_schemaGuid = schema.GUID;
+        }
 
         public Entity(Guid schemaGuid) : this(Schema.Lookup(schemaGuid))
         {
         }
 
+        /// <summary>An entity a model file holds: its schema is the one an add-in builds with the GUID, its values are read from the JSON as asked for.</summary>
+        internal Entity(Guid schemaGuid, JsonObject values)
+        {
+            m_schemaGuid = schemaGuid;
+            m_values = values.ToDictionary(p => p.Key, p => (object)p.Value);
+        }
+
         internal Entity(Entity source)
         {
-            Schema = source.Schema;
+            (m_schema, m_schemaGuid) = (source.m_schema, source.m_schemaGuid);
             m_values = new Dictionary<string, object>(source.m_values);
         }
 
-        public Schema Schema { get; }
+        private Schema m_schema;
+        private readonly Guid m_schemaGuid;
 
-        public Guid SchemaGUID => Schema?.GUID ?? Guid.Empty;
+        public Schema Schema => m_schema ??= Schema.Lookup(m_schemaGuid);
+
+        public Guid SchemaGUID => m_schemaGuid;
 
         public bool IsValid() => Schema != null;
 
@@ -36,7 +51,45 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         public T Get<T>(string fieldName)
         {
             CheckField<T>(fieldName);
-            return m_values.TryGetValue(fieldName, out object value) ? (T)value : Empty<T>(Schema.GetField(fieldName));
+            return m_values.TryGetValue(fieldName, out object value) ? (T)(value is JsonNode json ? FromJson(json, Schema.GetField(fieldName)) : value)
+                : Empty<T>(Schema.GetField(fieldName));
+        }
+
+        /// <summary>The fields as a model file holds them: ids as numbers, points as [x, y, z], sub-entities as objects.</summary>
+        internal JsonObject ToJson() => new JsonObject(m_values.Select(p => new KeyValuePair<string, JsonNode>(p.Key, ToJson(p.Value))));
+
+        public override string ToString() => ToJson().ToJsonString(new JsonSerializerOptions(JsonSerializerOptions.Default) { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
+
+        private static JsonNode ToJson(object value) => value switch
+        {
+            JsonNode json => json.DeepClone(),
+            Entity entity => entity.ToJson(),
+            ElementId id => id.Value,
+            XYZ p => new JsonArray(p.X, p.Y, p.Z),
+            System.Collections.IDictionary map => new JsonObject(map.Keys.Cast<object>().Select(k =>
+                new KeyValuePair<string, JsonNode>(ToJson(k).ToJsonString().Trim('"'), ToJson(map[k])))),
+            System.Collections.IEnumerable list and not string => new JsonArray(list.Cast<object>().Select(ToJson).ToArray()),
+            _ => JsonSerializer.SerializeToNode(value)
+        };
+
+        private static object FromJson(JsonNode json, Field field)
+        {
+            object One(JsonNode n, Type type) => type == typeof(Entity) ? new Entity(field.SubSchemaGUID, n.AsObject())
+                : type == typeof(ElementId) ? new ElementId((long)n) : type == typeof(XYZ) ? new XYZ((double)n[0], (double)n[1], (double)n[2]) : n.Deserialize(type);
+            if (field.ContainerType == ContainerType.Array)
+            {
+                var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(field.ValueType));
+                foreach (JsonNode n in json.AsArray()) list.Add(One(n, field.ValueType));
+                return list;
+            }
+            if (field.ContainerType == ContainerType.Map)
+            {
+                var map = (System.Collections.IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(field.KeyType, field.ValueType));
+                foreach (var (k, n) in json.AsObject())
+                    map.Add(One(field.KeyType == typeof(string) || field.KeyType == typeof(Guid) ? JsonValue.Create(k) : JsonNode.Parse(k), field.KeyType), One(n, field.ValueType));
+                return map;
+            }
+            return One(json, field.ValueType);
         }
 
         /// <summary>Reads a number field (or a list of numbers, or a point) in the given unit; stored values are in internal units.</summary>

@@ -16,6 +16,16 @@ namespace Autodesk.Revit.DB.Steel
         HolePattern,
         BeamMultiContourNotch,
         PlateContourNotch,
-        StructConnection
+        StructConnection,
+        Beam,
+        kUNKNOWN,
+        kBeam,
+        kBeamCL,
+        kColumn,
+        kBracingWGC,
+        kBracingHSS,
+        kBracingPipe,
+        kBracingRod,
+        kStructuralConnection
     }
 }

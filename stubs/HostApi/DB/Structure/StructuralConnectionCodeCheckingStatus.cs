@@ -7,6 +7,9 @@ namespace Autodesk.Revit.DB.Structure
         OK,
         Warning,
         Overdesigned,
-        Failed
+        Failed,
+        None,
+        Error,
+        Passed
     }
 }

@@ -10,5 +10,11 @@ namespace Autodesk.Revit.DB.Structure.StructuralSections
         public double StartShortening { get; set; }
 
         public double EndShortening { get; set; }
+
+        /// <summary>The element's curve (the centre curve).</summary>
+        public Curve Curve => CenterCurve;
+
+        /// <summary>The section's up direction.</summary>
+        public XYZ Normal { get; set; } = XYZ.BasisZ;
     }
 }

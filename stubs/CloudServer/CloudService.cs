@@ -1,30 +1,36 @@
-// Stand-in for the cloud issues service: answers the data-management, coordination, issues, documents and
-// object storage calls of the issues add-in on 127.0.0.1 from the data it holds.
+// Stand-in for the cloud services the add-ins call: answers the configuration, data-management, coordination, issues,
+// documents and object storage calls on 127.0.0.1 from the data it holds, and stores what is PUT to its storage port.
 using System.Security.Cryptography;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 
-namespace IssuesCloudServer
+namespace CloudServer
 {
-    public static class CloudServer
+    public static class CloudService
     {
-        /// <summary>A server on 127.0.0.1 at the port (0: any free one); start it with StartAsync.</summary>
-        public static WebApplication Build(CloudData data, int port)
+        /// <summary>
+        /// A server on 127.0.0.1 at the port (0: any free one) and, when given, the path-style object storage on
+        /// localhost at the storage port; start it with StartAsync.
+        /// </summary>
+        public static WebApplication Build(CloudData data, int port, int? storagePort = null)
         {
             var builder = WebApplication.CreateSlimBuilder();
-            builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
+            builder.Logging.SetMinimumLevel(Microsoft.Extensions.Logging.LogLevel.Warning);
+            builder.WebHost.UseUrls(storagePort == null ? new[] { $"http://127.0.0.1:{port}" } : new[] { $"http://127.0.0.1:{port}", $"http://localhost:{storagePort}" });
             var app = builder.Build();
-            Map(app, data);
+            Map(app, data, storagePort);
             return app;
         }
 
-        private static void Map(WebApplication app, CloudData data)
+        private static void Map(WebApplication app, CloudData data, int? storagePort)
         {
-            // Every service call needs a bearer token; the signed upload URL carries its own key.
+            // Every service call needs a bearer token; the signed upload URL carries its own key, the storage its own signature,
+            // and the configuration is public.
             app.Use(async (context, next) =>
             {
-                if (!context.Request.Path.StartsWithSegments("/s3") && !context.Request.Headers.Authorization.ToString().StartsWith("Bearer ", StringComparison.Ordinal))
+                bool open = context.Request.Path.StartsWithSegments("/s3") || context.Request.Path == "/config.json" || context.Connection.LocalPort == storagePort;
+                if (!open && !context.Request.Headers.Authorization.ToString().StartsWith("Bearer ", StringComparison.Ordinal))
                 {
                     Console.WriteLine($"{context.Request.Method} {context.Request.Path} -> 401");
                     await WriteError(context, 401, "Unauthorized", "A bearer token is required.");
@@ -34,6 +40,23 @@ namespace IssuesCloudServer
                 data.Requests.Enqueue(context.Request.Method + " " + context.Request.Path);
                 Console.WriteLine($"{context.Request.Method} {context.Request.Path}{context.Request.QueryString} -> {context.Response.StatusCode}");
             });
+
+            // The cloud configuration (config.json) is the data file's "config".
+            app.MapGet("/config.json", (HttpContext c) =>
+                data.Root["config"] is JsonObject config ? Results.Text(config.ToJsonString(), "application/json") : NotFound(c, "configuration"));
+
+            // The object storage: each PUT object is stored by "bucket/key" (an aws-chunked body decoded) and answered with its ETag.
+            if (storagePort != null)
+                app.MapPut("/{bucket}/{**key}", async (HttpContext c, string bucket, string key) =>
+                {
+                    using var buffer = new MemoryStream();
+                    await c.Request.Body.CopyToAsync(buffer);
+                    byte[] bytes = c.Request.Headers.ContentEncoding.ToString().Contains("aws-chunked") ? Dechunk(buffer.ToArray()) : buffer.ToArray();
+                    data.Uploads[bucket + "/" + key] = bytes;
+                    Console.WriteLine($"Stored {bucket}/{key} ({bytes.Length} bytes)");
+                    c.Response.Headers.ETag = "\"" + Convert.ToHexString(MD5.HashData(bytes)).ToLowerInvariant() + "\"";
+                    return Results.Ok();
+                }).RequireHost($"*:{storagePort}");
 
             app.MapGet("/project/v1/hubs/{hubId}", (HttpContext c, string hubId) =>
             {
@@ -188,6 +211,21 @@ namespace IssuesCloudServer
                 data.Objects[name] = stored;
                 return Results.Json(stored);
             });
+        }
+
+        /// <summary>"size[;ext]\r\ndata\r\n...0\r\n[trailers]" to the data.</summary>
+        private static byte[] Dechunk(byte[] body)
+        {
+            var data = new MemoryStream();
+            for (int at = 0; at < body.Length;)
+            {
+                int end = Array.IndexOf(body, (byte)'\r', at);
+                int size = Convert.ToInt32(System.Text.Encoding.ASCII.GetString(body, at, end - at).Split(';')[0], 16);
+                if (size == 0) break;
+                data.Write(body, end + 2, size);
+                at = end + 2 + size + 2;
+            }
+            return data.ToArray();
         }
 
         private static string Bare(string projectId) => projectId != null && projectId.StartsWith("b.", StringComparison.Ordinal) ? projectId.Substring(2) : projectId;

@@ -1,4 +1,4 @@
-// Stand-in for the desktop UI framework's thread dispatcher (runs where that framework is missing): DispatcherPriority.
+// Stand-in for the desktop framework's base library (runs where that framework is missing): DispatcherPriority.
 namespace System.Windows.Threading
 {
     public enum DispatcherPriority

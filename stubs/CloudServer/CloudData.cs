@@ -1,9 +1,9 @@
-// Stand-in for the cloud issues service's data: hubs, projects, folders, items with versions, viewables,
+// Stand-in for the cloud services' data: the configuration, hubs, projects, folders, items with versions, viewables,
 // 2D transforms and positions read from a JSON file; issues, storage objects and uploads kept in memory.
 using System.Collections.Concurrent;
 using System.Text.Json.Nodes;
 
-namespace IssuesCloudServer
+namespace CloudServer
 {
     public class CloudData
     {
@@ -17,7 +17,7 @@ namespace IssuesCloudServer
         /// <summary>Issues created, by id, as the service stores them.</summary>
         public ConcurrentDictionary<Guid, JsonObject> Issues { get; } = new ConcurrentDictionary<Guid, JsonObject>();
 
-        /// <summary>Bytes PUT to the signed upload URLs, by "bucket/object".</summary>
+        /// <summary>Bytes PUT to the signed upload URLs and to the object storage, by "bucket/object".</summary>
         public ConcurrentDictionary<string, byte[]> Uploads { get; } = new ConcurrentDictionary<string, byte[]>();
 
         /// <summary>Objects whose upload was completed, by "bucket/object".</summary>
