@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using ASObjectsMgd;
 
 using Autodesk.AdvanceSteel.DocumentManagement;
+using Document = ASObjectsMgd.Document;
 
 namespace Autodesk.AdvanceSteel.ProjectExplorer
 {

@@ -16,6 +16,14 @@ namespace Autodesk.SteelConnectionsDB
       _strExtHnd = strExtHnd;
     }
 
+    public BeamMatchedTags(Dictionary<int, int> fineEdges, Dictionary<int, int> fineFaces, Dictionary<int, int> mediumEdges, Dictionary<int, int> mediumFaces)
+    {
+      _oldFineToNewEdgesIndexes = fineEdges;
+      _oldFineToNewFacesIndexes = fineFaces;
+      _oldMediumToNewEdgesIndexes = mediumEdges;
+      _oldMediumToNewFacesIndexes = mediumFaces;
+    }
+
     /// <summary>
     /// True if any of the four tables holds at least one mapping.
     /// </summary>

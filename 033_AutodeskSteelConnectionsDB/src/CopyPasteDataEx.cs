@@ -7,7 +7,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Steel;
 using Document = Autodesk.Revit.DB.Document;
 using Material = Autodesk.Revit.DB.Material;
-using SCAssert = Autodesk.AdvanceSteel.DotNetRoots.Assertions.Assert;
 
 namespace Autodesk.SteelConnectionsDB
 {

@@ -10,6 +10,8 @@ using Autodesk.AdvanceSteel.Connection; // ConnectionHoleFeature
 using Autodesk.AdvanceSteel.Contours; // Hole
 
 using Autodesk.SteelConnectionsDB.Utils; // DebugHelper
+using Autodesk.Revit.DB;
+using Document = Autodesk.Revit.DB.Document;
 
 namespace Autodesk.SteelConnectionsDB
 {

@@ -113,8 +113,8 @@ namespace Autodesk.SteelConnectionsDB
         }
         else
         {
-          StructuralElementDefinitionData data;
-          StructuralSectionUtils.GetStructuralElementDefinitionData(_rvtDoc, _rvtElem.Id, out data);
+          StructuralElementDefinitionData data = null;
+          StructuralSectionUtils.GetStructuralElementDefinitionData(_rvtDoc, _rvtElem.Id, ref data);
           if (data != null && data.Curve != null)
           {
             Point3d pStart = data.Curve.GetEndPoint(0).ToPoint();

@@ -23,7 +23,7 @@ namespace Autodesk.SteelConnectionsDB
     /// point is returned.
     /// </summary>
     internal static IList<ElementId> AddFabricationData(Document doc, IList<Element> rvtElements, 
-      bool bCheckExtensibleStorage = false,  bool bCreateASConcreteExternal = false, bool bTransferFeatures = false)
+      bool bCheckExtensibleStorage = false,  bool bCreateASConcreteExternal = false, bool bTransferFeatures = false, bool withWarnings = false)
     {
       IList<ElementId> rejected = new List<ElementId>();
 
@@ -47,6 +47,10 @@ namespace Autodesk.SteelConnectionsDB
         SCAssert.Assert(false, exc);
       }
 
+      // With warnings on, each element that could not be converted gets the warning.
+      if (withWarnings)
+        foreach (ElementId id in rejected)
+          RvtExtWarnings.PostWarning(doc, id, RvtExtWarnings.CouldNotAddFabricationDataToInputElements);
       return rejected;
     }//AddFabricationData
 

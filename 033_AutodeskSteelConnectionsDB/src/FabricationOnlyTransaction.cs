@@ -162,8 +162,9 @@ namespace Autodesk.SteelConnectionsDB {
 			}
 		}
 
-		internal FabricationOnlyTransaction(Document doc, bool isReadOnly, bool bAskRevit2UpdateGraphics, bool bAllowASChangesPropagation=true)
+		internal FabricationOnlyTransaction(Document doc, bool isReadOnly = false, bool bAskRevit2UpdateGraphics = true, bool bAllowASChangesPropagation=true, bool withWarnings = false)
         {
+            _withWarnings = withWarnings;
             _isFinished = true;
 			_isReadOnly = isReadOnly;
 			_bAskRevit2UpdateGraphics = bAskRevit2UpdateGraphics;
@@ -324,7 +325,12 @@ namespace Autodesk.SteelConnectionsDB {
         public virtual void Commit()
         {
 			Commit ( null );
+			// With warnings on, the warnings the changes raised go to the document with the commit.
+			if ( _withWarnings && _attachments?.RvtDoc != null )
+				RvtExtWarnings.FlushWarnings ( _attachments.RvtDoc );
 		}
+
+		private readonly bool _withWarnings;
 
 	    /// <summary>
 	    /// smc may be null. A read-only commit only discards and ends nesting. A write commit

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Media.Media3D;
 using Autodesk.AdvanceSteel.CADLink.Database;
 using Autodesk.AdvanceSteel.ConstructionTypes;
 using Autodesk.AdvanceSteel.Geometry;
@@ -9,7 +8,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Steel;
 using Autodesk.SteelConnections.ASRvtGeomConversions;
 using Autodesk.SteelConnections.ASRvtModeler;
-using ChangesFromRvt;
+using static Autodesk.SteelConnectionsDB.ChangesFromRvt;
 using Point3d = Autodesk.AdvanceSteel.Geometry.Point3d;
 using Vector3d = Autodesk.AdvanceSteel.Geometry.Vector3d;
 

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace Autodesk.SteelConnectionsDB
@@ -40,6 +43,52 @@ namespace Autodesk.SteelConnectionsDB
         startPoint = locationPoint.Point;
         endPoint = locationPoint.Point.Add(XYZ.BasisZ);
       }
+    }
+
+    /// <summary>The unique ids of the linked steel objects the object is connected to (objects without a link are left out).</summary>
+    internal static IEnumerable<Guid> GetConnectedObjects(RvtExtLink rel, Autodesk.AdvanceSteel.ConstructionTypes.MainAlias obj)
+    {
+      obj.GetConnectedObjects(out IEnumerable<Autodesk.AdvanceSteel.CADLink.Database.ObjectId> ids);
+      return ids.Select(id => rel.GetExtUniqueId(id.Handle)).Where(uid => uid != Guid.Empty).ToList();
+    }
+
+    /// <summary>Lets the steel engine find the add-in's files: the folder this assembly is in (STEEL_CONNECTIONS_ADDIN).</summary>
+    internal static void EnsureAddinEnvironmentSet()
+    {
+      if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("STEEL_CONNECTIONS_ADDIN")))
+        Environment.SetEnvironmentVariable("STEEL_CONNECTIONS_ADDIN", System.IO.Path.GetDirectoryName(typeof(HelperMethods).Assembly.Location));
+    }
+
+    /// <summary>The planar element's outline (mm) at the bottom of its box, and its thickness (mm).</summary>
+    internal static void GetContourFromElement(Element element, out Autodesk.AdvanceSteel.Geometry.Polyline3d contour, out double thickness)
+    {
+      contour = new Autodesk.AdvanceSteel.Geometry.Polyline3d(true);
+      thickness = 0;
+      BoundingBoxXYZ box = element.get_BoundingBox(null);
+      if (box == null)
+        return;
+      double mm = Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.MMPerFoot;
+      foreach (var (x, y) in new[] { (box.Min.X, box.Min.Y), (box.Max.X, box.Min.Y), (box.Max.X, box.Max.Y), (box.Min.X, box.Max.Y) })
+        contour.Append(new Autodesk.AdvanceSteel.Geometry.Point3d(x * mm, y * mm, box.Min.Z * mm));
+      thickness = (box.Max.Z - box.Min.Z) * mm;
+    }
+
+    /// <summary>The solid's first planar face, or null.</summary>
+    internal static PlanarFace GetPlanarFace(Solid solid) => solid.Faces.OfType<PlanarFace>().FirstOrDefault();
+
+    internal static bool ISEQUAL(double a, double b) => Math.Abs(a - b) <= Autodesk.SteelConnections.ASRvtGeomConversions.GeomUtils.Eps9;
+
+    /// <summary>The steel material key of the document's material: its registered key, else its name.</summary>
+    internal static string GetMaterialForASElement(ElementId materialId, Document doc, bool bGrade = false) =>
+      Autodesk.Revit.DB.Steel.SteelElementProperties.GetExternalMaterial(doc, materialId) ?? doc.GetElement(materialId)?.Name ?? "";
+
+    /// <summary>Registers the document's material named like the steel material under that key (so steel objects find it); the key.</summary>
+    internal static string RegisterMaterialForASElement(string material, Document doc)
+    {
+      Material m = new FilteredElementCollector(doc).OfClass(typeof(Material)).Cast<Material>().FirstOrDefault(x => x.Name == material);
+      if (m != null)
+        Autodesk.Revit.DB.Steel.SteelElementProperties.RegisterMaterial(doc, m.Id, material);
+      return material;
     }
   }
 }

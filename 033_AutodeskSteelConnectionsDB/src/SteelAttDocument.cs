@@ -55,5 +55,9 @@ namespace Autodesk.SteelConnectionsDB
     public Dictionary<Guid, Autodesk.Revit.DB.Transform> UiTrickTransforms { get; } = new Dictionary<Guid, Autodesk.Revit.DB.Transform>();
 
     public bool HasUiTrickTransform(Guid uid, out Autodesk.Revit.DB.Transform transform) => UiTrickTransforms.TryGetValue(uid, out transform);
+
+    /// <summary>The materials new steel objects are made with.</summary>
+    internal DefaultFilerProvider DefProvider => m_defProvider ??= new DefaultFilerProvider(RvtDoc);
+    private DefaultFilerProvider m_defProvider;
   }
 }

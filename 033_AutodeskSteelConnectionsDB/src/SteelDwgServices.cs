@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -24,7 +25,6 @@ using Autodesk.SteelConnections.ASRvtFamilyMapping;
 
 using Autodesk.Revit.DB.Steel;
 using Autodesk.SteelConnectionsDB.Data;
-using Autodesk.SteelConnectionsDB.Application;
 using Autodesk.SteelConnectionsDB.Utils;
 
 namespace Autodesk.SteelConnectionsDB

@@ -13,7 +13,6 @@ using SteelCUIWrapper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SCAssert = Autodesk.AdvanceSteel.CommonUtilities.SCAssert;
 using Rvt = Autodesk.Revit.DB.Structure;
 
 namespace Autodesk.SteelConnectionsDB

@@ -13,6 +13,7 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.SteelConnections.ASRvtGeomConversions;
 using Autodesk.SteelConnectionsDB.Utils;
 
+using Autodesk.AdvanceSteel.CADAccess;
 using AD = Autodesk.AdvanceSteel.CADAccess;
 using AIS = Autodesk.Internal.Steel;
 using RData = Autodesk.Revit.DB;

@@ -19,6 +19,7 @@ using Autodesk.AdvanceSteel.Profiles.SteelDwgServices;
 #if ADS2026
 using Autodesk.SteelConnections.ASDynamicProfiles;
 #endif
+using Plane = Autodesk.AdvanceSteel.Geometry.Plane;
 
 namespace Autodesk.SteelConnectionsDB
 {
@@ -488,7 +489,7 @@ namespace Autodesk.SteelConnectionsDB
                 Guid updateUid = attachDoc.ConnectionBeingEditedNow;
                 if (Guid.Empty == attachDoc.ConnectionBeingEditedNow)
                 {
-                    if (ElementId.TryParse(strUid, ref connElementid) && (ElementId.InvalidElementId != connElementid))
+                    if (ElementId.TryParse(strUid, out connElementid) && (ElementId.InvalidElementId != connElementid))
                     {
                         Element connElement = doc.GetElement(connElementid);
                         if (null != connElement)

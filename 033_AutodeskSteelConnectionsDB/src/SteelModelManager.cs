@@ -12,7 +12,7 @@ namespace Autodesk.SteelConnectionsDB
   /// Keeps the steel model attached to each CAD document: the steel document and database it is linked to.
   /// A closed model stays known as unlinked (redo may still need it) until the document gets a new one.
   /// </summary>
-  public class SteelModelManager
+  public partial class SteelModelManager
   {
     private static readonly SteelModelManager s_instance = new SteelModelManager();
 

@@ -9,6 +9,8 @@ using Autodesk.AdvanceSteel.Modelling;
 using Autodesk.AdvanceSteel.CADLink.Database;
 
 using Autodesk.SteelConnectionsDB.Utils;
+using Autodesk.Revit.DB;
+using Document = Autodesk.Revit.DB.Document;
 
 namespace Autodesk.SteelConnectionsDB
 {

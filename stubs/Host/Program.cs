@@ -15,7 +15,7 @@ namespace Host
 {
     public static class Program
     {
-        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--show-pane TITLE|GUID]... [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--debug-mode NAME]... [--sync] [--analytical-automation] [--drop MANIFEST.addin]... [--rename-dialog NAME]... [--sign-in NAME]";
+        const string Usage = "usage: Host [MANIFEST.addin | FOLDER]... [--model MODEL.json] [--select ID,ID...] [--pick ID,ID...] [--show-pane TITLE|GUID]... [--run BUTTON|CLASS|COMMAND_ID]... [--pane-message NAME JSON]... [--link FILE]... [--delete ID]... [--connection-type ID:TYPE_ID]... [--debug-mode NAME]... [--sync] [--analytical-automation] [--drop MANIFEST.addin]... [--rename-dialog NAME]... [--sign-in NAME]";
 
         public static int Main(string[] args)
         {
@@ -27,6 +27,7 @@ namespace Host
             var drops = new List<string>();
             var renames = new List<string>();
             var showPanes = new List<string>();
+            var connectionTypes = new List<string>();
             string model = null, select = null, pick = null;
             bool sync = false, analyticalAutomation = false;
             for (int i = 0; i < args.Length; i++)
@@ -40,6 +41,7 @@ namespace Host
                     case "--run": run.Add(value); i++; break;
                     case "--link": links.Add(value); i++; break;
                     case "--delete": deletes.Add(value); i++; break;
+                    case "--connection-type": connectionTypes.Add(value); i++; break;
                     case "--show-pane": showPanes.Add(value); i++; break;
                     case "--drop": drops.Add(value); i++; break;
                     case "--rename-dialog": renames.Add(value); i++; break;
@@ -138,6 +140,7 @@ namespace Host
             // Models the add-ins open from here on, as the host shows them.
             application.DocumentOpened += (_, e) => Console.WriteLine(e.Document == null ? "Open failed" : $"Opened \"{e.Document.Title}\" ({e.Document.PathName}) for an add-in: {new FilteredElementCollector(e.Document).Count()} elements");
             int rc = 0;
+            rc |= SteelCallbackRun.Opened(document);
             foreach (string file in links)
                 rc |= ExternalDataRun.Link(document, file);
             // The user showing registered panes from the host's own menu (no add-in command); the host's handlers run in the API context.
@@ -161,15 +164,23 @@ namespace Host
                 rc |= runner.Run(name);
             if (analyticalAutomation)
                 rc |= runner.AnalyticalAutomation();
+            foreach (string spec in connectionTypes)
+                rc |= SteelCallbackRun.ChangeConnectionType(document, spec);
             foreach (string id in deletes)
+            {
+                Guid steelUid = SteelCallbackRun.SteelUid(document, id);
                 rc |= ExternalDataRun.Delete(document, id);
+                SteelCallbackRun.Deleted(document, id, steelUid);
+            }
 
             if (sync && document != null)
             {
                 Console.WriteLine("Synchronize with central: raise DocumentSynchronizingWithCentral, DocumentReadyToSaveToCentral, DocumentSynchronizedWithCentral");
                 int journaled = application.Journal.Count;
+                SteelCallbackRun.Synchronizing(document);
                 try { document.SynchronizeWithCentral(null, null); }
                 catch (Exception e) { Console.WriteLine("Synchronize with central failed: " + e.Message); rc |= 1; }
+                SteelCallbackRun.Synchronized(document);
                 foreach (string comment in application.Journal.Skip(journaled))
                     Console.WriteLine("Journal: " + comment);
             }

@@ -97,5 +97,20 @@ namespace ASRepository
                 return false;
             }
         }
+
+        public int TestConnection(eDatabase database, ref string error)
+        {
+            try
+            {
+                using (DbConnection c = CreateConnection(database))
+                    c.Open();
+                return 1;
+            }
+            catch (System.Exception e)
+            {
+                error = e.Message;
+                return 0;
+            }
+        }
     }
 }

@@ -18,5 +18,7 @@ namespace ASRepository
         string GetDatabaseFileExtension();
         string GetDatabaseLogFileExtension();
         bool CheckDbEngine(bool showMessage);
+        /// <summary>1 when a connection to the database opens, 0 when it fails (error says why).</summary>
+        int TestConnection(eDatabase database, ref string error);
     }
 }

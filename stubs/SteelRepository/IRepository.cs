@@ -3,9 +3,9 @@ using System;
 
 namespace ASRepository
 {
-    public interface IRepository<T> : IDisposable where T : class, new()
+    public interface IRepository<T> : IDisposable where T : class
     {
         /// <summary>The first row that meets the criterion, or null.</summary>
-        T Select(Criteria.ICriterion<T> criterion);
+        T Select(Criteria.ISingleSelectCriteria<T> criterion);
     }
 }

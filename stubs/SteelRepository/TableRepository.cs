@@ -14,7 +14,7 @@ namespace ASRepository
             m_database = database;
         }
 
-        public T Select(Criteria.ICriterion<T> criterion)
+        public T Select(Criteria.ISingleSelectCriteria<T> criterion)
         {
             string table = typeof(T).Name;
             if (!DatabaseAccess.DoesTableExists(m_database, table))

@@ -12,6 +12,15 @@ namespace ASRepository
         Profiles,
         Rules,
         kInternal,
-        kUser
+        kUser,
+        ASExternalDatabase,
+        ASERPDatabase,
+        ASManufacturingDatabase,
+        ASStructuralMemberDatabase,
+        Ascon,
+        ASCustomConnections,
+        ASShape,
+        ASMaterial,
+        ASBoltsDatabase
     }
 }

@@ -3,14 +3,11 @@ namespace Autodesk.SteelConnectionsDB.FamilyProfile
   /// <summary>
   /// Profile data of a column: its section class and size.
   /// </summary>
-  internal class ColumnData : ObjectData
+  internal class ColumnData : BeamData
   {
     public ColumnData() : base(StructuralObjectType.Column)
     {
+      IsColumn = true;
     }
-
-    public string SectionClass { get; set; }
-
-    public string SectionSize { get; set; }
   }
 }

@@ -27,5 +27,8 @@ namespace Autodesk.SteelConnectionsDB.FamilyProfile
     public virtual void Dispose()
     {
     }
+
+    /// <summary>The element's material (its steel material name).</summary>
+    public string Material { get; set; }
   }
 }

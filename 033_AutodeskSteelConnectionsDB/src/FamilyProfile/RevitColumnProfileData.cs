@@ -18,6 +18,11 @@ namespace Autodesk.SteelConnectionsDB.FamilyProfile
         _data.SectionClass = symbol.FamilyName;
         _data.SectionSize = symbol.Name;
       }
+      // The steel member runs along the element's location (millimetres), in its structural material.
+      HelperMethods.GetEndPoints(fam, doc, out XYZ start, out XYZ end);
+      _data.StartPoint = Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.ScaleToMM(Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.ToPoint(start));
+      _data.EndPoint = Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.ScaleToMM(Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.ToPoint(end));
+      _data.Material = doc?.GetElement(fam.StructuralMaterialId)?.Name;
       Angle = angle;
     }
 

@@ -15,7 +15,7 @@ namespace Autodesk.SteelConnectionsDB.Utils
         {
             return Autodesk.Revit.ApplicationServices.Application.IsDebugModeSet(debugModeName);
         }
-        internal static void WriteJournalComment(string strText, bool bIncludeTimeStamp)
+        internal static void WriteJournalComment(string strText, bool bIncludeTimeStamp = false)
         {
             if (App != null)
                 App.WriteJournalComment(strText, bIncludeTimeStamp);

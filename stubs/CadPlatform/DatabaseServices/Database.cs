@@ -28,6 +28,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public ObjectId BlockTableId => m_blockTable.ObjectId;
 
+        /// <summary>A copy of the drawing (a new database with its model space).</summary>
+        public Database Wblock() => new Database(true, true) { Filename = Filename };
+
+        /// <summary>The id of the object with the handle (a null id when the drawing has none).</summary>
+        public ObjectId GetObjectId(bool createIfNotFound, Handle handle, int reserved) => new ObjectId(handle.Value);
+
         public void SaveAs(string fileName, DwgVersion version)
         {
             System.IO.File.WriteAllText(fileName, "");

@@ -5,6 +5,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         Current,
         Newest,
-        AC
+        AC,
+        AC1032
     }
 }

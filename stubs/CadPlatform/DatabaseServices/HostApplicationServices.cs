@@ -4,15 +4,19 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public static class HostApplicationServices
     {
         private static Database s_default;
+        private static Database s_working;
 
+        /// <summary>The database set as the working one, else the active drawing's, else one of its own.</summary>
         public static Database WorkingDatabase
         {
             get
             {
+                if (s_working != null) return s_working;
                 var doc = ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
                 if (doc != null) return doc.Database;
                 return s_default ?? (s_default = new Database(true, true));
             }
+            set => s_working = value;
         }
     }
 }

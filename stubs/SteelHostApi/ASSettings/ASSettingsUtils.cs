@@ -22,5 +22,8 @@ namespace Autodesk.AdvanceSteel.ASSettings
 
         /// <summary>The product language last used, as the hexadecimal language id of the user interface culture ("409").</summary>
         public static string GetLastProductLanguageId() => System.Globalization.CultureInfo.CurrentUICulture.LCID.ToString("x");
+
+        /// <summary>The name of the local database server instance the steel databases are served from.</summary>
+        public const string DefaultSQLServerLocalDbInstanceName = "SteelLocalDb";
     }
 }

@@ -19,6 +19,16 @@ namespace Autodesk.AdvanceSteel.CADAccess
 
         public List<FilerObject.eObjectType> RejectedBaseClasses { get; } = new List<FilerObject.eObjectType>();
 
+        public enum Filter_Result
+        {
+            fr_Accepted,
+            fr_Rejected
+        }
+
+        /// <summary>Whether an object of the type passes the filter.</summary>
+        public Filter_Result Filter(FilerObject.eObjectType type) =>
+            AcceptedClasses.Contains(type) || AcceptedBaseClasses.Contains(type) ? (RejectedBaseClasses.Contains(type) ? Filter_Result.fr_Rejected : Filter_Result.fr_Accepted) : Filter_Result.fr_Rejected;
+
         public bool Accepts(FilerObject obj) =>
             (AcceptedClasses.Contains(obj.Type()) || AcceptedBaseClasses.Exists(obj.IsKindOf)) && !RejectedBaseClasses.Exists(obj.IsKindOf);
     }

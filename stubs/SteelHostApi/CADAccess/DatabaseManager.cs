@@ -27,5 +27,15 @@ namespace Autodesk.AdvanceSteel.CADAccess
                     list.Add(obj.GetObjectId());
             ids = list.ToArray();
         }
+
+        /// <summary>The ids of the database's model objects the filter accepts.</summary>
+        public static void GetModelObjectIds(ref ObjectId[] ids, ClassTypeFilter filter, CADLink.Database.Database database)
+        {
+            var list = new System.Collections.Generic.List<ObjectId>();
+            foreach (FilerObject obj in database.Objects)
+                if (obj.IsInDb && filter.Accepts(obj))
+                    list.Add(obj.GetObjectId());
+            ids = list.ToArray();
+        }
     }
 }

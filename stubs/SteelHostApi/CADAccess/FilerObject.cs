@@ -1,5 +1,6 @@
 // Stand-in for the steel host's CAD access API: the base of the host's model objects (id, type, name inside its structure, read-only state), the object-type enumeration, and the in-memory model objects are written to.
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.AdvanceSteel.CADLink.Database;
 
 namespace Autodesk.AdvanceSteel.CADAccess
@@ -72,6 +73,33 @@ namespace Autodesk.AdvanceSteel.CADAccess
             kBeamMultiContourNotch,
             kConnectionHoleFeature,
             kEntity,
+            kDetailable,
+            kDictionary,
+            kDimStyleTreatable,
+            kDimStyleTreatable3,
+            kFilterPrintObject,
+            kItemDefinition,
+            kLimitedEntity,
+            kOrientedLimitedEntity,
+            kOrientedVirtualEntityCR,
+            kRelRepositoryAble,
+            kRelTemplateChild,
+            kStoreRelExtNoRefCount,
+            kSubALEntCR,
+            kSubALEntity,
+            kSubAVEntCR,
+            kSubAVEntity,
+            kSubStoreOwningEntity,
+            kUnoriented,
+            kUserDefinedConnectionObj,
+            kUserRel,
+            kUserRel1,
+            kUserRel3,
+            kVarOverrideable,
+            kVarOverrideableCR,
+            kXrefable,
+            kAutoConstructionObject,
+            kWindcePlateExtCtObj,
             kBeamObj = kBeam
         }
 
@@ -113,7 +141,7 @@ namespace Autodesk.AdvanceSteel.CADAccess
         public long ASId => m_Id;
 
         /// <summary>A stable unique id made from the object's handle.</summary>
-        public System.Guid GetUniqueId() => new System.Guid((int)(m_Id >> 32), (short)0x5354, (short)0x4545, System.BitConverter.GetBytes(m_Id));
+        public System.Guid GetUniqueId() => m_uniqueId ?? new System.Guid((int)(m_Id >> 32), (short)0x5354, (short)0x4545, System.BitConverter.GetBytes(m_Id));
 
         public bool IsReadOnlyInWorkingDb() => ReadOnly;
 
@@ -122,6 +150,7 @@ namespace Autodesk.AdvanceSteel.CADAccess
             if (IsInDb) return GetObjectId();
             IsInDb = true;
             DocumentManagement.DocumentManager.GetCurrentDocument().CurrentCADDatabase.Objects.Add(this);
+            DocumentManagement.DocumentManager.GetCurrentDocument().CurrentDatabase?.RaiseAppended(this);
             return GetObjectId();
         }
 
@@ -129,6 +158,7 @@ namespace Autodesk.AdvanceSteel.CADAccess
         public void DelFromDb()
         {
             IsInDb = false;
+            DocumentManagement.DocumentManager.GetCurrentDocument().CurrentDatabase?.RaiseErased(this);
         }
 
         public static FilerObject GetFilerObject(ObjectId id) => Find(id.AsOldId());
@@ -142,5 +172,31 @@ namespace Autodesk.AdvanceSteel.CADAccess
         {
             lock (s_Objects) return s_Objects.TryGetValue(id, out FilerObject o) ? o : null;
         }
+
+        /// <summary>The object with the handle (hexadecimal text), or null.</summary>
+        public static FilerObject GetFilerObjectByHandle(string handle)
+        {
+            lock (s_Objects) return s_Objects.Values.FirstOrDefault(o => string.Equals(o.Handle, handle, System.StringComparison.OrdinalIgnoreCase));
+        }
+
+        private System.Guid? m_uniqueId;
+
+        /// <summary>Gives the object the unique id it is known by outside the drawing (a linked element's).</summary>
+        public void SetUniqueId(System.Guid uid) => m_uniqueId = uid;
+
+        /// <summary>True when erasing the object leaves its environment (drivers, features) as it is.</summary>
+        public bool SkipEraseEnvironment { get; set; }
+
+        /// <summary>True once the object was marked changed since it was last regenerated.</summary>
+        public bool IsMarkedChanged { get; private set; }
+
+        public void markChanged(bool reserved)
+        {
+            IsMarkedChanged = true;
+            DocumentManagement.DocumentManager.GetCurrentDocument().CurrentDatabase?.RaiseModified(this);
+        }
+
+        /// <summary>Drops the object's cached bodies, so they are built again.</summary>
+        public void ResetBodyCache() => IsMarkedChanged = true;
     }
 }

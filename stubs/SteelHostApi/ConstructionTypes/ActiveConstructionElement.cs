@@ -22,5 +22,15 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
         public int NumberOfDrivenConObj => DrivenConObjs.Count;
 
         public PassiveConstructionObject GetDrivenConObj(int index) => index >= 0 && index < DrivenConObjs.Count ? DrivenConObjs[index] : null;
+
+        /// <summary>Asked before a connection object is updated; the host skips the update when it refuses.</summary>
+        public interface IConstructionUpdateValidator
+        {
+            bool isConstructionUpdateAllowed(Autodesk.AdvanceSteel.DocumentManagement.OpenDatabase asdb, PassiveConstructionObject passConObj);
+        }
+
+        public static IConstructionUpdateValidator UpdateValidator { get; private set; }
+
+        public static void setConstructionUpdateValidator(IConstructionUpdateValidator validator) => UpdateValidator = validator;
     }
 }

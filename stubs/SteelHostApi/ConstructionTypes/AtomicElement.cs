@@ -13,7 +13,8 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
             kSiteDrill,
             kOnSiteDrill,
             kOBSOLeTE_ASSEMBLY_LOCATION_FACTORY,
-            kAll
+            kAll,
+            kConnection
         }
 
         private readonly List<FilerObject> m_features = new List<FilerObject>();
@@ -89,5 +90,18 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
 
         /// <summary>The part's body as a box; null for parts without one.</summary>
         protected virtual Modeler.Body GetBody(Modeler.BodyContext.eBodyContext context) => null;
+
+        /// <summary>The resolver the elements of another application that steel objects use are found by.</summary>
+        public static Modeler.IExternalElementResolver ExternalResolver { get; private set; }
+
+        public static void RegisterExternalResolver(Modeler.IExternalElementResolver resolver) => ExternalResolver = resolver;
+
+        /// <summary>The connection (bolts, welds) the element belongs to; null when none.</summary>
+        public Connection.Connection Connection { get; set; }
+
+        public Connection.Connection GetConnection() => Connection;
+
+        /// <summary>Updates the element's connection properties from the connection it is a means of.</summary>
+        public void UpdateYourselfAsConnectionMeans() => markChanged(false);
 }
 }

@@ -1,8 +1,13 @@
 // Stand-in for the steel host's managed API: the store a rule saves its parameters to and loads them from, by name.
 namespace Autodesk.AdvanceSteel.ConstructionTypes
 {
-    public interface IFiler
+    public interface IFiler : System.IDisposable
     {
+        /// <summary>Filers hold no unmanaged data here.</summary>
+        void System.IDisposable.Dispose()
+        {
+        }
+
         void WriteVersion(int version);
 
         int ReadVersion();

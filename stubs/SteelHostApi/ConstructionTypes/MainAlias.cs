@@ -22,9 +22,12 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
         }
 
         /// <summary>The ids of the parts joined to this one (the parts a compound structure is made of).</summary>
-        public virtual void GetConnectedObjects(out System.Collections.Generic.IEnumerable<CADLink.Database.ObjectId> ids, AtomicElement.eAssemblyLocation location)
+        public virtual void GetConnectedObjects(out System.Collections.Generic.IEnumerable<CADLink.Database.ObjectId> ids, AtomicElement.eAssemblyLocation location = AtomicElement.eAssemblyLocation.kAll)
         {
             ids = new System.Collections.Generic.List<CADLink.Database.ObjectId>();
         }
+
+        /// <summary>The part's volume (mm³).</summary>
+        public double Volume { get; set; }
     }
 }

@@ -6,7 +6,7 @@ using Autodesk.AdvanceSteel.CADLink.Database;
 
 namespace Autodesk.AdvanceSteel.ConstructionTypes
 {
-    public class PassiveConstructionObject : FilerObject
+    public class PassiveConstructionObject : ConstructionElement
     {
         public List<FilerObject> DriverObjects { get; } = new List<FilerObject>();
 
@@ -17,5 +17,16 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
 
         /// <summary>The ids of the objects this one drives.</summary>
         public IEnumerable<ObjectId> Drivens => DrivenObjects.Select(o => o.GetObjectId()).ToList();
+
+        /// <summary>The rule that builds the object's parts, and the rule's parameters.</summary>
+        public ConstructionRule Rule { get; set; }
+
+        public RuleParameterSet ParameterSet { get; set; }
+
+        /// <summary>False keeps the objects it drives when the joint is deleted.</summary>
+        public bool ShouldDeleteDrivenWhenDeleteJoint { get; set; } = true;
+
+        /// <summary>Runs the object again over its drivers (its parts are not rebuilt here).</summary>
+        public virtual void Update() => markChanged(false);
     }
 }

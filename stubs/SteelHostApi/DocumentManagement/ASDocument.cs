@@ -8,7 +8,12 @@ namespace Autodesk.AdvanceSteel.DocumentManagement
     {
         private readonly List<CADLink.Database.Database> m_registered = new List<CADLink.Database.Database>();
 
+        public ASDocument() => CurrentDatabase.CADDatabase = CurrentCADDatabase;
+
         public OpenDatabase CurrentDatabase { get; set; } = new OpenDatabase();
+
+        /// <summary>The databases opened on the drawing (side databases beside its own).</summary>
+        public List<OpenDatabase> Databases { get; } = new List<OpenDatabase>();
 
         /// <summary>The database model objects are written to (the drawing's own unless swapped).</summary>
         public CADLink.Database.Database CurrentCADDatabase { get; set; } = CADLink.Database.Database.CreateDatabase(true, false);

@@ -1,5 +1,6 @@
 // Stand-in for the steel host's managed API: a 4x4 transformation (coordinate systems, rotations, translations).
 using System;
+using System.Linq;
 
 namespace Autodesk.AdvanceSteel.Geometry
 {
@@ -93,7 +94,7 @@ namespace Autodesk.AdvanceSteel.Geometry
             m = r;
             return this;
         }
-    
+
         public Matrix3d GetInverse() => new Matrix3d(this).Invert();
 
         /// <summary>True when the transformation turns a right-handed system into a left-handed one.</summary>
@@ -134,5 +135,17 @@ namespace Autodesk.AdvanceSteel.Geometry
 
         /// <summary>Becomes this * other (the other applied first).</summary>
         public Matrix3d PostMultBy(Matrix3d other) => Multiply(other);
-}
+
+        /// <summary>The 4x4 values, row by row.</summary>
+        public double[][] Values
+        {
+            get => Enumerable.Range(0, 4).Select(i => Enumerable.Range(0, 4).Select(j => m[i, j]).ToArray()).ToArray();
+            set
+            {
+                for (int i = 0; i < 4; i++)
+                    for (int j = 0; j < 4; j++)
+                        m[i, j] = value[i][j];
+            }
+        }
+    }
 }

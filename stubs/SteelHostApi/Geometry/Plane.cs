@@ -68,5 +68,7 @@ namespace Autodesk.AdvanceSteel.Geometry
 
         /// <summary>The same plane with the same orientation, within the tolerance.</summary>
         public bool IsEqualTo(Plane other, Tol tol) => Normal.IsCodirectionalTo(other.Normal, tol) && DistanceTo(other.PointOnPlane) <= tol.EqualPoint;
+
+        public double GetSignedDistanceTo(Point3d p) => p.Subtract(PointOnPlane).DotProduct(Normal);
 }
 }

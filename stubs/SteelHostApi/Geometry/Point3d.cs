@@ -67,7 +67,9 @@ namespace Autodesk.AdvanceSteel.Geometry
         public static Vector3d operator -(Point3d a, Point3d b) => a.Subtract(b);
 
         public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.#}, {1:0.#}, {2:0.#})", x, y, z);
-    
+
         public Vector3d AsVector() => new Vector3d(x, y, z);
-}
+
+        public static Point3d operator *(Point3d p, double factor) => new Point3d(p.x * factor, p.y * factor, p.z * factor);
+    }
 }

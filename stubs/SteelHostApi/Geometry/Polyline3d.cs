@@ -1,5 +1,6 @@
 // Stand-in for the steel host's managed API: a polyline through points (arcs at vertices are kept as bulge-free corners).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.AdvanceSteel.Geometry
 {
@@ -97,7 +98,76 @@ namespace Autodesk.AdvanceSteel.Geometry
             }
             return best ?? (m_vertices.Count > 0 ? new Point3d(m_vertices[0]) : null);
         }
-    
+
         public override Polyline3d GetPolyline3d() => this;
-}
+
+        public void GetVertexInfoAt(int index, out VertexInfo info) => info = m_infos[index];
+
+        public void Append(Point3d p, VertexInfo info, bool reserved)
+        {
+            m_vertices.Add(p);
+            m_infos.Add(info ?? new VertexInfo());
+        }
+
+        /// <summary>Recomputes the cached data after the vertices changed (nothing is cached here).</summary>
+        public void Reinitialize()
+        {
+        }
+
+        /// <summary>The mean of the vertices.</summary>
+        public Point3d GravityCenter => m_vertices.Count == 0 ? new Point3d(0, 0, 0) : new Point3d(m_vertices.Average(v => v.x), m_vertices.Average(v => v.y), m_vertices.Average(v => v.z));
+
+        /// <summary>The normal of the polygon's plane.</summary>
+        public Vector3d PolyNormal => Normal;
+
+        /// <summary>True for the same vertices, in order, within the tolerance.</summary>
+        public bool IsEqualTo(Polyline3d other, Tol tol) =>
+            other != null && other.VertexCount == VertexCount && m_vertices.Select((p, i) => p.DistanceTo(other.m_vertices[i]) <= tol.EqualPoint).All(b => b);
+
+        /// <summary>Projects the vertices onto the plane along the direction.</summary>
+        public void Project(Plane plane, Vector3d direction)
+        {
+            for (int i = 0; i < m_vertices.Count; i++)
+            {
+                Point3d p = m_vertices[i];
+                double d = (p - plane.PointOnPlane).DotProduct(plane.Normal) / direction.DotProduct(plane.Normal);
+                m_vertices[i] = new Point3d(p.x - direction.x * d, p.y - direction.y * d, p.z - direction.z * d);
+            }
+        }
+
+        /// <summary>The points where the polygons' edges cross (in the plane of the first, by x and y).</summary>
+        public void IntersectWith(Polyline3d other, out Point3d[] points)
+        {
+            var found = new List<Point3d>();
+            for (int i = 0; i < VertexCount; i++)
+                for (int j = 0; j < other.VertexCount; j++)
+                {
+                    Point3d a = m_vertices[i], b = m_vertices[(i + 1) % VertexCount], c = other.m_vertices[j], d = other.m_vertices[(j + 1) % other.VertexCount];
+                    double den = (b.x - a.x) * (d.y - c.y) - (b.y - a.y) * (d.x - c.x);
+                    if (System.Math.Abs(den) < 1e-12) continue;
+                    double t = ((c.x - a.x) * (d.y - c.y) - (c.y - a.y) * (d.x - c.x)) / den;
+                    double u = ((c.x - a.x) * (b.y - a.y) - (c.y - a.y) * (b.x - a.x)) / den;
+                    if (t >= 0 && t <= 1 && u >= 0 && u <= 1) found.Add(new Point3d(a.x + t * (b.x - a.x), a.y + t * (b.y - a.y), a.z + t * (b.z - a.z)));
+                }
+            points = found.ToArray();
+        }
+
+        /// <summary>True when the other polygon lies inside this one without touching it (by x and y).</summary>
+        public bool IsDisjointInside(Polyline3d other)
+        {
+            IntersectWith(other, out Point3d[] crossings);
+            return crossings.Length == 0 && other.m_vertices.All(Contains);
+        }
+
+        private bool Contains(Point3d p)
+        {
+            bool inside = false;
+            for (int i = 0, j = VertexCount - 1; i < VertexCount; j = i++)
+            {
+                Point3d a = m_vertices[i], b = m_vertices[j];
+                if ((a.y > p.y) != (b.y > p.y) && p.x < (b.x - a.x) * (p.y - a.y) / (b.y - a.y) + a.x) inside = !inside;
+            }
+            return inside;
+        }
+    }
 }

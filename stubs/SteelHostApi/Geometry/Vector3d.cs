@@ -133,5 +133,7 @@ namespace Autodesk.AdvanceSteel.Geometry
         public bool IsPerpendicularTo(Vector3d v, Tol tol) => Math.Abs(new Vector3d(this).Normalize().DotProduct(new Vector3d(v).Normalize())) <= tol.EqualVector;
 
         public static Vector3d operator /(Vector3d v, double f) => new Vector3d(v.x / f, v.y / f, v.z / f);
+
+        public bool IsEqualTo(Vector3d v) => Math.Abs(x - v.x) <= 1e-6 && Math.Abs(y - v.y) <= 1e-6 && Math.Abs(z - v.z) <= 1e-6;
 }
 }

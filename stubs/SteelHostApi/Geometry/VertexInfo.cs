@@ -37,5 +37,8 @@ namespace Autodesk.AdvanceSteel.Geometry
         public double Radius { get; set; }
         public Point3d Center { get; set; }
         public Vector3d Normal { get; set; }
+
+        /// <summary>A vertex without arc data.</summary>
+        public static VertexInfo kNone => new VertexInfo();
     }
 }

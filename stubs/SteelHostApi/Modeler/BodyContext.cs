@@ -9,7 +9,12 @@ namespace Autodesk.AdvanceSteel.Modeler
             kDetailed,
             kMaxDetailed,
             kUnNotched,
-            kModelContext
+            kModelContext,
+            kFirstTimeDisplayed,
+            kMediumScript,
+            kInternalGeniusModelerMedium,
+            kInternalGeniusModelerFine,
+            Modeling
         }
     }
 }

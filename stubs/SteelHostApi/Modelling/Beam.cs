@@ -14,6 +14,7 @@ namespace Autodesk.AdvanceSteel.Modelling
         {
             kStart,
             kEnd,
+            kBegin = kStart,
             kBoth,
             kAEnd = kStart,
             kEnd1 = kStart,
@@ -160,7 +161,7 @@ namespace Autodesk.AdvanceSteel.Modelling
         }
 
         public override string ToString() => base.ToString() + " " + m_profile.SectionName + " " + m_start + " -> " + m_end;
-    
+
         public string ProfSectionName => m_profile.SectionName;
 
         public string ProfSectionType => m_profile.SectionClass;
@@ -208,5 +209,41 @@ namespace Autodesk.AdvanceSteel.Modelling
             m_end.TransformBy(m);
             m_up.TransformBy(m);
         }
-}
+
+        private readonly double[] m_provisionedExtension = new double[2];
+        private readonly double[] m_userSetExtension = new double[2];
+
+        public bool IsCrossSectionMirrored => CrossSectionMirrored;
+
+        /// <summary>The extension kept at the start (true) or end for a later connection.</summary>
+        public double GetProvisionedExtension(bool atStart) => m_provisionedExtension[atStart ? 0 : 1];
+
+        public void SetProvisionedExtension(bool atStart, double value) => m_provisionedExtension[atStart ? 0 : 1] = value;
+
+        /// <summary>The extension the user set at the start (true) or end.</summary>
+        public double GetUserSetExtension(bool atStart) => m_userSetExtension[atStart ? 0 : 1];
+
+        /// <summary>Copies the other beam's features onto this one; how many were copied.</summary>
+        public int CopyFeaturesFrom(Beam other, bool reserved)
+        {
+            foreach (var feature in other.Features) AddFeature(feature);
+            return other.Features.Count;
+        }
+
+        /// <summary>The point of the system line (start to end) nearest the point.</summary>
+        public Point3d GetClosestPointToSystemline(Point3d p)
+        {
+            Vector3d ab = m_end - m_start;
+            double t = System.Math.Max(0, System.Math.Min(1, (p - m_start).DotProduct(ab) / System.Math.Max(ab.DotProduct(ab), 1e-12)));
+            return m_start + ab * t;
+        }
+
+        /// <summary>Moves the beam's connections (the joints it drives) to the beams.</summary>
+        public void TransferConnections(System.Collections.Generic.IEnumerable<Beam> beams)
+        {
+            foreach (PassiveConstructionObject joint in DrivenConObjs)
+                foreach (Beam beam in beams)
+                    if (!joint.DriverObjects.Contains(beam)) joint.DriverObjects.Add(beam);
+        }
+    }
 }

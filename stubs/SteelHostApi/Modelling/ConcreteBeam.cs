@@ -8,5 +8,14 @@ namespace Autodesk.AdvanceSteel.Modelling
         public ConcreteBeam(string sectionName, Point3d start, Point3d end, Vector3d up) : base(sectionName, start, end, up)
         {
         }
+
+        public double StartLengthOffset { get; set; }
+        public double EndLengthOffset { get; set; }
+
+        public void GetLengthOffset(out double startOffset, out double endOffset)
+        {
+            startOffset = StartLengthOffset;
+            endOffset = EndLengthOffset;
+        }
     }
 }

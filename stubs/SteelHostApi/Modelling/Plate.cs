@@ -2,6 +2,9 @@
 using Autodesk.AdvanceSteel.ConstructionTypes;
 using Autodesk.AdvanceSteel.CADAccess;
 using Autodesk.AdvanceSteel.Geometry;
+using Autodesk.AdvanceSteel.CADLink.Database;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.AdvanceSteel.Modelling
 {
@@ -72,8 +75,9 @@ namespace Autodesk.AdvanceSteel.Modelling
         }
 
         /// <summary>The rectangle's corners in the given coordinate system.</summary>
-        public override Polyline3d GetOuterContour(Matrix3d cs, bool reserved1, bool reserved2, Modeler.BodyContext.eBodyContext context)
+        public override Polyline3d GetOuterContour(Matrix3d cs, bool asExpandedBoundary, bool asBoundaryConnected, Modeler.BodyContext.eBodyContext contextId)
         {
+            if (m_contour != null) return new Polyline3d(m_contour.Vertices.Select(p => new Point3d(p).TransformBy(cs.GetInverse())).ToArray(), m_contour.VertexInformation, true, false);
             GetDefinitionPlaneCS().GetCoordSystem(out Point3d o, out Vector3d x, out Vector3d y, out Vector3d z);
             Matrix3d toLocal = cs.GetInverse();
             var contour = new Polyline3d();
@@ -117,5 +121,22 @@ namespace Autodesk.AdvanceSteel.Modelling
         }
 
         public override string ToString() => base.ToString() + " " + Length + "x" + Width + " at " + Center;
+
+        private Polyline3d m_contour;
+
+        /// <summary>The plane the plate is defined in (its lower face's).</summary>
+        public Plane DefinitionPlane => new Plane(new Point3d(Center), new Vector3d(PlatePlane.Normal));
+
+        /// <summary>The plate's contour in its definition plane (world coordinates).</summary>
+        public void GetBaseContourPolygon(double tolerance, out Polyline3d contour) => contour = GetOuterContour(new Matrix3d(), false, false, Modeler.BodyContext.eBodyContext.kNormal);
+
+        /// <summary>Gives the plate the contour; the objects on it (its features) stay inside it.</summary>
+        public void SetOuterContour(Polyline3d contour, out IEnumerable<ObjectId> outsideIds, out IEnumerable<ObjectId> insideIds)
+        {
+            m_contour = contour;
+            outsideIds = new List<ObjectId>();
+            insideIds = Features.Select(f => f.GetObjectId()).ToList();
+            markChanged(false);
+        }
     }
 }

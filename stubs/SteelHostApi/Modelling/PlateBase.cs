@@ -23,7 +23,7 @@ namespace Autodesk.AdvanceSteel.Modelling
         }
 
         /// <summary>The outline in the given coordinate system; the flags and context are not used.</summary>
-        public virtual Geometry.Polyline3d GetOuterContour(Geometry.Matrix3d cs, bool reserved1, bool reserved2, Modeler.BodyContext.eBodyContext context)
+        public virtual Geometry.Polyline3d GetOuterContour(Geometry.Matrix3d cs, bool asExpandedBoundary, bool asBoundaryConnected, Modeler.BodyContext.eBodyContext contextId)
         {
             return new Geometry.Polyline3d();
         }

@@ -11,6 +11,12 @@ namespace Autodesk.AdvanceSteel.Modelling
             ContourIndex = contourIndex;
         }
 
+        /// <summary>A notch of the plate along the contour (in the plane of the normal, x along the direction).</summary>
+        public PlateContourNotch(Plate plate, int contourIndex, Polyline3d contour, Vector3d normal, Vector3d xDirection) : this(contour, contourIndex, false)
+        {
+            Owner = plate;
+        }
+
         public Polyline3d Contour { get; }
         public int ContourIndex { get; }
     }

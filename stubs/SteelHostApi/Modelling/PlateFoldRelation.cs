@@ -4,5 +4,7 @@ namespace Autodesk.AdvanceSteel.Modelling
 {
     public class PlateFoldRelation : AtomicElement
     {
+
+        public FoldedPlate FoldedPlateParent { get; set; }
     }
 }

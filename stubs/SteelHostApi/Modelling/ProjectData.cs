@@ -20,5 +20,12 @@ namespace Autodesk.AdvanceSteel.Modelling
         public string GetData(eID id) => m_data.TryGetValue(id, out string value) ? value : "";
 
         public void SetData(eID id, string value) => m_data[id] = value;
+
+        /// <summary>The id of the project the drawing belongs to.</summary>
+        public string GetProjectId() => m_projectId;
+
+        public void SetProjectId(string id) => m_projectId = id;
+
+        private string m_projectId = "";
     }
 }

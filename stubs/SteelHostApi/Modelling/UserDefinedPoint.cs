@@ -4,7 +4,7 @@ using Autodesk.AdvanceSteel.Geometry;
 
 namespace Autodesk.AdvanceSteel.Modelling
 {
-    public class UserDefinedPoint : FilerObject
+    public class UserDefinedPoint : Autodesk.AdvanceSteel.ConstructionTypes.ActiveConstructionElement
     {
         public UserDefinedPoint(Point3d point)
         {

@@ -40,7 +40,7 @@ namespace Autodesk.AdvanceSteel.Modelling
         }
 
         /// <summary>Joins the parts with this weld.</summary>
-        public void Connect(FilerObject[] objects, eAssemblyLocation location) => Connected.AddRange(objects);
+        public void Connect(FilerObject[] objects, eAssemblyLocation location = eAssemblyLocation.kInShop) => Connected.AddRange(objects);
     
         public eWeldType GetWeldType() => WeldType;
 

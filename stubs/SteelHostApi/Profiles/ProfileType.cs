@@ -86,7 +86,7 @@ namespace Autodesk.AdvanceSteel.Profiles
         public string SectionName { get; }
 
         public ProfileDSTVValues GetDSTVValues() => m_values;
-    
+
         public string RunName => SectionName;
 
         /// <summary>The section's outer outline in its plane (x across, y up, centred): an I, a circle or a rectangle.</summary>
@@ -140,5 +140,41 @@ namespace Autodesk.AdvanceSteel.Profiles
             var poly = new Geometry.Polyline3d(new[] { new Geometry.Point3d(radius, 0, 0) }, new[] { info }, true, false);
             return poly;
         }
-}
+
+        /// <summary>The section class and the section's name within it.</summary>
+        public void GetSectionClass(out string sectionClass, out string sectionName)
+        {
+            sectionClass = SectionClass;
+            sectionName = SectionName;
+        }
+
+        /// <summary>The profile's internal name: class and section joined by '#@'.</summary>
+        public string InternalName => SectionClass + "#@" + SectionName;
+
+        /// <summary>True for a profile defined by the drawing (from a family's section), not the profile database.</summary>
+        public bool IsDynamic { get; set; }
+
+        /// <summary>Writes the profile's class and section name.</summary>
+        public void SaveTo(System.IO.MemoryStream ms)
+        {
+            var w = new System.IO.BinaryWriter(ms, System.Text.Encoding.Unicode, true);
+            w.Write(SectionClass);
+            w.Write(SectionName);
+            w.Write(IsDynamic);
+        }
+
+        /// <summary>Reads a profile written by SaveTo; read is the number of bytes taken.</summary>
+        public static ProfileType LoadFrom(System.IO.MemoryStream ms, out int read)
+        {
+            long start = ms.Position;
+            var r = new System.IO.BinaryReader(ms, System.Text.Encoding.Unicode, true);
+            var profile = new ProfileType(r.ReadString(), r.ReadString()) { IsDynamic = r.ReadBoolean() };
+            read = (int)(ms.Position - start);
+            return profile;
+        }
+
+        public void Dispose()
+        {
+        }
+    }
 }

@@ -10,5 +10,18 @@ namespace Autodesk.AdvanceSteel.StructuralAnalysis
         public double My { get; set; }
         public double Mz { get; set; }
         public string LoadCaseName { get; set; } = "";
+
+        /// <summary>The force and the moment as vectors.</summary>
+        public Geometry.Vector3d F
+        {
+            get => new Geometry.Vector3d(Fx, Fy, Fz);
+            set { Fx = value.x; Fy = value.y; Fz = value.z; }
+        }
+
+        public Geometry.Vector3d M
+        {
+            get => new Geometry.Vector3d(Mx, My, Mz);
+            set { Mx = value.x; My = value.y; Mz = value.z; }
+        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the steel host's database repository library: selects the row whose columns equal the values.
 namespace ASRepository.Criteria
 {
-    public class SingleSelByMultipleProps<T> : ICriterion<T>
+    public class SingleSelByMultipleProps<T> : ISingleSelectCriteria<T>
     {
         public SingleSelByMultipleProps(string[] propertyNames, object[] values)
         {

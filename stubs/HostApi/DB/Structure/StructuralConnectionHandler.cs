@@ -20,6 +20,13 @@ namespace Autodesk.Revit.DB.Structure
             return handler;
         }
 
+        /// <summary>The ids of the connected elements (a model file's connection).</summary>
+        public System.Collections.Generic.List<long> ConnectedIds
+        {
+            get => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(m_connected, id => id.Value));
+            set => SetConnectedElementIds(System.Linq.Enumerable.Select(value, v => new ElementId(v)));
+        }
+
         /// <summary>The connected elements, the main one first.</summary>
         public System.Collections.Generic.IList<ElementId> GetConnectedElementIds() => new System.Collections.Generic.List<ElementId>(m_connected);
 

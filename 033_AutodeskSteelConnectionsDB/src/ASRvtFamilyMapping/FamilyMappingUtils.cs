@@ -1,0 +1,6 @@
+namespace Autodesk.SteelConnections.ASRvtFamilyMapping
+{
+  public class FamilyMappingUtils
+  {
+  }
+}

@@ -1,0 +1,7 @@
+namespace Autodesk.SteelConnections.ASRvtFamilyMapping
+{
+  // The callback imports this namespace of the project's own: one placeholder type.
+  internal static class NamespaceAnchor
+  {
+  }
+}

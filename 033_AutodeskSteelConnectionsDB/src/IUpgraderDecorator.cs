@@ -1,0 +1,6 @@
+namespace Autodesk.SteelConnectionsDB
+{
+  internal interface IUpgraderDecorator
+  {
+  }
+}

@@ -1,0 +1,7 @@
+namespace Autodesk.SteelConnectionsDB.Logger
+{
+  // The callback imports this namespace of the project's own: one placeholder type.
+  internal static class NamespaceAnchor
+  {
+  }
+}
