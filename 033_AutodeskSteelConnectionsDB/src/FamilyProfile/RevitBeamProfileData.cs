@@ -8,10 +8,15 @@ namespace Autodesk.SteelConnectionsDB.FamilyProfile
   /// </summary>
   internal class RevitBeamProfileData : IFamilyProfileDataProvider
   {
-    private readonly BeamData _data = new BeamData();
+    private readonly BeamData _data;
 
-    public RevitBeamProfileData(FamilyInstance fam, Document doc, double angle)
+    public RevitBeamProfileData(FamilyInstance fam, Document doc, double angle) : this(new BeamData(), fam, doc, angle)
     {
+    }
+
+    protected RevitBeamProfileData(BeamData data, FamilyInstance fam, Document doc, double angle)
+    {
+      _data = data;
       FamilySymbol symbol = fam.Symbol;
       if (symbol != null)
       {

@@ -3,34 +3,12 @@ using Autodesk.Revit.DB;
 namespace Autodesk.SteelConnectionsDB.FamilyProfile
 {
   /// <summary>
-  /// Profile data of a column family instance: the section class is the family of its type, the section
-  /// size the type's name. The angle is the cross-section rotation.
+  /// Profile data of a column family instance, read as a framing instance's is.
   /// </summary>
-  internal class RevitColumnProfileData : IFamilyProfileDataProvider
+  internal class RevitColumnProfileData : RevitBeamProfileData
   {
-    private readonly ColumnData _data = new ColumnData();
-
-    public RevitColumnProfileData(FamilyInstance fam, Document doc, double angle)
+    public RevitColumnProfileData(FamilyInstance fam, Document doc, double angle) : base(new ColumnData(), fam, doc, angle)
     {
-      FamilySymbol symbol = fam.Symbol;
-      if (symbol != null)
-      {
-        _data.SectionClass = symbol.FamilyName;
-        _data.SectionSize = symbol.Name;
-      }
-      // The steel member runs along the element's location (millimetres), in its structural material.
-      HelperMethods.GetEndPoints(fam, doc, out XYZ start, out XYZ end);
-      _data.StartPoint = Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.ScaleToMM(Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.ToPoint(start));
-      _data.EndPoint = Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.ScaleToMM(Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.ToPoint(end));
-      _data.Material = doc?.GetElement(fam.StructuralMaterialId)?.Name;
-      Angle = angle;
-    }
-
-    public double Angle { get; }
-
-    public ObjectData GetObjectData()
-    {
-      return _data;
     }
   }
 }
