@@ -49,12 +49,12 @@ namespace CloudServer
             if (storagePort != null)
                 app.MapPut("/{bucket}/{**key}", async (HttpContext c, string bucket, string key) =>
                 {
-                    using var buffer = new MemoryStream();
-                    await c.Request.Body.CopyToAsync(buffer);
-                    byte[] bytes = c.Request.Headers.ContentEncoding.ToString().Contains("aws-chunked") ? Dechunk(buffer.ToArray()) : buffer.ToArray();
+                    byte[] bytes = await ReadBody(c);
+                    if (c.Request.Headers.ContentEncoding.ToString().Contains("aws-chunked"))
+                        bytes = Dechunk(bytes);
                     data.Uploads[bucket + "/" + key] = bytes;
                     Console.WriteLine($"Stored {bucket}/{key} ({bytes.Length} bytes)");
-                    c.Response.Headers.ETag = "\"" + Convert.ToHexString(MD5.HashData(bytes)).ToLowerInvariant() + "\"";
+                    c.Response.Headers.ETag = "\"" + ETag(bytes) + "\"";
                     return Results.Ok();
                 }).RequireHost($"*:{storagePort}");
 
@@ -187,10 +187,9 @@ namespace CloudServer
             {
                 if (!data.UploadKeys.TryGetValue(bucketKey + "/" + objectKey, out var key) || key != uploadKey)
                     return Error(c, 403, "Forbidden", "The signature does not match.");
-                using var buffer = new MemoryStream();
-                await c.Request.Body.CopyToAsync(buffer);
-                data.Uploads[bucketKey + "/" + objectKey] = buffer.ToArray();
-                c.Response.Headers.ETag = "\"" + Convert.ToHexString(MD5.HashData(buffer.ToArray())).ToLowerInvariant() + "\"";
+                byte[] bytes = await ReadBody(c);
+                data.Uploads[bucketKey + "/" + objectKey] = bytes;
+                c.Response.Headers.ETag = "\"" + ETag(bytes) + "\"";
                 return Results.Ok();
             });
 
@@ -200,7 +199,7 @@ namespace CloudServer
                 var name = bucketKey + "/" + objectKey;
                 if (!data.UploadKeys.TryGetValue(name, out var key) || key != (string)body?["uploadKey"] || !data.Uploads.TryGetValue(name, out var bytes))
                     return Error(c, 400, "Bad Request", "No upload with that key.");
-                var eTag = Convert.ToHexString(MD5.HashData(bytes)).ToLowerInvariant();
+                var eTag = ETag(bytes);
                 if ((long)body["size"] != bytes.Length || body["eTags"]?.AsArray().Select(e => (string)e).SingleOrDefault() != eTag)
                     return Error(c, 400, "Bad Request", "The size or ETag does not match the upload.");
                 var stored = new JsonObject
@@ -212,6 +211,16 @@ namespace CloudServer
                 return Results.Json(stored);
             });
         }
+
+        private static async Task<byte[]> ReadBody(HttpContext c)
+        {
+            using var buffer = new MemoryStream();
+            await c.Request.Body.CopyToAsync(buffer);
+            return buffer.ToArray();
+        }
+
+        /// <summary>An object's ETag: the MD5 of its bytes, in lower-case hex.</summary>
+        private static string ETag(byte[] bytes) => Convert.ToHexString(MD5.HashData(bytes)).ToLowerInvariant();
 
         /// <summary>"size[;ext]\r\ndata\r\n...0\r\n[trailers]" to the data.</summary>
         private static byte[] Dechunk(byte[] body)

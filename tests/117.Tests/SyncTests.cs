@@ -2,12 +2,17 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.CloudConfiguration;
 using Autodesk.Revit.CloudWorksharing.ModelData;
 using Autodesk.Revit.Config.Client;
 using Autodesk.Revit.DB;
+using CloudServer;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Hosting;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using Xunit.Abstractions;
@@ -44,7 +49,10 @@ namespace Autodesk.Revit.AECDMTransmitter.Tests
             application.AddInternalExtendedApiService<IModelDataWriteService, ModelDataWriteService>();
             application.AddInternalExtendedApiService<ICloudConfigurationProvider, ICloudConfigurationProvider>(DispatchProxy.Create<ICloudConfigurationProvider, CloudConfiguration>());
             var addIn = new AECDMTransmitterApplication();
-            using var storage = new StorageServer();
+            // The cloud stand-in's object storage on localhost:4566, where the local region's uploads go.
+            var cloud = new CloudData(new JsonObject());
+            using WebApplication storage = CloudService.Build(cloud, 0, 4566);
+            storage.Start();
             try
             {
                 addIn.OnStartup(new ControlledApplication(application));
@@ -52,7 +60,7 @@ namespace Autodesk.Revit.AECDMTransmitter.Tests
 
                 Assert.ThrowsAny<Exception>(() => document.SynchronizeWithCentral(new TransactWithCentralOptions(), new SynchronizeWithCentralOptions()));
 
-                Assert.Empty(storage.Objects);
+                Assert.Empty(cloud.Uploads);
                 Assert.Contains(application.Journal, line => line.Contains("GeneratePayloadFile failed"));
             }
             finally
@@ -77,7 +85,10 @@ namespace Autodesk.Revit.AECDMTransmitter.Tests
             application.AddInternalExtendedApiService<IModelDataWriteService, ModelDataWriteService>();
             application.AddInternalExtendedApiService<ICloudConfigurationProvider, ICloudConfigurationProvider>(DispatchProxy.Create<ICloudConfigurationProvider, CloudConfiguration>());
             var addIn = new AECDMTransmitterApplication();
-            using var storage = new StorageServer();
+            // The cloud stand-in's object storage on localhost:4566, where the local region's uploads go.
+            var cloud = new CloudData(new JsonObject());
+            using WebApplication storage = CloudService.Build(cloud, 0, 4566);
+            storage.Start();
             try
             {
                 Assert.Equal(ExternalDBApplicationResult.Succeeded, addIn.OnStartup(new ControlledApplication(application)));
@@ -89,12 +100,12 @@ namespace Autodesk.Revit.AECDMTransmitter.Tests
                 string chunk = File.ReadAllText(Directory.GetFiles(modelFolder, "2-elementchunk-*").Single());
                 // The built-in component schemas are host data not in the tree, so the elements carry no components.
                 Assert.NotNull(JObject.Parse(chunk).SelectToken("elementData.upsert.elements"));
-                string manifestKey = storage.Objects.Keys.Single(k => k.Contains("/aecdm/2-manifest-"));
-                Assert.StartsWith("/skyscraper.project.data/projects/5d1c1a52-8f0b-4c1e-9a3e-6b2f1c7d9e01/models/0a7e3b44-2c19-4f8d-b6a1-93d0e5f7c812/aecdm/", manifestKey);
-                var manifest = JObject.Parse(storage.Objects[manifestKey]);
+                string manifestKey = cloud.Uploads.Keys.Single(k => k.Contains("/aecdm/2-manifest-"));
+                Assert.StartsWith("skyscraper.project.data/projects/5d1c1a52-8f0b-4c1e-9a3e-6b2f1c7d9e01/models/0a7e3b44-2c19-4f8d-b6a1-93d0e5f7c812/aecdm/", manifestKey);
+                var manifest = JObject.Parse(Encoding.UTF8.GetString(cloud.Uploads[manifestKey]));
                 string chunkKey = (string)manifest["Chunks"][0]["S3ObjectKey"];
-                Assert.Equal(chunk, storage.Objects["/skyscraper.project.data/" + chunkKey]);
-                foreach (var stored in storage.Objects) output.WriteLine($"PUT {stored.Key} ({stored.Value.Length} bytes)");
+                Assert.Equal(chunk, Encoding.UTF8.GetString(cloud.Uploads["skyscraper.project.data/" + chunkKey]));
+                foreach (var stored in cloud.Uploads) output.WriteLine($"PUT {stored.Key} ({stored.Value.Length} bytes)");
             }
             finally
             {
