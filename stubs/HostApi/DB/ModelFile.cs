@@ -23,6 +23,9 @@ namespace Autodesk.Revit.DB
 {
     internal static class ModelFile
     {
+        /// <summary>The form a model file and the printed storage take: text as written, not escaped.</summary>
+        internal static readonly JsonSerializerOptions Options = new JsonSerializerOptions(JsonSerializerOptions.Default) { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
         internal static Document Read(ApplicationServices.Application application, string path)
         {
             JsonNode model = JsonNode.Parse(File.ReadAllText(path));
@@ -179,7 +182,7 @@ namespace Autodesk.Revit.DB
                 };
             }
 
-            File.WriteAllText(path, model.ToJsonString(new JsonSerializerOptions(JsonSerializerOptions.Default) { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
+            File.WriteAllText(path, model.ToJsonString(Options));
         }
     }
 }

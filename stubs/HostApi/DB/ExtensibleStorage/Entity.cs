@@ -58,7 +58,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         /// <summary>The fields as a model file holds them: ids as numbers, points as [x, y, z], sub-entities as objects.</summary>
         internal JsonObject ToJson() => new JsonObject(m_values.Select(p => new KeyValuePair<string, JsonNode>(p.Key, ToJson(p.Value))));
 
-        public override string ToString() => ToJson().ToJsonString(new JsonSerializerOptions(JsonSerializerOptions.Default) { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
+        public override string ToString() => ToJson().ToJsonString(ModelFile.Options);
 
         private static JsonNode ToJson(object value) => value switch
         {
