@@ -54,6 +54,9 @@ namespace Host
                     _ => null
                 }
             };
+            if (e is Autodesk.Revit.DB.Structure.AnalyticalPanel panel)
+                (fields["contour"], fields["thickness"]) = (panel.GetOuterContour() is CurveLoop loop ? string.Join("-", loop.Select(c => Text(c.GetEndPoint(0)))) : null,
+                    panel.Thickness.ToString("0.###", CultureInfo.InvariantCulture));
             foreach (Parameter p in e.GetOrderedParameters())
             {
                 fields[p.Definition.Name] = p.StorageType switch

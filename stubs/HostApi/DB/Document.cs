@@ -48,7 +48,7 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The central model's episode and version this local copy was last synchronized with.</summary>
         private Guid m_episode = Guid.NewGuid();
-        private int m_centralVersion = 1;
+        internal int m_centralVersion = 1;
 
         public static DocumentVersion GetDocumentVersion(Document document) =>
             document == null ? null : new DocumentVersion(document.m_episode, document.m_centralVersion);
@@ -401,10 +401,10 @@ namespace Autodesk.Revit.DB
             Application?.RaiseDocumentReadyToSaveToCentral(ready);
             if (!ready.IsSaveToCentralAborted)
             {
-                Save();
                 var saved = new Events.DocumentReadyToSaveToCentralEventArgs(this, Events.SaveToCentralStage.PostModelUpToDateStatusUpdate, m_episode, m_centralVersion);
-                Application?.RaiseDocumentReadyToSaveToCentral(saved);
                 (m_episode, m_centralVersion) = (Guid.NewGuid(), m_centralVersion + 1);
+                Save();
+                Application?.RaiseDocumentReadyToSaveToCentral(saved);
             }
             Application?.RaiseDocumentSynchronizedWithCentral(this);
             if (ready.IsSaveToCentralAborted)

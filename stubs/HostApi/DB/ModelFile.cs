@@ -12,8 +12,11 @@
 // Extensible storage as the host prints it: an element's entities "storage": {"SCHEMA_GUID": {"FIELD": value}} (ids as numbers, points as
 //   [x, y, z], sub-entities as objects); their schemas "schemas": {"SCHEMA_GUID": {"name": …, "fields": {"FIELD": {"type": "System.Int32",
 //   "container": "Array", …}}}} and the document's named repositories "storage": {"NAME": {"KEY": "VALUE"}} at the top.
-// A workshared cloud model: "cloud": {"region": "US", "projectGuid": GUID, "modelGuid": GUID, "hubId": "b.…", "projectId": "b.…", "urn": "…"}.
+// A workshared cloud model: "cloud": {"region": "US", "projectGuid": GUID, "modelGuid": GUID, "hubId": "b.…", "projectId": "b.…", "urn": "…",
+//   "version": the central version it was last synchronized with (1 when not given)}.
+// A save writes the model as it was read, with the document's and its elements' present state over it.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -26,6 +29,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The form a model file and the printed storage take: text as written, not escaped.</summary>
         internal static readonly JsonSerializerOptions Options = new JsonSerializerOptions(JsonSerializerOptions.Default) { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
+        /// <summary>The model and element entries a document was read from, which a save writes back with what changed.</summary>
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, JsonObject> Sources = new System.Runtime.CompilerServices.ConditionalWeakTable<object, JsonObject>();
+
         internal static Document Read(ApplicationServices.Application application, string path)
         {
             JsonNode model = JsonNode.Parse(File.ReadAllText(path));
@@ -34,11 +40,13 @@ namespace Autodesk.Revit.DB
                 PathName = path,
                 Title = (string)model["title"] ?? Path.GetFileNameWithoutExtension(path)
             };
+            Sources.AddOrUpdate(document, model.AsObject());
             if (model["cloud"] is JsonObject cloud)
             {
                 // a workshared cloud model: {"region": "US", "projectGuid": "…", "modelGuid": "…", "hubId": "b.…", "projectId": "b.…", "urn": "…"}
                 document.CloudModelPath = new ModelPath((string)cloud["region"], Guid.Parse((string)cloud["projectGuid"]), Guid.Parse((string)cloud["modelGuid"]));
                 (document.HubId, document.ProjectId, document.CloudModelUrn, document.IsWorkshared) = ((string)cloud["hubId"], (string)cloud["projectId"], (string)cloud["urn"], true);
+                document.m_centralVersion = (int?)cloud["version"] ?? 1;
             }
             if (model["siteLocation"] is JsonObject site)
             {
@@ -86,7 +94,8 @@ namespace Autodesk.Revit.DB
                     object stored = value is JsonObject reference ? new ElementId((long)reference["id"])
                         : v.GetValueKind() == JsonValueKind.String ? v.GetValue<string>()
                         : v.TryGetValue(out int i) ? (object)i : v.GetValue<double>();
-                    element.AddParameter(new Parameter(name, stored, Enum.TryParse(name, out BuiltInParameter builtIn) ? builtIn : BuiltInParameter.INVALID));
+                    if (element.LookupParameter(name) is Parameter own) own.m_value = stored; // one the element's class gives itself
+                    else element.AddParameter(new Parameter(name, stored, Enum.TryParse(name, out BuiltInParameter builtIn) ? builtIn : BuiltInParameter.INVALID));
                 }
 
                 foreach (var (schema, fields) in node["storage"]?.AsObject() ?? new JsonObject())
@@ -100,6 +109,7 @@ namespace Autodesk.Revit.DB
                 }
 
                 document.AddElement(element, (long?)node["id"] ?? 0);
+                Sources.AddOrUpdate(element, node.AsObject());
                 if (node["solid"] is JsonObject solid)
                 {
                     var outline = solid["outline"].AsArray().Select(Point).ToList();
@@ -121,32 +131,56 @@ namespace Autodesk.Revit.DB
             foreach (Element e in document.Elements)
             {
                 var parameters = new JsonObject();
-                foreach (Parameter p in e.GetOrderedParameters().Where(p => p.StorageType != StorageType.ElementId))
+                foreach (Parameter p in e.GetOrderedParameters())
                 {
                     parameters[p.Definition.Name] = p.StorageType switch
                     {
                         StorageType.Integer => p.AsInteger(),
                         StorageType.Double => p.AsDouble(),
+                        StorageType.ElementId => new JsonObject { ["id"] = p.AsElementId().Value },
                         _ => p.AsString()
                     };
                 }
 
                 JsonArray Point(XYZ p) => new JsonArray(p.X, p.Y, p.Z);
-                elements.Add(new JsonObject
+                JsonObject node = Sources.TryGetValue(e, out JsonObject source) ? (JsonObject)source.DeepClone() : new JsonObject();
+                node["id"] = e.Id.Value;
+                node["class"] = e.GetType().FullName.Substring("Autodesk.Revit.DB.".Length);
+                node["category"] = e.Category?.Name;
+                node["name"] = e.Name;
+                node["typeId"] = e.GetTypeId().Value;
+                node["levelId"] = e.LevelId == ElementId.InvalidElementId ? null : e.LevelId.Value;
+                node["parameters"] = parameters;
+                node["location"] = e.Location switch
                 {
-                    ["id"] = e.Id.Value, ["class"] = e.GetType().FullName.Substring("Autodesk.Revit.DB.".Length), ["category"] = e.Category?.Name,
-                    ["name"] = e.Name, ["typeId"] = e.GetTypeId().Value, ["parameters"] = parameters,
-                    ["location"] = e.Location switch
+                    LocationPoint point => Point(point.Point),
+                    LocationCurve curve => new JsonArray(Point(curve.Curve.GetEndPoint(0)), Point(curve.Curve.GetEndPoint(1))),
+                    _ => null
+                };
+                node["storage"] = e.Entities.Count == 0 ? null : new JsonObject(e.Entities.Select(p => new KeyValuePair<string, JsonNode>(p.Key.ToString(), p.Value.ToJson())));
+                if (node["properties"] is JsonObject properties)
+                    node["properties"] = new JsonObject(properties.Select(p => e.GetType().GetProperty(p.Key)).Select(p => new KeyValuePair<string, JsonNode>(p.Name,
+                        p.PropertyType.IsEnum ? JsonValue.Create(p.GetValue(e).ToString()) : JsonSerializer.SerializeToNode(p.GetValue(e), p.PropertyType))).ToList());
+                if (e is Structure.Rebar rebar)
+                    node["rebar"] = new JsonObject
                     {
-                        LocationPoint point => Point(point.Point),
-                        LocationCurve curve => new JsonArray(Point(curve.Curve.GetEndPoint(0)), Point(curve.Curve.GetEndPoint(1))),
-                        _ => null
-                    },
-                    ["storage"] = e.Entities.Count == 0 ? null : new JsonObject(e.Entities.Select(p => new System.Collections.Generic.KeyValuePair<string, JsonNode>(p.Key.ToString(), p.Value.ToJson())))
-                });
+                        ["curves"] = new JsonArray(rebar.m_state.Curves.Select(c => (JsonNode)new JsonArray(Point(c.GetEndPoint(0)), Point(c.GetEndPoint(1)))).ToArray()),
+                        ["direction"] = Point(rebar.m_state.Direction), ["layout"] = rebar.m_state.Layout.ToString(),
+                        ["spacings"] = new JsonArray(rebar.m_state.Spacings.Select(d => (JsonNode)d).ToArray()), ["shapeId"] = rebar.GetShapeId() == ElementId.InvalidElementId ? null : rebar.GetShapeId().Value
+                    };
+                if (e is ExternalDataHandleType { Data: ExternalDataType data })
+                    node["externalData"] = new JsonObject
+                    {
+                        ["serverId"] = data.ServerId.ToString(), ["dataSource"] = data.DataSource,
+                        ["properties"] = new JsonObject(data.GetPropertiesInformation().Select(p => new KeyValuePair<string, JsonNode>(p.Key, p.Value)))
+                    };
+                elements.Add(node);
             }
 
-            var model = new JsonObject { ["title"] = document.Title, ["elements"] = elements };
+            JsonObject model = Sources.TryGetValue(document, out JsonObject read) ? (JsonObject)read.DeepClone() : new JsonObject();
+            model["title"] = document.Title;
+            model["elements"] = elements;
+            model["siteLocation"] = new JsonObject { ["latitude"] = document.SiteLocation.Latitude * 180 / Math.PI, ["longitude"] = document.SiteLocation.Longitude * 180 / Math.PI };
             var schemas = new JsonObject();
             void AddSchema(Guid guid)
             {
@@ -155,15 +189,16 @@ namespace Autodesk.Revit.DB
                 foreach (ExtensibleStorage.Field field in schema.ListFields().Where(f => f.SubSchemaGUID != Guid.Empty)) AddSchema(field.SubSchemaGUID);
             }
             foreach (Guid guid in document.Elements.SelectMany(e => e.Entities.Keys)) AddSchema(guid);
-            if (schemas.Count > 0) model["schemas"] = schemas;
-            if (GenericRepoLocalStorage.GetGenericRepoLocalStorage(document) is GenericRepoLocalStorage storage && storage.GetRepoNames().Count > 0)
-                model["storage"] = new JsonObject(storage.GetRepoNames().Select(n => new System.Collections.Generic.KeyValuePair<string, JsonNode>(n,
-                    new JsonObject(storage.GetRepoData(n).Select(e => new System.Collections.Generic.KeyValuePair<string, JsonNode>(e.Key, e.Value))))));
+            model["schemas"] = schemas.Count > 0 ? schemas : null;
+            model["storage"] = GenericRepoLocalStorage.GetGenericRepoLocalStorage(document) is GenericRepoLocalStorage storage && storage.GetRepoNames().Count > 0
+                ? new JsonObject(storage.GetRepoNames().Select(n => new KeyValuePair<string, JsonNode>(n,
+                    new JsonObject(storage.GetRepoData(n).Select(e => new KeyValuePair<string, JsonNode>(e.Key, e.Value))))))
+                : null;
             if (document.CloudModelPath is ModelPath cloud)
                 model["cloud"] = new JsonObject
                 {
                     ["region"] = cloud.Region, ["projectGuid"] = cloud.GetProjectGUID().ToString(), ["modelGuid"] = cloud.GetModelGUID().ToString(),
-                    ["hubId"] = document.HubId, ["projectId"] = document.ProjectId, ["urn"] = document.CloudModelUrn
+                    ["hubId"] = document.HubId, ["projectId"] = document.ProjectId, ["urn"] = document.CloudModelUrn, ["version"] = document.m_centralVersion
                 };
             if (document.IsFamilyDocument)
             {

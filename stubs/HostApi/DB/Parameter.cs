@@ -3,7 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public class Parameter : APIObject
     {
-        private object m_value;
+        internal object m_value;
 
         /// <summary>A parameter holding an int, double, string or ElementId; its storage type follows the value.</summary>
         public Parameter(string name, object value, BuiltInParameter builtIn = BuiltInParameter.INVALID)
