@@ -27,7 +27,7 @@ namespace Autodesk.SteelConnectionsDB
 
     /// <summary>
     /// The ends of the instance's axis: the ends of its location curve, or for an instance placed by a point
-    /// (a vertical column) the point and the point one foot above it.
+    /// (a vertical column) the point at its base level plus base offset and at its top level plus top offset.
     /// </summary>
     internal static void GetEndPoints(FamilyInstance element, Document doc, out XYZ startPoint, out XYZ endPoint)
     {
@@ -40,10 +40,15 @@ namespace Autodesk.SteelConnectionsDB
       }
       else if (element?.Location is LocationPoint locationPoint)
       {
-        startPoint = locationPoint.Point;
-        endPoint = locationPoint.Point.Add(XYZ.BasisZ);
+        XYZ p = locationPoint.Point;
+        startPoint = new XYZ(p.X, p.Y, GetLevelHeight(element, doc, BuiltInParameter.FAMILY_BASE_LEVEL_PARAM, BuiltInParameter.FAMILY_BASE_LEVEL_OFFSET_PARAM));
+        endPoint = new XYZ(p.X, p.Y, GetLevelHeight(element, doc, BuiltInParameter.FAMILY_TOP_LEVEL_PARAM, BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM));
       }
     }
+
+    /// <summary>The elevation of the level the instance's level parameter names, plus its offset parameter.</summary>
+    private static double GetLevelHeight(FamilyInstance element, Document doc, BuiltInParameter level, BuiltInParameter offset) =>
+      ((doc.GetElement(element.get_Parameter(level)?.AsElementId()) as Level)?.Elevation ?? 0.0) + (element.get_Parameter(offset)?.AsDouble() ?? 0.0);
 
     /// <summary>The unique ids of the linked steel objects the object is connected to (objects without a link are left out).</summary>
     internal static IEnumerable<Guid> GetConnectedObjects(RvtExtLink rel, Autodesk.AdvanceSteel.ConstructionTypes.MainAlias obj)

@@ -25,7 +25,14 @@ namespace Host
                 .Where(e => e is StructuralConnectionHandler || e is FamilyInstance fi && (fi.StructuralType == StructuralType.Beam || fi.StructuralType == StructuralType.Column))
                 .Select(e => e.Id).ToList();
             Console.WriteLine("Steel model callback: add fabrication data to " + string.Join(", ", ids));
-            IList<ElementId> failed = Callback.AddFabricationData(doc, ids, true);
+            IList<ElementId> failed;
+            // The callback works in the host's transaction (its warnings are posted to the document in it).
+            using (var t = new Transaction(doc, "Add fabrication data"))
+            {
+                t.Start();
+                failed = Callback.AddFabricationData(doc, ids, true);
+                t.Commit();
+            }
             if (failed.Count > 0) Console.WriteLine("  no steel object for " + string.Join(", ", failed));
             Print(doc);
             return failed.Count > 0 ? 1 : 0;
@@ -83,12 +90,20 @@ namespace Host
                 if (uid == Guid.Empty) continue;
                 FilerObject steel = objects.FirstOrDefault(o => o.GetUniqueId() == uid);
                 if (steel != null) linked.Add(steel);
-                Console.WriteLine($"  {e.Id} {e.GetType().Name} \"{e.Name}\": {(steel == null ? "no steel object" : $"{steel} [handle {steel.Handle}]")}");
+                Console.WriteLine($"  {e.Id} {e.GetType().Name} \"{e.Name}\": {(steel == null ? "no steel object" : $"{steel}{Up(steel)} [handle {steel.Handle}]")}");
             }
             foreach (FilerObject o in objects.Where(o => !linked.Contains(o)))
                 Console.WriteLine($"  steel {o} [handle {o.Handle}]");
             foreach (Autodesk.Revit.DB.FailureMessage f in doc.PostedFailures)
-                Console.WriteLine($"  warning {f.FailureDefinitionId.Guid} on {string.Join(", ", f.FailingElements)}");
+                Console.WriteLine($"  {f.GetSeverity()} \"{f.GetDescriptionText()}\" on {string.Join(", ", f.FailingElements)}");
+        }
+
+        /// <summary>Which way a steel beam's section is turned: its up direction.</summary>
+        private static string Up(FilerObject o)
+        {
+            if (!(o is Autodesk.AdvanceSteel.Modelling.Beam beam)) return "";
+            beam.GetCoordSystem().GetCoordSystem(out _, out _, out _, out Autodesk.AdvanceSteel.Geometry.Vector3d up);
+            return " up " + up;
         }
     }
 }

@@ -5,15 +5,17 @@ using Autodesk.Revit.DB;
 
 namespace Autodesk.SteelConnectionsDB.FamilyProfile
 {
-  /// <summary>Makes the steel object of an element's profile data in the current steel model: a straight beam (or column) along the element.</summary>
+  /// <summary>
+  /// Makes the steel object of an element's profile data in the current steel model: a straight beam (or column) along
+  /// the element, its section's up direction the data's normal.
+  /// </summary>
   internal static class ASCreator
   {
     internal static ObjectId Create(Document doc, ObjectData data)
     {
       if (!(data is BeamData beam) || beam.StartPoint == null || beam.EndPoint == null)
         return ObjectId.kNull;
-      Vector3d up = beam.IsColumn ? Vector3d.kXAxis : Vector3d.kZAxis;
-      var asBeam = new StraightBeam(beam.SectionClass + "#@§@#" + beam.SectionSize, beam.StartPoint, beam.EndPoint, up)
+      var asBeam = new StraightBeam(beam.SectionClass + "#@§@#" + beam.SectionSize, beam.StartPoint, beam.EndPoint, beam.Normal)
       {
         Role = beam.IsColumn ? "Column" : "Beam",
         Material = beam.Material ?? ""

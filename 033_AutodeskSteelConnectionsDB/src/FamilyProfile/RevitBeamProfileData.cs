@@ -29,6 +29,10 @@ namespace Autodesk.SteelConnectionsDB.FamilyProfile
       _data.EndPoint = Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.ScaleToMM(Autodesk.SteelConnections.ASRvtGeomConversions.GeometryConversion.ToPoint(end));
       _data.Material = doc?.GetElement(fam.StructuralMaterialId)?.Name;
       Angle = angle;
+      // The section's up direction (a column's x axis, a beam's z axis), turned about the member's axis by the
+      // cross-section rotation.
+      _data.Normal = (_data.IsColumn ? Autodesk.AdvanceSteel.Geometry.Vector3d.kXAxis : Autodesk.AdvanceSteel.Geometry.Vector3d.kZAxis)
+        .RotateBy(angle, _data.EndPoint - _data.StartPoint);
     }
 
     public double Angle { get; }

@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 namespace Autodesk.SteelConnectionsDB.FamilyProfile
 {
   /// <summary>
-  /// Data of an isolated footing (a footing family instance): read as that kind, without a profile.
+  /// Data of an isolated footing (a footing family instance): read as that kind, in its structural material, without a profile.
   /// </summary>
   internal class RevitIsolatedFootingData : IFamilyProfileDataProvider
   {
@@ -11,6 +11,8 @@ namespace Autodesk.SteelConnectionsDB.FamilyProfile
 
     public RevitIsolatedFootingData(FamilyInstance fam, Document doc)
     {
+      // The footing's structural material, as a beam's.
+      _data.Material = doc?.GetElement(fam.StructuralMaterialId)?.Name;
     }
 
     public ObjectData GetObjectData()

@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 namespace Autodesk.SteelConnectionsDB.FamilyProfile
 {
   /// <summary>
-  /// Data of a planar element (floor, wall or connection plate): read as that kind, without a profile.
+  /// Data of a planar element (floor, wall or connection plate): read as that kind, in its structural material, without a profile.
   /// </summary>
   internal class RevitPlanarObjectData : IFamilyProfileDataProvider
   {
@@ -11,6 +11,8 @@ namespace Autodesk.SteelConnectionsDB.FamilyProfile
 
     public RevitPlanarObjectData(Element element, Document doc)
     {
+      // The element's structural material (its structural material parameter), as a beam's.
+      _data.Material = doc?.GetElement(element.get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM)?.AsElementId())?.Name;
     }
 
     public ObjectData GetObjectData()

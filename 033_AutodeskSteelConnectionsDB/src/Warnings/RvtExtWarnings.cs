@@ -19,6 +19,26 @@ namespace Autodesk.SteelConnectionsDB
     internal static readonly FailureDefinitionId MultiSolidSteelHostFabricationWarning = new FailureDefinitionId(new Guid("6a1a3b2e-8f55-4d0a-9b57-2c1f4f0a0005"));
     internal static readonly FailureDefinitionId InvalidContourCut_Error = new FailureDefinitionId(new Guid("6a1a3b2e-8f55-4d0a-9b57-2c1f4f0a0006"));
 
+    private static bool s_registered;
+
+    /// <summary>
+    /// Registers the warnings' failure definitions with the host, which takes them only while it starts up; the texts are
+    /// the warnings' names (their own texts are not in the tree). An id may be registered once a session, so a repeated
+    /// call does nothing.
+    /// </summary>
+    internal static void RegisterFailureDefinitions()
+    {
+      if (s_registered)
+        return;
+      s_registered = true;
+      FailureDefinition.CreateFailureDefinition(ConnectionFailedWarning, FailureSeverity.Warning, nameof(ConnectionFailedWarning));
+      FailureDefinition.CreateFailureDefinition(InvalidConnectionInputWarning, FailureSeverity.Warning, nameof(InvalidConnectionInputWarning));
+      FailureDefinition.CreateFailureDefinition(ModifiersOutsideWereDeletedWarning, FailureSeverity.Warning, nameof(ModifiersOutsideWereDeletedWarning));
+      FailureDefinition.CreateFailureDefinition(CouldNotAddFabricationDataToInputElements, FailureSeverity.Warning, nameof(CouldNotAddFabricationDataToInputElements));
+      FailureDefinition.CreateFailureDefinition(MultiSolidSteelHostFabricationWarning, FailureSeverity.Warning, nameof(MultiSolidSteelHostFabricationWarning));
+      FailureDefinition.CreateFailureDefinition(InvalidContourCut_Error, FailureSeverity.Error, nameof(InvalidContourCut_Error));
+    }
+
     private class Pending
     {
       internal readonly Dictionary<ElementId, List<(FailureDefinitionId id, Guid uid)>> Warnings = new Dictionary<ElementId, List<(FailureDefinitionId, Guid)>>();

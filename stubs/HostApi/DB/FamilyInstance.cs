@@ -45,7 +45,8 @@ namespace Autodesk.Revit.DB
         /// <summary>The material of each geometry object of the instance, by the object's id; the structural material for the others.</summary>
         public System.Collections.Generic.Dictionary<int, ElementId> GeometryMaterials { get; } = new System.Collections.Generic.Dictionary<int, ElementId>();
 
-        public ElementId StructuralMaterialId { get; set; } = ElementId.InvalidElementId;
+        /// <summary>The instance's structural material: the one its structural material parameter names; invalid without one.</summary>
+        public ElementId StructuralMaterialId => get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM)?.AsElementId() ?? ElementId.InvalidElementId;
 
         public ElementId GetMaterialIdForGeometryTag(int geometryId) => GeometryMaterials.TryGetValue(geometryId, out ElementId id) ? id : StructuralMaterialId;
     }
