@@ -12,14 +12,14 @@ namespace AstSTEELAUTOMATIONLib
         /// <summary>The body is the box [min, max] in the given coordinate system.</summary>
         public AstModelerClass(CS3d cs, double[] min, double[] max) { m_CS = cs; m_Min = min; m_Max = max; }
 
-        /// <summary>Where the segment from the line's origin along its direction enters and leaves the box.</summary>
+        /// <summary>Where the line (unbounded both ways through its origin) enters and leaves the box.</summary>
         public IPoint3dArray intersectWithLine(ILine3d inLine)
         {
             var toLocal = m_CS.Matrix3d.Inverse;
             var o = new Point3dClass(); o.setFrom(inLine.Origin); o.TransformBy(toLocal);
             var d = new Vector3dClass(); d.setFrom(inLine.Direction); d.TransformBy(toLocal);
             double[] p = { o.x, o.y, o.z }, v = { d.x, d.y, d.z };
-            double t0 = 0, t1 = 1;
+            double t0 = double.NegativeInfinity, t1 = double.PositiveInfinity;
             for (int i = 0; i < 3; i++)
             {
                 if (Math.Abs(v[i]) < 1e-12)

@@ -11,7 +11,7 @@ namespace AstSTEELAUTOMATIONLib
         private readonly Vector3d m_Up = new Vector3dClass();
         private readonly ProfTypeClass m_Prof;
 
-        /// <summary>A beam along start→end; its Z axis is up made square to the beam (world Z, or X for a vertical beam, when up is none).</summary>
+        /// <summary>A beam along start→end; its Z axis is up made square to the beam (world Z, or Y for a vertical beam, when up is none).</summary>
         public StraightBeamClass(ProfTypeClass profile, Point3d start, Point3d end, Vector3d up) : base(eClassType.kBeamStraightClass)
         {
             m_Prof = profile;
@@ -19,7 +19,7 @@ namespace AstSTEELAUTOMATIONLib
             m_End.setFrom(end);
             var x = Direction;
             if (up == null || up.CrossProduct(x).Length < 1e-9) { up = new Vector3dClass(); up.Create(0, 0, 1); }
-            if (up.CrossProduct(x).Length < 1e-9) up.Create(1, 0, 0);
+            if (up.CrossProduct(x).Length < 1e-9) up.Create(0, 1, 0);
             var z = x.CrossProduct(up).CrossProduct(x);
             z.Normalize();
             m_Up.setFrom(z);
@@ -52,7 +52,14 @@ namespace AstSTEELAUTOMATIONLib
 
         public IProfType getProfType() => m_Prof;
         public CS3d getSysCSStart() => CSAt(0);
-        public CS3d getSysCSEnd() => CSAt(SystemLength);
+        /// <summary>The system line's end: its X axis points back along the beam, Y turned with it about Z.</summary>
+        public CS3d getSysCSEnd()
+        {
+            var cs = CSAt(SystemLength);
+            cs.XAxis.Negate();
+            cs.YAxis.Negate();
+            return cs;
+        }
         public CS3d getSysCSMid() => CSAt(SystemLength / 2);
         /// <summary>A length offset lengthens the beam past its system end (negative when it is cut back).</summary>
         public CS3d PhysicalCSStart => CSAt(-StartLengthOffset);
@@ -71,11 +78,14 @@ namespace AstSTEELAUTOMATIONLib
             pMid = PhysicalCSMid.Origin;
         }
 
-        /// <summary>The chosen reference line of the section (a corner, edge middle or centre of the section box) at the start, along the beam.</summary>
+        /// <summary>
+        /// The chosen reference line of the section (a corner, edge middle or centre of the section box) at the start, along the beam.
+        /// Named as the section is seen from the end (its X back along the beam): left lies along the beam's Y, lower along its Z.
+        /// </summary>
         public void getRefAxisWCS(eProfRefAxis refAxis, out IPoint3d ptWCS, out IVector3d vDir)
         {
             int i = (int)refAxis % 100;
-            double col = i > 8 ? 0 : i % 3 - 1, row = i > 8 ? 0 : 1 - i / 3;
+            double col = i > 8 ? 0 : 1 - i % 3, row = i > 8 ? 0 : i / 3 - 1;
             var cs = getSysCSStart();
             var p = cs.Origin;
             var y = cs.YAxis; y.Multiply(col * m_Prof.Width / 2); p.Add(y);
@@ -86,7 +96,7 @@ namespace AstSTEELAUTOMATIONLib
 
         public void SetBeamRefAxis(eProfRefAxis refAxis) => RefAxis = refAxis;
 
-        /// <summary>The CS at the physical end nearer the other object: Z points out of the beam, Y is the beam's Z; End says which end.</summary>
+        /// <summary>The CS at the physical end nearer the other object: Z points out of the beam, Y against the beam's Z (from lower to upper); End says which end.</summary>
         public CS3d GetOuterCS(IAstObject pObj, ref eBeamEnd End)
         {
             var other = (StraightBeamClass)pObj;
@@ -99,8 +109,10 @@ namespace AstSTEELAUTOMATIONLib
             var z = end.XAxis;
             if (start) z.Multiply(-1);
             cs.ZAxis = z;
-            cs.YAxis = end.ZAxis;
-            cs.XAxis = end.ZAxis.CrossProduct(z);
+            var y = end.ZAxis;
+            y.Negate();
+            cs.YAxis = y;
+            cs.XAxis = y.CrossProduct(z);
             return cs;
         }
 

@@ -13,7 +13,8 @@ namespace SteelHost
         /// <summary>
         /// Writes the model's objects to the drawing: "beams" (id, sectionClass, sectionName, material, start, end, up),
         /// "plates" (id, center, normal, length, width, thickness, material), "bolts" (id, origin, xAxis, normal, nx, ny,
-        /// dx, dy, standard, assembly, grade, diameter, length, connects); "select" lists ids put in the pick-first set.
+        /// dx, dy, standard, assembly, grade, diameter, length, connects, shop: true for a group joined in the shop, whose first part
+        /// heads the others; else on site); "select" lists ids put in the pick-first set.
         /// </summary>
         public static Dictionary<string, FilerObject> Load(string modelFile, TextWriter output)
         {
@@ -57,7 +58,8 @@ namespace SteelHost
                     var parts = new List<FilerObject>();
                     if (b.TryGetProperty("connects", out JsonElement c))
                         foreach (JsonElement id in c.EnumerateArray()) parts.Add(byId[id.GetString()]);
-                    bolt.Connect(parts.ToArray(), Autodesk.AdvanceSteel.ConstructionTypes.AtomicElement.eAssemblyLocation.kOnSite);
+                    bolt.Connect(parts.ToArray(), b.TryGetProperty("shop", out JsonElement shop) && shop.GetBoolean()
+                        ? Autodesk.AdvanceSteel.ConstructionTypes.AtomicElement.eAssemblyLocation.kInShop : Autodesk.AdvanceSteel.ConstructionTypes.AtomicElement.eAssemblyLocation.kOnSite);
                     Common(bolt, b);
                     byId[b.GetProperty("id").GetString()] = bolt;
                 }

@@ -70,6 +70,35 @@ namespace TrimmerConnection.Tests
             Assert.Equal(count, model.Objects.Count);
         }
 
+        [Fact]
+        public void BaseCleatCutsAJambBackAndBoltsTheCleatThroughItsSection()
+        {
+            var model = new AstModel();
+            var jamb = Beam(model, "MET C14214", P(1000, 500, 0), P(1000, 500, 2400));
+            var rule = new TrimmerConnectionBaseCleat();
+            var joint = new JointClass(model, rule);
+            rule.Joint = joint;
+            var ui = new AstUI();
+            ui.Picks.Enqueue(jamb);
+            rule.Query(ui);
+            joint.SaveData(rule);
+            joint.UpdateDrivenConstruction();
+
+            // Picked at its base, the jamb is cut back 10 above it, not lengthened below it.
+            Assert.Equal(10, jamb.PhysicalCSStart.Origin.z, 6);
+            // The bolts joining jamb and cleat lie in the jamb's section box (142 by 62) above the cut.
+            var bolt = joint.LastRun.AddedObjects.OfType<BoltClass>().Single(b => b.Connected.Contains(jamb));
+            var toJamb = jamb.getSysCSStart().Matrix3d.Inverse;
+            Assert.All(bolt.Positions, p =>
+            {
+                var local = P(p.x, p.y, p.z);
+                local.TransformBy(toJamb);
+                Assert.InRange(local.x, 10, 2400);
+                Assert.InRange(local.y, -31, 31);
+                Assert.InRange(local.z, -71, 71);
+            });
+        }
+
         [Theory]
         [InlineData(200, 0, true, "")]
         [InlineData(220, 0, false, "The tops of the members are not level")]

@@ -4,6 +4,9 @@ using System.Linq;
 using System.Reflection;
 using Autodesk.AdvanceSteel.CADAccess;
 using Autodesk.AdvanceSteel.CADLink.Database;
+using Autodesk.AdvanceSteel.ConstructionTypes;
+using Autodesk.AdvanceSteel.Geometry;
+using Autodesk.AdvanceSteel.Modelling;
 using EbInstanceModel;
 using IFCPlugin;
 using Xunit;
@@ -63,12 +66,44 @@ namespace IFCPlugin.Tests
         }
 
         [Fact]
-        public void FabricationViewPutsEachMainPartInAnAssembly()
+        public void BeamBodiesRunFromTheirStartToTheirEnd()
         {
-            ExportAndReadBack(ViewType.kFabrication, out string path);
+            Dictionary<FilerObject, P21Instance> map = ExportAndReadBack(ViewType.kCoordination, out string path);
 
-            Assert.Equal(6, EarlyBindingInstanceModel.GetDataByType("IfcElementAssembly").Count);
-            Assert.Equal(2, EarlyBindingInstanceModel.GetDataByType("IfcPlate").Count);
+            foreach (Beam beam in s_model.Values.OfType<Beam>())
+            {
+                var product = (IFC2X3.IfcProduct)map[beam];
+                IFC2X3.IfcAxis2Placement3D placement = ((IFC2X3.IfcLocalPlacement)product.ObjectPlacement).RelativePlacement.AIfcAxis2Placement3D;
+                var body = (IFC2X3.IfcExtrudedAreaSolid)product.Representation.Representations[0].Items[0];
+                // The solid sits at the placement and is extruded along the placement's axis (Z).
+                double along = body.ExtrudedDirection.DirectionRatios[2] * body.Depth;
+                double[] far = Enumerable.Range(0, 3).Select(i => placement.Location.Coordinates[i] + placement.Axis.DirectionRatios[i] * along).ToArray();
+                Point3d start = beam.GetPointAtStart(), end = beam.GetPointAtEnd();
+                Assert.Equal(new[] { start.x, start.y, start.z }, placement.Location.Coordinates.Select(c => (double)c));
+                Assert.Equal(new[] { end.x, end.y, end.z }, far.Select(v => System.Math.Round(v, 6)));
+            }
+        }
+
+        [Fact]
+        public void FabricationViewMakesOneAssemblyPerMainPartHoldingThePartsJoinedToItInTheShop()
+        {
+            var weld = new WeldPoint(new Point3d(0, 0, -10), Vector3d.kXAxis, Vector3d.kYAxis);
+            weld.WriteToDb();
+            weld.Connect(new[] { s_model["column-1"], s_model["base-1"] }, AtomicElement.eAssemblyLocation.kInShop);
+            try
+            {
+                ExportAndReadBack(ViewType.kFabrication, out string path);
+            }
+            finally
+            {
+                weld.DelFromDb();
+            }
+
+            // Columns, rafter and the second base plate head their own; the welded base plate is an accessory of its column.
+            var held = EarlyBindingInstanceModel.GetDataByType("IfcRelAggregates").Values.Cast<IFC2X3.IfcRelAggregates>()
+                .Where(r => r.RelatingObject is IFC2X3.IfcElementAssembly).Select(r => r.RelatedObjects.Select(o => o.GetType().Name).OrderBy(n => n)).ToList();
+            Assert.Equal(4, EarlyBindingInstanceModel.GetDataByType("IfcElementAssembly").Count);
+            Assert.Equal(new[] { "IfcColumn", "IfcColumn,IfcDiscreteAccessory", "IfcBeam", "IfcPlate" }.OrderBy(n => n), held.Select(h => string.Join(",", h)).OrderBy(n => n));
         }
     }
 }

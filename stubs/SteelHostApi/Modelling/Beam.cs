@@ -169,11 +169,11 @@ namespace Autodesk.AdvanceSteel.Modelling
         /// <summary>Length of the system line.</summary>
         public double SysLength => GetLength();
 
-        /// <summary>The section's coordinate system: x across, y up, z along the system line from the start.</summary>
+        /// <summary>The section's coordinate system at the start: x across, y up, z back along the system line (the body runs along -z).</summary>
         public Matrix3d GetMatProfToWCS()
         {
             GetCoordSystem().GetCoordSystem(out Point3d o, out Vector3d x, out Vector3d y, out Vector3d z);
-            return new Matrix3d().SetCoordSystem(o, y, z, x);
+            return new Matrix3d().SetCoordSystem(o, -y, z, -x);
         }
 
         /// <summary>How far the body runs past the system line at start and end (shortenings are not modelled: 0).</summary>
