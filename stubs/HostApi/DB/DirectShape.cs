@@ -63,14 +63,7 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>The box around the shape's solids, or null when it holds none.</summary>
-        public override BoundingBoxXYZ get_BoundingBox(View view)
-        {
-            var boxes = m_shape.OfType<Solid>().Select(s => s.GetBoundingBox()).ToList();
-            return boxes.Count == 0 ? null : new BoundingBoxXYZ
-            {
-                Min = new XYZ(boxes.Min(b => b.Min.X), boxes.Min(b => b.Min.Y), boxes.Min(b => b.Min.Z)),
-                Max = new XYZ(boxes.Max(b => b.Max.X), boxes.Max(b => b.Max.Y), boxes.Max(b => b.Max.Z))
-            };
-        }
+        public override BoundingBoxXYZ get_BoundingBox(View view) =>
+            BoundingBoxXYZ.Around(m_shape.OfType<Solid>().Select(s => s.GetBoundingBox()).SelectMany(b => new[] { b.Min, b.Max }));
     }
 }

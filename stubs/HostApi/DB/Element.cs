@@ -117,17 +117,9 @@ namespace Autodesk.Revit.DB
         /// The extent of the element's geometry: its solids, else its location; null for an element with neither. A host object
         /// (wall, floor, roof) is its body, not its base line: without solids it has no box.
         /// </summary>
-        public virtual BoundingBoxXYZ get_BoundingBox(View view)
-        {
-            List<XYZ> points = m_geometry?.OfType<Solid>().Where(s => s.Faces.Count > 0).Select(s => s.GetBoundingBox()).SelectMany(b => new[] { b.Min, b.Max }).ToList();
-            if (points == null || points.Count == 0)
-                points = this is HostObject ? new List<XYZ>() : Location switch { LocationPoint p => new List<XYZ> { p.Point }, LocationCurve c => c.Curve.Tessellate().ToList(), _ => new List<XYZ>() };
-            return points.Count == 0 ? null : new BoundingBoxXYZ
-            {
-                Min = new XYZ(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)),
-                Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z))
-            };
-        }
+        public virtual BoundingBoxXYZ get_BoundingBox(View view) =>
+            BoundingBoxXYZ.Around(m_geometry?.OfType<Solid>().Where(s => s.Faces.Count > 0).Select(s => s.GetBoundingBox()).SelectMany(b => new[] { b.Min, b.Max }))
+            ?? (this is HostObject ? null : BoundingBoxXYZ.Around(Location switch { LocationPoint p => new[] { p.Point }, LocationCurve c => c.Curve.Tessellate(), _ => null }));
 
         public Parameter get_Parameter(BuiltInParameter parameterId) =>
             m_parameters.FirstOrDefault(p => p.Id.Value == (long)parameterId);

@@ -143,6 +143,7 @@ namespace Autodesk.Revit.DB
                 }
 
                 JsonArray Point(XYZ p) => new JsonArray(p.X, p.Y, p.Z);
+                JsonArray Ends(Curve c) => new JsonArray(Point(c.GetEndPoint(0)), Point(c.GetEndPoint(1)));
                 JsonObject node = Sources.TryGetValue(e, out JsonObject source) ? (JsonObject)source.DeepClone() : new JsonObject();
                 node["id"] = e.Id.Value;
                 node["class"] = e.GetType().FullName.Substring("Autodesk.Revit.DB.".Length);
@@ -154,7 +155,7 @@ namespace Autodesk.Revit.DB
                 node["location"] = e.Location switch
                 {
                     LocationPoint point => Point(point.Point),
-                    LocationCurve curve => new JsonArray(Point(curve.Curve.GetEndPoint(0)), Point(curve.Curve.GetEndPoint(1))),
+                    LocationCurve curve => Ends(curve.Curve),
                     _ => null
                 };
                 node["storage"] = e.Entities.Count == 0 ? null : new JsonObject(e.Entities.Select(p => new KeyValuePair<string, JsonNode>(p.Key.ToString(), p.Value.ToJson())));
@@ -164,7 +165,7 @@ namespace Autodesk.Revit.DB
                 if (e is Structure.Rebar rebar)
                     node["rebar"] = new JsonObject
                     {
-                        ["curves"] = new JsonArray(rebar.m_state.Curves.Select(c => (JsonNode)new JsonArray(Point(c.GetEndPoint(0)), Point(c.GetEndPoint(1)))).ToArray()),
+                        ["curves"] = new JsonArray(rebar.m_state.Curves.Select(c => (JsonNode)Ends(c)).ToArray()),
                         ["direction"] = Point(rebar.m_state.Direction), ["layout"] = rebar.m_state.Layout.ToString(),
                         ["spacings"] = new JsonArray(rebar.m_state.Spacings.Select(d => (JsonNode)d).ToArray()), ["shapeId"] = rebar.GetShapeId() == ElementId.InvalidElementId ? null : rebar.GetShapeId().Value
                     };

@@ -13,11 +13,7 @@ namespace Autodesk.Revit.DB
 
         public IList<XYZ> GetPoints() => m_points.ToList();
 
-        public override BoundingBoxXYZ get_BoundingBox(View view) => m_points.Count == 0 ? null : new BoundingBoxXYZ
-        {
-            Min = new XYZ(m_points.Min(p => p.X), m_points.Min(p => p.Y), m_points.Min(p => p.Z)),
-            Max = new XYZ(m_points.Max(p => p.X), m_points.Max(p => p.Y), m_points.Max(p => p.Z))
-        };
+        public override BoundingBoxXYZ get_BoundingBox(View view) => BoundingBoxXYZ.Around(m_points);
 
         /// <summary>Creates a toposolid through the points (needs an open transaction); null for fewer than three points.</summary>
         public static Toposolid Create(Document document, IList<XYZ> points, ElementId typeId, ElementId levelId)
