@@ -57,6 +57,9 @@ namespace Host
             if (e is Autodesk.Revit.DB.Structure.AnalyticalPanel panel)
                 (fields["contour"], fields["thickness"]) = (panel.GetOuterContour() is CurveLoop loop ? string.Join("-", loop.Select(c => Text(c.GetEndPoint(0)))) : null,
                     panel.Thickness.ToString("0.###", CultureInfo.InvariantCulture));
+            for (int end = 0; e is Autodesk.Revit.DB.Structure.Rebar rebar && end < 2; end++)
+                fields[$"splice {end}"] = rebar.GetRebarSplice(end) is { } splice
+                    ? $"to {splice.ConnectedRebarId} end {splice.ConnectedRebarEnd} (type {splice.SpliceTypeId}, lap {rebar.GetLapLength(end).ToString("0.###", CultureInfo.InvariantCulture)})" : null;
             foreach (Parameter p in e.GetOrderedParameters())
             {
                 fields[p.Definition.Name] = p.StorageType switch

@@ -105,5 +105,36 @@ namespace IFCPlugin.Tests
             Assert.Equal(4, EarlyBindingInstanceModel.GetDataByType("IfcElementAssembly").Count);
             Assert.Equal(new[] { "IfcColumn", "IfcColumn,IfcDiscreteAccessory", "IfcBeam", "IfcPlate" }.OrderBy(n => n), held.Select(h => string.Join(",", h)).OrderBy(n => n));
         }
+
+        [Fact]
+        public void FabricationViewWritesShopBoltGroupsAsNotFieldAssembledAndSiteOnesAsFieldAssembled()
+        {
+            // The anchor bolts join on site; a copy of them joins the second column's base plate in the shop.
+            var site = (CountableScrewBoltPattern)s_model["anchor-1"];
+            var shop = new CountableScrewBoltPattern { Nx = 2, Ny = 2, Dx = 200, Dy = 200, Standard = site.Standard, BoltAssembly = site.BoltAssembly,
+                ScrewDiameter = site.ScrewDiameter, ScrewLength = site.ScrewLength, CS = site.CS, Material = "8.8" };
+            shop.WriteToDb();
+            shop.Connect(new[] { s_model["column-2"], s_model["base-2"] }, AtomicElement.eAssemblyLocation.kInShop);
+            site.Material = "8.8";
+            s_model["shop-bolts"] = shop;
+            Dictionary<FilerObject, P21Instance> map;
+            try
+            {
+                map = ExportAndReadBack(ViewType.kFabrication, out string path);
+            }
+            finally
+            {
+                s_model.Remove("shop-bolts");
+                shop.DelFromDb();
+                site.Material = "";
+            }
+
+            var fieldAssembled = EarlyBindingInstanceModel.GetDataByType("IfcRelDefinesByProperties").Values.Cast<IFC2X3.IfcRelDefinesByProperties>()
+                .Where(r => (string)r.RelatingPropertyDefinition.Name == "AISC_EM11_Pset_Bolt")
+                .ToDictionary(r => (string)r.RelatedObjects.Single().GlobalId, r => ((IFC2X3.IfcPropertySet)r.RelatingPropertyDefinition).HasProperties
+                    .OfType<IFC2X3.IfcPropertySingleValue>().Single(p => (string)p.Name == "BoltFieldAssembled").NominalValue.AIfcBoolean.Value);
+            Assert.False(fieldAssembled[((IFC2X3.IfcRoot)map[shop]).GlobalId]);
+            Assert.True(fieldAssembled[((IFC2X3.IfcRoot)map[site]).GlobalId]);
+        }
     }
 }

@@ -4,7 +4,8 @@
 //   "properties": {"BarModelDiameter": 0.1}}]}  (a built-in parameter is named by its BuiltInParameter name)
 // An element's solid, extruded up from its outline: "solid": {"outline": [[x, y, z], ...], "height": h}.
 // A rebar set: {"class": "Structure.Rebar", "typeId": BAR_TYPE, "rebar": {"curves": [[[x, y, z], [x, y, z]], ...],
-//   "direction": [x, y, z], "layout": "FixedNumber", "spacings": [1, 1], "shapeId": SHAPE}};
+//   "direction": [x, y, z], "layout": "FixedNumber", "spacings": [1, 1], "shapeId": SHAPE,
+//   "splices": [null, {"connectedId": REBAR, "spliceTypeId": SPLICE_TYPE, "position": "Centered", "parallel": false}]} (one a bar end);
 // a bar type's lap lengths by splice type: "lapLengths": {"SPLICE_TYPE_ID": 2.5}.
 // A link type: {"class": "ExternalDataHandleType", "externalData": {"serverId": GUID, "dataSource": "…", "properties": {"ModelName": "…"}}}; its instances
 //   are {"class": "DirectShape", "typeId": TYPE}.
@@ -67,6 +68,9 @@ namespace Autodesk.Revit.DB
                         bar["spacings"]?.AsArray().Select(s => (double)s).ToList() ?? new System.Collections.Generic.List<double>())
                     : (Element)Activator.CreateInstance(type);
                 if (bar?["shapeId"] != null) ((Structure.Rebar)element).SetShapeId(new ElementId((long)bar["shapeId"]));
+                for (int end = 0; bar?["splices"] is JsonArray splices && end < 2; end++)
+                    if (splices[end] is JsonObject s) ((Structure.Rebar)element).m_state.Splices[end] = Structure.RebarSplice.CreateSpliceInfo(new ElementId((long)s["connectedId"]),
+                        (bool)s["parallel"], new ElementId((long)s["spliceTypeId"]), Enum.Parse<Structure.RebarSplicePosition>((string)s["position"]));
                 foreach (var (name, value) in node["properties"]?.AsObject() ?? new JsonObject())
                 {
                     System.Reflection.PropertyInfo property = type.GetProperty(name);
@@ -167,7 +171,11 @@ namespace Autodesk.Revit.DB
                     {
                         ["curves"] = new JsonArray(rebar.m_state.Curves.Select(c => (JsonNode)Ends(c)).ToArray()),
                         ["direction"] = Point(rebar.m_state.Direction), ["layout"] = rebar.m_state.Layout.ToString(),
-                        ["spacings"] = new JsonArray(rebar.m_state.Spacings.Select(d => (JsonNode)d).ToArray()), ["shapeId"] = rebar.GetShapeId() == ElementId.InvalidElementId ? null : rebar.GetShapeId().Value
+                        ["spacings"] = new JsonArray(rebar.m_state.Spacings.Select(d => (JsonNode)d).ToArray()), ["shapeId"] = rebar.GetShapeId() == ElementId.InvalidElementId ? null : rebar.GetShapeId().Value,
+                        ["splices"] = rebar.m_state.Splices.All(s => s == null) ? null : new JsonArray(rebar.m_state.Splices.Select(s => s == null ? null : (JsonNode)new JsonObject
+                        {
+                            ["connectedId"] = s.ConnectedRebarId.Value, ["spliceTypeId"] = s.SpliceTypeId.Value, ["position"] = s.SplicePosition.ToString(), ["parallel"] = s.SpliceDirParallelToDistribPath
+                        }).ToArray())
                     };
                 if (e is ExternalDataHandleType { Data: ExternalDataType data })
                     node["externalData"] = new JsonObject

@@ -8,9 +8,9 @@ namespace Autodesk.AdvanceSteel.ConstructionTypes
     {
         public enum eAssemblyLocation
         {
-            kInShop,
             kOnSite,
             kSiteDrill,
+            kInShop,
             kOnSiteDrill,
             kOBSOLeTE_ASSEMBLY_LOCATION_FACTORY,
             kAll,

@@ -39,8 +39,12 @@ namespace Autodesk.AdvanceSteel.Modelling
             WeldType = type;
         }
 
-        /// <summary>Joins the parts with this weld.</summary>
-        public void Connect(FilerObject[] objects, eAssemblyLocation location = eAssemblyLocation.kInShop) => Connected.AddRange(objects);
+        /// <summary>Joins the parts with this weld, in the shop or on site as given.</summary>
+        public void Connect(FilerObject[] objects, eAssemblyLocation location = eAssemblyLocation.kInShop)
+        {
+            Connected.AddRange(objects);
+            AssemblyLocation = location;
+        }
     
         public eWeldType GetWeldType() => WeldType;
 
