@@ -106,7 +106,7 @@ namespace Advance.AdvPalette
 			BitmapImage img = null;
 			if (File.Exists(image))
 			{
-				img = new BitmapImage(new Uri(image, UriKind.Absolute)); 
+				img = new BitmapImage(new Uri(Path.GetFullPath(image), UriKind.Absolute)); 
 				img.Freeze();
 			}
 			else if (image.StartsWith("Samples."))
@@ -143,7 +143,7 @@ namespace Advance.AdvPalette
 							{
 								img = new BitmapImage();
 								img.BeginInit();
-								img.CacheOption = BitmapCacheOption.None;
+								img.CacheOption = BitmapCacheOption.OnLoad;
 								img.StreamSource = imgStream;
 								img.EndInit();
 								img.StreamSource.Dispose();
@@ -275,6 +275,7 @@ namespace Advance.AdvPalette
 			try
 			{
 				img.BeginInit();
+				img.CacheOption = BitmapCacheOption.OnLoad;
 				img.StreamSource = Assembly.GetExecutingAssembly().GetManifestResourceStream("Advance.AdvPalette.Resources." + image);
 				img.EndInit();
 				img.StreamSource.Dispose();
