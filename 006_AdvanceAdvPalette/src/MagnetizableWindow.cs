@@ -88,6 +88,7 @@ namespace Advance.AdvPalette
                         IMagnetizableWindow magWnd = w as IMagnetizableWindow;
                         if (magWnd != null && w.IsVisible &&
                             magWnd != this.m_RealWnd &&
+                            !IsDescendant(this, magWnd) &&
                             wndRect.IntersectsWith(magWnd.GetMagnetizationRectangle()))
                         {
                             // The dragged window is inserted directly below the first overlapping
@@ -233,6 +234,22 @@ namespace Advance.AdvPalette
                 lastChild = lastChild.MagnetChild;
             }
             return lastChild;
+        }
+
+        private static bool IsDescendant(IMagnetizableWindow wnd, IMagnetizableWindow candidate)
+        {
+            IMagnetizableWindow child = wnd.MagnetChild;
+            while (child != null)
+            {
+                // A chain link is either a window or the MagnetizableWindow that wraps it.
+                MagnetizableWindow impl = child as MagnetizableWindow;
+                if (child == candidate || (impl != null && impl.m_RealWnd == candidate))
+                {
+                    return true;
+                }
+                child = child.MagnetChild;
+            }
+            return false;
         }
 
         private static void InsertChild(IMagnetizableWindow parent, IMagnetizableWindow newChild)
