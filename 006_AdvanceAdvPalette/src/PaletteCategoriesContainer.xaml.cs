@@ -91,8 +91,16 @@ namespace Advance.AdvPalette
         {
             try
             {
+                UIElement categ = Categories[nIndex];
                 Categories.RemoveAt(nIndex);
-                if (!GroupCategories)
+                if (GroupCategories)
+                {
+                    foreach (var o in spCtrls.Children)
+                    {
+                        ((PaletteCategoriesTabCtrl)o).RemoveCategory(categ);
+                    }
+                }
+                else
                 {
                     spCtrls.Children.RemoveAt(nIndex);
                 }
