@@ -326,7 +326,7 @@ namespace Advance.AdvPalette
                     rcImage.Fill = new ImageBrush((BitmapImage)m_arrBitmaps[m_nBitmapIndex]);
                     rcImage2.Opacity = 0;
                     rcImage2.Fill = new ImageBrush((BitmapImage)m_arrBitmaps[m_nBitmapIndex + 1]);
-                    m_nBitmapIndex += 2;
+                    m_nBitmapIndex = 2 % m_arrBitmaps.Count;
 
                     // Fresh animations are needed because animFadeOut_Completed sets these fields
                     // to null once the mouse has left.
@@ -612,7 +612,8 @@ namespace Advance.AdvPalette
                     return;
 
                 // The index already points at the next bitmap to show. Grid_MouseEnter sets it to
-                // 2 after loading bitmaps 0 and 1, so with three bitmaps this shows bitmap 2, then
+                // 2 (0 when there are only two) after loading bitmaps 0 and 1, so with three
+                // bitmaps this shows bitmap 2, then
                 // wraps to 0 and pauses.
                 if (m_nBitmapIndex < m_arrBitmaps.Count)
                 {
