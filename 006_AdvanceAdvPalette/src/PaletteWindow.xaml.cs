@@ -356,7 +356,7 @@ namespace Advance.AdvPalette
 
                 string paletteFile = m_strUserPath + System.IO.Path.DirectorySeparatorChar + m_strPaletteName + "_User.xml";
                 if (!File.Exists(paletteFile))
-                    File.Copy(m_strDataPath + m_strPaletteName + ".xml", paletteFile);
+                    File.Copy(m_strDataPath + System.IO.Path.DirectorySeparatorChar + m_strPaletteName + ".xml", paletteFile);
                 // From here on, m_strPaletteName carries "_User", so every Serialize call writes
                 // the user copy, never the default.
                 m_strPaletteName = m_strPaletteName + "_User";
