@@ -154,8 +154,8 @@ namespace Advance.AdvPalette
         private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             // The grid is kept 5 pixels narrower than the control, for example 100 gives 95.
-            // Widths of 4 or less give 0, so the grid is never given a negative width.
-            if (this.ActualWidth > 4)
+            // Widths below 5 give 0, so the grid is never given a negative width.
+            if (this.ActualWidth >= 5)
             {
                 mainGrid.Width = this.ActualWidth - 5;
             }
