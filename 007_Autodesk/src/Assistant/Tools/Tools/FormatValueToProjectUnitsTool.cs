@@ -37,8 +37,8 @@ namespace Autodesk.Assistant.Tools.Tools
                 Document doc = uiApp.ActiveUIDocument.Document;
 
                 Units units = doc.GetUnits();
-                // Only "Length", "Area", "Volume" and "Angle" are recognised, and they must match
-                // case exactly. Any other text, including "Force" or "length", is formatted as a
+                // Only "Length", "Area", "Volume", "Angle" and "Force" are recognised, in any
+                // case. Any other text is formatted as a
                 // length.
                 ForgeTypeId specTypeId = MapSpec(m_unitType);
                 FormatOptions options = units.GetFormatOptions(specTypeId);
@@ -62,16 +62,18 @@ namespace Autodesk.Assistant.Tools.Tools
         /// </summary>
         private ForgeTypeId MapSpec(string unitType)
         {
-            switch (unitType)
+            switch (unitType.ToLowerInvariant())
             {
-                case "Length":
+                case "length":
                     return SpecTypeId.Length;
-                case "Area":
+                case "area":
                     return SpecTypeId.Area;
-                case "Volume":
+                case "volume":
                     return SpecTypeId.Volume;
-                case "Angle":
+                case "angle":
                     return SpecTypeId.Angle;
+                case "force":
+                    return SpecTypeId.Force;
                 default:
                     return SpecTypeId.Length;
             }

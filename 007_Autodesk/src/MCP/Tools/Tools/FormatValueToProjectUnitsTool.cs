@@ -30,7 +30,7 @@ namespace Autodesk.MCP.Tools.Tools
     {
       var doc = uiApp.ActiveUIDocument.Document;
       var units = doc.GetUnits();
-      // Unknown unit names, and names in a different letter case, all fall back to Length.
+      // Unknown unit names fall back to Length.
       var specTypeId = MapSpec(m_unitType);
 
       // The format options fetched here are not used for the result.
@@ -46,21 +46,23 @@ namespace Autodesk.MCP.Tools.Tools
     }
 
     /// <summary>
-    /// Only four names are recognised, and they must match exactly; "Force" and any other name map
+    /// Length, Area, Volume, Angle and Force are recognised in any letter case; any other name maps
     /// to Length.
     /// </summary>
     private ForgeTypeId MapSpec(string unitType)
     {
-      switch (unitType)
+      switch (unitType.ToLowerInvariant())
       {
-        case "Length":
+        case "length":
           return SpecTypeId.Length;
-        case "Area":
+        case "area":
           return SpecTypeId.Area;
-        case "Volume":
+        case "volume":
           return SpecTypeId.Volume;
-        case "Angle":
+        case "angle":
           return SpecTypeId.Angle;
+        case "force":
+          return SpecTypeId.Force;
         default:
           return SpecTypeId.Length;
       }
