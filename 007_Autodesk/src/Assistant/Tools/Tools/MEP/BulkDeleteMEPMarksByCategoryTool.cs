@@ -49,15 +49,14 @@ namespace Autodesk.Assistant.Tools.Tools.MEP
 
                     try
                     {
-                        // Every non-type element in the document is visited, not only
-                        // building-services ones; the category name filter alone decides which are
-                        // cleared.
+                        // Every non-type element in the document is visited; the MEP element test
+                        // and the category name filter decide which are cleared.
                         FilteredElementCollector collector = new FilteredElementCollector(doc).WhereElementIsNotElementType();
                         foreach (Element element in collector)
                         {
-                            // clearAll bypasses the category check entirely, so it also clears
-                            // marks on elements that have no category.
-                            if (m_clearAll || (element.Category != null && ShouldProcessCategory(element.Category.Name)))
+                            // clearAll bypasses the category name check but still limits the
+                            // clearing to MEP elements.
+                            if ((m_clearAll && IsMEPElement(element)) || (element.Category != null && ShouldProcessCategory(element.Category.Name)))
                             {
                                 Parameter para = element.get_Parameter(BuiltInParameter.ALL_MODEL_MARK);
 
@@ -87,6 +86,16 @@ namespace Autodesk.Assistant.Tools.Tools.MEP
             {
                 return HandleError($"An error occurred: {ex.Message}");
             }
+        }
+
+        private static bool IsMEPElement(Element element)
+        {
+            if (element is MEPCurve || element is FabricationPart)
+            {
+                return true;
+            }
+            FamilyInstance instance = element as FamilyInstance;
+            return instance != null && instance.MEPModel != null && instance.MEPModel.ConnectorManager != null;
         }
 
         private bool ShouldProcessCategory(string categoryName)
