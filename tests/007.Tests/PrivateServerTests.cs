@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Pipelines;
 using System.Linq;
@@ -33,7 +34,8 @@ public sealed class PrivateServerTests : IAsyncLifetime
             "{\"id\": 1, \"class\": \"ViewPlan\", \"category\": \"OST_Views\", \"name\": \"Level 1\"}," +
             "{\"id\": 2, \"class\": \"Level\", \"category\": \"OST_Levels\", \"name\": \"Level 1\"}," +
             "{\"id\": 10, \"category\": \"OST_Walls\", \"name\": \"Basic Wall\", \"typeId\": 20, \"levelId\": 2, \"parameters\": {\"Mark\": \"W1\", \"Length\": 12.5}}," +
-            "{\"id\": 20, \"class\": \"ElementType\", \"category\": \"OST_Walls\", \"name\": \"Generic 200\"}]}");
+            "{\"id\": 20, \"class\": \"ElementType\", \"category\": \"OST_Walls\", \"name\": \"Generic 200\"}," +
+            "{\"id\": 30, \"category\": \"OST_Doors\", \"name\": \"Door\", \"parameters\": {\"ALL_MODEL_MARK\": \"D1\", \"Width\": 3.0}}]}");
         m_uiApp.OpenAndActivateDocument(path);
         ToolServices.ApiContextAccessor = new ApiContextAccessor(new AddInId(Guid.NewGuid()));
 
@@ -96,6 +98,63 @@ public sealed class PrivateServerTests : IAsyncLifetime
         Assert.False(selected.IsError, selected.Text);
         Assert.Contains("Selected 1 element(s).", selected.Text);
         Assert.Equal(new[] { 10L }, m_uiApp.ActiveUIDocument.Selection.GetElementIds().Select(id => id.Value));
+    }
+
+    [Fact]
+    public async Task ANumberForATextFieldFiltersTheScheduleAsText()
+    {
+        Document doc = m_uiApp.ActiveUIDocument.Document;
+        ViewSchedule schedule;
+        using (var t = new Transaction(doc, "Schedule"))
+        {
+            t.Start();
+            schedule = ViewSchedule.CreateSchedule(doc, new ElementId(BuiltInCategory.OST_Doors));
+            schedule.Definition.AddField(schedule.Definition.GetSchedulableFields().First(f => f.GetName(doc) == "ALL_MODEL_MARK"));
+            t.Commit();
+        }
+
+        // "10" is a door mark here, though the wall's id is 10.
+        var added = await Call("add_schedule_filters", new Dictionary<string, object>
+        {
+            ["scheduleId"] = schedule.Id.Value,
+            ["filterFields"] = new[] { new Dictionary<string, object> { ["fieldName"] = "ALL_MODEL_MARK", ["filterType"] = "Equal", ["value"] = "10" } }
+        });
+        Assert.False(added.IsError, added.Text);
+        ScheduleFilter filter = schedule.Definition.GetFilter(0);
+        Assert.True(filter.IsStringValue);
+        Assert.Equal("10", filter.GetStringValue());
+    }
+
+    [Fact]
+    public async Task ANumericScheduleFilterReadsADecimalPointInAnyCulture()
+    {
+        Document doc = m_uiApp.ActiveUIDocument.Document;
+        ViewSchedule schedule;
+        using (var t = new Transaction(doc, "Schedule"))
+        {
+            t.Start();
+            schedule = ViewSchedule.CreateSchedule(doc, new ElementId(BuiltInCategory.OST_Doors));
+            schedule.Definition.AddField(schedule.Definition.GetSchedulableFields().First(f => f.GetName(doc) == "Width"));
+            t.Commit();
+        }
+
+        // A host running in German, where the comma is the decimal separator.
+        CultureInfo culture = CultureInfo.DefaultThreadCurrentCulture;
+        CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var added = await Call("add_schedule_filters", new Dictionary<string, object>
+            {
+                ["scheduleId"] = schedule.Id.Value,
+                ["filterFields"] = new[] { new Dictionary<string, object> { ["fieldName"] = "Width", ["filterType"] = "GreaterThan", ["value"] = "2.5", ["isNumeric"] = true } }
+            });
+            Assert.False(added.IsError, added.Text);
+        }
+        finally
+        {
+            CultureInfo.DefaultThreadCurrentCulture = culture;
+        }
+        Assert.Equal(2.5, schedule.Definition.GetFilter(0).GetDoubleValue());
     }
 
     [Fact]

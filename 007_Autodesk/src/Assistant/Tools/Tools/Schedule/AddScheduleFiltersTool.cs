@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Globalization;
 using Autodesk.Assistant.Tools.Models;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -37,7 +38,7 @@ namespace Autodesk.Assistant.Tools.Tools.Schedule
                     return HandleError($"Argument exception for 'filterType': Unknown filter type '{field.filterType}'. Valid values are: Equal, NotEqual, Contains, NotContains, GreaterThan, LessThan, GreaterThanOrEqual, LessThanOrEqual, BeginsWith, EndsWith, HasNoValue, HasValue");
                 }
                 // validate numeric value if needed
-                if (field.isNumeric && !double.TryParse(field.value, out _))
+                if (field.isNumeric && !double.TryParse(field.value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _))
                 {
                     return HandleError($"Argument exception for 'value': Invalid numeric value '{field.value}' for field '{field.fieldName}'");
                 }
@@ -86,7 +87,7 @@ namespace Autodesk.Assistant.Tools.Tools.Schedule
                             {
                                 // For example, value "3.5" becomes 3.5 and uses the double
                                 // overload; non-numeric entries keep the raw string.
-                                double.TryParse(filterField.value, out var numericValue);
+                                double.TryParse(filterField.value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var numericValue);
                                 filter = new ScheduleFilter(scheduleField.FieldId, filterType, numericValue);
                                 uiApp.Application.WriteJournalComment($"Added numeric filter on field '{filterField.fieldName}': {filterType} {numericValue}", false);
                             }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
@@ -57,7 +58,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
                 }
 
                 // Validate numeric values
-                if (f.IsNumeric && !double.TryParse(f.Value, out _))
+                if (f.IsNumeric && !double.TryParse(f.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _))
                 {
                     throw new McpException($"Argument exception for 'value': Invalid numeric value '{f.Value}' for field '{f.FieldName}'.");
                 }
@@ -108,7 +109,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
                     if (filterField.IsNumeric)
                     {
                         // Parse the numeric value before adding the filter.
-                        double.TryParse(filterField.Value, out var numericValue);
+                        double.TryParse(filterField.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var numericValue);
                         filter = new ScheduleFilter(scheduleField.FieldId, scheduleFilterType, numericValue);
                         uiApp.Application.WriteJournalComment($"Added numeric filter on field '{filterField.FieldName}': {scheduleFilterType} {numericValue}", false);
                     }
