@@ -213,22 +213,22 @@ namespace Autodesk.Assistant.Tools.Tools.SheetView
                         transform.Origin = new XYZ(centerX, centerY, m_minZ);
                         
                         // Calculate the right vector (perpendicular to view direction)
-                        XYZ viewDirection = new XYZ(Math.Cos(angleInRadians), Math.Sin(angleInRadians), 0);
+                        XYZ viewDirection = new XYZ(-Math.Sin(angleInRadians), Math.Cos(angleInRadians), 0);
                         // Up is always +Z, which means sections are only ever vertical cuts.
                         XYZ upVector = new XYZ(0, 0, 1); // Z is always up
-                        // rightVector is viewDirection rotated 90° about Z, so the three bases
-                        // form an orthonormal frame. For example, at 0° view = (1,0,0) and right =
-                        // (0,1,0).
-                        XYZ rightVector = new XYZ(-Math.Sin(angleInRadians), Math.Cos(angleInRadians), 0);
+                        // rightVector is viewDirection rotated -90° about Z, so the three bases
+                        // form an orthonormal frame. For example, at 0° view = (0,1,0) and right =
+                        // (1,0,0).
+                        XYZ rightVector = new XYZ(Math.Cos(angleInRadians), Math.Sin(angleInRadians), 0);
                         
-                        // BasisX takes the angle vector, BasisY is up, and BasisZ is the
-                        // perpendicular. Local Min/Max below are measured in this frame: X is
-                        // across the cut, Y is height, and Z is depth.
-                        transform.BasisX = viewDirection.Normalize();
+                        // BasisX is the right vector, BasisY is up, and BasisZ points back toward
+                        // the viewer, so the frame is right-handed. Local Min/Max below are measured
+                        // in this frame: X is across the cut, Y is height, and Z is depth.
+                        transform.BasisX = rightVector.Normalize();
                         transform.BasisY = upVector;
                         // Both basis vectors are unit length already, so Normalize only guards
                         // against rounding.
-                        transform.BasisZ = rightVector.Normalize();
+                        transform.BasisZ = viewDirection.Negate().Normalize();
                         
                         // Create bounding box for the section view
                         BoundingBoxXYZ sectionBox = new BoundingBoxXYZ();
@@ -255,7 +255,7 @@ namespace Autodesk.Assistant.Tools.Tools.SheetView
                         // within the same second get the same name. Setting that name throws, and
                         // the transaction rolls back.
                         sectionView.Name = string.IsNullOrEmpty(m_viewName) 
-                            ? $"Section - {DateTime.Now:yyyy-MM-dd HH:mm:ss}" 
+                            ? $"Section - {DateTime.Now:yyyy-MM-dd HH-mm-ss}" 
                             : m_viewName;
                         
                         trans.Commit();
