@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using System;
+using System.Globalization;
 using System.Runtime.ConstrainedExecution;
 
 namespace Autodesk.MCP.Tools.Models {
@@ -64,9 +65,8 @@ namespace Autodesk.MCP.Tools.Models {
             }
             else if (IsFloatingPoint(paramValue))
             {
-                // Parsing uses the current culture, so "1.5" and "1,5" are read differently
-                // depending on locale.
-                if (!double.TryParse(valToCompare, out var valDouble))
+                // Parsing uses the invariant culture, so the decimal separator is always a dot.
+                if (!double.TryParse(valToCompare, NumberStyles.Float, CultureInfo.InvariantCulture, out var valDouble))
                     throw new ArgumentException("Value '" + valToCompare + "' is not a valid floating-point number.");
 
                 // Decimal values are converted to double, so comparisons run at double precision.
