@@ -253,6 +253,14 @@ namespace Autodesk.Revit.DB
 
         public ElementId Import(string file, SATImportOptions options, View pDBView) => ImportFile(file);
 
+        /// <summary>Links the DWG file in the view: a linked import instance.</summary>
+        public bool Link(string file, DWGImportOptions options, View pDBView, out ElementId elementId)
+        {
+            elementId = ImportFile(file);
+            ((ImportInstance)GetElement(elementId)).IsLinked = true;
+            return true;
+        }
+
         private ElementId ImportFile(string file)
         {
             RequireTransaction();

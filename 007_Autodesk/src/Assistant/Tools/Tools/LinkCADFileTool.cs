@@ -10,7 +10,7 @@ namespace Autodesk.Assistant.Tools.Tools
 
 
     /// <summary>
-    /// Imports a DWG or DXF into the active view inside its own transaction; the fields carry
+    /// Links a DWG or DXF into the active view inside its own transaction; the fields carry
     /// arguments from the MCP call into Execute.
     /// </summary>
     [McpServerToolType]
@@ -33,7 +33,7 @@ namespace Autodesk.Assistant.Tools.Tools
             [Description("Positioning method: Origin, Manual, Coordinates")] string positioning = "Origin",
             [Description("Array of layer import/visibility settings")] string[] layerSettings = null)
         {
-            // A null path becomes empty so the sanitizer is skipped; doc.Import then fails and the
+            // A null path becomes empty so the sanitizer is skipped; doc.Link then fails and the
             // error comes back through HandleError.
             m_filePath = filePath ?? string.Empty;
 
@@ -75,17 +75,17 @@ namespace Autodesk.Assistant.Tools.Tools
 
                     try
                     {
-                        // Import CAD file
+                        // Link CAD file
                         DWGImportOptions importOptions = new DWGImportOptions
                         {
                             ThisViewOnly = false
                         };
 
-                        // Import to active view
+                        // Link to active view
                         ElementId importInstanceId;
-                        // With ThisViewOnly false the import is visible in all views even though
+                        // With ThisViewOnly false the link is visible in all views even though
                         // it is placed through the active view.
-                        bool success = doc.Import(m_filePath, importOptions, doc.ActiveView, out importInstanceId);
+                        bool success = doc.Link(m_filePath, importOptions, doc.ActiveView, out importInstanceId);
 
                         if (!success)
                         {
@@ -96,7 +96,7 @@ namespace Autodesk.Assistant.Tools.Tools
                     }
                     catch (Exception ex)
                     {
-                        // Rolling back here leaves the model unchanged when Import throws or
+                        // Rolling back here leaves the model unchanged when Link throws or
                         // returns false; the rethrow keeps the cause in the message.
                         transaction.RollBack();
                         throw new Exception($"Failed to link CAD file: {ex.Message}");

@@ -68,9 +68,9 @@ namespace Autodesk.MCP.Tools.Tools
                     // With ThisViewOnly false the file is placed for all views, not only the
                     // active one.
                     var importOptions = new DWGImportOptions { ThisViewOnly = false };
-                    // doc.Import is the call made here, using the active view as the placement
+                    // doc.Link is the call made here, using the active view as the placement
                     // view.
-                    bool success = doc.Import(filePath, importOptions, doc.ActiveView, out _);
+                    bool success = doc.Link(filePath, importOptions, doc.ActiveView, out _);
                     if (!success)
                     {
                         // A false result is turned into an exception so the catch below rolls
