@@ -74,8 +74,8 @@ namespace Autodesk.Assistant.Tools.Tools.MEP
                 // Convert millimeters to feet
                 double thicknessInFeet = m_thicknessMm / 304.8;
 
-                // Use InvalidElementId to indicate default insulation type
-                ElementId defaultInsulationTypeId = ElementId.InvalidElementId;
+                // Use the first duct insulation type in the document as the default type
+                ElementId defaultInsulationTypeId = new FilteredElementCollector(doc).OfClass(typeof(DuctInsulationType)).FirstElementId();
 
                 // Start a transaction
                 using (Transaction transaction = new Transaction(doc, "Add Duct Insulation To System"))

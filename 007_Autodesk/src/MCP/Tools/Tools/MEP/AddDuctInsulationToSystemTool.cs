@@ -62,8 +62,8 @@ public class AddDuctInsulationToSystemTool : ToolBase
         // Convert thickness from millimeters to feet (Revit internal units)
         double thicknessFeet = m_thicknessMm / 304.8; // Convert mm to feet
 
-        // Get default insulation type (use InvalidElementId for default)
-        ElementId defaultInsulationTypeId = ElementId.InvalidElementId;
+        // Get default insulation type (first duct insulation type in the document)
+        ElementId defaultInsulationTypeId = new FilteredElementCollector(doc).OfClass(typeof(DuctInsulationType)).FirstElementId();
 
         using (Transaction trans = new Transaction(doc, Properties.Resources.Transaction_AddDuctInsulationToSystem))
         {
