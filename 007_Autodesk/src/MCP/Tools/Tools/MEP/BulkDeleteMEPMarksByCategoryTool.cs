@@ -54,9 +54,8 @@ public class BulkDeleteMEPMarksByCategoryTool : ToolBase
 
                 foreach (var element in collector)
                 {
-                    // clearAll clears the Mark of every element that has a writable one, MEP or
-                    // not, because no category check runs.
-                    bool shouldProcess = m_clearAll;
+                    // clearAll clears the Mark of every MEP element that has a writable one.
+                    bool shouldProcess = m_clearAll && IsMEPElement(element);
 
                     if (!shouldProcess && element.Category != null)
                     {
@@ -90,6 +89,13 @@ public class BulkDeleteMEPMarksByCategoryTool : ToolBase
         {
             { "status", "Success" }
         };
+    }
+
+    private static bool IsMEPElement(Element element)
+    {
+        return element is MEPCurve
+            || element is FabricationPart
+            || (element is FamilyInstance fi && fi.MEPModel?.ConnectorManager != null);
     }
 
     private bool ShouldProcessCategory(string categoryName)
