@@ -229,8 +229,9 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
             suggestions = new List<string>();
 
             // Any number that is the id of some existing element is accepted, even if that element
-            // is unrelated to the field.
-            if (long.TryParse(value, out var numericId))
+            // is unrelated to the field, unless the field is known not to hold an element id.
+            if (long.TryParse(value, out var numericId) &&
+                !(TryGetFieldParameter(doc, schedule, scheduleField, out var idParameter) && idParameter.StorageType != StorageType.ElementId))
             {
                 var candidateId = new ElementId(numericId);
                 if (doc.GetElement(candidateId) != null)
