@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Autodesk.MCP.Tools.Properties;
 using Autodesk.Revit.DB;
@@ -63,7 +64,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
                         throw new McpException($"Argument exception for 'filterType': Unknown filter type '{filterField.FilterType}'. Valid values are: 'Equal', 'NotEqual', 'Contains', 'NotContains', 'GreaterThan', 'LessThan', 'GreaterThanOrEqual', 'LessThanOrEqual', 'BeginsWith', 'EndsWith', 'HasNoValue', 'HasValue'.");
 
                     // Validate numeric value defensively (in case isNumeric was set incorrectly)
-                    if (filterField.IsNumeric && !double.TryParse(filterField.Value, out _))
+                    if (filterField.IsNumeric && !double.TryParse(filterField.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _))
                         throw new McpException($"Argument exception for 'value': Invalid numeric value '{filterField.Value}' for field '{filterField.FieldName}'.");
                 }
             }
@@ -133,7 +134,7 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
                     {
                         // Parsing was already checked during validation when IsNumeric is set, so
                         // numValue holds the parsed value rather than zero.
-                        double.TryParse(filterField.Value, out var numValue);
+                        double.TryParse(filterField.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var numValue);
                         scheduleFilter = new ScheduleFilter(scheduleField.FieldId, filterType, numValue);
                         uiApp.Application.WriteJournalComment($"Added numeric filter on field '{filterField.FieldName}': {filterType} {numValue}", false);
                     }
@@ -354,8 +355,10 @@ namespace Autodesk.MCP.Tools.Tools.Schedule
             suggestions = new List<string>();
 
             // A numeric value is first taken as a raw element id if an element with that id exists
-            // in the document.
-            if (long.TryParse(value, out var numericValue))
+            // in the document, unless the field is known not to hold element ids.
+            if (long.TryParse(value, out var numericValue)
+                && !(TryGetFieldParameter(doc, schedule, scheduleField, out var idParameter)
+                     && idParameter?.StorageType != StorageType.ElementId))
             {
                 var directId = new ElementId(numericValue);
                 if (doc.GetElement(directId) != null)
