@@ -121,8 +121,8 @@ namespace Autodesk.MCP.Tools.Tools.SheetView
                     // BasisZ is the cross product of BasisX and BasisY, keeping the frame
                     // right-handed as Revit requires for a section transform.
                     transform.BasisZ = new XYZ(
-                        -Math.Sin(angleRadians),
-                        Math.Cos(angleRadians),
+                        Math.Sin(angleRadians),
+                        -Math.Cos(angleRadians),
                         0
                     ).Normalize();
 
@@ -148,7 +148,7 @@ namespace Autodesk.MCP.Tools.Tools.SheetView
                     {
                         // The timestamp has one-second resolution, so two unnamed sections created
                         // within the same second get the same name and the second fails.
-                        sectionView.Name = $"Section - {DateTime.Now:yyyy-MM-dd HH:mm:ss}";
+                        sectionView.Name = $"Section - {DateTime.Now:yyyy-MM-dd HH-mm-ss}";
                     }
                     else
                     {
