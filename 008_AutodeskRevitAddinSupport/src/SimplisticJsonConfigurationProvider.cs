@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
@@ -41,6 +42,6 @@ public sealed class SimplisticJsonConfigurationProvider : SimplisticFileConfigur
         // kept as Data.
         Data = data.ToDictionary(x => x.Key, x => x.Value?.Replace("{REVITYEAR}", revitYear)
            ?.Replace("{ADDINFILEVERSION}", addinFileVersion)
-           ?.Replace("{REVITHELPLANGCODE}", helpLanguageCode));
+           ?.Replace("{REVITHELPLANGCODE}", helpLanguageCode), StringComparer.OrdinalIgnoreCase);
     }
 }

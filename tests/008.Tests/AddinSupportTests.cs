@@ -130,6 +130,16 @@ public class AddinSupportTests
     }
 
     [Fact]
+    public void Settings_KeysAreFoundWhateverTheirCase()
+    {
+        using var session = new Session();
+        var merger = session.Addin.Services.GetRequiredService<IConfigurationMerger>();
+
+        Assert.Equal("other", merger.BuildConfiguration("Other")["tool:name"]);
+        session.Shutdown();
+    }
+
+    [Fact]
     public void Command_RunsInAScopeAndCarriesItsJournalState()
     {
         using var session = new Session();
