@@ -14,6 +14,7 @@ namespace MigrationCore
             System.Globalization.CultureInfo culture)
         {
             var FreezableCollection2 = value as System.Windows.FreezableCollection<CategoryItem>;
+            if (FreezableCollection2 == null) return null;
             CollectionViewSource filteredView = new CollectionViewSource() { Source = FreezableCollection2 };
             // The parameter must not be null; each item is cast to CategoryItem, so the collection
             // may hold nothing else.
