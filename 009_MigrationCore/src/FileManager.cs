@@ -342,7 +342,7 @@ namespace MigrationCore
                 {
                     //add the category to the source xml 
                     var sourceNode = destNode.Clone();
-                    sourceXML.SelectSingleNode("//Categories").AppendChild(sourceNode);
+                    sourceXML.SelectSingleNode("//Categories").AppendChild(sourceXML.ImportNode(sourceNode, true));
                 }
             }
             //Merging Buttons into source XML

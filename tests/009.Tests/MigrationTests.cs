@@ -110,6 +110,30 @@ namespace MigrationCore.Tests
             Assert.True(File.Exists(old));
         }
 
+        private static System.Xml.XmlDocument Palette(string categories)
+        {
+            var xml = new System.Xml.XmlDocument();
+            xml.LoadXml("<PaletteData><Groups><PaletteGroup><Id>1</Id><Categories>" + categories + "</Categories></PaletteGroup></Groups><Categories /></PaletteData>");
+            return xml;
+        }
+
+        private static string Category(string name, string command) =>
+            "<PaletteCategory><Name>" + name + "</Name><Items><PaletteItem><Command>" + command + "</Command><Images><string>" + command + ".png</string></Images></PaletteItem></Items></PaletteCategory>";
+
+        [Fact]
+        public void MigratePaletteXml_AddsTheNewVersionsCategoryToTheUsersPalette()
+        {
+            var user = Palette(Category("Beams", "_AstM4Beam"));
+            var newVersion = Palette(Category("Beams", "_AstM4Beam") + Category("Plates", "_AstM4Plate"));
+
+            FileManager.MigratePaletteXml(ref user, newVersion);
+
+            var names = new System.Collections.Generic.List<string>();
+            foreach (System.Xml.XmlNode node in user.SelectNodes("//PaletteCategory/Name")) names.Add(node.InnerText);
+            Assert.Equal(new[] { "Beams", "Plates" }, names);
+            Assert.Equal(2, user.SelectNodes("//PaletteItem").Count);
+        }
+
         [Fact]
         public void BuildLogFile_MarksFailedItemsAndLeavesOutUnloggedOnes()
         {
