@@ -53,7 +53,7 @@ namespace MigrationCore
         /// <summary>
         /// Each template keeps a {0} slot inside the opening tag for the error class. For example,
         /// a failed title becomes &lt;h2 class="error"&gt; text &lt;/h2&gt;. The message is joined
-        /// in before formatting, so braces in a message make string.Format throw.
+        /// in as a format argument, so braces in a message are written as they are.
         /// </summary>
         private static string BuildLine(LogItem log)
         {
@@ -61,22 +61,22 @@ namespace MigrationCore
             switch (log.MessageType)
             {
                 case LogItemType.Title:
-                    line = "<h2{0}> " + log.Message + " </h2>";
+                    line = "<h2{0}> {1} </h2>";
                     break;
                 case LogItemType.Subtitle:
-                    line = "<h3{0}> " + log.Message + " </h3>";
+                    line = "<h3{0}> {1} </h3>";
                     break;
                 case LogItemType.Message:
-                    line = "<label{0}> " + log.Message + " </label></br>";
+                    line = "<label{0}> {1} </label></br>";
                     break;
                 // An unknown MessageType yields an empty line.
                 default:
                     break;
             }
             if (!log.Success)
-                line = string.Format(line, " class=\"error\"");
+                line = string.Format(line, " class=\"error\"", log.Message);
             else
-                line = string.Format(line, "");
+                line = string.Format(line, "", log.Message);
             return line;
         }
 
