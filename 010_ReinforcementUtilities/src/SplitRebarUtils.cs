@@ -124,6 +124,9 @@ namespace ReinforcementUtilities
             // A chain of one set is split like a plain set, without rebuilding splices.
             bool chainedSplitDo = splitAllSetsInSpliceChain && currentSpliceChain.Count > 1;
 
+            using SubTransaction t = new SubTransaction(document);
+            t.Start();
+
             if (chainedSplitDo)
             {
                 // Splice type, position and geometry are collected from both ends of every set in
@@ -186,8 +189,6 @@ namespace ReinforcementUtilities
                 }
             }
 
-            using SubTransaction t = new SubTransaction(document);
-            t.Start();
             //copying rebar to split twice so a new, second set can be created with the same shape and hook settings
             IList<ElementId> rebarCopy1Ids = ElementTransformUtils.CopyElement(document, rebarToSplit.Id, XYZ.Zero).ToList();
             IList<ElementId> rebarCopy2Ids = ElementTransformUtils.CopyElement(document, rebarToSplit.Id, XYZ.Zero).ToList();
@@ -258,12 +259,14 @@ namespace ReinforcementUtilities
             {
                 if (!calculateMorphedConstraints(rebarToSplit, firstRebar, secondRebar, barIndex))
                 {
+                    t.RollBack();
                     return null;
                 }
             }
             else
             {
                 Application.PostInHouseDbgWarn("SplitRebarUtils.SplitRebar: unexpected rebar type", "Sam Placeholder", "25 Sept 2025");
+                t.RollBack();
                 return null;
             }
 
@@ -349,9 +352,9 @@ namespace ReinforcementUtilities
                             break;
                         }
                     }
-                    isVariationOnStart = !isRightHandleLocked;
+                    isVariationOnStart = isRightHandleLocked;
                 }
-                secondRebar.SetLayoutFormula(constructCustomSpacingFormula(document, secondSetSpacings, true, isVariationOnStart));
+                secondRebar.SetLayoutFormula(constructCustomSpacingFormula(document, secondSetSpacings, isVariationOnStart, true));
                 if (isShapeDriven)
                 {
                     secondRebar.GetShapeDrivenAccessor().ArrayLength = secondSetSpacings.Sum();
@@ -919,9 +922,9 @@ namespace ReinforcementUtilities
                     if (handleConstraint.GetTargetRebarConstraintType() == TargetRebarConstraintType.OutOfPlaneExtent)
                     {
                         // A dependent tied to the original's out-of-plane extent is moved to the
-                        // second new set, which ends where the original ended. This index needs at
-                        // least two split ids.
-                        IList<RebarConstraint> candidates = currentRebarCM.GetConstraintCandidatesForHandle(handle, splitedRebars[1]);
+                        // last new set, which ends where the original ended. This index needs at
+                        // least one split id.
+                        IList<RebarConstraint> candidates = currentRebarCM.GetConstraintCandidatesForHandle(handle, splitedRebars[splitedRebars.Count - 1]);
                         foreach (var candidate in candidates)
                         {
                             if (candidate.GetTargetRebarConstraintType() == TargetRebarConstraintType.OutOfPlaneExtent)
