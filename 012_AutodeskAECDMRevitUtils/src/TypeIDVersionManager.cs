@@ -67,7 +67,12 @@ internal static class TypeIdVersionManager
         const string version = "-3.0.0";
 
         // remove version
-        var specIdHeader = specId.Substring(0, specId.IndexOf("-"));
+        var pos = specId.IndexOf("-");
+        if (pos < 0)
+        {
+            return null;
+        }
+        var specIdHeader = specId.Substring(0, pos);
         if (SpecialV2SpecIdOverrideMap.ContainsKey(specIdHeader))
         {
             return SpecialV2SpecIdOverrideMap[specIdHeader];
