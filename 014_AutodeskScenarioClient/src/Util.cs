@@ -40,9 +40,10 @@ public class Util
             case JTokenType.String:
                 return token.Value<string>();
             case JTokenType.Integer:
-                // Value<int> throws OverflowException for integers outside the int range, for
-                // example 3000000000.
-                return token.Value<int>();
+                // Integers within the int range come back as int; larger ones keep their wider
+                // type, for example 3000000000 as long.
+                var integerValue = ((JValue)token).Value;
+                return integerValue is long l && l >= int.MinValue && l <= int.MaxValue ? (object)(int)l : integerValue;
             case JTokenType.Float:
                 return token.Value<double>();
             case JTokenType.Boolean:
