@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB.ExternalData;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Autodesk.Revit.DB;
@@ -91,8 +92,15 @@ namespace Autodesk.CoordinationModelDB.Analytics
     {
       if (edtProps.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.ModelName.ToString(), out string modelName))
       {
-        // modelName is expected to contain the version number after the ".rvt." e.g. "FileName.rvt.1", "FileName.rvt.2", etc.
+        // modelName is usually the file name, e.g. "FileName.nwd"; a version number after the extension, e.g.
+        // "FileName.rvt.1", is skipped so that the extension is reported.
         int versionIndex = modelName.LastIndexOf(".") + 1;
+        if (versionIndex > 1 && versionIndex < modelName.Length && modelName.Substring(versionIndex).All(char.IsDigit))
+        {
+          int extensionIndex = modelName.LastIndexOf(".", versionIndex - 2) + 1;
+          if (extensionIndex > 0)
+            return modelName.Substring(extensionIndex, versionIndex - 1 - extensionIndex);
+        }
         if (versionIndex < modelName.Length)
           return modelName.Substring(versionIndex);
       }
