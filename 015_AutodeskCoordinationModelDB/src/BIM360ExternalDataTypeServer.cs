@@ -2527,7 +2527,7 @@ namespace Autodesk.CoordinationModelDB
                     IDictionary<string, ulong> extIdsMapping = new Dictionary<string, ulong>();
                     if (string.IsNullOrEmpty(prevVersionLabel))
                     {
-                        cd.drawing.GetExternalIdsMapping(externalObjectIdsNeedingMapping.ToList(), ref extIdsMapping);
+                        cd.drawing?.GetExternalIdsMapping(externalObjectIdsNeedingMapping.ToList(), ref extIdsMapping);
                         foreach (var kp in extIdsMapping)
                         {
                             cd.getOrAddIdMapping(kp.Value, kp.Key);
