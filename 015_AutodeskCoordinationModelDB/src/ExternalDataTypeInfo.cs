@@ -860,8 +860,8 @@ namespace Autodesk.CoordinationModelDB
                     {
                         // A stored project id with the "b." prefix also matches the same id given
                         // without it, for example "b.123" matches "123". A link without a project
-                        // id property gives null here and Replace throws.
-                        tempProjectUid = tempProjectUid.Replace("b.", string.Empty);
+                        // id property gives null here and is skipped.
+                        tempProjectUid = tempProjectUid?.Replace("b.", string.Empty);
                         if (tempProjectUid != projectUid) continue;
                     }
                 }
