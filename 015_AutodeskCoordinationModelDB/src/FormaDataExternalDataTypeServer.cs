@@ -166,7 +166,7 @@ namespace Autodesk.CoordinationModelDB
                 return ExternalDataTypeStatus.ExternalDataNotString;
             }
 
-            if (!File.Exists(edt.DataSource))
+            if (!LoaderUtils.IsNetworkUrl(edt.DataSource) && !File.Exists(edt.DataSource))
             {
                 return ExternalDataTypeStatus.ExternalDataLocationCorrupt;
             }
