@@ -168,7 +168,7 @@ namespace Autodesk.CoordinationModelDB
                 return ExternalDataTypeStatus.Locked;
 
             // A missing local file reports Unloaded and does not touch the cache.
-            if (!File.Exists(edt.DataSource))
+            if (!IsNetworkUrl(edt.DataSource) && !File.Exists(edt.DataSource))
                 return ExternalDataTypeStatus.Unloaded;
 
             EnsureCached(doc, edt);
@@ -302,6 +302,11 @@ namespace Autodesk.CoordinationModelDB
                     visible = true;
                     // Determine reveal color based on background brightness
                     overrideColor = GetRevealHiddenElementsColor(view);
+                }
+                else
+                {
+                    // A hidden instance takes no color, so it is not drawn.
+                    overrideColor = null;
                 }
             }
 

@@ -35,6 +35,40 @@ public class GlbLinkTests
     }
 
     [Fact]
+    public void LinkHiddenInTheViewIsNotDrawnEvenWithAColorOverride()
+    {
+        ElementId instanceId = ExternalDataTypeManager.LinkLocalFile(m_doc, Path.GetFullPath("shapes.glb"));
+        ExternalDataType data = ExternalDataTypeManager.GetExternalDataType(m_doc, m_doc.GetElement(instanceId).GetTypeId());
+        var server = GLBExternalDataTypeServer.GetExternalDataTypeServer();
+        var view = new View3D();
+        view.GetDirectContext3DHandleOverrides().SetDirectContext3DHandleSettings(m_doc, m_doc.GetElement(instanceId).GetTypeId(),
+            new DirectContext3DHandleSettings { Visibility = false, Color = new Color(255, 0, 0) });
+
+        DrawContext.TakeFlushedBuffers();
+        server.Draw(m_doc, view, DisplayStyle.Shading, data, instanceId);
+        Assert.Empty(DrawContext.TakeFlushedBuffers());
+    }
+
+    [Fact]
+    public void RoadWithARepeatedPointKeepsItsStraightOutline()
+    {
+        // A straight road along Y whose centerline repeats its middle point, 2 ft wide.
+        var type = typeof(GLBExternalDataTypeServer).Assembly.GetType("Autodesk.CoordinationModelDB.RoadWidthPolygonBuilder");
+        object builder = System.Activator.CreateInstance(type, nonPublic: true);
+        var centerline = new System.Collections.Generic.List<XYZ> { new XYZ(0, 0, 0), new XYZ(0, 10, 0), new XYZ(0, 10, 0), new XYZ(0, 20, 0) };
+        type.GetMethod("AddPolyline").Invoke(builder, new object[] { centerline, 1.0, false });
+        object result = type.GetMethod("Build").Invoke(builder, null);
+        var regions = (System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<XYZ>>>)result.GetType().GetField("PerRoadRegion").GetValue(result);
+
+        var outline = Assert.Single(Assert.Single(regions));
+        Assert.All(outline, p =>
+        {
+            Assert.Equal(1.0, System.Math.Abs(p.X), 9);
+            Assert.Contains(p.Y, new[] { 0.0, 10.0, 20.0 });
+        });
+    }
+
+    [Fact]
     public void FileThatIsNotGltfIsInvalidAndDrawsNothing()
     {
         string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".glb");
