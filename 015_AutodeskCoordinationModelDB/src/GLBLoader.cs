@@ -88,9 +88,9 @@ namespace Autodesk.CoordinationModelDB
                 string modelType = data.GetProperty("ScenarioModelType");
                 RepresentationType repType = RepresentationType.Terrain;
                 // A property value containing "tile" or "terrain", in any case, is stored as
-                // Terrain. Everything else is stored as Default. A missing property makes ToLower
-                // throw, and that exception is caught by the load method that called this.
-                string lowerType = modelType.ToLower();
+                // Terrain. Everything else is stored as Default. A missing property is treated as
+                // an empty value and so is stored as Default.
+                string lowerType = (modelType ?? string.Empty).ToLower();
                 if (!lowerType.Contains("tile") && !lowerType.Contains("terrain"))
                 {
                     repType = RepresentationType.Default;
