@@ -137,7 +137,7 @@ internal sealed class RoadWidthPolygonBuilder
 
     // Add straight-line segments (`A` -> `B`) for every pair of consecutive centerline
     // points; each chain remains its own region.
-    // Zero-length segments (A == B) set Length = 0 and Perp = BasisY, preserving index alignment.
+    // Zero-length segments (A == B) set Length = 0 and reuse a neighbouring Perp, preserving index alignment.
     private void BuildSegments()
     {
         for (var inputIndex = 0; inputIndex < m_inputs.Count; inputIndex++)
@@ -160,9 +160,21 @@ internal sealed class RoadWidthPolygonBuilder
                 if (len < SegmentDirEps)
                 {
                     // Degenerate (zero-length) segment: keep it in the list to preserve
-                    // index alignment for the miter joint computation, but use BasisY
+                    // index alignment for the miter joint computation, and reuse the previous
+                    // segment's perp (or the direction to the next distinct point), with BasisY
                     // as a safe non-NaN fallback perp.
-                    perp = XYZ.BasisY;
+                    perp = i > 0 ? m_segments[^1].Perp : XYZ.BasisY;
+                    for (var j = 2; i == 0 && j <= segCount; j++)
+                    {
+                        var d = input.Centerline[j % n] - start;
+                        var dLen = d.GetLength();
+                        if (dLen >= SegmentDirEps)
+                        {
+                            perp = new XYZ(-d.Y / dLen, d.X / dLen, 0.0);
+                            break;
+                        }
+                    }
+
                     len = 0;
                 }
                 else
