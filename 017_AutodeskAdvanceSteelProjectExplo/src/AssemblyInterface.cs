@@ -57,10 +57,22 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
                 // Updates only the globally current controls and needs no container argument.
                 case MessageUpdateProjectExplorer:
                     {
-                        if (Utils.CurrentStructuresControl != null)
-                            Utils.CurrentStructuresControl.UpdateLayout();
-                        if (Utils.CurrentWorkPlanesControl != null)
-                            Utils.CurrentWorkPlanesControl.UpdateLayout();
+                        var structuresControl = Utils.CurrentStructuresControl;
+                        if (structuresControl != null)
+                        {
+                            if (structuresControl.Dispatcher.CheckAccess())
+                                structuresControl.UpdateLayout();
+                            else
+                                structuresControl.Dispatcher.Invoke(() => { structuresControl.UpdateLayout(); });
+                        }
+                        var workPlanesControl = Utils.CurrentWorkPlanesControl;
+                        if (workPlanesControl != null)
+                        {
+                            if (workPlanesControl.Dispatcher.CheckAccess())
+                                workPlanesControl.UpdateLayout();
+                            else
+                                workPlanesControl.Dispatcher.Invoke(() => { workPlanesControl.UpdateLayout(); });
+                        }
                     }
                     break;
                 case MessageStructuresControlSeparated:
