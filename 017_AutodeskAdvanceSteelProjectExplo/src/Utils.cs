@@ -94,13 +94,13 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
 					string strSymbol = units.GetUnit(Unit.eUnitType.kLength).Symbol;
 					retVal += " (" + strDisplayString.ToString() + strSymbol + ")";
 				}
-				// If an exception is thrown above, this line is skipped and the catch only calls
-				// Handle.
+				// If an exception is thrown above, this line is skipped and the catch calls
+				// HandleSafeCode.
 				LocalTransactionManager.EndSafeCode();
 			}
 			catch (Exception ex)
 			{
-				ExceptionHandler.Handle(ex);
+				ExceptionHandler.HandleSafeCode(ex);
 			}
 			return retVal;
 		}
@@ -796,7 +796,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
 			}
 			catch (Exception ex)
 			{
-				ExceptionHandler.Handle(ex);
+				ExceptionHandler.HandleSafeCode(ex);
 			}
 			return retVal;
 		}

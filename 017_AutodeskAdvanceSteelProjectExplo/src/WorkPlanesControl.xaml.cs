@@ -900,7 +900,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (Exception e)
             {
-                ExceptionHandler.Handle(e);
+                ExceptionHandler.HandleSafeCode(e);
             }
         }
         public void PartiallyCheckOutWorkPlane(string workPlaneName)
@@ -914,7 +914,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (Exception e)
             {
-                ExceptionHandler.Handle(e);
+                ExceptionHandler.HandleSafeCode(e);
             }
         }
         public void EnableDisableControls()
@@ -943,7 +943,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (Exception e)
             {
-                ExceptionHandler.Handle(e);
+                ExceptionHandler.HandleSafeCode(e);
             }
         }
         public void FocusToAcad()
@@ -1049,7 +1049,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (Exception e)
             {
-                ExceptionHandler.Handle(e);
+                ExceptionHandler.HandleSafeCode(e);
             }
         }
         public void RenameFolder(string oldName, string newName, TreeViewType tvType)
@@ -1101,7 +1101,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (Exception ex)
             {
-                ExceptionHandler.Handle(ex);
+                ExceptionHandler.HandleSafeCode(ex);
             }
         }
         public void RenameWorkPlane(string oldName, string newName)
@@ -1128,7 +1128,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (Exception e)
             {
-                ExceptionHandler.Handle(e);
+                ExceptionHandler.HandleSafeCode(e);
             }
         }
         public void ShowWorkPlaneProperties(string workPlaneName)
@@ -1222,7 +1222,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (Exception e)
             {
-                ExceptionHandler.Handle(e);
+                ExceptionHandler.HandleSafeCode(e);
             }
         }
         public void AddElementsToWorkPlane(string workPlaneName)
@@ -1235,7 +1235,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception ex)
             {
-                ExceptionHandler.Handle(ex);
+                ExceptionHandler.HandleSafeCode(ex);
             }
         }
         public void RemoveElementsFromWorkPlane(string workPlaneName)
@@ -1248,7 +1248,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception ex)
             {
-                ExceptionHandler.Handle(ex);
+                ExceptionHandler.HandleSafeCode(ex);
             }
         }
     }

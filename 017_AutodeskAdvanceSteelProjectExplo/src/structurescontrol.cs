@@ -727,7 +727,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
 
             // If the lookup throws, nIndex is still 1, so the result falls back to "<prefix> 1".
@@ -985,7 +985,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1024,7 +1024,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
 
         }
@@ -1134,7 +1134,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
         #endregion
@@ -1320,7 +1320,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1339,7 +1339,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
 
         }
@@ -1594,7 +1594,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1612,7 +1612,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1630,7 +1630,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1648,7 +1648,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1663,7 +1663,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1685,7 +1685,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1700,7 +1700,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1718,7 +1718,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1733,7 +1733,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
         #endregion
@@ -1767,7 +1767,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1847,7 +1847,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1862,7 +1862,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1892,7 +1892,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
             return changedName;
         }
@@ -1907,7 +1907,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1945,7 +1945,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -1973,7 +1973,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -2014,7 +2014,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -2040,7 +2040,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -2066,7 +2066,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -2095,7 +2095,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
         }
 
@@ -2199,7 +2199,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
             return returnStatus;
         }
@@ -2401,7 +2401,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
             e.Handled = true;
 
@@ -2436,7 +2436,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             }
             catch (System.Exception exc)
             {
-                ExceptionHandler.Handle(exc);
+                ExceptionHandler.HandleSafeCode(exc);
             }
             e.Handled = true;
 
