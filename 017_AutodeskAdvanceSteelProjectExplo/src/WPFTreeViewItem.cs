@@ -118,6 +118,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
                     // The toggle goes through the tree by name, so every item with this name
                     // changes together.
                     ParentTree.TurnItemsOnOff(TVI.tviName, bOn);
+                    e.Handled = true;
 
                 }
             }
