@@ -61,7 +61,8 @@ namespace Autodesk.AECDM.DataConverter
                     Container = new CompositionContainer(catalog);
                     AttributedModelServices.ComposeParts(Container, context);
                 }
-                catch (CompositionException)
+                catch (Exception ex) when (ex is CompositionException || ex is ReflectionTypeLoadException ||
+                                           ex is TypeLoadException || ex is FileNotFoundException || ex is FileLoadException)
                 {
                     // If that fails due to missing dependencies, use AssemblyCatalog directly
                     try
