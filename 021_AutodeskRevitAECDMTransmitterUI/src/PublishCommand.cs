@@ -1006,8 +1006,8 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
             {
                 // Ensure ServiceProvider is configured with current dialog credentials
                 EnsureServiceProviderUpToDate();
-                // Perform registration asynchronously without blocking
-                _ = Task.Run(async () =>
+                // Start registration on Revit's thread so the document is read in API context
+                Func<Task> register = async () =>
                 {
                     try
                     {
@@ -1030,7 +1030,8 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
                             ex.Message);
                         _externalEvent.Raise();
                     }
-                });
+                };
+                _ = register();
             }
             catch (Exception ex)
             {
@@ -1218,6 +1219,8 @@ namespace Autodesk.Revit.AECDMTransmitter.UI
             _uiApplication = commandData.Application;
             _userId = document.Application.LoginUserId;
             _modelName = GetDisplayModelName(document);
+            if (document.IsModelInCloud)
+                _region = document.GetCloudModelPath().Region ?? _region;
             
             _identifier = new AECDSRequestIdentifier
             {
