@@ -14,12 +14,12 @@ namespace Autodesk.AECDM;
 public sealed class ConcurrentBinaryDataStore : IBinaryDataStore, IBlobSource, IDisposable
 {
     /// <summary>
-    /// Sync calls take _lock and StoreStreamAsBlobAsync takes _asyncLock, so the two kinds of call
-    /// do not exclude each other while sharing the inner store's blob list.
+    /// Sync calls and StoreStreamAsBlobAsync all take _asyncLock, so the two kinds of call
+    /// exclude each other while sharing the inner store's blob list.
     /// </summary>
     private readonly BinaryDataStore _innerStore;
-    private readonly object _lock = new object(); // the lock for methods of binary data store
-    private readonly SemaphoreSlim _asyncLock = new SemaphoreSlim(1, 1); // the async lock for method StoreStreamAsBlobAsync
+    private readonly object _lock = new object(); // not taken by the methods of binary data store
+    private readonly SemaphoreSlim _asyncLock = new SemaphoreSlim(1, 1); // the lock for all methods of binary data store
 
     /// <summary>
     /// Initializes a new instance of the ConcurrentBinaryDataStore that wraps the specified BinaryDataStore instance.
@@ -38,7 +38,7 @@ public sealed class ConcurrentBinaryDataStore : IBinaryDataStore, IBlobSource, I
 
     public int GetBlobCount()
     {
-        lock (_lock)
+        using (AcquireSync())
         {
             return _innerStore.GetBlobCount();
         }
@@ -51,7 +51,7 @@ public sealed class ConcurrentBinaryDataStore : IBinaryDataStore, IBlobSource, I
 
     public BinaryReference StoreBytes(IReadOnlyList<byte> data, string alternateHash)
     {
-        lock (_lock)
+        using (AcquireSync())
         {
             return _innerStore.StoreBytes(data, alternateHash);
         }
@@ -73,7 +73,7 @@ public sealed class ConcurrentBinaryDataStore : IBinaryDataStore, IBlobSource, I
 
     public IReadOnlyList<Blob> GetAllBlobs()
     {
-        lock (_lock)
+        using (AcquireSync())
         {
             // The inner store returns a copied list, so it can be used after the lock is released.
             return _innerStore.GetAllBlobs();
@@ -82,7 +82,7 @@ public sealed class ConcurrentBinaryDataStore : IBinaryDataStore, IBlobSource, I
 
     public void ClearAllBlobs()
     {
-        lock (_lock)
+        using (AcquireSync())
         {
             _innerStore.ClearAllBlobs();
         }
@@ -90,7 +90,7 @@ public sealed class ConcurrentBinaryDataStore : IBinaryDataStore, IBlobSource, I
 
     public void WriteBlobsToDirectory(string directoryPath)
     {
-        lock (_lock)
+        using (AcquireSync())
         {
             _innerStore.WriteBlobsToDirectory(directoryPath);
         }
@@ -100,5 +100,18 @@ public sealed class ConcurrentBinaryDataStore : IBinaryDataStore, IBlobSource, I
     {
         // Only the semaphore is released here; the inner store belongs to the caller.
         _asyncLock?.Dispose();
+    }
+
+    private IDisposable AcquireSync()
+    {
+        _asyncLock.Wait();
+        return new Releaser(_asyncLock);
+    }
+
+    private sealed class Releaser : IDisposable
+    {
+        private readonly SemaphoreSlim _semaphore;
+        public Releaser(SemaphoreSlim semaphore) { _semaphore = semaphore; }
+        public void Dispose() => _semaphore.Release();
     }
 }
