@@ -22,10 +22,9 @@ public class RevitElementProducer : TraverseProducerBase<IElementProxy, IEntity>
     {
         // An element without a valid category is still exported if it was registered as a
         // dependency, and then it becomes a primary.
-        if (source.HasValidCategoryId() || this.DependencyCollector.IsRegistered(source))
+        if (source.HasValidCategoryId() || this.DependencyCollector?.IsRegistered(source) == true)
         {
-            // The check above dereferences the collector, so this null-conditional never prevents
-            // an exception when the collector is null.
+            // The collector may be null, in which case no primary is registered.
             this.DependencyCollector?.RegisterPrimary(source);
             return true;
         }
