@@ -76,6 +76,11 @@ namespace Autodesk.AECDM.SchemaServiceClient
             // message on failure.
             var content = await responseMessage.Content.ReadAsStringAsync().ConfigureAwait(false);
 
+            if (!responseMessage.IsSuccessStatusCode)
+            {
+                throw new SchemaServiceClientException($"Error calling batch check schemas existence: {content}");
+            }
+
             // deserialize
             var client_response = JsonConvert.DeserializeObject<BatchCheckSchemasExistenceResponse>(content) ?? new BatchCheckSchemasExistenceResponse();
 
