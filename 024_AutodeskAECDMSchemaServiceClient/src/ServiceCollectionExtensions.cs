@@ -26,9 +26,9 @@ namespace Autodesk.AECDM.SchemaServiceClient
         {
             if (services == null) { throw new ArgumentNullException(nameof(services)); }
 
-            // One handler instance per container. Calling this again with another region adds a
-            // second singleton, and resolution takes the last one registered.
-            services.AddSingleton(new SchemaServiceHandler(region));
+            // A new handler instance per pipeline. Calling this again with another region adds a
+            // second registration, and resolution takes the last one registered.
+            services.AddTransient(_ => new SchemaServiceHandler(region));
 
             // The transient registration is followed by AddHttpClient, which also registers the
             // typed client. Handler order is auth, then retry, then region, so the region handler
@@ -58,7 +58,7 @@ namespace Autodesk.AECDM.SchemaServiceClient
             // passed through.
             if (tokenProvider == null) { throw new ArgumentNullException(nameof(tokenProvider)); }
 
-            services.AddSingleton(new SchemaServiceHandler(region));
+            services.AddTransient(_ => new SchemaServiceHandler(region));
 
             // The provider is shared as a singleton and read by ForgeTokenHandler, which is
             // transient so each client pipeline gets its own instance.

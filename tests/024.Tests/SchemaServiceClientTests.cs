@@ -39,6 +39,25 @@ namespace ForgeClients.Tests
         }
 
         [Fact]
+        public async Task TheClientStillAnswersAfterItsHandlersAreRenewed()
+        {
+            using var server = new LoopbackServer(r => r.Path.StartsWith("/v3/") ? new Answer { Body = "{\"exists\":[],\"notFound\":[\"propertySets:Door\"]}" } : null);
+            var services = new ServiceCollection().AddLogging()
+                .AddForgeTwoLeggedHandlerServices(new ForgeTwoLeggedConfig { AccessKey = "app", Secret = "s", Scope = "data:read" });
+            services.AddHttpClient<IForgeOAuthClient, ForgeOAuthClient>(c => c.BaseAddress = new Uri(server.Url));
+            // The factory renews a client's handlers when their lifetime (two minutes unless set) runs out.
+            services.AddSchemaServiceClientTwoLegged(c => c.BaseAddress = new Uri(server.Url), "EMEA").SetHandlerLifetime(TimeSpan.FromSeconds(1));
+            var provider = services.BuildServiceProvider();
+
+            await provider.GetRequiredService<ISchemaServiceClient>().BatchCheckSchemasExistenceAsync(new[] { "Door" }, CancellationToken.None);
+            await Task.Delay(2000);
+            var result = await provider.GetRequiredService<ISchemaServiceClient>().BatchCheckSchemasExistenceAsync(new[] { "Door" }, CancellationToken.None);
+
+            Assert.Equal(new[] { "Door" }, result.NotFound);
+            Assert.Equal("EMEA", server.Seen.Last().Headers["region"]);
+        }
+
+        [Fact]
         public async Task AnErrorBodyBecomesSchemaServiceClientException()
         {
             using var server = new LoopbackServer(r => r.Path.StartsWith("/v3/") ? new Answer { Status = 400, Body = "{\"detail\":\"bad version\"}" } : null);
