@@ -140,7 +140,7 @@ namespace Autodesk.Nucleus.Index.Entities.V2
         ///
         /// Will be null if we removed all custom property values for a given key
         /// </summary>
-        [JsonProperty("propId", Required = Required.DisallowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("propId", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         [System.ComponentModel.DataAnnotations.RegularExpression("^[p|c][A-Fa-f0-9]{8}$")]
         public string PropId { get; set; }
 

@@ -22,6 +22,16 @@ namespace NucleusIndexEntities.Tests
         }
 
         [Fact]
+        public void AnAuditEntryOfRemovedValuesHasNoPropertyId()
+        {
+            var response = JsonConvert.DeserializeObject<ListCustomPropsAuditResponse>(
+                "{\"lastModifiedAt\":\"2021-05-06T07:08:09Z\",\"results\":[{\"svf2Id\":4,\"propId\":null,\"createdAt\":\"2021-05-06T07:08:09Z\"}]}");
+            var entry = Assert.Single(response.Results);
+            Assert.Equal(4, entry.Svf2Id);
+            Assert.Null(entry.PropId);
+        }
+
+        [Fact]
         public void StatusesTravelAsTheirServiceNames()
         {
             var response = JsonConvert.DeserializeObject<AssignCustomPropValuesToTipVersionResponse>(
