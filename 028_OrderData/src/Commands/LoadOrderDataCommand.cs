@@ -312,9 +312,9 @@ namespace OrderData.Commands
                     if (buildingFile != null)
                     {
                         string fileExtension = Path.GetExtension(buildingFile);
-                        // Only the ".json" extension goes to the GeoJSON loader, so a ".geojson"
-                        // pick goes to the GLB loader. The comparison is case-sensitive.
-                        if (fileExtension == ".json")
+                        // The ".json" and ".geojson" extensions go to the GeoJSON loader, compared
+                        // case-insensitively; anything else goes to the GLB loader.
+                        if (string.Equals(fileExtension, ".json", StringComparison.OrdinalIgnoreCase) || string.Equals(fileExtension, ".geojson", StringComparison.OrdinalIgnoreCase))
                         {
                             var result = GeoJSONBuildingLoader.Load(doc, terrainElementId, offsetTransform, buildingFile);
                             if (result != Result.Succeeded)
