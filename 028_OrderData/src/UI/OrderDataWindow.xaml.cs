@@ -40,13 +40,14 @@ namespace OrderData.UI
         {
             if (m_instance == null)
             {
+                var openedDoc = uiApplication?.ActiveUIDocument?.Document;
                 m_instance = new OrderDataWindow(uiApplication, url);
-                // On close, the micro app is unregistered from the active document before the
+                // On close, the micro app is unregistered from the document it was opened on before the
                 // singleton is cleared, so a later open can register the same key again.
                 m_instance.Closed += (s, e) =>
                 {
-                    var doc = uiApplication?.ActiveUIDocument?.Document;
-                    if (doc != null)
+                    var doc = openedDoc;
+                    if (doc != null && doc.IsValidObject)
                     {
                         var service = doc.Application.GetInternalExtendedApiService<Autodesk.Revit.WebUI.MicroAppManagement.IMicroAppManagementCollector>();
                         if (service != null)
