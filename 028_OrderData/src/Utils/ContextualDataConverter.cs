@@ -111,9 +111,10 @@ namespace OrderData.Utils
 
                 // Importer and Loader.
                 DataLoader dataLoader = null;
-                // The legacy surface key takes priority; building data is used only when no
-                // surface representation is present.
-                var surfaceRepStr = representation.GetValueOrDefault(TERRAIN_SURFACE_REP)?.ToString();
+                // The legacy surface key takes priority over the named terrain key; building data
+                // is used only when no terrain representation is present.
+                var surfaceRepStr = representation.GetValueOrDefault(TERRAIN_SURFACE_REP)?.ToString()
+                    ?? representation.GetValueOrDefault(TERRAIN_REP)?.ToString();
                 var glbRepStr = representation.GetValueOrDefault(BUILDING_REP)?.ToString();
                 if (!string.IsNullOrEmpty(surfaceRepStr))
                 {
