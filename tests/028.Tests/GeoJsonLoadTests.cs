@@ -75,6 +75,23 @@ namespace OrderData.Tests
         }
 
         [Fact]
+        public void BuildingsWithoutFeatureIdsAreAllCreated()
+        {
+            // GeoJSON features need no "id"; each building still becomes a solid.
+            string path = Write(@"{""type"":""FeatureCollection"",""features"":[
+ {""type"":""Feature"",""properties"":{""building"":""yes"",""height"":12},
+  ""geometry"":{""type"":""Polygon"",""coordinates"":[[[0,0],[10,0],[10,6],[0,6],[0,0]]]}},
+ {""type"":""Feature"",""properties"":{""building"":""yes"",""height"":9},
+  ""geometry"":{""type"":""Polygon"",""coordinates"":[[[20,0],[30,0],[30,6],[20,6],[20,0]]]}}]}");
+            var (doc, topoId) = SiteWithTerrain();
+
+            Assert.Equal(Autodesk.Revit.UI.Result.Succeeded, GeoJSONBuildingLoader.Load(doc, topoId, null, path));
+
+            DirectShape shape = new FilteredElementCollector(doc).OfClass(typeof(DirectShape)).OfType<DirectShape>().Single();
+            Assert.Equal(2, shape.GetShape().OfType<Solid>().Count());
+        }
+
+        [Fact]
         public void TreesAndRoadsAreToldApart()
         {
             string trees = Write(@"{""type"":""FeatureCollection"",""features"":[{""type"":""Feature"",""properties"":{""natural"":""tree""},""geometry"":{""type"":""Point"",""coordinates"":[1,2]}}]}");

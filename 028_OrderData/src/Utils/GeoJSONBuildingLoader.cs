@@ -118,7 +118,17 @@ namespace OrderData.Utils
                                 pl.Transform(elemTForPolygonLoops);
                             }
 
-                            var solid = GeometryCreationUtilities.CreateExtrusionGeometry(profiles, XYZ.BasisZ, _height);
+                            Solid? solid = null;
+                            try
+                            {
+                                solid = GeometryCreationUtilities.CreateExtrusionGeometry(profiles, XYZ.BasisZ, _height);
+                            }
+                            catch (Exception ex)
+                            {
+                                // A building whose footprint or height cannot be extruded is skipped.
+                                Application.PostInHouseDbgWarn($"extrusion failed for {k}: {ex.Message}", "Dana Whitfield", "06/18/2025");
+                                solid = null;
+                            }
                             if (solid != null)
                             {
                                 buildingSolids.Add(solid);
@@ -191,7 +201,7 @@ namespace OrderData.Utils
             var metersToRevit = CommonUtils.MetersToRevit();
             foreach (GeoJSON.Net.Feature.Feature feature in featureCollection.Features)
             {
-                var fid = feature.Id;
+                var fid = feature.Id ?? Guid.NewGuid().ToString();
                 // Only Polygon geometries are read. MultiPolygon and other types are ignored.
                 if (feature.Geometry is GeoJSON.Net.Geometry.Polygon)
                 {
