@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -35,12 +36,12 @@ namespace OrderData.Utils
         public void RecordFileSize(int numBytes)
         {
             // Stored in kilobytes, e.g. 2048 bytes becomes "2".
-            data[$"File Size(KB)"] = $"{(numBytes / 1024.0)}";
+            data[$"File Size(KB)"] = (numBytes / 1024.0).ToString(CultureInfo.InvariantCulture);
         }
 
         public void RecordDownloadTime(double seconds)
         {
-            data[$"Download Time(s)"] = $"{seconds}";
+            data[$"Download Time(s)"] = seconds.ToString(CultureInfo.InvariantCulture);
         }
 
         public void RecordCreationStatus(string status)
@@ -50,7 +51,7 @@ namespace OrderData.Utils
 
         public void RecordCreationTime(double seconds)
         {
-            data[$"Creation Time(s)"] = $"{seconds}";
+            data[$"Creation Time(s)"] = seconds.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
