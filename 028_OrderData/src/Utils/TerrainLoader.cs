@@ -403,6 +403,11 @@ namespace OrderData.Utils
       var Levels = new FilteredElementCollector(revitDoc).OfClass(typeof(Level)).OfType<Level>();
       Level lv = Levels.FirstOrDefault();
 
+      if (tpType == null || lv == null)
+      {
+        return null;
+      }
+
       return Toposolid.Create(revitDoc, points, tpType.Id, lv.Id);
     }
 
