@@ -216,10 +216,10 @@ namespace Autodesk.LightboxUI
 								List<ParamData> lstParams = GetListOfParamsToChange(ci, associatedElem);
 								foreach (var p in lstParams)
 								{
-									// The flag holds the result of the last SetParameterValue
-									// call, so that call alone decides whether the transaction
+									// The flag records whether any SetParameterValue call
+									// succeeded, which decides whether the transaction
 									// commits.
-									bPropagated = SetParameterValue(associatedElem, p);
+									bPropagated |= SetParameterValue(associatedElem, p);
 								}
 							}
 						}
@@ -395,8 +395,10 @@ namespace Autodesk.LightboxUI
 										associatedElem.CreatedPhaseId = rvtPhase.Id;
 										bPropagated = true;
 									}
-
-									rvtPhase = new FilteredElementCollector(doc)
+								}
+								if (false == string.IsNullOrEmpty(newPhaseDemolished))
+								{
+									var rvtPhase = new FilteredElementCollector(doc)
 										.OfClass(typeof(Phase))
 										.Cast<Phase>()
 										.FirstOrDefault(x => 0 == string.Compare(x.Name, newPhaseDemolished));
@@ -503,9 +505,9 @@ namespace Autodesk.LightboxUI
 								List<ParamData> lstParams = GetListOfParamsToChange(ci, associatedType);
 								foreach (var p in lstParams)
 								{
-									// As with element parameters, only the last set result decides
+									// As with element parameters, any successful set decides
 									// the commit.
-									bPropagated = SetParameterValue(associatedType, p);
+									bPropagated |= SetParameterValue(associatedType, p);
 								}
 							}
 						}
@@ -942,7 +944,11 @@ namespace Autodesk.LightboxUI
 		private Dictionary<string, string> GetListOfIdentityParamsToChange(ChangeInfo ci)
 		{
 			Dictionary<string, string> paramsRet = new Dictionary<string, string>();
-			// PropertiesChanges must not be null here, since foreach over null throws.
+			// A null PropertiesChanges yields an empty result, since foreach over null throws.
+			if (null == ci.PropertiesChanges)
+			{
+				return paramsRet;
+			}
 			foreach (var prop in ci.PropertiesChanges)
 			{
 				if (0 == string.Compare(prop.Value.propCategory, "Identity Data"))
@@ -958,6 +964,10 @@ namespace Autodesk.LightboxUI
 		private string GetTypeChange(ChangeInfo ci)
 		{
 			string retType = string.Empty;
+			if (null == ci.PropertiesChanges)
+			{
+				return retType;
+			}
 			foreach (var prop in ci.PropertiesChanges)
 			{
 				if ((0 == string.Compare(prop.Value.propCategory, "Identity Data"))
@@ -982,7 +992,7 @@ namespace Autodesk.LightboxUI
 		private List<ParamData> GetListOfParamsToChange(ChangeInfo ci, Element rvtElem)
 		{
 			List<ParamData> paramsRet = new List<ParamData>();
-			if (null == rvtElem)
+			if (null == rvtElem || null == ci.PropertiesChanges)
 			{
 				return paramsRet;
 			}
@@ -1008,7 +1018,7 @@ namespace Autodesk.LightboxUI
 							};
 
 							// paramId is set only for built-in parameters. Otherwise it keeps its
-							// default, and SetParameterValue looks up by that value.
+							// default, and SetParameterValue looks up by name.
 							var itf = p.Definition as InternalDefinition;
 							if (null != itf)
 							{
@@ -1031,7 +1041,9 @@ namespace Autodesk.LightboxUI
 			bool bSet = false;
 			try
 			{
-				var eParam = rvtElem.get_Parameter(data.paramId);
+				var eParam = ((BuiltInParameter.INVALID == data.paramId) || (default(BuiltInParameter) == data.paramId))
+					? rvtElem.LookupParameter(data.name)
+					: rvtElem.get_Parameter(data.paramId);
 				if (null != eParam)
 				{
 					// true as soon as the parameter exists, even when nothing is written, for
@@ -1081,6 +1093,10 @@ namespace Autodesk.LightboxUI
 		private Tuple<string, string> GetLengthParamChange(ChangeInfo ci)
 		{
 			Tuple<string, string> retParamVals = null;
+			if (null == ci.PropertiesChanges)
+			{
+				return retParamVals;
+			}
 			foreach (var prop in ci.PropertiesChanges)
 			{
 				if ((0 == string.Compare(prop.Value.propCategory, "Dimensions"))
