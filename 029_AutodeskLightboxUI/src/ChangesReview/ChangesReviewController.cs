@@ -622,8 +622,8 @@ namespace Autodesk.LightboxUI.ChangesReview
                                                     propertiesInformation.TryGetValue(BIM360ExternalDataTypeServer.LinkProperties.ModelViewMinVersion.ToString(), out modelMinVerStr);
 
                                                     int modelViewMinVersion, modelViewMaxVersion;
-                                                    int.TryParse(modelMaxVerStr, out modelViewMinVersion);
-                                                    int.TryParse(modelMinVerStr, out modelViewMaxVersion);
+                                                    int.TryParse(modelMaxVerStr, out modelViewMaxVersion);
+                                                    int.TryParse(modelMinVerStr, out modelViewMinVersion);
 
                                                     // A missing or unparsable version string parses to
                                                     // 0, so the link is skipped when either bound is
