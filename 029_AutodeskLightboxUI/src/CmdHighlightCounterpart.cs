@@ -110,6 +110,7 @@ namespace Autodesk.LightboxUI
                                 // user is asked again for the element inside the link.
                                 if (elemSource is RevitLinkInstance)
                                 {
+                                    Reference linkRef = rSource;
                                     try
                                     {
                                         // ESC here throws; it is caught so the command goes on
@@ -121,7 +122,7 @@ namespace Autodesk.LightboxUI
                                     catch (Exception ex)
                                     {
                                         Autodesk.Revit.ApplicationServices.Application.PostInHouseDbgWarn(ex.Message, "Alex Turner", "2021/07/26");
-                                        rSource = null;
+                                        rSource = linkRef;
                                     }
                                 }
                                 if (rSource != null)
