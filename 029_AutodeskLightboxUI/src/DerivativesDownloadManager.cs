@@ -352,11 +352,14 @@ namespace Autodesk.LightboxUI
           var assetsUrns = GetSvfResourcesUrns(dataStream, svfDerivativeUrn);
           var assetsMemStreamInfo = await GetAssetDataStreamAsyncInParallel(assetsUrns, projectRegion);
           
-          // When any asset failed to download, nothing further is written and ret stays true from
-          // the svf save.
+          // When any asset failed to download, nothing further is written and ret is set to false.
           if (assetsMemStreamInfo.Count == assetsUrns.Count())
           {
             ret = await DownloadAssetFileAsyncInParallel(manifest.Urn, assetsMemStreamInfo);
+          }
+          else
+          {
+            ret = false;
           }
         }
       }
