@@ -20,6 +20,7 @@ namespace Autodesk.LightboxUI
     // we use an cache class in order to have more control over the Start, End state of the per version id download
     //  the approach is follwing the same patten as the type of caching we use for derivatives manifest
     VersionFolderTimestampCache _versionFolderTimestamp = new VersionFolderTimestampCache();
+    private readonly object _versionFolderLock = new object();
 
     public async Task<(bool, string)> DownloadSvfAssetsAsync(string targetFolder, string base64VersionId, string modelViewName, string projectRegion)
     {
@@ -27,17 +28,25 @@ namespace Autodesk.LightboxUI
       var localPath2SvfFile = string.Empty;
 
       // per version id the folder handling is exclusive and only one thread at a time can handle it.
-      var start = _versionFolderTimestamp.GetStart(base64VersionId);
-      var elapsedStart = DateTimeOffset.UtcNow.Subtract(start).TotalSeconds;
-      var end = _versionFolderTimestamp.GetEnd(base64VersionId);
-      var elapsedEnd = DateTimeOffset.UtcNow.Subtract(end).TotalSeconds;
-      // Runs when the recorded start and end both lie in the future, or the last download finished
-      // later than it started; an in-progress run has end set to MaxValue, so a second call is
-      // skipped and returns (false, empty).
-      if (elapsedStart < 0 && elapsedEnd < 0 || elapsedEnd > 0 && elapsedEnd < elapsedStart)
+      var shouldRun = false;
+      lock (_versionFolderLock)
       {
-        _versionFolderTimestamp.SetEnd(base64VersionId, DateTimeOffset.MaxValue); // sentinel for the same session reentrancy
-        _versionFolderTimestamp.SetStart(base64VersionId, DateTimeOffset.UtcNow);
+        var start = _versionFolderTimestamp.GetStart(base64VersionId);
+        var elapsedStart = DateTimeOffset.UtcNow.Subtract(start).TotalSeconds;
+        var end = _versionFolderTimestamp.GetEnd(base64VersionId);
+        var elapsedEnd = DateTimeOffset.UtcNow.Subtract(end).TotalSeconds;
+        // Runs when the recorded start and end both lie in the future, or the last download finished
+        // later than it started; an in-progress run has end set to MaxValue, so a second call is
+        // skipped and returns (false, empty).
+        if (elapsedStart < 0 && elapsedEnd < 0 || elapsedEnd > 0 && elapsedEnd < elapsedStart)
+        {
+          _versionFolderTimestamp.SetEnd(base64VersionId, DateTimeOffset.MaxValue); // sentinel for the same session reentrancy
+          _versionFolderTimestamp.SetStart(base64VersionId, DateTimeOffset.UtcNow);
+          shouldRun = true;
+        }
+      }
+      if (shouldRun)
+      {
 
         DerivativesDownloadManager dm = null;
         try
