@@ -352,8 +352,8 @@ namespace Autodesk.LightboxUI
 
                                                                         // The old association is removed before the new one
                                                                         // is validated. On a failed add, a failure is posted
-                                                                        // but the unit of work still commits, so the removal
-                                                                        // stands.
+                                                                        // and the unit of work is cancelled, so the removal
+                                                                        // is undone.
                                                                         if (assocsRepo.Remove(association))
                                                                         {
                                                                             // add the new one
@@ -363,11 +363,13 @@ namespace Autodesk.LightboxUI
                                                                                 if (null == LightboxCore.AssociationsRepoHelper.AddAssociation(lightboxProjectId, newAssociation))
                                                                                 {
                                                                                     failureMessageToShow = new FailureMessage(RvtFailureMessages.CanNotCreateAssociation);
+                                                                                    finalCommit = false;
                                                                                 }
                                                                             }
                                                                             else
                                                                             {
                                                                                 failureMessageToShow = new FailureMessage(RvtFailureMessages.CanNotCreateAssociation);
+                                                                                finalCommit = false;
                                                                             }
                                                                         }
                                                                         else
@@ -395,8 +397,8 @@ namespace Autodesk.LightboxUI
                                                                     uidoc.Document.PostFailure(failureMessageToShow);
                                                                 }
 
-                                                                // finalCommit is never set to false here, so this
-                                                                // branch always commits.
+                                                                // finalCommit is set to false only when the rebuilt
+                                                                // association could not be added after the removal.
                                                                 if (finalCommit)
                                                                 {
                                                                     unitOfWork.Commit();
