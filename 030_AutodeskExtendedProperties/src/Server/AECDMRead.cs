@@ -55,12 +55,22 @@ namespace Autodesk.ExtendedProperties.Server
             Task<Autodesk.ExtendedProperties.Docs.DocumentsResult> docTask = dmClient.GetDocumentAsync();
 
             // Wait for both client's to finish reading
-            Autodesk.ExtendedProperties.Docs.DocumentsResult docResult = await docTask;
+            Autodesk.ExtendedProperties.Docs.DocumentsResult docResult;
+            try
+            {
+                docResult = await docTask;
+            }
+            catch
+            {
+                tokenSource.Cancel();
+                try { await elementsTask; } catch { }
+                throw;
+            }
             string rawDocName = docResult.Name;
 
             string targetRegion = bl.Region;
-            // If the document request throws, the element task is never awaited and its exception
-            // goes unobserved.
+            // If the document request throws, the element task is cancelled and awaited above
+            // before the exception propagates.
             IElementCollection elementCollection = await elementsTask;
 
             return RevitConverter.MakeResult(rawDocName, targetRegion, elementCollection);
