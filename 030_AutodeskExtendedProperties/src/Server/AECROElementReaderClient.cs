@@ -193,7 +193,9 @@ internal sealed class AECROElementReaderClient
 
             foreach (var retryId in nextBatch)
             {
-                await EnqueueAsync(retryId);
+                // Not awaited, so a fetcher never blocks on a full id channel while the batcher
+                // waits on a full batch channel; the id is counted before this call returns.
+                _ = EnqueueAsync(retryId);
             }
         }
         catch (AecRepositoryException e)
@@ -206,7 +208,7 @@ internal sealed class AECROElementReaderClient
 
             foreach (var id in ids.Values)
             {
-                await EnqueueAsync(id.MakeForNextRetryAttempt());
+                _ = EnqueueAsync(id.MakeForNextRetryAttempt());
             }
             // Processing complete: those retries are all accounted for...
             return;
@@ -281,8 +283,8 @@ internal sealed class AECROElementReaderClient
         }
         while(ShouldWaitForIds());
 
-        // No token here, so a batch already built is still handed to the fetchers.
-        await m_batchChannel.Writer.WriteAsync(ids);
+        // Takes the token, so a batcher waiting on a full batch channel stops with the pipeline.
+        await m_batchChannel.Writer.WriteAsync(ids, m_token);
 
         bool ShouldWaitForIds()
         {
@@ -380,8 +382,8 @@ internal sealed class AECROElementReaderClient
 
     private static Channel<AECDMId> CreateIdChannel()
     {
-        // Bounded at 1000 with Wait, so the pager and requeuing fetchers block when the batcher
-        // falls behind.
+        // Bounded at 1000 with Wait, so the pager blocks when the batcher falls behind; requeued
+        // ids wait in the channel's pending writes.
         var options = new BoundedChannelOptions(1000)
         {
             FullMode = BoundedChannelFullMode.Wait,
