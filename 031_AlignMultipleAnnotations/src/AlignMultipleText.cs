@@ -172,6 +172,7 @@ namespace AlignMultipleAnnotations
       AlignDirection alignDirection = GetAlignDirectionFromType(alignType);
 
       ICollection<ElementId> selectedElementIds = uiDoc.Selection.GetElementIds();
+      if (selectedElementIds.Count == 0) return;
       Document doc = uiDoc.Document;
 
       if (uiDoc.ActiveView == null)

@@ -110,6 +110,16 @@ public class AlignMultipleTextTests : IClassFixture<AlignMultipleTextTests.Sessi
     }
 
     [Fact]
+    public void AligningWithNothingSelectedMovesNothing()
+    {
+        Document document = Open();
+
+        Assert.True(Run("ID_TEXTNOTE_LEFT_ALIGN", document));
+
+        Assert.Equal("1,10; 3.5,8; 2,4.5", Corners(document));
+    }
+
+    [Fact]
     public void ASelectionHoldingANonAnnotationMovesNothing()
     {
         Document document = Open(30, 31, 10);
