@@ -683,9 +683,9 @@ namespace EC3JointDesign
 
         void getBoltPatternOnRightBottomFlange(JointFillerData fillerData, out RectangularBoltPattern BoltPattern)
         {
-            // The constructor diameter here is the top flange bolt diameter, while the holes below
-            // use the bottom diameter.
-            BoltPattern = new RectangularBoltPattern(m_DesignSystem, fillerData.nFlangeBoltsNoCols2ndBeamBottom, fillerData.nFlangeBoltsNoRowsBottom * 2, fillerData.dFlangeBoltsDiameterTop, 2);
+            // The constructor diameter here is the bottom flange bolt diameter, as for the holes
+            // below.
+            BoltPattern = new RectangularBoltPattern(m_DesignSystem, fillerData.nFlangeBoltsNoCols2ndBeamBottom, fillerData.nFlangeBoltsNoRowsBottom * 2, fillerData.dFlangeBoltsDiameterBottom, 2);
             BoltPattern.evT = fillerData.dFlangeBoltsEdgeDist2ndBeamBottom;
             BoltPattern.evB = fillerData.dFlangeBoltsEdgeDist2ndBeamBottom;
             BoltPattern.ehL = fillerData.dFlangeBoltsEdgeDistFromEdgesBottom;
@@ -716,7 +716,7 @@ namespace EC3JointDesign
 
         void getBoltPatternOnLeftBottomFlange(JointFillerData fillerData, out RectangularBoltPattern BoltPattern)
         {
-            BoltPattern = new RectangularBoltPattern(m_DesignSystem, fillerData.nFlangeBoltsNoCols1stBeamBottom, fillerData.nFlangeBoltsNoRowsBottom * 2, fillerData.dFlangeBoltsDiameterTop, 2);
+            BoltPattern = new RectangularBoltPattern(m_DesignSystem, fillerData.nFlangeBoltsNoCols1stBeamBottom, fillerData.nFlangeBoltsNoRowsBottom * 2, fillerData.dFlangeBoltsDiameterBottom, 2);
             BoltPattern.evT = fillerData.dFlangeBoltsEdgeDist1stBeamBottom;
             BoltPattern.evB = fillerData.dFlangeBoltsEdgeDist1stBeamBottom;
             BoltPattern.ehL = fillerData.dFlangeBoltsEdgeDistFromEdgesBottom;
@@ -869,10 +869,9 @@ namespace EC3JointDesign
             BoltInspector.BoltHorizontalRightOffset[1] = Double.MaxValue;
 
             BoltInspector.ThreadCondition = m_BoltThreadCondition;
-            // The web bolt standard and material are passed even on flanges, so flange bolt
-            // settings do not affect this check.
-            BoltInspector.BoltStandard = fillerData.sWebBoltsStandard;
-            BoltInspector.BoltMaterial = fillerData.sWebBoltsMaterial;
+            // The flange bolt standard and material of the checked flange are passed.
+            BoltInspector.BoltStandard = top ? fillerData.sFlangeBoltsStandardTop : fillerData.sFlangeBoltsStandardBottom;
+            BoltInspector.BoltMaterial = top ? fillerData.sFlangeBoltsMaterialTop : fillerData.sFlangeBoltsMaterialBottom;
             // Inner plates add a second shear and friction plane.
             BoltInspector.NumberOfShearPlanes = fillerData.nCreateInnerPlates == 1 ? 2 : 1;
             BoltInspector.NumberOfFrictionPlanes = fillerData.nCreateInnerPlates == 1 ? 2 : 1;
@@ -982,8 +981,8 @@ namespace EC3JointDesign
             double dd, dw, d3;
 
             Material Fmaterial = top ? m_TopFlangePlateMaterial : m_BottomFlangePlateMaterial;
-            // The weld material is crossed over: the right side uses profile 0 and the left side
-            // uses profile 1.
+            // The weld material follows the checked side: the right side uses profile 1 and the
+            // left side uses profile 0.
             Material Wmaterial = m_ProfilesData[0].Material;
             ProfileData Profile = m_ProfilesData[right ? 1 : 0];
             dProfileWidth = Profile.W;
@@ -1006,14 +1005,14 @@ namespace EC3JointDesign
                 {
                     dl = fillerData.dWeldsTopFlangePlate2ndBeam;
                     dlength = fillerData.dFlangePlateLength2ndBeamTop;
-                    Wmaterial = m_ProfilesData[0].Material;
+                    Wmaterial = m_ProfilesData[1].Material;
                     dInEv = fillerData.dFlangeBoltsPlaneDist2ndBeamTop + ((fillerData.nFlangeBoltsNoCols2ndBeamTop - 1) * fillerData.dFlangeBoltsIntermDist2ndBeamTop / 2);
                 }
                 else
                 {
                     dl = fillerData.dWeldsTopFlangePlate1stBeam;
                     dlength = fillerData.dFlangePlateLength1stBeamTop;
-                    Wmaterial = m_ProfilesData[1].Material;
+                    Wmaterial = m_ProfilesData[0].Material;
                     dInEv = fillerData.dFlangeBoltsPlaneDist1stBeamTop + ((fillerData.nFlangeBoltsNoCols1stBeamTop - 1) * fillerData.dFlangeBoltsIntermDist1stBeamTop / 2);
                 }
 
@@ -1037,14 +1036,14 @@ namespace EC3JointDesign
                 {
                     dl = fillerData.dWeldsBottomFlangePlate2ndBeam;
                     dlength = fillerData.dFlangePlateLength2ndBeamBottom;
-                    Wmaterial = m_ProfilesData[0].Material;
+                    Wmaterial = m_ProfilesData[1].Material;
                     dInEv = fillerData.dFlangeBoltsPlaneDist2ndBeamBottom + ((fillerData.nFlangeBoltsNoCols2ndBeamBottom - 1) * fillerData.dFlangeBoltsIntermDist2ndBeamBottom / 2);
                 }
                 else
                 {
                     dl = fillerData.dWeldsBottomFlangePlate1stBeam;
                     dlength = fillerData.dFlangePlateLength1stBeamBottom;
-                    Wmaterial = m_ProfilesData[1].Material;
+                    Wmaterial = m_ProfilesData[0].Material;
                     dInEv = fillerData.dFlangeBoltsPlaneDist1stBeamBottom + ((fillerData.nFlangeBoltsNoCols1stBeamBottom - 1) * fillerData.dFlangeBoltsIntermDist1stBeamBottom / 2);
                 }
                 if (fillerData.nCreateInnerPlates == 1)
@@ -2027,10 +2026,9 @@ namespace EC3JointDesign
             if (top)
             {
                 spaceBetwenBolts8 = fillerData.dFlangeBoltsIntermDistTop;
-                // fy and fu here come from the splice plate material, even though the areas are
-                // those of the beam flange.
-                fy = m_TopFlangePlateMaterial.Fy;
-                fu = m_TopFlangePlateMaterial.Fu;
+                // fy and fu here come from the beam material, matching the beam flange areas.
+                fy = m_ProfilesData[right ? 1 : 0].Material.Fy;
+                fu = m_ProfilesData[right ? 1 : 0].Material.Fu;
                 if (right)
                 {
                     spaceBetweenBolts1 = fillerData.dFlangeBoltsIntermDist2ndBeamTop;
@@ -2048,8 +2046,8 @@ namespace EC3JointDesign
             else
             {
                 spaceBetwenBolts8 = fillerData.dFlangeBoltsIntermDistBottom;
-                fy = m_BottomFlangePlateMaterial.Fy;
-                fu = m_BottomFlangePlateMaterial.Fu;
+                fy = m_ProfilesData[right ? 1 : 0].Material.Fy;
+                fu = m_ProfilesData[right ? 1 : 0].Material.Fu;
                 if (right)
                 {
                     spaceBetweenBolts1 = fillerData.dFlangeBoltsIntermDist2ndBeamBottom;
@@ -2608,11 +2606,11 @@ namespace EC3JointDesign
             hm = (m_dfM[nTorsorsIndex] - m_dfV[nTorsorsIndex] * BoltInspector.Ev) / BoltInspector.MomentArm;
             if (top)
             {
-                LineforceFla = m_dfN[nTorsorsIndex] / ((nNv * BoltInspector.NumberOfFlanges + hm) * nNv);
+                LineforceFla = (m_dfN[nTorsorsIndex] / BoltInspector.NumberOfFlanges + hm) / nNv;
             }
             else
             {
-                LineforceFla = m_dfN[nTorsorsIndex] / ((nNv * BoltInspector.NumberOfFlanges - hm) * nNv);
+                LineforceFla = (m_dfN[nTorsorsIndex] / BoltInspector.NumberOfFlanges - hm) / nNv;
             }
             double ass;
             double am;
@@ -2713,8 +2711,8 @@ namespace EC3JointDesign
             double anet;
             double platefy;
             double gammaM0 = AstorJointsCalculation.Instance.getPartialSafetyFactors("gammaM0");
-            // The yield strength always comes from profile 0, whichever side is checked.
-            platefy = Math.Min(m_WebPlateMaterial.Fy, m_ProfilesData[0].Material.Fy);
+            // The yield strength comes from the profile of the side being checked.
+            platefy = Math.Min(m_WebPlateMaterial.Fy, m_ProfilesData[right ? 1 : 0].Material.Fy);
             dbt = (BoltInspector.MomentArm - BoltPattern.nv * fillerData.dWebBoltsDiameter) * tyf;
             anet = dbt * platefy / gammaM0;
             if (LineForBolt >= 0)
