@@ -262,14 +262,14 @@ namespace EC3JointDesign
                 }
                 else if ((phiPlPos >= 0) && (phiPlPos < 10))
                 {
-                    phiPlPos *= (int)(m_dPhiElPos * 100);
-                    phiElPos *= (int)(m_dPhiPlPos * 100);
+                    phiPlPos *= 10;
+                    phiElPos *= 10;
                 }
 
                 if (phiPlNeg > 9999)
                 {
                     phiPlNeg = phiPlNeg / 1000;
-                    phiElNeg = phiElPos / 1000;
+                    phiElNeg = phiElNeg / 1000;
                 }
                 else if (phiPlNeg > 999)
                 {
@@ -283,8 +283,8 @@ namespace EC3JointDesign
                 }
                 else if ((phiPlNeg >= 0) && (phiPlNeg < 10))
                 {
-                    phiPlNeg *= (int)(m_dPhiElNeg * 100);
-                    phiElNeg *= (int)(m_dPhiPlNeg * 100);
+                    phiPlNeg *= 10;
+                    phiElNeg *= 10;
                 }
  
 
