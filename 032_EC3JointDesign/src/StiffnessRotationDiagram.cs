@@ -228,8 +228,8 @@ namespace EC3JointDesign
                else if (nTemp2 >= 0 && nTemp2 < 10)
 
                {
-                   nTemp2 = nTemp2 * (int)(m_dPhiEl * 100);
-                   nTemp1 = nTemp1 * (int)(m_dPhiPl * 100);
+                   nTemp2 = (int)(m_dPhiPl * 100000);
+                   nTemp1 = (int)(m_dPhiEl * 100000);
                }
                // This is the amount by which the elastic rotation label is wider than the gap
                // between the two rotation marks. A negative result means the label fits, and then
