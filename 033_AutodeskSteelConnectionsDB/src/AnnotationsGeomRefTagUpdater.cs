@@ -357,7 +357,7 @@ namespace Autodesk.SteelConnectionsDB
             {
                 List<BeamMatchedTags> lstTags = new List<BeamMatchedTags>();
                 var options = new Options() { DetailLevel = ViewDetailLevel.Fine };
-                foreach (var inputObject in _beamGraphicEntries.Values)
+                foreach (var inputObject in _beamGraphicEntries.Where(entry => entry.Key == idElem).Select(entry => entry.Value))
                 {
                     if (inputObject._OldFineGrep != null
                             && !String.IsNullOrEmpty(inputObject._strExtHnd))
@@ -526,7 +526,9 @@ namespace Autodesk.SteelConnectionsDB
                 if (steelElementsIds.Count == 0)
                     return;
 
-                Transaction trans = new Autodesk.Revit.DB.Transaction(_doc, "reset tag history and upgrade annotation tags for steel fab elements", true);
+                var areMatchingAnnotationsPresent = false;
+                using (Transaction trans = new Autodesk.Revit.DB.Transaction(_doc, "reset tag history and upgrade annotation tags for steel fab elements", true))
+                {
                 trans.Start();
                 // Pending steel tasks are run first so the regenerated graphics reflect the
                 // current model.
@@ -534,7 +536,6 @@ namespace Autodesk.SteelConnectionsDB
 
                 GetNewGraphicsAndResetHistory(steelElementsIds);
 
-                var areMatchingAnnotationsPresent = false;
                 if (_steelAnnotatedElems.Count > 0 && _dimsAndRefTypes.Count > 0)
                 {
                     using (FabricationReadOnlyTransaction transRO = new FabricationReadOnlyTransaction(_doc))
@@ -565,6 +566,7 @@ namespace Autodesk.SteelConnectionsDB
                     }
                 }
                 trans.Commit();
+                }
                 // The warning is shown only after commit, and only when a match was missing or a
                 // tag update failed.
                 if (areMatchingAnnotationsPresent)
