@@ -191,9 +191,9 @@ namespace Autodesk.SteelConnectionsDB
             {
                 SteelAttDocument eat = SteelModelManager.Instance.GetAttachments(doc);
 
-                // The attachments are not checked for null here, so the task check must come
-                // first, and a model without steel data reaches the RevitLink read below.
-                if (SteelModelUtilities.IsAnyTaskInProgress(doc, true))
+                // A model without steel data stops here, as does one with a running task, so
+                // neither reaches the RevitLink read below.
+                if (eat == null || SteelModelUtilities.IsAnyTaskInProgress(doc, true))
                 {
                     return eRes;
                 }
