@@ -638,7 +638,7 @@ namespace Autodesk.SteelConnectionsDB
                                                 }
 
                                                 // Revit X dir
-                                                Vector3d xDir = (bd.StartPoint - bd.EndPoint).Normalize();
+                                                Vector3d xDir = (bd.EndPoint - bd.StartPoint).Normalize();
                                                 if (xDir.IsEqualTo(asXdirNorm))
                                                 {
                                                     // avoid numerical issues
@@ -1519,9 +1519,9 @@ namespace Autodesk.SteelConnectionsDB
                     if (null != closureSupp)
                     {
                         Support = new HashSet<Guid>(closureSupp);
+                        hsRes.UnionWith(closureSupp);
                     }
                     // With closureSupp null, Support is left unchanged.
-                    hsRes.UnionWith(closureSupp);
                 }
             }
 
