@@ -61,8 +61,8 @@ namespace Autodesk.SteelConnectionsDB
     {
       List<ElementId> rejected = new List<ElementId>();
 
-      // isOk only accumulates. Once one element fails, every later concrete element or beam is
-      // also added to rejected, even if it succeeded.
+      // isOk only accumulates. An element is added to rejected only when its own conversion
+      // fails.
       bool isOk = rvtElements != null && rvtElements.Any();
 
       elemsConnCope = new List<Tuple<ElementId, ElementId>>();
@@ -74,8 +74,9 @@ namespace Autodesk.SteelConnectionsDB
       {
         if (ElementSelection.IsConcreteObject(rvtElem))
         {
-          isOk = CreateASConcreteExternalElementFromRvtElement(doc, rvtElem, bCreateASConcreteExternal) && isOk;
-          if (!isOk)
+          bool elemOk = CreateASConcreteExternalElementFromRvtElement(doc, rvtElem, bCreateASConcreteExternal);
+          isOk = elemOk && isOk;
+          if (!elemOk)
             rejected.Add(rvtElem.Id);
           continue;
         }
@@ -91,8 +92,9 @@ namespace Autodesk.SteelConnectionsDB
         FamilyInstance rvtFamInst = rvtElem as FamilyInstance;
         if (rvtFamInst != null)
         {
-          isOk = CreateASBeamFromRvtBeam(doc, rvtFamInst, ref elemsConnCope, bTransferFeatues)&& isOk;
-          if (!isOk)
+          bool beamOk = CreateASBeamFromRvtBeam(doc, rvtFamInst, ref elemsConnCope, bTransferFeatues);
+          isOk = beamOk && isOk;
+          if (!beamOk)
             rejected.Add(rvtElem.Id);
         }
 

@@ -125,6 +125,18 @@ public class SteelModelCallbackTests : IDisposable
         Assert.True(planes[0].Normal.IsAlmostEqualTo(XYZ.BasisX));
     }
 
+    [Fact]
+    public void AnElementThatGetsNoFabricationDataDoesNotRejectTheElementsAfterIt()
+    {
+        // beam 21 made non-structural can't be converted; beam 20 after it already has its steel beam
+        var other = (FamilyInstance)m_doc.GetElement(new ElementId(21L));
+        other.StructuralType = Autodesk.Revit.DB.Structure.StructuralType.NonStructural;
+
+        IList<ElementId> rejected = FabricationDataHelper.AddFabricationData(m_doc, new List<Element> { other, m_revitBeam });
+
+        Assert.Equal(new[] { other.Id }, rejected);
+    }
+
     private class DoubleComparer : IEqualityComparer<double>
     {
         public bool Equals(double a, double b) => Math.Abs(a - b) < 1e-9;
