@@ -279,7 +279,8 @@ namespace Autodesk.SteelConnectionsDB {
 						SCAssert.Assert ( false, "Missing transaction information on cancel" );
 
 					// Pending external changes are dropped so a later commit does not merge them.
-					SteelDwgServices.Instance.Changes.ClearChanges ( _attachments.ExtModelId );
+					if ( _attachments.TransInfo == null || _attachments.TransInfo.ReadOnly )
+						SteelDwgServices.Instance.Changes.ClearChanges ( _attachments.ExtModelId );
 
 					if ( !_isReadOnly )
 					{ 
