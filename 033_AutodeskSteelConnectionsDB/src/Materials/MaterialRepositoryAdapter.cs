@@ -159,10 +159,13 @@ namespace Autodesk.SteelConnectionsDB.Materials
                                 var mat = GetASMaterial(attDoc.RvtDoc, revitMat);
                                 if (null != mat)
                                 {
-                                    // Keys must be unique across materials, because Dictionary.Add
-                                    // throws on a duplicate key.
-                                    _materials.Add(mat.Key, mat);
-                                    ret.Add(mat);
+                                    // When two materials share a key, the first one found is kept
+                                    // and later ones are skipped.
+                                    if (!_materials.ContainsKey(mat.Key))
+                                    {
+                                        _materials.Add(mat.Key, mat);
+                                        ret.Add(mat);
+                                    }
                                 }
                             }
                         }
