@@ -332,6 +332,8 @@ namespace Autodesk.SteelConnectionsDB
             // ensure that humanly triggered update and automatic unpack (based on build number change) from backed up database are executed one by one
             // not simultaniously from 2 different instances during aggregate load
             LockMutex();
+            try
+            {
 
             bool bSQLHealthCheckFailed = !CheckSQLInstance();
             bool bWaitingForAdminInput = false;
@@ -407,7 +409,11 @@ namespace Autodesk.SteelConnectionsDB
                 ASRepository.Migration.DatabaseUpdater.Instance.PatchAllASDatabases();
             }
 
-            UnlockMutex();
+            }
+            finally
+            {
+                UnlockMutex();
+            }
         }
 
         private void CleanUpExistingDataBases(string strPath)
