@@ -136,11 +136,11 @@ namespace Autodesk.SteelConnectionsDB
 								}
 								break;
 						}
-						if (exclscalar)
+						if (exclscalar && !addedObjsToAS.ContainsKey(prm.Handle))
 						{
 							// Add throws on a duplicate handle, so each member must yield one
 							// entry; the list is built from references, so a member referenced
-							// twice would reach this line twice.
+							// twice is added and excluded only once.
 							addedObjsToAS.Add(prm.Handle, prm.GetUniqueId());
 							udc.ExcludeObjectsFromConnection(new ObjectId[] { prm.GetObjectId() });
 						}
