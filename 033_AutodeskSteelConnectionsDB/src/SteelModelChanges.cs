@@ -70,13 +70,18 @@ namespace Autodesk.SteelConnectionsDB
         {
             if (other != null)
             {
-                // The dictionaries are new, but the HandleTransfer values are the same instances
-                // as in the other object. A later ItemTransferred on a chained move changes
-                // newHandle in both.
+                // The dictionaries and the HandleTransfer values are new copies. A later
+                // ItemTransferred on a chained move changes newHandle in this object only.
                 _changedItems = new Dictionary<string, System.Guid>(other._changedItems);
                 _newItems = new Dictionary<string, System.Guid>(other._newItems);
                 _erasedItems = new Dictionary<string, System.Guid>(other._erasedItems);
-                _transferredItems = new Dictionary<System.Guid, HandleTransfer>(other._transferredItems);
+                _transferredItems = other._transferredItems.ToDictionary(
+                    kv => kv.Key,
+                    kv => new HandleTransfer()
+                    {
+                        oldHandle = kv.Value.oldHandle,
+                        newHandle = kv.Value.newHandle
+                    });
                 _transferredItemsOldHandleNewUid = new Dictionary<string, System.Guid>(other._transferredItemsOldHandleNewUid);
             }
             else
