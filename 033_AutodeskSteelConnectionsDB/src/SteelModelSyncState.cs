@@ -221,13 +221,13 @@ namespace Autodesk.SteelConnectionsDB
 
         /// <summary>
         /// Linked documents' states are removed together with the host's. Calling this for a doc
-        /// without a state first builds a throwaway state through Instance.
+        /// without a state only removes the doc's own entry, if any.
         /// </summary>
         internal static void Remove(Document doc)
         {
-            // Must run before the host entry is removed, because Instance needs the host state to
+            // Must run before the host entry is removed, because GetState needs the host state to
             // find its links.
-            HashSet<Document> linkedDocuments = Instance(doc).GetLinkedProjects();
+            HashSet<Document> linkedDocuments = GetState(doc)?.GetLinkedProjects() ?? new HashSet<Document>();
             foreach (Document linkedDoc in linkedDocuments)
             {
                 _states.Remove(linkedDoc);
