@@ -33,7 +33,9 @@ namespace Autodesk.SteelConnectionsDB.Utils
                     // A column end gets half of this value when its offset is below that half. For
                     // example, a value of 1.0 with a base offset of 0.2 gives dExtStart 0.5, while
                     // a base offset of 0.6 leaves it at 0.
-                    double radius = fi.get_Parameter(BuiltInParameter.STRUCTURAL_SECTION_SHAPE).AsDouble();
+                    Parameter secHeightParam = fi.Symbol != null ? fi.Symbol.get_Parameter(BuiltInParameter.STRUCTURAL_SECTION_COMMON_HEIGHT) : null;
+                    Parameter secWidthParam = fi.Symbol != null ? fi.Symbol.get_Parameter(BuiltInParameter.STRUCTURAL_SECTION_COMMON_WIDTH) : null;
+                    double radius = Math.Max(secHeightParam != null ? secHeightParam.AsDouble() : 0.0, secWidthParam != null ? secWidthParam.AsDouble() : 0.0);
 
                     double baseOffset = 0.0, topOffset = 0.0;
                     GetColumnOffsets(doc, rvtElem.Id, out baseOffset, out topOffset);
