@@ -67,7 +67,7 @@ namespace Autodesk.ExtendedPropertiesUI
         public void login()
         {
             // Sign-in is shown only when there is no valid, unexpired session.
-            if (!isLoginValid())
+            if (!JournalService.filePlaying() && !isLoginValid())
             {
                 AdWebServicesBaseUI.GetInstance().Login();
             }
@@ -173,7 +173,7 @@ namespace Autodesk.ExtendedPropertiesUI
 
             _hostDialog.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                  _hostDialog.Dismiss(false);
+                  _hostDialog?.Dismiss(false);
                 }
             ));
         }
@@ -193,7 +193,7 @@ namespace Autodesk.ExtendedPropertiesUI
             // dispatcher.
             _hostDialog.Dispatcher.BeginInvoke(new Action(() => 
                 { 
-                    _hostDialog.Dismiss(true);
+                    _hostDialog?.Dismiss(true);
                 }
                 ));
         }
