@@ -119,8 +119,8 @@ namespace IFCUnitTests
                             ObjectId idPlate = BuildPlate(_plPlates[0]);
 
                             _objToMoveId = idPlate;
-                            // This moves plate 1 with cut 1 in operation 2.
-                            _nMoveCode = 0x10101;
+                            // This moves plate 0 with no cut in operation 2.
+                            _nMoveCode = 0x100ff;
 
                             WeldObjects(new ObjectId[] { idBeam, idPlate }, ptPl);                            
 
