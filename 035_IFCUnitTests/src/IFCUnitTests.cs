@@ -18,9 +18,10 @@ namespace IFCUnitTests {
 
     internal class LockDocumentForScope : System.IDisposable {
         bool isLocked = false;
+        Autodesk.AdvanceSteel.CADLink.TransactionManagement.Transaction transaction = null;
 
         public LockDocumentForScope() {
-            TransactionManager.StartTransaction();
+            transaction = TransactionManager.StartTransaction();
             DocumentManager.LockCurrentDocument();
             isLocked = true;
         }
@@ -28,6 +29,7 @@ namespace IFCUnitTests {
         public void Dispose() {
             // Unlocks at most once, even if Dispose is called repeatedly.
             if (isLocked) {
+                transaction.Dispose();
                 DocumentManager.UnlockCurrentDocument();
                 isLocked = false;
             }
