@@ -57,7 +57,7 @@ namespace IFCUnitTests
                             var bolt = Utilities.CreateFinitRectScrewBoltPattern(new Point3d(-100, -100, 0), new Point3d(100, 100, 0), new Vector3d(1, 0, 0), new Vector3d(0, 1, 0));
                             // A single bolt keeps the fastener count in step 1 fixed at 4.
                             bolt.Nx = bolt.Ny = 1;
-                            bolt.Connect(fils.ToArray(), AtomicElement.eAssemblyLocation.kInShop);
+                            bolt.Connect(fils.ToArray(), AtomicElement.eAssemblyLocation.kOnSite);
                             bolt.Standard = "14399-4";
                             bolt.Material = "10.9";
                             bolt.BoltAssembly = "Mu2S";
