@@ -482,6 +482,7 @@ namespace IFCUnitTests
 
                 Assert.IsTrue(id != ObjectId.kNull);
                 _idsToDel.Push(id);
+                ids.Add(id);
 
                 Point3d p1 = new Point3d(500, 500, 0);
                 // The beam starts at (500,500,0) and runs beamLength along +Y. For example,
@@ -495,6 +496,7 @@ namespace IFCUnitTests
 
                 Assert.IsTrue(idBeam != ObjectId.kNull);
                 _idsToDel.Push(idBeam);
+                ids.Add(idBeam);
             }
 
             DocumentManager.UnlockCurrentDocument();
