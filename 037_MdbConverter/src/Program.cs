@@ -37,7 +37,7 @@ namespace MdbConverter
                 else if (currentSpec == "mdf")
                 {
                     string mdfPath = Path.ChangeExtension(mdbPath, ".mdf");
-                    if (!outputDbs.Contains(mdfPath))
+                    if (!outputDbs.Contains(mdfPath) && !string.Equals(mdfPath, mdbPath, StringComparison.OrdinalIgnoreCase))
                     {
                         if (File.Exists(mdfPath))
                         {

@@ -13,6 +13,17 @@ namespace MdbConverter.Tests
             Assert.Equal(-1, Run("/format:sqlite no-such-file.mdb"));
         }
 
+        [Fact]
+        public void MdfOutputDoesNotDeleteAnMdfSource()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string mdf = Path.Combine(dir, "Db.mdf");
+            File.WriteAllText(mdf, "data");
+            Run("\"" + mdf + "\" /format:mdf");
+            Assert.True(File.Exists(mdf));
+        }
+
         static int Run(string args)
         {
             string dll = typeof(DbFactory).Assembly.Location;
