@@ -119,12 +119,12 @@ namespace MdbConverter
         {
             try
             {
-                using (var conn = new SqlConnection(connectionString))
+                using (var conn = new SqlConnection(connectionStringNoDb))
                 {
                     conn.Open();
                     // Dropping the pooled connections for this string keeps them from holding the
                     // database during the detach.
-                    SqlConnection.ClearPool(conn);
+                    SqlConnection.ClearPool(new SqlConnection(connectionString));
                     SqlCommand detachCmd = conn.CreateCommand();
                     detachCmd.CommandText = string.Format("EXEC dbo.sp_detach_db @dbname = N'{0}'", dbName.Replace("'", "''"));
                     detachCmd.ExecuteNonQuery();
@@ -213,11 +213,11 @@ namespace MdbConverter
                     // DEFAULT (0) FOR [Qty];".
                     if (indexable)
                     {
-                        indexes.AppendFormat("\nALTER TABLE {0} ADD CONSTRAINT [DF_{0}_{1}]  DEFAULT ({2}) FOR [{1}];", table.TableName, table.Columns[i].ColumnName, table.Columns[i].DefaultValue);
+                        indexes.AppendFormat("\nALTER TABLE [{0}] ADD CONSTRAINT [DF_{0}_{1}]  DEFAULT ({2}) FOR [{1}];", table.TableName, table.Columns[i].ColumnName, table.Columns[i].DefaultValue);
                     }
                     else
                     {
-                        indexes.AppendFormat("\nALTER TABLE {0} ADD CONSTRAINT [DF_{0}_{1}]  DEFAULT ('{2}') FOR [{1}];", table.TableName, table.Columns[i].ColumnName, table.Columns[i].DefaultValue);
+                        indexes.AppendFormat("\nALTER TABLE [{0}] ADD CONSTRAINT [DF_{0}_{1}]  DEFAULT ('{2}') FOR [{1}];", table.TableName, table.Columns[i].ColumnName, table.Columns[i].DefaultValue.ToString().Replace("'", "''"));
                     }
                 }
 
