@@ -61,14 +61,18 @@ namespace MdbConverter
                 // instead of throwing.
                 OdbcTransaction updateTransaction = conn.BeginTransaction();
                 adapter.InsertCommand.Transaction = updateTransaction;
+                adapter.AcceptChangesDuringUpdate = false;
                 try
                 {
                     adapter.Update(table);
                     updateTransaction.Commit();
+                    table.AcceptChanges();
                 }
                 catch (Exception e)
                 {
                     updateTransaction.Rollback();
+                    adapter.InsertCommand.Transaction = null;
+                    adapter.AcceptChangesDuringUpdate = true;
                     Program.logMessage(string.Format("Error while updating table \"{0}\".Exception is {1}", table.TableName, e.Message));
                     adapter.ContinueUpdateOnError = true;
                     adapter.Update(table);
@@ -164,7 +168,7 @@ namespace MdbConverter
                     strType = "BIT";
                     break;
                 default:
-                    strType = col.DataType.GetType().ToString();
+                    strType = "BLOB";
                     break;
             }
             return strType;

@@ -44,6 +44,25 @@ namespace MdbConverter.Tests
         }
 
         [Fact]
+        public void SqliteOutputKeepsATableWithABinaryColumn()
+        {
+            var ds = new DataSet("Sample");
+            var table = ds.Tables.Add("Blobs");
+            table.Columns.Add("Id", typeof(int));
+            table.Columns.Add("Data", typeof(byte[]));
+            table.Rows.Add(1, new byte[] { 1, 2, 3 });
+            table.AcceptChanges();
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sqlite");
+            DbFactory.Get(path, ds).convert();
+
+            using (var conn = new SQLiteConnection("Data Source=" + path))
+            {
+                conn.Open();
+                Assert.Equal(1L, new SQLiteCommand("SELECT COUNT(*) FROM [Blobs]", conn).ExecuteScalar());
+            }
+        }
+
+        [Fact]
         public void CreateTableSqlCarriesTypesNullabilityAndKey()
         {
             var converter = new SQLiteConverter("unused.sqlite", SampleDataset());
