@@ -146,18 +146,26 @@ namespace Autodesk.AECDM.Schema
 			}
 			// Breadth-first walk: each dequeued property is given its inherited and expanded
 			// sub-properties before its non-primitive children are queued.
-			var q = new Queue<SchemaProperty>();
-			q.Enqueue(currentProperty);
+			// A child whose typeid already appears on its own path from the root is not queued.
+			var q = new Queue<KeyValuePair<SchemaProperty, HashSet<string>>>();
+			q.Enqueue(new KeyValuePair<SchemaProperty, HashSet<string>>(currentProperty, new HashSet<string> { typeid }));
 			while (q.Count > 0)
 			{
-				var property = q.Dequeue();
+				var entry = q.Dequeue();
+				var property = entry.Key;
 				FetchAllInheritsProperties(property);
 				ExpandSubProperties(property);
 				foreach (var p in property.Properties)
 				{
 					if (!p.Value.IsPrimitive)
 					{
-						q.Enqueue(p.Value);
+						var childTypeid = p.Value.Typeids.FirstOrDefault();
+						if (entry.Value.Contains(childTypeid))
+						{
+							continue;
+						}
+						var path = new HashSet<string>(entry.Value) { childTypeid };
+						q.Enqueue(new KeyValuePair<SchemaProperty, HashSet<string>>(p.Value, path));
 					}
 				}
 			}

@@ -59,6 +59,17 @@ public class SchemaTests
         Assert.Equal("id", Assert.Single(value.Properties["objectId"].Properties).Key);
     }
 
+    [Fact]
+    public void ParseSchema_EndsOnASelfReferencingSchema()
+    {
+        var parser = Parser(("test:node-1.0.0", "'properties':[{'id':'name','typeid':'String'},{'id':'next','typeid':'test:node-1.0.0'}]"));
+
+        var parse = System.Threading.Tasks.Task.Run(() => parser.ParseSchema("test:node-1.0.0"));
+
+        Assert.True(parse.Wait(TimeSpan.FromSeconds(5)), "parsing a self-referencing schema did not end");
+        Assert.Equal(new[] { "name", "next" }, parse.Result.GetProperties().Keys.OrderBy(k => k));
+    }
+
     [Theory]
     [InlineData(5, false)]
     [InlineData(10, true)]
