@@ -101,13 +101,13 @@ namespace Autodesk.AECDM.Schema.SchemaRepository
                 result.IsValid = false;
                 result.Message = $"value({value}) is more then top boundary({range.TopBoundary}). " + $"delta(value - top) is {delta} is bigger than 1e-9";
             }
-            // This check uses the FromTop flag and a 1e-9 tolerance against the bottom boundary,
-            // reporting it with the top-boundary message.
+            // This check uses the FromBottom flag and a 1e-9 tolerance against the bottom boundary,
+            // reporting it with the bottom-boundary message.
             delta = range.BottomBoundary - value;
-            if (range.FromTop && delta > 1e-9)
+            if (range.FromBottom && delta > 1e-9)
             {
                 result.IsValid = false;
-                result.Message = $"value({value}) is more then top boundary({range.TopBoundary}). " + $"delta(bottone - value) is {delta}is bigger than 1e-9";
+                result.Message = $"value({value}) is less than bottom boundary({range.BottomBoundary}). " + $"delta(bottone - value) is {delta}is bigger than 1e-9";
             }
 
             return result;
