@@ -468,7 +468,7 @@ namespace ConnectedDesktopDB
             {
                 string savedPathOnDisk = BuildFullServerPath(item);
                 System.IO.FileInfo fileInfo = new System.IO.FileInfo(savedPathOnDisk);
-                bool fileAlreadyOnDisk = fileInfo.Exists && (fileInfo.Attributes != FileAttributes.Hidden);
+                bool fileAlreadyOnDisk = fileInfo.Exists && ((fileInfo.Attributes & FileAttributes.Hidden) == 0);
                 if (!fileAlreadyOnDisk)
                 {
                     resourceRefData.ResStatus = ResourceItemStatus.UpToDateButDownload;
