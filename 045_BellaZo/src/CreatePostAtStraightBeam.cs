@@ -81,7 +81,7 @@ namespace BellaZo
 
             if (!Information.IsNothing(m_SelectedObjectFiler))
             {
-                if (m_SelectedObjectFiler.IsKindOf(FilerObject.eObjectType.kBeamObj))
+                if (m_SelectedObjectFiler is StraightBeam)
                 {
                     StraightBeam MyBeam = (StraightBeam)m_SelectedObjectFiler;
                     GetData(MyBeam);
@@ -330,9 +330,9 @@ namespace BellaZo
                 string PostNameAngle = Math.Round(GeometryFunctions.ToDegrees(Angle), 1).ToString();
                 m_PostName = m_PostName.Replace("%ANGLE", PostNameAngle);
 
-                // The key is matched with a trailing comma, so the PostKeys list must end each key
-                // with a comma; AngleMin is inclusive and AngleMax exclusive.
-                List<DataRow> dataRows = m_AMData.AsEnumerable().Where(D => Convert.ToDouble(D["AngleMin"]) <= Convert.ToDouble(PostNameAngle) && Convert.ToDouble(D["AngleMax"]) > Convert.ToDouble(PostNameAngle) && D["PostKeys"].ToString().Contains(m_drPostDataRw["Key"] + ",")).ToList<DataRow>();
+                // The key must equal one entry of the comma-separated PostKeys list; AngleMin is
+                // inclusive and AngleMax exclusive.
+                List<DataRow> dataRows = m_AMData.AsEnumerable().Where(D => Convert.ToDouble(D["AngleMin"]) <= Convert.ToDouble(PostNameAngle) && Convert.ToDouble(D["AngleMax"]) > Convert.ToDouble(PostNameAngle) && D["PostKeys"].ToString().Split(',').Select(K => K.Trim()).Contains(m_drPostDataRw["Key"].ToString())).ToList<DataRow>();
                 if ((dataRows.Count > 0))
                     Offset = Convert.ToDouble(dataRows.First()["Offset"]);
                 else
