@@ -112,15 +112,20 @@ namespace BellaZo
 
             Autodesk.AdvanceSteel.CADLink.Database.Database OldDB = MyDoc.CurrentCADDatabase;
             // Elements are created in the new database by making it current; the old one is
-            // switched back after commit.
+            // switched back after commit, also when an exception is thrown.
             MyDoc.CurrentCADDatabase = NewDB;
-            using (DocumentAccess MyDocAccess = new DocumentAccess(MyDoc))
+            try
             {
-                CreateBendElements();
-                MyDocAccess.Commit();
+                using (DocumentAccess MyDocAccess = new DocumentAccess(MyDoc))
+                {
+                    CreateBendElements();
+                    MyDocAccess.Commit();
+                }
             }
-
-            MyDoc.CurrentCADDatabase = OldDB;
+            finally
+            {
+                MyDoc.CurrentCADDatabase = OldDB;
+            }
             return MyAsDb;
         }
 

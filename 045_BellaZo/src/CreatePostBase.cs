@@ -247,8 +247,10 @@ namespace BellaZo
 
             Database OrignalDB = curDoc.CurrentCADDatabase;
             // The current CAD database is swapped for the temporary one. It is swapped back at the
-            // end of the method, but nothing restores it if an exception is thrown before then.
+            // end of the method, also when an exception is thrown before then.
             curDoc.CurrentCADDatabase = TempDB;
+            try
+            {
             using (var fObj = new DocumentAccess(curDoc, false))
             {
                 CreatePostElements(ref MyEntObjectIDs, ref Angle, m);
@@ -321,9 +323,12 @@ namespace BellaZo
                     myTrans.Abort();
                 }
             }
-            // This restores the user's database. Any early exit above would leave the document
-            // pointing at the temporary database.
-            curDoc.CurrentCADDatabase = OrignalDB;
+            }
+            finally
+            {
+                // This restores the user's database, also on an early exit above.
+                curDoc.CurrentCADDatabase = OrignalDB;
+            }
 
             return TempDBID;
         }
