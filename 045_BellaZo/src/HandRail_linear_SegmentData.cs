@@ -480,7 +480,7 @@ namespace BellaZo
                     if (SegmentArea <= DistanceGiven)
                         PostCountRev = 1;
 
-                    double Spacing = SegmentArea / PostCountRev - 1;
+                    double Spacing = SegmentArea / PostCountRev;
                     for (int i = 0, loopTo = PostCountRev; i <= loopTo; i++)
                     {
                         if (i <= m_lstPost.Count - 1)
@@ -1224,8 +1224,8 @@ namespace BellaZo
 
         /// <summary>
         /// Snaps a point onto the chosen working plane and then onto plane 5 of the current beam's
-        /// list. Returns null until a straight beam has added its planes, and callers store that
-        /// null as is.
+        /// list. Returns null until a straight beam has added its planes; the end point setter
+        /// then keeps the point as given.
         /// </summary>
         public Point3d GetPointOnBeamWorkPlane(Point3d InitalPoint)
         {
@@ -1237,7 +1237,7 @@ namespace BellaZo
                 Point3d InitalPointProjA = InitalPoint.OrthoProject(WorkingPlane[(int)m_iWhichPlane]).OrthoProject(WorkingPlane[5]);
                 Point3d InitalPointProjB = InitalPoint.OrthoProject(WorkingPlane[(int)m_iWhichPlane]).OrthoProject(WorkingPlane[6]);
 
-                Vector3d Vec = InitalPointProjA.Subtract(InitalPointProjB).GetNormal();
+                Vector3d Vec = InitalPointProjA.Subtract(InitalPointProjB);
                 double ChkDist = Vec.GetLength();
                 // Always tests the first straight beam, whichever beam is current, and throws if
                 // the straight list is empty.
@@ -1358,7 +1358,7 @@ namespace BellaZo
             {
                 return m_ptEndPoint_Seg;
             }
-            // Null is ignored. Every real change snaps the point, rebuilds the direction vectors,
+            // Null is ignored. Every real change snaps the point when planes exist, rebuilds the direction vectors,
             // updates SegmentLength and respaces the posts, in that order, because respacing reads
             // the new length and vectors.
             set
@@ -1366,7 +1366,7 @@ namespace BellaZo
                 if (!Information.IsNothing(value))
                 {
                     // Set a Point
-                    m_ptEndPoint_Seg = GetPointOnBeamWorkPlane(value);
+                    m_ptEndPoint_Seg = GetPointOnBeamWorkPlane(value) ?? value;
 
                     // Any time the Points changes, find Vectors
                     if (!Information.IsNothing(StartPoint_Seg) && !Information.IsNothing(EndPoint_Seg))

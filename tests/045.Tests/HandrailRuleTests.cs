@@ -55,6 +55,16 @@ namespace BellaZo.Tests
         }
 
         [Fact]
+        public void OneRunSpacesThePostsEvenlyFromTheStartOffsetToTheEndOffset()
+        {
+            var run = Run(typeof(Norvolio_OneRun));
+
+            // The first run is 4050 long with 300 offsets at each end: three equal gaps of 1150.
+            double[] xs = Created<SpecialPart>(run, "HR_Post").Select(p => p.Placement.Apply0()).Where(o => Math.Abs(o.y + 50) < 1).Select(o => o.x).OrderBy(x => x).ToArray();
+            Assert.Equal(new[] { 300.0, 1450.0, 2600.0, 3750.0 }, xs.Select(x => Math.Round(x, 3)));
+        }
+
+        [Fact]
         public void PaneledRailsEachPanelBetweenItsPostsWithDistinctTransferIds()
         {
             var run = Run(typeof(Norvolio_Paneled));
