@@ -578,7 +578,7 @@ namespace BellaZo
 						seg.StartPoint_Seg = seg.GetPointOnBeamWorkPlane(startMarker.Point);
 						startMarker.Point = seg.StartPoint_Seg;
 					}
-					else if (segIndex == checked(m_objLineSegs.Count - 1))
+					if (segIndex == checked(m_objLineSegs.Count - 1))
 					{
 						seg.EndPoint_Seg = seg.GetPointOnBeamWorkPlane(endMarker.Point);
 						endMarker.Point = seg.EndPoint_Seg;
@@ -774,8 +774,8 @@ namespace BellaZo
 											// On sloped type 4 posts the bolt is moved along the
 											// run by an offset looked up by slope. The slope is
 											// rounded to whole degrees and must satisfy AngleMin
-											// <= angle < AngleMax, and PostKeys must contain the
-											// post key followed by a comma. The run vector is
+											// <= angle < AngleMax, and the post key must equal one
+											// entry of the comma-separated PostKeys. The run vector is
 											// flipped when it points down, so the shift always
 											// goes uphill.
 											if (Operators.ConditionalCompareObjectEqual(postRecord["HandRailType"], 4, false) && !Information.IsNothing(postPlane))
@@ -785,7 +785,7 @@ namespace BellaZo
 												double slope = Math.PI - (normalAngle + rightAngle);
 												string angle = Math.Round(GeometryFunctions.ToDegrees(slope), 0).ToString();
 												List<DataRow> offsetRows = postOffsets.AsEnumerable()
-													.Where((DataRow D) => Conversions.ToBoolean(Operators.CompareObjectLessEqual(D["AngleMin"], angle, false)) && Conversions.ToBoolean(Operators.CompareObjectGreater(D["AngleMax"], angle, false)) && D["PostKeys"].ToString().Contains(Conversions.ToString(Operators.ConcatenateObject(postRecord["Key"], ","))))
+													.Where((DataRow D) => Conversions.ToBoolean(Operators.CompareObjectLessEqual(D["AngleMin"], angle, false)) && Conversions.ToBoolean(Operators.CompareObjectGreater(D["AngleMax"], angle, false)) && D["PostKeys"].ToString().Split(',').Select((string K) => K.Trim()).Contains(Conversions.ToString(postRecord["Key"])))
 													.ToList();
 												if (offsetRows.Count > 0)
 												{
@@ -1227,23 +1227,26 @@ namespace BellaZo
 			IEnumerable<ObjectId> entities = Enumerable.Empty<ObjectId>();
 			((AtomicElement)infinitMidScrewBoltPattern).GetConnectedElements(ref entities, 1);
 			int holeIndex = -1;
-			int lastEntity = checked(entities.Count() - 1);
-			for (int j = 0; j <= lastEntity; j = checked(j + 1))
+			if (solidIndex >= 0)
 			{
-				if (entities.ElementAtOrDefault(j).Equals(ConnectionObjects[solidIndex].GetObjectId()))
+				int lastEntity = checked(entities.Count() - 1);
+				for (int j = 0; j <= lastEntity; j = checked(j + 1))
 				{
-					holeIndex = j;
-					break;
+					if (entities.ElementAtOrDefault(j).Equals(ConnectionObjects[solidIndex].GetObjectId()))
+					{
+						holeIndex = j;
+						break;
+					}
 				}
+				HoleDefinition holeDefinition = ((ScrewBoltPattern)infinitMidScrewBoltPattern).GetHoleDefinition(holeIndex);
+				holeDefinition.ChangedByUser = 1;
+				holeDefinition.ConnElemIndex = 1;
+				holeDefinition.HoleType = (Hole.eHoleType)1;
+				holeDefinition.HoleDiameter = Diameter;
+				holeDefinition.Direction = (Hole.eSlottedHoleOrientation)1;
+				holeDefinition.HoleTolerance = HoleTolerance;
+				((ScrewBoltPattern)infinitMidScrewBoltPattern).SetHoleDefinition(holeIndex, holeDefinition);
 			}
-			HoleDefinition holeDefinition = ((ScrewBoltPattern)infinitMidScrewBoltPattern).GetHoleDefinition(holeIndex);
-			holeDefinition.ChangedByUser = 1;
-			holeDefinition.ConnElemIndex = 1;
-			holeDefinition.HoleType = (Hole.eHoleType)1;
-			holeDefinition.HoleDiameter = Diameter;
-			holeDefinition.Direction = (Hole.eSlottedHoleOrientation)1;
-			holeDefinition.HoleTolerance = HoleTolerance;
-			((ScrewBoltPattern)infinitMidScrewBoltPattern).SetHoleDefinition(holeIndex, holeDefinition);
 			FinaliseObjects.FinalizeObjectAsCreatedObjectInformaiton(ref infinitMidScrewBoltPattern, ref CreatedEntityCollection, "Bolt", ref BoltNo);
 		}
 
