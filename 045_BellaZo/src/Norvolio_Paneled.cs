@@ -636,13 +636,13 @@ namespace BellaZo
                         double bendoff = Convert.ToDouble(secondrow["Length"]);
                         // The first segment snaps its start onto the beam work plane and writes it
                         // back to the stored point. Only the last segment does the same for its
-                        // end point. With a single segment only the start branch runs here.
+                        // end point. A single segment does both.
                         if (segprocount == 0)
                         {
                             segData.StartPoint_Seg = segData.GetPointOnBeamWorkPlane(startPoint.Point);
                             startPoint.Point = segData.StartPoint_Seg;
                         }
-                        else if (segprocount == m_objLineSegs.Count - 1)
+                        if (segprocount == m_objLineSegs.Count - 1)
                         {
                             segData.EndPoint_Seg = segData.GetPointOnBeamWorkPlane(endPoint.Point);
                             endPoint.Point = segData.EndPoint_Seg;
@@ -1015,10 +1015,9 @@ namespace BellaZo
                                                         // XY. Example: normal at 60° gives 30°.
                                                         double tmpCal = Math.PI - (normalAngle + checkHeight);
                                                         string angleToSearch = Math.Round(GeometryFunctions.ToDegrees(tmpCal), 0).ToString();
-                                                        // PostKeys is matched on the key followed by a
-                                                        // comma, e.g. "5,". This keeps key 5 from matching
-                                                        // 15 only when the list separates keys with commas.
-                                                        var myAngleRow = postSettings.AsEnumerable().Where((D) => Conversions.ToBoolean(Operators.CompareObjectLessEqual(D["AngleMin"], angleToSearch, false)) && Conversions.ToBoolean(Operators.CompareObjectGreater(D["AngleMax"], angleToSearch, false)) && D["PostKeys"].ToString().Contains(Conversions.ToString(Operators.ConcatenateObject(secondrow["Key"], ",")))).ToList();
+                                                        // The key must equal one entry of the comma-separated
+                                                        // PostKeys, so key 5 does not match "15,".
+                                                        var myAngleRow = postSettings.AsEnumerable().Where((D) => Conversions.ToBoolean(Operators.CompareObjectLessEqual(D["AngleMin"], angleToSearch, false)) && Conversions.ToBoolean(Operators.CompareObjectGreater(D["AngleMax"], angleToSearch, false)) && D["PostKeys"].ToString().Split(',').Select((K) => K.Trim()).Contains(Conversions.ToString(secondrow["Key"]))).ToList();
                                                         if (myAngleRow.Count > 0)
                                                             largestPt = GeometryFunctions.GetPointInDirection(largestPt, segData.VectorSegLength.z < 0.0d ? GeometryFunctions.GetVectorInverse(segData.VectorSegLength, false) : segData.VectorSegLength, Conversions.ToDouble(myAngleRow.First()["Offset"]));
                                                     }
@@ -1397,10 +1396,10 @@ namespace BellaZo
                                 }
 
                                 double postKickBck = Conversions.ToDouble(dataRow1["PostToKPBack"]);       // Distance from Center of post to Center of Kickplate
-                                double bracketOffst = Conversions.ToDouble(boltData["OffsetToCentre"]);
                                 M.StraightBeam kickplateBeam = null;
                                 if (spData.HRKPType != 0 && Operators.ConditionalCompareObjectGreater(dataRow1["PostToKPBack"], -1, false))
                                 {
+                                    double bracketOffst = Conversions.ToDouble(boltData["OffsetToCentre"]);
                                     G.Point3d kicksp = null;
                                     G.Point3d kicksp1 = null;
                                     switch (spData.KPFlip)
@@ -1625,7 +1624,7 @@ namespace BellaZo
                                                                 double checkHeight = Math.PI / 2.0d;
                                                                 double tmpCal = Math.PI - (normalAngle + checkHeight);
                                                                 string angleToSearch = Math.Round(GeometryFunctions.ToDegrees(tmpCal), 0).ToString();
-                                                                var myAngleRow = postSettings.AsEnumerable().Where((D) => Conversions.ToBoolean(Operators.CompareObjectLessEqual(D["AngleMin"], angleToSearch, false)) && Conversions.ToBoolean(Operators.CompareObjectGreater(D["AngleMax"], angleToSearch, false)) && D["PostKeys"].ToString().Contains(Conversions.ToString(Operators.ConcatenateObject(dataRow1["Key"], ",")))).ToList();
+                                                                var myAngleRow = postSettings.AsEnumerable().Where((D) => Conversions.ToBoolean(Operators.CompareObjectLessEqual(D["AngleMin"], angleToSearch, false)) && Conversions.ToBoolean(Operators.CompareObjectGreater(D["AngleMax"], angleToSearch, false)) && D["PostKeys"].ToString().Split(',').Select((K) => K.Trim()).Contains(Conversions.ToString(dataRow1["Key"]))).ToList();
                                                                 if (myAngleRow.Count > 0)
                                                                     largestPt = GeometryFunctions.GetPointInDirection(largestPt, spData.VectorSegLength.z < 0.0d ? GeometryFunctions.GetVectorInverse(spData.VectorSegLength, false) : spData.VectorSegLength, Conversions.ToDouble(myAngleRow.First()["Offset"]));
                                                             }
@@ -2702,22 +2701,25 @@ namespace BellaZo
                 var atmrElement = Enumerable.Empty<DB.ObjectId>();
                 bolted.GetConnectedElements(ref atmrElement, 1);
                 int BeamOffset = -1;
-                for (int elemId = 0, loopTo1 = atmrElement.Count() - 1; elemId <= loopTo1; elemId++)
+                if (beamIndex >= 0)
                 {
-                    if (atmrElement.ElementAtOrDefault(elemId).Equals(ConnectionObjects[beamIndex].GetObjectId()))
+                    for (int elemId = 0, loopTo1 = atmrElement.Count() - 1; elemId <= loopTo1; elemId++)
                     {
-                        BeamOffset = elemId;
-                        break;
+                        if (atmrElement.ElementAtOrDefault(elemId).Equals(ConnectionObjects[beamIndex].GetObjectId()))
+                        {
+                            BeamOffset = elemId;
+                            break;
+                        }
                     }
+                    var holeDef = bolted.GetHoleDefinition(BeamOffset);
+                    holeDef.ChangedByUser = 1;
+                    holeDef.ConnElemIndex = 1;
+                    holeDef.HoleType = Hol.eHoleType.kRound;
+                    holeDef.HoleDiameter = Diameter;
+                    holeDef.Direction = Hol.eSlottedHoleOrientation.kVerticalY;
+                    holeDef.HoleTolerance = HoleTolerance;
+                    bolted.SetHoleDefinition(BeamOffset, holeDef);
                 }
-                var holeDef = bolted.GetHoleDefinition(BeamOffset);
-                holeDef.ChangedByUser = 1;
-                holeDef.ConnElemIndex = 1;
-                holeDef.HoleType = Hol.eHoleType.kRound;
-                holeDef.HoleDiameter = Diameter;
-                holeDef.Direction = Hol.eSlottedHoleOrientation.kVerticalY;
-                holeDef.HoleTolerance = HoleTolerance;
-                bolted.SetHoleDefinition(BeamOffset, holeDef);
                 FinaliseObjects.FinalizeObjectAsCreatedObjectInformaiton(ref bolted, ref CreatedEntityCollection, "Bolt", ref BoltNo);
             }
         }
