@@ -237,8 +237,8 @@ namespace DatabaseTranslator
                             string proposedVal = origStr;
 
                             // This is the room left in the destination column after the original
-                            // text; below 2 there is no space for the " n" suffix without cutting
-                            // the text.
+                            // text; below the length of the " n" suffix there is no space for it
+                            // without cutting the text.
                             int curLen = destColumn.MaxLength - origStr.Length;
                             if (proposedVal.Length > destColumn.MaxLength)
                             {
@@ -271,13 +271,13 @@ namespace DatabaseTranslator
                                         continue;
                                     }
 
-                                    proposedVal = origStr;
-                                    if (curLen < 2)
-                                        proposedVal = origStr.Substring(0, destColumn.MaxLength - 2); // we should end with 1 so leave some space at least
-
-                                    proposedVal += " "; // add another space and after that a number
                                     tryCount++;
-                                    proposedVal = proposedVal + tryCount.ToString();
+                                    string suffix = " " + tryCount.ToString(); // add another space and after that a number
+                                    proposedVal = origStr;
+                                    if (curLen < suffix.Length)
+                                        proposedVal = origStr.Substring(0, destColumn.MaxLength - suffix.Length); // leave room for the whole suffix
+
+                                    proposedVal = proposedVal + suffix;
                                 }
                             } while (!bSuccess);
                         }
