@@ -75,9 +75,20 @@ namespace Autodesk.AdvanceSteel.DotNetRoots
             {
                 if (null != singleton.serviceProxy)
                 {
-                    // Close runs before the singleton is dropped, so the pipe channel is shut
-                    // down.
-                    singleton.serviceProxy.Close();
+                    // Close (or Abort when Close fails) runs before the singleton is dropped, so
+                    // the pipe channel is shut down.
+                    try
+                    {
+                        singleton.serviceProxy.Close();
+                    }
+                    catch (CommunicationException)
+                    {
+                        singleton.serviceProxy.Abort();
+                    }
+                    catch (TimeoutException)
+                    {
+                        singleton.serviceProxy.Abort();
+                    }
                 }
 
                 singleton = null;
