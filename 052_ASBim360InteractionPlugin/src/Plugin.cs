@@ -124,22 +124,21 @@ namespace ASBim360InteractionPlugin
 
 		private void ASDocumentManager_DocumentDestroyed(object sender, DocumentDestroyedEventArgs e)
 		{
-			// Uses the collection's current document, which after a close is the remaining active
-			// document, not the destroyed one.
+			// Uses the file name of the destroyed document, not the collection's current document.
 			if (sender != null && Globals.IsPublishCommandRunning == false && sender.GetType().Equals(typeof(DocumentCollection)))
 			{
 				DocumentCollection docCol = (DocumentCollection)sender;
 
-				if (null != docCol.CurrentDocument)
+				if (!string.IsNullOrEmpty(e.FileName))
 				{
-					var result = Utils.SyncAndSetLockState(Utils.GetModelDatabaseFilesPaths(docCol.CurrentDocument.Name), eLockState.kUnlock);
+					var result = Utils.SyncAndSetLockState(Utils.GetModelDatabaseFilesPaths(e.FileName), eLockState.kUnlock);
 
 					if(result == eActionResult.kFail)
 					{
 						MessageBox.Show(Globals.CannotUnlockDatabasePrompt, Globals.WarningText, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					}					
 					// Removed from the manager even when unlocking failed.
-					SyncManager.RemoveModelFromManager(docCol.CurrentDocument.Name);
+					SyncManager.RemoveModelFromManager(e.FileName);
 				}
 			}
 		}
