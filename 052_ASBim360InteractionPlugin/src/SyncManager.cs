@@ -17,13 +17,15 @@ namespace ASBim360InteractionPlugin
     {
         enum eCurrentAction { kSyncDone, kSyncInProgress, kWaitingForSync, kModelClosedWhileSyncRunning };
         /// <summary>
-        /// Maps model path to its eCurrentAction; all access is unsynchronised, yet SyncFinished
+        /// Maps model path to its eCurrentAction; all access is guarded by _syncLock, since SyncFinished
         /// can be reached from a Task.Run thread.
         /// </summary>
         static Hashtable _modelsAndActions = new Hashtable();
+        static readonly object _syncLock = new object();
         
         public static bool IsSyncInProgress()
         {
+            lock (_syncLock)
             foreach (DictionaryEntry entry in _modelsAndActions)
             {
                 // A closed model whose sync is still running counts as busy, so a newly opened
@@ -58,6 +60,7 @@ namespace ASBim360InteractionPlugin
 
         public static void RemoveModelFromManager(string strModel)
         {
+            lock (_syncLock)
             if (_modelsAndActions.ContainsKey(strModel))
             {
                 // The entry is kept so SyncFinished still finds it and chains to the next waiting
@@ -77,6 +80,7 @@ namespace ASBim360InteractionPlugin
         {
             // Unknown models are ignored, so a finish for an already removed model does not start
             // another sync.
+            lock (_syncLock)
             if (_modelsAndActions.ContainsKey(strModel))
             {
                 if ((eCurrentAction)_modelsAndActions[strModel] == eCurrentAction.kModelClosedWhileSyncRunning)
@@ -97,6 +101,7 @@ namespace ASBim360InteractionPlugin
         public static void AddModelToManager(string strModel)
         {
             // Duplicate adds are ignored, whatever the entry's state.
+            lock (_syncLock)
             if (!_modelsAndActions.ContainsKey(strModel))
             {
                 if (IsSyncInProgress())
