@@ -146,8 +146,8 @@ namespace Autodesk.Revit.DB.SharpGLTFWrapper
             using (MemoryStream memoryStream = new MemoryStream(glbStreamBytes))
             {
                 ModelRoot importedModelRoot = ModelRoot.ReadGLB(memoryStream);
-                // FlipFaces is true on this transformer, so imported triangles have their winding
-                // reversed.
+                // FlipFaces is true on this transformer only for a mirroring transform, so imported
+                // triangles have their winding reversed only then.
                 var transformer = new PositionGeometryTransform() { Transform = transform };
                 // Every logical mesh is merged into the one primitive, not only the first, and
                 // mesh data is read without the imported file's node transforms.
@@ -263,7 +263,7 @@ namespace Autodesk.Revit.DB.SharpGLTFWrapper
             /// <summary>
             /// True if the geometry must flip faces
             /// </summary>
-            public bool FlipFaces => true;
+            public bool FlipFaces => Transform.GetDeterminant() < 0;
 
             /// <summary>
             /// Transforms a normal.

@@ -36,7 +36,7 @@ namespace SharpGLTFWrapper.Tests
         }
 
         [Fact]
-        public void GlbStreamIsMergedWithTransformAndFlippedWinding()
+        public void GlbStreamIsMergedWithTransformAndKeepsWinding()
         {
             var source = new Writer();
             source.AddFace(SquareVerts, SquareTriangles, new Vector4(0, 1, 0, 1));
@@ -49,10 +49,10 @@ namespace SharpGLTFWrapper.Tests
 
             Assert.Equal(6, mesh.Triangles.Count);
             Assert.All(mesh.Points, p => Assert.InRange(p.X, 10, 12));
-            // The first triangle (0, 1, 2) comes back as (0, 2, 1).
+            // A translation does not mirror, so the first triangle (0, 1, 2) keeps its winding.
             var first = mesh.Triangles.Take(3).Select(i => mesh.Points[(int)i]).ToList();
             Assert.Equal(new[] { 10.0, 12.0, 12.0 }, first.Select(p => System.Math.Round(p.X, 5)));
-            Assert.Equal(new[] { 0.0, 3.0, 0.0 }, first.Select(p => System.Math.Round(p.Y, 5)));
+            Assert.Equal(new[] { 0.0, 0.0, 3.0 }, first.Select(p => System.Math.Round(p.Y, 5)));
         }
 
         [Fact]
