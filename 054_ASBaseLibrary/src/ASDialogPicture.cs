@@ -27,17 +27,20 @@ namespace ASBaseLibrary
 
         [DllImport("kernel32", EntryPoint = "LoadLibraryA", CharSet = CharSet.Ansi,
             ExactSpelling = true, SetLastError = true)]
-        private static extern int LoadLibrary(
+        private static extern IntPtr LoadLibrary(
             [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpLibFileName);
 
         [DllImport("kernel32", CharSet = CharSet.Ansi, ExactSpelling = true,
             SetLastError = true)]
-        private static extern int FreeLibrary(int hLibModule);
+        private static extern int FreeLibrary(IntPtr hLibModule);
+
+        [DllImport("gdi32", SetLastError = true)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         [DllImport("user32", EntryPoint = "LoadImageA", CharSet = CharSet.Ansi,
             ExactSpelling = true, SetLastError = true)]
-        private static extern int LoadImageString(
-            int hInst,
+        private static extern IntPtr LoadImageString(
+            IntPtr hInst,
             [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpsz,
             int uType,
             int cx,
@@ -61,12 +64,13 @@ namespace ASBaseLibrary
                 string library_path = ASSettingsUtils.AdvanceSteelImagesPath +
                                       "AstorJointBitmapsSteelUk.dll";
 
-                int hInst = ASBaseLibrary.ASDialogPicture.LoadLibrary(ref library_path);
-                int loaded = ASBaseLibrary.ASDialogPicture
+                IntPtr hInst = ASBaseLibrary.ASDialogPicture.LoadLibrary(ref library_path);
+                IntPtr loaded = ASBaseLibrary.ASDialogPicture
                     .LoadImageString(hInst, ref ID_KEY, IMAGE_BITMAP, 0, 0, 0);
                 // FromHbitmap copies the pixels into a managed bitmap, which is why the library
                 // can be freed on the next line.
-                this.Image = (Image)Image.FromHbitmap(new IntPtr(loaded));
+                this.Image = (Image)Image.FromHbitmap(loaded);
+                ASBaseLibrary.ASDialogPicture.DeleteObject(loaded);
                 // Runs only when the steps above succeed; an exception skips it and the library
                 // stays loaded.
                 ASBaseLibrary.ASDialogPicture.FreeLibrary(hInst);
