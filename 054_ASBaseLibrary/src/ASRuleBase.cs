@@ -436,7 +436,7 @@ namespace ASBaseLibrary
                             if (m_JointProperties.SecondaryMatch != null)
                             {
                                 {
-                                    var withBlock1 = m_JointProperties.SecondaryMatch;
+                                    var withBlock1 = m_JointProperties.PrimaryMatch;
                                     m_TemplateTable.AddSearchCriteria(withBlock1.TemplateColumn, withBlock1.Value);
                                 }
                                 takeDefaults = Convert.ToDouble(m_TemplateTable.Search()) <= 0;
