@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 
@@ -15,9 +16,9 @@ namespace ASBaseLibrary
         // functions to persist 3DPoints
         internal static object Write3dPoint(AstSTEELAUTOMATIONLib.IFiler pFiler, DSCGEOMCOMLib.Point3d Point, string PropertyName)
         {
-            // Stored as "x,y,z" using the current culture's number format, so a comma decimal
-            // separator adds extra fields and the value no longer reads back.
-            pFiler.writeItem(Point.x.ToString() + "," + Point.y.ToString() + "," + Point.z.ToString(), PropertyName);
+            // Stored as "x,y,z" using the invariant number format, so the comma stays a field separator
+            // whatever the current culture.
+            pFiler.writeItem(Point.x.ToString(CultureInfo.InvariantCulture) + "," + Point.y.ToString(CultureInfo.InvariantCulture) + "," + Point.z.ToString(CultureInfo.InvariantCulture), PropertyName);
             return null;
         }
 
@@ -32,7 +33,7 @@ namespace ASBaseLibrary
             if (Information.UBound(arrCoordinates, 1) == 2)
             {
                 DSCGEOMCOMLib.Point3d pPnt3d = new DSCGEOMCOMLib.Point3d();
-                pPnt3d.Create(Conversions.ToDouble(arrCoordinates[0]), Conversions.ToDouble(arrCoordinates[1]), Conversions.ToDouble(arrCoordinates[2]));
+                pPnt3d.Create(double.Parse(arrCoordinates[0], CultureInfo.InvariantCulture), double.Parse(arrCoordinates[1], CultureInfo.InvariantCulture), double.Parse(arrCoordinates[2], CultureInfo.InvariantCulture));
                 result = pPnt3d;
             }
 
@@ -42,7 +43,7 @@ namespace ASBaseLibrary
         internal static object Write3dVector(AstSTEELAUTOMATIONLib.IFiler pFiler, DSCGEOMCOMLib.Vector3d Vector, string PropertyName)
         {
             // Same "x,y,z" text layout as Write3dPoint, read back by Read3dVector.
-            pFiler.writeItem(Vector.x.ToString() + "," + Vector.y.ToString() + "," + Vector.z.ToString(), PropertyName);
+            pFiler.writeItem(Vector.x.ToString(CultureInfo.InvariantCulture) + "," + Vector.y.ToString(CultureInfo.InvariantCulture) + "," + Vector.z.ToString(CultureInfo.InvariantCulture), PropertyName);
             return null;
         }
 
@@ -55,7 +56,7 @@ namespace ASBaseLibrary
             if (Information.UBound(arrCoordinates, 1) == 2)
             {
                 DSCGEOMCOMLib.Vector3d pVec3d = new DSCGEOMCOMLib.Vector3d();
-                pVec3d.Create(Conversions.ToDouble(arrCoordinates[0]), Conversions.ToDouble(arrCoordinates[1]), Conversions.ToDouble(arrCoordinates[2]));
+                pVec3d.Create(double.Parse(arrCoordinates[0], CultureInfo.InvariantCulture), double.Parse(arrCoordinates[1], CultureInfo.InvariantCulture), double.Parse(arrCoordinates[2], CultureInfo.InvariantCulture));
                 result = pVec3d;
             }
 
@@ -67,10 +68,10 @@ namespace ASBaseLibrary
             object result = null;
             // Twelve comma-separated numbers in a fixed order: origin, then the X, Y and Z axes,
             // each written as x,y,z.
-            string Value = CS.Origin.x.ToString() + "," + CS.Origin.y.ToString() + "," + CS.Origin.z.ToString() + ",";
-            Value = Value + CS.XAxis.x.ToString() + "," + CS.XAxis.y.ToString() + "," + CS.XAxis.z.ToString() + ",";
-            Value = Value + CS.YAxis.x.ToString() + "," + CS.YAxis.y.ToString() + "," + CS.YAxis.z.ToString() + ",";
-            Value = Value + CS.ZAxis.x.ToString() + "," + CS.ZAxis.y.ToString() + "," + CS.ZAxis.z.ToString();
+            string Value = CS.Origin.x.ToString(CultureInfo.InvariantCulture) + "," + CS.Origin.y.ToString(CultureInfo.InvariantCulture) + "," + CS.Origin.z.ToString(CultureInfo.InvariantCulture) + ",";
+            Value = Value + CS.XAxis.x.ToString(CultureInfo.InvariantCulture) + "," + CS.XAxis.y.ToString(CultureInfo.InvariantCulture) + "," + CS.XAxis.z.ToString(CultureInfo.InvariantCulture) + ",";
+            Value = Value + CS.YAxis.x.ToString(CultureInfo.InvariantCulture) + "," + CS.YAxis.y.ToString(CultureInfo.InvariantCulture) + "," + CS.YAxis.z.ToString(CultureInfo.InvariantCulture) + ",";
+            Value = Value + CS.ZAxis.x.ToString(CultureInfo.InvariantCulture) + "," + CS.ZAxis.y.ToString(CultureInfo.InvariantCulture) + "," + CS.ZAxis.z.ToString(CultureInfo.InvariantCulture);
 
             pFiler.writeItem(Value, PropertyName);
             return result;
@@ -86,18 +87,18 @@ namespace ASBaseLibrary
             if (Information.UBound(arrCoordinates, 1) == 11)
             {
                 DSCGEOMCOMLib.CS3d pAxes = new DSCGEOMCOMLib.CS3d();
-                pAxes.Origin.x = Conversions.ToDouble(arrCoordinates[0]);
-                pAxes.Origin.y = Conversions.ToDouble(arrCoordinates[1]);
-                pAxes.Origin.z = Conversions.ToDouble(arrCoordinates[2]);
-                pAxes.XAxis.x = Conversions.ToDouble(arrCoordinates[3]);
-                pAxes.XAxis.y = Conversions.ToDouble(arrCoordinates[4]);
-                pAxes.XAxis.z = Conversions.ToDouble(arrCoordinates[5]);
-                pAxes.YAxis.x = Conversions.ToDouble(arrCoordinates[6]);
-                pAxes.YAxis.y = Conversions.ToDouble(arrCoordinates[7]);
-                pAxes.YAxis.z = Conversions.ToDouble(arrCoordinates[8]);
-                pAxes.ZAxis.x = Conversions.ToDouble(arrCoordinates[9]);
-                pAxes.ZAxis.y = Conversions.ToDouble(arrCoordinates[10]);
-                pAxes.ZAxis.z = Conversions.ToDouble(arrCoordinates[11]);
+                pAxes.Origin.x = double.Parse(arrCoordinates[0], CultureInfo.InvariantCulture);
+                pAxes.Origin.y = double.Parse(arrCoordinates[1], CultureInfo.InvariantCulture);
+                pAxes.Origin.z = double.Parse(arrCoordinates[2], CultureInfo.InvariantCulture);
+                pAxes.XAxis.x = double.Parse(arrCoordinates[3], CultureInfo.InvariantCulture);
+                pAxes.XAxis.y = double.Parse(arrCoordinates[4], CultureInfo.InvariantCulture);
+                pAxes.XAxis.z = double.Parse(arrCoordinates[5], CultureInfo.InvariantCulture);
+                pAxes.YAxis.x = double.Parse(arrCoordinates[6], CultureInfo.InvariantCulture);
+                pAxes.YAxis.y = double.Parse(arrCoordinates[7], CultureInfo.InvariantCulture);
+                pAxes.YAxis.z = double.Parse(arrCoordinates[8], CultureInfo.InvariantCulture);
+                pAxes.ZAxis.x = double.Parse(arrCoordinates[9], CultureInfo.InvariantCulture);
+                pAxes.ZAxis.y = double.Parse(arrCoordinates[10], CultureInfo.InvariantCulture);
+                pAxes.ZAxis.z = double.Parse(arrCoordinates[11], CultureInfo.InvariantCulture);
                 result = pAxes;
             }
 

@@ -59,6 +59,27 @@ namespace ASBaseLibrary.Tests
         }
 
         [Fact]
+        public void PointSavedUnderACommaDecimalCultureReadsBack()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            var copy = new SampleRule(1);
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                var rule = new SampleRule(1);
+                ((Point3d)rule["Origin"].Value).Create(1.5, -2, 300);
+                var filer = new JointFiler();
+                rule.OutField(filer);
+                copy.InField(filer);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal("(1.5, -2, 300)", copy["Origin"].Value.ToString());
+        }
+
+        [Fact]
         public void OlderSaveKeepsDefaultsForNewerPropertiesAndNewerSaveIsRefused()
         {
             var older = new JointFiler();
