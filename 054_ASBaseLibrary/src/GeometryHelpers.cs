@@ -199,8 +199,8 @@ namespace ASBaseLibrary
                 _CS = (CS3d)FromBeam.PhysicalCSEnd;
                 _offset.setFrom(_CS.XAxis);
                 _offset.Normalize();
-                // The end CS is moved by the start offset, not an end offset.
-                _offset.Multiply(FromBeam.StartLengthOffset);
+                // The end CS is moved forward along X by the end length offset.
+                _offset.Multiply(FromBeam.EndLengthOffset);
                 _CS.Origin.Add(_offset);
             }
 
