@@ -79,8 +79,8 @@ namespace ASBaseLibrary
 		{
 			JointProperty NewProperty = new JointProperty(PropertyName, Value, Persistent, VersionNumber, ValidationObject, GetFromDefaults, GetFromTemplate, UsedForTemplateMatching);
 			m_Collection.Add(NewProperty, PropertyName);
-			// Only the full overload records match properties. A later primary or secondary entry
-			// replaces the earlier one. TertiaryMatch is never assigned here, so it stays null.
+			// Only the full overload records match properties. A later primary, secondary or
+			// tertiary entry replaces the earlier one.
 			if (UsedForTemplateMatching == eTemplateMatching.kPrimaryMatch)
 			{
 				PrimaryMatch = NewProperty;
@@ -88,6 +88,10 @@ namespace ASBaseLibrary
 			else if (UsedForTemplateMatching == eTemplateMatching.kSecondaryMatch)
 			{
 				SecondaryMatch = NewProperty;
+			}
+			else if (UsedForTemplateMatching == eTemplateMatching.kTertiaryMatch)
+			{
+				TertiaryMatch = NewProperty;
 			}
 		}
 
