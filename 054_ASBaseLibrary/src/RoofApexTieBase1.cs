@@ -971,10 +971,10 @@ namespace ASBaseLibrary
             {
                 tempStrutArray[i] = obj;
                 tempPoint.setFrom((Point3d)obj.getSysCSMid().Origin);
-                // The matrix of the purlin start CS is applied forward here, not its inverse, and
+                // The inverse matrix of the purlin start CS is applied here, and
                 // only the absolute x is kept, so struts on either side of that point give
                 // positive distances and the order is by magnitude alone.
-                tempPoint.TransformBy(tempCs.Matrix3d);
+                tempPoint.TransformBy(tempCs.Matrix3d.Inverse);
                 tempXArray[i] = Math.Abs(tempPoint.x);
                 i += 1;
             }
