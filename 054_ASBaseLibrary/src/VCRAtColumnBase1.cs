@@ -253,7 +253,7 @@ namespace ASBaseLibrary
                 // Column 10 flags rows valid as side rails, and column 12 flags rows valid as
                 // eaves beams. The eaves beams are checked inside the call through the
                 // m_LeftEavesBeam and m_RightEavesBeam fields, not through membersArray.
-                SideRailsValidation(membersArray, ref MembersTable, 10, 12);
+                SideRailsValidation(membersArray, ref MembersTable, 10, 12, AllowSelectingMixedSections, ReferenceProfileHint);
 
                 string SectionName = "";
                 string SectionClass = "";
