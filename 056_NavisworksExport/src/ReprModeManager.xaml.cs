@@ -164,7 +164,10 @@ namespace NavisworksExport
                 // is also called directly because the selection may not change, for example after
                 // a delete when the same default is already selected.
                 ProfileSelectionList.SelectedValue = defaultProfileKey;
-                LoadProfileObjects(defaultProfileKey);
+                if (ProfileSelectionList.SelectedIndex == -1)
+                    ProfileSelectionList.SelectedIndex = 0;
+                else
+                    LoadProfileObjects(defaultProfileKey);
             }
         }
 
@@ -557,8 +560,8 @@ namespace NavisworksExport
                 AstorCurrentAddIn.Instance.DeleteFromReprModeProfileTable(ProfileKey);
                 AstorCurrentAddIn.Instance.DeleteFromObjReprModesTable(ProfileKey);
                 LoadProfiles();
-                // If the deleted profile was the stored default, SetDefaultProfile tries to select
-                // a key that no longer exists.
+                // If the deleted profile was the stored default, its key no longer exists and
+                // SetDefaultProfile selects the first profile instead.
                 SetDefaultProfile();
             }
         }
