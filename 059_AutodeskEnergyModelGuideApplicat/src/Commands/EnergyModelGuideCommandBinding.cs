@@ -22,6 +22,7 @@ public class EnergyModelGuideCommandBinding(UIControlledApplication application)
     private RevitTransactionManager? _transactionManager;
     private string _modelName = string.Empty;
     private DockablePane? _dockablePane;
+    private UIApplication? _uiApp;
 
     #endregion
 
@@ -47,9 +48,14 @@ public class EnergyModelGuideCommandBinding(UIControlledApplication application)
             LengthUnitConverter.Document = _transactionManager.Document;
             _modelName = _transactionManager.Document.Title;
             
-            // These subscriptions are removed only in ClosePane; running the command again without
-            // closing adds duplicate handlers.
-            uiApp!.Idling += OnIdling;
+            // These subscriptions are removed in ClosePane; any earlier ones are removed first so
+            // running the command again does not add duplicate handlers.
+            _uiApp = uiApp;
+            uiApp!.Idling -= OnIdling;
+            uiApp.ViewActivated -= OnViewActivated;
+            doc!.DocumentClosing -= OnDocumentClosing;
+            uiApp.Application.DocumentChanged -= OnDocumentChanged;
+            uiApp.Idling += OnIdling;
             uiApp.ViewActivated += OnViewActivated;
             doc!.DocumentClosing += OnDocumentClosing;
             uiApp.Application.DocumentChanged += OnDocumentChanged;
@@ -85,7 +91,7 @@ public class EnergyModelGuideCommandBinding(UIControlledApplication application)
 
     private void OnDocumentClosing(object? sender, DocumentClosingEventArgs e)
     {
-        var app = sender as UIApplication;
+        var app = _uiApp;
         if (_transactionManager is not null)
         {
             // Clearing the document stops queued work from targeting the closing model.
