@@ -94,8 +94,10 @@ public class RevitTransactionManager
                     // Any exception thrown by the delegate skips Commit and lands in the catch
                     // below, which rolls back the whole step.
                     trans.Delegate(Application);
-                    transaction.Commit();
-                    TransactionCommited?.Invoke(trans.Name);
+                    if (transaction.Commit() == TransactionStatus.Committed)
+                    {
+                        TransactionCommited?.Invoke(trans.Name);
+                    }
                 }
                 catch (Exception ex)
                 {
