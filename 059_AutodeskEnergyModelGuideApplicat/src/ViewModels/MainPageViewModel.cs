@@ -923,6 +923,7 @@ public class MainPageViewModel : BaseVM
     {
         RevitUtils.OpenAnalyticalViews(TransactionManager);
         PopulateTree();
+        OnPropertyChanged(nameof(IsViewAnalyticalVisible));
     }
     
     /// <summary>
