@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using EnergyAnalysis.Helpers;
@@ -77,17 +78,19 @@ namespace EnergyAnalysis
                     IList<Autodesk.Revit.DB.ElementId> massElementIds = helper.GetMassElemsInView(doc.ActiveView.Id);
                     IList<Autodesk.Revit.DB.ElementId> massZoneIds = helper.GetMassZonesInView(doc.ActiveView.Id);
                     GBXMLExportOptions exportOptions = new GBXMLExportOptions(massElementIds, massZoneIds);
-                    uiDoc.Document.Export(gbXmlPath, fileName, exportOptions);
+                    if (!uiDoc.Document.Export(gbXmlPath, fileName, exportOptions))
+                        return Result.Failed;
                 }
                 else
                 {
                     var exportOptions = new GBXMLExportOptions() { ExportEnergyModelType = ExportEnergyModelType.SimpleMassModel };
-                    uiDoc.Document.Export(gbXmlPath, fileName, exportOptions);
+                    if (!uiDoc.Document.Export(gbXmlPath, fileName, exportOptions))
+                        return Result.Failed;
                 }
             }
             catch(Exception)
             {
-
+                return Result.Failed;
             }
             string dashboardToken = "";
             string existingModelId = "";
@@ -108,7 +111,7 @@ namespace EnergyAnalysis
 
             GenerateInsight generateInsight = new GenerateInsight();
             int newModelId = generateInsight.Execute(modelTitle, m_projectAddress, m_buildingTypeId.ToString(), m_hvacSystemId.ToString(),
-                m_latitude.ToString("0.0000"), m_longitude.ToString("0.0000"), m_buildingOperatingScheduleId.ToString(), 
+                m_latitude.ToString("0.0000", CultureInfo.InvariantCulture), m_longitude.ToString("0.0000", CultureInfo.InvariantCulture), m_buildingOperatingScheduleId.ToString(), 
                 m_weatherStationId, m_weatherStationYear, path, existingModelId, dashboardToken);
 
             // Stores the id only when the server returned a positive id different from the one
