@@ -5,6 +5,7 @@ using PropertyTesting;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
@@ -85,7 +86,7 @@ namespace EnergyAnalysis.PropertyTests
             {
                 // Space lookup is by exact name text; several matches mean the correspondence is
                 // ambiguous, so the space is skipped.
-                var gbxmlAnalyticalSpaces = root.SelectNodes("//gb:Space/gb:Name[text() ='" + analyticalSpace.ComposedName + "']", nsmgr);
+                var gbxmlAnalyticalSpaces = root.SelectNodes("//gb:Space/gb:Name[text() =" + XPathLiteral(analyticalSpace.ComposedName) + "]", nsmgr);
                 if (gbxmlAnalyticalSpaces.Count == 0)
                 {
                     // the revit analysis does not seems to include all spaces that gbxml DOES
@@ -108,12 +109,12 @@ namespace EnergyAnalysis.PropertyTests
                 // compare Space.Area and Space.Volume
                 if (feet)
                 {
-                    var gbXMLspacearea = double.Parse((gbxmlSpace.SelectSingleNode("gb:Area", nsmgr)).InnerText);
+                    var gbXMLspacearea = double.Parse((gbxmlSpace.SelectSingleNode("gb:Area", nsmgr)).InnerText, CultureInfo.InvariantCulture);
                     if (!PropertyTestLibrary.aproxEq(analyticalSpace.Area, gbXMLspacearea))
                     {
                         xml.Add($"mismatched space.Area {analyticalSpace.Area}!={gbXMLspacearea} : {PropertyTestLibrary.SpaceInfo(analyticalSpace)}");
                     }
-                    var gbXMLspaceVolume = double.Parse(gbxmlSpace.SelectSingleNode("gb:Volume", nsmgr).InnerText);
+                    var gbXMLspaceVolume = double.Parse(gbxmlSpace.SelectSingleNode("gb:Volume", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     if (!PropertyTestLibrary.aproxEq(analyticalSpace.Volume, gbXMLspaceVolume))
                     {
                         xml.Add($"mismatched space.Volume {analyticalSpace.Volume}!={gbXMLspaceVolume} : {PropertyTestLibrary.SpaceInfo(analyticalSpace)}");
@@ -121,13 +122,13 @@ namespace EnergyAnalysis.PropertyTests
                 }
                 else
                 {
-                    var gbXMLspacearea = double.Parse((gbxmlSpace.SelectSingleNode("gb:Area", nsmgr)).InnerText);
+                    var gbXMLspacearea = double.Parse((gbxmlSpace.SelectSingleNode("gb:Area", nsmgr)).InnerText, CultureInfo.InvariantCulture);
                     // square ft in square m
                     if (!PropertyTestLibrary.aproxEq(analyticalSpace.Area * 0.09290304, gbXMLspacearea))
                     {
                         xml.Add($"mismatched space.Area {analyticalSpace.Area * 0.09290304}!={gbXMLspacearea} m^2: {PropertyTestLibrary.SpaceInfo(analyticalSpace)}");
                     }
-                    var gbXMLspaceVolume = double.Parse(gbxmlSpace.SelectSingleNode("gb:Volume", nsmgr).InnerText);
+                    var gbXMLspaceVolume = double.Parse(gbxmlSpace.SelectSingleNode("gb:Volume", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     // cube ft in cubec meters
                     if (!PropertyTestLibrary.aproxEq(analyticalSpace.Volume * 0.0283168, gbXMLspaceVolume))
                     {
@@ -211,14 +212,14 @@ namespace EnergyAnalysis.PropertyTests
                         var chilledWaterLoopCooling = revitDoc.GetElement(equitment.GetZoneEquipmentData().ChilledWaterLoopId) as MEPAnalyticalSystem;
                         if (chilledWaterLoopCooling != null)
                         {
-                            var chilledWaterLoop = root.SelectSingleNode($"//gb:HydronicLoop/gb:Name[text() ='" + chilledWaterLoopCooling.Name + "']", nsmgr).ParentNode;
+                            var chilledWaterLoop = root.SelectSingleNode("//gb:HydronicLoop/gb:Name[text() =" + XPathLiteral(chilledWaterLoopCooling.Name) + "]", nsmgr).ParentNode;
 
                             xml.AddRange(CheckCADObjectId(nsmgr, chilledWaterLoopCooling.Id.Value.ToString(), chilledWaterLoop, PropertyTestLibrary.SpaceInfo(analyticalSpace)));
                         }
                         var condenserWaterCooling = revitDoc.GetElement(equitment.GetZoneEquipmentData().CondenserWaterLoopId) as MEPAnalyticalSystem;
                         if (condenserWaterCooling != null)
                         {
-                            var condenserWater = root.SelectSingleNode("//gb:HydronicLoop/gb:Name[text() ='" + condenserWaterCooling.Name + "']", nsmgr).ParentNode;
+                            var condenserWater = root.SelectSingleNode("//gb:HydronicLoop/gb:Name[text() =" + XPathLiteral(condenserWaterCooling.Name) + "]", nsmgr).ParentNode;
 
                             xml.AddRange(CheckCADObjectId(nsmgr, condenserWaterCooling.Id.Value.ToString(), condenserWater, PropertyTestLibrary.SpaceInfo(analyticalSpace)));
                         }
@@ -367,9 +368,7 @@ namespace EnergyAnalysis.PropertyTests
 
             foreach (var surface in energyModel.GetAnalyticalSurfaces())
             {
-                // Names are spliced into the XPath literal unescaped, so a name containing a
-                // single quote breaks the query.
-                var gbxmlSurfaceNameNode = root.SelectSingleNode("//gb:Surface/gb:Name[text() ='" + surface.SurfaceName + "']", nsmgr);
+                var gbxmlSurfaceNameNode = root.SelectSingleNode("//gb:Surface/gb:Name[text() =" + XPathLiteral(surface.SurfaceName) + "]", nsmgr);
                 if (gbxmlSurfaceNameNode == null)
                 {
                     xml.Add($"surface not in gbXML: " + PropertyTestLibrary.SurfaceInfo(surface));
@@ -399,18 +398,18 @@ namespace EnergyAnalysis.PropertyTests
                 if (surface.GetAnalyticalSpace() != null)
                 {
                     // The first AdjacentSpaceId must be the surface's own space and the second its
-                    // adjacent space, so order matters. The lookup in eamXmlSpaceIds throws if
-                    // that space was skipped above as missing or duplicated in gbXML.
-                    if (gbxmlAdjacentSpaces.Count < 1 || gbxmlAdjacentSpaces[0].Attributes["spaceIdRef"].Value != eamXmlSpaceIds[surface.GetAnalyticalSpace().Id])
+                    // adjacent space, so order matters. If that space was skipped above as missing
+                    // or duplicated in gbXML, a message is reported with an empty spaceIdRef.
+                    if (gbxmlAdjacentSpaces.Count < 1 || gbxmlAdjacentSpaces[0].Attributes["spaceIdRef"].Value != eamXmlSpaceIds.GetValueOrDefault(surface.GetAnalyticalSpace().Id))
                     {
-                        xml.Add($"missing primary adjacent space GetAnalyticalSpace(), {surface.GetAnalyticalSpace().ComposedName}, should have //AdjacentSpaceId@spaceIdRef={eamXmlSpaceIds[surface.GetAnalyticalSpace().Id]}: {PropertyTestLibrary.SurfaceInfo(surface)}");
+                        xml.Add($"missing primary adjacent space GetAnalyticalSpace(), {surface.GetAnalyticalSpace().ComposedName}, should have //AdjacentSpaceId@spaceIdRef={eamXmlSpaceIds.GetValueOrDefault(surface.GetAnalyticalSpace().Id)}: {PropertyTestLibrary.SurfaceInfo(surface)}");
                     }
                 }
                 if (surface.GetAdjacentAnalyticalSpace() != null)
                 {
-                    if (gbxmlAdjacentSpaces.Count < 2 || gbxmlAdjacentSpaces[1].Attributes["spaceIdRef"].Value != eamXmlSpaceIds[surface.GetAdjacentAnalyticalSpace().Id])
+                    if (gbxmlAdjacentSpaces.Count < 2 || gbxmlAdjacentSpaces[1].Attributes["spaceIdRef"].Value != eamXmlSpaceIds.GetValueOrDefault(surface.GetAdjacentAnalyticalSpace().Id))
                     {
-                        xml.Add($"missing adjacent space GetAdjacentAnalyticalSpace(), {surface.GetAdjacentAnalyticalSpace().ComposedName}, should have //AdjacentSpaceId@spaceIdRef={eamXmlSpaceIds[surface.GetAdjacentAnalyticalSpace().Id]}: {PropertyTestLibrary.SurfaceInfo(surface)}");
+                        xml.Add($"missing adjacent space GetAdjacentAnalyticalSpace(), {surface.GetAdjacentAnalyticalSpace().ComposedName}, should have //AdjacentSpaceId@spaceIdRef={eamXmlSpaceIds.GetValueOrDefault(surface.GetAdjacentAnalyticalSpace().Id)}: {PropertyTestLibrary.SurfaceInfo(surface)}");
                     }
                 }
 
@@ -423,14 +422,14 @@ namespace EnergyAnalysis.PropertyTests
 
                 //Surface is it flipped?
                 var gbXMLGeo = gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Tilt", nsmgr);
-                var gbXMLGeoTiltvalue = double.Parse(gbXMLGeo.InnerText);
+                var gbXMLGeoTiltvalue = double.Parse(gbXMLGeo.InnerText, CultureInfo.InvariantCulture);
 
                 // per the ask forum, only care if not flat = tilt != 0 or 180 degrees
                 var gbXMLGeoTiltDegreesNotFlat = PropertyTestLibrary.aproxEq(gbXMLGeoTiltvalue, 0) || PropertyTestLibrary.aproxEq(gbXMLGeoTiltvalue, 180);
 
                 if (!gbXMLGeoTiltDegreesNotFlat || Strict)
                 {
-                    var gbXMLGeoAzimuthvalue = double.Parse(gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Azimuth", nsmgr).InnerText);
+                    var gbXMLGeoAzimuthvalue = double.Parse(gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Azimuth", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     // The model's azimuth and tilt are in radians and the gbXML values in degrees,
                     // e.g. a tilt of PI/2 becomes 90.
                     if (!PropertyTestLibrary.aproxEq(surface.Azimuth * 180 / Math.PI, gbXMLGeoAzimuthvalue))
@@ -449,13 +448,13 @@ namespace EnergyAnalysis.PropertyTests
                 // these bounding rectangle dimension end up with a 0 value...
                 if (feet)
                 {
-                    var gbXMLGeoWidthvalue = double.Parse(gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Width", nsmgr).InnerText);
+                    var gbXMLGeoWidthvalue = double.Parse(gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Width", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     if (!PropertyTestLibrary.aproxEq(surface.Width, gbXMLGeoWidthvalue))
                     {
                         xml.Add($"mismatched surface.Width {surface.Width}!= {gbXMLGeoWidthvalue}: {PropertyTestLibrary.SurfaceInfo(surface)}");
                     }
 
-                    var gbXMLGeoHeightvalue = double.Parse(gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Height", nsmgr).InnerText);
+                    var gbXMLGeoHeightvalue = double.Parse(gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Height", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     if (!PropertyTestLibrary.aproxEq(surface.Height, gbXMLGeoHeightvalue))
                     {
                         xml.Add($"mismatched surface.Height {surface.Height}!= {gbXMLGeoHeightvalue}: {PropertyTestLibrary.SurfaceInfo(surface)}");
@@ -463,7 +462,7 @@ namespace EnergyAnalysis.PropertyTests
                 }
                 else
                 {
-                    var gbXMLGeoWidthvalue = double.Parse(gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Width", nsmgr).InnerText);
+                    var gbXMLGeoWidthvalue = double.Parse(gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Width", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     // Model lengths are in feet; 1 ft = 0.3048 m, e.g. a 10 ft width compares as
                     // 3.048 m.
                     if (!PropertyTestLibrary.aproxEq(surface.Width * .3048, gbXMLGeoWidthvalue))
@@ -471,7 +470,7 @@ namespace EnergyAnalysis.PropertyTests
                         xml.Add($"mismatched surface.Width {surface.Width * .3048}!= {gbXMLGeoWidthvalue} m: {PropertyTestLibrary.SurfaceInfo(surface)}");
                     }
 
-                    var gbXMLGeoHeightvalue = double.Parse(gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Height", nsmgr).InnerText);
+                    var gbXMLGeoHeightvalue = double.Parse(gbxmlSurface.SelectSingleNode("gb:RectangularGeometry/gb:Height", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     if (!PropertyTestLibrary.aproxEq(surface.Height * .3048, gbXMLGeoHeightvalue))
                     {
                         xml.Add($"mismatched surface.Height {surface.Height * .3048}!= {gbXMLGeoHeightvalue} m: {PropertyTestLibrary.SurfaceInfo(surface)}");
@@ -481,7 +480,7 @@ namespace EnergyAnalysis.PropertyTests
                 // from surface
                 foreach (var openingInRevit in surface.GetAnalyticalOpenings())
                 {
-                    var gbxmlSurfaceopening = gbxmlSurface.SelectNodes("gb:Opening/gb:Name[text() ='" + openingInRevit.OpeningName + "']", nsmgr);
+                    var gbxmlSurfaceopening = gbxmlSurface.SelectNodes("gb:Opening/gb:Name[text() =" + XPathLiteral(openingInRevit.OpeningName) + "]", nsmgr);
                     // Openings are searched only among the direct Opening children of this
                     // surface's gbXML node.
                     if (gbxmlSurfaceopening.Count != 1)
@@ -503,7 +502,7 @@ namespace EnergyAnalysis.PropertyTests
             // now the openings
             foreach (var openingInRevit in energyModel.GetAnalyticalOpenings())
             {
-                var gbxmlOpeningName = root.SelectSingleNode("//gb:Opening/gb:Name[text() ='" + openingInRevit.OpeningName + "']", nsmgr);
+                var gbxmlOpeningName = root.SelectSingleNode("//gb:Opening/gb:Name[text() =" + XPathLiteral(openingInRevit.OpeningName) + "]", nsmgr);
                 if (gbxmlOpeningName == null)
                 {
                     xml.Add($"GetAnalyticalOpenings() contains opening not in gbXML: " + openingInRevit.OpeningName);
@@ -545,7 +544,7 @@ namespace EnergyAnalysis.PropertyTests
                     // A NaN transmittance in the model skips the comparison.
                     if (!double.IsNaN(openingInRevit.GetWindowType().Transmittance))
                     {
-                        var WindowtypeTransmittance = double.Parse(gbXMLWindowtype.SelectSingleNode("gb:Transmittance", nsmgr).InnerText);
+                        var WindowtypeTransmittance = double.Parse(gbXMLWindowtype.SelectSingleNode("gb:Transmittance", nsmgr).InnerText, CultureInfo.InvariantCulture);
                         if (!PropertyTestLibrary.aproxEq(openingInRevit.GetWindowType().Transmittance, WindowtypeTransmittance))
                         {
                             xml.Add($"mismatching Transmittance {openingInRevit.GetWindowType().Transmittance} != {WindowtypeTransmittance} : {openingInRevit.GetWindowType().WindowTypeName}");
@@ -554,13 +553,13 @@ namespace EnergyAnalysis.PropertyTests
                 }
                 if (feet)
                 {
-                    var gbXMLGeoWidthvalue = double.Parse(gbxmlOpening.SelectSingleNode("gb:RectangularGeometry/gb:Width", nsmgr).InnerText);
+                    var gbXMLGeoWidthvalue = double.Parse(gbxmlOpening.SelectSingleNode("gb:RectangularGeometry/gb:Width", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     if (!PropertyTestLibrary.aproxEq(openingInRevit.Width, gbXMLGeoWidthvalue))
                     {
                         xml.Add($"mismatched opening.Width {openingInRevit.Width}!= {gbXMLGeoWidthvalue}: {openingInRevit.OpeningName}");
                     }
 
-                    var gbXMLGeoHeightvalue = double.Parse(gbxmlOpening.SelectSingleNode("gb:RectangularGeometry/gb:Height", nsmgr).InnerText);
+                    var gbXMLGeoHeightvalue = double.Parse(gbxmlOpening.SelectSingleNode("gb:RectangularGeometry/gb:Height", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     if (!PropertyTestLibrary.aproxEq(openingInRevit.Height, gbXMLGeoHeightvalue))
                     {
                         xml.Add($"mismatched opening.Height {openingInRevit.Height}!= {gbXMLGeoHeightvalue}:{openingInRevit.OpeningName}");
@@ -568,13 +567,13 @@ namespace EnergyAnalysis.PropertyTests
                 }
                 else
                 {
-                    var gbXMLGeoWidthvalue = double.Parse(gbxmlOpening.SelectSingleNode("gb:RectangularGeometry/gb:Width", nsmgr).InnerText);
+                    var gbXMLGeoWidthvalue = double.Parse(gbxmlOpening.SelectSingleNode("gb:RectangularGeometry/gb:Width", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     if (!PropertyTestLibrary.aproxEq(openingInRevit.Width * .3048, gbXMLGeoWidthvalue))
                     {
                         xml.Add($"mismatched opening.Width {openingInRevit.Width * .3048} m != {gbXMLGeoWidthvalue} m: {openingInRevit.OpeningName}");
                     }
 
-                    var gbXMLGeoHeightvalue = double.Parse(gbxmlOpening.SelectSingleNode("gb:RectangularGeometry/gb:Height", nsmgr).InnerText);
+                    var gbXMLGeoHeightvalue = double.Parse(gbxmlOpening.SelectSingleNode("gb:RectangularGeometry/gb:Height", nsmgr).InnerText, CultureInfo.InvariantCulture);
                     if (!PropertyTestLibrary.aproxEq(openingInRevit.Height * .3048, gbXMLGeoHeightvalue))
                     {
                         xml.Add($"mismatched opening.Height {openingInRevit.Height * .3048} m != {gbXMLGeoHeightvalue} m:{openingInRevit.OpeningName}");
@@ -587,6 +586,16 @@ namespace EnergyAnalysis.PropertyTests
 
             }
             return xml;
+        }
+
+        private static string XPathLiteral(string value)
+        {
+            value ??= "";
+            if (!value.Contains('\''))
+                return "'" + value + "'";
+            if (!value.Contains('"'))
+                return "\"" + value + "\"";
+            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
         }
 
         /// <summary>
@@ -625,9 +634,9 @@ namespace EnergyAnalysis.PropertyTests
                 {
                     var gbxmlCordssNodeList = cartesianPointXml.SelectNodes("gb:Coordinate", nsmgr);
                     // Each CartesianPoint needs at least three Coordinate children; fewer throws.
-                    var gbxmX = double.Parse(gbxmlCordssNodeList[0].InnerText);
-                    var gbxmY = double.Parse(gbxmlCordssNodeList[1].InnerText);
-                    var gbxmZ = double.Parse(gbxmlCordssNodeList[2].InnerText);
+                    var gbxmX = double.Parse(gbxmlCordssNodeList[0].InnerText, CultureInfo.InvariantCulture);
+                    var gbxmY = double.Parse(gbxmlCordssNodeList[1].InnerText, CultureInfo.InvariantCulture);
+                    var gbxmZ = double.Parse(gbxmlCordssNodeList[2].InnerText, CultureInfo.InvariantCulture);
 
                     if (PropertyTestLibrary.aproxEq(xfromInternalUnit, gbxmX) && PropertyTestLibrary.aproxEq(yfromInternalUnit, gbxmY) && PropertyTestLibrary.aproxEq(zfromInternalUnit, gbxmZ))
                     {
@@ -684,7 +693,7 @@ namespace EnergyAnalysis.PropertyTests
             if (!double.IsNaN(material.ThermalResistance) && material.ThermalResistance != 0)
             {                               
                 var gbxmlMeterialRValueNode = gbxmlMeterial.SelectSingleNode("gb:R-value", nsmgr);
-                var gbxmlMeterialRValue = double.Parse(gbxmlMeterialRValueNode.InnerText);
+                var gbxmlMeterialRValue = double.Parse(gbxmlMeterialRValueNode.InnerText, CultureInfo.InvariantCulture);
                 if (!PropertyTestLibrary.aproxEq(material.ThermalResistance, gbxmlMeterialRValue))
                 {
                     ret.Add($"mismatching R-value = {gbxmlMeterialRValue} != {material.ThermalResistance}=material.ThermalResistance : {material.MaterialName}");
@@ -694,7 +703,7 @@ namespace EnergyAnalysis.PropertyTests
             if (!double.IsNaN(material.Thickness) && material.Thickness != 0)
             {
                 var gbxmlMeterialThicknessNode = gbxmlMeterial.SelectSingleNode("gb:Thickness", nsmgr);
-                var gbxmlMeterialThickness = double.Parse(gbxmlMeterialThicknessNode.InnerText);
+                var gbxmlMeterialThickness = double.Parse(gbxmlMeterialThicknessNode.InnerText, CultureInfo.InvariantCulture);
                 // feet to meters
                 if (!PropertyTestLibrary.aproxEq(material.Thickness * .3048, gbxmlMeterialThickness))
                 {
@@ -706,7 +715,7 @@ namespace EnergyAnalysis.PropertyTests
             {
                 var gbxmlMeterialConductivityNode = gbxmlMeterial.SelectSingleNode("gb:Conductivity", nsmgr);
 
-                var gbxmlMeterialConductivity = double.Parse(gbxmlMeterialConductivityNode.InnerText);
+                var gbxmlMeterialConductivity = double.Parse(gbxmlMeterialConductivityNode.InnerText, CultureInfo.InvariantCulture);
                 // WPerMeterK to kg*ft/(k*s^3)
                 if (!PropertyTestLibrary.aproxEq(material.ThermalConductivity * .3048, gbxmlMeterialConductivity))
                 {
@@ -718,7 +727,7 @@ namespace EnergyAnalysis.PropertyTests
             {
                 var gbxmlMeterialSpecificHeatNode = gbxmlMeterial.SelectSingleNode("gb:SpecificHeat", nsmgr);
 
-                var gbxmlMeterialSpecificHeat = double.Parse(gbxmlMeterialSpecificHeatNode.InnerText);
+                var gbxmlMeterialSpecificHeat = double.Parse(gbxmlMeterialSpecificHeatNode.InnerText, CultureInfo.InvariantCulture);
                 // ft^2/(k*s^2) = JPerKgK
                 if (!PropertyTestLibrary.aproxEq(material.SpecificHeatCapacity * .09290304, gbxmlMeterialSpecificHeat))
                 {
@@ -729,7 +738,7 @@ namespace EnergyAnalysis.PropertyTests
             {
                 var gbxmlMeterialDensityNode = gbxmlMeterial.SelectSingleNode("gb:Density", nsmgr);
 
-                var gbxmlMeterialDensity = double.Parse(gbxmlMeterialDensityNode.InnerText);
+                var gbxmlMeterialDensity = double.Parse(gbxmlMeterialDensityNode.InnerText, CultureInfo.InvariantCulture);
                 // kg/ft^3 = KgPerCubicM
                 if (!PropertyTestLibrary.aproxEq(material.Density * 35.3146667, gbxmlMeterialDensity))
                 {
@@ -751,7 +760,7 @@ namespace EnergyAnalysis.PropertyTests
             if (!double.IsNaN(construction.ThermalTransmittance))
             {
                 var gbxmlUvalueNode = gbxmlConstruction.SelectNodes("gb:U-value", nsmgr)[0];
-                var gbxmlUvalue = double.Parse(gbxmlUvalueNode.InnerText);
+                var gbxmlUvalue = double.Parse(gbxmlUvalueNode.InnerText, CultureInfo.InvariantCulture);
                 if (!PropertyTestLibrary.aproxEq(construction.ThermalTransmittance, gbxmlUvalue))
                 {
                     ret.Add($"mismatching U-value={gbxmlUvalue} != {construction.ThermalTransmittance}=ThermalTransmittance on construction : {PropertyTestLibrary.ConstructionInfo(construction)}");
@@ -764,7 +773,7 @@ namespace EnergyAnalysis.PropertyTests
                 try
                 {
                     var gbxmlAbsorptanceNode = gbxmlConstruction.SelectNodes("gb:Absorptance", nsmgr)[0];
-                    var gbxmlconstructionAbsorptance = double.Parse(gbxmlAbsorptanceNode.InnerText);
+                    var gbxmlconstructionAbsorptance = double.Parse(gbxmlAbsorptanceNode.InnerText, CultureInfo.InvariantCulture);
                     if (!PropertyTestLibrary.aproxEq(construction.Absorptance, gbxmlconstructionAbsorptance))
                     {
                         ret.Add($"mismatching Absorptance={gbxmlconstructionAbsorptance} != {construction.Absorptance}=Absorptance on construction : {PropertyTestLibrary.ConstructionInfo(construction)}");
