@@ -153,4 +153,19 @@ public class EnergyAnalysisTests : IClassFixture<EnergyAnalysisTests.Session>
 
         Assert.Equal(new[] { 50L }, m_session.Proxy.ActiveUIDocument.SelectedIds.Select(id => id.Value));
     }
+
+    [Fact]
+    public void ASurfacesPolyLoopOffItsPlaneFailsThePlanarityCheck()
+    {
+        // A roof surface whose fourth vertex is a foot above the plane of the other three.
+        string point(string x, string y, string z) =>
+            $"<CartesianPoint><Coordinate>{x}</Coordinate><Coordinate>{y}</Coordinate><Coordinate>{z}</Coordinate></CartesianPoint>";
+        string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+        File.WriteAllText(path, "<gbXML xmlns=\"http://www.gbxml.org/schema\"><Campus><Surface id=\"su-1\"><PlanarGeometry><PolyLoop>"
+            + point("0", "0", "10") + point("10", "0", "10") + point("10", "10", "10") + point("0", "10", "11")
+            + "</PolyLoop></PlanarGeometry></Surface></Campus></gbXML>");
+        var check = PropertyTesting.GbxmlProps.GbxmlProperties.Single(p => p.Why.StartsWith("Every PlanarGeometry PolyLoop should be planar"));
+
+        Assert.Single(check.Check(null, null, path));
+    }
 }

@@ -187,7 +187,7 @@ namespace PropertyTesting
           new()
           {
             Why = "Every PlanarGeometry PolyLoop should be planar, According to GreenBuildingXML_Ver7.03.xsd",
-            Check = PropertyTestLibrary.AllXpathShould("//PlanarGeometry/gb:PolyLoop", CheckCoplanar)
+            Check = PropertyTestLibrary.AllXpathShould("//gb:PlanarGeometry/gb:PolyLoop", CheckCoplanar)
           },
           new()
           {
@@ -310,11 +310,11 @@ namespace PropertyTesting
     public static bool CheckReasonablePoint(XmlNode xmlPoint, XmlNamespaceManager nsmgr)
     {
       var kids = xmlPoint.ChildNodes;
-      // Assumes exactly three coordinate children in x, y, z order, parsed with the current
+      // Assumes exactly three coordinate children in x, y, z order, parsed with the invariant
       // culture.
-      Vector3 pt = new (float.Parse(kids[0].InnerText), 
-                        float.Parse(kids[1].InnerText),
-                        float.Parse(kids[2].InnerText));
+      Vector3 pt = new (float.Parse(kids[0].InnerText, CultureInfo.InvariantCulture), 
+                        float.Parse(kids[1].InnerText, CultureInfo.InvariantCulture),
+                        float.Parse(kids[2].InnerText, CultureInfo.InvariantCulture));
       return pt.Length() < CartesianRange;
     }
     public static IEnumerable<string> CheckOpeningsCoplanarWithHost(XmlNode xmlOpening, XmlNamespaceManager nsmgr, double tolerance)
@@ -416,7 +416,7 @@ namespace PropertyTesting
       {
         XmlNodeList coords = node.SelectNodes("gb:Coordinate", nsmgr);
         var pt = new XYZ(
-                       float.Parse(coords[0].InnerText), float.Parse(coords[1].InnerText), float.Parse(coords[2].InnerText));
+                       float.Parse(coords[0].InnerText, CultureInfo.InvariantCulture), float.Parse(coords[1].InnerText, CultureInfo.InvariantCulture), float.Parse(coords[2].InnerText, CultureInfo.InvariantCulture));
         polyloop.Add(pt);
       }
       return polyloop;
