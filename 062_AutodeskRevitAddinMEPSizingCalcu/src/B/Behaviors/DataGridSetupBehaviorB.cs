@@ -113,10 +113,10 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.B.Behaviors
                 }
 
                 // Efficiency column (only for round)
-                if (viewModel.ShowEfficiencyColumn)
+                if (viewModel.ShowEfficiencyColumn && dataGrid.Columns.Count > 6)
                 {
-                    // Index 6 is read without checking the count, so a view model that shows
-                    // efficiency needs a seventh column declared.
+                    // Index 6 is read only when a seventh column is present, so a view model
+                    // that shows efficiency is bound only if that column still exists.
                     if (dataGrid.Columns[6] is DataGridTextColumn efficiencyColumn)
                     {
                         efficiencyColumn.Binding = new Binding("Profile.Efficiency")
