@@ -26,8 +26,7 @@ public class CmdEntryB : IExternalCommand, IExternalCommandAvailability
   public bool IsCommandAvailable(UIApplication applicationData,
       CategorySet selectedCategories)
   {
-    // Always available, even with no active document, in which case Execute fails when it reads
-    // the active document.
-    return true;
+    // Available only when there is an active document, which Execute reads.
+    return applicationData.ActiveUIDocument != null;
   }
 }
