@@ -23,8 +23,8 @@ public class CmdEntryC : IExternalCommand, IExternalCommandAvailability
   public bool IsCommandAvailable(UIApplication applicationData,
       CategorySet selectedCategories)
   {
-    // Reports availability with no document check, although Execute dereferences the active
+    // Reports availability only when a document is active, since Execute dereferences the active
     // document.
-    return true;
+    return applicationData.ActiveUIDocument != null;
   }
 }
