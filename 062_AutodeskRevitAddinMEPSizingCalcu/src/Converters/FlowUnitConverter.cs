@@ -18,7 +18,7 @@ public class FlowUnitConverter : UnitConverter
   /// <summary>
   /// Initializes a new instance of <see cref="FlowUnitConverter"/> with default document.
   /// </summary>
-  public FlowUnitConverter() : this(null)
+  public FlowUnitConverter() : this(Document)
   { }
 
   /// <summary>

@@ -18,7 +18,7 @@ public class FrictionUnitConverter : UnitConverter
   /// <summary>
   /// Initializes a new instance of <see cref="FrictionUnitConverter"/> with default document.
   /// </summary>
-  public FrictionUnitConverter() : this(null)
+  public FrictionUnitConverter() : this(Document)
   { }
 
   /// <summary>

@@ -10,14 +10,14 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.Converters;
 public class LengthUnitConverter : UnitConverter
 {
   /// <summary>
-  /// Static and shared across instances; the parameterless constructor resets it to null.
+  /// Static and shared across instances; the parameterless constructor keeps its current value.
   /// </summary>
   public static Document Document { get; set; }
 
   /// <summary>
   /// Initializes a new instance of <see cref="LengthUnitConverter"/> with default document.
   /// </summary>
-  public LengthUnitConverter() : this(null)
+  public LengthUnitConverter() : this(Document)
   { }
 
   /// <summary>

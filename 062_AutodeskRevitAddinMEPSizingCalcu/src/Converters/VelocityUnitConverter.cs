@@ -10,14 +10,14 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.Converters;
 public class VelocityUnitConverter : UnitConverter
 {
   /// <summary>
-  /// Static and shared: the last constructor call sets the document for every velocity converter.
+  /// Static and shared: the last constructor call given a document sets it for every velocity converter.
   /// </summary>
   public static Document Document { get; set; }
 
   /// <summary>
   /// Initializes a new instance of <see cref="VelocityUnitConverter"/> with default document.
   /// </summary>
-  public VelocityUnitConverter() : this(null)
+  public VelocityUnitConverter() : this(Document)
   { }
 
   /// <summary>
