@@ -10,14 +10,14 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.Converters;
 public class VolumeUnitConverter : UnitConverter
 {
   /// <summary>
-  /// Static and shared across instances; the parameterless constructor clears it to null.
+  /// Static and shared across instances; the parameterless constructor keeps its current value.
   /// </summary>
   public static Document Document { get; set; }
 
   /// <summary>
   /// Initializes a new instance of <see cref="VolumeUnitConverter"/> with default document.
   /// </summary>
-  public VolumeUnitConverter() : this(null)
+  public VolumeUnitConverter() : this(Document)
   { }
 
   /// <summary>
