@@ -19,9 +19,9 @@ public class DuctData : INotifyPropertyChanged
   /// </summary>
   public void RefreshUnits()
   {
-    // The dotted names raise change events for the profile paths that the grid columns bind to, so
+    // Notifying Profile makes every grid column bound to a profile path re-evaluate, so
     // unit-formatted cells re-read their values without the underlying numbers changing.
-    OnPropertyChanged("Profile.Width");
+    OnPropertyChanged(nameof(Profile));
     OnPropertyChanged("Profile.Height");
     OnPropertyChanged("Profile.EquivalentDiameter");
     OnPropertyChanged("Velocity");
