@@ -79,4 +79,22 @@ public class SizingTests
         }
         Assert.Equal(0.25, m_doc.GetElement(new ElementId(90)).get_Parameter(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM).AsDouble());
     }
+
+    [Fact]
+    public void AnUnderlyingFlowChangeOutsideOverrideRaisesValue()
+    {
+        // A new selection's flow reaches the panel through the Value notification, which triggers
+        // the table's recalculation.
+        var carrier = new AggregatedValue();
+        var flow = new OverridableValue<double, AggregatedValue>(carrier, 1.0);
+        carrier.Update(new double?[] { 10.0 });
+        flow.IsOverride = false;
+        var raised = new System.Collections.Generic.List<string>();
+        flow.PropertyChanged += (_, e) => raised.Add(e.PropertyName);
+
+        carrier.Update(new double?[] { 20.0 });
+
+        Assert.Equal(20.0, flow.Value);
+        Assert.Contains(nameof(flow.Value), raised);
+    }
 }

@@ -73,6 +73,10 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.Models
                 // source.
                 IsOverride = true;
             }
+            else if (!_UseOverride)
+            {
+                OnPropertyChanged(nameof(Value));
+            }
         }
     }
 }
