@@ -25,7 +25,7 @@ public abstract record SizeConstraint
 
         public override int GetHashCode()
         {
-            return Sizes.Aggregate(0, (h, s) => h ^ s.Profile.GetHashCode());
+            return Sizes.Select(s => s.Profile).Distinct().Aggregate(0, (h, p) => h ^ p.GetHashCode());
         }
     }
 
