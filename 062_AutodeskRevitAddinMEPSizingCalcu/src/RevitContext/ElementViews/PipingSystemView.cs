@@ -44,6 +44,13 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.RevitContext.ElementViews
       // Check before refresh -- the watched set still reflects the
       // previously resolved fluid type, so changes to either the
       // PipingSystemType or its current FluidType are caught here.
+      // With nothing resolved yet, any change may make the type resolvable.
+      if (_watched.Count == 0 && modifiedIds.Count > 0)
+      {
+        Refresh();
+        return;
+      }
+
       foreach (DB.ElementId id in modifiedIds)
       {
         // Returns after the first match, so a batch causes at most one refresh.
