@@ -23,9 +23,9 @@ where T : Element
     {
         get => _shape;
         // Shape uses a size comparison with a 1e-9 tolerance instead of equality, so tiny float
-        // noise raises no change notification. The first assignment calls SameSize on the
-        // still-null field.
-        protected set { if (_shape.SameSize(value, 1e-9)) return; _shape = value; OnPropertyChanged(nameof(Shape)); }
+        // noise raises no change notification. The first assignment, while the field is still
+        // null, always stores the value.
+        protected set { if (_shape != null && _shape.SameSize(value, 1e-9)) return; _shape = value; OnPropertyChanged(nameof(Shape)); }
     }
 
     public double? Flow
@@ -62,6 +62,7 @@ where T : Element
 
     static bool SamePreferredSizes(List<Profile> a, List<Profile> b)
     {
+        if (a == null || b == null) return ReferenceEquals(a, b);
         if (a.Count != b.Count) return false;
         for (int i = 0; i < a.Count; i++)
             if (!a[i].SameSize(b[i], 1e-9)) return false;
