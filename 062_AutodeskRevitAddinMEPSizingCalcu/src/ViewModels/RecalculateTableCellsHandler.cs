@@ -52,7 +52,13 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.ViewModels
 
          // Raised outside the lock so the gate is never held during the call into Revit; before
          // CreateEvent this does nothing.
-         _externalEvent?.Raise();
+         var request = _externalEvent?.Raise();
+         if (request != ExternalEventRequest.Accepted && request != ExternalEventRequest.Pending)
+         {
+            // Nothing was queued, so the next raise must reach Revit again.
+            using (_gate.EnterScope())
+               _pending = false;
+         }
       }
 
       public void Execute(UIApplication app)
