@@ -61,8 +61,8 @@ namespace FreeFormRebar
         {
             foreach (var f in Faces)
             {
-                // Assumes every stored face has a non-null Face; a null entry throws here.
-                if (f.Face.Equals(face.Face))
+                // Stored faces with a null Face are skipped.
+                if (f.Face != null && f.Face.Equals(face.Face))
                 {
                     return true;
                 }
