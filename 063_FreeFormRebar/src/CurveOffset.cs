@@ -1132,6 +1132,8 @@ namespace FreeFormRebar
                             {
                                 curves[firstCurveIndex].CurveTrf = adjustCurve(curves[firstCurveIndex].CurveTrf, crossPoint, true);
 
+                                firstCrv = curves[firstCurveIndex].CurveTrf;
+
                                 curves[secondCurveIndex].CurveTrf = adjustCurve(curves[secondCurveIndex].CurveTrf, crossPoint, false);
 
                                 bool removed = false;
@@ -1245,6 +1247,16 @@ namespace FreeFormRebar
                             XYZ offsetedPoint = BasicManifoldPointOffset(pointToOffset, info, out _, out _, out invalidOffset, out onBothFacesExtents);
                             if (offsetedPoint == null)
                             {
+                                if (i == offsetableCurveTrfControlPoints.Count - 1)
+                                {
+                                    Curve lastPortion = FreeFormCurveUtils.CreateSpline(offsetedPointsList);
+
+                                    if (lastPortion != null)
+                                    {
+                                        portions.Add(lastPortion);
+                                    }
+                                }
+
                                 continue;
                             }
 
