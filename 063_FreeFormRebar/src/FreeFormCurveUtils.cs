@@ -92,10 +92,22 @@ namespace FreeFormRebar
 					}
 				}
 			}
-			if (!flag) {
-				freeFormCurve.ControlPoints.Add(controlPoints[controlPoints.Count - 2]);
+			// Each tail point that bends away from a straight segment closes it and starts a new
+			// straight segment from its end.
+			for (int k = flag ? controlPoints.Count - 1 : controlPoints.Count - 2; k < controlPoints.Count; k++) {
+				var tailPoints = freeFormCurve.ControlPoints;
+				if (list2[list2.Count - 1] && !FreeFormCurveUtils.ArePointsColinear(tailPoints[tailPoints.Count - 2], tailPoints[tailPoints.Count - 1], controlPoints[k])) {
+					list.Add(freeFormCurve);
+					freeFormCurve = FreeFormCurve.Create(new List<XYZ>
+					{
+						tailPoints[tailPoints.Count - 1],
+						controlPoints[k]
+					});
+					list2.Add(true);
+				} else {
+					freeFormCurve.ControlPoints.Add(controlPoints[k]);
+				}
 			}
-			freeFormCurve.ControlPoints.Add(controlPoints[controlPoints.Count - 1]);
 			list.Add(freeFormCurve);
 			List<Curve> list3 = new List<Curve>();
 			for (int j = 0; j < list.Count; j++) {
