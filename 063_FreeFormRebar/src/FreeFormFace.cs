@@ -517,7 +517,7 @@ namespace FreeFormRebar
             topMaxPointTrf += new XYZ(1, 1, 1);
 
             // The curve is accepted only when both endpoints lie inside the widened box. Without
-            // the split flag, an accepted curve still falls through to NonIntersecting.
+            // the split flag, an accepted curve is returned whole.
             if (GeomUtils.isSmallerOrEqualThen(bottomMinPointTrf, curveTrf.GetEndPoint(0))
                 && GeomUtils.isSmallerOrEqualThen(curveTrf.GetEndPoint(0), topMaxPointTrf)
                 && GeomUtils.isSmallerOrEqualThen(bottomMinPointTrf, curveTrf.GetEndPoint(1))
@@ -528,6 +528,9 @@ namespace FreeFormRebar
                     intersectionCurvesTrf = this.SplitCurveWithOuterLoop(curveTrf);
                     return FaceIntersectionFaceResult.Intersecting;
                 }
+                intersectionCurvesTrf = new List<Curve>();
+                intersectionCurvesTrf.Add(curveTrf);
+                return faceFaceIntersection;
             }
             return FaceIntersectionFaceResult.NonIntersecting;
         }
