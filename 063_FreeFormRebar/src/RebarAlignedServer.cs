@@ -1081,7 +1081,7 @@ namespace FreeFormRebar
 
                         // The bars must fit in the path, at distances 0 to (n-1)*spacing. A closed
                         // path of exactly n*spacing is also rejected.
-                        if (distPathTOlenght < numberOfBars * internalSpacing)
+                        if (distPathTOlenght < (isClosedCurve ? numberOfBars : numberOfBars - 1) * internalSpacing)
                         {
                             strErrorMessage = Resources.string_incorrect_number_with_spacing;
                             return allCuttingPlanes;
