@@ -305,9 +305,9 @@ namespace FreeFormRebar
 			{
 				skipFace = FreeFormFace.IsFaceInList(IgnoredStartFaces, face);
 			}
-			else if (barNb == (MaxBarNb - 1))
+			if (barNb == (MaxBarNb - 1))
 			{
-				skipFace = FreeFormFace.IsFaceInList(IgnoredEndFaces, face);
+				skipFace = skipFace || FreeFormFace.IsFaceInList(IgnoredEndFaces, face);
 			}
 			return skipFace || FreeFormFace.IsFaceInList(IgnoredHostFaces, face);
 		}
