@@ -3194,8 +3194,8 @@ namespace FreeFormRebar
                 else if (rebarToCompute.LayoutRule == RebarLayoutRule.MinimumClearSpacing)
                 {
                     // Minimum clear spacing measures the pitch as clear gap plus one bar diameter,
-                    // then adds one bar.
-                    nb = (int)((circle.ApproximateLength - double.Epsilon) / (rebarToCompute.MaxSpacing + RebarToComputeDiameter) )+ 1;
+                    // keeping at least one bar.
+                    nb = Math.Max(1, (int)((circle.ApproximateLength - double.Epsilon) / (rebarToCompute.MaxSpacing + RebarToComputeDiameter)));
                 }
                 else if (rebarToCompute.LayoutRule == RebarLayoutRule.MaximumSpacing)
                 {
