@@ -542,7 +542,7 @@ namespace FreeFormRebar
                                 {
                                     closestIntersectionPointTrf = aPoint;
                                     tempDistance = distance;
-                                    currentClosestEdge = curve;
+                                    currentClosestEdge = curve.CreateTransformed(aFaceOrig.Transform);
                                 }
                             }
                         }
@@ -613,7 +613,7 @@ namespace FreeFormRebar
                     CurveLoopIterator curveLoopIterator = curveLoop.GetCurveLoopIterator();
                     while (curveLoopIterator.MoveNext())
                     {
-                        nextFaceEdge = curveLoopIterator.Current;
+                        nextFaceEdge = curveLoopIterator.Current.CreateTransformed(aFace.Transform);
                         if (AreCurvesIdentical(edge, nextFaceEdge))
                         {
                             nextNormalTrf = aFace.GetNormalForPoint(pointOnEdgeTrf);
@@ -806,7 +806,7 @@ namespace FreeFormRebar
                 XYZ secondPointTrf = GetNextStep(nextPlane, currentDirectionTrf, isolineStep, prevPointTrf, currentFace);
                 // When the step is degenerate, the last good direction is used again. Without any
                 // earlier direction, the isoline fails.
-                if (secondPointTrf == null && prevDirectionTrf == null)
+                if ((secondPointTrf == null || secondPointTrf.IsAlmostEqualTo(firstProjection)) && prevDirectionTrf == null)
                     return null;
                 else if (secondPointTrf == null || secondPointTrf.IsAlmostEqualTo(firstProjection))
                     secondPointTrf = GetNextStep(nextPlane, prevDirectionTrf, isolineStep, prevPointTrf);
@@ -938,7 +938,7 @@ namespace FreeFormRebar
 
             // faceDirection orients only the first step. After a face switch, the direction
             // computed there is kept.
-            if ((faceDirection == null) || (prevNormalTrf != null))
+            if ((faceDirection == null) || (prevNormalTrf != null) || (direction == null))
                 return direction;
             
             if (faceDirection.DotProduct(direction) < 0)
@@ -1054,7 +1054,9 @@ namespace FreeFormRebar
                 Plane nextPlane = Plane.CreateByNormalAndOrigin(currentNormalTrf.Normalize(), currentPointTrf);
                 XYZ nextStep = GetNextStep(nextPlane, currentDirectionTrf, step, previousPointTrf, null, nextFaceEdgeIntersectionPoint);
                 // When the step is degenerate, the previous direction is used instead.
-                if (nextStep == null || nextStep.IsAlmostEqualTo(currentPointTrf))
+                if ((nextStep == null || nextStep.IsAlmostEqualTo(currentPointTrf)) && prevDirectionTrf == null)
+                    return null;
+                else if (nextStep == null || nextStep.IsAlmostEqualTo(currentPointTrf))
                     nextStep = GetNextStep(nextPlane, prevDirectionTrf, step, previousPointTrf);
                 else 
                     prevDirectionTrf = currentDirectionTrf;
