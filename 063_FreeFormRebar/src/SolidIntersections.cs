@@ -175,10 +175,11 @@ namespace FreeFormRebar
                 {
                     IntersectionResultArray intersection;
                     SetComparisonResult foundIntersection = arc2.Intersect(arc1, out intersection);
-                    // A pair is skipped unless it overlaps or the intersection result is missing
-                    // or has exactly three entries.
-                    if (foundIntersection != SetComparisonResult.Overlap
-                        && intersection != null && intersection.Size != 3)
+                    // A disjoint pair is skipped, as is any other pair unless it overlaps or the
+                    // intersection result is missing or has exactly three entries.
+                    if (foundIntersection == SetComparisonResult.Disjoint
+                        || (foundIntersection != SetComparisonResult.Overlap
+                        && intersection != null && intersection.Size != 3))
                         continue;
                     //If the curves overlap each other we find the common part
                     Curve commonPart = GetCommonPart(arc1, arc2);
