@@ -183,7 +183,19 @@ public class Dialog : Autodesk.Revit.GeneratedUi.Framework.Automation.HasId, Aut
 	{
 		// Here we subscribe the calling action and the subscriber will then record the calling action.
 		AutomationSupport.Subscribe(this);
-		return m_viewProxy == null ? -1 : m_viewProxy.DoModal(this, ownerHWnd);
+		if (m_viewProxy == null)
+		{
+			return -1;
+		}
+		try
+		{
+			return m_viewProxy.DoModal(this, ownerHWnd);
+		}
+		finally
+		{
+			// The modal view has returned, so the dialog is closed and takes no more replayed events.
+			AutomationSupport.Unsubscribe(this);
+		}
 	}
 
 	public virtual void DoModeless(nint ownerHWnd = 0)
