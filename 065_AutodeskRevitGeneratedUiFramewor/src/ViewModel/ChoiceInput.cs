@@ -41,8 +41,12 @@ namespace Autodesk.Revit.GeneratedUi.Framework.ViewModel
       else
       {
         var valueStr = new StringBuilder();
-        // IndexOf gives -1 for a value not among the options, and indexing with -1 throws.
+        // IndexOf gives -1 for a value not among the options; such a value has no index to write.
         int index = ChoiceOptions.IndexOf(value);
+        if (index < 0)
+        {
+          return null;
+        }
         var itemStr = ChoiceOptions[index].ToString();
         valueStr.Append(index).Append(';').Append(itemStr);
         return valueStr.ToString();
