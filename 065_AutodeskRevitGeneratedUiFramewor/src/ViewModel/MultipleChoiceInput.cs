@@ -39,6 +39,11 @@ namespace Autodesk.Revit.GeneratedUi.Framework.ViewModel
       // Plain text is used only if every option is a base type; one complex option switches all
       // entries to the "[index|text]" form.
       bool useBaseType = ChoiceOptions.All(option => IsBaseType(option));
+      if (!useBaseType)
+      {
+        // Entries that are not among the options cannot be written in the index form.
+        values = values.Where(v => ChoiceOptions.IndexOf(v) >= 0).ToList();
+      }
 
       for (int i = 0; i < values.Count; i++)
       {
@@ -49,7 +54,7 @@ namespace Autodesk.Revit.GeneratedUi.Framework.ViewModel
         }
         else
         {
-          // A value missing from the options gives index -1, and the indexer then throws.
+          // Values missing from the options were dropped above, so the index is valid.
           int index = ChoiceOptions.IndexOf(value);
           string itemStr = ChoiceOptions[index].ToString()!;
           sb.Append('[').Append(index).Append('|').Append(itemStr).Append(']');
