@@ -149,7 +149,7 @@ namespace Autodesk.Revit.GeneratedUi.Framework.ViewModel
 
         // ChangeType runs with the current culture, and any conversion exception makes this return
         // false.
-        value = (T?)Convert.ChangeType(text, typeof(T));
+        value = (T?)Convert.ChangeType(text, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
         return true;
       }
       catch
