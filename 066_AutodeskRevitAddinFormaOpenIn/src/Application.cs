@@ -129,10 +129,10 @@ namespace Autodesk.Revit.Addin.FormaOpenIn
                                 if (item == null)
                                     return false;
 
-                                // A button matches by its command id or by any text containing
-                                // "Manage". Only the first match in each panel is removed.
+                                // A button matches by its command id or by text containing
+                                // "Manage Scenarios". Only the first match in each panel is removed.
                                 return item.Id == "ID_FORMA_CONNECTED_COMMAND" ||
-                                    (item.Text?.Contains("Manage") ?? false);
+                                    (item.Text?.Contains("Manage Scenarios") ?? false);
                             }
                         );
                         
