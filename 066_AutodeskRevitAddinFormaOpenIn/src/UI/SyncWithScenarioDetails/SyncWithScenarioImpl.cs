@@ -102,9 +102,11 @@ namespace Autodesk.Revit.Addin.FormaOpenIn.UI.SyncWithScenarioDetails
                 .Select(kvp => kvp.Value).ToList();
             
             // Non-drawable records are the placeholders made for unsupported models. A placeholder
-            // is removed once its id is no longer reported as unsupported.
+            // is removed once its id is no longer reported as unsupported; one whose id is now
+            // desired as GLB/JSON is kept and updated through the reload list instead.
             List<(ElementId, ExternalDataType)> unsupportedModelsToRemove = currentFormaDataModels
-                .Where(kvp => !unsupportedModelIds.Contains(kvp.Key) && !kvp.Value.Item2.IsDrawable)
+                .Where(kvp => !unsupportedModelIds.Contains(kvp.Key) && !desiredGLBORJsonModelIds.Contains(kvp.Key) &&
+                              !kvp.Value.Item2.IsDrawable)
                 .Select(kvp => kvp.Value).ToList();
 
             var rvtModelsToCreate = desiredRVTModels.Where(m => !scenarioRvtLinks.ContainsKey(m.ScenarioModelId)).ToList();
