@@ -641,7 +641,7 @@ namespace Autodesk.Revit.DB.SPD
                             }
 
                             //save it as string.
-                            if (parentElem.Type != "TilingAppearance")
+                            if (parentElem.Type != "TilingAppearance" || pProperty.Name != "vertices" || listPropertyValue[0].Type != AssetPropertyType.Double)
                             {
                                 listPropertyValueStr = listPropertyValueStr.TrimEnd();
                                 pSPDParam.Value = listPropertyValueStr;

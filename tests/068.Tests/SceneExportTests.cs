@@ -92,5 +92,16 @@ namespace Autodesk.Revit.DB.SPD.Tests
             Assert.Equal("__EMPTY__", element.getParameter("unifiedbitmap_Bitmap").ToString());
             Assert.Equal(new[] { "missing.png" }, scene.MissedTextures);
         }
+
+        [Fact]
+        public void TilingAppearanceListOtherThanVertices_IsExportedAsText()
+        {
+            var scene = new SPDScene();
+            var element = new SPDElement("t") { Type = "TilingAppearance" };
+            var ids = new AssetPropertyList("tile_ids", new AssetProperty[] { new AssetPropertyInteger("0", 1), new AssetPropertyInteger("1", 2) });
+            ExporterUtility.TranslateProperty(ids, string.Empty, element, scene);
+
+            Assert.Equal("1 2", element.getParameter("tile_ids")?.ToString());
+        }
     }
 }
