@@ -134,8 +134,8 @@ namespace TagByExample
         return true;
       }
 
-      // Only family instances in the host document can be targets.
-      if (elem is not FamilyInstance)
+      // Any element in the host document can be a target; AllowReference checks it against the hosts.
+      if (elem is null)
       {
         return false;
       }

@@ -16,9 +16,11 @@ using Xunit;
 public class TagByExampleTests
 {
     // Door 11 carries example tag 20 (head 0.5 left of and 2 above the door), window 14 carries tag 22 (head 1 above);
-    // tag 21 tags nothing.
+    // tag 21 tags nothing; wall 10 carries tag 5 (head 1 above its middle), wall 6 runs 10 above it.
     private const string Model = @"{""elements"": [
         {""id"": 1, ""class"": ""ViewPlan"", ""name"": ""Level 1""},
+        {""id"": 5, ""class"": ""IndependentTag"", ""name"": ""Wall Tag"", ""parameters"": {""Tagged Element"": 10}, ""location"": [10, 1, 0]},
+        {""id"": 6, ""category"": ""OST_Walls"", ""name"": ""Wall"", ""location"": [[0, 10, 0], [20, 10, 0]]},
         {""id"": 10, ""category"": ""OST_Walls"", ""name"": ""Wall"", ""location"": [[0, 0, 0], [20, 0, 0]]},
         {""id"": 11, ""class"": ""FamilyInstance"", ""category"": ""OST_Doors"", ""name"": ""Door"", ""location"": [2, 0, 0]},
         {""id"": 12, ""class"": ""FamilyInstance"", ""category"": ""OST_Doors"", ""name"": ""Door"", ""location"": [8, 0, 0]},
@@ -71,6 +73,16 @@ public class TagByExampleTests
         ReplicateTagsOnMatchingHosts.Execute(uiDocument);
 
         Assert.Equal(expected, NewTags(uiDocument.Document));
+    }
+
+    [Fact]
+    public void AWallTagIsCopiedOntoAnotherPickedWall()
+    {
+        UIDocument uiDocument = Open(out _, new long[] { 5 }, 6);
+
+        ReplicateTagsOnMatchingHosts.Execute(uiDocument);
+
+        Assert.Equal("Wall Tag on 6 at 10,11", NewTags(uiDocument.Document));
     }
 
     [Theory]
