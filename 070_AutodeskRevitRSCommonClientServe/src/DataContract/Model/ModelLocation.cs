@@ -78,12 +78,12 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
         }
 
         /// <summary>
-        /// Hashes the path with the default case-sensitive hash, while Equals ignores case. A null
-        /// path throws, which happens after deserialization when no path was sent.
+        /// Hashes the path ignoring case under the current culture, as Equals does. A null
+        /// path, which happens after deserialization when no path was sent, hashes to zero.
         /// </summary>
         public override int GetHashCode()
         {
-            return mRelativePath.GetHashCode();
+            return (null == mRelativePath) ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(mRelativePath);
         }
         #endregion
 
