@@ -217,9 +217,13 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
         /// <returns>Hash Code of this object.</returns>
         public override int GetHashCode()
         {
-            // The hash is the dictionary's reference hash, so equal sets can have different
-            // hashes.
-            return m_set.GetHashCode();
+            // The hash combines the item hashes in sorted order, so equal sets share a hash.
+            int hash = 17;
+            foreach (var item in m_set.Keys)
+            {
+                hash = unchecked(hash * 31 + (item == null ? 0 : item.GetHashCode()));
+            }
+            return hash;
         }
 
         /// <summary>
