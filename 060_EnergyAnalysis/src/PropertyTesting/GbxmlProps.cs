@@ -476,7 +476,7 @@ namespace PropertyTesting
       return acc;
     }
 
-    private static string XPathLiteral(string value)
+    internal static string XPathLiteral(string value)
     {
       // A null name is treated as an empty string literal.
       value ??= "";

@@ -7,8 +7,6 @@ namespace Autodesk.Revit.DB
 
         public Transform Transform { get; set; } = Transform.Identity;
 
-        public bool IsLinked { get; internal set; }
-
         internal override Element CopyElement(XYZ translation)
         {
             return new ImportInstance { FilePath = FilePath, Transform = Transform.CreateTranslation(translation).Multiply(Transform) };

@@ -86,7 +86,7 @@ namespace EnergyAnalysis.PropertyTests
             {
                 // Space lookup is by exact name text; several matches mean the correspondence is
                 // ambiguous, so the space is skipped.
-                var gbxmlAnalyticalSpaces = root.SelectNodes("//gb:Space/gb:Name[text() =" + XPathLiteral(analyticalSpace.ComposedName) + "]", nsmgr);
+                var gbxmlAnalyticalSpaces = root.SelectNodes("//gb:Space/gb:Name[text() =" + GbxmlProps.XPathLiteral(analyticalSpace.ComposedName) + "]", nsmgr);
                 if (gbxmlAnalyticalSpaces.Count == 0)
                 {
                     // the revit analysis does not seems to include all spaces that gbxml DOES
@@ -212,14 +212,14 @@ namespace EnergyAnalysis.PropertyTests
                         var chilledWaterLoopCooling = revitDoc.GetElement(equitment.GetZoneEquipmentData().ChilledWaterLoopId) as MEPAnalyticalSystem;
                         if (chilledWaterLoopCooling != null)
                         {
-                            var chilledWaterLoop = root.SelectSingleNode("//gb:HydronicLoop/gb:Name[text() =" + XPathLiteral(chilledWaterLoopCooling.Name) + "]", nsmgr).ParentNode;
+                            var chilledWaterLoop = root.SelectSingleNode("//gb:HydronicLoop/gb:Name[text() =" + GbxmlProps.XPathLiteral(chilledWaterLoopCooling.Name) + "]", nsmgr).ParentNode;
 
                             xml.AddRange(CheckCADObjectId(nsmgr, chilledWaterLoopCooling.Id.Value.ToString(), chilledWaterLoop, PropertyTestLibrary.SpaceInfo(analyticalSpace)));
                         }
                         var condenserWaterCooling = revitDoc.GetElement(equitment.GetZoneEquipmentData().CondenserWaterLoopId) as MEPAnalyticalSystem;
                         if (condenserWaterCooling != null)
                         {
-                            var condenserWater = root.SelectSingleNode("//gb:HydronicLoop/gb:Name[text() =" + XPathLiteral(condenserWaterCooling.Name) + "]", nsmgr).ParentNode;
+                            var condenserWater = root.SelectSingleNode("//gb:HydronicLoop/gb:Name[text() =" + GbxmlProps.XPathLiteral(condenserWaterCooling.Name) + "]", nsmgr).ParentNode;
 
                             xml.AddRange(CheckCADObjectId(nsmgr, condenserWaterCooling.Id.Value.ToString(), condenserWater, PropertyTestLibrary.SpaceInfo(analyticalSpace)));
                         }
@@ -368,7 +368,7 @@ namespace EnergyAnalysis.PropertyTests
 
             foreach (var surface in energyModel.GetAnalyticalSurfaces())
             {
-                var gbxmlSurfaceNameNode = root.SelectSingleNode("//gb:Surface/gb:Name[text() =" + XPathLiteral(surface.SurfaceName) + "]", nsmgr);
+                var gbxmlSurfaceNameNode = root.SelectSingleNode("//gb:Surface/gb:Name[text() =" + GbxmlProps.XPathLiteral(surface.SurfaceName) + "]", nsmgr);
                 if (gbxmlSurfaceNameNode == null)
                 {
                     xml.Add($"surface not in gbXML: " + PropertyTestLibrary.SurfaceInfo(surface));
@@ -480,7 +480,7 @@ namespace EnergyAnalysis.PropertyTests
                 // from surface
                 foreach (var openingInRevit in surface.GetAnalyticalOpenings())
                 {
-                    var gbxmlSurfaceopening = gbxmlSurface.SelectNodes("gb:Opening/gb:Name[text() =" + XPathLiteral(openingInRevit.OpeningName) + "]", nsmgr);
+                    var gbxmlSurfaceopening = gbxmlSurface.SelectNodes("gb:Opening/gb:Name[text() =" + GbxmlProps.XPathLiteral(openingInRevit.OpeningName) + "]", nsmgr);
                     // Openings are searched only among the direct Opening children of this
                     // surface's gbXML node.
                     if (gbxmlSurfaceopening.Count != 1)
@@ -502,7 +502,7 @@ namespace EnergyAnalysis.PropertyTests
             // now the openings
             foreach (var openingInRevit in energyModel.GetAnalyticalOpenings())
             {
-                var gbxmlOpeningName = root.SelectSingleNode("//gb:Opening/gb:Name[text() =" + XPathLiteral(openingInRevit.OpeningName) + "]", nsmgr);
+                var gbxmlOpeningName = root.SelectSingleNode("//gb:Opening/gb:Name[text() =" + GbxmlProps.XPathLiteral(openingInRevit.OpeningName) + "]", nsmgr);
                 if (gbxmlOpeningName == null)
                 {
                     xml.Add($"GetAnalyticalOpenings() contains opening not in gbXML: " + openingInRevit.OpeningName);
@@ -586,16 +586,6 @@ namespace EnergyAnalysis.PropertyTests
 
             }
             return xml;
-        }
-
-        private static string XPathLiteral(string value)
-        {
-            value ??= "";
-            if (!value.Contains('\''))
-                return "'" + value + "'";
-            if (!value.Contains('"'))
-                return "\"" + value + "\"";
-            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
         }
 
         /// <summary>
