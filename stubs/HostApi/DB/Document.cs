@@ -253,11 +253,10 @@ namespace Autodesk.Revit.DB
 
         public ElementId Import(string file, SATImportOptions options, View pDBView) => ImportFile(file);
 
-        /// <summary>Links the DWG file in the view: a linked import instance.</summary>
+        /// <summary>Links the DWG file in the view; here the link is an import instance of the file.</summary>
         public bool Link(string file, DWGImportOptions options, View pDBView, out ElementId elementId)
         {
             elementId = ImportFile(file);
-            ((ImportInstance)GetElement(elementId)).IsLinked = true;
             return true;
         }
 
