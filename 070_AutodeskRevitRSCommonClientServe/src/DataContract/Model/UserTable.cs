@@ -78,8 +78,8 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 				throw new ArgumentException("userId is not valid");
 			}
 			userName = null;
-			// NoOne (-1) lands here too and is used as a list index.
-			if (userId.asShort() >= mIdToNameList.Count)
+			// NoOne (-1) lands here too and is not a list index.
+			if (userId.asShort() < 0 || userId.asShort() >= mIdToNameList.Count)
 			{
 				return false;
 			}
