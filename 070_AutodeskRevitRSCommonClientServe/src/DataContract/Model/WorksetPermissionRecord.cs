@@ -126,8 +126,8 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 
         public override int GetHashCode()
         {
-            // Identity hash, so equal records can hash differently in hash-based collections.
-            return base.GetHashCode();
+            // Hash on values that Equals compares, so equal records hash alike.
+            return mLastDataModificationDate.asInteger().GetHashCode() ^ mIsDeleted.GetHashCode();
         }
 
 		public Object Clone()
