@@ -2,6 +2,7 @@ using System.IO;
 using System.Text;
 using Autodesk.Revit.RS.Common.ClientServer.DataContract.Locks;
 using Autodesk.Revit.RS.Common.ClientServer.DataContract.Model;
+using Autodesk.Revit.RS.Common.ClientServer.DataContract.ModelAccess;
 using Autodesk.Revit.RS.Common.ClientServer.Helper.Utils;
 using Xunit;
 
@@ -19,6 +20,20 @@ namespace ClientServer.Tests
             Assert.Equal((uint)ModelLockOption.LockWrite, ModelLockOptionUtils.ConvertModelLockOptionToExclusive(nonExclusiveWrite));
             Assert.Equal("LockWriteLockNonExclusiveReadOrWrite", ModelLockOptionUtils.LockOptionToString(nonExclusiveWrite));
             Assert.Equal(nonExclusiveWrite, ModelLockOptionUtils.StringToLockOption("LockWriteLockNonExclusiveReadOrWrite"));
+        }
+
+        [Fact]
+        public void AccessTokenIsReadBackFromTheWire()
+        {
+            var guid = new GUIDValue(new System.Guid("6f9619ff-8b86-d011-b42d-00c04fc964ff"));
+            var stream = new MemoryStream();
+            new ModelDataAccessToken(guid, new EpisodeGuid(guid)).serialize(new BinaryWriter(stream));
+
+            stream.Position = 0;
+            var token = new ModelDataAccessToken();
+            token.deserialize(new BinaryReader(stream));
+
+            Assert.Equal(guid, token.AccessGuid);
         }
 
         [Fact]

@@ -88,8 +88,11 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.ModelAccess
 
         public virtual void deserialize(global::System.IO.BinaryReader reader)
         {
-            // Writes into the existing AccessGuid, which is null after the default constructor.
-            this.AccessGuid.deserialize(reader);
+            // GUIDValue is a struct and the property returns a copy, so the value is read into a
+            // local and then assigned.
+            GUIDValue accessGuid = new GUIDValue(Guid.Empty);
+            accessGuid.deserialize(reader);
+            this.AccessGuid = accessGuid;
         }
 
         public virtual int CompareTo(ModelDataAccessToken other)
