@@ -196,6 +196,8 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Helper.ModelStorage
                     lastDataStreamType = ModelDataStreamType.mdstBasicFileInfo;
                     break;
                 case DataFormatVersion.HaveContentDocumentsStream:
+                    lastDataStreamType = ModelDataStreamType.mdstTransmissionData - 1;
+                    break;
                 case DataFormatVersion.HaveTransmissionDataStream:
                     lastDataStreamType = ModelDataStreamType.mdstTransmissionData;
                     break;
@@ -431,13 +433,14 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Helper.ModelStorage
             catch (Exception)
             {
                 // On any failure the storage is closed without committing and the file is deleted,
-                // even in merge mode where the file existed beforehand. Delete errors are
+                // except in merge mode where the file existed beforehand. Delete errors are
                 // swallowed so the original exception is rethrown.
                 string rFileName = rvtFile.StoragePath;
                 rvtFile.Close(false);
                 try
                 {
-                    File.Delete(rFileName);
+                    if (!useMerge)
+                        File.Delete(rFileName);
                 }
                 catch (Exception)
                 {
