@@ -165,9 +165,15 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Helper.Utils
         {
             // Closing always commits: pending data is flushed and the backup is deleted. Disposing
             // therefore ends atomicity too.
-            endAtomWrite();
-
-            base.Close();
+            try
+            {
+                endAtomWrite();
+            }
+            finally
+            {
+                deleteBackupIfExists();
+                base.Close();
+            }
         }
 
         /// <summary>
