@@ -77,7 +77,8 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Helper.Utils
 
                 //if the directory is not empty, it should be dumpped first to caused by PC's power down last time
                 //we can not delete the file immediately because maybe the new model will load the data in this folder, just move it out
-                string tempPath = Path.Combine(Path.GetTempPath() + Guid.NewGuid().ToString());
+                string parentPath = Path.GetDirectoryName(Path.GetFullPath(directory).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
+                string tempPath = Path.Combine(parentPath ?? Path.GetTempPath(), Guid.NewGuid().ToString());
                 bool isCompleted = false;
                 int retryTimes = 0;
                 // The move is retried up to dumpRetryTimes times, 10 by default, pausing 10 ms
