@@ -82,6 +82,9 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Helper.VersionManager
                     mLastModelDataStreamType = ModelDataStreamType.mdstBasicFileInfo;
                     break;
                 case DataFormatVersion.HaveContentDocumentsStream:
+                    // the content-documents format ends with the stream just before transmission data
+                    mLastModelDataStreamType = ModelDataStreamType.mdstTransmissionData - 1;
+                    break;
                 case DataFormatVersion.HaveTransmissionDataStream:
                     mLastModelDataStreamType = ModelDataStreamType.mdstTransmissionData;
                     break;
