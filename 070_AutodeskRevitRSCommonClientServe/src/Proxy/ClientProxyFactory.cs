@@ -79,7 +79,18 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Proxy
 
                 // One ChannelFactory is shared per key and only a new channel is created per call,
                 // because building a factory with its binding is the costly step.
-                proxy = (this.channelFactoryCache[factoryKey] as ChannelFactory<T>).CreateChannel();
+                ChannelFactory<T> channelFactory;
+                this.rwl.EnterReadLock();
+                try
+                {
+                    channelFactory = this.channelFactoryCache[factoryKey] as ChannelFactory<T>;
+                }
+                finally
+                {
+                    this.rwl.ExitReadLock();
+                }
+
+                proxy = channelFactory.CreateChannel();
 
                 clientProxy = this.CreateClientProxy<T>(proxy);
             }
