@@ -261,6 +261,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Proxy
         {
             // The key is computed before locking because it depends only on the action and type.
             string key = this.GetChannelKey<T>(clientAction);
+            IClientProxy<T> result = null;
             
             try
             {
@@ -300,6 +301,8 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Proxy
                     // Add the new channel to the cache
                     this.channelCache.Add(key, clientProxy);
                 }
+
+                result = this.channelCache[key] as IClientProxy<T>;
             }
             finally
             {
@@ -316,9 +319,8 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Proxy
                 }
             }
 
-            // This read happens after the locks are released, so a fault handler or
-            // ClearProxyCache running in between can remove the key and make the indexer throw.
-            return this.channelCache[key] as IClientProxy<T>;
+            // The proxy was read while the lock was held, so later removals cannot affect this lookup.
+            return result;
         }
 
         /// <summary>
