@@ -80,7 +80,7 @@ public class PrimitiveSerializer : IAECDMSerializer
                 // round-trip "o" format, which keeps the time and the kind.
                 if (typeid == "Date")
                 {
-                    return new JValue(dateValue.ToString("yyyy-MM-dd"));
+                    return new JValue(dateValue.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
                 }
                 return new JValue(dateValue.ToString("o"));
             }

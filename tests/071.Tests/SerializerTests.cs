@@ -27,6 +27,21 @@ public class SerializerTests
         Assert.Throws<ArgumentException>(() => Json(new PrimitiveArray<int>(new[] { 1 })));
     }
 
+    [Fact]
+    public void Dates_AreWrittenInTheGregorianCalendar_WhateverTheCulture()
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+        try
+        {
+            Assert.Equal("\"2024-03-05\"", Json(new PrimitiveSingle<DateTime>("Date", new DateTime(2024, 3, 5))));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
     private static GenericComplexSingle Item(string typeId, int n) =>
         new(typeId, new Dictionary<string, IValue> { ["n"] = new PrimitiveSingle<int>(n) });
 
