@@ -82,35 +82,41 @@ namespace ExternalDataMgrUI
             JournalWriter.WriteAsyncEvent("ExternalDataMgr command " + ExternalDataMgrBrowserHost.Instance?.GetCommandName(m_cmdId.Guid) + " executed", () =>
             {
                 // Set before the command so DocumentChanged events raised during it only mark
-                // IsDirty; cleared at the end, but an exception here would leave it set.
+                // IsDirty; cleared at the end, even when the command throws.
                 ExternalDataMgrBrowserHost.Instance.IsCommandRunning = true;
-                if (m_cmdId.Guid == ExternalDataMgrBrowserHost.InternalExportToolId)
+                try
                 {
-                    HandleFileExport();
-                }
-                else
-                {
-                    // Scenario-based rows are filtered out, so the server never receives them.
-                    m_server?.OnCommand(m_document, m_cmdId, ScenarioBasedLinkUtils.GetNonScenarioBasedItems(m_document, m_dataIds));
-                }
-                // These commands always mark the table dirty so it is rebuilt after they run, even
-                // if no DocumentChanged arrived.
-                if (m_cmdId.Guid == new Guid("4FE882D9-62B5-463B-B810-708C8B0D9BD7")
-                    || m_cmdId.Guid == ExternalDataManagerCommands.BuiltInExternalDataManagerCommands.Reload.Guid
-                    || m_cmdId.Guid == ReloadScenarioCommandId)
-                {
-                    ExternalDataMgrBrowserHost.Instance.IsDirty = true;
-                }
-                if (m_cmdId.Guid == ReloadScenarioCommandId)
-                {
-                    IFormaConnectedUIProvider fccP = uiApp.Application.GetInternalExtendedApiService<IFormaConnectedUIProvider>();
-                    if (fccP != null)
+                    if (m_cmdId.Guid == ExternalDataMgrBrowserHost.InternalExportToolId)
                     {
-                        fccP.UpdateFormaConnectedPanelUrl();
+                        HandleFileExport();
+                    }
+                    else
+                    {
+                        // Scenario-based rows are filtered out, so the server never receives them.
+                        m_server?.OnCommand(m_document, m_cmdId, ScenarioBasedLinkUtils.GetNonScenarioBasedItems(m_document, m_dataIds));
+                    }
+                    // These commands always mark the table dirty so it is rebuilt after they run, even
+                    // if no DocumentChanged arrived.
+                    if (m_cmdId.Guid == new Guid("4FE882D9-62B5-463B-B810-708C8B0D9BD7")
+                        || m_cmdId.Guid == ExternalDataManagerCommands.BuiltInExternalDataManagerCommands.Reload.Guid
+                        || m_cmdId.Guid == ReloadScenarioCommandId)
+                    {
+                        ExternalDataMgrBrowserHost.Instance.IsDirty = true;
+                    }
+                    if (m_cmdId.Guid == ReloadScenarioCommandId)
+                    {
+                        IFormaConnectedUIProvider fccP = uiApp.Application.GetInternalExtendedApiService<IFormaConnectedUIProvider>();
+                        if (fccP != null)
+                        {
+                            fccP.UpdateFormaConnectedPanelUrl();
+                        }
                     }
                 }
-                ExternalDataMgrBrowserHost.Instance.IsCommandRunning = false;
-                ExternalDataManagerUtils.UpdateAllViews(m_document);
+                finally
+                {
+                    ExternalDataMgrBrowserHost.Instance.IsCommandRunning = false;
+                    ExternalDataManagerUtils.UpdateAllViews(m_document);
+                }
             }, -1);
         }
 

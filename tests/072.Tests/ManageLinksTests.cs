@@ -44,4 +44,23 @@ public class ManageLinksTests
         // The selected instance's link is pre-selected.
         Assert.Equal("[\"Site_nwd\"]", (string)server["preSelect"]);
     }
+
+    [Fact]
+    public void AFailingCommandDoesNotLeaveTheCommandRunning()
+    {
+        var application = new Application();
+        new CoordinationModelDBApplication().OnStartup(new ControlledApplication(application));
+        new CoordinationModelUIApplication().OnStartup(new UIControlledApplication(application));
+        var uiApp = new UIApplication(application);
+        uiApp.OpenAndActivateDocument(Path.Combine(AppContext.BaseDirectory, "coordination-links.json"));
+        Session.Use(uiApp);
+        var host = new ExternalDataMgrBrowserHost(null, null);
+
+        // Removing a link whose type is no longer in the model fails in the server.
+        var worker = CommandHandlerWorker.Create(uiApp.ActiveUIDocument.Document, CoordinationModelDataProvider.CoordinationModelServerID,
+            ExternalDataManagerCommands.BuiltInExternalDataManagerCommands.Remove.Guid, new List<long> { 999 });
+        Assert.ThrowsAny<Exception>(() => worker.Execute(uiApp));
+
+        Assert.False(host.IsCommandRunning);
+    }
 }
