@@ -161,10 +161,13 @@ namespace ExternalDataMgrUI
                     // Passed on so tools can be adjusted when more than one row is selected.
                     var selectedMoreThanOneLink = rowIds.Count > 1;
                     //add tools
-                    foreach (var externalDataTool in serverTools)
+                    if (null != serverTools)
                     {
-                        var internalTool = ExternalDataMgrBrowserHost.Instance.ConvertToInternalTool(externalDataTool, disabledCommandIds, selectedMoreThanOneLink);
-                        m_toolsDefault.Add(internalTool);
+                        foreach (var externalDataTool in serverTools)
+                        {
+                            var internalTool = ExternalDataMgrBrowserHost.Instance.ConvertToInternalTool(externalDataTool, disabledCommandIds, selectedMoreThanOneLink);
+                            m_toolsDefault.Add(internalTool);
+                        }
                     }
                 }
             }

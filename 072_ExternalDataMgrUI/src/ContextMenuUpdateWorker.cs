@@ -69,12 +69,15 @@ namespace ExternalDataMgrUI
                         var serverTools = server.GetContentTools(m_document);
                         var rowIdList = new List<ExternalDataManagerDataItemId>() { new ExternalDataManagerDataItemId(rowId) };
                         var disabledCommandIds = ExternalDataMgrBrowserHost.Instance.CreateDisabledCommandsList(server,m_document,serverTools, rowIdList);
-                        foreach (var externalDataTool in serverTools)
+                        if (null != serverTools)
                         {
-                            // A context menu is for one row, so the multi-selection flag is always
-                            // false.
-                            var internalTool = ExternalDataMgrBrowserHost.Instance.ConvertToInternalTool(externalDataTool, disabledCommandIds, false);
-                            m_toolsDefault.Add(internalTool);
+                            foreach (var externalDataTool in serverTools)
+                            {
+                                // A context menu is for one row, so the multi-selection flag is always
+                                // false.
+                                var internalTool = ExternalDataMgrBrowserHost.Instance.ConvertToInternalTool(externalDataTool, disabledCommandIds, false);
+                                m_toolsDefault.Add(internalTool);
+                            }
                         }
                     }
                 }

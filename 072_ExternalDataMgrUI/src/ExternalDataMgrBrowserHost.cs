@@ -1377,6 +1377,10 @@ namespace ExternalDataMgrUI
         internal IList<ExternalDataManagerCommandId> CreateDisabledCommandsList(IExternalDataManagerServer server, Document document, IList<ExternalDataManagerTool> tools, IList<ExternalDataManagerDataItemId> dataIds)
         {
             IList<ExternalDataManagerCommandId> disabledCommandIds = new List<ExternalDataManagerCommandId>();
+            if (null == tools)
+            {
+                return disabledCommandIds;
+            }
             foreach (var tool in tools)
             {
                 if (!server.IsCommandEnabled(document, tool.CommandId, dataIds))
