@@ -109,6 +109,13 @@ namespace Autodesk.Revit.DB.Geolocation.Servers
                 }
                 CGeolocation pSourceProvider = Wrapper.GetPsGeolocService().LoobveLixFromJson(sourceJson.Json); // serialized from GeolocationBase       
 
+                if (pSourceProvider == null)
+                {
+                    throw new GeolocationException(
+                        GeolocationError.InvalidArgument,
+                        "Invalid source geolocation passed to convert.",
+                        "json record could not be loaded.");
+                }
                 // When the units already match, the loaded provider is reused as is and no
                 // conversion call is made.
                 CGeolocation pConvertedProvider = pSourceProvider.GetUnit().AsForgeTypeId() == desiredUnits.GetLinearUnit() ? pSourceProvider : Wrapper.GetPsGeolocService().ConvertGeolocationLinearUnit(pSourceProvider, sourceGeolocationBase.Name, desiredUnits.GetLinearUnit().AsUnitCodes());
