@@ -63,10 +63,12 @@ namespace IFC2X3
         }
 
         /// <summary>
-        /// Formats three coordinates to three decimals, e.g. (1.000, 2.500, 0.000).
+        /// Formats two or three coordinates to three decimals, e.g. (1.000, 2.500, 0.000).
         /// </summary>
         public override string ToString()
         {
+            if (this.Coordinates.Count == 2)
+                return String.Format("({0:0.000}, {1:0.000})", this.Coordinates[0], this.Coordinates[1]);
             return String.Format("({0:0.000}, {1:0.000}, {2:0.000})", this.Coordinates[0], this.Coordinates[1], this.Coordinates[2]);
         }
 
@@ -160,11 +162,11 @@ namespace IFC2X3
         }
 
         /// <summary>
-        /// Returns the base hash, which is not derived from the coordinates.
+        /// Returns the coordinate count, since points equal within tolerance must hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.Coordinates == null ? 0 : this.Coordinates.Count;
         }
         #endregion
     }
