@@ -53,11 +53,13 @@ namespace IFC2X3
             else if (this.Description.IsDerived) { p21File.Write('*'); } 
             else this.Description.WriteToP21(p21File);
             p21File.Write(',');
-            // Roles and Addresses are written without null checks, so both lists must be assigned
-            // before writing; the name-only constructor leaves them null.
-            this.Roles.WriteToP21(p21File);
+            // Roles and Addresses are written as '$' when unassigned; the name-only constructor
+            // leaves them null.
+            if (this.Roles == null) p21File.Write('$');
+            else this.Roles.WriteToP21(p21File);
             p21File.Write(',');
-            this.Addresses.WriteToP21(p21File);
+            if (this.Addresses == null) p21File.Write('$');
+            else this.Addresses.WriteToP21(p21File);
             p21File.Write(')');
         }
     }
