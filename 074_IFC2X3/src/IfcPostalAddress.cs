@@ -96,9 +96,12 @@ namespace IFC2X3
 			else
 				InternalLocation.WriteToP21(p21File);
 			p21File.Write(",");
-			// AddressLines is the only list here and has no null or "*" branch, so it must be
-			// assigned before writing or this throws.
-			this.AddressLines.WriteToP21(p21File);
+			// AddressLines is the only list here and has no "*" branch; an unassigned list
+			// is written as "$".
+			if(AddressLines == null)
+				p21File.Write("$");
+			else
+				this.AddressLines.WriteToP21(p21File);
 			p21File.Write(",");
 			if(PostalBox == null)
 				p21File.Write("$");
