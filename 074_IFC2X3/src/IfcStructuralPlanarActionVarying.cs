@@ -151,9 +151,11 @@ namespace IFC2X3
         else p21File.Write("#" + VaryingAppliedLoadLocation.EIN );
       }
       p21File.Write(",");
-      // Unlike every other slot, this one has no null check, so a null SubsequentAppliedLoads
-      // throws here and no "$" is written. The list writes its own aggregate form.
-      SubsequentAppliedLoads.WriteToP21( p21File);
+      // A null SubsequentAppliedLoads is written as "$", like every other slot. The list writes
+      // its own aggregate form.
+      if( SubsequentAppliedLoads == null)
+      p21File.Write("$");
+      else SubsequentAppliedLoads.WriteToP21( p21File);
       // The closing parenthesis follows the list, so the list writer must not add a trailing
       // separator.
       p21File.Write(")");
