@@ -49,8 +49,7 @@ namespace IFC2X3
 		#region Methods
 
 		/// <summary>
-		/// Every list attribute below must be non-null at write time; only the single-label
-		/// attributes may be left unset.
+		/// Every attribute may be left unset; an unset one is written as "$".
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
@@ -77,11 +76,17 @@ namespace IFC2X3
 			else
 				UserDefinedPurpose.WriteToP21(p21File);
 			p21File.Write(",");
-			// TelephoneNumbers and FacsimileNumbers write as lists with no null check, so a null
-			// list throws instead of writing "$".
-			this.TelephoneNumbers.WriteToP21(p21File);
+			// TelephoneNumbers and FacsimileNumbers write as lists, or as "$" when the list is
+			// null.
+			if(TelephoneNumbers == null)
+				p21File.Write("$");
+			else
+				this.TelephoneNumbers.WriteToP21(p21File);
 			p21File.Write(",");
-			this.FacsimileNumbers.WriteToP21(p21File);
+			if(FacsimileNumbers == null)
+				p21File.Write("$");
+			else
+				this.FacsimileNumbers.WriteToP21(p21File);
 			p21File.Write(",");
 			if(PagerNumber == null)
 				p21File.Write("$");
@@ -92,7 +97,10 @@ namespace IFC2X3
 			p21File.Write(",");
 			// ElectronicMailAddresses sits between PagerNumber and WWWHomePageURL; keep this order
 			// when editing.
-			this.ElectronicMailAddresses.WriteToP21(p21File);
+			if(ElectronicMailAddresses == null)
+				p21File.Write("$");
+			else
+				this.ElectronicMailAddresses.WriteToP21(p21File);
 			p21File.Write(",");
 			if(WWWHomePageURL == null)
 				p21File.Write("$");
