@@ -3,7 +3,7 @@ using System;
 namespace IFC2X3
 {
 	/// <summary>
-	/// Typed real measure for vapor permeability; values are rounded to 9 decimal places on the way
+	/// Typed real measure for vapor permeability; values are stored as given on the way
 	/// in.
 	/// </summary>
 	public class IfcVaporPermeabilityMeasure : EbInstanceModel.REAL
@@ -16,8 +16,8 @@ namespace IFC2X3
         /// </summary>
          public static implicit operator IfcVaporPermeabilityMeasure(double value)
         {
-             // Rounding to 9 decimals means 0.0000000014 is stored as 0.000000001.
-             return new IfcVaporPermeabilityMeasure() { Value = Math.Round(value, 9) };
+             // Stored as given, so 0.0000000014 is stored as 0.0000000014.
+             return new IfcVaporPermeabilityMeasure() { Value = value };
         }
 
         /// <summary>
