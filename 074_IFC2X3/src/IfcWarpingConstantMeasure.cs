@@ -3,7 +3,7 @@ using System;
 namespace IFC2X3
 {
 	/// <summary>
-	/// Typed real measure for warping constant; stored values are rounded to 9 decimal places.
+	/// Typed real measure for warping constant; stored values keep full double precision.
 	/// </summary>
 	public class IfcWarpingConstantMeasure : EbInstanceModel.REAL
 	{
@@ -15,8 +15,8 @@ namespace IFC2X3
         /// </summary>
          public static implicit operator IfcWarpingConstantMeasure(double value)
         {
-             // Values smaller than 0.0000000005 in magnitude round to zero.
-             return new IfcWarpingConstantMeasure() { Value = Math.Round(value, 9) };
+             // Values are stored unrounded, so small magnitudes are kept.
+             return new IfcWarpingConstantMeasure() { Value = value };
         }
 
         /// <summary>
