@@ -16,7 +16,7 @@ internal class ObjectToImageSourceConverter : IValueConverter
 			case null:
 				return null;
 			case Uri uri:
-				return uri;
+				return new BitmapImage(uri);
 			case ImageSource image:
 				return image;
 			case byte[] bytes:
