@@ -379,6 +379,7 @@ namespace ResultsExplorer.Addin
                 ResultsAccess.PackagesAdded += ResultsAccess_PackagesAdded;
                 ResultsAccess.PackagesDeleted += ResultsAccess_PackagesDeleted;
                     
+                bool noResultsDocsBefore = resultsEnableDocs.Count == 0;
                 EnableResultsExploration(args.Document);
                 ResultsExplorerClass.OnEvent_Revit_DocumentOpened(sender, args);
                 Executor.Update(args.Document);
@@ -391,7 +392,7 @@ namespace ResultsExplorer.Addin
                     // Handlers are attached only while the list of result documents is empty.
                     // Later documents with results reuse the same subscriptions, and the list
                     // keeps them alive until its last entry is removed at closing.
-                    if (resultsEnableDocs.Count == 0 && _appSet)
+                    if (noResultsDocsBefore && _appSet)
                     {
                         _app.ViewActivated += application_ViewActivated; // needs when the view of the document change we need to recolorize and reenable the results in viewport
                         // DocumentChanged is removed and added here, but it is not removed at
@@ -462,7 +463,7 @@ namespace ResultsExplorer.Addin
                 if (args != null)
                 {
                     Document doc = args.GetDocument();
-                    if (_explorerPanel != null)
+                    if (_explorerPanel?.HostApp != null)
                     {
                         // A rolled-back transaction changed no elements, so the UI is updated with
                         // empty lists.
