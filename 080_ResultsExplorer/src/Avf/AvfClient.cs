@@ -1442,6 +1442,10 @@ namespace ResultsExplorer.Avf
                             // vertexCount.
                             verticesDIC.Add(j, projectionResult.UVPoint);
                         }
+                        else
+                        {
+                            verticesXYZ.RemoveAt(verticesXYZ.Count - 1);
+                        }
                     }
                 }
                 if (isFace)
@@ -1459,6 +1463,8 @@ namespace ResultsExplorer.Avf
                     var valRet = data.PhysicalMeasureValues(i2);
                     for (int j2 = 0; j2 < vertexCount; ++j2)
                     {
+                        if (verticesDIC != null && !verticesDIC.ContainsKey(j2))
+                            continue;
                         // One vector list per vertex, looked up through the element's point
                         // indices into the shared value table.
                         VectorAtPoint v_ = new VectorAtPoint(Visualization_ListOfVectors(valRet[pIndices[j2]], valVector));
@@ -1637,6 +1643,8 @@ namespace ResultsExplorer.Avf
                         }
                         // Vector-valued measures add no ValueAtPoint. values stays empty for them
                         // and only vectors is filled.
+                        if (valIsVectorial && viewType != SdxData.EDisplaType.DEFORMATION)
+                            vectors.Add(new VectorAtPoint(Visualization_ListOfVectors(valRet[index1], valVector)));
                         if (!valIsVectorial)
                         {
                             vectors.Add(new VectorAtPoint(Visualization_ListOfVectors(valRet[index1], valVector)));
@@ -1769,8 +1777,9 @@ namespace ResultsExplorer.Avf
                 {
                     viewType = data.PhysicalMeasureDisplay(count);
                     points1 = data.MojeNowePunkty(count);
-                    // Unlike the curve path, a null point list here is not checked and Count()
-                    // throws.
+                    // As in the curve path, a null point list skips that measure.
+                    if (points1 == null)
+                        continue;
                     vertexCount = points1.Count();
                     values = new List<ValueAtPoint>(vertexCount);
                     vectors = new List<VectorAtPoint>(vertexCount);
