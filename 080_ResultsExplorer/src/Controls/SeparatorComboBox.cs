@@ -111,7 +111,7 @@ namespace ResultsExplorer.Controls
                     {
                         // Uses <= because a separator at the target raw position shifts the item
                         // one further: logical 2 with a separator at raw 2 becomes raw 3.
-                        if (index <= value)
+                        if (index <= value + separatorCount)
                             separatorCount++;
                     }
                 }
@@ -124,9 +124,9 @@ namespace ResultsExplorer.Controls
         {
             get
             {
-                if (this.Items != null && this.SelectedIndex >= 0 && this.Items.Count > this.SelectedIndex)
+                if (this.Items != null && base.SelectedIndex >= 0 && this.Items.Count > base.SelectedIndex)
                 {
-                    return this.Items[this.SelectedIndex];
+                    return this.Items[base.SelectedIndex];
                 }
                 return null;
             }
