@@ -35,8 +35,7 @@ namespace ResultsExplorer.Explorer
   }
 
   /// <summary>
-  /// Newest first. At equal times the result depends only on x's type and is never 0, so two
-  /// packages of the same type give an inconsistent ordering. In practice this places
+  /// Newest first. At equal times packages of the same type compare equal. In practice this places
   /// multiple-element packages ahead.
   /// </summary>
   internal class CustomResultsPackageComparer : IComparer<ResultsPackage>
@@ -49,12 +48,14 @@ namespace ResultsExplorer.Explorer
       }
       else if (x.CreationTime.DateTime == y.CreationTime.DateTime)
       {
-        if (x.ResultsPackageType == ResultsPackageTypes.ResultsForMultipleElements)
+        bool xMultiple = x.ResultsPackageType == ResultsPackageTypes.ResultsForMultipleElements;
+        bool yMultiple = y.ResultsPackageType == ResultsPackageTypes.ResultsForMultipleElements;
+        if (xMultiple == yMultiple)
         {
-          return -1;
+          return 0;
         }
 
-        return +1;
+        return xMultiple ? -1 : +1;
       }
       else if (x.CreationTime.DateTime > y.CreationTime.DateTime)
       {
@@ -98,6 +99,10 @@ namespace ResultsExplorer.Explorer
     {
       // The document is refreshed before the action runs, so the action sees the active document
       // at run time. ActiveUIDocument is null when no document is open.
+      if (app.ActiveUIDocument == null)
+      {
+        return;
+      }
       ResultsExplorerClass.Instance.RevitDocument = app.ActiveUIDocument.Document; // Updating Document Context.
       Action.Invoke();
       return;
