@@ -345,8 +345,9 @@ namespace ResultsExplorer.Explorer
 							// The reduction percentage is rescaled only when the SDX id is the LTD
 							// reduction percentage. The same enum under a different id keeps its
 							// raw value.
-							min *= (1 - min) * 100;
-							max *= (1 - max) * 100;
+							double minReduction = (1 - max) * 100;
+							max = (1 - min) * 100;
+							min = minReduction;
 						}
 
 						SdxResultInfo result = Project_Header.Result[idPhysical];
@@ -713,7 +714,7 @@ namespace ResultsExplorer.Explorer
 						SdxExtreme me = Project_Header.Result[idPhysical].LoadCaseExtremes[loadCase.Id];
 
 						me.Max = Math.Max(me.Max, max);
-						me.MinValue = Math.Max(me.MinValue, min);
+						me.MinValue = Math.Min(me.MinValue, min);
 					}
 
 					pos = 0;
@@ -740,6 +741,10 @@ namespace ResultsExplorer.Explorer
 							if ((BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
 								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
 								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb)
+							{
+								idRevit = e.Id.Value;
+							}
+							else
 							{
 								idRevit = e.Id.Value;
 							}
@@ -849,7 +854,7 @@ namespace ResultsExplorer.Explorer
 						SdxExtreme me = Project_Header.Result[idPhysical].LoadCaseExtremes[loadCase.Id];
 
 						me.Max = Math.Max(me.Max, max);
-						me.MinValue = Math.Max(me.MinValue, min);
+						me.MinValue = Math.Min(me.MinValue, min);
 					}
 
 					pos = 0;
@@ -909,9 +914,9 @@ namespace ResultsExplorer.Explorer
 								// he tenido que hacer lo siguiente porque creo que devuelve un vector1
 								if (convertedOtherSurfNode == SurfaceResultType.NonMembraneDisplacement)
 								{
-									// Unlike the other node paths, this one stores the
-									// already-converted vectorPanel, which is in feet.
-									node.Set(vectorPanel.X, vectorPanel.Y, vectorPanel.Z);
+									// Like the other node paths, the node is stored in
+									// metres, converted back from vectorPanel in feet.
+									node.Set(vectorPanel.X * 0.3048, vectorPanel.Y * 0.3048, vectorPanel.Z * 0.3048);
 								}
 
 								Add(node);
@@ -1159,7 +1164,7 @@ namespace ResultsExplorer.Explorer
 
 									SdxExtreme me = Project_Header.Result[idPhysical].LoadCaseExtremes[loadCase.Id];
 									me.Max = Math.Max(max, me.Max);
-									me.MinValue = Math.Max(min, me.MinValue);
+									me.MinValue = Math.Min(min, me.MinValue);
 								}
 							}
 							else
