@@ -528,7 +528,7 @@ namespace ResultsExplorer.Explorer
                             physicalValue.IdNode = icode;
                             physicalValue.IdRevit = 0;
                             // Surface node coordinates are divided by 0.3048, converting them from
-                            // metres to feet, and the same numbers are passed to node.Set.
+                            // metres to feet, and node.Set receives the metre values.
                             XYZ p = new XYZ(nodeEnv.X / 0.3048,
                                 nodeEnv.Y / 0.3048,
                                 nodeEnv.Z / 0.3048);
@@ -539,7 +539,7 @@ namespace ResultsExplorer.Explorer
                             node.Id = icode;
                             node.IdRobot = 0;
                             node.IdRelative = id;
-                            node.Set(p.X, p.Y, p.Z);
+                            node.Set(nodeEnv.X, nodeEnv.Y, nodeEnv.Z);
                             Add(node);
                         }
                     }
