@@ -403,6 +403,9 @@ namespace ResultsExplorer.Explorer
                         if (!RevitHelpers.Units.GetUnitExternal(RevitDocument, RevitHelpers.Units.GetUnitType(((EMeasure)measure).ToString(), null), out string unit, out _))
                             continue;
 
+                        if (!SdxData.Units[measure].ContainsKey(unit))
+                            continue;
+
                         double multiplier = SdxData.Units[measure][unit];
 
                         currentDefaultUnits.Add(measure, new KeyValuePair<string, double>(Dialog_GetDefaultUnitFormatted(unit), multiplier));
@@ -505,12 +508,13 @@ namespace ResultsExplorer.Explorer
                     }
                 }
 
-                if (result.IsParent)
+            }
+
+            if (result.IsParent)
+            {
+                foreach (DialogGridTreeResult child in result.Children)
                 {
-                    foreach (DialogGridTreeResult child in result.Children)
-                    {
-                        Dialog_SetResultsDataPhysical_DefaultStyleForResult(dataProject, child);
-                    }
+                    Dialog_SetResultsDataPhysical_DefaultStyleForResult(dataProject, child);
                 }
             }
         }
