@@ -594,6 +594,10 @@ public partial class ResultsExplorerClass : AvfClient, IWin32Window, IDisposable
                             action();
                         }
                     }
+                    else
+                    {
+                        transaction.RollBack();
+                    }
                         break;
                 // Execute Results Manager
                 case EActionExternal.OnExecuteManager:
