@@ -410,7 +410,7 @@ namespace ResultsExplorer.Forms
             // btnHelp
             // 
             resources.ApplyResources(this.btnHelp, "btnHelp");
-            this.btnHelp.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnHelp.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnHelp.Name = "btnHelp";
             this.btnHelp.UseVisualStyleBackColor = true;
             this.btnHelp.Click += new System.EventHandler(this.BtnHelp_Click);
