@@ -1465,7 +1465,10 @@ namespace ResultsExplorer.Forms
         private void GridSetUnits()
         {
             if (!DataProject.DataUnits.ContainsKey(DataView.SelectedAnalysisId))
+            {
+                GridUnits = new Dictionary<int, Dictionary<string, double>>();
                 return;
+            }
 
             var analysisUnits = DataProject.DataUnits[DataView.SelectedAnalysisId];
             GridUnits = new Dictionary<int, Dictionary<string, double>>(analysisUnits.Count);
