@@ -191,6 +191,14 @@ namespace ResultsExplorer.GridTree
         /// <param name="e"></param>
         private void mouseTimer_Tick(object sender, EventArgs e)
         {
+            if (Control.MouseButtons == MouseButtons.None)
+            {
+                TimerMouse.Stop();
+                IsTimerMouseSet = false;
+                IsSpinDownClicked = false;
+                IsSpinUpClicked = false;
+                return;
+            }
             if (IsActive)
             {
                 TimerMouse.Interval = TimerMouseInterval;
