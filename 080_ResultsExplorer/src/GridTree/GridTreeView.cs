@@ -33,9 +33,9 @@ namespace ResultsExplorer.GridTree
       Brush brushBack = new SolidBrush(cellStyle.BackColor);
       Brush brushFore = new SolidBrush(cellStyle.ForeColor);
 
-      // ContentBackground is masked out so the base text-box cell paints the background and
+      // ContentForeground is masked out so the base text-box cell paints the background and
       // borders but not its own text, which would otherwise overlap the percentage drawn below.
-      base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts & ~(DataGridViewPaintParts.ContentBackground));
+      base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts & ~(DataGridViewPaintParts.ContentForeground));
 
       float posX, posY;
       string txt = string.Format(percentFormat, percent);
@@ -669,10 +669,10 @@ namespace ResultsExplorer.GridTree
 
     protected override void Dispose(bool disposing)
     {
-      // base.Disposing is read here, not the disposing argument. Rows are removed after the base
-      // dispose has run.
-      base.Dispose(base.Disposing);
-      HideAllRows();
+      // Rows are removed before the base dispose runs with the disposing argument.
+      if (disposing)
+        HideAllRows();
+      base.Dispose(disposing);
     }
     private void HideAllRows()
     {
