@@ -1946,7 +1946,7 @@ namespace ResultsExplorer.Resources {
         
         internal static string SELE_Prompt {
             get {
-                return ResourceManager.GetString("SelectElements", resourceCulture);
+                return ResourceManager.GetString("SELE_Prompt", resourceCulture);
             }
         }
         
