@@ -1679,12 +1679,6 @@ internal static class RevitHelpers
 
             if (unitType == SpecTypeId.Moment)
             {
-                allUnits.Add(UnitTypeId.BritishThermalUnits);
-                allUnits.Add(UnitTypeId.Calories);
-                allUnits.Add(UnitTypeId.Kilocalories);
-                allUnits.Add(UnitTypeId.Joules);
-                allUnits.Add(UnitTypeId.KilowattHours);
-                allUnits.Add(UnitTypeId.Therms);
                 allUnits.Add(UnitTypeId.NewtonMeters);
                 allUnits.Add(UnitTypeId.DekanewtonMeters);
                 allUnits.Add(UnitTypeId.KilonewtonMeters);
