@@ -939,8 +939,8 @@ namespace ResultsExplorer.Sdx
                 (int) EMeasure.I_UT_REINF_AREA_SURFACE,
                 new Dictionary<string, double>()
                 {
-                    { "ft²/ft", 1 },
-                    { "in²/ft", 1550.0031000062 },
+                    { "ft²/ft", 3.280839895013123 },
+                    { "in²/ft", 472.44094488188983 },
                     { "mm²/m", 1e06 },
                     { "cm²/m", 10000 },
                     { "m²/m", 1 }
