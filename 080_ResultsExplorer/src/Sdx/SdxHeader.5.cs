@@ -740,14 +740,28 @@ namespace ResultsExplorer.Sdx
                 {
                     framingElement = elem as FamilyInstance;
                 }
-                // This branch reads the curve and transform from the element cast to
-                // AnalyticalMember, so the element is expected to be an analytical member.
+                // This branch reads the curve and transform from the analytical member, either the
+                // element itself or the analytical member associated with it.
                 AnalyticalMember member = (elem as AnalyticalMember);
+                if (member == null)
+                {
+                    AnalyticalToPhysicalAssociationManager assocManager = AnalyticalToPhysicalAssociationManager.GetAnalyticalToPhysicalAssociationManager(elem.Document);
+                    if (assocManager != null)
+                    {
+                        member = assocManager.GetAssociatedElementIds(elem.Id)
+                            .Select(id => elem.Document.GetElement(id) as AnalyticalMember)
+                            .FirstOrDefault(m => m != null);
+                    }
+                }
+                if (member == null)
+                {
+                    return;
+                }
                 Curve axis = member.GetCurve();
                 Autodesk.Revit.DB.Transform trans = Autodesk.Revit.DB.Transform.Identity;
                 // Only the transform's basis vectors are copied. Its origin is not used, and the
                 // curve start below supplies the origin.
-                trans = (elem as AnalyticalMember).GetTransform();
+                trans = member.GetTransform();
                 modelItem.Lcs = SdxLcs.Create(modelItem);
                 modelItem.Lcs.BasisX.Set(trans.BasisX.X, trans.BasisX.Y, trans.BasisX.Z);
                 modelItem.Lcs.BasisY.Set(trans.BasisY.X, trans.BasisY.Y, trans.BasisY.Z);
