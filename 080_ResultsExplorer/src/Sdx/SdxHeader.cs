@@ -242,8 +242,8 @@ namespace ResultsExplorer.Sdx
             // Reactions Concentrated 
             linearResultOptions = measurements.Where(m => m.HasResults
                 && (m.ResultType == MeasurementResultType.MultiCurveData
-                || m.ResultType == MeasurementResultType.Surface3D
-                && m.Name == SurfaceResultType.LtdReactionsPoint.ToString())).ToList();
+                || m.ResultType == MeasurementResultType.Surface3D)
+                && m.Name == SurfaceResultType.LtdReactionsPoint.ToString()).ToList();
                 
             if(linearResultOptions.Count > 0)
             {
