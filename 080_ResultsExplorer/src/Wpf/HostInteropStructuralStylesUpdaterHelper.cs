@@ -42,12 +42,12 @@ namespace ResultsExplorer.Wpf
                 long[] modified = modifiedIds.Select(id => id.Value).ToArray();
 
                 var filteredAdded = FilterAnalysisDisplayStyleElementIds(document, new List<List<ElementId>> { addedIds });
-                // Deleted ids are looked up in the document too, so they are sent only if
-                // GetElement still returns a style for them.
-                var filteredDeleted = FilterAnalysisDisplayStyleElementIds(document, new List<List<ElementId>> { deletedIds });
+                // Deleted ids no longer resolve to an element in the document, so they are
+                // sent as they are, with duplicates removed.
+                var filteredDeleted = deletedIds.Distinct().ToList();
                 var filteredModified = FilterAnalysisDisplayStyleElementIds(document, new List<List<ElementId>> { modifiedIds });
 
-                // The callback fires only when at least one id is an analysis display style.
+                // The callback fires only when at least one id is an analysis display style or was deleted.
                 if (filteredAdded.Count > 0 || filteredDeleted.Count > 0 || filteredModified.Count > 0)
                 {
                     long[] finalAdded = filteredAdded.Select(id => id.Value).ToArray();
