@@ -439,6 +439,8 @@ namespace ResultsExplorer.Wpf
                 {
                     t.Start("DisplayStyleSettings update");
                     DisplayStyleAssignmentData displayStyleAssignmentData = null;
+                    SdxData.EPhysical? newlyAddedEPhysical = null;
+                    StyleKey newlyAddedOrigin = null;
                     try
                     {
                         // This suppresses the handling of document changes while styles are
@@ -472,6 +474,8 @@ namespace ResultsExplorer.Wpf
                                         overridenDisplayStyle.OriginDisplayStyle = currentSettingsDigiPointId;
 
                                         overridenDisplayStyles.Add(ePhysical, overridenDisplayStyle);
+                                        newlyAddedEPhysical = ePhysical;
+                                        newlyAddedOrigin = currentSettingsDigiPointId;
 
                                         displayStyleAssignmentData = new DisplayStyleAssignmentData();
                                         displayStyleAssignmentData.DisplayStyle = sk;
@@ -517,6 +521,13 @@ namespace ResultsExplorer.Wpf
                     catch (Exception ex)
                     {
                         ResultsCmdInterface.LogException("DisplayStyleSettings update", ex, document);
+                        if (newlyAddedEPhysical.HasValue)
+                        {
+                            // The duplicated style is rolled back: the result type gets its origin style back.
+                            overridenDisplayStyles.Remove(newlyAddedEPhysical.Value);
+                            displayStyleAssignmentData.DisplayStyle = newlyAddedOrigin;
+                            ResultsCmdInterface.GetDataView().AssignDisplayStyleToResults(displayStyleAssignmentData, false);
+                        }
                         t.RollBack();
                         HostInterop.doNotUpdateWhenDocumentChange = false;
                         return;
