@@ -90,8 +90,7 @@ namespace RebarSplice
         /// <returns></returns>
         public bool TransformLapPosition(Document doc, ElementId sourceRebarId, int sourceEnd, ElementId targetRebarId, int targetEnd, Transform transform)
         {
-            // Only the source rebar gets the transformed surface; targetRebarId and targetEnd are
-            // not read in this method.
+            // Both the source end and the target end get the transformed surface.
             Func<Document, ElementId, int, Transform, bool> TransformSurface = (Document doc, ElementId rebarId, int rebarEnd, Transform transform) =>
             {
                 Rebar rebar = doc.GetElement(rebarId) as Rebar;
@@ -136,6 +135,11 @@ namespace RebarSplice
 
             // transform spliced rebar
             if (!TransformSurface(doc, sourceRebarId, sourceEnd, transform))
+            {
+                return false;
+            }
+
+            if (!TransformSurface(doc, targetRebarId, targetEnd, transform))
             {
                 return false;
             }
@@ -538,10 +542,10 @@ namespace RebarSplice
                 {
                     RebarConstrainedHandle rebarCustomHandle =
                     rebarConstraintManager.GetAllHandles().FirstOrDefault(h => h.IsCustomHandle() && h.GetCustomHandleTag() == (setEnd == 0 ? 2 : 3));
-                    // Both lookups read this bar's own manager, so the two handles and distances
-                    // compared here are always the same.
+                    // The second lookup reads the spliced bar's manager, so the end target
+                    // distances of both bars are compared.
                     RebarConstrainedHandle otherCustomHandle =
-                    rebarConstraintManager.GetAllHandles().FirstOrDefault(h => h.IsCustomHandle() && h.GetCustomHandleTag() == (setEnd == 0 ? 2 : 3));
+                    splicedRebarConstraintManager.GetAllHandles().FirstOrDefault(h => h.IsCustomHandle() && h.GetCustomHandleTag() == (setEnd == 0 ? 2 : 3));
 
                     if (rebarCustomHandle == null || otherCustomHandle == null)
                     {
@@ -549,7 +553,7 @@ namespace RebarSplice
                     }
 
                     RebarConstraint rebarCustomTargetConstraint = rebarConstraintManager.GetPreferredConstraintOnHandle(rebarCustomHandle);
-                    RebarConstraint otherCustomTargetConstraint = rebarConstraintManager.GetPreferredConstraintOnHandle(otherCustomHandle);
+                    RebarConstraint otherCustomTargetConstraint = splicedRebarConstraintManager.GetPreferredConstraintOnHandle(otherCustomHandle);
 
                     if (rebarCustomTargetConstraint == null || !rebarCustomTargetConstraint.IsToCustomTarget() ||
                         otherCustomTargetConstraint == null || !otherCustomTargetConstraint.IsToCustomTarget())
