@@ -70,7 +70,7 @@ namespace RebarSplice
             UpdaterRegistry.RegisterUpdater(updater);
             // The layout updater fires only on changes to the layout rule parameter or the shape
             // parameter of rebar elements, not on every rebar edit.
-            UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), new ElementClassFilter(typeof(Rebar)), Element.GetChangeTypeParameter(new ElementId(BuiltInParameter.ROUTE_SYSTEM_CLASSIFICATION_PROPERTY)));
+            UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), new ElementClassFilter(typeof(Rebar)), Element.GetChangeTypeParameter(new ElementId(BuiltInParameter.REBAR_ELEM_LAYOUT_RULE)));
             UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), new ElementClassFilter(typeof(Rebar)), Element.GetChangeTypeParameter(new ElementId(BuiltInParameter.REBAR_SHAPE)));
             m_changeLayoutUpdaterId = updater.GetUpdaterId();
 
