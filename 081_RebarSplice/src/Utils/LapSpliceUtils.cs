@@ -310,7 +310,7 @@ namespace RebarSplice.Utils
         private static void applyStaggerLength(Document doc, ElementId firstRebarId, ElementId secondRebarId)
         {
             // Re-applies the splice stagger on the first bar's ends that connect to the second bar
-            // and mirrors the opposite offset on the connected end.
+            // and applies the same offset on the connected end.
             Rebar firstRebar = doc.GetElement(firstRebarId) as Rebar;
             Rebar secondRebar = doc.GetElement(secondRebarId) as Rebar;
             if (null == firstRebar || null == secondRebar)
@@ -380,8 +380,8 @@ namespace RebarSplice.Utils
                 }
 
                 firstRebar.SetStaggerOffset(stagger, iEnd);
-                // The connected bar gets the negated stagger so both ends of the lap agree.
-                secondRebar.SetStaggerOffset(-stagger, splice.ConnectedRebarEnd);
+                // The connected bar gets the same stagger so both ends of the lap agree.
+                secondRebar.SetStaggerOffset(stagger, splice.ConnectedRebarEnd);
 
                 // update the cache
                 doc.Regenerate();
