@@ -96,4 +96,29 @@ public class SpliceServerTests
         Assert.Null(((Rebar)m_doc.GetElement(unified)).GetRebarSplice(0));
         Assert.Null(((Rebar)m_doc.GetElement(unified)).GetRebarSplice(1));
     }
+
+    [Fact]
+    public void Unifying_sets_of_two_bar_types_keeps_the_bigger_bar_type()
+    {
+        // A second bar type, thicker than 20, given to the second spliced set.
+        string json = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "rebar.json")).Replace("\"elements\": [",
+            "\"elements\": [\n    {\"id\": 22, \"class\": \"Structure.RebarBarType\", \"name\": \"25M\", \"properties\": {\"BarModelDiameter\": 0.08, \"StandardBendDiameter\": 0.5}, \"lapLengths\": {\"30\": 2}},");
+        string path = Path.Combine(Path.GetTempPath(), "rebar-two-types-" + Guid.NewGuid() + ".json");
+        File.WriteAllText(path, json);
+        Document doc = new Application().OpenDocumentFile(path);
+        File.Delete(path);
+        IList<ElementId> ids;
+        ElementId unified;
+        using (var t = new Transaction(doc, "Splice and unify"))
+        {
+            t.Start();
+            ids = RebarSpliceUtils.SpliceRebar(doc, new ElementId(40), new RebarSpliceOptions(doc, m_spliceType, RebarSplicePosition.Centered),
+                new List<RebarSpliceGeometry> { new RebarSpliceGeometry(new XYZ(10, 0, 0), XYZ.BasisX) });
+            doc.GetElement(ids[1]).ChangeTypeId(new ElementId(22));
+            unified = RebarSpliceUtils.UnifyRebarsIntoOne(doc, ids[0], ids[1]);
+            t.Commit();
+        }
+
+        Assert.Equal(new ElementId(22), doc.GetElement(unified).GetTypeId());
+    }
 }

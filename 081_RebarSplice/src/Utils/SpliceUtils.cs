@@ -1462,7 +1462,7 @@ namespace RebarSplice.Utils
 
         // Select big bar
         ElementId bigBar = firstType.Id;
-        if (MathComparisonUtils.IsLessThan(secondType.BarModelDiameter, firstType.BarModelDiameter))
+        if (MathComparisonUtils.IsLessThan(firstType.BarModelDiameter, secondType.BarModelDiameter))
         {
           bigBar = secondType.Id;
           firstBar.ChangeTypeId(bigBar);
