@@ -136,8 +136,8 @@ namespace DalleLor
 
         #region      --------------------  Public Methods  -------------------
         /// <summary>
-        /// All state is static, so only one box can be shown at a time. The result is whatever
-        /// button handler last ran, and it is not reset between calls.
+        /// All state is static, so only one box can be shown at a time. The result is reset to
+        /// its default value before each call and then set by whichever button handler runs.
         /// </summary>
         static public ASMessageBoxResults Show(string Message, string Title = "", MessageBoxIcon Icon = MessageBoxIcon.None, string Button1Text = "", string Button2Text = "", string Button3Text = "")
         {
@@ -186,6 +186,8 @@ namespace DalleLor
             m_DisplayForm.Controls.Add(m_Button3);
 
             UpdateDisplay();
+
+            m_ThisResult = default(ASMessageBoxResults);
 
             // Blocks until a button hides the form or the user closes it. The form is disposed
             // before the result is returned.
