@@ -277,9 +277,20 @@ namespace Advance.AdvDataPanel
 			{
 				if ( m_DataPanelWindow != null )
 				{
-					// Reading Visibility here is not sent to the UI thread, unlike the other
-					// calls.
-					nIsVisible = ( m_DataPanelWindow.Visibility == System.Windows.Visibility.Visible) ? 1 : 0;
+					// Reading Visibility is sent to the UI thread, like the other calls.
+					int nVisible = 0;
+					if ( m_DataPanelWindow.Dispatcher.CheckAccess() ) 
+					{
+						nVisible = ( m_DataPanelWindow.Visibility == System.Windows.Visibility.Visible) ? 1 : 0;
+					}
+					else
+					{
+						m_DataPanelWindow.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(() =>
+						{
+							nVisible = ( m_DataPanelWindow.Visibility == System.Windows.Visibility.Visible) ? 1 : 0;
+						}));
+					}
+					nIsVisible = nVisible;
 				}
 			}
 			catch	( System.Exception )
