@@ -67,7 +67,7 @@ namespace Autodesk.LightboxDB
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
         #endregion
