@@ -181,6 +181,7 @@ namespace Autodesk.LightboxDB
             // changes are not yet filled in holds back every entry behind it.
             ExternalTypeUpdateData updatedData = null;
             Queue<ExternalTypeUpdateData> dataToUpdate;
+            lock (_queueLock)
             if (Instance.ExternalTypesToUpdate.TryGetValue(doc, out dataToUpdate) && dataToUpdate.Count > 0)
             {
                 // Peek first, so an incomplete head stays queued for a later call.
