@@ -802,7 +802,7 @@ namespace Autodesk.LightboxDB
          if (cs.Any())
          {
             LightboxCoreImpl.UnitOfWork.ChangeSet csInverse = cs.GetInverse();
-            CommitChanges(strLightboxProjectId, csInverse, false);
+            allChangesSaved = CommitChanges(strLightboxProjectId, csInverse, false);
          }
 
          return allChangesSaved;
