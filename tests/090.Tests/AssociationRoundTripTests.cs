@@ -89,4 +89,26 @@ public class AssociationRoundTripTests
         }
         Assert.Empty(Engine.GetAssociationsRepository(ProjectId));
     }
+
+    [Fact]
+    public void SyncMapsALocalGroupThatCentralAlreadyHasToCentralsGroupId()
+    {
+        // Another user synced the same group (reference 1, element 7) to central as group 0;
+        // locally it was added as group 5, with an association to it.
+        string centralPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
+        File.WriteAllText(centralPath, "{\"elements\":[]}");
+        var central = GenericRepoLocalStorage.GetGenericRepoLocalStorage(s_application.OpenDocumentFile(centralPath));
+        central.SetRepoData(RevitRepoStorageHelper.GetRepoName<LightboxCore.Model.ElementsGroup>(),
+            new Dictionary<string, string> { ["g"] = "{\"Id\":0,\"ReferenceId\":1,\"ElementIds\":[\"7\"]}" });
+        var local = GenericRepoLocalStorage.GetGenericRepoLocalStorage(m_doc);
+        local.SetRepoData(RevitRepoStorageHelper.GetRepoName_LocalAdd<LightboxCore.Model.ElementsGroup>(),
+            new Dictionary<string, string> { ["g"] = "{\"Id\":5,\"ReferenceId\":1,\"ElementIds\":[\"7\"]}" });
+        local.SetRepoData(RevitRepoStorageHelper.GetRepoName_LocalAdd<LightboxCore.Model.Association>(),
+            new Dictionary<string, string> { ["a"] = "{\"LocalId\":\"5\",\"ReferenceId\":1,\"ExternalId\":\"e\",\"IsLocalGroup\":true}" });
+
+        RevitRepoStorageHelper.Instance.MergeIntoSelf(m_doc, central, new HashSet<ElementId>());
+
+        Assert.Single(local.GetRepoData(RevitRepoStorageHelper.GetRepoName<LightboxCore.Model.ElementsGroup>()));
+        Assert.Contains("\"LocalId\":\"0\"", local.GetRepoData(RevitRepoStorageHelper.GetRepoName<LightboxCore.Model.Association>()).Single().Value);
+    }
 }

@@ -102,7 +102,7 @@ namespace Autodesk.LightboxDB.WorkSharing
       RemoveAssocsWithDeletedElems(strLBCurrRepo, idsToDelFromOther);
 
       // With no local storage there are no local changes, but central is still pruned of deleted
-      // elements and committed.
+      // elements in the memory repos.
       if (_localStorage != null)
       {
         // Load local changes
@@ -113,18 +113,22 @@ namespace Autodesk.LightboxDB.WorkSharing
         this.LoadLocalChanges<ElementsGroup>(out _egAdd, out _egMod, out _egDel);
 
         // Merge
-        this.MergeReferences();
-        // Order matters: references and rules sets are merged first so their id remaps reach the
-        // local associations before MergeAssociations copies them into central.
+        // Rules sets are merged before references so their id remaps reach the local references.
         this.MergeRulesSets();
+        this.MergeReferences();
+        // Order matters: rules sets, references and elements groups are merged first so their id
+        // remaps reach the local associations before MergeAssociations copies them into central.
+        this.MergeElementsGroups();
         this.MergeAssociations();
         this.MergeChanges();
-        // Elements groups are merged after associations, so group id remaps rewrite the local
-        // association lists only after those lists have already been copied into central.
-        this.MergeElementsGroups();
       }
       
-      // Delete space taken by local repos
+      // Delete space taken by local repos; without local storage there is nowhere to write the
+      // merged data, which stays in the memory repos.
+      if (_localStorage == null)
+      {
+        return;
+      }
       ResetLocalData();
 
       // Update central data
@@ -294,8 +298,7 @@ namespace Autodesk.LightboxDB.WorkSharing
             bChanged = true;
             refInSelf.LastKnownVersion = refToUpdate.LastKnownVersion;
           }
-          // RulesSetId is copied as stored locally; rules set remaps happen later in
-          // MergeRulesSets and do not reach it.
+          // RulesSetId is copied as stored locally, already remapped by MergeRulesSets.
           if (refInSelf.RulesSetId != refToUpdate.RulesSetId)
           {
             bChanged = true;
@@ -425,7 +428,7 @@ namespace Autodesk.LightboxDB.WorkSharing
         if (null != egInSelf)
         {
           // Add to modif, just in case
-          _egMod.Add(egInSelf);
+          _egMod.Add(egToAdd);
         }
         else
         {
@@ -507,10 +510,28 @@ namespace Autodesk.LightboxDB.WorkSharing
         }
       }
     }
+    void ReferenceIdsChanged_Local(IRepository<ElementsGroup> repo, Dictionary<int, int> refsIdsRemap)
+    {
+      if (repo != null && repo.Any())
+      {
+        foreach (var eg in repo)
+        {
+          int val;
+          if (refsIdsRemap.TryGetValue(eg.ReferenceId, out val))
+          {
+            // Refs id changed!
+            eg.ReferenceId = val;
+          }
+        }
+      }
+    }
     void ReferenceIdsChanged_Local(Dictionary<int, int> refsIdsRemap)
     {
       if (refsIdsRemap.Any())
       {
+        ReferenceIdsChanged_Local(_egAdd, refsIdsRemap);
+        ReferenceIdsChanged_Local(_egMod, refsIdsRemap);
+        ReferenceIdsChanged_Local(_egDel, refsIdsRemap);
         ReferenceIdsChanged_Local(_assocAdd, refsIdsRemap);
         ReferenceIdsChanged_Local(_assocMod, refsIdsRemap);
         ReferenceIdsChanged_Local(_assocDel, refsIdsRemap);
@@ -547,10 +568,27 @@ namespace Autodesk.LightboxDB.WorkSharing
         }
       }
     }
+    void RulesSetsIdsChanged_Local(IRepository<Reference> repo, Dictionary<int, int> rulesIdsRemap)
+    {
+      if (repo != null && repo.Any())
+      {
+        foreach (var refItem in repo)
+        {
+          int val;
+          if (rulesIdsRemap.TryGetValue(refItem.RulesSetId, out val))
+          {
+            // Rules id changed!
+            refItem.RulesSetId = val;
+          }
+        }
+      }
+    }
     void RulesSetsIdsChanged_Local(Dictionary<int, int> rulesIdsRemap)
     {
       if (rulesIdsRemap.Any())
       {
+        RulesSetsIdsChanged_Local(_refAdd, rulesIdsRemap);
+        RulesSetsIdsChanged_Local(_refMod, rulesIdsRemap);
         RulesSetsIdsChanged_Local(_assocAdd, rulesIdsRemap);
         RulesSetsIdsChanged_Local(_assocMod, rulesIdsRemap);
         RulesSetsIdsChanged_Local(_assocDel, rulesIdsRemap);
