@@ -235,9 +235,9 @@ namespace UserInterfaceUtility.Framework.Converters
                 case DigitGroupingSymbol.Comma:
                     return groupedString.Replace(",", "");
                 case DigitGroupingSymbol.Dot:
-                    // With dot grouping the comma is the decimal mark, so 1.234,5 becomes 1234.5;
-                    // the dots must go before commas are turned into dots.
-                    return groupedString.Replace(".", "").Replace(",", ".");
+                    // With dot grouping the comma is the decimal mark, so 1.234,5 becomes 1234,5;
+                    // the comma stays as the project's decimal symbol.
+                    return groupedString.Replace(".", "");
                 case DigitGroupingSymbol.Space:
                     return groupedString.Replace(" ", "");
                 default:
