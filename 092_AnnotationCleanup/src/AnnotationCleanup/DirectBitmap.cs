@@ -55,7 +55,7 @@ public class DirectBitmap : IDisposable
     private static Image GetImageFromBase64Encoded(string base64Encoded)
     {
         byte[] imageBytes = Convert.FromBase64String(base64Encoded);
-        using var stream = new MemoryStream(imageBytes, 0, imageBytes.Length);
+        var stream = new MemoryStream(imageBytes, 0, imageBytes.Length);
         Image image = Image.FromStream(stream, true);
         return image;
     }
