@@ -119,11 +119,17 @@ namespace AnnotationCleanup
                 {
                     // Blocks the calling thread until the script exits.
                     process.WaitForExit(); // wait for the script to finish
+                    if (process.ExitCode != 0)
+                    {
+                        TaskDialog.Show("Error", $"Python script exited with code {process.ExitCode}.");
+                        return;
+                    }
                 }
             }
             catch (Exception ex)
             {
                 TaskDialog.Show("Error", $"Failed to run Python script: {ex.Message}");
+                return;
             }
             TaskDialog.Show("AnnotationCleanup", "Finished Python algorithm");
 
@@ -404,7 +410,12 @@ namespace AnnotationCleanup
             // Fire and forget, so the UI is not blocked during matching. Everything the thread
             // needs is gathered first on the API thread, because bitmaps, transforms and host data
             // need the Revit API.
-            Task.Run(() => ExecuteInThread(referenceView, targetView, referenceViewBitmapData, targetViewBitmapData, referenceHostDataList, targetHostDataList, externalEventHandler));
+            Task.Run(() => ExecuteInThread(referenceView, targetView, referenceViewBitmapData, targetViewBitmapData, referenceHostDataList, targetHostDataList, externalEventHandler)).ContinueWith(t =>
+            {
+                _ = t.Exception;
+                externalEventHandler.Mapping = new Dictionary<ElementId, ElementId>();
+                externalEventHandler.RaiseEvent();
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         public class TagAsReferenceExternalEventHandler : IExternalEventHandler
