@@ -186,10 +186,11 @@ namespace Autodesk.AnnotationCleanupUI.GUI
             {
                 trans.Start(AnnotationCleanup.Properties.Resources.String_InitializeIncludeCategories);
 
-                // An empty id list asks for the map of the whole active view. The read runs inside
+                // The captured selection scope limits the map; an empty scope covers the whole
+                // active view. The read runs inside
                 // a committed transaction, which the calling command's transaction group later
                 // merges into a single undo step.
-                var categories = AnnotationCleanupOptions.GetCategoryIdsToCleanupMapWithScope(document.ActiveView, new List<ElementId>());
+                var categories = AnnotationCleanupOptions.GetCategoryIdsToCleanupMapWithScope(document.ActiveView, ScopeElementIds);
                 foreach (var categoryKV in categories)
                 {
                     IncludeTagsTemplateInfo includeTagsTemplate = new IncludeTagsTemplateInfo(
@@ -229,7 +230,7 @@ namespace Autodesk.AnnotationCleanupUI.GUI
             // Re-reads the stored map and overwrites only the listed categories. Keys not shown in
             // the dialog keep their stored values, and the indexer adds any listed id that is
             // missing.
-            var categories = AnnotationCleanupOptions.GetCategoryIdsToCleanupMapWithScope(doc.ActiveView, new List<ElementId>());
+            var categories = AnnotationCleanupOptions.GetCategoryIdsToCleanupMapWithScope(doc.ActiveView, ScopeElementIds);
             foreach (var incl in IncludeTagsTemplatesDataSource)
             {
                 categories[incl.Id] = incl.IsIncluded;
