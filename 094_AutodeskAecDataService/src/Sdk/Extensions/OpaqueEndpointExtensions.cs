@@ -71,12 +71,15 @@ namespace Autodesk.AecDataService.Sdk.extensions
                     // The body was already read as a string, so the raw text is passed on
                     // alongside the parsed error schema.
                     var responseHeaders = response.Headers.ToDictionary(h => h.Key, h => h.Value);
+                    ErrorResponseSchema errorBody = null;
+                    try { errorBody = JsonConvert.DeserializeObject<ErrorResponseSchema>(responseContent); }
+                    catch (JsonException) { }
                     throw new AecDataServiceException<ErrorResponseSchema>(
                         "Request failed. Check the details for more information.",
                         (int)response.StatusCode,
                         responseContent,
                         responseHeaders,
-                        JsonConvert.DeserializeObject<ErrorResponseSchema>(responseContent),
+                        errorBody,
                         null);
                 }
             }
