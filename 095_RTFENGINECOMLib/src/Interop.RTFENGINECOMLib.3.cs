@@ -482,8 +482,6 @@ namespace RTFENGINECOMLib {
         public short SpecialBorders;
         
         public RTFENGINECOMLib.AdvRtfEngineSubstitutionTypeConstants SubstType;
-
-        public double Value;
         
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         public string SubstValue;
