@@ -233,9 +233,18 @@ namespace Autodesk.Revit.Addin.FormaNotificationsManager
                 // after the handshake is missed.
                 clientWebSocket.MessageReceived += async (sender, message) =>
                 {
-                    // A payload that is not valid JSON throws inside this async void handler,
-                    // outside the try below.
-                    FormaNotificationMessageV0 notification_message = JsonSerializer.Deserialize<FormaNotificationMessageV0>(message);
+                    // A payload that is not valid JSON is logged and dropped here, so it never
+                    // escapes this async void handler.
+                    FormaNotificationMessageV0 notification_message = null;
+                    try
+                    {
+                        notification_message = JsonSerializer.Deserialize<FormaNotificationMessageV0>(message);
+                    }
+                    catch (JsonException exc)
+                    {
+                        Application.PostInHouseDbgWarn($"Failed to read Forma notification message: {exc.Message}");
+                        return;
+                    }
                     if (notification_message != null)
                     {
                         //The response might not be in ApiContext - it must be placed in ApiContext
