@@ -158,6 +158,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI
             // Clearing bandColors forces the band table to be rebuilt from the new colorData on
             // the next generation.
             this.needsTransparency = false;
+            this.useFlatColor = false;
             this.bandColors = null;
             this.colorsDirty = false;
             // New geometry: dirty makes GenerateBuffers recreate index buffers, format and effect.
