@@ -762,7 +762,7 @@ internal static class DaylightAnalysisMeshSource
 
         // The plane elevation is the level elevation plus the plane's offset. For example, a level
         // at 10 ft with a −4 ft offset gives 6 ft.
-        return document.GetElement(levelId) is not Level level ? fallback : level.Elevation + range.GetOffset(plane);
+        return document.GetElement(levelId) is not Level level ? fallback : level.ProjectElevation + range.GetOffset(plane);
     }
 
     // Whether the element's bounding box reaches into the elevation range.
