@@ -362,7 +362,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.Hosts
                 // Once the limit is reached, the rows up to and including this one are emitted as
                 // a bin. The next bin then starts at the previous row, so neighbouring bins share
                 // one row and their triangulations meet without a gap.
-                if (binVertexCount >= maxPointsPerBin)
+                if (binVertexCount >= maxPointsPerBin && (binEndIndex == 0 || binEndIndex > lastNotSplitBinEndIndex))
                 {
                     result.bins.Add(new ConvertReturnBin
                     {
@@ -378,7 +378,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.Hosts
                         lastNotSplitBinEndIndex = binEndIndex;
                         // Decrementing here means the same row index is tested again against the
                         // new start. A single row at or above the limit, once it becomes the
-                        // start, would then be emitted on every pass.
+                        // start, is not emitted alone but grows with the following rows.
                         binEndIndex--;  //redo same bin to get remaining points
                     }
                     else
