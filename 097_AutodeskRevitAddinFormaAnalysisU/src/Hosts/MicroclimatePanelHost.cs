@@ -437,7 +437,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.Hosts
                         sharedFirstRowCount = pointRowBoundaries[prevSliceStart] - sliceStart,
                         sharedLastRowCount = i > prevSliceStart ? pointRowBoundaries[i] - pointRowBoundaries[i - 1] : size
                     });
-                    if (i > 0)
+                    if (i > 0 && pointRowBoundaries[i - 1] > sliceStart)
                     {
                         // Restarting at the previous row keeps the seam row in both bins.
                         // Decrementing i makes the same boundary be re-tested against the new
