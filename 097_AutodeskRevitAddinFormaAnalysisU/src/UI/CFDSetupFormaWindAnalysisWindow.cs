@@ -125,6 +125,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.UI
             instance.Closed += (object s, EventArgs e) =>
             {
                 _instancesByDocument.Remove(rvtDocHash);
+                instance.Dispose();
             };
             return instance;
         }
