@@ -407,7 +407,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.UI
         {
             if (document == null) { return; }
             if (document.IsValidObject == false) { return; }
-            if (!document.IsFamilyDocument) { return; }
+            if (document.IsFamilyDocument) { return; }
 
             if (!this._connections.TryGetValue(document, out var connection)) { return; }
 
