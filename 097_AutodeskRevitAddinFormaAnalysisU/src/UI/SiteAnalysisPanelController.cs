@@ -83,6 +83,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.UI
                     if (currentDocAndVersion.IsEqual(previousDocAndVersion)) return;
 
                     var document = e.CurrentActiveView?.Document is null ? null : new DocumentAdapter(e.CurrentActiveView.Document);
+                    InitDocument(document);
                     if (!Show(document))
                         ShowNoControlsInfo(document);
                 }
