@@ -32,6 +32,7 @@ namespace Autodesk.AECDM.RevitComponentProvider.AlternativeIdentifiersComponent
             // The lineage URN is required up front because every element's scope is derived from
             // it.
             _lineageUrn = lineageUrn ?? throw new ArgumentNullException(nameof(lineageUrn));
+            Logger = logger;
         }
 
         public override bool ApplicableTo(IElementProxy element)
