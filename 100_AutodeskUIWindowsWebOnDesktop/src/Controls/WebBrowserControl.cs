@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Drawing;
 using System.Threading;
+using System.Web;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -364,12 +365,12 @@ public class WebBrowserControl : UserControl
 
     public Task<string> SendElementEvent(string type, string elementXPath, string data)
     {
-        // The arguments are pasted into single-quoted JavaScript strings without escaping, so a
-        // quote in any value changes the script.
+        // The arguments are encoded for single-quoted JavaScript strings, so a quote in any value
+        // stays part of that value.
         return this.ExecuteJavascript("window.__automationHooks.sendEventToElement(" +
-            "'" + type + "', " +
-            "'" + elementXPath + "', " +
-            "'" + data + "');");
+            "'" + HttpUtility.JavaScriptStringEncode(type) + "', " +
+            "'" + HttpUtility.JavaScriptStringEncode(elementXPath) + "', " +
+            "'" + HttpUtility.JavaScriptStringEncode(data) + "');");
     }
 
     /// <summary>
@@ -380,7 +381,7 @@ public class WebBrowserControl : UserControl
     {
         string script =
             "(function(){try{if(!window.__automationHooks)return false;" +
-            $"return window.__automationHooks.sendEventToElement('{type}','{elementXPath}','{data}');" +
+            $"return window.__automationHooks.sendEventToElement('{HttpUtility.JavaScriptStringEncode(type)}','{HttpUtility.JavaScriptStringEncode(elementXPath)}','{HttpUtility.JavaScriptStringEncode(data)}');" +
             "}catch(e){if(window.__automationHooks)window.__automationHooks.log('dispatch-error:'+(e&&e.message?e.message:String(e)));return false;}})();";
         // Measured in UTC so changes to the local clock cannot shorten or lengthen the wait.
         DateTime deadline = DateTime.UtcNow.AddMilliseconds(300000);
@@ -420,7 +421,7 @@ public class WebBrowserControl : UserControl
             else
             {
                 // Off the UI thread a plain blocking wait is used.
-                jsTask.Wait();
+                try { jsTask.Wait(); } catch (AggregateException) { }
             }
         }
         if (jsTask.IsFaulted || jsTask.IsCanceled)
