@@ -174,8 +174,16 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
                 }
                 // The main frame is reported from LoadingStateChanged instead. For that reason the
                 // IsMain check further down never passes here.
-                if (e.Frame is null || e.Frame.IsDisposed || e.Frame.IsMain)
+                if (e.Frame is null || e.Frame.IsDisposed)
                 {
+                    return;
+                }
+                if (e.Frame.IsMain)
+                {
+                    if (e.HttpStatusCode != HTTP_OK_CODE)
+                    {
+                        m_httpStatus = e.HttpStatusCode;
+                    }
                     // skip main frame as it will be fired through its handler
                     return;
                 }
@@ -188,9 +196,13 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
                     m_httpStatus = e.HttpStatusCode;
                 }
 
-                // Sub-frame loads are raised directly on the CEF thread, not through the
+                // Sub-frame loads are raised asynchronously on the UI thread through the
                 // dispatcher.
-                m_parent.RaiseFrameLoaded(new FrameLoadedEventArgs(false, e.HttpStatusCode, HTTP_OK_CODE == e.HttpStatusCode));
+                int subFrameStatus = e.HttpStatusCode;
+                m_parent.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    m_parent.RaiseFrameLoaded(new FrameLoadedEventArgs(false, subFrameStatus, HTTP_OK_CODE == subFrameStatus));
+                }));
             };
 
             m_cefBrowser.LoadingStateChanged += (s, e) =>
@@ -231,7 +243,7 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
                     // Falls back to ErrorPageAddress only when no listener handled the error, the
                     // code is a real error and a page is configured. Setting m_inErrorState mutes
                     // the events until the next SetAdress.
-                    if (CefErrorCode.None != e.ErrorCode)
+                    if (CefErrorCode.None != e.ErrorCode && CefErrorCode.Aborted != e.ErrorCode)
                     {
                         if (!string.IsNullOrEmpty(ErrorPageAddress))
                         {
