@@ -52,7 +52,7 @@ namespace Implementation.CefSharp
             string mime = ResourceHandler.GetMimeType(ext);
 
             // The opened file stream is handed to the resource handler, so it is not closed here.
-            return ResourceHandler.FromStream(File.OpenRead(evtArg.ResourcePath), mime);
+            return ResourceHandler.FromStream(File.OpenRead(evtArg.ResourcePath), mime, autoDisposeStream: true);
         }
 
         /// <summary>
