@@ -692,11 +692,17 @@ internal class WebView2BrowserImplementation : IBrowserImplementation
                 if (e.Frame.FrameId == m_webView.CoreWebView2.FrameId)
                     return;
 
+                if (!Uri.TryCreate(m_webView.CoreWebView2.Source, UriKind.Absolute, out var pageUri))
+                    return;
+                var pageOrigin = pageUri.GetLeftPart(UriPartial.Authority);
+                if (string.IsNullOrEmpty(pageOrigin))
+                    return;
+
                 var hostArgs = new RegisterHostObjectsEventArgs();
                 m_parent.RaiseRegisterHostObjects(hostArgs);
                 foreach (var host in hostArgs.HostObjects)
                 {
-                    e.Frame.AddHostObjectToScript(host.Key, host.Value, ["*"]);
+                    e.Frame.AddHostObjectToScript(host.Key, host.Value, [pageOrigin]);
                 }
             };
         }
