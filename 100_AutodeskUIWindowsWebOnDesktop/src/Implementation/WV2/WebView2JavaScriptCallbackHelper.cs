@@ -71,6 +71,7 @@ namespace Implementation.WV2
 
             IDispatch disp = (IDispatch)target;
             var pArgs = IntPtr.Zero;
+            var converted = 0;
             // A null argument array is treated as zero arguments, and no native memory is
             // allocated then.
             var cArgs = args == null ? 0 : args.Length;
@@ -89,6 +90,7 @@ namespace Implementation.WV2
                         // argument goes into the first native slot.
                         object arg = args[args.Length - 1 - i];
                         Marshal.GetNativeVariantForObject(arg, pArgs + (i * NativeVariantSize));
+                        converted++;
                     }
                 }
 
@@ -121,9 +123,9 @@ namespace Implementation.WV2
             {
                 if (pArgs != IntPtr.Zero)
                 {
-                    // Clearing every slot releases strings and COM references that
+                    // Clearing every converted slot releases strings and COM references that
                     // GetNativeVariantForObject created before the block itself is freed.
-                    for (int i = 0; i < cArgs; i++)
+                    for (int i = 0; i < converted; i++)
                         VariantClear(pArgs + (i * NativeVariantSize));
 
                     Marshal.FreeCoTaskMem(pArgs);
