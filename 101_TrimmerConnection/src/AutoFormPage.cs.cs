@@ -1,6 +1,7 @@
 using ASBaseLibrary;
 using AstSTEELAUTOMATIONLib;
 using AxASTCONTROLSLib;
+using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using System;
 using System.ComponentModel;
@@ -338,11 +339,10 @@ namespace TrimmerConnection
             bool ShowBoltOptions = false;
 
             // Determine if secondary member is light gauage
-            MemberType = Conversions.ToString(NewLateBinding.LateGet(m_ThisRule["SecondaryMember"].Value, null, "Substring", new object[] { 0, 6 }, null, null, null));
+            MemberType = Strings.Left(Conversions.ToString(m_ThisRule["SecondaryMember"].Value), 6);
 
             // Only the first six characters of the secondary member name decide this; a name
-            // shorter than six characters makes Substring throw, so this method would fail before
-            // the controls are set.
+            // shorter than six characters is used whole and leaves bolt options hidden.
             if (Operators.CompareString(MemberType, "MCON L", false) == 0)
             {
                 ShowBoltOptions = true;
@@ -435,12 +435,12 @@ namespace TrimmerConnection
         {
             try
             {
-                // The arrangement decides which TypeP or TypeW lists are usable, but this handler
-                // does not call UpdateDisplay, so their enabled state stays as it was until the
-                // page is refreshed.
+                // The arrangement decides which TypeP or TypeW lists are usable, so this handler
+                // calls UpdateDisplay to refresh their enabled state.
                 m_ThisRule.BoltArrangement = BoltArrangementList.stringKey;
                 ((IJoint)m_ThisRule.Joint).SaveData((IRule)m_ThisRule);
                 ((IJoint)m_ThisRule.Joint).UpdateDrivenConstruction();
+                UpdateDisplay();
                 InvalidInputIndicator.SetError(BoltArrangementList, "");
             }
             catch (Exception ex)
