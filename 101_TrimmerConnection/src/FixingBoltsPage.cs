@@ -320,7 +320,13 @@ namespace TrimmerConnection
                 // choice is overridden rather than stored.
                 if (m_ThisRule.StandardCleat)
                 {
+                    var boltType = m_ThisRule.FixingBoltType;
+                    var boltGrade = m_ThisRule.FixingBoltGrade;
+                    var boltSet = m_ThisRule.BoltFixingAssembly;
                     m_ThisRule.Joint.LoadData(m_ThisRule);
+                    m_ThisRule.FixingBoltType = boltType;
+                    m_ThisRule.FixingBoltGrade = boltGrade;
+                    m_ThisRule.BoltFixingAssembly = boltSet;
                     FixBoltList.BoltDiameter = m_ThisRule.FixingBoltDiameter;
                 }
                 else
