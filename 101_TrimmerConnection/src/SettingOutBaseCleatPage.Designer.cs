@@ -414,7 +414,7 @@ namespace TrimmerConnection
 				EndDistanceText.Enabled = false;
 				ClearanceText.Enabled = true;
 			}
-			if (m_ThisRule.UseCSKBoltSec || UseCSKCheck.Enabled)
+			if (m_ThisRule.UseCSKBoltSec && UseCSKCheck.Enabled)
 			{
 				BoltInvertCheck.Enabled = false;
 			}
