@@ -1869,7 +1869,7 @@ namespace TrimmerConnection
                             packVec.Create(CleatMatch.CltGuageLineFlang * -2 - CleatMatch.SecMemThick, 0, 0);
                         }
 
-                        if(BoltInvertMain == true)
+                        if(BoltInvertMain == true && !UseCSKBoltMain)
                         {
                             packVec.Multiply(-1);
                         }

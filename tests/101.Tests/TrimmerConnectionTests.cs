@@ -125,5 +125,24 @@ namespace TrimmerConnection.Tests
             Assert.Equal("Member not supported", caption);
             Assert.Equal("Member type UB 254x146x31 is not a supported cold-rolled section", text);
         }
+
+        [Fact]
+        public void InvertingCountersunkMainBoltsOnASwappedCleatLeavesThemInPlace()
+        {
+            // Countersunk main bolts are not inverted, so the invert option must not move them across the web.
+            string MainBolts(bool invert)
+            {
+                var (model, main, sec) = SmallModel();
+                var (rule, joint) = Connect(model, main, sec);
+                rule.SwapCleatSide = true;
+                rule.UseCSKBoltMain = true;
+                rule.BoltInvertMain = invert;
+                joint.SaveData(rule);
+                joint.UpdateDrivenConstruction();
+                return joint.LastRun.AddedObjects.OfType<BoltClass>().First(b => b.Connected.Contains(main)).Describe();
+            }
+
+            Assert.Equal(MainBolts(false), MainBolts(true));
+        }
     }
 }
