@@ -311,7 +311,7 @@ namespace TrimmerConnection
                 return false;
             }
 
-            else if (HotRolledExist == false && Strings.StrComp(SecMember1Name.Substring(1, 3), MainMemberName.Substring(1, 3), Microsoft.VisualBasic.CompareMethod.Binary) != 0)
+            else if (HotRolledExist == false && Strings.StrComp(SFK.Substring(1, 3), MainMemberName.Substring(1, 3), Microsoft.VisualBasic.CompareMethod.Binary) != 0)
             {
                 ErrorMsgBoxCaption = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.OrthogonalValidationError);
                 ErrorString = ASBaseLibrary.GeneralHelpers.DatabaseUtilities.GetGUIString((int)MessageId.OrthogonalMsg3);
