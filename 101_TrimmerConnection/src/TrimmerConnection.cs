@@ -1964,8 +1964,8 @@ namespace TrimmerConnection
                     {
                         var boltholeparm = ThisJoint.CreateBoltHoleParameter();
 
-                        // For the rectangular pack the tolerance is HPlateHoleDia less 12.
-                        boltholeparm.HoleTolerance = HPlateHoleDia - 12;
+                        // For the rectangular pack the tolerance is HPlateHoleDia less the bolt diameter.
+                        boltholeparm.HoleTolerance = HPlateHoleDia - CleatMatch.BoltFlangeDia;
                         MainMemBoltA.ChangeHole((IAstObject)PackPlate, boltholeparm);
                     }
                 }
@@ -2060,7 +2060,7 @@ namespace TrimmerConnection
                         if (ConCSKBoltSec && (CleatMatch.PlateName == "none") && !IsULTSec)
                         {
                             var boltholeparm = ThisJoint.CreateBoltHoleParameter();
-                            boltholeparm.HoleTolerance = HPlateHoleDia - 12;
+                            boltholeparm.HoleTolerance = HPlateHoleDia - CleatMatch.BoltFlangeDia;
                             SecMemBoltA.ChangeHole((IAstObject)NSPackPlate, boltholeparm);
                         }
                     }

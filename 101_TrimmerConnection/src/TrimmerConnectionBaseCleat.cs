@@ -2751,8 +2751,8 @@ namespace TrimmerConnection
                         if (S_UseCSKBoltSec == true & Operators.CompareString(CleatMatch.PlateName, "none", false) == 0 & !ultRolledSection)
                         {
                             BoltHoleDefinition temp_holedef = base.ThisJoint.CreateBoltHoleParameter();
-                            // With HPlateHoleDia 22, the plate hole tolerance is 22 - 12 = 10.
-                            temp_holedef.HoleTolerance = (Double)HPlateHoleDia - 12d;
+                            // With HPlateHoleDia 22 and a 12 bolt, the plate hole tolerance is 22 - 12 = 10.
+                            temp_holedef.HoleTolerance = (Double)HPlateHoleDia - CleatMatch.BoltFlangeDia;
                             bolt.ChangeHole(temp_plate, temp_holedef);
                         }
                     }

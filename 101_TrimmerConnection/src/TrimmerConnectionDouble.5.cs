@@ -1112,7 +1112,7 @@ namespace TrimmerConnection
 					if (UseCSKBolt1 &  Operators.CompareString(CleatMatch.PlateName, "none", false) == 0 & !HSSPROFILE1)
 					{
 						AstSTEELAUTOMATIONLib.BoltHoleDefinition ColHole = ((AstSTEELAUTOMATIONLib.IJoint) base.ThisJoint).CreateBoltHoleParameter();
-						((AstSTEELAUTOMATIONLib.IBoltHoleDefinition) ColHole).HoleTolerance = HPlateHoleDia - 12;
+						((AstSTEELAUTOMATIONLib.IBoltHoleDefinition) ColHole).HoleTolerance = HPlateHoleDia - CleatMatch.BoltFlangeDia;
 						((AstSTEELAUTOMATIONLib.IBolt) tempBolt).ChangeHole((AstSTEELAUTOMATIONLib.IAstObject) HPlage, ColHole);
 					}
 				}
