@@ -88,7 +88,7 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
                                             // Parallel or collinear curve_1 & curve_2 (non-overlapped): make assignment only to one of them
                                             if (point.DistanceTo(curve_2.StartNode.Point) <= tol)
                                             {
-                                                if (!PhysicalElementConnectedToPhysicalElement(curve_1, curve_2)) // Check if NodalBeam has physical or analytical elements connected at the same level (i.e. at the same point)
+                                                if (PhysicalElementConnectedToPhysicalElement(curve_1, curve_2)) // Check if NodalBeam has physical or analytical elements connected at the same level (i.e. at the same point)
                                                 {
                                                     curve_2.StartNode.Point = point;
                                                     newPointExists = true;
