@@ -117,7 +117,13 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
                 return;
 
             // Remove duplicates
-            Nodes.RemoveAll(n => Nodes.FirstOrDefault(n2 => n2.Weight == n.Weight && n2.Point.IsAlmostEqualTo(n.Point) && n2.Element != n.Element) != null);
+            List<Node> keptNodes = new List<Node>();
+            foreach (Node n in Nodes)
+            {
+                if (!keptNodes.Any(n2 => n2.Weight == n.Weight && n2.Point.IsAlmostEqualTo(n.Point) && n2.Element != n.Element))
+                    keptNodes.Add(n);
+            }
+            Nodes.RemoveAll(n => !keptNodes.Contains(n));
 
             UpdateGeometries();
             // Snapped nodes may now sit on or near other nodes, so node-to-node relations are
