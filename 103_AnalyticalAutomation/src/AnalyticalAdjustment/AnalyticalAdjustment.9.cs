@@ -403,10 +403,10 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
                                         // This normal defines a vertical-ish plane through the
                                         // target. It has near-zero length when the two normals are
                                         // parallel, and then no pull is done.
-                                        Vector cross = extreme.Geometry.GetDefaultNormal(extreme.End).Cross(extreme.Plane.Normal).Normalized();
+                                        Vector cross = extreme.Geometry.GetDefaultNormal(extreme.End).Cross(extreme.Plane.Normal);
                                         if (!MathComparisonUtils.IsLessThanOrAlmostEqual(cross.Length, 1e-4))
                                         {
-                                            Plane newP = Plane.ByOriginNormal(extreme.Plane.Origin, cross);
+                                            Plane newP = Plane.ByOriginNormal(extreme.Plane.Origin, cross.Normalized());
 
                                             Autodesk.DesignScript.Geometry.Curve newCurve = null;
                                             try
