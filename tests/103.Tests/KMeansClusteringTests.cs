@@ -89,5 +89,17 @@ namespace AnalyticalAutomation.Tests
             Assert.Equal(-5, ends[0].Y, 6);
             Assert.Equal(45, ends[1].Y, 6);
         }
+
+        [Fact]
+        public void AGridPlaneThroughTheBoxCornersIsTrimmedCornerToCorner()
+        {
+            var geometry = new List<Autodesk.DesignScript.Geometry.Geometry> { Point.ByCoordinates(0, 0), Point.ByCoordinates(30, 30) };
+            var plane = Plane.ByOriginNormal(Point.ByCoordinates(15, 15), Vector.ByCoordinates(1, -1, 0));
+
+            var line = Assert.Single(KMeansClustering.ComputeLinesInElementsBoundaries(geometry, new List<Plane> { plane }));
+
+            // The margin is a tenth of the plan diagonal: 3 * sqrt(2) beyond each side.
+            Assert.Equal((30 + 6 * Math.Sqrt(2)) * Math.Sqrt(2), line.Length, 6);
+        }
     }
 }

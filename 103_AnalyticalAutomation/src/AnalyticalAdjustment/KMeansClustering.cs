@@ -230,7 +230,11 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
                             var listOfIntersectionPoints = result.GetOverlaps().Where(x => x.Type == CurveOverlapPointType.Point).Select(y => y.Point);
                             if (listOfIntersectionPoints.ToList().Count > 0)
                             {
-                                points[counter] = listOfIntersectionPoints.ToList().First();
+                                var hit = listOfIntersectionPoints.ToList().First();
+                                if (points[0] != null && hit.IsAlmostEqualTo(points[0]))
+                                    continue;
+                                if (counter < points.Length)
+                                    points[counter] = hit;
                             }
                             counter++;
                         }
