@@ -54,9 +54,11 @@ namespace AnalyticalAutomation.AnalyticalElements
 
         private AnalyticalMember(Autodesk.Revit.DB.Curve curve)
         {
-            // The Revit member is created inside SafeInit, so callers must already be in a
-            // transaction; ByCurve and ByElement do not open one themselves.
+            // The Revit member is created inside SafeInit, within a transaction that is ensured
+            // here, so ByCurve and ByElement need not open one themselves.
+            TransactionManager.Instance.EnsureInTransaction(RevitShared.Document);
             SafeInit(() => InitNewAnalyticalMember(curve));
+            TransactionManager.Instance.TransactionTaskDone();
         }
 
         private void InitExistingAnalyticalMember(Autodesk.Revit.DB.Structure.AnalyticalMember analyticalMember)
@@ -243,6 +245,9 @@ namespace AnalyticalAutomation.AnalyticalElements
                 throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, Properties.Resources.R111, status.Message, "element", element.Id));
             }
 
+            // The member is created or updated within a transaction that is ensured here.
+            TransactionManager.Instance.EnsureInTransaction(RevitShared.Document);
+
             // get analytical element
             AnalyticalMember analyticalMember = null;
             ActualLocationHelpers.LocationError error;
@@ -302,6 +307,7 @@ namespace AnalyticalAutomation.AnalyticalElements
                 }
             }
 
+            TransactionManager.Instance.TransactionTaskDone();
             return analyticalMember;
         }
         #endregion
