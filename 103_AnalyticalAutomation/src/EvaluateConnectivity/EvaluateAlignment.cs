@@ -108,7 +108,7 @@ namespace AnalyticalAutomation.EvaluateConnectivity
 						// If any analytical element of the joined physical element is already
 						// among the analytically connected ids, the pair is skipped, so only
 						// joined pairs with no analytical link are tested for alignment.
-						var commonElements = connectedNodes.Intersect(otherAnalyticalElements);
+						var commonElements = connectedElements.Intersect(otherAnalyticalElements);
 						if (commonElements.Any())
 							continue;
 
@@ -116,7 +116,11 @@ namespace AnalyticalAutomation.EvaluateConnectivity
 						// element is compared, even when the association returns several.
 						bool isVertical = EvaluationUtilities.GeometriesAreVerticallyAligned(analyticalElement, RevitShared.Document.GetElement(otherAnalyticalElements.First()) as AnalyticalElement);
 						if (!isVertical)
+						{
 							sw.WriteLine("Analytical counterparts of these physical elements are not vertically aligned: {0} - {1}", physElemId, orderedNodeId);
+							if (!elementsWithIssues.Contains(element))
+								elementsWithIssues.Add(element);
+						}
 					}
 				}
 			}
