@@ -618,7 +618,8 @@ namespace AnalyticalAutomation.InPlanAlignment
                             if (bWithinTol)
                             {
                                 // Only the first partner in each list is used when merging below,
-                                // so any further partners added here are dropped from the result.
+                                // so any further partners added here are kept as separate clusters
+                                // for the next pass.
                                 if (mpClustersToBeMerged.ContainsKey(idx))
                                 {
                                     mpClustersToBeMerged[idx].Add(jdx);
@@ -655,16 +656,26 @@ namespace AnalyticalAutomation.InPlanAlignment
                     }
                 }
 
+                var mergedPartners = new HashSet<int>(mpClustersToBeMerged.Select(m => m.Value.First()));
+                foreach (var other in mpClustersToBeMerged.SelectMany(m => m.Value.Skip(1)).Distinct())
+                {
+                    if (!mergedPartners.Contains(other))
+                    {
+                        var pOther = new ClusterCentre(clusters[other]);
+                        pOther.ClusterId = updatedClusters.Count() + 1;
+                        updatedClusters.Add(pOther);
+                    }
+                }
+
                 foreach (var dataPt in vctSubsetDataPts)
                 {
                     var tpClusterDist = FindNearestCluster(dataPt, updatedClusters);
                     dataPt.NearestClusterIndex = tpClusterDist.Item1;
                 }
 
-                // The recursive result is discarded, so the clusters returned are this level's;
-                // the recursion only updates the flag and the point assignments, and the loop
-                // below sets them again.
-                VerifyClusters(updatedClusters, ref vctSubsetDataPts, ref allPointsWithinTolerance);
+                // The recursive result replaces this level's clusters; the loop below then sets
+                // the flag and the point assignments against them.
+                updatedClusters = VerifyClusters(updatedClusters, ref vctSubsetDataPts, ref allPointsWithinTolerance);
             }
 
             foreach (var point in vctSubsetDataPts)
