@@ -33,10 +33,10 @@ namespace AnalyticalAutomation.Utilities
 
         public InflateOptions(InflateOptions other) 
         { 
-            // The copy keeps the tolerance and IgnoreTol, but Type falls back to its default
-            // value.
+            // The copy keeps the tolerance, IgnoreTol and Type.
             DefaultTolerance = other.DefaultTolerance;
             IgnoreTol = other.IgnoreTol;
+            Type = other.Type;
         }
         public bool IgnoreTol { get; set; } = false;
         public InflateType Type { get; set; }
