@@ -43,6 +43,16 @@ namespace AnalyticalAutomation.Utilities
         {
             return this.Equals(this, other);
         }
+
+        public override bool Equals(object? obj)
+        {
+            return obj is IntersectionNode other && this.Equals(this, other);
+        }
+
+        public override int GetHashCode()
+        {
+            return GetHashCode(this);
+        }
     }
 
     internal class ParentIntersectionNode : IntersectionNode
