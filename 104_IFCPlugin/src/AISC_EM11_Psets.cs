@@ -526,9 +526,9 @@ namespace IFCPlugin
 			properties.Add(PropertiesUtils.CreatePropertySingleValue("s", null, typeof(IfcPositiveLengthMeasure), obj.Thickness, unit));
 			properties.Add(PropertiesUtils.CreatePropertySingleValue("WeldDescription", null, typeof(IfcLabel), "Weld", unit));
 
-			// Field weld is true only for the factory assembly location value; every other
-			// location gives false.
-			properties.Add(PropertiesUtils.CreatePropertySingleValue("FieldWeld", null, typeof(IfcBoolean), obj.AssemblyLocation == AtomicElement.eAssemblyLocation.kOBSOLeTE_ASSEMBLY_LOCATION_FACTORY, unit));
+			// Assembly location values 0 and 1 count as field welds; anything above 1 counts as
+			// shop.
+			properties.Add(PropertiesUtils.CreatePropertySingleValue("FieldWeld", null, typeof(IfcBoolean), (int)obj.AssemblyLocation <= 1, unit));
 
 			pset.HasProperties = properties;
 			EarlyBindingInstanceModel.Add(pset);

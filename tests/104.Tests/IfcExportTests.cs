@@ -136,5 +136,37 @@ namespace IFCPlugin.Tests
             Assert.False(fieldAssembled[((IFC2X3.IfcRoot)map[shop]).GlobalId]);
             Assert.True(fieldAssembled[((IFC2X3.IfcRoot)map[site]).GlobalId]);
         }
+
+        [Fact]
+        public void FabricationViewWritesShopWeldsAsNotFieldWeldsAndSiteOnesAsFieldWelds()
+        {
+            var shop = new WeldPoint(new Point3d(0, 0, -10), Vector3d.kXAxis, Vector3d.kYAxis);
+            var site = new WeldPoint(new Point3d(5000, 0, -10), Vector3d.kXAxis, Vector3d.kYAxis);
+            shop.WriteToDb();
+            site.WriteToDb();
+            shop.Connect(new[] { s_model["column-1"], s_model["base-1"] }, AtomicElement.eAssemblyLocation.kInShop);
+            site.Connect(new[] { s_model["column-2"], s_model["base-2"] }, AtomicElement.eAssemblyLocation.kOnSite);
+            s_model["shop-weld"] = shop;
+            s_model["site-weld"] = site;
+            Dictionary<FilerObject, P21Instance> map;
+            try
+            {
+                map = ExportAndReadBack(ViewType.kFabrication, out string path);
+            }
+            finally
+            {
+                s_model.Remove("shop-weld");
+                s_model.Remove("site-weld");
+                shop.DelFromDb();
+                site.DelFromDb();
+            }
+
+            var fieldWeld = EarlyBindingInstanceModel.GetDataByType("IfcRelDefinesByProperties").Values.Cast<IFC2X3.IfcRelDefinesByProperties>()
+                .Where(r => (string)r.RelatingPropertyDefinition.Name == "AISC_EM11_Pset_Weld")
+                .ToDictionary(r => (string)r.RelatedObjects.Single().GlobalId, r => ((IFC2X3.IfcPropertySet)r.RelatingPropertyDefinition).HasProperties
+                    .OfType<IFC2X3.IfcPropertySingleValue>().Single(p => (string)p.Name == "FieldWeld").NominalValue.AIfcBoolean.Value);
+            Assert.False(fieldWeld[((IFC2X3.IfcRoot)map[shop]).GlobalId]);
+            Assert.True(fieldWeld[((IFC2X3.IfcRoot)map[site]).GlobalId]);
+        }
     }
 }
