@@ -130,10 +130,10 @@ namespace IFCPlugin
             double delta1 = 0.0;
             double delta2 = 0.0;
             beamAS.GetBodyLengthDeltas(ref delta1, ref delta2);
-            // Only a positive start delta moves the origin. The shift runs along local Z with a
+            // Any non-zero start delta moves the origin. The shift runs along local Z with a
             // sign opposite to the extrusion direction, so the solid begins delta1 before the
             // system start point.
-            if (delta1 > 0.0)
+            if (delta1 != 0.0)
             {
                 if (bBeamIsMirrored)
                 {
@@ -331,9 +331,9 @@ namespace IFCPlugin
 
                     // For the L section the placement is the centre of the bounding box, found by
                     // offsetting the corner by the EY and EZ values. For example, with EY=20,
-                    // EZ=30, H1=100 and B1=80, the corner is (-20,-30) and the centre is (30,10).
+                    // EZ=30, H1=100 and B1=80, the corner is (-20,-30) and the centre is (20,20).
                     Geometry.Point2d LBottomLeft = new Geometry.Point2d(-profDSTVvals.EY, -profDSTVvals.EZ);
-                    Geometry.Point2d RTopRight = new Geometry.Point2d(LBottomLeft.x + profDSTVvals.H1, LBottomLeft.y + profDSTVvals.B1);
+                    Geometry.Point2d RTopRight = new Geometry.Point2d(LBottomLeft.x + profDSTVvals.B1, LBottomLeft.y + profDSTVvals.H1);
                     Geometry.Point2d profileLocation = new Geometry.Point2d((LBottomLeft.x + RTopRight.x) / 2.0, (LBottomLeft.y + RTopRight.y) / 2.0);
                     lProfDef.Position.Location = profileLocation.ToIfcCartesianPoint();
                     
