@@ -158,7 +158,7 @@ namespace IFCPlugin
 
             // A top extension moves the start of the sweep backwards, so the placement is rotated
             // by -topChip/radius about the arc axis through its centre.
-            if (topChip > ContextIFC.Instance.Tol.EqualPoint)
+            if (Math.Abs(topChip) > ContextIFC.Instance.Tol.EqualPoint)
             {
                 //Due to acad .net bug (the rotation always return 0 <= angle <= PI) the orientation is corrected. 
                 double angleCorrect = topChip / radius;
