@@ -262,6 +262,7 @@ namespace IFCPlugin
                 TargetView = IFC2X3.IfcGeometricProjectionEnum.MODEL_VIEW,
                 UserDefinedTargetView = null,
             };
+            EbInstanceModel.EarlyBindingInstanceModel.Add(context);
         }
         #endregion
 
