@@ -324,14 +324,17 @@ namespace IFCPlugin
                 IFC2X3.IfcLocalPlacement locPlace = (placement as IFC2X3.IfcLocalPlacement);
                 // The parent is resolved one level only, through ToMatrix3D, so a deeper chain of
                 // parents is not accumulated.
-                Matrix3d mat1 = locPlace.PlacementRelTo.ToMatrix3D();
+                Matrix3d mat1 = locPlace.PlacementRelTo != null ? locPlace.PlacementRelTo.ToMatrix3D() : null;
 
                 IFC2X3.IfcAxis2Placement3D placement3d = locPlace.RelativePlacement.AIfcAxis2Placement3D;
                 mat = placement3d.ToMatrix3D();
 
                 // Order matters: parent * local maps local coordinates into the parent's frame.
                 // Reversing it would apply the parent's transform in the child's frame.
-                mat = mat1 * mat;
+                if (mat1 != null)
+                {
+                    mat = mat1 * mat;
+                }
             }
 
             return mat;
