@@ -177,10 +177,16 @@ namespace IFCPlugin
       catch (Exception ex)
       {
         // Any failure drops the collected context so the next export does not reuse partial state;
-        // the method then returns the map as far as it got, or null.
+        // the error is then passed on to the caller, or shown to the user in UI mode.
         ContextIFC.Reset();
         int i = 0;
         i++;
+        if (!isNotCmdLineMode)
+        {
+          throw;
+        }
+        _ = System.Windows.Forms.MessageBox.Show(ex.Message, "IFC export failed");
+        return null;
       }
 
       // An empty map is reported as null, so callers treat "nothing exported" and "failed" alike.
