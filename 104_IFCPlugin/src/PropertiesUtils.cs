@@ -59,9 +59,8 @@ namespace IFCPlugin
                 ifcPropSingleValue.Description = description;
             }
 
-            // A failed conversion is swallowed, so the property is returned without being added to
-            // the instance model and any caller still holding it references an entity that is
-            // never written.
+            // A failed conversion is swallowed; the property is still added to the instance model,
+            // but without a nominal value.
             try
             {
                 IfcValue ifcValue;
@@ -136,6 +135,8 @@ namespace IFCPlugin
             }
             catch (Exception)
             {
+                ifcPropSingleValue.Unit = unit;
+                EbInstanceModel.EarlyBindingInstanceModel.Add(ifcPropSingleValue);
             }
 
             return ifcPropSingleValue;
