@@ -738,18 +738,30 @@ namespace Autodesk.AECDM.DataTransmitter
 
             try
             {
-                // The limit is fixed at 50 whatever the number of ids; ids past that limit may be
-                // left out of the result.
-                var response = await _aecdsElementsClient.SearchElementsV3Async(new SearchElementsRequestBody() { Limit = 50, ElementIds = elementIds }, hubId, groupId, identifier.UserId, identifier.ServiceId, identifier.Region, cancellationToken: cancellationToken);
-                result.IsSuccess = true;
-                result.RequestId = GetRequestIdFromHeaders(response.Headers);
-                result.ElementsResponse = response.Result.Result.Select(element => new ElementResponse()
+                // The limit is fixed at 50, so the ids are sent in batches of 50 and the results
+                // of all batches are combined.
+                var idList = elementIds.ToList();
+                var elements = new List<ElementResponse>();
+                string? requestId = null;
+                int offset = 0;
+                do
                 {
-                    ElementId = element.ElementId.ToString(),
-                    TypeId = element.TypeId,
-                    ComponentsApsJsonTypeId = element.Components.ApsJson?.Typeid,
-                    ComponentsApsJsonValueObject = element.Components.ApsJson?.Value
-                }).ToList();
+                    var response = await _aecdsElementsClient.SearchElementsV3Async(new SearchElementsRequestBody() { Limit = 50, ElementIds = idList.Skip(offset).Take(50).ToList() }, hubId, groupId, identifier.UserId, identifier.ServiceId, identifier.Region, cancellationToken: cancellationToken);
+                    requestId = GetRequestIdFromHeaders(response.Headers);
+                    elements.AddRange(response.Result.Result.Select(element => new ElementResponse()
+                    {
+                        ElementId = element.ElementId.ToString(),
+                        TypeId = element.TypeId,
+                        ComponentsApsJsonTypeId = element.Components.ApsJson?.Typeid,
+                        ComponentsApsJsonValueObject = element.Components.ApsJson?.Value
+                    }));
+                    offset += 50;
+                }
+                while (offset < idList.Count);
+
+                result.IsSuccess = true;
+                result.RequestId = requestId;
+                result.ElementsResponse = elements;
             }
             catch (AecDataServiceException ex)
             {
