@@ -95,9 +95,8 @@ namespace Autodesk.AECDM.DataTransmitter
             // Add the separate service to be used for the binary upload
             var builder = services.AddHttpClient("BinaryUploadClient", httpClient =>
             {
-                // configureClient is invoked here without a null check, even though the parameter
-                // is declared nullable.
-                configureClient(httpClient);
+                // configureClient is declared nullable, so it is only invoked when supplied.
+                configureClient?.Invoke(httpClient);
             }).AddForgeRetryHandler();
 
             // configureBuilder runs after the retry handler has been added, so any handler it adds
@@ -137,7 +136,7 @@ namespace Autodesk.AECDM.DataTransmitter
             services.AddAECDataTransmitter(configureClient, configureBuilder: null, httpHeaderContext, isTwoLegged: false);
 
             // Add the separate service to be used for the binary upload - with an added auth header.
-            services.AddHttpClient("BinaryUploadClient", configureClient)
+            services.AddHttpClient("BinaryUploadClient", httpClient => configureClient?.Invoke(httpClient))
                 .AddHttpMessageHandler<ForgeTokenHandler>()
                 .AddForgeRetryHandler();
 
