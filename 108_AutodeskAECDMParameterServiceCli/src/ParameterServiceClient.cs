@@ -62,6 +62,7 @@ namespace Autodesk.AECDM.ParameterServiceClient
             catch (AggregateException ce)
             {
                 // client.ListParametersAsync throws Aggregate Exception(which is missing important info).
+                throw;
             }
             
             return results;
