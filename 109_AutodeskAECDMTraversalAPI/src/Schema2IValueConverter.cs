@@ -50,11 +50,10 @@ namespace Autodesk.AECDM.TraversalAPI
                 else if (p.Value.Typeids[0] == "CategoryTypeId")
                 {
                     // A category property takes its input from the "value" entry; with no
-                    // parameters at all this is null, and without that entry the indexer throws
-                    // KeyNotFoundException.
-                    parameter = parameters?["value"];
-                    // This is a break, not a continue, so every property after the category is
-                    // also dropped.
+                    // parameters at all, or without that entry, this stays null.
+                    parameters?.TryGetValue("value", out parameter);
+                    // A category without input ends its component here: a break, so the value
+                    // properties after the typeid are not built either.
                     if (string.IsNullOrEmpty(parameter?.AsValue<string>()))
                     {
                         // early break if we have a category typeid, but no input for it.
