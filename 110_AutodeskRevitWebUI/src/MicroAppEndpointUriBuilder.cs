@@ -48,8 +48,12 @@ namespace Autodesk.Revit.WebUI
          var region = ServiceUtils.GetActiveRegion();
 
          var baseUriString = await GetEndpointFromServerAsync(application, region);
+         if (string.IsNullOrEmpty(baseUriString))
+         {
+            baseUriString = GetBaseUri(hostEnv, region);
+         }
 
-         // A null or empty endpoint from the provider gives a null full URI, while the base value
+         // A null or empty endpoint with no fallback base URI gives a null full URI, while the base value
          // is still returned.
          var fullUriString = string.IsNullOrEmpty(baseUriString) ?
             null :
