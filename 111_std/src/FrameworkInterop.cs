@@ -85,11 +85,12 @@ internal partial class CalculationsPanelItem : UIFramework.ParallelCalculationsP
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
     protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
     {
-        // An explicit Dispose call only runs the managed cleanup; the native calculation is
-        // released on the finalizer path.
+        // An explicit Dispose call runs the managed cleanup and releases the native calculation;
+        // the finalizer path releases only the native calculation.
         if (A_0)
         {
             this.releaseManaged();
+            this.releaseNative();
         }
         else
         {
@@ -105,8 +106,8 @@ internal partial class CalculationsPanelItem : UIFramework.ParallelCalculationsP
     public sealed override void Dispose()
     {
         this.Dispose(true);
-        // After explicit disposal the finalizer is suppressed, so the false branch that frees the
-        // native calculation does not run for this object.
+        // After explicit disposal the finalizer is suppressed, because the native calculation has
+        // already been freed for this object.
         System.GC.SuppressFinalize((object)this);
     }
 }
