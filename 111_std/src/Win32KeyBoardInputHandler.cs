@@ -17,6 +17,7 @@ public unsafe class Win32KeyBoardInputHandler : System.Windows.Interop.IKeyboard
     private const int IDOK = 1;
     private const int IDCANCEL = 2;
     private const uint WM_COMMAND = 0x0111;
+    private const int WM_KEYDOWN = 0x0100;
 
     [DllImport("user32.dll")]
     private static extern HWND__* GetFocus();
@@ -140,7 +141,7 @@ public unsafe class Win32KeyBoardInputHandler : System.Windows.Interop.IKeyboard
         {
             // The virtual key is read from wParam, so only key messages carrying those codes
             // match.
-            if (msg.wParam == (IntPtr)VK_ESCAPE || msg.wParam == (IntPtr)VK_RETURN)
+            if (msg.message == WM_KEYDOWN && (msg.wParam == (IntPtr)VK_ESCAPE || msg.wParam == (IntPtr)VK_RETURN))
             {
                 // Escape maps to IDCANCEL (2) and Enter to IDOK (1), sent as WM_COMMAND the way a
                 // default dialog button would.
