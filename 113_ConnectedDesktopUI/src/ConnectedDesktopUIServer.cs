@@ -55,7 +55,7 @@ namespace ConnectedDesktopUI
 
                // An internal error takes priority over the load status, so a resource is recorded
                // at most once per call.
-               if (internalErr != null && showForThisType)
+               if (internalErr != null)
                {
                    ValvaVelUIUtils.CategorizeValvaVelError(internalErr);
                }

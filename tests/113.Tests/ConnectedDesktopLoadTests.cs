@@ -40,6 +40,19 @@ public class ConnectedDesktopLoadTests
     }
 
     [Fact]
+    public void ADecalImageThatFailsWithAnInternalErrorIsReported()
+    {
+        var content = new ExternalResourceLoadContent();
+        var loadData = new ExternalResourceLoadData(Guid.NewGuid(), ExternalResourceTypes.BuiltInExternalResourceTypes.DecalImage, Reference("/drive/wood.png"), content);
+        int before = Session.Journal.Count(line => line.Contains("Autodesk Desktop Connector is not running"));
+
+        DBServer.LoadResource(loadData.GetLoadRequestId(), loadData.ExternalResourceType, loadData.GetExternalResourceReference(), new ExternalResourceLoadContext(), content);
+        UIServer.HandleLoadResourceResults(new Document(Session), new List<ExternalResourceLoadData> { loadData });
+
+        Assert.True(Session.Journal.Count(line => line.Contains("Autodesk Desktop Connector is not running")) > before);
+    }
+
+    [Fact]
     public void ReferencesNeedTheirTypesKey()
     {
         Assert.True(DBServer.IsResourceWellFormed(Reference("/drive/plan.dwg")));
