@@ -33,8 +33,8 @@ namespace Autodesk.FCC.RevitAdapter
 		public ILanguageType Language => new LanguageTypeAdapter(_application.Language);
 
 		/// <summary>
-		/// Disposing the adapter disposes the wrapped host Application as well.
+		/// Disposing the adapter leaves the wrapped host Application alone, as the host owns it.
 		/// </summary>
-		public void Dispose() => _application.Dispose();
+		public void Dispose() { }
 	}
 }
