@@ -304,8 +304,9 @@ namespace ZalviRo
                     // be higher than the entities actually moved.
                     ed.WriteMessage("\nCreated block named \"{0}\" containing {1} entities.", BlockName, Index);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    ed.WriteMessage("\nError creating block \"{0}\": {1}", BlockName, ex.Message);
                 }
                 finally
                 {
