@@ -275,8 +275,8 @@ namespace ZalviRo
             return tieCreated;
         }
         /// <summary>
-        /// Asks the user for a beam and then a linear object, returning them in that order. Abort
-        /// or unknown errors throw with the GUI message text.
+        /// Asks the user for a beam and then a linear object, returning them in that order. Abort,
+        /// no-object or unknown errors throw with the GUI message text.
         /// </summary>
         public static IEnumerable<CADAccess.FilerObject> SelectQueryForBasePlate(ref IUI UI)
         {
@@ -293,7 +293,7 @@ namespace ZalviRo
 
                 case eUIErrorCodes.UI_ERROR_NO_OBJECTS_FOUND:
                     {
-                        break;
+                        throw new InvalidOperationException(AstCrtlDb.Instance.readGUI_PRP(190060));
                     }
 
                 case eUIErrorCodes.UI_ERROR_ABORT:
@@ -314,7 +314,7 @@ namespace ZalviRo
 
                 case eUIErrorCodes.UI_ERROR_NO_OBJECTS_FOUND:
                     {
-                        break;
+                        throw new InvalidOperationException(AstCrtlDb.Instance.readGUI_PRP(190060));
                     }
 
                 case eUIErrorCodes.UI_ERROR_ABORT:
