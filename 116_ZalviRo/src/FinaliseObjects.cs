@@ -232,6 +232,7 @@ namespace ZalviRo
 
                 // Integrate to Output Collection        
                 arrCOI.Add(struCOI);
+                RoleIndex = checked(RoleIndex + 1);
                 boolResult = true;
             }
             // False means the object was null and nothing was written or added.
