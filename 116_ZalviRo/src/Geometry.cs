@@ -778,6 +778,7 @@ namespace ZalviRo
 
             var CurveDist = new List<CurveDets>();
             double MaxDist = 0d;
+            double MinDist = double.MaxValue;
             Curve3d CurveItem;
             var loopTo = ListOfCurves.Count - 1;
             for (int MyIndex = 0; MyIndex <= loopTo; MyIndex++)
@@ -797,6 +798,7 @@ namespace ZalviRo
                                     var MidPoint = Geometry.GetMidPointBetween(TestStart, TestEnd);
                                     var dDist = MidPoint.DistanceTo(RefPoint);
                                     if (dDist > MaxDist) MaxDist = dDist;
+                                    if (dDist < MinDist) MinDist = dDist;
                                     CurveDist.Add(new CurveDets(MyIndex, dDist));
                                 }
                             }
@@ -821,7 +823,7 @@ namespace ZalviRo
                         }
                     case WhichStraights.InnerStraights:
                         {
-                            if (MyItem.DistanceLower < MaxDist)
+                            if (MyItem.DistanceLower < MinDist)
                                 WantCurve = true;
                             break;
                         }
