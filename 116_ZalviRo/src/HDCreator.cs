@@ -830,11 +830,14 @@ namespace ZalviRo
 
         }
         /// <summary>
-        /// Only the matrix is set here; the X, Y and Z fields are left as they were, and offsets,
-        /// arrangers and bar builders still read those fields.
+        /// Sets the matrix and the X, Y and Z fields from the given vectors; offsets, arrangers
+        /// and bar builders read those fields.
         /// </summary>
         public void SetInsertVectors(ASV3D XVector, ASV3D YVector, ASV3D PlanViewCageVector)
         {
+            m_vXvector = XVector;
+            m_vYvector = YVector;
+            m_vZvector = PlanViewCageVector;
             m_matInsertMatrix = new ASMATRIX();
             m_matInsertMatrix.SetCoordSystem(m_ptOrigin, XVector, YVector, PlanViewCageVector);
         }
@@ -852,10 +855,12 @@ namespace ZalviRo
         {
             m_dXOffset = XOffset;
             m_dYOffset = YOffset;
-            // Moves the stored origin by the offset. Calling again adds to the earlier move, and
-            // the insert matrix and plate planes are not updated.
+            // Moves the stored origin by the offset and rebuilds the insert matrix there. Calling
+            // again adds to the earlier move, and the plate planes are not updated.
             m_ptOrigin = Geometry.GetPointInDirection(m_ptOrigin, m_vXvector, m_dXOffset);
             m_ptOrigin = Geometry.GetPointInDirection(m_ptOrigin, m_vYvector, m_dYOffset);
+            m_matInsertMatrix = new ASMATRIX();
+            m_matInsertMatrix.SetCoordSystem(m_ptOrigin, m_vXvector, m_vYvector, m_vZvector);
         }
         public void SetSpacing(double XSpacing, double YSpacing, int XCount, int YCount)
         {
