@@ -7,6 +7,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 namespace ZalviRo
@@ -21,7 +22,7 @@ namespace ZalviRo
         public static double GetDiameterFromFormula(string Formula, string TheProfileName)
         {
             ProfileType TheProfileType = ProfilesManager.GetProfileType(new ProfileName(TheProfileName));
-            Formula = Formula.Replace("%D", TheProfileType.GetDSTVValues().H1.ToString());
+            Formula = Formula.Replace("%D", TheProfileType.GetDSTVValues().H1.ToString(CultureInfo.InvariantCulture));
             DataTable table = new DataTable();
             return Conversions.ToDouble(table.Compute(Formula, String.Empty));
         }
@@ -68,7 +69,7 @@ namespace ZalviRo
 
                 // Entries that do not parse become 0. They are then removed together with real
                 // zeros, and a message is shown if any were dropped.
-                List<double> DblSpacings = TheSpacings.ConvertAll(strvalue => { double ret; return double.TryParse(strvalue, out ret) ? ret : 0; });
+                List<double> DblSpacings = TheSpacings.ConvertAll(strvalue => { double ret; return double.TryParse(strvalue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret) ? ret : 0; });
 
                 // to avoid rounding issues the doubles are converted straight away
                 int LstCountMinus = DblSpacings.Count;
@@ -151,7 +152,7 @@ namespace ZalviRo
                                     // entries such as imperial text are converted to model units.
                                     if (ThisAdvanceStuffDB.GetUnit(Unit.eUnitType.kLength).IsValid(FinalU))
                                     {
-                                        string InstringValue = ThisAdvanceStuffDB.GetUnit(Unit.eUnitType.kLength).GetDoubleValue(FinalU).ToString();
+                                        string InstringValue = ThisAdvanceStuffDB.GetUnit(Unit.eUnitType.kLength).GetDoubleValue(FinalU).ToString(CultureInfo.InvariantCulture);
                                         InsertStringValue = string.Join(",", Enumerable.Repeat(InstringValue, MultiplyValue).ToArray());
                                         RetBool = true;
                                         MultiplyValue = 0;
