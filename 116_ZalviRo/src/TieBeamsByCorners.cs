@@ -398,7 +398,7 @@ namespace ZalviRo
             Vector3d VectorNormal = VectorAB.CrossProduct(VectorPerpendicular); //this is the normal
             double dRadius = CentrePoint.DistanceTo(m_lstOffsetCornerPoints[0]) + m_dOffSet;
             m_arrMyPoints[0] = Geometry.GetPointInDirection(m_lstOffsetCornerPoints[0], VectorAB, m_dOffSet);
-            m_arrMyPoints[1] = Geometry.GetPointInDirection(m_lstOffsetCornerPoints[0], Geometry.GetVectorInverse(VectorAB), dRadius * 2);
+            m_arrMyPoints[1] = Geometry.GetPointInDirection(m_arrMyPoints[0], Geometry.GetVectorInverse(VectorAB), dRadius * 2);
 
             m_arrMyVerts[0] = new VertexInfo(dRadius, CentrePoint, VectorNormal);
             m_arrMyVerts[1] = new VertexInfo(dRadius, CentrePoint, VectorNormal);

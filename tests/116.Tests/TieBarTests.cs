@@ -46,5 +46,18 @@ namespace ZalviRo.Tests
             Assert.Equal(new[] { 380.0, 360.0, 360.0, 380.0 }, parts.Select(p => System.Math.Round(((StraightBeam)p).GetLength(), 6)));
             Assert.Equal(new[] { "ReinforBeam#0", "ReinforBeam#1", "ReinforBeam#2", "ReinforBeam#3" }, created.Select(c => c.JointTransferId));
         }
+
+        [Fact]
+        public void CircularTieWithAnOffsetHasBothPointsOnItsRadius()
+        {
+            var created = new List<CreatedObjectInformation>();
+            int ties = 0;
+
+            List<FilerObject> parts = Common.CreateTieBars("RD#@§@#RD 10", new List<Point3d> { new Point3d(100, 0, 0) }, 20, 10, true, false, 0, ref created, ref ties, true, new Point3d(0, 0, 0));
+
+            PolyBeam tie = Assert.IsType<PolyBeam>(Assert.Single(parts));
+            // Radius 100 + offset 10: the points lie at either end of one diameter.
+            Assert.Equal(new[] { "(110, 0, 0)", "(-110, 0, 0)" }, tie.Polyline.Vertices.Select(v => v.ToString()).Take(2));
+        }
     }
 }
