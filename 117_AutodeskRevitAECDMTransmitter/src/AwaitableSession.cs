@@ -43,11 +43,17 @@ namespace Autodesk.Revit.AECDMTransmitter
             // cancelled.
             if (UploadTask is { IsCompleted: false } && CancellationTokenSource is { IsCancellationRequested: false })
             {
-                // Wait can throw (for example an AggregateException holding a cancellation) and
-                // blocks the disposing thread until the task ends.
+                // Wait blocks the disposing thread until the task ends; the AggregateException it
+                // throws for the cancelled task is caught, so the disposal below still runs.
                 CancellationTokenSource.Cancel();
                 // Waits for the task to commit accordingly to cancel at early stage.
-                UploadTask.Wait();
+                try
+                {
+                    UploadTask.Wait();
+                }
+                catch (AggregateException)
+                {
+                }
             }
 
             // Disposal happens in order: the session first, then the task, and last the token
