@@ -102,6 +102,9 @@ namespace Autodesk.Revit.WebUI.Oui.FormaMicroAppRefreshHandler
             // Unforced reloads also need shouldReload to agree; forced ones skip that check.
             apiContextAccessor.ExecuteInApiContext(UIApp =>
             {
+                if (disposed)
+                    return;
+
                 if (!force)
                 {
                     if (shouldReload == null || !shouldReload())
@@ -141,7 +144,8 @@ namespace Autodesk.Revit.WebUI.Oui.FormaMicroAppRefreshHandler
         }
 
         /// <summary>
-        /// Nulling fields makes a timer callback already in flight stop at the checks in TryReload.
+        /// Nulling fields makes a timer callback already in flight stop at the checks in TryReload,
+        /// or at the disposed check of a reload already queued to the API context.
         /// </summary>
         public void Dispose()
         {
