@@ -179,7 +179,15 @@ namespace Autodesk.Revit.WebUI.Oui.ScenarioMicroApps
             this.FireEvent(OwnerShipTransferStatusEventName, OwnershipTransferStatusEnum.IN_PROGRESS.ToString());
 
             var converter = _uiApp.Application.GetInternalExtendedApiService<IContextualDataConverter>();
-            bool transferResult = await converter.Convert(ownershipTransferData);
+            bool transferResult;
+            try
+            {
+                transferResult = converter != null && await converter.Convert(ownershipTransferData);
+            }
+            catch (Exception)
+            {
+                transferResult = false;
+            }
 
             if (transferResult)
             {
