@@ -75,6 +75,8 @@ namespace Autodesk.Revit.WebUI.Oui.ScenarioMicroApps {
             // the same add-in id without colliding.
             _uiApp = application;
             _browserControl = browserControl;
+            _hostUiApp = application;
+            _hostBrowserControl = browserControl;
 
             // guid part of updater id
             // updater id = addin id + guid part
@@ -94,7 +96,13 @@ namespace Autodesk.Revit.WebUI.Oui.ScenarioMicroApps {
         /// the caller.
         /// </summary>
         private async void Startup(bool modeless) {
+            _uiApp = _hostUiApp;
+            _browserControl = _hostBrowserControl;
             if (_browserControl == null) return;
+            try {
+                _activeDocument ??= _uiApp?.ActiveUIDocument?.Document;
+            } catch (Autodesk.Revit.Exceptions.ArgumentException) {
+            }
 
             // Check for kill switch, and avoid injecting the script if the frame is hidden by kill switch!
             if (Utilities.IsFormaConnectedClientDisabled(_uiApp?.Application)) return;
@@ -257,6 +265,9 @@ namespace Autodesk.Revit.WebUI.Oui.ScenarioMicroApps {
         private UIApplication _uiApp = null;
         private Document _activeDocument = null;
         private WebBrowserControl _browserControl = null;
+
+        private readonly UIApplication _hostUiApp;
+        private readonly WebBrowserControl _hostBrowserControl;
 
         private Guid _updaterGuidPart = Guid.Empty;
     }
