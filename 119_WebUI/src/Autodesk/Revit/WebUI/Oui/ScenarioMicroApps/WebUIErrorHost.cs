@@ -113,7 +113,7 @@ namespace Autodesk.Revit.WebUI.Oui.ScenarioMicroApps
                 // must be valid JSON or the whole message is dropped silently.
                 var errorDetailsObject = string.IsNullOrEmpty(errorDetails) 
                     ? new { message = "Error occurred" } 
-                    : System.Text.Json.JsonSerializer.Deserialize<object>(errorDetails);
+                    : JsonConvert.DeserializeObject(errorDetails, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
                     
                 // The page receives a JSON array of [command, errorType, details], e.g.
                 // ["ShowError","UserOffline",{"message":"Error occurred"}].
