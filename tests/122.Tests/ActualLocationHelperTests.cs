@@ -49,6 +49,19 @@ namespace DynamoRevitExtensionsTeltaLia.Tests
         }
 
         [Fact]
+        public void AColumnOnAnUpperLevelStartsAtItsBaseLevelNotAboveIt()
+        {
+            var column = _document.GetElement(new ElementId(13L));
+            column.AddParameter(new Parameter("Base Level", new ElementId(2L), BuiltInParameter.FAMILY_BASE_LEVEL_PARAM));
+            column.AddParameter(new Parameter("Top Level", new ElementId(3L), BuiltInParameter.FAMILY_TOP_LEVEL_PARAM));
+
+            var line = Assert.IsType<DSLine>(new ColumnActualLocationHelper(Wrap(13)).GetActualLocation(out _, out _));
+
+            AssertPoint(5 * Foot, 0, 10.5 * Foot, line.StartPoint);
+            AssertPoint(5 * Foot, 0, 20 * Foot, line.EndPoint);
+        }
+
+        [Fact]
         public void ASlantedColumnLineIsLengthenedByItsEndExtensions()
         {
             var line = Assert.IsType<DSLine>(new ColumnActualLocationHelper(Wrap(11)).GetActualLocation(out _, out _));

@@ -90,10 +90,9 @@ namespace DynamoRevitExtensionsTeltaLia.DynHelpers.ActualLocationHelpers
                     double baseProtoZ = Converter.FromRevit(levelBase.ProjectElevation + deviationBase);
                     double topProtoZ = Converter.FromRevit(levelTop.ProjectElevation + deviationTop);
 
-                    // The level heights are added to the point's own Z, so the point's Z is
-                    // treated as a relative base.
-                    startProtoPoint = Autodesk.DesignScript.Geometry.Point.ByCoordinates(dynPoint.X, dynPoint.Y, dynPoint.Z + baseProtoZ);
-                    endProtoPoint = Autodesk.DesignScript.Geometry.Point.ByCoordinates(dynPoint.X, dynPoint.Y, dynPoint.Z + topProtoZ);
+                    // The level heights are absolute, so they replace the point's own Z.
+                    startProtoPoint = Autodesk.DesignScript.Geometry.Point.ByCoordinates(dynPoint.X, dynPoint.Y, baseProtoZ);
+                    endProtoPoint = Autodesk.DesignScript.Geometry.Point.ByCoordinates(dynPoint.X, dynPoint.Y, topProtoZ);
 
                     if (!startProtoPoint.IsAlmostEqualTo(endProtoPoint))
                     {
