@@ -598,14 +598,16 @@ namespace DynamoRevitExtensionsTeltaLia.RvtElementsSuppsDynRvt
             }
 
             var xVec = plane.XAxis; var yVec = plane.YAxis;
+            var nVec = plane.Normal; var dVec = direction.Normalized();
             // A direction lying in the plane never meets it, so the point is returned unchanged
             // instead of dividing by a zero dot product with the normal.
-            if (IsAlmostParallel(direction, xVec) || IsAlmostParallel(direction, yVec))
+            if (IsAlmostParallel(direction, xVec) || IsAlmostParallel(direction, yVec)
+                || MathComparisonUtils.IsLessThanOrAlmostEqual(Math.Abs(nVec.Dot(dVec)), DOUBLE_EPS))
             {
-                xVec.Dispose(); yVec.Dispose();
+                xVec.Dispose(); yVec.Dispose(); nVec.Dispose(); dVec.Dispose();
                 return point;
             }
-            xVec.Dispose(); yVec.Dispose();
+            xVec.Dispose(); yVec.Dispose(); nVec.Dispose(); dVec.Dispose();
 
 
             Point result = null;
@@ -1488,7 +1490,14 @@ namespace DynamoRevitExtensionsTeltaLia.RvtElementsSuppsDynRvt
                 return false;
             }
 
-            var loop = pc[0].ToCurveLoop();
+            CurveLoop loop = null;
+            try
+            {
+                loop = pc[0].ToCurveLoop();
+            }
+            catch (Exception)
+            {
+            }
             // A loop with fewer than two curves comes from a closed circle or ellipse that could
             // not be split.
             if(loop is not null && loop.NumberOfCurves() < 2)
