@@ -820,8 +820,8 @@ namespace DynamoPlayer.Schemas
         /// <summary>
         /// The id is built from "urn:dynamo:" plus the typeId, so every call with a distinct typeId
         /// yields a distinct $id. The title appears twice in the final description, once at the
-        /// front of the fixed pass-through sentence. Only $typeid is allowed, so any payload field
-        /// fails validation.
+        /// front of the fixed pass-through sentence. Only $typeid is required and constrained;
+        /// payload fields such as a surface object or data blob are accepted as-is.
         /// </summary>
         private static JsonSchema OpaqueGeometrySchema(string typeId, string title, string description) =>
             new JsonSchemaBuilder()
@@ -833,7 +833,7 @@ namespace DynamoPlayer.Schemas
                 .Required("$typeid")
                 .Properties(
                     ("$typeid", ConstString(typeId)))
-                .AdditionalProperties(JsonSchemaBuilder.False)
+                .AdditionalProperties(JsonSchemaBuilder.True)
                 .Build(CreateSchemaBuildOptions());
 
         /// <summary>
