@@ -195,6 +195,8 @@ namespace Advance.AdvSettings
             }
             catch (Exception ex)
             {
+                // The working fields are incomplete, so OK must not write them over the settings.
+                btnOk.IsEnabled = false;
             }
         }
 
