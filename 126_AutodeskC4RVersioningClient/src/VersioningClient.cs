@@ -366,10 +366,10 @@ namespace Autodesk.C4R.Versioning.Client
                 .QueryItem("offset", request.PaginationInfo.Offset.ToString());
 
             // Support multiple filters by looping over the filter list
-            request.Filter = request.Filter ?? EmptyFilters;
+            request.Filter = request.Filter ?? new List<(string, string)>();
             // Each filter becomes its own query item in list order, so a repeated key is sent once
-            // per occurrence rather than merged. A null Filter has already been replaced with the
-            // shared empty list, so the loop simply runs zero times.
+            // per occurrence rather than merged. A null Filter has already been replaced with a
+            // new empty list, so the loop simply runs zero times.
             foreach (var (filterKey, filterValue) in request.Filter)
             {
                 // A null, empty or whitespace filter value throws before the request is sent. Any
