@@ -25,9 +25,16 @@ namespace Autodesk.C4R.Versioning.Client
             string responseText = await http.Content.ReadAsStringAsync()
                 .ConfigureAwait(false);
 
-            // A body that is not JSON makes this throw; an empty body yields null and falls
-            // through.
-            var resp = JsonConvert.DeserializeObject<ErrorResponse>(responseText);
+            // A body that is not JSON, or an empty body, yields null and falls through.
+            ErrorResponse resp;
+            try
+            {
+                resp = JsonConvert.DeserializeObject<ErrorResponse>(responseText);
+            }
+            catch (JsonException)
+            {
+                resp = null;
+            }
 
             // A message is attached when either field has text; the other may still be blank.
             if (resp != null && (!string.IsNullOrWhiteSpace(resp.Title)

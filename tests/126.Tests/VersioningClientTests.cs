@@ -61,6 +61,17 @@ namespace Autodesk.C4R.Versioning.Client.Tests
         }
 
         [Fact]
+        public async Task ErrorPageThatIsNotJsonStillBecomesTheException()
+        {
+            using var server = new TestServer().Answer(502, "<html><body>Bad Gateway</body></html>");
+            var request = new GetModelVersionsRequest { ProjectId = Project, ModelId = Model, Criteria = new ModelHistoryQueryCriteria(ModelHistoryOrder.VersionDescending, -1, 10) };
+
+            var error = await Assert.ThrowsAsync<FluentRestException>(() => Client(server).GetModelVersions(request, CancellationToken.None));
+
+            Assert.Equal(HttpStatusCode.BadGateway, error.Response.StatusCode);
+        }
+
+        [Fact]
         public async Task UnauthorizedAnswerIsRetried()
         {
             using var server = new TestServer().Answer(401, "").Answer(200, "{\"Status\":0}");
