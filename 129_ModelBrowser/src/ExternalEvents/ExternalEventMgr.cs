@@ -48,10 +48,13 @@ namespace ModelBrowser.ExternalEvents
 
         public ExternalEventRequest Raise(ExternalEventTaskType type, object[] parameters)
         {
-            // A still-pending event is disposed before raising; the disposed instance stays in the
-            // map and is raised next. An unregistered type throws KeyNotFoundException.
+            // A still-pending event is disposed before raising and replaced by a new one that is
+            // raised next. An unregistered type throws KeyNotFoundException.
             if (m_events[type].IsPending)
+            {
                 m_events[type].Dispose();
+                m_events[type] = ExternalEvent.CreateJournalable(m_eventHandlers[type]);
+            }
 
             if (!m_params.ContainsKey(type) || m_params[type] == null)
                 m_params[type] = new ExternalEventParameters();
