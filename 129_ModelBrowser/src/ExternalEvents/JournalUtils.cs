@@ -30,6 +30,7 @@ namespace ModelBrowser.ExternalEvents
         private static int GetElementCount(Document doc)
         {
             return new FilteredElementCollector(doc)
+                .WherePasses(new LogicalOrFilter(new ElementIsElementTypeFilter(false), new ElementIsElementTypeFilter(true)))
                 .GetElementCount();
         }
 
