@@ -220,13 +220,12 @@ namespace Autodesk.Revit.CloudConfiguration
         }
 
         /// <summary>
-        /// Unlike the other getters, a null configuration is not checked here, so a failed
-        /// configuration load makes this throw.
+        /// Like the other getters, a null configuration yields the type's default value.
         /// </summary>
         public async Task<Int32> GetModelHistoryPageSizeAsync()
         {
             var rc = await GetRevitConfigurationAsync().ConfigureAwait(false);
-            return rc.GetModelHistoryPageSize();
+            return rc != null ? rc.GetModelHistoryPageSize() : default(Int32);
         }
 
         public async Task<string> GetUpsOriginAsync()
