@@ -42,7 +42,6 @@ namespace Autodesk.Revit.UI
 
         internal RibbonPanel(Autodesk.Windows.RibbonPanel pRibbonPanel, string parentId)
         {
-            m_PanelTitle = pRibbonPanel.Source.Title;
             m_RibbonPanel = pRibbonPanel;
             m_ItemsNameDictionary = new Dictionary<string, RibbonItem>();
             m_bHasSlideOutPanel = false;
@@ -52,6 +51,7 @@ namespace Autodesk.Revit.UI
             {
                 m_RibbonPanel.Source = new Autodesk.Windows.RibbonPanelSource();
             }
+            m_PanelTitle = m_RibbonPanel.Source.Title;
 
             // Floating panels stay horizontal, and the user cannot toggle them.
             m_RibbonPanel.FloatingOrientation = System.Windows.Controls.Orientation.Horizontal;
