@@ -16,8 +16,10 @@ internal partial class Module1
 
     var panelList = new List<Autodesk.Revit.UI.RibbonPanel>();
     var tabItemsDict = Autodesk.Revit.UI.UIApplication.RibbonItemDictionary;
-    // The dictionary index throws KeyNotFoundException when the tab's Id has no entry, which
-    // happens for tabs that have no panels registered through the Revit API.
+    // A tab whose Id has no entry has no panels registered through the Revit API, so the list
+    // stays empty.
+    if (!tabItemsDict.ContainsKey(targetTab.Id))
+      return panelList;
     foreach (var ribbonPanel in tabItemsDict[targetTab.Id].Values)
     {
       panelList.Add(ribbonPanel);

@@ -49,6 +49,15 @@ public class RibbonRulesTests
     }
 
     [Fact]
+    public void TheHostsAddInsTabWithoutAddInPanelsListsNone()
+    {
+        if (ComponentManager.Ribbon.FindTab("Add-Ins") == null)
+            ComponentManager.Ribbon.Tabs.Add(new RibbonTab { Id = "Add-Ins", Name = "Add-Ins", Title = "Add-Ins" });
+
+        Assert.Empty(NewApplication(out _).GetRibbonPanels(Tab.AddIns));
+    }
+
+    [Fact]
     public void PushButtonNamesAreUniqueWithinAPanel()
     {
         UIControlledApplication application = NewApplication(out string tabName);
