@@ -613,12 +613,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Pairs the UIControlledApplication proxy type with the public UIApplication type in the type
-    /// map.
+    /// Pairs the UIControlledApplication proxy type with the public UIControlledApplication type in
+    /// the type map.
     /// </summary>
     internal static void RegisterUIControlledApplicationMap() {
             System.Type proxyType = typeof(Autodesk.Revit.Proxy.UI.UIControlledApplicationProxy);
-            PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIApplication), proxyType);
+            PublicAPITypeMap.registerPublicTypeMap(typeof(Autodesk.Revit.UI.UIControlledApplication), proxyType);
     }
 
     internal static void ConvertUIApplicationToPublic(Autodesk.Revit.Proxy.UI.UIApplicationProxy pProxyObj, ref Autodesk.Revit.UI.UIApplication pPublicObj) {
