@@ -337,8 +337,8 @@ namespace Autodesk.Revit.DB.ResultsBuilder
         }
 
         /// <summary>
-        /// This is the shared reader for node and line results. elementIds is enumerated directly,
-        /// so it must not be null here. With lineResults true, the X/Y/Z domain comes from the line
+        /// This is the shared reader for node and line results. A null elementIds reads every
+        /// element in the package. With lineResults true, the X/Y/Z domain comes from the line
         /// load or line reaction coordinates instead of the surface node coordinates.
         /// </summary>
         internal IList<SurfaceNodeResult> GetSurfaceNodeResults_(ICollection<ElementId> elementIds,
@@ -349,6 +349,15 @@ namespace Autodesk.Revit.DB.ResultsBuilder
             // were not found are cached as InvalidElementId, so each lookup by name runs at most
             // once per call.
             Dictionary<String, ElementId> loadCases = new Dictionary<String, ElementId>();
+
+            if (elementIds == null)
+            {
+                if (state == State.NotLoaded)
+                {
+                    LoadFromESStorage();
+                }
+                elementIds = elements;
+            }
 
             List<SurfaceNodeResult> ret = new List<SurfaceNodeResult>(elementIds.Count * loadCasesOrCombinations.Count);
             // Provided results with no tree loaded give an empty list rather than a fallback to
@@ -487,9 +496,10 @@ namespace Autodesk.Revit.DB.ResultsBuilder
                         }
 
                         // Each simple case in the combination is read separately. valuesPoints is
-                        // created fresh inside the type loop, so each emitted result carries only
-                        // that case's factored values under the requested loadCaseId. Results from
-                        // separate cases are not summed into one set.
+                        // kept per result type across the cases, so the factored values are summed
+                        // into one set that is emitted once under the requested loadCaseId.
+                        Dictionary<SurfaceResultType, IList<double>> sumsByType = new Dictionary<SurfaceResultType, IList<double>>();
+                        Dictionary<SurfaceResultType, List<SurfaceNodeResult>> pendingByType = new Dictionary<SurfaceResultType, List<SurfaceNodeResult>>();
                         foreach (KeyValuePair<ElementId, double> combo in combos)
                         {
                             int xIndex = FindMeasurementIndex(xNodeId.ToString(), MeasurementResultType.Domain);
@@ -638,7 +648,12 @@ namespace Autodesk.Revit.DB.ResultsBuilder
                                                     }
 
                                                     ForgeTypeId measUnitType0 = null;
-                                                    IList<double> valuesPoints = new List<double>();
+                                                    IList<double> valuesPoints;
+                                                    if (!sumsByType.TryGetValue(surfaceResultType, out valuesPoints))
+                                                    {
+                                                        valuesPoints = new List<double>();
+                                                        sumsByType.Add(surfaceResultType, valuesPoints);
+                                                    }
                                                     IList<double> valuesPoints2 = null;
 
                                                     if (state == State.Provided)
@@ -735,13 +750,15 @@ namespace Autodesk.Revit.DB.ResultsBuilder
                                                     if (atLeastOne && xPoints.Count == valuesPoints.Count &&
                                                         yPoints.Count == valuesPoints.Count && zPoints.Count == valuesPoints.Count)
                                                     {
+                                                        List<SurfaceNodeResult> pending = new List<SurfaceNodeResult>();
                                                         int rc = valuesPoints.Count;
                                                         for (int i = 0; i < rc; i++)
                                                         {
-                                                            ret.Add(new SurfaceNodeResult(elem.Id, loadCaseId,
+                                                            pending.Add(new SurfaceNodeResult(elem.Id, loadCaseId,
                                                                 xPoints[i], yPoints[i], zPoints[i], valuesPoints[i],
                                                                 resultTypeToUse, measUnitType0, domUnitType0));
                                                         }
+                                                        pendingByType[surfaceResultType] = pending;
                                                     }
                                                 }
                                             }
@@ -749,6 +766,10 @@ namespace Autodesk.Revit.DB.ResultsBuilder
                                     }
                                 }
                             }
+                        }
+                        foreach (List<SurfaceNodeResult> pending in pendingByType.Values)
+                        {
+                            ret.AddRange(pending);
                         }
                     }
                 }

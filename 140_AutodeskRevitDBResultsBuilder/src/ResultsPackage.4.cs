@@ -239,7 +239,7 @@ namespace Autodesk.Revit.DB.ResultsBuilder
 
       // Returns true on the first gap found, so a single missing combination triggers one query
       // for the full request.
-      foreach (ElementId elementId in elementIds)
+      foreach (ElementId elementId in elementIds ?? elements)
       {
         if (!resultsTreeStorage.ContainsKey(elementId.Value))
           return true; // Can't get result for element who results aren't well queried.

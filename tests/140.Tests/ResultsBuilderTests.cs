@@ -103,4 +103,60 @@ public class ResultsBuilderTests
             ResultsAccess.PackagesStatusChanged -= handler;
         }
     }
+
+    [Fact]
+    public void SurfaceNodeResultsOfACombinationAreOneSummedSetForAllElements()
+    {
+        var application = new Application();
+        Document document = Open(application);
+        using (var transaction = new Transaction(document, "Store results"))
+        {
+            transaction.Start();
+            ResultsPackageBuilder builder = ResultsAccess.CreateResultsAccess(document).CreateResultsPackage(Guid.NewGuid(), "Static analysis", UnitsSystem.Metric, ResultsPackageTypes.All, "");
+            foreach (DomainResultType d in new[] { DomainResultType.X, DomainResultType.XN, DomainResultType.YN, DomainResultType.ZN })
+                builder.AddMeasurement(d.ToString(), MeasurementResultType.Domain, SpecTypeId.Length, UnitTypeId.Meters);
+            builder.AddMeasurement(SurfaceResultType.Mxx.ToString(), MeasurementResultType.Surfaces, SpecTypeId.Moment, UnitTypeId.NewtonMeters);
+            foreach (ElementId load in new[] { Dead, Live })
+            {
+                builder.SetSurfaceResult(Beam, load, DomainResultType.XN, new[] { 0.0, 1.0 });
+                builder.SetSurfaceResult(Beam, load, DomainResultType.YN, new[] { 0.0, 0.0 });
+                builder.SetSurfaceResult(Beam, load, DomainResultType.ZN, new[] { 0.0, 0.0 });
+                builder.SetSurfaceResult(Beam, load, SurfaceResultType.Mxx, load == Dead ? new[] { 10.0, 20.0 } : new[] { 4.0, 8.0 });
+            }
+            builder.Finish();
+            transaction.Commit();
+        }
+
+        ResultsPackage package = Assert.Single(ResultsAccess.CreateResultsAccess(document).ResultsPackages);
+        // A null element list reads every element; 1.35 × dead + 1.5 × live at each node.
+        IList<SurfaceNodeResult> results = package.GetSurfaceNodeResults(null, new[] { Uls }, new[] { SurfaceResultType.Mxx });
+        Assert.Equal(new[] { 19.5, 39.0 }, results.Select(r => Math.Round(r.Value, 6)));
+    }
+
+    [Fact]
+    public void BarNodeResultsOfACombinationAreOneSummedValuePerStation()
+    {
+        var application = new Application();
+        Document document = Open(application);
+        using (var transaction = new Transaction(document, "Store results"))
+        {
+            transaction.Start();
+            ResultsPackageBuilder builder = ResultsAccess.CreateResultsAccess(document).CreateResultsPackage(Guid.NewGuid(), "Static analysis", UnitsSystem.Metric, ResultsPackageTypes.All, "");
+            builder.AddMeasurement(DomainResultType.X.ToString(), MeasurementResultType.Domain, SpecTypeId.Length, UnitTypeId.Meters);
+            builder.AddMeasurement(DomainResultType.XN.ToString(), MeasurementResultType.Domain, SpecTypeId.Length, UnitTypeId.Meters);
+            builder.AddMeasurement(LinearResultType.Fx.ToString(), MeasurementResultType.VectorBar, SpecTypeId.Force, UnitTypeId.Newtons);
+            foreach (ElementId load in new[] { Dead, Live })
+            {
+                builder.SetBarResult(Beam, load, DomainResultType.XN, new[] { 0.0, 6.0 });
+                builder.SetBarResult(Beam, load, LinearResultType.Fx, load == Dead ? new[] { 10.0, 20.0 } : new[] { 4.0, 8.0 });
+            }
+            builder.Finish();
+            transaction.Commit();
+        }
+
+        ResultsPackage package = Assert.Single(ResultsAccess.CreateResultsAccess(document).ResultsPackages);
+        // 1.35 × dead + 1.5 × live at each station.
+        IList<BarNodeResult> results = package.GetBarNodeResults(new[] { Beam }, new[] { Uls }, new[] { LinearResultType.Fx });
+        Assert.Equal(new[] { 19.5, 39.0 }, results.Select(r => Math.Round(r.Value, 6)));
+    }
 }
