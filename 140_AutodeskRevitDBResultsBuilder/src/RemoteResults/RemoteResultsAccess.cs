@@ -313,13 +313,14 @@ namespace Autodesk.Revit.DB.ResultsBuilder.RemoteResults
                }
                if (exc == null)
                {
-	               // Conversion runs through RunInternalAction. Any failure inside the transaction
-	               // is swallowed, so this method does not report it to its caller.
+	               // Conversion runs through RunInternalAction. A failure inside the transaction rolls
+	               // it back and drops the package; it reaches the caller if the action has already run.
 	               ResultsProviderService.RunInternalAction(() => { 
+		                                                                  Transaction trans = null;
 		                                                                  try
 		                                                                  {
 			                                                                  // First, make a new transaction
-			                                                                  Transaction trans = new Transaction(Document);
+			                                                                  trans = new Transaction(Document);
 			                                                                  trans.SetName("ResultsAccessRevitConvertToLocalPackage");
 			                                                                  trans.Start();
 			                                                                  // we need packages collection for successful executing of ConvertToLocalPackage
@@ -335,10 +336,28 @@ namespace Autodesk.Revit.DB.ResultsBuilder.RemoteResults
 				                                                                  ResultsProvidersEventsManager.RaiseResultsProviderEvent(new ResultsProviderEventArgs(ResultsProviderEventType.LoadDone, ControlType.Sync, new List<IResultsProvider>() { descriptor.Provider }));
 			                                                                  }
 		                                                                  }
-		                                                                  catch (Exception)
+		                                                                  catch (Exception e)
 		                                                                  {
+			                                                                  if (trans != null && trans.GetStatus() == TransactionStatus.Started)
+			                                                                  {
+				                                                                  trans.RollBack();
+			                                                                  }
+			                                                                  if (trans == null || trans.GetStatus() != TransactionStatus.Committed)
+			                                                                  {
+				                                                                  packages.Remove(package);
+			                                                                  }
+			                                                                  if (loadStarted)
+			                                                                  {
+				                                                                  ResultsProvidersEventsManager.RaiseResultsProviderEvent(new ResultsProviderEventArgs(ResultsProviderEventType.LoadDone, ControlType.Sync, new List<IResultsProvider>() { descriptor.Provider }));
+				                                                                  descriptor.State = ResultsPackageState.New;
+			                                                                  }
+			                                                                  exc = e;
 		                                                                  }
 	                                                                  });
+	               if (exc != null)
+	               {
+	                  throw exc;
+	               }
                }
                else
                {
