@@ -254,7 +254,7 @@ internal void MoveFields(Entity oldEntity, Entity newEntity)
         // this occurs when a different element from the previous one is selected in UI
         // select another package or element - if results hold by this package is
         // attached to a different element than results, create a new element
-        if ((dataStorageId == ElementId.InvalidElementId) || dataStorage is ProjectInfo)
+        if ((dataStorageId == ElementId.InvalidElementId) || dataStorage == null || dataStorage is ProjectInfo)
         {
             dataStorage = resultsAccess.CreateDataStorage(schemaForPackage);
             dataStorageId = dataStorage.Id;
