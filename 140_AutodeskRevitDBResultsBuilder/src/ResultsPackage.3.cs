@@ -648,15 +648,15 @@ internal void MoveFields(Entity oldEntity, Entity newEntity)
             is_any_found_at_all = true;
         }
 
-        // The extremes for vector bar results are merged with those for bar results. min and max
-        // start at 0, so when only vector bar results exist the range always includes zero.
+        // The extremes for vector bar results are merged with those for bar results. When only
+        // vector bar results exist, the first envelope sets the start values.
         var envelopesVB = GetBarNodeResultsEnvelopes(elements, loadCases, resultTypesVectorBar);
         nEnvelopes = envelopesVB.Count;
         if (nEnvelopes > 0)
         {
+            max = is_any_found_at_all ? Math.Max(max, envelopesVB[0].MaxValue) : envelopesVB[0].MaxValue;
+            min = is_any_found_at_all ? Math.Min(min, envelopesVB[0].MinValue) : envelopesVB[0].MinValue;
             is_any_found_at_all = true;
-            max = Math.Max(max, envelopesVB[0].MaxValue);
-            min = Math.Min(min, envelopesVB[0].MinValue);
             for (int i = 1; i < nEnvelopes; i++)
             {
                 max = Math.Max(max, envelopesVB[i].MaxValue);

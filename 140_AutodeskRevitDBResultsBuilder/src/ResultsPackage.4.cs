@@ -393,12 +393,11 @@ namespace Autodesk.Revit.DB.ResultsBuilder
       var nodeResults = GetSurfaceNodeResultsEnvelope(this.elements, loadCases, resultsNodeTypes);
       size = nodeResults.Count;
       if (size > 0) {
+        // Node extremes are merged with the graph extremes. When no graph was found the first node
+        // result sets the start values, e.g. node values 3..5 alone give min 3, max 5.
+        max = result ? Math.Max(max, nodeResults[0].MaxValue) : nodeResults[0].MaxValue;
+        min = result ? Math.Min(min, nodeResults[0].MinValue) : nodeResults[0].MinValue;
         result = true;
-        // Node extremes are merged with the graph extremes. When no graph was found the start
-        // values are still 0, so 0 is included in the range, e.g. node values 3..5 alone give min
-        // 0, max 5.
-        max = Math.Max(max, nodeResults[0].MaxValue);
-        min = Math.Min(min, nodeResults[0].MinValue);
         for (int i = 1; i < size; i++) {
           max = Math.Max(max, nodeResults[i].MaxValue);
           min = Math.Min(min, nodeResults[i].MinValue);
