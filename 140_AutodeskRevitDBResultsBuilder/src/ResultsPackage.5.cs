@@ -148,6 +148,12 @@ namespace Autodesk.Revit.DB.ResultsBuilder
 
                                 bool validResult = false;
 
+                                // Weighted sums per requested type position, accumulated across
+                                // all base cases, with the stations and type found for them.
+                                IList<double>[] sums = new IList<double>[types.Count];
+                                LinearResultType[] sumTypes = new LinearResultType[types.Count];
+                                IList<double> sumX = null;
+
                                 foreach (KeyValuePair<ElementId, double> bl in baseLoadCases)
                                 {
                                     // Station positions (XN) are read per base case so that their
@@ -237,8 +243,10 @@ namespace Autodesk.Revit.DB.ResultsBuilder
 
 
 
+                                        int slot = -1;
                                         foreach (LinearResultType tp in types)
                                         {
+                                            ++slot;
                                             int index = FindMeasurementIndex(tp.ToString(), MeasurementResultType.VectorBar);
 
                                             if (0 <= index && index < this.measurements.Count && dataX != null)
@@ -254,10 +262,12 @@ namespace Autodesk.Revit.DB.ResultsBuilder
                                                 }
 
 
-                                                // data is rebuilt for each type and each base case.
-                                                // It holds the weighted values of only the current
-                                                // base case, not a sum across the combination.
-                                                IList<double> data = new List<double>();
+                                                // data is kept per requested type and holds the
+                                                // weighted sum across all base cases of the combination.
+                                                if (sums[slot] == null)
+                                                    sums[slot] = new List<double>();
+                                                IList<double> data = sums[slot];
+                                                sumTypes[slot] = t;
                                                 IList<double> tmpData = null;
                                                 if (state == State.Provided)
                                                 {
@@ -343,23 +353,29 @@ namespace Autodesk.Revit.DB.ResultsBuilder
                                                     }
                                                 }
 
-                                                if (validResult)
-                                                {
-                                                    // Results are emitted only when the station count
-                                                    // equals the value count, so that every position has
-                                                    // a value. On a mismatch nothing is emitted and no
-                                                    // error is raised.
-                                                    if ((dataX.Count == data.Count))
-                                                    {
-                                                        for (int i = 0; i < data.Count; ++i)
-                                                        {
-                                                            // The result carries the requested load case or
-                                                            // combination id, not the simple case it came from.
-                                                            var blnr = new BarNodeResult(elementId, loadCaseOrCombinationId, dataX[i], data[i], t);
-                                                            results.Add(blnr);
-                                                        }
-                                                    }
-                                                }
+                                                sumX = dataX;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (validResult && sumX != null)
+                                {
+                                    for (int s = 0; s < sums.Length; ++s)
+                                    {
+                                        IList<double> data = sums[s];
+                                        // Results are emitted only when the station count
+                                        // equals the value count, so that every position has
+                                        // a value. On a mismatch nothing is emitted and no
+                                        // error is raised.
+                                        if (data != null && (sumX.Count == data.Count))
+                                        {
+                                            for (int i = 0; i < data.Count; ++i)
+                                            {
+                                                // The result carries the requested load case or
+                                                // combination id, not the simple case it came from.
+                                                var blnr = new BarNodeResult(elementId, loadCaseOrCombinationId, sumX[i], data[i], sumTypes[s]);
+                                                results.Add(blnr);
                                             }
                                         }
                                     }
@@ -503,10 +519,11 @@ namespace Autodesk.Revit.DB.ResultsBuilder
                                 {
                                     IList<double> tmpData = null;
 
-                                    // The index is not range-checked here, unlike in the bar path.
-                                    // A missing measurement reaches this.measurements[index] and
-                                    // BuildSchemaForValues as a negative index.
+                                    // A missing measurement gives an index outside the list, and
+                                    // then this base case adds nothing.
                                     int index = FindMeasurementIndex(type.ToString(), MeasurementResultType.Vector);
+                                    if (index < 0 || index >= this.measurements.Count)
+                                        continue;
 
                                     if (state == State.Provided)
                                     {
