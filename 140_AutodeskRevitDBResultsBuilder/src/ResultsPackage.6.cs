@@ -776,11 +776,12 @@ namespace Autodesk.Revit.DB.ResultsBuilder
                     UnRegisterDocument(docId.Guid.ToString());
                     // Events are not re-added here because the Document object's handlers are
                     // already attached from the first registration.
-                    RegisterDocument(docId.Document, false);
+                    RevitDocumentId newDocId = RegisterDocument(docId.Document, false);
+                    newDocId.CanSaveId = docId.CanSaveId;
 
                     // Must save document id in case the save was cancelled so there's
                     // no DocumentSaveAs event.
-                    SaveDocumentId(docId);
+                    SaveDocumentId(newDocId);
                 }
             }
         }
