@@ -1074,7 +1074,7 @@ namespace Autodesk.Revit.DB.ResultsBuilder.Storage
                 }
 
                 // The directions passed here replace the defaults left by the X and Y calls above.
-                AddDataSeries(elementId, loadId, package.GetMeasurementIndex(DomainResultType.Z.ToString(), MeasurementResultType.Domain), z, values.DirectionX, values.DirectionZ);
+                AddDataSeries(elementId, loadId, package.GetMeasurementIndex(DomainResultType.Z.ToString(), MeasurementResultType.Domain), z, tempX, tempZ);
             }
             else
             {
