@@ -492,7 +492,7 @@ namespace BendingDetails
             // This is the distance the end point actually moved, after any clamping. The fillet,
             // the hook and the following curves are shifted by that amount along the segment
             // direction.
-            double offsetFactor = (curveAsLine.GetEndPoint(1) - newEndEndPoint).GetLength();
+            double offsetFactor = (newEndEndPoint - curveAsLine.GetEndPoint(1)).DotProduct(curveDir);
             trfToMoveOtherCurves = Transform.CreateTranslation(curveDir * offsetFactor);
             m_curve = Line.CreateBound(newStartEndPoint, newEndEndPoint);
 

@@ -69,6 +69,18 @@ namespace BendingDetails.Tests
         }
 
         [Fact]
+        public void Shortening_ASegmentMovesItsEndHookBackWithIt()
+        {
+            IList<Curve> curves = Bar(XYZ.Zero, new XYZ(1, 0, 0), new XYZ(1, 1, 0));
+            var segment = new RibbonCurve(curves[0], curves[1], curves[2], XYZ.BasisZ, Diameter);
+
+            segment.enlargeCurve(-0.2, false, out Transform moveOthers);
+
+            Assert.True(moveOthers.Origin.IsAlmostEqualTo(new XYZ(-0.2, 0, 0)), moveOthers.Origin.ToString());
+            Assert.True(segment.FilletCurve.GetEndPoint(0).IsAlmostEqualTo(segment.Curve.GetEndPoint(1)));
+        }
+
+        [Fact]
         public void AngleConstraint_KeepsTheOffsetOnItsDirectionAndAtLeastTheMinimum()
         {
             var collector = new BendingDetailAnnotationGeometryCollectorDocumentSet(System.Guid.NewGuid()).GetOrCreateCollector(null, new ElementId(7));
