@@ -216,7 +216,7 @@ internal partial class TextUtils
                     // A line is drawn from a point on the reference circle to the hook centre. If
                     // that line crosses the hook arc, the first tangent side faces the hook body,
                     // so the opposite tangent point is used.
-                    XYZ basePointOnArc = infiniteRefArc.Project(otherTangentPoint).XYZPoint;
+                    XYZ basePointOnArc = infiniteRefArc.Project(tangentPoint).XYZPoint;
                     // The base point is moved away from the hook centre first, so that CreateBound
                     // gets a line longer than the short curve tolerance.
                     adjustPointToBeOutsideOfShortCurveTolerance(hookArc.Center, ref basePointOnArc);
