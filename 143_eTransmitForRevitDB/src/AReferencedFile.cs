@@ -130,7 +130,7 @@ namespace eTransmitForRevitDB
                 string modelDirName = Path.GetDirectoryName( centralFilePath );
                 // The REST service takes a folder path with '|' separators, so "Proj/Sub" becomes
                 // "Proj|Sub".
-                modelDirName = modelDirName.Replace( '/', '|' );
+                modelDirName = modelDirName.Replace( '/', '|' ).Replace( '\\', '|' );
 
                 // build the full address
                 String sRequestAddress = "http://" + @serverName + "/RevitServerAdminRESTService" + CreateVestion + "/AdminRESTService.svc/";
