@@ -195,6 +195,7 @@ namespace eTransmitForRevitDB
             string saveFileName = (haveSeekIndicies) ? fileName.Replace(".rvt", "_temp.rvt") : fileName;
 
             // Save it
+            bool saved = false;
             try
             {
                 SaveAsOptions options2 = new SaveAsOptions();
@@ -210,9 +211,10 @@ namespace eTransmitForRevitDB
                     options2.SetWorksharingOptions(wsOpt);
                 }
 
-                // A failed save is only journaled; the code still closes the file and, with seek
-                // indices on, still replaces the original with the temporary file.
+                // A failed save is only journaled; the code still closes the file but leaves the
+                // original file in place.
                 doc.SaveAs(saveFileName, options2);
+                saved = true;
             }
             catch (Autodesk.Revit.Exceptions.InvalidOperationException e1)
             {
@@ -228,7 +230,7 @@ namespace eTransmitForRevitDB
             {
                 // The document must be closed before its files can be deleted or moved on disk.
                 doc.Close();
-                if (haveSeekIndicies)
+                if (haveSeekIndicies && saved)
                 {
                     System.IO.File.Delete(fileName);
                     // Removes the backup that SaveAs made of the temporary name, for example
