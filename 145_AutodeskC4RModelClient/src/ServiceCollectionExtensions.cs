@@ -168,9 +168,8 @@ namespace Autodesk.C4R.Model.Client
       Check.IsNotNull(modelOptions.RestClientOptions, nameof(modelOptions.RestClientOptions));
       Check.IsNotNull(modelOptions.RestClientOptions.Authorization, nameof(modelOptions.RestClientOptions.Authorization));
 
-      // nameof(TClient) yields the literal "TClient", not the concrete type name, so every client
-      // gets the same default name.
-      var clientOptions = ClientDefaultsOptions.GetDefaultOptions(nameof(TClient), modelOptions.CircuitBreaker, modelOptions.Retries > 0, modelOptions.RetryAfter);
+      // The concrete client type name gives each client its own default name.
+      var clientOptions = ClientDefaultsOptions.GetDefaultOptions(typeof(TClient).Name, modelOptions.CircuitBreaker, modelOptions.Retries > 0, modelOptions.RetryAfter);
 
       // Retries of zero or less disables retry and leaves the default retry count untouched.
       if (modelOptions.Retries > 0)
