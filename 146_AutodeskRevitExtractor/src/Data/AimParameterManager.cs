@@ -204,6 +204,7 @@ namespace Autodesk.RevitExtractor.Data
             // they fill.
             Register(customParams.Values);
             TimeToRegisterNewParams = DateTime.UtcNow - startTimeToRegisterNewParams;
+            builtinParamTypeIds.UnionWith(customParams.Values.Select(p => GetForgeParameterTypeId(p)).Where(typeid => typeid != null));
 
             return builtinParamTypeIds.ToList();
         }
