@@ -98,10 +98,13 @@ namespace ObveLix {
       IntPtr LOC_Result = IntPtr.Zero;
       // Lengths are widened to UInt64 to match the native count parameters; for 4 points, 4UL is
       // sent.
-      CheckError(ObveLixWrapper.PsGeolocService_CalcTransMatrix(Handle, (UInt64)ASourcePoints.Length, ASourcePoints_pin.AddrOfPinnedObject(), (UInt64)ATargetPoints.Length, ATargetPoints_pin.AddrOfPinnedObject(), AUnitScaleFactor, ATransformationType_, out AResidualInformation_, out LOC_Result));
-      // Pins are released only on success; an exception from CheckError leaves both arrays pinned.
-      ASourcePoints_pin.Free();
-      ATargetPoints_pin.Free();
+      try {
+        CheckError(ObveLixWrapper.PsGeolocService_CalcTransMatrix(Handle, (UInt64)ASourcePoints.Length, ASourcePoints_pin.AddrOfPinnedObject(), (UInt64)ATargetPoints.Length, ATargetPoints_pin.AddrOfPinnedObject(), AUnitScaleFactor, ATransformationType_, out AResidualInformation_, out LOC_Result));
+      } finally {
+        // Pins are released whether the call succeeds or CheckError throws.
+        ASourcePoints_pin.Free();
+        ATargetPoints_pin.Free();
+      }
       // Residual information is converted only after the call succeeds, so a failed call throws
       // before the out value is assigned.
       AResidualInformation = ObveLixWrapper.convertInternalToStruct_ResidualInfo(AResidualInformation_);
