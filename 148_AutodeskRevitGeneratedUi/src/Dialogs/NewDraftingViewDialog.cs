@@ -79,6 +79,7 @@ internal class NewDraftingViewDialog : Dialog
                 // A preset choice overwrites the typed value, so the value field always holds the
                 // scale that will be saved.
                 _viewScaleValueInput.Value = scale.Value.ToString();
+                _okButton.IsEnabled = true;
             }
         }
     }
