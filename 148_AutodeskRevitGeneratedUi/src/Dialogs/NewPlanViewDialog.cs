@@ -88,9 +88,11 @@ internal class NewPlanViewDialog : Framework.DialogModel.Dialog
             }
         };
 
-        // The default index is used unchecked; it must be a valid index into the scale list just
-        // filled.
-        _viewScaleChoiceInput.Value = _viewScaleChoiceInput.ChoiceOptions[_options.DefaultViewScaleIndex];
+        // The default index is applied only when it is a valid index into the scale list just
+        // filled; otherwise no scale is preselected.
+        if (_options.DefaultViewScaleIndex >= 0 &&
+            _options.DefaultViewScaleIndex < _viewScaleChoiceInput.ChoiceOptions.Count)
+            _viewScaleChoiceInput.Value = _viewScaleChoiceInput.ChoiceOptions[_options.DefaultViewScaleIndex];
     }
 
     private void InitializeNotDuplicate()
