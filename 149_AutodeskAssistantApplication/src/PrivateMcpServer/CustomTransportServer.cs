@@ -55,7 +55,6 @@ namespace Autodesk.Assistant.Application.PrivateMcpServer
             catch (Exception error)
             {
                 Autodesk.Revit.ApplicationServices.Application.PostInHouseDbgWarn($"[PrivateMcpServer] StartServer failed: {error}");
-                throw;
             }
         }
 
