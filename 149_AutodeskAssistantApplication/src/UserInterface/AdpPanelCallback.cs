@@ -67,6 +67,10 @@ namespace Autodesk.Assistant.Application.UserInterface
             {
                 return ResultErrorUnknown;
             }
+            catch (System.AggregateException)
+            {
+                return ResultErrorUnknown;
+            }
 
         }
     }
