@@ -333,10 +333,10 @@ namespace Autodesk.Revit.UI.StructuralRibbon
     {
       if (!Path.IsPathRooted(relativePath) && Path.IsPathRooted(absolutePath))
       {
-        // Going through Uri normalizes the ".." segments. AbsolutePath is URI-escaped, so spaces
-        // become %20.
+        // Going through Uri normalizes the ".." segments. LocalPath is unescaped, so spaces
+        // stay as they are.
         Uri uri = new Uri(Path.Combine(absolutePath, relativePath));
-        return Path.GetFullPath(uri.AbsolutePath);
+        return Path.GetFullPath(uri.LocalPath);
       }
       // If the relative part is rooted or the base is not, the base is returned unchanged.
       return absolutePath;
