@@ -129,10 +129,7 @@ namespace IFCPlugin.Tests
                 site.Material = "";
             }
 
-            var fieldAssembled = EarlyBindingInstanceModel.GetDataByType("IfcRelDefinesByProperties").Values.Cast<IFC2X3.IfcRelDefinesByProperties>()
-                .Where(r => (string)r.RelatingPropertyDefinition.Name == "AISC_EM11_Pset_Bolt")
-                .ToDictionary(r => (string)r.RelatedObjects.Single().GlobalId, r => ((IFC2X3.IfcPropertySet)r.RelatingPropertyDefinition).HasProperties
-                    .OfType<IFC2X3.IfcPropertySingleValue>().Single(p => (string)p.Name == "BoltFieldAssembled").NominalValue.AIfcBoolean.Value);
+            var fieldAssembled = BooleanPropertyByGlobalId("AISC_EM11_Pset_Bolt", "BoltFieldAssembled");
             Assert.False(fieldAssembled[((IFC2X3.IfcRoot)map[shop]).GlobalId]);
             Assert.True(fieldAssembled[((IFC2X3.IfcRoot)map[site]).GlobalId]);
         }
@@ -161,12 +158,16 @@ namespace IFCPlugin.Tests
                 site.DelFromDb();
             }
 
-            var fieldWeld = EarlyBindingInstanceModel.GetDataByType("IfcRelDefinesByProperties").Values.Cast<IFC2X3.IfcRelDefinesByProperties>()
-                .Where(r => (string)r.RelatingPropertyDefinition.Name == "AISC_EM11_Pset_Weld")
-                .ToDictionary(r => (string)r.RelatedObjects.Single().GlobalId, r => ((IFC2X3.IfcPropertySet)r.RelatingPropertyDefinition).HasProperties
-                    .OfType<IFC2X3.IfcPropertySingleValue>().Single(p => (string)p.Name == "FieldWeld").NominalValue.AIfcBoolean.Value);
+            var fieldWeld = BooleanPropertyByGlobalId("AISC_EM11_Pset_Weld", "FieldWeld");
             Assert.False(fieldWeld[((IFC2X3.IfcRoot)map[shop]).GlobalId]);
             Assert.True(fieldWeld[((IFC2X3.IfcRoot)map[site]).GlobalId]);
         }
+
+        // The boolean property of a property set, by the global id of the object the set is attached to.
+        private static Dictionary<string, bool> BooleanPropertyByGlobalId(string propertySet, string property) =>
+            EarlyBindingInstanceModel.GetDataByType("IfcRelDefinesByProperties").Values.Cast<IFC2X3.IfcRelDefinesByProperties>()
+                .Where(r => (string)r.RelatingPropertyDefinition.Name == propertySet)
+                .ToDictionary(r => (string)r.RelatedObjects.Single().GlobalId, r => ((IFC2X3.IfcPropertySet)r.RelatingPropertyDefinition).HasProperties
+                    .OfType<IFC2X3.IfcPropertySingleValue>().Single(p => (string)p.Name == property).NominalValue.AIfcBoolean.Value);
     }
 }
