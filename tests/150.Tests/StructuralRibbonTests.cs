@@ -57,8 +57,8 @@ public class StructuralRibbonTests : IClassFixture<StructuralRibbonTests.Session
         StructuralRibbonItem explorer = StructuralRibbonIntegrator.GetTabs().FindItem("ResultsExplorer");
         Assert.IsType<PushButton>(explorer.RevitItem);
         Assert.Equal("Explorer.ResultsCmd", ((PushButton)explorer.RevitItem).ClassName);
-        // Disabled before the ribbon existed: the stored state is applied only with a help path, so it shows enabled.
-        Assert.True(explorer.RevitItem.Enabled);
+        // Disabled before the ribbon existed: the stored state is applied when the item is created, with or without a help path.
+        Assert.False(explorer.RevitItem.Enabled);
 
         // A second idling does not build again.
         m_session.Proxy.RaiseIdling(m_session.Proxy);

@@ -306,10 +306,9 @@ namespace Autodesk.Revit.UI.StructuralRibbon
       {
         var ch = new ContextualHelp(HelpType, HelpPath);
         item.SetContextualHelp(ch);
-        // Enabled is applied only when a help path is present. Items without help keep Revit's
-        // default enabled state until EnableButton is called.
-        item.Enabled = IsEnabled;
       }
+      // Enabled is applied whether or not a help path is present.
+      item.Enabled = IsEnabled;
       if (item is PushButton)
       {
         FinalizeButton(item as PushButton);
@@ -317,7 +316,7 @@ namespace Autodesk.Revit.UI.StructuralRibbon
       if (item is RadioButtonGroup)
       {
         var buttons = new List<ToggleButton>(((RadioButtonGroup)item).GetItems());
-        foreach (var button in buttons)
+        foreach (var button in buttons.Where(b => b.Name == Name))
         {
           FinalizeButton(button);
         }
@@ -566,8 +565,8 @@ namespace Autodesk.Revit.UI.StructuralRibbon
       var item = FindItem(name);
       if(item != null)
       {
-        // The stored flag is updated even before the Revit item exists, but FinalizeRibbonItem
-        // applies it only to items that have a help path.
+        // The stored flag is updated even before the Revit item exists, and FinalizeRibbonItem
+        // applies it when the item is created.
         item.IsEnabled = enable;
         if (item.RevitItem != null)
         {
