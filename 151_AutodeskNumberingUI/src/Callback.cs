@@ -46,8 +46,8 @@ namespace Autodesk.NumberingUI
         }
 
         /// <summary>
-        /// Returns true only when the closed dialog reports that it needs a transaction; any null
-        /// UI state, missing data or exception yields false.
+        /// Returns true when the closed dialog reports that it needs a transaction or a carried
+        /// flag already requires one; any null UI state or exception yields false.
         /// </summary>
         public bool ShowNumberingPartitioningDialog(Document document, ElementId parameterId, bool needsTransaction)
         {
@@ -81,11 +81,11 @@ namespace Autodesk.NumberingUI
                     childWindow = dialog;
                     childWindow.ShowDialog();
 
-                    // A restart reopens the dialog recursively and carries the restarted dialog's
-                    // transaction flag, whose result becomes this call's result.
+                    // A restart reopens the dialog recursively, carrying the flag so far or the closed
+                    // dialog's transaction flag, and the reopened call's result becomes this call's result.
                     if (childWindow is IDialog dialogStarter && dialogStarter.ShouldBeRestarted)
                     {
-                        return ShowNumberingPartitioningDialog(document, parameterId, dialogStarter.NeedsTransaction);
+                        return ShowNumberingPartitioningDialog(document, parameterId, needsTransaction || dialogStarter.NeedsTransaction);
                     }
 
                     if (childWindow is IDialog dialogWithTransaction && dialogWithTransaction.NeedsTransaction)
@@ -94,7 +94,7 @@ namespace Autodesk.NumberingUI
                     }
                 }
 
-                return false;
+                return needsTransaction;
             }
             catch
             {
