@@ -190,6 +190,7 @@ namespace Autodesk.NumberingUI.GUI
             AvailableParametersComboBox.SelectedIndex = 0;
 
             AvailableParameterSourcesEnabled = AvailableParameterSources.Count > 1;
+            OnPropertyChanged("AvailableParameterSourcesEnabled");
 
             var firstNumberFormattingOptions = Enum.GetValues(typeof(FirstNumberFormattingOptions)).Cast<FirstNumberFormattingOptions>().ToList();
             PopulateFirstNumberFormattingOptionsInInterface(firstNumberFormattingOptions);
