@@ -255,9 +255,9 @@ namespace Autodesk.NumberingUI.GUI
                 return;
             }
 
-            // SelectedIndex is used as an index into the source collection, which assumes the grid
-            // rows and the collection are in the same order.
-            var selectedNumberingTemplate = NumberingTemplatesDataSource[index];
+            // The selected item is used directly, so the template is found even when the grid is
+            // filtered by the search box.
+            var selectedNumberingTemplate = (NumberingTemplateInfo)MainDiagNumberingTemplates.SelectedItem;
 
             // Categories must be repopulated from the new filter first. Both the parameter list
             // and the built-in matching cleanup below read the updated Categories.
@@ -362,13 +362,11 @@ namespace Autodesk.NumberingUI.GUI
 
         private void SelectFilterForCurrentTemplate()
         {
-            var index = MainDiagNumberingTemplates.SelectedIndex;
-            if (index == -1)
+            var selectedRule = MainDiagNumberingTemplates.SelectedItem as NumberingTemplateInfo;
+            if (selectedRule == null)
             {
                 return;
             }
-
-            var selectedRule = NumberingTemplatesDataSource[index];
 
             // A template without a filter clears the combo box. A filter id that no longer appears
             // in the list leaves the current combo selection unchanged.
@@ -404,7 +402,7 @@ namespace Autodesk.NumberingUI.GUI
                 return;
             }
 
-            var selectedNumberingTemplate = NumberingTemplatesDataSource[index];
+            var selectedNumberingTemplate = (NumberingTemplateInfo)MainDiagNumberingTemplates.SelectedItem;
 
             // The output parameter is set before cleanup runs, so
             // UpdatePartitioningAndMatchingParams compares against the newly chosen parameter.
@@ -504,7 +502,7 @@ namespace Autodesk.NumberingUI.GUI
                 return;
             }
 
-            var selectedNumberingTemplate = NumberingTemplatesDataSource[index];
+            var selectedNumberingTemplate = (NumberingTemplateInfo)MainDiagNumberingTemplates.SelectedItem;
 
             // The list is rebuilt so that a newly added parameter becomes selectable as output.
             GetAvailableNumberParametersFromCategories(selectedNumberingTemplate);
@@ -591,12 +589,12 @@ namespace Autodesk.NumberingUI.GUI
             var index = MainDiagNumberingTemplates.SelectedIndex;
             if (index == -1)
                 return;
-            NumberingTemplatesDataSource.RemoveAt(index);
+            NumberingTemplatesDataSource.Remove((NumberingTemplateInfo)MainDiagNumberingTemplates.SelectedItem);
             // Deleting the last row moves the selection to the new last row. Deleting the only row
             // sets the index to -1.
-            if (index > NumberingTemplatesDataSource.Count - 1)
+            if (index > MainDiagNumberingTemplates.Items.Count - 1)
             {
-                MainDiagNumberingTemplates.SelectedIndex = NumberingTemplatesDataSource.Count - 1;
+                MainDiagNumberingTemplates.SelectedIndex = MainDiagNumberingTemplates.Items.Count - 1;
             }
             else
             {
@@ -672,7 +670,7 @@ namespace Autodesk.NumberingUI.GUI
                 new HashSet<BuiltInCategory>()
             );
             NumberingTemplatesDataSource.Add(newTemp);
-            MainDiagNumberingTemplates.SelectedIndex = NumberingTemplatesDataSource.Count - 1;
+            MainDiagNumberingTemplates.SelectedItem = newTemp;
             CheckIfChangedAndEnableApply();
             // The flag is set after the check and after the selection change, so it stays set
             // until the next selection change clears it.
@@ -695,9 +693,8 @@ namespace Autodesk.NumberingUI.GUI
             if (result != true)
                 return;
             copiedNumTemplate.Name = numDialog.NewName;
-            // The copy is inserted directly below the selected row. With a selection of -1 it goes
-            // to index 0.
-            InsertTemplateAtIndex(copiedNumTemplate, MainDiagNumberingTemplates.SelectedIndex + 1);
+            // The copy is inserted directly below the original template.
+            InsertTemplateAtIndex(copiedNumTemplate, NumberingTemplatesDataSource.IndexOf(originalNumTemplate) + 1);
             CheckIfChangedAndEnableApply();
         }
 
@@ -816,12 +813,13 @@ namespace Autodesk.NumberingUI.GUI
                 return;
             if (up && index == 0)
                 return;
-            if (!up && index == NumberingTemplatesDataSource.Count - 1)
+            if (!up && index == MainDiagNumberingTemplates.Items.Count - 1)
                 return;
             // Swapping the rows and also their priorities keeps priority order equal to row order.
             // For example, rows with priorities 3 and 4 trade places and keep 3 and 4 in row
             // order.
-            int swapIndex = up ? index - 1 : index + 1;
+            int swapIndex = NumberingTemplatesDataSource.IndexOf((NumberingTemplateInfo)MainDiagNumberingTemplates.Items[up ? index - 1 : index + 1]);
+            index = NumberingTemplatesDataSource.IndexOf((NumberingTemplateInfo)MainDiagNumberingTemplates.SelectedItem);
             var currentTemplate = NumberingTemplatesDataSource[index];
             var otherTemplate = NumberingTemplatesDataSource[swapIndex];
             if (currentTemplate == null || otherTemplate == null)
@@ -834,7 +832,7 @@ namespace Autodesk.NumberingUI.GUI
             // Refresh re-applies the search filter to the reordered collection before the
             // selection follows the moved template.
             CollectionViewSource.GetDefaultView(NumberingTemplatesDataSource).Refresh();
-            MainDiagNumberingTemplates.SelectedIndex = swapIndex;
+            MainDiagNumberingTemplates.SelectedItem = currentTemplate;
         }
 
         private void MainDiagIsEnabledCheckBox_Click(object sender, RoutedEventArgs e)
@@ -852,7 +850,7 @@ namespace Autodesk.NumberingUI.GUI
             {
                 NumberingTemplatesDataSource[i].Priority = NumberingTemplatesDataSource[i].Priority + 1;
             }
-            MainDiagNumberingTemplates.SelectedIndex = index;
+            MainDiagNumberingTemplates.SelectedItem = template;
         }
 
         private void DownButton_Click(object sender, RoutedEventArgs e)
@@ -889,13 +887,13 @@ namespace Autodesk.NumberingUI.GUI
                 foreach (var cat in schema.GetUseBuiltInMatchingForCategories())
                     matchingCats.Add((BuiltInCategory)cat.Value);
                 var numberingSchema = NumberingSchema.GetNumberingSchema(document, schema.Name);
-                // A missing or invalid schema stops the whole load at this point. The data source
-                // is then left as it was, because it is cleared only after the loop.
+                // A missing or invalid schema skips only that template. The other templates are
+                // still loaded.
                 if (numberingSchema == null || !numberingSchema.IsValidObject)
                 {
                     Autodesk.Revit.ApplicationServices.Application.PostInHouseDbgWarn("Invalid Numbering Schema received for Numbering Template",
                         "Casey Sample", "08/07/2024");
-                    return;
+                    continue;
                 }
 
                 
