@@ -232,9 +232,10 @@ namespace Autodesk.NumberingUI.GUI
 
       // Selecting a source raises SelectionChanged, which re-runs the filter for that source.
       availableParametersComboBox.SelectedIndex = 0;
-      // Set once here, without change notification. The source picker is enabled only when there
+      // Set once here, with change notification. The source picker is enabled only when there
       // is more than one source.
       AvailableParameterSourcesEnabled = AvailableParameterSources.Count > 1;
+      OnPropertyChanged(nameof(AvailableParameterSourcesEnabled));
       UpdateAvailableParamsCount();
 
       //set focus and selected index
