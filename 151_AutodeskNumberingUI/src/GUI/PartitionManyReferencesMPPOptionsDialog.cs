@@ -108,7 +108,7 @@ namespace Autodesk.NumberingUI.GUI
 				if (paramDef != null)
 				{
 					referenceInfo2.ParameterName = paramDef.Name;
-					if (string.IsNullOrEmpty(referenceInfo2.ParameterName) && Enum.IsDefined(typeof(BuiltInParameter), refInfo.NumberingParameterId))
+					if (string.IsNullOrEmpty(referenceInfo2.ParameterName) && Enum.IsDefined(typeof(BuiltInParameter), (int)refInfo.NumberingParameterId.Value))
 					{
 						referenceInfo2.ParameterName = Enum.GetName(typeof(BuiltInParameter), refInfo.NumberingParameterId.Value);
 					}
