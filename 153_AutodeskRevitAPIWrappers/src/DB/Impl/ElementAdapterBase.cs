@@ -49,9 +49,9 @@ public class ElementAdapterBase<TRevit> : RevitAdapter<TRevit>, IElement
         }
 
         // The native method can return null, for example when the element is not shown in that
-        // view; the result is wrapped regardless.
+        // view; null is then returned unwrapped.
         var boundingBox = Instance.get_BoundingBox(view.ToRevit<Autodesk.Revit.DB.View>());
-        return new BoundingBoxXYZ(boundingBox);
+        return boundingBox == null ? null : new BoundingBoxXYZ(boundingBox);
     }
 
     /// <inheritdoc />
