@@ -123,6 +123,13 @@ namespace Autodesk.Revit.API.Wrappers.Tests
         }
 
         [Fact]
+        public void MissingBoundingBoxAndUnloadedLinkDocumentAreNull()
+        {
+            Assert.Null(new ElementAdapter(_wall).get_BoundingBox(new View3DAdapter(_view3D)));
+            Assert.Null(new RevitLinkInstanceAdapter(new Host.RevitLinkInstance()).GetLinkDocument());
+        }
+
+        [Fact]
         public void CategoryIdsFollowTheHostCategory()
         {
             IElementId id = Services().GetRequiredService<IAdapterFactory>().CreateElementId(BuiltInCategory.OST_GenericModel);

@@ -10,9 +10,13 @@ public class RevitLinkInstanceAdapter(RevitLinkInstance instance) : ElementAdapt
 {
     public IDocument GetLinkDocument()
     {
-        // The host document is wrapped without a null check, so a missing link document is passed
-        // on unchanged.
+        // A missing link document (for example when the link is unloaded) is returned as null.
         var document = Instance.GetLinkDocument();
+
+        if (document is null)
+        {
+            return null!;
+        }
 
         return new DocumentAdapter(document);
     }
