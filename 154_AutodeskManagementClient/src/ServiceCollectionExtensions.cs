@@ -71,7 +71,7 @@ namespace Autodesk.Management.Client
         {
             // AddManagement registers the non-OAuth2 factory pattern. IOAuth2ClientFactoryPattern
             // comes only from AddOAuth2Management.
-            services.AddManagement();
+            services.AddOAuth2Management();
             clientOptions.RestClientOptions = options;
             services.AddOAuth2ClientWithDefaults<TClientType, IOAuth2ClientFactoryPattern<TClientType>>(clientOptions);
 

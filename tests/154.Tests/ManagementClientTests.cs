@@ -54,5 +54,19 @@ namespace Autodesk.Management.Client.Tests
             Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
             Assert.Equal(new[] { "A", "C" }, response.Projects.Select(p => p.Name).OrderBy(n => n));
         }
+
+        [Fact]
+        public async Task TheTwoLeggedSetUpResolvesAClientThatSendsRequests()
+        {
+            var id = Guid.NewGuid();
+            using var server = new TestServer().Answer(200, $"{{\"id\":\"{id}\",\"name\":\"Tower\"}}");
+            var services = new ServiceCollection();
+            services.ConfigureOAuth2TwoLeggedClient<IManagementClient>(TestSigner.Options(server.Port, "management"), ClientDefaultsOptions.GetDefaultOptions("management", null, false, false));
+
+            var response = await services.BuildServiceProvider().GetRequiredService<IManagementClient>().GetProjectAsync(new GetProjectRequest { Id = id });
+
+            Assert.Equal($"/management/api/projects/{id}", server.Requests.Single().Url);
+            Assert.Equal("Tower", response.Project.Name);
+        }
     }
 }
