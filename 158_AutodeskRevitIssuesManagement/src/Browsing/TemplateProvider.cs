@@ -20,9 +20,9 @@ namespace Autodesk.Revit.Issues.Management.Browsing
                 throw new DirectoryNotFoundException("Cannot find assembly directory.");
             }
 
-            // The path always uses the offline template, whatever name is passed; for example it
-            // resolves to <assembly dir>\Browsing\templates\<offline template>.
-            var templatePath = Path.Combine(assemblyDir, nameof(Browsing), "templates", KnownTemplates.Offline);
+            // The path uses the requested template name; for example it
+            // resolves to <assembly dir>\Browsing\templates\<template name>.
+            var templatePath = Path.Combine(assemblyDir, nameof(Browsing), "templates", templateName);
 
             // Throws if the template file is missing or cannot be read.
             return File.ReadAllText(templatePath);
