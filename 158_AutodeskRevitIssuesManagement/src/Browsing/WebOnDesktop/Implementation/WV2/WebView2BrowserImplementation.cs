@@ -583,6 +583,8 @@ internal class WebView2BrowserImplementation : IBrowserImplementation
                                                          // Read at frame creation, so the allowed origin
                                                          // follows the top-level page current at that moment.
                                                          var origins = GetFrameHostObjectOrigins();
+                                                         if (origins.Length == 0)
+                                                             return;
                                                          foreach (var item in args.HostObjects)
                                                          {
                                                              e.Frame.AddHostObjectToScript(item.Key, item.Value, origins);
@@ -600,7 +602,7 @@ internal class WebView2BrowserImplementation : IBrowserImplementation
         if (Uri.TryCreate(m_webView?.CoreWebView2?.Source, UriKind.Absolute, out var source) &&
             !string.IsNullOrEmpty(source.Host))
             return [source.GetLeftPart(UriPartial.Authority)];
-        return ["*"];
+        return [];
     }
 
     private async void SetupCefSharpCompatibleObjectHosting(IDictionary<string, object> hostObjects)
