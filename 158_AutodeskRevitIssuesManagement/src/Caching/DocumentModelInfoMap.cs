@@ -20,11 +20,18 @@ public class DocumentModelInfoMap(IModelInfoLoadingSequencer sequencer) : IDocum
     public Task<IssueModelProps> GetInfo(int documentHash, CancellationToken cancellationToken = default)
     {
         // The token of the first caller for a hash is captured into the load; later callers'
-        // tokens are ignored, and a cancelled or failed task stays cached until Remove is called.
+        // tokens are ignored, and a cancelled or failed task is dropped so a later caller loads again.
         var lazyInfoTask = _cache.GetOrAdd(documentHash, hash =>
             new Lazy<Task<IssueModelProps>>(() => _sequencer.LoadInfo(hash, cancellationToken)));
 
-        return lazyInfoTask.Value;
+        var infoTask = lazyInfoTask.Value;
+        infoTask.ContinueWith(
+            _ => _cache.TryRemove(new KeyValuePair<int, Lazy<Task<IssueModelProps>>>(documentHash, lazyInfoTask)),
+            CancellationToken.None,
+            TaskContinuationOptions.NotOnRanToCompletion | TaskContinuationOptions.ExecuteSynchronously,
+            TaskScheduler.Default);
+
+        return infoTask;
     }
 
     /// <inheritdoc />
