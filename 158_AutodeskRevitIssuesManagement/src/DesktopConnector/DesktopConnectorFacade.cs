@@ -79,6 +79,11 @@ public partial class DesktopConnectorFacade : IDesktopConnectorFacade
     {
         return SafeDocsDriveCall((service, drive) =>
         {
+            if (drive.Root is null)
+            {
+                throw new DesktopConnectorFacadeNotFoundException();
+            }
+
             var accountFolders = service.GetFolderContents(drive.Root.Id);
             IItemAdapter? accountFolder = null;
 

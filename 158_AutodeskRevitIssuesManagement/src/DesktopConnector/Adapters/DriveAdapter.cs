@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace Autodesk.Revit.Issues.Management.DesktopConnector.Adapters
 {
     /// <summary>
-    /// A thin wrapper over a connector drive. Each read of Root allocates a new ItemAdapter.
+    /// A thin wrapper over a connector drive. Each read of a non-null Root allocates a new ItemAdapter.
     /// </summary>
     [ExcludeFromCodeCoverage]
     internal class DriveAdapter : IDriveAdapter
@@ -20,6 +20,6 @@ namespace Autodesk.Revit.Issues.Management.DesktopConnector.Adapters
         
         public string DriveType => _drive.DriveType;
 
-        public IItemAdapter Root => new ItemAdapter(_drive.Root);
+        public IItemAdapter Root => _drive.Root == null ? null : new ItemAdapter(_drive.Root);
     }
 }
