@@ -31,9 +31,9 @@ namespace Autodesk.Revit.Issues.Management.Forge
             // Replace removes every occurrence of the prefix, not just the leading one.
             var content = ossUrn.Replace("urn:adsk.objects:os.object:", string.Empty);
             // For example, "urn:adsk.objects:os.object:bucket/file.jpg" gives BucketKey "bucket"
-            // and ObjectName "file.jpg". Segments after the second are ignored, so
-            // "bucket/dir/x.jpg" yields ObjectName "dir".
-            var parts = content.Split('/');
+            // and ObjectName "file.jpg". Everything after the first slash is kept, so
+            // "bucket/dir/x.jpg" yields ObjectName "dir/x.jpg".
+            var parts = content.Split(new[] { '/' }, 2);
 
             // It should be composite by two parts.
             if (parts.Length < 2)
