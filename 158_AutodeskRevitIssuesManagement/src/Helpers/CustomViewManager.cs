@@ -123,9 +123,9 @@ public class CustomViewManager : ICustomViewManager
             // overridden by a template.
             view3D.ViewTemplateId = _adapterFactory.CreateInvalidElementId();
             view3D.DisplayStyle = DisplayStyle.Shading;
-            // Setting the name can fail if a view with this name already exists, which rolls back
-            // the whole transaction.
-            view3D.Name = DEFAULT_SPECIAL_VIEW_NAME;
+            // Setting a name that another view already uses fails and rolls back the whole
+            // transaction, so a numeric suffix is added when the default name is taken.
+            view3D.Name = GetUniqueViewName(document);
 
             IEntity entity = _entityFactory.Create(schema);
             // The flag is written before commit so the view is found again by the lookup above.
@@ -135,6 +135,22 @@ public class CustomViewManager : ICustomViewManager
             transaction.Commit();
             return view3D;
         }
+    }
+
+    private string GetUniqueViewName(IDocument document)
+    {
+        HashSet<string> names = new HashSet<string>(
+            _filteredElementCollectorFactory.Create(document)
+                .OfClass(typeof(IView))
+                .Cast<IView>()
+                .Select(v => v.Name),
+            StringComparer.OrdinalIgnoreCase);
+        string name = DEFAULT_SPECIAL_VIEW_NAME;
+        for (int i = 1; names.Contains(name); i++)
+        {
+            name = $"{DEFAULT_SPECIAL_VIEW_NAME} ({i})";
+        }
+        return name;
     }
 
     /// <summary>
