@@ -135,7 +135,7 @@ namespace Autodesk.Revit.Issues.Management.PushPins
             Check.IsNotNull(data, nameof(data));
 
             // The identifier must parse as a Guid, and the color must be a string that
-            // ColorTranslator.FromHtml accepts; parse failures surface as ArgumentException.
+            // ColorTranslator.FromHtml accepts; parse failures surface as ArgumentException or FormatException.
             if (data.Color is null || data.Identifier is null || !Guid.TryParse(data.Identifier, CultureInfo.InvariantCulture, out _))
             {
                 return false;
@@ -146,6 +146,10 @@ namespace Autodesk.Revit.Issues.Management.PushPins
                 ColorTranslator.FromHtml(data.Color);
             }
             catch (ArgumentException)
+            {
+                return false;
+            }
+            catch (FormatException)
             {
                 return false;
             }
