@@ -82,7 +82,7 @@ internal class Job : IDisposable
                 return;
             }
         }
-        catch (HttpRequestException e) when (e.InnerException is TimeoutException)
+        catch (Exception e) when (e is HttpRequestException or OperationCanceledException && e.InnerException is TimeoutException)
         {
             _exceptions.Add(e);
             // A timeout uses up both budgets, because the retry decrement below also runs.
