@@ -34,6 +34,15 @@ public class Nsga2Tests
     }
 
     [Fact]
+    public void SampleStaysOnTheStepGridWithinTheGene()
+    {
+        // 0.95 of [1, 3] rounds up to 3.25 on the 0.75 grid: the last grid value inside is 2.5.
+        Assert.Equal(2.5, new Gene(1, 3, 0.75).Sample(new Numbers(0.95)));
+        // A step that divides the range still reaches its top.
+        Assert.Equal(0.3, new Gene(0, 0.3, 0.1).Sample(new Numbers(0.99)), 9);
+    }
+
+    [Fact]
     public void CrossoverSpreadsTwoChildrenEvenlyAroundTheParentsWithinTheGene()
     {
         var genes = new Genes([new Gene(0, 10)]);

@@ -14,7 +14,7 @@ public record Gene(double Min, double Max, double? Step = null)
         // With Step 0.5 on [1, 3], a raw 1.3 rounds to 1.5 and yields 2.5.
         var rawValue = random.NextDouble() * (Max - Min);
         return Step is not null
-            ? Math.Round(rawValue / Step.Value) * Step.Value + Min
+            ? Math.Min(Math.Round(rawValue / Step.Value), Math.Floor((Max - Min) / Step.Value + 1E-9)) * Step.Value + Min
             : rawValue + Min;
     }
 }
