@@ -20,6 +20,7 @@ public class RefineryState : BackgroundService
     private readonly LogScope _scope;
     private readonly GDSettings _settings;
     private long _dbInitialized;
+    private readonly SemaphoreSlim _dbInitLock = new(1, 1);
     private long _polled;
 
     public RefineryState(
@@ -68,13 +69,25 @@ public class RefineryState : BackgroundService
         try
         {
             // initialize DB - only once
-            if (Interlocked.Increment(ref _dbInitialized) == 1)
+            if (Volatile.Read(ref _dbInitialized) == 0)
             {
-                using (_scope.Time("DB migration and cleanup"))
+                await _dbInitLock.WaitAsync();
+                try
                 {
-                    RefineryDbContext db = scopedDb.Value;
-                    await db.Database.MigrateAsync();
-                    await db.RunCleanup(_applicationLifetime.ApplicationStopping);
+                    if (Volatile.Read(ref _dbInitialized) == 0)
+                    {
+                        using (_scope.Time("DB migration and cleanup"))
+                        {
+                            RefineryDbContext db = scopedDb.Value;
+                            await db.Database.MigrateAsync();
+                            await db.RunCleanup(_applicationLifetime.ApplicationStopping);
+                        }
+                        Volatile.Write(ref _dbInitialized, 1);
+                    }
+                }
+                finally
+                {
+                    _dbInitLock.Release();
                 }
             }
         }
