@@ -35,10 +35,12 @@ public class SolutionRunner(IDynamoRestService dynamoRestService, ILogger<Soluti
         // Stays null only if InitializeTaskState throws before any work, so a duplicate start
         // sends no exit message and leaves the running task's state entry in place.
         OptimizerMessage? exitMessage = null;
+        var initialized = false;
         var start = _stopwatch.Elapsed;
         try
         {
             using var state = InitializeTaskState(taskId, data);
+            initialized = true;
 
             var solver = data.Task.CreateSolver(taskId);
             if (data.ResumeData != null)
@@ -102,7 +104,10 @@ public class SolutionRunner(IDynamoRestService dynamoRestService, ILogger<Soluti
         }
         catch (Exception e)
         {
-            exitMessage = new TaskStateChanged(new GenerationInfo(taskId), TaskStatus.Failed, _stopwatch.Elapsed - start);
+            if (initialized)
+            {
+                exitMessage = new TaskStateChanged(new GenerationInfo(taskId), TaskStatus.Failed, _stopwatch.Elapsed - start);
+            }
             _logger.LogError(e, "Task {taskId} failed", taskId);
         }
         finally
