@@ -94,6 +94,11 @@ internal class PriorityChannel<T> : Channel<T>
 
             lock (_channel._lock)
             {
+                if (_channel._queue.Count > 0)
+                {
+                    return new ValueTask<bool>(true);
+                }
+
                 var op = new ReadTaskOperation<bool>(new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously), cancellationToken);
                 _channel._blockedReads.Enqueue(op);
                 return op.TaskOfT();
