@@ -564,9 +564,8 @@ namespace Autodesk.Revit.Fabrication.Configuration.ViewModel
         /// <summary>
         /// Blocks until the newer files are downloaded to a temporary folder and moved into the
         /// local configuration. SYNC.INFO is only advanced when every file moved, so a partial sync
-        /// is retried next time. SyncEntry is cleared on the paths that reach the end of the
-        /// method, but an exception inside the task leaves it set, and later calls then throw
-        /// "Already Syncing".
+        /// is retried next time. An exception inside the task is reported as a failure, and
+        /// SyncEntry is cleared before the method returns.
         /// </summary>
         public bool Sync(FabricationConfigurationUserControl view, ConfigurationEntry entry)
         {
@@ -587,7 +586,10 @@ namespace Autodesk.Revit.Fabrication.Configuration.ViewModel
 
             Task.Run(async () =>
             {
-                string tempPath = GetTempFolder();
+                string tempPath = null;
+                try
+                {
+                tempPath = GetTempFolder();
                 uint currentVersion = GetConnectedVersion(SyncEntry.m_cloudInfo.Name);
                 VersionInfo changes = null;
 
@@ -638,6 +640,20 @@ namespace Autodesk.Revit.Fabrication.Configuration.ViewModel
                             continue;
                         }
 
+                        // A file that the local configuration does not have yet is moved in as it is.
+                        if (!File.Exists(localFile))
+                        {
+                            try
+                            {
+                                Directory.CreateDirectory(Path.GetDirectoryName(localFile));
+                                File.Move(newFile, localFile);
+                            }
+                            catch (Exception)
+                            {
+                                bFailure = true;
+                            }
+                            continue;
+                        }
                         // Keeps each file's current read-only state: a file that was read-only
                         // stays read-only after it is replaced.
                         if (File.Exists(localFile))
@@ -659,9 +675,19 @@ namespace Autodesk.Revit.Fabrication.Configuration.ViewModel
                     }
                 }
 
-                // Runs whether or not the sync succeeded, so files that were not moved are
-                // discarded.
-                SafeDeleteDirectory(tempPath);
+                }
+                catch (Exception ex)
+                {
+                    bFailure = true;
+                    System.Console.WriteLine(ex.Message);
+                }
+                finally
+                {
+                    // Runs whether or not the sync succeeded, so files that were not moved are
+                    // discarded.
+                    if (tempPath != null)
+                        SafeDeleteDirectory(tempPath);
+                }
             }).Wait();
 
             SyncEntry = null;
