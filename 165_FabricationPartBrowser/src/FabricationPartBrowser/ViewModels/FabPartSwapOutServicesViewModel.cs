@@ -142,7 +142,7 @@ namespace FabricationPartBrowser.ViewModels
                 ServiceButtonBase.IsIgnoreMappings = value;
                 NotifyPropertyChanged(nameof(MappingState));
                 FabPartOperation.OnChangeServiceMappingState(value);
-                FabPartOperation.OnChangeServiceDeleteFailuresState(value);
+                FabPartOperation.OnChangeServiceDeleteFailuresState(m_deleteFailuresState);
             }
         }
         public bool DeleteFailuresState => m_deleteFailuresState;
@@ -470,7 +470,7 @@ namespace FabricationPartBrowser.ViewModels
                 SelectedService = initialService;
                 // FabServicePalettes stays null if the service had no FabricationService entry,
                 // and then no palette is selected.
-                SelectedPalette = FabServicePalettes?.FirstOrDefault(x => x.PaletteIndex == m_initialPaletteIndex) ?? FabServicePalettes?.First();
+                SelectedPalette = FabServicePalettes?.FirstOrDefault(x => x.PaletteIndex == m_initialPaletteIndex) ?? FabServicePalettes?.FirstOrDefault();
                 m_suppressPaletteSelection = false;
             }
         }
@@ -625,7 +625,7 @@ namespace FabricationPartBrowser.ViewModels
 
                 // If no listed palette has the chosen index, for example because palette 0 was
                 // excluded, the first listed palette is used.
-                SelectedPalette = paletteInfo.FirstOrDefault(x => x.PaletteIndex == paletteToSelect) ?? paletteInfo.First();
+                SelectedPalette = paletteInfo.FirstOrDefault(x => x.PaletteIndex == paletteToSelect) ?? paletteInfo.FirstOrDefault();
             }
         }
         /// <summary>
