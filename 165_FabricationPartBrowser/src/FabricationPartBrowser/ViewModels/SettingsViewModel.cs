@@ -122,9 +122,9 @@ namespace FabricationPartBrowser.ViewModels
             //Get a list of new service ids we want to install
             var newLoadedServices = ViewModelStore.Instance.ConfigurationsViewModel.LoadedServices.Select(x => x.Id).ToList();
 
-            var installedSerivceIds = configuration.GetAllLoadedServices().Select(x => x.ServiceId).ToList();
+            var installedSerivceIds = configuration?.GetAllLoadedServices().Select(x => x.ServiceId).ToList();
 
-            var serviceIdsToInstall = ViewModelStore.Instance.ConfigurationsViewModel.UnloadedServices.Where(x => installedSerivceIds.Contains(x.Id))
+            var serviceIdsToInstall = ViewModelStore.Instance.ConfigurationsViewModel.UnloadedServices.Where(x => installedSerivceIds != null && installedSerivceIds.Contains(x.Id))
                                                                             .Select(x => x.Id).ToList();
 
             var open_fab_stream = UIFabricationUtils.IsFabConfigConnectedToSource(m_doc);
@@ -160,6 +160,11 @@ namespace FabricationPartBrowser.ViewModels
                         //Notify UI that config has changed
                         FabPartBrowserApplication.getFabPartBrowerPane()?.OnFabricationConfigurationChanged(m_doc);
 
+                        if (m_transactionGroup.HasStarted())
+                        {
+                            m_transactionGroup.RollBack();
+                        }
+                        CleanUp();
                         return true;
                     }
 
