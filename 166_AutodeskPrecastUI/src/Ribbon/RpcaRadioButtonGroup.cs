@@ -30,7 +30,7 @@ namespace Autodesk.Precast.UI.Ribbon
     /// <param name="text">Text.</param>
     public RpcaRadioButtonGroup(string name, string text) : this()
     {
-      this.ItemData = new ToggleButtonData(name, text);
+      this.ItemData = new RadioButtonGroupData(name);
     }
 
     /// <summary>
