@@ -246,12 +246,13 @@ namespace Autodesk.Precast.UI.Ribbon
         return false;
       }
 
-      // This branch clears this box's own UIItem, so afterwards ComboBox is null and further
-      // additions return false; the separator is also not recorded.
+      // A separator has no Revit member, so the item's UIItem is null; it is still recorded so
+      // indexes stay in step with the visible list.
       if (item.IsSeperator)
       {
-        this.UIItem = null; // an item is null
+        item.UIItem = null; // an item is null
         combobox.AddSeparator();
+        this.m_Items.Add(item);
         return true;
       }
 
