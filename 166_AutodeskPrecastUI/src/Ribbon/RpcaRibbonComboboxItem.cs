@@ -16,7 +16,7 @@ namespace Autodesk.Precast.UI.Ribbon
     public RpcaRibbonComboboxItem() : this(false)
     {
       // Only the parameterless constructor adds the empty handlers; items made as separators leave
-      // them null, so select or unselect on one would throw.
+      // them null, which select and unselect allow for.
       this.Selected += (RpcaRibbon.dummyEvent);
       this.Unselected += (RpcaRibbon.dummyEvent);
     }
@@ -110,7 +110,7 @@ namespace Autodesk.Precast.UI.Ribbon
     /// <param name="e">the event arguments.</param>
     internal void select(object sender, ComboBoxCurrentChangedEventArgs e)
     {
-      this.Selected.Invoke(sender, e);
+      this.Selected?.Invoke(sender, e);
     }
 
     /// <summary>
@@ -120,7 +120,7 @@ namespace Autodesk.Precast.UI.Ribbon
     /// <param name="e">the event arguments.</param>
     internal void unselect(object sender, ComboBoxCurrentChangedEventArgs e)
     {
-      this.Unselected.Invoke(sender, e);
+      this.Unselected?.Invoke(sender, e);
     }
   }
 }
