@@ -245,6 +245,10 @@ namespace Autodesk.Precast.UI.Wall
             }
             else { chkCreateBottom.Checked = true; }
 
+            // A value that stays false raises no CheckedChanged, so apply the handlers directly.
+            chkCreateTop_CheckedChanged(chkCreateTop, EventArgs.Empty);
+            chkCreateBottom_CheckedChanged(chkCreateBottom, EventArgs.Empty);
+
             if (dict.TryGetValue(mruEdgeLength, out value))
             {
                 // The value was stored by string concatenation, which formats with the current
