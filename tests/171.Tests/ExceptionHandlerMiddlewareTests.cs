@@ -92,8 +92,26 @@ namespace AspNetCoreHelpers.Tests
                 var response = await client.GetAsync("anything");
 
                 Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
-                Assert.Equal("disk full", response.ReasonPhrase);
+                Assert.Equal("Internal Server Error", response.ReasonPhrase);
                 Assert.Equal("{\"kind\":\"unhandled\",\"message\":\"disk full\"}", await response.Content.ReadAsStringAsync());
+            }
+        }
+
+        [Fact]
+        public async Task AnUnhandledExceptionBecomesA500WithAGenericReasonThroughTheSynchronousMiddleware()
+        {
+            var (app, client) = await Start(s => s.SetExceptionResponseWriter<HeaderWriter>(), a =>
+            {
+                a.UseMiddleware<GlobalExceptionHandlerMiddleware>();
+                a.Use(next => context => throw new InvalidOperationException("disk full"));
+            });
+            await using (app)
+            {
+                var response = await client.GetAsync("anything");
+
+                Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+                Assert.Equal("Internal Server Error", response.ReasonPhrase);
+                Assert.Equal("unhandled", string.Join(",", response.Headers.GetValues("x-error")));
             }
         }
     }

@@ -47,8 +47,8 @@ namespace Autodesk.AspNetCore.Middleware
             catch (Exception unhandledException)
             {
                 _logger.LogException("An unhandled exception was thrown.", unhandledException);
-                // The exception message becomes the reason phrase for any non-REST exception.
-                if (!await ProcessExceptionAsync(context, (int)HttpStatusCode.InternalServerError, unhandledException.Message, (data) => _exceptionResponseWriter.WriteUnhandledExceptionAsync(unhandledException, data)).ConfigureAwait(false))
+                // A generic reason phrase is used for any non-REST exception.
+                if (!await ProcessExceptionAsync(context, (int)HttpStatusCode.InternalServerError, "Internal Server Error", (data) => _exceptionResponseWriter.WriteUnhandledExceptionAsync(unhandledException, data)).ConfigureAwait(false))
                     throw;
             }
         }

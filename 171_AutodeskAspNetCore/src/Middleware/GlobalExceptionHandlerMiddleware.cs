@@ -43,7 +43,7 @@ namespace Autodesk.AspNetCore.Middleware
             catch (Exception unhandledException)
             {
                 logger.LogException("An unhandled exception was thrown.", unhandledException);
-                if (!ProcessException(context, (int)HttpStatusCode.InternalServerError, unhandledException.Message, (data) => exceptionResponseWriter.WriteUnhandledException(unhandledException, data)))
+                if (!ProcessException(context, (int)HttpStatusCode.InternalServerError, "Internal Server Error", (data) => exceptionResponseWriter.WriteUnhandledException(unhandledException, data)))
                     throw;
             }
         }
