@@ -40,7 +40,7 @@ namespace ModelBrowserDB.C4R
                 Model = new Model { Id = modelGuid },
             };
             var task = modelClient.Get(request);
-            await task.ConfigureAwait(false);
+            await Task.WhenAny(task).ConfigureAwait(false);
 
             if (!ModelBrowserDB.Utility.CheckRequestSuccess("ModelBrowserDB.C4R.ManagementServiceClient.getModelAsync", string.Format("get model '{0}' in project '{1}'", modelGuid, projectGuid), task))
             {
@@ -75,8 +75,14 @@ namespace ModelBrowserDB.C4R
             {
                 urlToBeSigned.Append("?");
             }
+            bool firstParameter = true;
             foreach (var keyValue in queryParameters)
             {
+                if (!firstParameter)
+                {
+                    urlToBeSigned.Append("&");
+                }
+                firstParameter = false;
                 // Values are escaped and comma-joined but keys are not. For example, "ids" with
                 // values "1" and "2 3" becomes "ids=1,2%203".
                 urlToBeSigned.Append(string.Format("{0}={1}", keyValue.Key, string.Join(",", keyValue.Value.Select(Uri.EscapeDataString))));

@@ -28,7 +28,7 @@ namespace ModelBrowserDB.C4R
         {
             // Requests are signed with the same ManageSSO signer that the management client uses.
             var task = m_VersioningClient.PublishModelLatestVersionAsync(projectId, modelId, ManageSSO.getSignedUrl);
-            await task.ConfigureAwait(false);
+            await Task.WhenAny(task).ConfigureAwait(false);
             if (!ModelBrowserDB.Utility.CheckRequestSuccess("VersioningServiceClient.publishModelLatestVersion", string.Format("publish model '{0}' in project '{1}' to latest version", modelId, projectId), task))
             {
                 throw new System.Exception("Failed to publish model latest version.");
