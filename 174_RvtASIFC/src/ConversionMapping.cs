@@ -201,8 +201,8 @@ namespace RvtAS_IFC
                 using (IFCExtrusionCreationData extraParams = new IFCExtrusionCreationData())
                 {
                     bool isColumn = P21Instance as IFC2X3.IfcColumn != null;
-                    // The type object takes the GlobalId of the occurrence being exported as its
-                    // guid.
+                    // Starts as the GlobalId of the occurrence; a new type object gets the guid of
+                    // its original family symbol instead.
                     string dummyGuid = isColumn ? ((P21Instance as IFC2X3.IfcColumn)).GlobalId.Value : ((P21Instance as IFC2X3.IfcMember)).GlobalId.Value;
                     // Fallback export type names, passed to GetColumnType or GetMemberType below.
                     string exportType = isColumn ? "Column" : "Brace";
@@ -240,6 +240,7 @@ namespace RvtAS_IFC
                                 info.MaterialIds = GetMaterialIds(familyInstance);
 
                             IFCAnyHandle styleHandle = null;
+                            dummyGuid = GUIDUtil.CreateGUID(originalSymbol);
 
                             String originalSymbolName = currentSymbol.Name;
 

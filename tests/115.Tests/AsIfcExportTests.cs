@@ -113,6 +113,20 @@ public class AsIfcExportTests : IDisposable
     }
 
     [Fact]
+    public void ALinkedSteelColumnsTypeGetsAGuidOfItsOwn()
+    {
+        Dictionary<string, FilerObject> steel = AttachSteelModel("column.json");
+        Element host = m_doc.GetElement(new ElementId(20));
+        host.AddGeometry(new Solid(new Face[0], new Edge[0]));
+        SteelElementProperties.AddToElement(host, steel["column-1"].GetUniqueId(), false);
+
+        ASExporter.ExportASElements(m_exporter, m_doc);
+
+        IFCAnyHandle column = m_file.GetInstances("IfcColumn").Single();
+        Assert.NotEqual(column.GetAttribute("GlobalId"), m_file.GetInstances("IfcColumnType").Single().GetAttribute("GlobalId"));
+    }
+
+    [Fact]
     public void WithoutLevelsTheSteelProductsAreAddedOnNoLevelAndKeepTheirPlacement()
     {
         ExporterCacheManager.Clear();
