@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.CompilerServices;
 using Autodesk.Revit.Proxy.DB.Structure;
 using Autodesk.Revit.Proxy.Exceptions;
 using Xunit;
@@ -36,6 +38,21 @@ public class ProxyOwnershipTests
         Assert.Equal(stillLive, Module1.IsLive(edge));
         if (stillLive) Module1.delete(edge, 48);
     }
+
+    [Fact]
+    public unsafe void AnUndisposedProxy_FreesItsNativeObjectWhenFinalized()
+    {
+        void* native = DropUndisposedProxy();
+
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+
+        Assert.False(Module1.IsLive(native));
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static unsafe void* DropUndisposedProxy() =>
+        new RebarShapeTerminationsDataProxy((Autodesk.Revit.Proxy.DB.DocumentProxy)null).getNativeObjectAsRebarShapeTerminationsData();
 
     [Fact]
     public unsafe void Creator_OfANonReferenceableType_RefusesABorrowedObject()

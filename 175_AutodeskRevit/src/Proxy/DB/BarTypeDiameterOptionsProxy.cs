@@ -88,6 +88,11 @@ namespace Autodesk.Revit.Proxy.DB
             }
         }
 
+        ~BarTypeDiameterOptionsProxy()
+        {
+            this.Dispose(false);
+        }
+
         public void Dispose()
         {
             this.Dispose(true);

@@ -101,6 +101,11 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             }
         }
 
+        ~BarTerminationsDataProxy()
+        {
+            this.Dispose(false);
+        }
+
         public void Dispose()
         {
             this.Dispose(true);

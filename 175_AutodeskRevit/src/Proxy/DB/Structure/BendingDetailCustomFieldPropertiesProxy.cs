@@ -121,6 +121,11 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             }
         }
 
+        ~BendingDetailCustomFieldPropertiesProxy()
+        {
+            this.Dispose(false);
+        }
+
         public void Dispose()
         {
             this.Dispose(true);

@@ -126,6 +126,11 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             }
         }
 
+        ~FabricWireItemProxy()
+        {
+            this.Dispose(false);
+        }
+
         public void Dispose()
         {
             this.Dispose(true);

@@ -99,6 +99,11 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             }
         }
 
+        ~RebarShapeTerminationsDataProxy()
+        {
+            this.Dispose(false);
+        }
+
         public void Dispose()
         {
             this.Dispose(true);

@@ -100,6 +100,11 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             }
         }
 
+        ~ReinforcementRoundingManagerProxy()
+        {
+            this.Dispose(false);
+        }
+
         public void Dispose()
         {
             this.Dispose(true);
