@@ -640,20 +640,6 @@ namespace Autodesk.Revit.Fabrication.Configuration.ViewModel
                             continue;
                         }
 
-                        // A file that the local configuration does not have yet is moved in as it is.
-                        if (!File.Exists(localFile))
-                        {
-                            try
-                            {
-                                Directory.CreateDirectory(Path.GetDirectoryName(localFile));
-                                File.Move(newFile, localFile);
-                            }
-                            catch (Exception)
-                            {
-                                bFailure = true;
-                            }
-                            continue;
-                        }
                         // Keeps each file's current read-only state: a file that was read-only
                         // stays read-only after it is replaced.
                         if (File.Exists(localFile))
@@ -664,6 +650,20 @@ namespace Autodesk.Revit.Fabrication.Configuration.ViewModel
                                 if (fi.IsReadOnly)
                                     bSetReadOnly = true;
                             }
+                        }
+                        else
+                        {
+                            // A file that the local configuration does not have yet is moved in as it is.
+                            try
+                            {
+                                Directory.CreateDirectory(Path.GetDirectoryName(localFile));
+                                File.Move(newFile, localFile);
+                            }
+                            catch (Exception)
+                            {
+                                bFailure = true;
+                            }
+                            continue;
                         }
                         if (SafeMoveFile(newFile, localFile, bSetReadOnly) == false)
                             bFailure = true;
