@@ -814,14 +814,14 @@ namespace ResultsExplorer.Avf
                         break;
 
                     case EVisualization.GlobalSystem:
-                        var analysisDisplayVectorSettings3 = GetDefaultVectorSettings(true, false, false, 1);
-                        analysisDisplayVectorSettings3.ArrowLineWeight = 2;
-                        analysisDisplayVectorSettings3.ArrowheadScale = AnalysisDisplayStyleVectorArrowheadScale.ExtraSmall;
+                        var globalSystemVectorSettings = GetDefaultVectorSettings(true, false, false, 1);
+                        globalSystemVectorSettings.ArrowLineWeight = 2;
+                        globalSystemVectorSettings.ArrowheadScale = AnalysisDisplayStyleVectorArrowheadScale.ExtraSmall;
                         style = AnalysisDisplayStyle.CreateAnalysisDisplayStyle
                         (
                             document,
                             name,
-                            analysisDisplayVectorSettings3,
+                            globalSystemVectorSettings,
                             GetDefaultColorSettings(type),
                             GetDefaultLegendSettings(type, scale, rounding, false)
                         );
@@ -829,14 +829,14 @@ namespace ResultsExplorer.Avf
 
                     case EVisualization.GlobalSystemDirX:
                     case EVisualization.LocalSystemDirX:
-                        var analysisDisplayVectorSettings4 = GetDefaultVectorSettings(true, false, false, 1);
-                        analysisDisplayVectorSettings4.ArrowLineWeight = 7;
-                        analysisDisplayVectorSettings4.ArrowheadScale = AnalysisDisplayStyleVectorArrowheadScale.Large;
+                        var directionXVectorSettings = GetDefaultVectorSettings(true, false, false, 1);
+                        directionXVectorSettings.ArrowLineWeight = 7;
+                        directionXVectorSettings.ArrowheadScale = AnalysisDisplayStyleVectorArrowheadScale.Large;
                         style = AnalysisDisplayStyle.CreateAnalysisDisplayStyle
                         (
                             document,
                             name,
-                            analysisDisplayVectorSettings4,
+                            directionXVectorSettings,
                             GetDefaultColorSettings(type),
                             GetDefaultLegendSettings(type, scale, rounding, false)
                         );
@@ -844,14 +844,14 @@ namespace ResultsExplorer.Avf
 
                     case EVisualization.GlobalSystemDirY:
                     case EVisualization.LocalSystemDirY:
-                        var analysisDisplayVectorSettings5 = GetDefaultVectorSettings(true, false, false, 1);
-                        analysisDisplayVectorSettings5.ArrowLineWeight = 7;
-                        analysisDisplayVectorSettings5.ArrowheadScale = AnalysisDisplayStyleVectorArrowheadScale.Large;
+                        var directionYVectorSettings = GetDefaultVectorSettings(true, false, false, 1);
+                        directionYVectorSettings.ArrowLineWeight = 7;
+                        directionYVectorSettings.ArrowheadScale = AnalysisDisplayStyleVectorArrowheadScale.Large;
                         style = AnalysisDisplayStyle.CreateAnalysisDisplayStyle
                         (
                             document,
                             name,
-                            analysisDisplayVectorSettings5,
+                            directionYVectorSettings,
                             GetDefaultColorSettings(type),
                             GetDefaultLegendSettings(type, scale, rounding, false)
                         );
@@ -859,14 +859,14 @@ namespace ResultsExplorer.Avf
 
                     case EVisualization.GlobalSystemDirZ:
                     case EVisualization.LocalSystemDirZ:
-                        var analysisDisplayVectorSettings6 = GetDefaultVectorSettings(true, false, false, 1);
-                        analysisDisplayVectorSettings6.ArrowLineWeight = 7;
-                        analysisDisplayVectorSettings6.ArrowheadScale = AnalysisDisplayStyleVectorArrowheadScale.Large;
+                        var directionZVectorSettings = GetDefaultVectorSettings(true, false, false, 1);
+                        directionZVectorSettings.ArrowLineWeight = 7;
+                        directionZVectorSettings.ArrowheadScale = AnalysisDisplayStyleVectorArrowheadScale.Large;
                         style = AnalysisDisplayStyle.CreateAnalysisDisplayStyle
                         (
                             document,
                             name,
-                            analysisDisplayVectorSettings6,
+                            directionZVectorSettings,
                             GetDefaultColorSettings(type),
                             GetDefaultLegendSettings(type, scale, rounding, false)
                         );
@@ -1691,10 +1691,10 @@ namespace ResultsExplorer.Avf
                     // newly registered schemas; an existing schema keeps the style it already has.
                     if (false == Visualization_GetResultSchemaIdx
                         (
-                            sfm, valName, valId, valUnits, valUnitName, min, out var index2)
+                            sfm, valName, valId, valUnits, valUnitName, min, out var schemaIndex)
                     )
                     {
-                        Visualization_SetResultSchemaStyle(sfm, index2, data.PhysicalMeasureStyleName(count));
+                        Visualization_SetResultSchemaStyle(sfm, schemaIndex, data.PhysicalMeasureStyleName(count));
                     }
                     int primitiveIdx;
                     // Attaching to the element reference is preferred. If the reference is
@@ -1720,7 +1720,7 @@ namespace ResultsExplorer.Avf
                                     primitiveIdx,
                                     domain,
                                     new FieldValues(values, valVector),
-                                    index2
+                                    schemaIndex
                                 );
                             // values is cleared after use. It is recreated for the next measure
                             // anyway, so the clear only frees the entries early.
@@ -1733,7 +1733,7 @@ namespace ResultsExplorer.Avf
                                 primitiveIdx,
                                 new FieldDomainPointsByParameter(params_),
                                 valsInVector,
-                                index2
+                                schemaIndex
                             );
                             break;
                         case SdxData.EDisplaType.DEFORMATION:
@@ -1742,7 +1742,7 @@ namespace ResultsExplorer.Avf
                                 primitiveIdx,
                                 domain,
                                 new FieldValues(vectors),
-                                index2
+                                schemaIndex
                             );
                             vectors.Clear();
                             break;
@@ -1808,10 +1808,9 @@ namespace ResultsExplorer.Avf
                             // Deformation vectors are magnified 100 times and are not rotated,
                             // unlike the curve path.
                             XYZ vector = 100 * vsDeformation[index];
-                            var points2 = new List<XYZ>();
-                            points2.Add(vector);
-                            VectorAtPoint vector2 = new VectorAtPoint(points2);
-                            vectors.Add(vector2);
+                            var deformationPoints = new List<XYZ>();
+                            deformationPoints.Add(vector);
+                            vectors.Add(new VectorAtPoint(deformationPoints));
                         }
                     }
                     else
@@ -1820,9 +1819,8 @@ namespace ResultsExplorer.Avf
                         {
                             // Values are copied per projected index, so valRet must hold an entry
                             // for every index in points1.
-                            var points2 = new List<double>(valRet[index]);
-                            var value2 = new ValueAtPoint(points2);
-                            values.Add(value2);
+                            var pointValues = new List<double>(valRet[index]);
+                            values.Add(new ValueAtPoint(pointValues));
                         }
                     }
                     var min = GetValueMultiplier(sfm.Document, data.PhysicalMeasureAbsoluteMaximum(count)) * data.PhysicalMeasureScaleFactor(count);
@@ -1831,16 +1829,16 @@ namespace ResultsExplorer.Avf
                     var valUnitName = data.PhysicalMeasureUnitName(count);
                     var valUnits = data.PhysicalMeasureUnits(count);
 
-                    if (false == Visualization_GetResultSchemaIdx(sfm, valName, valId, valUnits, valUnitName, min, out var index1))
+                    if (false == Visualization_GetResultSchemaIdx(sfm, valName, valId, valUnits, valUnitName, min, out var schemaIndex))
                     {
-                        Visualization_SetResultSchemaStyle(sfm, index1, data.PhysicalMeasureStyleName(count));
+                        Visualization_SetResultSchemaStyle(sfm, schemaIndex, data.PhysicalMeasureStyleName(count));
                     }
-                    int num2 = 0;
+                    int primitiveIndex = 0;
                     switch (viewType)
                     {
                         case SdxData.EDisplaType.DEFORMATION:
-                            num2 = sfm.AddSpatialFieldPrimitive(elmRef);
-                            sfm.UpdateSpatialFieldPrimitive(num2, new FieldDomainPointsByUV(projectionMap.Values.ToList()), new FieldValues(vectors), index1);
+                            primitiveIndex = sfm.AddSpatialFieldPrimitive(elmRef);
+                            sfm.UpdateSpatialFieldPrimitive(primitiveIndex, new FieldDomainPointsByUV(projectionMap.Values.ToList()), new FieldValues(vectors), schemaIndex);
                             break;
                         case SdxData.EDisplaType.DIAGRAM:
                             {
@@ -1861,14 +1859,14 @@ namespace ResultsExplorer.Avf
                                 var domain = new FieldDomainPointsByParameter(params_);
                                 // The diagram primitive is standalone geometry, not attached to
                                 // the face reference.
-                                num2 = sfm.AddSpatialFieldPrimitive(line, Transform.Identity);
-                                sfm.UpdateSpatialFieldPrimitive(num2, domain, new FieldValues(values, valVector), index1);
+                                primitiveIndex = sfm.AddSpatialFieldPrimitive(line, Transform.Identity);
+                                sfm.UpdateSpatialFieldPrimitive(primitiveIndex, domain, new FieldValues(values, valVector), schemaIndex);
                                 values.Clear();
                                 break;
                             }
                         case SdxData.EDisplaType.MAP:
-                            num2 = sfm.AddSpatialFieldPrimitive(elmRef);
-                            sfm.UpdateSpatialFieldPrimitive(num2, new FieldDomainPointsByUV(projectionMap.Values.ToList()), new FieldValues(values), index1);
+                            primitiveIndex = sfm.AddSpatialFieldPrimitive(elmRef);
+                            sfm.UpdateSpatialFieldPrimitive(primitiveIndex, new FieldDomainPointsByUV(projectionMap.Values.ToList()), new FieldValues(values), schemaIndex);
                             break;
                         // Vector display on faces adds no primitive; the measure only registers
                         // its schema.
@@ -1919,13 +1917,13 @@ namespace ResultsExplorer.Avf
             // The helper arrow is anchored at the legend position, lifted 0.1 along global Z so it
             // sits above the plane of the legend.
             XYZ legendPosition = sfm.LegendPosition;
-            double num1 = 10.0;
+            double length = 10.0;
             UV uv = new UV(0.0, 0.0);
             XYZ localAxisZ = null;
-            List<XYZ> points2 = null;
+            List<XYZ> domainPoints = null;
             List<VectorAtPoint> vectors = new List<VectorAtPoint>(2);
             localAxisZ = new XYZ(0.0, 0.0, 1.0);
-            points2 = new List<XYZ>()
+            domainPoints = new List<XYZ>()
             {
                 legendPosition + 0.1 * localAxisZ
             };
@@ -1933,22 +1931,21 @@ namespace ResultsExplorer.Avf
             // 20 times axis, for example axis (1,0,0) gives (20,0,0).
             for (int index = 0; index < 1; ++index)
             {
-                XYZ xyz = (index == 0 ? 0.5 : -0.5) * num1 * axis * 4.0;
-                List<XYZ> points1 = new List<XYZ>();
-                points1.Add(xyz);
-                List<XYZ> points = points1;
+                XYZ xyz = (index == 0 ? 0.5 : -0.5) * length * axis * 4.0;
+                List<XYZ> points = new List<XYZ>();
+                points.Add(xyz);
                 vectors.Add(new VectorAtPoint(points));
             }
             string name = GetFriendlyName(eFalsePhysical.ToString());
             // This fixed value is passed through as the schema scale for every helper arrow.
-            double enum2 = 0.0408163265306122;
-            if (!Visualization_GetResultSchemaIdx(sfm, name, eFalsePhysical.ToString(), null, string.Empty, enum2, out var schemaIndex))
+            double scale = 0.0408163265306122;
+            if (!Visualization_GetResultSchemaIdx(sfm, name, eFalsePhysical.ToString(), null, string.Empty, scale, out var schemaIndex))
             { Visualization_SetResultSchemaStyle(sfm, schemaIndex, styleName); }
             var fieldValues = new FieldValues(vectors);
             // A free-standing primitive with an XYZ domain is used, since this arrow belongs to no
             // element.
-            int index1 = sfm.AddSpatialFieldPrimitive();
-            sfm.UpdateSpatialFieldPrimitive(index1, new FieldDomainPointsByXYZ(points2), fieldValues, schemaIndex);
+            int primitiveIndex = sfm.AddSpatialFieldPrimitive();
+            sfm.UpdateSpatialFieldPrimitive(primitiveIndex, new FieldDomainPointsByXYZ(domainPoints), fieldValues, schemaIndex);
         }
 
         protected void Visualization_CreateFalseResultVisualization
@@ -1970,17 +1967,17 @@ namespace ResultsExplorer.Avf
             bool canEvaluate = false;
             // The arrow is placed at the curve's normalized midpoint, parameter 0.5.
             XYZ point = curve.Evaluate(0.5, true);
-            double num1 = 10.0;
+            double length = 10.0;
             UV uv = new UV(0.0, 0.0);
             XYZ localAxisZ = null;
-            List<UV> uvs1 = null;
-            List<XYZ> points2 = null;
+            List<UV> domainUVs = null;
+            List<XYZ> domainPoints = null;
             List<VectorAtPoint> vectors = new List<VectorAtPoint>(2);
             if (canEvaluate)
             {
                 // UVPoint of a curve projection is not used on this path because canEvaluate is
                 // false.
-                uvs1 = new List<UV>()
+                domainUVs = new List<UV>()
                 {
                     uv,
                     curve.Project(point - 0.05 * axisX.Normalize()).UVPoint
@@ -1989,7 +1986,7 @@ namespace ResultsExplorer.Avf
             else
             {
                 localAxisZ = new XYZ(0.0, 0.0, 1.0);
-                points2 = new List<XYZ>()
+                domainPoints = new List<XYZ>()
                 {
                     point + 0.1 * localAxisZ
                 };
@@ -1997,27 +1994,26 @@ namespace ResultsExplorer.Avf
             for (int index = 0; index < 1; ++index)
             {
                 // Single arrow of 20 times axisX, as in the legend variant.
-                XYZ xyz = (index == 0 ? 0.5 : -0.5) * num1 * axisX * 4.0;
-                List<XYZ> points1 = new List<XYZ>();
-                points1.Add(xyz);
-                List<XYZ> points = points1;
+                XYZ xyz = (index == 0 ? 0.5 : -0.5) * length * axisX * 4.0;
+                List<XYZ> points = new List<XYZ>();
+                points.Add(xyz);
                 vectors.Add(new VectorAtPoint(points));
             }
             string name = GetFriendlyName(eFalsePhysical.ToString());
-            double enum2 = 0.0408163265306122;
-            if (!Visualization_GetResultSchemaIdx(sfm, name, eFalsePhysical.ToString(), null, string.Empty, enum2, out var schemaIndex))
+            double scale = 0.0408163265306122;
+            if (!Visualization_GetResultSchemaIdx(sfm, name, eFalsePhysical.ToString(), null, string.Empty, scale, out var schemaIndex))
             { Visualization_SetResultSchemaStyle(sfm, schemaIndex, styleName); }
             var fieldValues = new FieldValues(vectors);
-            int index1;
+            int primitiveIndex;
             if (canEvaluate)
             {
-                index1 = sfm.AddSpatialFieldPrimitive(reference);
-                sfm.UpdateSpatialFieldPrimitive(index1, new FieldDomainPointsByUV(uvs1), fieldValues, schemaIndex);
+                primitiveIndex = sfm.AddSpatialFieldPrimitive(reference);
+                sfm.UpdateSpatialFieldPrimitive(primitiveIndex, new FieldDomainPointsByUV(domainUVs), fieldValues, schemaIndex);
             }
             else
             {
-                index1 = sfm.AddSpatialFieldPrimitive();
-                sfm.UpdateSpatialFieldPrimitive(index1, new FieldDomainPointsByXYZ(points2), fieldValues, schemaIndex);
+                primitiveIndex = sfm.AddSpatialFieldPrimitive();
+                sfm.UpdateSpatialFieldPrimitive(primitiveIndex, new FieldDomainPointsByXYZ(domainPoints), fieldValues, schemaIndex);
             }
         }
 
@@ -2038,14 +2034,14 @@ namespace ResultsExplorer.Avf
                 return;
             UV uv1 = face.Project(point).UVPoint;
             XYZ localAxisZ = null;
-            List<UV> uvs1 = null;
-            List<XYZ> points2 = null;
+            List<UV> domainUVs = null;
+            List<XYZ> domainPoints = null;
             List<VectorAtPoint> vectors = new List<VectorAtPoint>(2);
             if (canEvaluate)
             {
                 // Two UV domain points pair with the two vectors below. The second point is
                 // stepped 0.05 back along axisX so the points differ.
-                uvs1 = new List<UV>()
+                domainUVs = new List<UV>()
                 {
                     uv1,
                     face.Project(point - 0.05 * axisX.Normalize()).UVPoint
@@ -2056,7 +2052,7 @@ namespace ResultsExplorer.Avf
                 // Both XYZ points are the same point lifted 0.1 along the face normal. The two
                 // opposite vectors then start together and form a double-headed span arrow.
                 localAxisZ = face.ComputeNormal(uv1);
-                points2 = new List<XYZ>()
+                domainPoints = new List<XYZ>()
                 {
                     point + 0.1 * localAxisZ,
                     point + 0.1 * localAxisZ
@@ -2067,27 +2063,26 @@ namespace ResultsExplorer.Avf
             for (int index = 0; index < 2; ++index)
             {
                 XYZ xyz = (index == 0 ? 0.5 : -0.5) * length * axisX * 4.0;
-                List<XYZ> points1 = new List<XYZ>();
-                points1.Add(xyz);
-                List<XYZ> points = points1;
+                List<XYZ> points = new List<XYZ>();
+                points.Add(xyz);
                 vectors.Add(new VectorAtPoint(points));
             }
 
             string name = GetFriendlyName(eFalsePhysical.ToString());
-            double enum2 = 0.0408163265306122;
-            if (!Visualization_GetResultSchemaIdx(sfm, name, eFalsePhysical.ToString(), null, string.Empty, enum2, out var schemaIndex))
+            double scale = 0.0408163265306122;
+            if (!Visualization_GetResultSchemaIdx(sfm, name, eFalsePhysical.ToString(), null, string.Empty, scale, out var schemaIndex))
             { Visualization_SetResultSchemaStyle(sfm, schemaIndex, styleName); }
             var fieldValues = new FieldValues(vectors);
-            int index1;
+            int primitiveIndex;
             if (canEvaluate)
             {
-                index1 = sfm.AddSpatialFieldPrimitive(reference);
-                sfm.UpdateSpatialFieldPrimitive(index1, new FieldDomainPointsByUV(uvs1), fieldValues, schemaIndex);
+                primitiveIndex = sfm.AddSpatialFieldPrimitive(reference);
+                sfm.UpdateSpatialFieldPrimitive(primitiveIndex, new FieldDomainPointsByUV(domainUVs), fieldValues, schemaIndex);
             }
             else
             {
-                index1 = sfm.AddSpatialFieldPrimitive();
-                sfm.UpdateSpatialFieldPrimitive(index1, new FieldDomainPointsByXYZ(points2), fieldValues, schemaIndex);
+                primitiveIndex = sfm.AddSpatialFieldPrimitive();
+                sfm.UpdateSpatialFieldPrimitive(primitiveIndex, new FieldDomainPointsByXYZ(domainPoints), fieldValues, schemaIndex);
             }
         }
 

@@ -155,11 +155,11 @@ namespace ResultsExplorer.Controls
             if (measurement.Width > maxWidth)
             {
                 int measureShortener = TextRenderer.MeasureText(ShortenerString, this.Font).Width;
-                double percentageVisible = (double)(maxWidth - measureShortener) / (double)measurement.Width;
+                double percentageVisible = (maxWidth - measureShortener) / (double)measurement.Width;
                 // First cut is estimated from the visible width ratio; after that the loop trims
                 // one character at a time until text plus "..." fits. Example: 300 px text of 60
                 // chars, 200 px room, 20 px for "..." gives 60 * 0.4 - 1 = 23 chars removed first.
-                int trimSize = (int)((double)item.Length * (1 - percentageVisible)) - 1;
+                int trimSize = (int)(item.Length * (1 - percentageVisible)) - 1;
                 string itemTrimmed = string.Empty;
 
                 do

@@ -80,7 +80,7 @@ namespace ResultsExplorer.Explorer
         /// </summary>
         protected virtual void Dialog_OnShowProject()
         {
-            bool flag = true;
+            bool isDataRead = true;
             DialogDataProject project = null;
             DialogDataView view = null;
             try
@@ -92,28 +92,28 @@ namespace ResultsExplorer.Explorer
                     this.Dialog_DataSet.View = null;
                 }
 
-                if (flag = this.Dialog_ReadDataProjectFromCache(RevitDocument, RevitDocument.PathName, out project))
+                if (isDataRead = this.Dialog_ReadDataProjectFromCache(RevitDocument, RevitDocument.PathName, out project))
                 {
                     if (GuidExtensions.IsNullOrEmpty(GuidFromResultsManger))
                     {
                         if (!this.Dialog_ReadDataViewFromCache(project, RevitView.UniqueId.ToString(), out view))
                         {
-                            flag = this.Project_GetDialogDataView(project, out view);
+                            isDataRead = this.Project_GetDialogDataView(project, out view);
                         }
                     }
                     else
                     {
-                        flag = this.Project_GetDialogDataView(project, out view);
+                        isDataRead = this.Project_GetDialogDataView(project, out view);
                     }
                 }
                 else
                 {
                     // Load 'Project'  NOT listed in Cache
                     // Provide the Revit-Element Id values for  'Analysis' and 'Load case'
-                    flag = this.Dialog_ReadDataProjectVerified(this.RevitDocument.PathName, out project, out view);
+                    isDataRead = this.Dialog_ReadDataProjectVerified(this.RevitDocument.PathName, out project, out view);
                 }
 
-                if (flag)
+                if (isDataRead)
                 {
                     lock (this.syncDialogDataSet)
                     {

@@ -592,12 +592,12 @@ namespace ResultsExplorer.Explorer
                             result.Children = new List<DialogGridTreeResult>(measure.Count);
                             result.IsExpanded = false;
 
-                            int count1 = -1;
-                            int count2 = -1;
-                            int count3 = -1;
-                            int count4 = -1;
+                            int otherResultIndex = -1;
+                            int otherBarIndex = -1;
+                            int otherSurfaceIndex = -1;
+                            int otherNodeIndex = -1;
 
-                            int count5 = -1;
+                            int otherScalarIndex = -1;
 
                             foreach (SdxTreePhysical physical in measure)
                             {
@@ -613,29 +613,29 @@ namespace ResultsExplorer.Explorer
                                         resultPhysical = new DialogGridTreeResult(physical.PhysicalName);
                                         resultPhysical.PhysicalName = physical.PhysicalName;
 
-                                        count1 = count1 + 1;
+                                        otherResultIndex = otherResultIndex + 1;
 
-                                        resultPhysical.IdPhysical = ((int)physical.Physical + count1);
+                                        resultPhysical.IdPhysical = ((int)physical.Physical + otherResultIndex);
 
                                         if (physical.Physical == EPhysical.I_RES_OTHER_BAR)
                                         {
-                                            count2 = count2 + 1;
-                                            resultPhysical.IdMeasure = (int)measure.Measure + count2;
+                                            otherBarIndex = otherBarIndex + 1;
+                                            resultPhysical.IdMeasure = (int)measure.Measure + otherBarIndex;
                                         }
                                         else if (physical.Physical == EPhysical.I_RES_OTHER_SURF)
                                         {
-                                            count3 = count3 + 1;
-                                            resultPhysical.IdMeasure = (int)measure.Measure + count3;
+                                            otherSurfaceIndex = otherSurfaceIndex + 1;
+                                            resultPhysical.IdMeasure = (int)measure.Measure + otherSurfaceIndex;
                                         }
                                         else if (physical.Physical == EPhysical.I_RES_OTHER_NODE)
                                         {
-                                            count4 = count4 + 1;
-                                            resultPhysical.IdMeasure = (int)measure.Measure + count4;
+                                            otherNodeIndex = otherNodeIndex + 1;
+                                            resultPhysical.IdMeasure = (int)measure.Measure + otherNodeIndex;
                                         }
                                         else
                                         {
-                                            count5 = count5 + 1;
-                                            resultPhysical.IdMeasure = (int)measure.Measure + count5;
+                                            otherScalarIndex = otherScalarIndex + 1;
+                                            resultPhysical.IdMeasure = (int)measure.Measure + otherScalarIndex;
 
                                         }
                                         break;

@@ -209,19 +209,19 @@ namespace ResultsExplorer.Explorer
 
 						Autodesk.Revit.DB.BuiltInCategory builtInCat = (Autodesk.Revit.DB.BuiltInCategory)e.Category.Id.Value;
 
-						if ((BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMember
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralColumns
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFraming
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation)
+						if (builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMember
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralColumns
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFraming
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation)
 						{
 							Autodesk.Revit.DB.Structure.AnalyticalMember analytical = e as Autodesk.Revit.DB.Structure.AnalyticalMember;
 
-							if ((BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb)
+							if (builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb)
 							{
 								// Truss chord and web members take the id from the analytical
 								// cast. Every other accepted category takes the element's own id.
@@ -372,21 +372,21 @@ namespace ResultsExplorer.Explorer
 
 						Autodesk.Revit.DB.BuiltInCategory builtInCat = (Autodesk.Revit.DB.BuiltInCategory)e.Category.Id.Value;
 
-						if ((BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMember
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralColumns
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFraming
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation)
+						if (builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMember
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralColumns
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFraming
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation)
 						{
 							Autodesk.Revit.DB.Structure.AnalyticalMember analytical = null;
 
 							analytical = e as Autodesk.Revit.DB.Structure.AnalyticalMember;
 
-							if ((BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb)
+							if (builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb)
 							{
 								idRevit = analytical.Id.Value;
 							}
@@ -455,7 +455,7 @@ namespace ResultsExplorer.Explorer
 
 						// try to get vector for support
 
-						else if ((BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_LinearBoundary)
+						else if (builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_LinearBoundary)
 						{
 							// Linear supports report on a boundary condition. Only line-type
 							// conditions have a curve that can be sampled, so point and area
@@ -726,21 +726,21 @@ namespace ResultsExplorer.Explorer
 
 						Autodesk.Revit.DB.BuiltInCategory builtInCat = (Autodesk.Revit.DB.BuiltInCategory)e.Category.Id.Value;
 
-						if ((BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMember
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralColumns
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFraming
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation)
+						if (builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMember
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralColumns
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFraming
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation)
 						{
 							pointpos++;
 
 							analytical = e as Autodesk.Revit.DB.Structure.AnalyticalMember;
 
-							if ((BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
-								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
-								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb)
+							if (builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberTopChord
+								&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberBottomChord
+								&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalMemberWeb)
 							{
 								idRevit = e.Id.Value;
 							}
@@ -868,21 +868,21 @@ namespace ResultsExplorer.Explorer
 						Autodesk.Revit.DB.Structure.AnalyticalPanel analyticalPanel = e as Autodesk.Revit.DB.Structure.AnalyticalPanel;
 						Autodesk.Revit.DB.BuiltInCategory builtInCat = (Autodesk.Revit.DB.BuiltInCategory)e.Category.Id.Value;
 
-						if ((BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalPanel
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Floors
-							|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Walls)
+						if (builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalPanel
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Floors
+							|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Walls)
 						{
-							if ((BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
-								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
-								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
-								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
-								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall)
+							if (builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
+								&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
+								&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
+								&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
+								&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall)
 							{
 								idRevit = e.Id.Value;
 							}
@@ -948,28 +948,28 @@ namespace ResultsExplorer.Explorer
 
 					foreach (var g in graphs)
 					{
-						SurfaceGraph surfaceGraph = g as SurfaceGraph;
+						SurfaceGraph surfaceGraph = g;
 
 						Autodesk.Revit.DB.Element e = RevitDocument.GetElement(g.ElementId);
 
 						Autodesk.Revit.DB.Structure.AnalyticalPanel analyticalPanel = e as Autodesk.Revit.DB.Structure.AnalyticalPanel;
 						Autodesk.Revit.DB.BuiltInCategory builtInCat = (Autodesk.Revit.DB.BuiltInCategory)e.Category.Id.Value;
 
-						if ((BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalPanel
-						|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
-						|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall
-						|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
-						|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
-						|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
-						|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation
-						|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Floors
-						|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Walls)
+						if (builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalPanel
+						|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
+						|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall
+						|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
+						|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
+						|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
+						|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation
+						|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Floors
+						|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Walls)
 						{
-							if ((BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
-								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
-								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
-								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
-								&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall)
+							if (builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
+								&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
+								&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
+								&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
+								&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall)
 							{
 								idRevit = e.Id.Value;
 							}
@@ -1052,28 +1052,28 @@ namespace ResultsExplorer.Explorer
 
 						foreach (var g in graphs)
 						{
-							SurfaceGraph surfaceGraph = g as SurfaceGraph;
+							SurfaceGraph surfaceGraph = g;
 
 							Autodesk.Revit.DB.Element e = RevitDocument.GetElement(g.ElementId);
 
 							Autodesk.Revit.DB.Structure.AnalyticalPanel analyticalPanel = e as Autodesk.Revit.DB.Structure.AnalyticalPanel;
 							Autodesk.Revit.DB.BuiltInCategory builtInCat = (Autodesk.Revit.DB.BuiltInCategory)e.Category.Id.Value;
 
-							if ((BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalPanel
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Floors
-								|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Walls)
+							if (builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalPanel
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Floors
+								|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Walls)
 							{
-								if ((BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
-									&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
-									&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
-									&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
-									&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall)
+								if (builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
+									&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
+									&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
+									&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
+									&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall)
 								{
 									idRevit = e.Id.Value;
 								}
@@ -1195,21 +1195,21 @@ namespace ResultsExplorer.Explorer
 								Autodesk.Revit.DB.Structure.AnalyticalPanel analyticalPanel = e as Autodesk.Revit.DB.Structure.AnalyticalPanel;
 								Autodesk.Revit.DB.BuiltInCategory builtInCat = (Autodesk.Revit.DB.BuiltInCategory)e.Category.Id.Value;
 
-								if ((BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalPanel
-									|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
-									|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
-									|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
-									|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall
-									|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
-									|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation
-									|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Floors
-									|| (BuiltInCategory)builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Walls)
+								if (builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalPanel
+									|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
+									|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
+									|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
+									|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall
+									|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
+									|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation
+									|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Floors
+									|| builtInCat == Autodesk.Revit.DB.BuiltInCategory.OST_Walls)
 								{
-									if ((BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
-									&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
-									&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
-									&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
-									&& (BuiltInCategory)builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall)
+									if (builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalWall
+									&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalArea
+									&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalCurtainWall
+									&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalSlab
+									&& builtInCat != Autodesk.Revit.DB.BuiltInCategory.OST_AnalyticalLinearWall)
 									{
 										idRevit = e.Id.Value;
 									}

@@ -219,7 +219,7 @@ namespace ResultsExplorer.Explorer
                 if( Dialog_ResultsForm.GetStatusProgressData( out done, out inner, out count, out total ) )
                 {
                     // print progress
-                    string progress = string.Format( Resources.Resources.FORMAT_Dialog_SetData, (double)count / (double)inner );
+                    string progress = string.Format( Resources.Resources.FORMAT_Dialog_SetData, count / (double)inner );
                     // The status text is the ratio count / inner; for example 3 of 4 gives 0.75.
                     // When inner is zero the division is done in double and yields infinity or NaN
                     // rather than throwing.

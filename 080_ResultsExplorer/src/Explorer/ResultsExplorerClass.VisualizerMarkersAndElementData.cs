@@ -33,13 +33,13 @@ namespace ResultsExplorer.Explorer
             XYZ y = new XYZ(0, 1, 0);
             XYZ z = new XYZ(0, 0, 1);
 
-            key = GetStyle(10, 0);
+            key = GetStyle((int)EVisualization.GlobalSystemDirX, 0);
             Visualization_CreateFalseResultVisualization(sfm, SdxData.EFalsePhysical.I_FLS_GLOBAL_SYSTEM_DIR_X, x, key);
 
-            key = GetStyle(11, 0);
+            key = GetStyle((int)EVisualization.GlobalSystemDirY, 0);
             Visualization_CreateFalseResultVisualization(sfm, SdxData.EFalsePhysical.I_FLS_GLOBAL_SYSTEM_DIR_Y, y, key);
 
-            key = GetStyle(12, 0);
+            key = GetStyle((int)EVisualization.GlobalSystemDirZ, 0);
             Visualization_CreateFalseResultVisualization(sfm, SdxData.EFalsePhysical.I_FLS_GLOBAL_SYSTEM_DIR_Z, z, key);
         }
 
@@ -116,13 +116,13 @@ namespace ResultsExplorer.Explorer
 
                 // Styles 13 to 15 are used for local X, Y and Z, in the same order as the global
                 // ones.
-                key = GetStyle(13, 0);
+                key = GetStyle((int)EVisualization.LocalSystemDirX, 0);
                 Visualization_CreateFalseResultVisualization(sfm, SdxData.EFalsePhysical.I_FLS_LOCAL_SYSTEM_DIR_X, local.Value.Key as Curve, local.Value.Value, x, key);
 
-                key = GetStyle(14, 0);
+                key = GetStyle((int)EVisualization.LocalSystemDirY, 0);
                 Visualization_CreateFalseResultVisualization(sfm, SdxData.EFalsePhysical.I_FLS_LOCAL_SYSTEM_DIR_Y, local.Value.Key as Curve, local.Value.Value, y, key);
 
-                key = GetStyle(15, 0);
+                key = GetStyle((int)EVisualization.LocalSystemDirZ, 0);
                 Visualization_CreateFalseResultVisualization(sfm, SdxData.EFalsePhysical.I_FLS_LOCAL_SYSTEM_DIR_Z, local.Value.Key as Curve, local.Value.Value, z, key);
             }
         }
@@ -177,7 +177,7 @@ namespace ResultsExplorer.Explorer
                 sfm = Visualizer_GetSpatialFieldManager(app);
             }
 
-            StyleKey key = GetStyle(8, 0);
+            StyleKey key = GetStyle((int)EVisualization.SpanDirection, 0);
 
             foreach (KeyValuePair<long, KeyValuePair<GeometryObject, Reference>> local in geom)
             {

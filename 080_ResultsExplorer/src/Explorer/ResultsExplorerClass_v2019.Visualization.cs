@@ -30,11 +30,11 @@ namespace ResultsExplorer.Explorer
             if (DebugModeHelper.IsNewResultsExplorer())
             {
                 UpdateDataSetViewData();
-                bool flag = Dialog_DataSet.View.CheckResultsByIds(HostInteropResultSelectionHelper.SelectedResults);
+                bool sameResultsChecked = Dialog_DataSet.View.CheckResultsByIds(HostInteropResultSelectionHelper.SelectedResults);
                 // Return early when the checked results, the load case, both filter values and the
                 // pending style all match the current view. Nothing would change, so no redraw is
                 // done, but the finished signal is still raised so the caller is not left waiting.
-                if (flag && Dialog_DataSet.View.SelectedLoadCaseId == HostInteropResultSelectionHelper.SelectedLoadIds[0] && Dialog_DataSet.View.FilterRule == HostInteropResultSelectionHelper.FilterRule && Dialog_DataSet.View.FilterSele == HostInteropResultSelectionHelper.FilterSele && HostInteropStyleHelper.AssignedDisplayStyle == null)
+                if (sameResultsChecked && Dialog_DataSet.View.SelectedLoadCaseId == HostInteropResultSelectionHelper.SelectedLoadIds[0] && Dialog_DataSet.View.FilterRule == HostInteropResultSelectionHelper.FilterRule && Dialog_DataSet.View.FilterSele == HostInteropResultSelectionHelper.FilterSele && HostInteropStyleHelper.AssignedDisplayStyle == null)
                 {
                     InternalEvent_SignalFinished();
                     return false;
@@ -62,7 +62,7 @@ namespace ResultsExplorer.Explorer
                 Dialog_DataSet.View.FilterRule = HostInteropResultSelectionHelper.FilterRule;
                 Dialog_DataSet.View.FilterSele = HostInteropResultSelectionHelper.FilterSele;
             }
-            bool flag1 = false;
+            bool resumeDownload = false;
             Guid selectedAnalysisId = Dialog_DataSet.View.SelectedAnalysisId;
             RemoteResultsAccess remoteResultsAccess = RemoteResultsAccess.CreateRemoteResultsAccess(app.ActiveUIDocument.Document);
             ResultsPackage resultsPackage = remoteResultsAccess.GetResultsPackage(selectedAnalysisId);
@@ -71,11 +71,11 @@ namespace ResultsExplorer.Explorer
             // bar then reports a resumed download.
             if (resultsPackage == null && resultsPackageDescriptor != null)
             {
-                flag1 = true;
+                resumeDownload = true;
             }
             // Reset first so a mapping from an earlier selection cannot restrict this run when the
             // selection is off or empty.
-            Visualizer_SelectedElementAnalyticalId = (Dictionary<long, long>)null;
+            Visualizer_SelectedElementAnalyticalId = null;
             List<long> selectedElementsIds;
             if (this.Visualizer_UseSelection && RevitHelpers.GetSelectedModelElementId(app.ActiveUIDocument.Document, app.ActiveUIDocument.Selection.GetElementIds(), out selectedElementsIds))
             {
@@ -115,7 +115,7 @@ namespace ResultsExplorer.Explorer
             if (Visualizer_GetElementIds(app, Dialog_DataSet.View.GetCheckedResultIds(), Dialog_DataSet.View.GetFilterRule(), Dialog_DataSet.View.GetFilterSele(), out elementIdAnalyticalId))
             {
                 Visualizer_ElementAnalyticalId = elementIdAnalyticalId;
-                if (flag1)
+                if (resumeDownload)
                 {
                     Dialog_ResultsForm.SetStatusText(Resources.Resources.Dialog_ResumeDownload);
                 }
@@ -300,12 +300,12 @@ namespace ResultsExplorer.Explorer
         {
             try
             {
-                bool flag = app.ActiveUIDocument.Document.PathName.Equals(this.RevitDocument.PathName);
+                bool isSameDocument = app.ActiveUIDocument.Document.PathName.Equals(this.RevitDocument.PathName);
                 if (RevitView == null)
                 {
                     RevitView = app.ActiveUIDocument.ActiveView;
                 }
-                return flag && app.ActiveUIDocument.ActiveView.UniqueId.Equals(RevitView.UniqueId);
+                return isSameDocument && app.ActiveUIDocument.ActiveView.UniqueId.Equals(RevitView.UniqueId);
             }
             catch
             {
@@ -513,18 +513,18 @@ namespace ResultsExplorer.Explorer
                         physical.Id = ephysical;
                         physical.IdLoadCase = loadCase.Id;
 
-                        var enumerable = from pair in Project_Header.Element
+                        var elementsWithResult = from pair in Project_Header.Element
                                                     where pair.Value.Result.ContainsKey(idPhysicalInt)
                                                     select pair;
-                        foreach (var keyValuePair in enumerable)
+                        foreach (var elementEntry in elementsWithResult)
                         {
-                            SdxModelItem value = keyValuePair.Value;
-                            SortedList<int, SdxNode> sortedList = Project_Structure.Element.Node[value.IdRevit];
-                            foreach (int num in sortedList.Keys)
+                            SdxModelItem modelItem = elementEntry.Value;
+                            SortedList<int, SdxNode> sortedList = Project_Structure.Element.Node[modelItem.IdRevit];
+                            foreach (int idNode in sortedList.Keys)
                             {
                                 SdxPhysicalValue sdxPhysicalValue = SdxPhysicalValue.Create(physical);
-                                sdxPhysicalValue.IdRevit = value.IdRevit;
-                                sdxPhysicalValue.IdNode = num;
+                                sdxPhysicalValue.IdRevit = modelItem.IdRevit;
+                                sdxPhysicalValue.IdNode = idNode;
                                 sdxPhysicalValue.Value = 0.0;
                                 physical.Add(sdxPhysicalValue);
                             }
@@ -562,8 +562,8 @@ namespace ResultsExplorer.Explorer
             {
                 var param = sfm.get_Parameter(BuiltInParameter.VIEW_TITLE_OFFSET_FROM_TOP);
                 var height = param.AsDouble();
-                var param2 = sfm.get_Parameter(BuiltInParameter.VIEW_TITLE_OFFSET_FROM_LEFT);
-                var width = param2.AsDouble();
+                var widthParam = sfm.get_Parameter(BuiltInParameter.VIEW_TITLE_OFFSET_FROM_LEFT);
+                var width = widthParam.AsDouble();
                 // The horizontal offset is half the title offset minus 20. Example: a value of 10
                 // gives -25.
                 widthOffset = -(0.5 * width) - 20.0;
@@ -579,23 +579,23 @@ namespace ResultsExplorer.Explorer
                 var elements = RevitHelpers.GetElements(app.ActiveUIDocument.Document, view);
                 // The box starts at +/- infinity so the first bounding box sets it. Elements
                 // without a bounding box in this view are ignored.
-                var sdxXyz5 = SdxXyz.Create(double.PositiveInfinity, double.PositiveInfinity, double.PositiveInfinity);
-                var sdxXyz6 = SdxXyz.Create(double.NegativeInfinity, double.NegativeInfinity, double.NegativeInfinity);
+                var boxMin = SdxXyz.Create(double.PositiveInfinity, double.PositiveInfinity, double.PositiveInfinity);
+                var boxMax = SdxXyz.Create(double.NegativeInfinity, double.NegativeInfinity, double.NegativeInfinity);
 
                 foreach (Element element in elements)
                 {
                     BoundingBoxXYZ boundingBoxXYZ = element.get_BoundingBox(view);
                     if (boundingBoxXYZ != null)
                     {
-                        sdxXyz5 = SdxXyz.Create(
-                            Math.Min(sdxXyz5.X, boundingBoxXYZ.Min.X), 
-                            Math.Min(sdxXyz5.Y, boundingBoxXYZ.Min.Y), 
-                            Math.Min(sdxXyz5.Z, boundingBoxXYZ.Min.Z)
+                        boxMin = SdxXyz.Create(
+                            Math.Min(boxMin.X, boundingBoxXYZ.Min.X), 
+                            Math.Min(boxMin.Y, boundingBoxXYZ.Min.Y), 
+                            Math.Min(boxMin.Z, boundingBoxXYZ.Min.Z)
                         );
-                        sdxXyz6 = SdxXyz.Create(
-                            Math.Max(sdxXyz6.X, boundingBoxXYZ.Max.X), 
-                            Math.Max(sdxXyz6.Y, boundingBoxXYZ.Max.Y),
-                            Math.Max(sdxXyz6.Z, boundingBoxXYZ.Max.Z)
+                        boxMax = SdxXyz.Create(
+                            Math.Max(boxMax.X, boundingBoxXYZ.Max.X), 
+                            Math.Max(boxMax.Y, boundingBoxXYZ.Max.Y),
+                            Math.Max(boxMax.Z, boundingBoxXYZ.Max.Z)
                         );
                     }
                 }
@@ -614,37 +614,36 @@ namespace ResultsExplorer.Explorer
                 // rotates and one corner alone does not give the extent on screen.
                 var padXyz = new List<REXxyz>
                 {
-                    new REXxyz(sdxXyz6.X, sdxXyz6.Y, sdxXyz6.Z),
-                    new REXxyz(sdxXyz6.X, sdxXyz5.Y, sdxXyz6.Z),
-                    new REXxyz(sdxXyz5.X, sdxXyz5.Y, sdxXyz6.Z),
-                    new REXxyz(sdxXyz5.X, sdxXyz6.Y, sdxXyz6.Z),
-                    new REXxyz(sdxXyz6.X, sdxXyz6.Y, sdxXyz5.Z),
-                    new REXxyz(sdxXyz6.X, sdxXyz5.Y, sdxXyz5.Z),
-                    new REXxyz(sdxXyz5.X, sdxXyz5.Y, sdxXyz5.Z),
-                    new REXxyz(sdxXyz5.X, sdxXyz6.Y, sdxXyz5.Z)
+                    new REXxyz(boxMax.X, boxMax.Y, boxMax.Z),
+                    new REXxyz(boxMax.X, boxMin.Y, boxMax.Z),
+                    new REXxyz(boxMin.X, boxMin.Y, boxMax.Z),
+                    new REXxyz(boxMin.X, boxMax.Y, boxMax.Z),
+                    new REXxyz(boxMax.X, boxMax.Y, boxMin.Z),
+                    new REXxyz(boxMax.X, boxMin.Y, boxMin.Z),
+                    new REXxyz(boxMin.X, boxMin.Y, boxMin.Z),
+                    new REXxyz(boxMin.X, boxMax.Y, boxMin.Z)
                 };
                 padXyz = (List<REXxyz>)REXGeometry.TransformManyPt2Local(padXyz, transformREXxyz);
-                sdxXyz5 = SdxXyz.Create(double.PositiveInfinity, double.PositiveInfinity, double.PositiveInfinity);
-                sdxXyz6 = SdxXyz.Create(double.NegativeInfinity, double.NegativeInfinity, double.NegativeInfinity);
+                boxMin = SdxXyz.Create(double.PositiveInfinity, double.PositiveInfinity, double.PositiveInfinity);
+                boxMax = SdxXyz.Create(double.NegativeInfinity, double.NegativeInfinity, double.NegativeInfinity);
 
                 foreach (REXxyz rexxyz in padXyz)
                 {
-                    sdxXyz5.X = Math.Min(sdxXyz5.X, rexxyz.x);
-                    sdxXyz5.Y = Math.Min(sdxXyz5.Y, rexxyz.y);
-                    sdxXyz5.Z = Math.Min(sdxXyz5.Z, rexxyz.z);
-                    sdxXyz6.X = Math.Max(sdxXyz6.X, rexxyz.x);
-                    sdxXyz6.Y = Math.Max(sdxXyz6.Y, rexxyz.y);
-                    sdxXyz6.Z = Math.Max(sdxXyz6.Z, rexxyz.z);
+                    boxMin.X = Math.Min(boxMin.X, rexxyz.x);
+                    boxMin.Y = Math.Min(boxMin.Y, rexxyz.y);
+                    boxMin.Z = Math.Min(boxMin.Z, rexxyz.z);
+                    boxMax.X = Math.Max(boxMax.X, rexxyz.x);
+                    boxMax.Y = Math.Max(boxMax.Y, rexxyz.y);
+                    boxMax.Z = Math.Max(boxMax.Z, rexxyz.z);
                 }
 
                 // The minimum corner in view axes is mapped back to model coordinates as the
                 // anchor point.
-                var sdxxyzPad = REXGeometry.TransformSinglePt2Global(new REXxyz(sdxXyz5.X, sdxXyz5.Y, sdxXyz5.Z), transformREXxyz);
+                var sdxxyzPad = REXGeometry.TransformSinglePt2Global(new REXxyz(boxMin.X, boxMin.Y, boxMin.Z), transformREXxyz);
                 // A near-zero offset (under 0.001) falls back to -20, so the legend does not touch
                 // the model.
                 widthOffset = (Math.Abs(widthOffset) < 0.001) ? -20.0 : widthOffset;
-                var xyz5 = new XYZ(sdxxyzPad.x, sdxxyzPad.y, sdxxyzPad.z) + widthOffset * view.RightDirection + heightOffset * view.UpDirection;
-                sfm.LegendPosition = xyz5;
+                sfm.LegendPosition = new XYZ(sdxxyzPad.x, sdxxyzPad.y, sdxxyzPad.z) + widthOffset * view.RightDirection + heightOffset * view.UpDirection;
                 IsLegendPositionSet = true;
             }
             catch

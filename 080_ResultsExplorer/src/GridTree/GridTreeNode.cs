@@ -71,7 +71,7 @@ namespace ResultsExplorer.GridTree {
             this.clickTimer = new Timer();
             // The timer waits one system double-click interval so a single click on a parent's
             // text can be dropped if a double click follows.
-            this.clickTimer.Interval = (int)SystemInformation.DoubleClickTime;
+            this.clickTimer.Interval = SystemInformation.DoubleClickTime;
             this.clickTimer.Tick += this.clickTimer_Tick;
         }
 
@@ -369,10 +369,10 @@ namespace ResultsExplorer.GridTree {
 			if (MyGridTreeRow.Level > 0) {
 				GridTreeRow row = MyGridTreeRow;
 				for (int i = MyGridTreeRow.Level; i > 0; i--) {
-					bool flag2 = row.Level == 1 && !row.Parent.IsLast;
-					if (!row.IsLast || i == MyGridTreeRow.Level || flag2) {
+					bool levelOneUnderNotLastParent = row.Level == 1 && !row.Parent.IsLast;
+					if (!row.IsLast || i == MyGridTreeRow.Level || levelOneUnderNotLastParent) {
 						int x2 = x + (i - 1) * Indent - GlyphSize / 2;
-						int y2 = (row.IsLast && !flag2) ? y : cellBounds.Bottom;
+						int y2 = (row.IsLast && !levelOneUnderNotLastParent) ? y : cellBounds.Bottom;
 						graphics.DrawLine(penLine, x2, cellBounds.Top, x2, y2);
 					}
 					row = row.Parent;

@@ -250,7 +250,7 @@ namespace ResultsExplorer.GridTree
 		protected override void OnKeyDown(KeyEventArgs e, int rowIndex) {
 			MyGridTreeRow.Grid.KeepSelection = true;
 			if (e.KeyCode == Keys.Space) {
-				bool flag = DataGridView.BeginEdit(false);
+				DataGridView.BeginEdit(false);
 				e.Handled = true;
 			}
 			else {

@@ -149,7 +149,7 @@ namespace ResultsExplorer.Sdx
 
 		IEnumerator IEnumerable.GetEnumerator()
 		{
-			return (IEnumerator)((IList< TItem >)this.items).GetEnumerator();
+			return ((IList< TItem >)this.items).GetEnumerator();
 		}
 
 		#endregion

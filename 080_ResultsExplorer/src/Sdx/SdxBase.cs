@@ -14,31 +14,31 @@ namespace ResultsExplorer.Sdx
         /// </summary>
         protected bool SetHeaderMeasures(Autodesk.Revit.DB.Document doc, IList<Autodesk.Revit.DB.ResultsBuilder.MeasurementDescription> measurements, Autodesk.Revit.DB.ResultsBuilder.MeasurementResultType resultsType)
         {
-            int num = 0;
+            int measurementIndex = 0;
             foreach (Autodesk.Revit.DB.ResultsBuilder.MeasurementDescription measurement in measurements)
             {
                 SdxMeasureUnits sdxMeasureUnits = SdxMeasureUnits.Create(Measure);
                 if (measurement.ResultType == MeasurementResultType.Vector)
                 {
-                    sdxMeasureUnits.Measure = 4000 + num;
+                    sdxMeasureUnits.Measure = 4000 + measurementIndex;
                 }
                 else if (measurement.ResultType == MeasurementResultType.Surface)
                 {
-                    sdxMeasureUnits.Measure = 5000 + num;
+                    sdxMeasureUnits.Measure = 5000 + measurementIndex;
                 }
                 else if (measurement.ResultType == MeasurementResultType.BoundingBox)
                 {
-                    sdxMeasureUnits.Measure = 6000 + num;
+                    sdxMeasureUnits.Measure = 6000 + measurementIndex;
                 }
                 else if (measurement.ResultType == MeasurementResultType.Linear)
                 {
-                    sdxMeasureUnits.Measure = 7000 + num;
+                    sdxMeasureUnits.Measure = 7000 + measurementIndex;
                 }
                 else
                 {
                     // Any other result type shares the Vector band, so it is later counted under
                     // Vector extremes.
-                    sdxMeasureUnits.Measure = 4000 + num;
+                    sdxMeasureUnits.Measure = 4000 + measurementIndex;
                 }
 
                 sdxMeasureUnits.MeasureUnitType = measurement.UnitType;
@@ -73,7 +73,7 @@ namespace ResultsExplorer.Sdx
                 item.Multiplier = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(1, measurement.DisplayUnitType);
                 sdxMeasureUnits.Add(item);
                 Measure.Add(sdxMeasureUnits);
-                num++;
+                measurementIndex++;
             }
 
             // This pass relies on the codes added above. It only folds in results whose code lies
@@ -296,7 +296,7 @@ namespace ResultsExplorer.Sdx
         /// </summary>
         protected static System.Reflection.MemberInfo GetMemberInfo<T, U>(System.Linq.Expressions.Expression<Func<T, U>> expression)
         {
-            if (((System.Linq.Expressions.LambdaExpression)expression).Body is System.Linq.Expressions.MemberExpression memberExpression)
+            if (expression.Body is System.Linq.Expressions.MemberExpression memberExpression)
             {
                 return memberExpression.Member;
             }

@@ -19,14 +19,14 @@ namespace ResultsExplorer.Sdx
     public void ReadResultsBuilder(ResultsPackage package, Document revitDoc)
     {
       this.Node = new Dictionary<long, SortedList<long, SdxNode>>();
-      this.LoadCase = new SdxList<SdxLoadCase>((SdxItem) this, "s_case");
+      this.LoadCase = new SdxList<SdxLoadCase>(this, "s_case");
       // The handler is attached before any case is added, so it also fires for the cases added
       // below.
       this.LoadCase.ListChanged += new Action(this.LoadCase_ListChanged);
       // Package load cases are used only when at least one measurement with results depends on the
       // load case. Otherwise a single empty case with id -1 is added, so the header never ends up
       // with zero load cases.
-      if (package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && m.DependencyType == MeasurementDependencyType.LoadCaseDependent)).ToList<MeasurementDescription>().Count > 0)
+      if (package.Measurements.Where<MeasurementDescription>(m => m.HasResults && m.DependencyType == MeasurementDependencyType.LoadCaseDependent).ToList<MeasurementDescription>().Count > 0)
       {
         this.SetHeaderLoadCases(package.LoadCaseIds, revitDoc);
       }
@@ -39,16 +39,16 @@ namespace ResultsExplorer.Sdx
         emptyLoadCase.Name = "";
         this.LoadCase.Add(emptyLoadCase);
       }
-      this.Element = new SdxDictionary<long, SdxModelItem>((SdxItem) this, "s_elem", SdxItem.GetMemberInfo<SdxModelItem, long>((Expression<Func<SdxModelItem, long>>) (p => p.IdRevit)).Name);
+      this.Element = new SdxDictionary<long, SdxModelItem>(this, "s_elem", SdxItem.GetMemberInfo<SdxModelItem, long>(p => p.IdRevit).Name);
       // Node results also count bar and surface global measurements, because bar and surface node
       // forces and moments are global measurements read at nodes.
-      bool hasNodeResults = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && (m.ResultType == MeasurementResultType.NodeGlobal || m.ResultType == MeasurementResultType.BarGlobal || m.ResultType == MeasurementResultType.SurfaceGlobal))).ToList<MeasurementDescription>().Count > 0;
+      bool hasNodeResults = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && (m.ResultType == MeasurementResultType.NodeGlobal || m.ResultType == MeasurementResultType.BarGlobal || m.ResultType == MeasurementResultType.SurfaceGlobal)).ToList<MeasurementDescription>().Count > 0;
       // A bar global measurement counts as a bar result only when it is the bar displacement. Any
       // other bar global measurement is treated as a node reaction or ignored.
-      bool hasBarResults = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && (m.ResultType == MeasurementResultType.BarLocal || m.ResultType == MeasurementResultType.BarGlobal && m.Name == LinearResultType.BarDisplacement.ToString()))).ToList<MeasurementDescription>().Count > 0;
+      bool hasBarResults = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && (m.ResultType == MeasurementResultType.BarLocal || m.ResultType == MeasurementResultType.BarGlobal && m.Name == LinearResultType.BarDisplacement.ToString())).ToList<MeasurementDescription>().Count > 0;
       // The same rule applies to surfaces: only the global XYZ displacement counts as a surface
       // result, and reinforcement measurements always do.
-      bool hasSurfaceResults = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && (m.ResultType == MeasurementResultType.SurfaceLocal || m.ResultType == MeasurementResultType.SurfaceReinforcement || m.ResultType == MeasurementResultType.SurfaceGlobal && m.Name == SurfaceResultType.SurfaceDsplXYZ.ToString()))).ToList<MeasurementDescription>().Count > 0;
+      bool hasSurfaceResults = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && (m.ResultType == MeasurementResultType.SurfaceLocal || m.ResultType == MeasurementResultType.SurfaceReinforcement || m.ResultType == MeasurementResultType.SurfaceGlobal && m.Name == SurfaceResultType.SurfaceDsplXYZ.ToString())).ToList<MeasurementDescription>().Count > 0;
       string[] arrayResBar = Enum.GetNames(typeof (LinearResultType));
       string[] arrayResSurf = Enum.GetNames(typeof (SurfaceResultType));
       // Names of the node global measurements handled as standard reactions. Any other node global
@@ -81,24 +81,24 @@ namespace ResultsExplorer.Sdx
       // Each list keeps only measurements with results. For example, a node global measurement
       // named "Moment" goes to nodeReactions, and one with a name outside the four goes to
       // otherNodeResults, never to both.
-      List<MeasurementDescription> nodeReactions = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && m.ResultType == MeasurementResultType.NodeGlobal && ((IEnumerable<string>) arrayResNode).Contains<string>(m.Name))).ToList<MeasurementDescription>();
-      List<MeasurementDescription> barNodeReactions = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && m.ResultType == MeasurementResultType.BarGlobal && ((IEnumerable<string>) arrayResBarNode).Contains<string>(m.Name))).ToList<MeasurementDescription>();
-      List<MeasurementDescription> surfaceNodeReactions = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && m.ResultType == MeasurementResultType.SurfaceGlobal && ((IEnumerable<string>) arrayResSurfNode).Contains<string>(m.Name))).ToList<MeasurementDescription>();
+      List<MeasurementDescription> nodeReactions = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && m.ResultType == MeasurementResultType.NodeGlobal && ((IEnumerable<string>) arrayResNode).Contains<string>(m.Name)).ToList<MeasurementDescription>();
+      List<MeasurementDescription> barNodeReactions = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && m.ResultType == MeasurementResultType.BarGlobal && ((IEnumerable<string>) arrayResBarNode).Contains<string>(m.Name)).ToList<MeasurementDescription>();
+      List<MeasurementDescription> surfaceNodeReactions = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && m.ResultType == MeasurementResultType.SurfaceGlobal && ((IEnumerable<string>) arrayResSurfNode).Contains<string>(m.Name)).ToList<MeasurementDescription>();
       // A bar result must also be a name in LinearResultType. A bar local measurement with an
       // unknown name goes to otherBarResults instead. Bar global measurements with names outside
       // both lists land in neither list.
-      List<MeasurementDescription> barResults = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && (m.ResultType == MeasurementResultType.BarLocal || m.ResultType == MeasurementResultType.BarGlobal && m.Name == LinearResultType.BarDisplacement.ToString()) && ((IEnumerable<string>) arrayResBar).Contains<string>(m.Name))).ToList<MeasurementDescription>();
-      List<MeasurementDescription> surfaceResults = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && (m.ResultType == MeasurementResultType.SurfaceLocal || m.ResultType == MeasurementResultType.SurfaceReinforcement || m.ResultType == MeasurementResultType.SurfaceGlobal && m.Name == SurfaceResultType.SurfaceDsplXYZ.ToString()) && ((IEnumerable<string>) arrayResSurf).Contains<string>(m.Name))).ToList<MeasurementDescription>();
-      List<MeasurementDescription> otherNodeResults = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && m.ResultType == MeasurementResultType.NodeGlobal && !((IEnumerable<string>) arrayResNode).Contains<string>(m.Name))).ToList<MeasurementDescription>();
+      List<MeasurementDescription> barResults = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && (m.ResultType == MeasurementResultType.BarLocal || m.ResultType == MeasurementResultType.BarGlobal && m.Name == LinearResultType.BarDisplacement.ToString()) && ((IEnumerable<string>) arrayResBar).Contains<string>(m.Name)).ToList<MeasurementDescription>();
+      List<MeasurementDescription> surfaceResults = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && (m.ResultType == MeasurementResultType.SurfaceLocal || m.ResultType == MeasurementResultType.SurfaceReinforcement || m.ResultType == MeasurementResultType.SurfaceGlobal && m.Name == SurfaceResultType.SurfaceDsplXYZ.ToString()) && ((IEnumerable<string>) arrayResSurf).Contains<string>(m.Name)).ToList<MeasurementDescription>();
+      List<MeasurementDescription> otherNodeResults = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && m.ResultType == MeasurementResultType.NodeGlobal && !((IEnumerable<string>) arrayResNode).Contains<string>(m.Name)).ToList<MeasurementDescription>();
       // Only local types are collected as other bar or surface results, so unknown global bar or
       // surface names are dropped.
-      List<MeasurementDescription> otherBarResults = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && m.ResultType == MeasurementResultType.BarLocal && !((IEnumerable<string>) arrayResBar).Contains<string>(m.Name))).ToList<MeasurementDescription>();
-      List<MeasurementDescription> otherSurfaceResults = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && m.ResultType == MeasurementResultType.SurfaceLocal && !((IEnumerable<string>) arrayResSurf).Contains<string>(m.Name))).ToList<MeasurementDescription>();
+      List<MeasurementDescription> otherBarResults = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && m.ResultType == MeasurementResultType.BarLocal && !((IEnumerable<string>) arrayResBar).Contains<string>(m.Name)).ToList<MeasurementDescription>();
+      List<MeasurementDescription> otherSurfaceResults = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && m.ResultType == MeasurementResultType.SurfaceLocal && !((IEnumerable<string>) arrayResSurf).Contains<string>(m.Name)).ToList<MeasurementDescription>();
       // Unlike barResults, this has no name check, so elements are registered even for bar results
       // with unknown names.
-      List<MeasurementDescription> barElements = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && (m.ResultType == MeasurementResultType.BarLocal || m.ResultType == MeasurementResultType.BarGlobal && m.Name == LinearResultType.BarDisplacement.ToString()))).ToList<MeasurementDescription>();
-      List<MeasurementDescription> surfaceElements = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults && (m.ResultType == MeasurementResultType.SurfaceLocal || m.ResultType == MeasurementResultType.SurfaceReinforcement || m.ResultType == MeasurementResultType.SurfaceGlobal && m.Name == SurfaceResultType.SurfaceDsplXYZ.ToString()))).ToList<MeasurementDescription>();
-      List<MeasurementDescription> allResults = package.Measurements.Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults)).ToList<MeasurementDescription>();
+      List<MeasurementDescription> barElements = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && (m.ResultType == MeasurementResultType.BarLocal || m.ResultType == MeasurementResultType.BarGlobal && m.Name == LinearResultType.BarDisplacement.ToString())).ToList<MeasurementDescription>();
+      List<MeasurementDescription> surfaceElements = package.Measurements.Where<MeasurementDescription>(m => m.HasResults && (m.ResultType == MeasurementResultType.SurfaceLocal || m.ResultType == MeasurementResultType.SurfaceReinforcement || m.ResultType == MeasurementResultType.SurfaceGlobal && m.Name == SurfaceResultType.SurfaceDsplXYZ.ToString())).ToList<MeasurementDescription>();
+      List<MeasurementDescription> allResults = package.Measurements.Where<MeasurementDescription>(m => m.HasResults).ToList<MeasurementDescription>();
       List<string> otherNodeNames = new List<string>();
       foreach (MeasurementDescription measurement in otherNodeResults)
         otherNodeNames.Add(measurement.Name);
@@ -126,47 +126,47 @@ namespace ResultsExplorer.Sdx
       if (hasSurfaceResults && surfaceElements.Count > 0)
         this.SetHeaderElementsSurfaces(package.ElementIds, revitDoc, surfaceElements);
       // The result dictionary is keyed by the physical id of each result info.
-      this.Result = new SdxDictionary<int, SdxResultInfo>((SdxItem) this, "s_res", SdxItem.GetMemberInfo<SdxResultInfo, int>((Expression<Func<SdxResultInfo, int>>) (p => p.IdPhysical)).Name);
+      this.Result = new SdxDictionary<int, SdxResultInfo>(this, "s_res", SdxItem.GetMemberInfo<SdxResultInfo, int>(p => p.IdPhysical).Name);
       if (hasNodeResults)
       {
         if (nodeReactions.Count > 0)
-          this.SetHeaderResultsForNode((IList<MeasurementDescription>) nodeReactions, package);
+          this.SetHeaderResultsForNode(nodeReactions, package);
         if (barNodeReactions.Count > 0)
-          this.SetHeaderResults((IList<MeasurementDescription>) barNodeReactions, package);
+          this.SetHeaderResults(barNodeReactions, package);
         if (surfaceNodeReactions.Count > 0)
-          this.SetHeaderResults((IList<MeasurementDescription>) surfaceNodeReactions, package);
+          this.SetHeaderResults(surfaceNodeReactions, package);
         if (otherNodeResults.Count > 0)
-          this.SetHeaderResultsOtherNode((IList<MeasurementDescription>) otherNodeResults, package);
+          this.SetHeaderResultsOtherNode(otherNodeResults, package);
       }
       if (hasBarResults)
       {
         if (barResults.Count > 0)
-          this.SetHeaderResults((IList<MeasurementDescription>) barResults, package);
+          this.SetHeaderResults(barResults, package);
         if (otherBarResults.Count > 0)
-          this.SetHeaderResultsOtherBar((IList<MeasurementDescription>) otherBarResults, package);
+          this.SetHeaderResultsOtherBar(otherBarResults, package);
       }
       if (hasSurfaceResults)
       {
         if (surfaceResults.Count > 0)
-          this.SetHeaderResults((IList<MeasurementDescription>) surfaceResults, package);
+          this.SetHeaderResults(surfaceResults, package);
         if (otherSurfaceResults.Count > 0)
-          this.SetHeaderResultsOtherSurface((IList<MeasurementDescription>) otherSurfaceResults, package);
+          this.SetHeaderResultsOtherSurface(otherSurfaceResults, package);
       }
       // The deformation entry is added only when at least one X, Y or Z displacement component
       // exists for bars or surfaces. A plain bar or XYZ surface displacement alone does not
       // trigger it.
-      if (hasBarResults && barResults.Exists((Predicate<MeasurementDescription>) (m => m.Name == LinearResultType.BarDisplacementX.ToString() || m.Name == LinearResultType.BarDisplacementY.ToString() || m.Name == LinearResultType.BarDisplacementZ.ToString())) || hasSurfaceResults && surfaceResults.Exists((Predicate<MeasurementDescription>) (m => m.Name == SurfaceResultType.DisplacementX.ToString() || m.Name == SurfaceResultType.DisplacementY.ToString() || m.Name == SurfaceResultType.DisplacementZ.ToString())))
+      if (hasBarResults && barResults.Exists(m => m.Name == LinearResultType.BarDisplacementX.ToString() || m.Name == LinearResultType.BarDisplacementY.ToString() || m.Name == LinearResultType.BarDisplacementZ.ToString()) || hasSurfaceResults && surfaceResults.Exists(m => m.Name == SurfaceResultType.DisplacementX.ToString() || m.Name == SurfaceResultType.DisplacementY.ToString() || m.Name == SurfaceResultType.DisplacementZ.ToString()))
         this.SetHeaderResultsForDeformations(package);
-      this.Measure = new SdxDictionary<int, SdxMeasureUnits>((SdxItem) this, "s_unit", SdxItem.GetMemberInfo<SdxMeasureUnits, int>((Expression<Func<SdxMeasureUnits, int>>) (p => p.Measure)).Name);
+      this.Measure = new SdxDictionary<int, SdxMeasureUnits>(this, "s_unit", SdxItem.GetMemberInfo<SdxMeasureUnits, int>(p => p.Measure).Name);
       // Default units are set first. The measurements added below can then add units for the other
       // node, bar and surface results under their own result type.
       this.SetHeaderMeasures();
       if (otherNodeResults.Count > 0)
-        this.SetHeaderMeasures(revitDoc, (IList<MeasurementDescription>) otherNodeResults, MeasurementResultType.NodeGlobal);
+        this.SetHeaderMeasures(revitDoc, otherNodeResults, MeasurementResultType.NodeGlobal);
       if (otherBarResults.Count > 0)
-        this.SetHeaderMeasures(revitDoc, (IList<MeasurementDescription>) otherBarResults, MeasurementResultType.BarLocal);
+        this.SetHeaderMeasures(revitDoc, otherBarResults, MeasurementResultType.BarLocal);
       if (otherSurfaceResults.Count > 0)
-        this.SetHeaderMeasures(revitDoc, (IList<MeasurementDescription>) otherSurfaceResults, MeasurementResultType.SurfaceLocal);
+        this.SetHeaderMeasures(revitDoc, otherSurfaceResults, MeasurementResultType.SurfaceLocal);
       // Each tree group pairs a group with its measures, and each measure with its physical
       // quantities. The switch and the arbitrary-results step append groups to this shared list.
       List<KeyValuePair<SdxData.EGroup, List<KeyValuePair<SdxData.EMeasure, List<SdxData.EPhysical>>>>> treeGroups = new List<KeyValuePair<SdxData.EGroup, List<KeyValuePair<SdxData.EMeasure, List<SdxData.EPhysical>>>>>();
@@ -181,13 +181,13 @@ namespace ResultsExplorer.Sdx
         case ResultsPackageTypes.ReinforcementFromStructuralCalculations:
           // Reinforcement trees are built from the filtered bar and surface result lists, not from
           // all measurements.
-          this.GetTreeForReinforcement((IList<MeasurementDescription>) barResults, (IList<MeasurementDescription>) surfaceResults, treeGroups);
+          this.GetTreeForReinforcement(barResults, surfaceResults, treeGroups);
           break;
         case ResultsPackageTypes.LtdaAnalysis:
           this.GetTreeForLTDAnalysis(treeGroups, package.Measurements);
           break;
       }
-      this.GetTreeForArbitraryResults((IList<MeasurementDescription>) otherNodeResults, (IList<MeasurementDescription>) otherBarResults, (IList<MeasurementDescription>) otherSurfaceResults, treeGroups);
+      this.GetTreeForArbitraryResults(otherNodeResults, otherBarResults, otherSurfaceResults, treeGroups);
       // The other-result names are passed separately so the tree can show the arbitrary results by
       // name.
       this.Tree = this.GetTree(otherNodeNames, otherBarNames, otherSurfaceNames, this, treeGroups);
@@ -206,7 +206,7 @@ namespace ResultsExplorer.Sdx
           return true;
         // Measurements without results are skipped, so a reinforcement area unit with no data does
         // not count.
-        foreach (MeasurementDescription measurementDescription in ((IEnumerable<MeasurementDescription>) package.Measurements).Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults)).ToArray<MeasurementDescription>())
+        foreach (MeasurementDescription measurementDescription in package.Measurements.Where<MeasurementDescription>(m => m.HasResults).ToArray<MeasurementDescription>())
         {
           if (measurementDescription.UnitType == SpecTypeId.ReinforcementArea)
             return true;
@@ -225,7 +225,7 @@ namespace ResultsExplorer.Sdx
       {
         if (packageRemote.ResultsPackageTypes == ResultsPackageTypes.Reinforcement)
           return true;
-        foreach (MeasurementDescription measurementDescription in ((IEnumerable<MeasurementDescription>) packageRemote.Measurements).Where<MeasurementDescription>((Func<MeasurementDescription, bool>) (m => m.HasResults)).ToArray<MeasurementDescription>())
+        foreach (MeasurementDescription measurementDescription in packageRemote.Measurements.Where<MeasurementDescription>(m => m.HasResults).ToArray<MeasurementDescription>())
         {
           if (measurementDescription.UnitType == SpecTypeId.ReinforcementArea)
             return true;

@@ -80,8 +80,7 @@ namespace ResultsExplorer.Wpf
             if (ResultsCmdInterface.ResultsExplorerCurrInstance == null)
             {
                 //exit with empty list
-                string jsonLoadIdList2 = JsonConvert.SerializeObject(selectedLoadIds);
-                return jsonLoadIdList2;
+                return JsonConvert.SerializeObject(selectedLoadIds);
             }
 
             if (ResultsCmdInterface.ResultsExplorerCurrInstance != null &&
