@@ -192,7 +192,7 @@ internal partial class Module1
 		return num != 0;
 	}
 
-	internal unsafe static void delete(void* A_0, void* A_1, g.__clr_placement_new_t A_2){
+	internal unsafe static void delete(void* pointer, void* where, g.__clr_placement_new_t tag){
 	}
 
 	internal unsafe static void* PlacementNew(ulong __unnamed000, void* _Where, g.__clr_placement_new_t __unnamed002){
@@ -402,18 +402,18 @@ internal partial class Module1
 		return (tagRECT*)b;
 	}
 
-	internal unsafe static void delete(void* A_0, void* A_1, f.__clr_placement_new_t A_2){
+	internal unsafe static void delete(void* pointer, void* where, f.__clr_placement_new_t tag){
 	}
 
 	internal unsafe static void* PlacementNew(ulong __unnamed000, void* _Where, f.__clr_placement_new_t __unnamed002){
 		return _Where;
 	}
 
-	internal unsafe static void* njx(APIDockableFrameManager* b, uint A_0){
+	internal unsafe static void* njx(APIDockableFrameManager* b, uint flags){
 		mzs(b);
-		// Bit 0 of A_0 chooses whether the 24-byte block is freed after mzs tears the object down.
+		// Bit 0 of flags chooses whether the 24-byte block is freed after mzs tears the object down.
 		// Without it the memory stays with the caller.
-		if((A_0 & 1u) != 0u){
+		if((flags & 1u) != 0u){
 			delete(b, 24ul);
 		}
 
@@ -463,7 +463,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void delete(void* A_0, void* A_1, ac.__clr_placement_new_t A_2){
+	internal unsafe static void delete(void* pointer, void* where, ac.__clr_placement_new_t tag){
 	}
 
 	internal unsafe static void* PlacementNew(ulong __unnamed000, void* _Where, ac.__clr_placement_new_t __unnamed002){
@@ -492,9 +492,9 @@ internal partial class Module1
 		throw new Autodesk.Revit.Exceptions.InternalException(new Autodesk.Revit.Exceptions.FunctionId("F:\\Ship_4_0\\2027_px64\\Source\\API\\RevitAPIUI\\Source\\APIPreviewControl.cpp", 86, "`anonymous-namespace'::convertTo"), num);
 	}
 
-	internal unsafe static void* nkj(MFCDlgView* b, uint A_0){
+	internal unsafe static void* nkj(MFCDlgView* b, uint flags){
 		qjo(b);
-		if((A_0 & 1u) != 0u){
+		if((flags & 1u) != 0u){
 			// Same rule as njx, for a 2-byte block after qjo.
 			delete(b, 2ul);
 		}
@@ -508,8 +508,8 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static d.__l2.IdentifierHandle* nkm(d.__l2.IdentifierHandle* b, d.__l2.IdentifierHandle* A_0){
-		*(long*)b = *(long*)A_0;
+	internal unsafe static d.__l2.IdentifierHandle* nkm(d.__l2.IdentifierHandle* b, d.__l2.IdentifierHandle* other){
+		*(long*)b = *(long*)other;
 		return b;
 	}
 
@@ -548,7 +548,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void delete(void* A_0, void* A_1, br.__clr_placement_new_t A_2){
+	internal unsafe static void delete(void* pointer, void* where, br.__clr_placement_new_t tag){
 	}
 
 	internal unsafe static void* PlacementNew(ulong __unnamed000, void* _Where, br.__clr_placement_new_t __unnamed002){
@@ -629,18 +629,18 @@ internal partial class Module1
 		nmt(b);
 	}
 
-	internal unsafe static void* nlw(APIUIUnmanaged.DialogTemplate* b, uint A_0){
+	internal unsafe static void* nlw(APIUIUnmanaged.DialogTemplate* b, uint flags){
 		nmt((std.StringData*)b);
 		// Same rule, for a 24-byte template after its string data is released.
-		if((A_0 & 1u) != 0u){
+		if((flags & 1u) != 0u){
 			delete(b, 24ul);
 		}
 
 		return b;
 	}
 
-	internal unsafe static std.StringIterator* nlx(std.StringIterator* b, byte* A_0, std._Container_base0* A_1){
-		*(byte**)b = A_0;
+	internal unsafe static std.StringIterator* nlx(std.StringIterator* b, byte* ptr, std._Container_base0* container){
+		*(byte**)b = ptr;
 		return b;
 	}
 
@@ -819,7 +819,7 @@ internal partial class Module1
 		AfxTryCleanup();
 	}
 
-	internal unsafe static void delete(void* A_0, void* A_1, be.__clr_placement_new_t A_2){
+	internal unsafe static void delete(void* pointer, void* where, be.__clr_placement_new_t tag){
 	}
 
 	internal unsafe static void* PlacementNew(ulong __unnamed000, void* _Where, be.__clr_placement_new_t __unnamed002){
@@ -975,13 +975,13 @@ internal partial class Module1
 	/// must not be counted as holders of the copy.
 	/// </summary>
 	[SpecialName]
-	internal unsafe static ReferenceCount* nub(ReferenceCount* b, ReferenceCount* A_0){
+	internal unsafe static ReferenceCount* nub(ReferenceCount* b, ReferenceCount* other){
 		*(int*)b = 0;
 		return b;
 	}
 
 	[SpecialName]
-	internal unsafe static PrivateReferenceCount* nuc(PrivateReferenceCount* b, PrivateReferenceCount* A_0){
+	internal unsafe static PrivateReferenceCount* nuc(PrivateReferenceCount* b, PrivateReferenceCount* other){
 		*(int*)b = 0;
 		return b;
 	}
@@ -992,7 +992,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static ThreadSafeReferenceCount* nud(ThreadSafeReferenceCount* b, ThreadSafeReferenceCount* A_0){
+	internal unsafe static ThreadSafeReferenceCount* nud(ThreadSafeReferenceCount* b, ThreadSafeReferenceCount* other){
 		*(int*)b = 0;
 		return b;
 	}

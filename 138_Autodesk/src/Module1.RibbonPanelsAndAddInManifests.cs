@@ -329,19 +329,19 @@ internal partial class Module1
   }
 
   [SpecialName]
-  internal unsafe static std.bbi* AssignAllocator(std.bbi* pThis, std.bbi* A_0)
+  internal unsafe static std.bbi* AssignAllocator(std.bbi* pThis, std.bbi* other)
   {
     return pThis;
   }
 
   [SpecialName]
-  internal unsafe static std.azs* AssignAzs(std.azs* pThis, std.azs* A_0)
+  internal unsafe static std.azs* AssignAzs(std.azs* pThis, std.azs* other)
   {
     return pThis;
   }
 
   [SpecialName]
-  internal unsafe static std.azr* AssignAzr(std.azr* pThis, std.azr* A_0)
+  internal unsafe static std.azr* AssignAzr(std.azr* pThis, std.azr* other)
   {
     return pThis;
   }
@@ -1204,7 +1204,7 @@ internal partial class Module1
   }
 
   [SpecialName]
-  internal unsafe static bdo* AssignBdo(bdo* pLp, bdo* A_0)
+  internal unsafe static bdo* AssignBdo(bdo* pLp, bdo* other)
   {
     return pLp;
   }

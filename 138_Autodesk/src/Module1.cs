@@ -49,9 +49,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static APIUIUnmanaged.CustomOptionsPage* TakeCustomOptionsPage(FixedRecord06* b)
 	{
-		long num = *(long*)b;
+		long previous = *(long*)b;
 		*(long*)b = 0L;
-		return (APIUIUnmanaged.CustomOptionsPage*)num;
+		return (APIUIUnmanaged.CustomOptionsPage*)previous;
 	}
 
 	/// <summary>
@@ -61,8 +61,7 @@ internal partial class Module1
 	internal unsafe static void ReleaseCustomOptionsPage(FixedRecord06* b)
 	{
 		APIUIUnmanaged.CustomOptionsPage* ptr = (APIUIUnmanaged.CustomOptionsPage*)*(long*)b;
-		bool flag = ptr != null;
-		if (flag)
+		if (ptr != null)
 		{
 			pvu(ptr, 1U);
 		}
@@ -125,9 +124,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void FreeKkNode(std.kk* _Al, std.lz* _Ptr)
 	{
-		std.lz* ptr = _Ptr;
-		ulong num2 = 1UL * 56UL;
-		delete((void*)ptr, num2);
+		delete((void*)_Ptr, 1UL * 56UL);
 	}
 
 	/// <summary>
@@ -135,9 +132,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void FreeKnNode(std.kn* _Al, std.lu* _Ptr)
 	{
-		std.lu* ptr = _Ptr;
-		ulong num2 = 1UL * 48UL;
-		delete((void*)ptr, num2);
+		delete((void*)_Ptr, 1UL * 48UL);
 	}
 
 	internal unsafe static std.ki* ReturnKiValue(std.ki* _Val)
@@ -176,9 +171,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static std.lz* SwapLzPointers(std.lz** _Val, std.lz** _New_val)
 	{
-		long num = *(long*)_Val;
+		long previous = *(long*)_Val;
 		*(long*)_Val = *(long*)_New_val;
-		return (std.lz*)num;
+		return (std.lz*)previous;
 	}
 
 	internal unsafe static void NoOpLzDestroy(std.lz** _Obj)
@@ -187,9 +182,9 @@ internal partial class Module1
 
 	internal unsafe static std.lu* SwapLuPointers(std.lu** _Val, std.lu** _New_val)
 	{
-		long num = *(long*)_Val;
+		long previous = *(long*)_Val;
 		*(long*)_Val = *(long*)_New_val;
-		return (std.lu*)num;
+		return (std.lu*)previous;
 	}
 
 	internal unsafe static void NoOpLuDestroy(std.lu** _Obj)
@@ -247,18 +242,15 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Bit 1 of A_0 asks for the 16-byte storage to be freed after the string is cleared. Without
+	/// Bit 1 of flags asks for the 16-byte storage to be freed after the string is cleared. Without
 	/// it, only the contents are released.
 	/// </summary>
-	internal unsafe static void* DestroyAStringWithFlags(std.gq* b, uint A_0)
+	internal unsafe static void* DestroyAStringWithFlags(std.gq* b, uint flags)
 	{
 		pwl((AString*)b);
-		bool flag = (A_0 & 1U) > 0U;
-		if (flag)
+		if ((flags & 1U) > 0U)
 		{
-			std.gq* ptr = b;
-			ulong num2 = 1UL * 16UL;
-			delete((void*)ptr, num2);
+			delete((void*)b, 1UL * 16UL);
 		}
 		return (void*)b;
 	}
@@ -295,18 +287,16 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static std.lz* AllocateLzArray(std.kk* b, ulong _Count)
 	{
-		bool flag = _Count > 329406144173384850UL;
-		if (flag)
+		if (_Count > 329406144173384850UL)
 		{
 			lga();
 		}
 		// The 56-byte element size must match the size FreeKkNode passes to delete. Example: 3
 		// elements give 168 bytes.
-		ulong num = _Count * 56UL;
+		ulong byteCount = _Count * 56UL;
 		void* ptr;
 		// A zero count returns null and allocates nothing.
-		bool flag2 = num == 0UL;
-		if (flag2)
+		if (byteCount == 0UL)
 		{
 			ptr = null;
 		}
@@ -314,14 +304,13 @@ internal partial class Module1
 		{
 			// Requests of 4096 bytes or more go through lgb and smaller ones through @new.
 			// AllocateBytesChecked applies the same split.
-			bool flag3 = num >= 4096UL;
-			if (flag3)
+			if (byteCount >= 4096UL)
 			{
-				ptr = lgb(num);
+				ptr = lgb(byteCount);
 			}
 			else
 			{
-				ptr = @new(num);
+				ptr = @new(byteCount);
 			}
 		}
 		return (std.lz*)ptr;
@@ -338,30 +327,27 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static std.lu* AllocateLuArray(std.kn* b, ulong _Count)
 	{
-		bool flag = _Count > 384307168202282325UL;
-		if (flag)
+		if (_Count > 384307168202282325UL)
 		{
 			lga();
 		}
 		// The 48-byte element size must match the size FreeKnNode passes to delete. Example: 2
 		// elements give 96 bytes.
-		ulong num = _Count * 48UL;
+		ulong byteCount = _Count * 48UL;
 		void* ptr;
-		bool flag2 = num == 0UL;
-		if (flag2)
+		if (byteCount == 0UL)
 		{
 			ptr = null;
 		}
 		else
 		{
-			bool flag3 = num >= 4096UL;
-			if (flag3)
+			if (byteCount >= 4096UL)
 			{
-				ptr = lgb(num);
+				ptr = lgb(byteCount);
 			}
 			else
 			{
-				ptr = @new(num);
+				ptr = @new(byteCount);
 			}
 		}
 		return (std.lu*)ptr;
@@ -378,8 +364,7 @@ internal partial class Module1
 	/// </summary>
 	internal static ulong ComputeLzAllocSize(ulong _Count)
 	{
-		bool flag = _Count > 329406144173384850UL;
-		if (flag)
+		if (_Count > 329406144173384850UL)
 		{
 			lga();
 		}
@@ -388,8 +373,7 @@ internal partial class Module1
 
 	internal static ulong ComputeLuAllocSize(ulong _Count)
 	{
-		bool flag = _Count > 384307168202282325UL;
-		if (flag)
+		if (_Count > 384307168202282325UL)
 		{
 			lga();
 		}
@@ -426,8 +410,7 @@ internal partial class Module1
 		}
 		else
 		{
-			bool flag2 = _Bytes >= 4096UL;
-			if (flag2)
+			if (_Bytes >= 4096UL)
 			{
 				result = lgb(_Bytes);
 			}
@@ -455,17 +438,16 @@ internal partial class Module1
 	/// </summary>
 	internal static int HRESULT_FROM_WIN32(uint x)
 	{
-		uint num;
-		bool flag = (int)x <= 0;
-		if (flag)
+		uint hresult;
+		if ((int)x <= 0)
 		{
-			num = x;
+			hresult = x;
 		}
 		else
 		{
-			num = ((x & 65535U) | 2147942400U);
+			hresult = ((x & 65535U) | 2147942400U);
 		}
-		return (int)num;
+		return (int)hresult;
 	}
 
 	internal unsafe static void* AllocateSize(ulong nSize)
@@ -502,8 +484,7 @@ internal partial class Module1
 
 	internal unsafe static void ConvertElementIdToProxy(ElementId* nativeObj, ref Autodesk.Revit.Proxy.DB.ElementIdProxy managedObj)
 	{
-		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
-		managedObj = elementIdProxy;
+		managedObj = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
 	}
 
 	internal unsafe static long ReadInt64Value(Int64Wrapper* b)
@@ -537,15 +518,12 @@ internal partial class Module1
 		return b;
 	}
 
-	internal unsafe static void* DestroyForbidDocumentChangeSetter(ForbidDocumentChangeSetter* b, uint A_0)
+	internal unsafe static void* DestroyForbidDocumentChangeSetter(ForbidDocumentChangeSetter* b, uint flags)
 	{
 		pxb(b);
-		bool flag = (A_0 & 1U) > 0U;
-		if (flag)
+		if ((flags & 1U) > 0U)
 		{
-			ForbidDocumentChangeSetter* ptr = b;
-			ulong num2 = 1UL * 24UL;
-			delete((void*)ptr, num2);
+			delete((void*)b, 1UL * 24UL);
 		}
 		return (void*)b;
 	}
@@ -595,9 +573,7 @@ internal partial class Module1
 	internal unsafe static void ReleaseSpecialParameterValue(abs* b)
 	{
 		SpecialParameterValue* ptr = (SpecialParameterValue*)*(long*)b;
-		bool flag = ptr != null;
-		bool flag2 = flag;
-		if (flag2)
+		if (ptr != null)
 		{
 			pxh(ptr);
 			pwx((void*)ptr);
@@ -611,9 +587,7 @@ internal partial class Module1
 	internal unsafe static void ReleaseDoubleParameterValue(FixedRecord44* b)
 	{
 		DoubleParameterValue* ptr = (DoubleParameterValue*)*(long*)b;
-		bool flag = ptr != null;
-		bool flag2 = flag;
-		if (flag2)
+		if (ptr != null)
 		{
 			pxi(ptr);
 			pwt((void*)ptr);
@@ -633,14 +607,10 @@ internal partial class Module1
 	internal unsafe static void ReleaseFailureMessage(aav* b)
 	{
 		FailureMessage* ptr = (FailureMessage*)*(long*)b;
-		bool flag = ptr != null;
-		bool flag2 = flag;
-		if (flag2)
+		if (ptr != null)
 		{
 			pxg(ptr);
-			FailureMessage* ptr2 = ptr;
-			ulong num2 = 1UL * 184UL;
-			delete((void*)ptr2, num2);
+			delete((void*)ptr, 1UL * 184UL);
 		}
 		*(long*)b = 0L;
 	}
@@ -660,18 +630,16 @@ internal partial class Module1
 	internal unsafe static zy* SetProxyLinkFromProxyLink(zy* b, zy* wp)
 	{
 		APIDropHandlerFirewall* ptr = (APIDropHandlerFirewall*)pvw((ProxyLink*)wp);
-		ReferenceableClass* ptr2;
-		bool flag = ptr != null;
-		bool flag2 = flag;
-		if (flag2)
+		ReferenceableClass* reference;
+		if (ptr != null)
 		{
-			ptr2 = pvx((ReferenceableClass*)ptr);
+			reference = pvx((ReferenceableClass*)ptr);
 		}
 		else
 		{
-			ptr2 = null;
+			reference = null;
 		}
-		pxl((ProxyLink*)b, ptr2);
+		pxl((ProxyLink*)b, reference);
 		return b;
 	}
 
@@ -681,14 +649,10 @@ internal partial class Module1
 	internal unsafe static void ReleaseForbidDocumentChangeSetter(FixedRecord73* b)
 	{
 		ForbidDocumentChangeSetter* ptr = (ForbidDocumentChangeSetter*)*(long*)b;
-		bool flag = ptr != null;
-		bool flag2 = flag;
-		if (flag2)
+		if (ptr != null)
 		{
 			pxb(ptr);
-			ForbidDocumentChangeSetter* ptr2 = ptr;
-			ulong num2 = 1UL * 24UL;
-			delete((void*)ptr2, num2);
+			delete((void*)ptr, 1UL * 24UL);
 		}
 		*(long*)b = 0L;
 	}
@@ -701,8 +665,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void FreeGcHandle(abj* b)
 	{
-		IntPtr intPtr = new IntPtr(*(long*)b);
-		GCHandle gchandle = (GCHandle)intPtr;
+		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)b);
 		gchandle.Free();
 		*(long*)b = 0L;
 	}
@@ -714,10 +677,9 @@ internal partial class Module1
 	[SpecialName]
 	internal unsafe static abj* CopyGcHandle(abj* b, abj* r)
 	{
-		IntPtr intPtr = new IntPtr(*(long*)r);
-		GCHandle gchandle = (GCHandle)intPtr;
-		IntPtr intPtr2 = (IntPtr)GCHandle.Alloc(gchandle.Target);
-		*(long*)b = (long)intPtr2.ToPointer();
+		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)r);
+		IntPtr copy = (IntPtr)GCHandle.Alloc(gchandle.Target);
+		*(long*)b = (long)copy.ToPointer();
 		return b;
 	}
 
@@ -727,8 +689,8 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static abj* AllocateGcHandle(abj* b, object t)
 	{
-		IntPtr intPtr = (IntPtr)GCHandle.Alloc(t);
-		*(long*)b = (long)intPtr.ToPointer();
+		IntPtr handle = (IntPtr)GCHandle.Alloc(t);
+		*(long*)b = (long)handle.ToPointer();
 		return b;
 	}
 
@@ -746,22 +708,18 @@ internal partial class Module1
 	/// The contents are always destroyed. When bit 1 is set, storage is freed too: by pwt if bit 4
 	/// is clear, or by a sized delete of 32 bytes if bit 4 is set.
 	/// </summary>
-	internal unsafe static void* DestroyDoubleParameterValue(DoubleParameterValue* b, uint A_0)
+	internal unsafe static void* DestroyDoubleParameterValue(DoubleParameterValue* b, uint flags)
 	{
 		pxi(b);
-		bool flag = (A_0 & 1U) > 0U;
-		if (flag)
+		if ((flags & 1U) > 0U)
 		{
-			bool flag2 = (A_0 & 4U) == 0U;
-			if (flag2)
+			if ((flags & 4U) == 0U)
 			{
 				pwt((void*)b);
 			}
 			else
 			{
-				DoubleParameterValue* ptr = b;
-				ulong num2 = 1UL * 32UL;
-				delete((void*)ptr, num2);
+				delete((void*)b, 1UL * 32UL);
 			}
 		}
 		return (void*)b;
@@ -771,36 +729,29 @@ internal partial class Module1
 	/// Follows the same flag rules as DestroyDoubleParameterValue, with pwx freeing the storage
 	/// when bit 4 is clear.
 	/// </summary>
-	internal unsafe static void* DestroySpecialParameterValue(SpecialParameterValue* b, uint A_0)
+	internal unsafe static void* DestroySpecialParameterValue(SpecialParameterValue* b, uint flags)
 	{
 		pxh(b);
-		bool flag = (A_0 & 1U) > 0U;
-		if (flag)
+		if ((flags & 1U) > 0U)
 		{
-			bool flag2 = (A_0 & 4U) == 0U;
-			if (flag2)
+			if ((flags & 4U) == 0U)
 			{
 				pwx((void*)b);
 			}
 			else
 			{
-				SpecialParameterValue* ptr = b;
-				ulong num2 = 1UL * 32UL;
-				delete((void*)ptr, num2);
+				delete((void*)b, 1UL * 32UL);
 			}
 		}
 		return (void*)b;
 	}
 
-	internal unsafe static void* DestroyFailureMessage(FailureMessage* b, uint A_0)
+	internal unsafe static void* DestroyFailureMessage(FailureMessage* b, uint flags)
 	{
 		pxg(b);
-		bool flag = (A_0 & 1U) > 0U;
-		if (flag)
+		if ((flags & 1U) > 0U)
 		{
-			FailureMessage* ptr = b;
-			ulong num2 = 1UL * 184UL;
-			delete((void*)ptr, num2);
+			delete((void*)b, 1UL * 184UL);
 		}
 		return (void*)b;
 	}
@@ -839,9 +790,9 @@ internal partial class Module1
 
 	internal unsafe static SpecialParameterValue* TakeSpecialParameterValue(abs* b)
 	{
-		long num = *(long*)b;
+		long previous = *(long*)b;
 		*(long*)b = 0L;
-		return (SpecialParameterValue*)num;
+		return (SpecialParameterValue*)previous;
 	}
 
 	internal unsafe static abs* SetSpecialParameterValue(abs* b, SpecialParameterValue* p)
@@ -852,9 +803,9 @@ internal partial class Module1
 
 	internal unsafe static DoubleParameterValue* TakeDoubleParameterValue(FixedRecord44* b)
 	{
-		long num = *(long*)b;
+		long previous = *(long*)b;
 		*(long*)b = 0L;
-		return (DoubleParameterValue*)num;
+		return (DoubleParameterValue*)previous;
 	}
 
 	internal unsafe static FixedRecord44* SetDoubleParameterValue(FixedRecord44* b, DoubleParameterValue* p)
@@ -869,8 +820,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void MoveEightByteElements(void* toObj, void* fromObj, ulong count, [MarshalAs(UnmanagedType.U1)] bool unused)
 	{
-		ulong num = count * 8UL;
-		memmove(toObj, fromObj, num);
+		memmove(toObj, fromObj, count * 8UL);
 	}
 
 	/// <summary>
@@ -878,15 +828,14 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void MoveFortyEightByteElements(void* toObj, void* fromObj, ulong count, [MarshalAs(UnmanagedType.U1)] bool unused)
 	{
-		ulong num = count * 48UL;
-		memmove(toObj, fromObj, num);
+		memmove(toObj, fromObj, count * 48UL);
 	}
 
 	internal unsafe static FailureMessage* TakeFailureMessage(aav* b)
 	{
-		long num = *(long*)b;
+		long previous = *(long*)b;
 		*(long*)b = 0L;
-		return (FailureMessage*)num;
+		return (FailureMessage*)previous;
 	}
 
 	internal unsafe static APIDropHandlerFirewall* GetApiFirewallFromProxyLink(zy* b)
@@ -896,32 +845,27 @@ internal partial class Module1
 
 	internal unsafe static void SetProxyLinkToApiFirewall(zy* b, APIDropHandlerFirewall* ptr)
 	{
-		ReferenceableClass* ptr2;
-		bool flag = ptr != null;
-		bool flag2 = flag;
-		if (flag2)
+		ReferenceableClass* reference;
+		if (ptr != null)
 		{
-			ptr2 = pvx((ReferenceableClass*)ptr);
+			reference = pvx((ReferenceableClass*)ptr);
 		}
 		else
 		{
-			ptr2 = null;
+			reference = null;
 		}
-		pxl((ProxyLink*)b, ptr2);
+		pxl((ProxyLink*)b, reference);
 	}
 
 	/// <summary>
-	/// Bit 1 of A_0 also frees the 48-byte storage after pxd runs.
+	/// Bit 1 of flags also frees the 48-byte storage after pxd runs.
 	/// </summary>
-	internal unsafe static void* DestroyGRepHolder(GRepHolder* b, uint A_0)
+	internal unsafe static void* DestroyGRepHolder(GRepHolder* b, uint flags)
 	{
 		pxd(b);
-		bool flag = (A_0 & 1U) > 0U;
-		if (flag)
+		if ((flags & 1U) > 0U)
 		{
-			GRepHolder* ptr = b;
-			ulong num2 = 1UL * 48UL;
-			delete((void*)ptr, num2);
+			delete((void*)b, 1UL * 48UL);
 		}
 		return (void*)b;
 	}
@@ -938,8 +882,7 @@ internal partial class Module1
 
 	internal unsafe static void ConvertElementIdToProxyOut(ElementId* nativeObj, ref Autodesk.Revit.Proxy.DB.ElementIdProxy managedObj)
 	{
-		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
-		managedObj = elementIdProxy;
+		managedObj = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
 	}
 
 	internal static void ConvertProxyElementIdToPublic(Autodesk.Revit.Proxy.DB.ElementIdProxy pProxyObj, ref Autodesk.Revit.DB.ElementId pPublicObj)
@@ -966,8 +909,7 @@ internal partial class Module1
 
 	internal unsafe static void ConvertElementIdToProxyTagged(ElementId* nativeObj, ref Autodesk.Revit.Proxy.DB.ElementIdProxy managedObj, _api_proxytype_tag_elementid tag)
 	{
-		Autodesk.Revit.Proxy.DB.ElementIdProxy elementIdProxy = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
-		managedObj = elementIdProxy;
+		managedObj = new Autodesk.Revit.Proxy.DB.ElementIdProxy((*nativeObj).Value);
 	}
 
 	internal static void ConvertProxyElementIdToPublicTagged(Autodesk.Revit.Proxy.DB.ElementIdProxy pProxyObj, ref Autodesk.Revit.DB.ElementId pPublicObj, _api_publictype_tag_commontype tag)
@@ -987,20 +929,14 @@ internal partial class Module1
 	/// </summary>
 	internal static void ConvertProxyElementIdToPublicViaMap(Autodesk.Revit.Proxy.DB.ElementIdProxy pProxyObj, ref Autodesk.Revit.DB.ElementId pPublicObj)
 	{
-		PublicAPICreator publicAPICreator;
-		bool flag = pProxyObj == null;
-		bool flag2 = flag;
-		if (flag2)
+		if (pProxyObj == null)
 		{
 			pPublicObj = null;
 		}
 		else
 		{
-			PublicAPICreator publicAPICreator2 = PublicAPIRuntimeMap.getPublicAPICreator(pProxyObj);
-			publicAPICreator = publicAPICreator2;
-			bool flag3 = publicAPICreator2 != null;
-			bool flag4 = flag3;
-			if (flag4)
+			PublicAPICreator publicAPICreator = PublicAPIRuntimeMap.getPublicAPICreator(pProxyObj);
+			if (publicAPICreator != null)
 			{
 				pPublicObj = (publicAPICreator.Invoke(pProxyObj) as Autodesk.Revit.DB.ElementId);
 			}
@@ -1013,9 +949,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void CopyEightByteElements(void* toObj, void* fromObj, ulong count)
 	{
-		ulong num = count * 8UL;
-		ulong read_size = num;
-		ulong write_size = num;
+		ulong byteCount = count * 8UL;
+		ulong read_size = byteCount;
+		ulong write_size = byteCount;
 		llq(toObj, write_size, fromObj, read_size);
 	}
 
@@ -1049,17 +985,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Bit 1 of A_0 also frees the 56-byte storage after lly runs.
+	/// Bit 1 of flags also frees the 56-byte storage after lly runs.
 	/// </summary>
-	internal unsafe static void* DestroyApiFirewall(APIDropHandlerFirewall* b, uint A_0)
+	internal unsafe static void* DestroyApiFirewall(APIDropHandlerFirewall* b, uint flags)
 	{
 		lly(b);
-		bool flag = (A_0 & 1U) > 0U;
-		if (flag)
+		if ((flags & 1U) > 0U)
 		{
-			APIDropHandlerFirewall* ptr = b;
-			ulong num2 = 1UL * 56UL;
-			delete((void*)ptr, num2);
+			delete((void*)b, 1UL * 56UL);
 		}
 		return (void*)b;
 	}
@@ -1088,17 +1021,16 @@ internal partial class Module1
 
 	internal unsafe static zy* SetProxyLinkFromApiFirewall(zy* b, APIDropHandlerFirewall* ptr)
 	{
-		ReferenceableClass* ptr2;
-		bool flag = ptr != null;
-		if (flag)
+		ReferenceableClass* reference;
+		if (ptr != null)
 		{
-			ptr2 = pvx((ReferenceableClass*)ptr);
+			reference = pvx((ReferenceableClass*)ptr);
 		}
 		else
 		{
-			ptr2 = null;
+			reference = null;
 		}
-		pxl((ProxyLink*)b, ptr2);
+		pxl((ProxyLink*)b, reference);
 		return b;
 	}
 
@@ -1108,18 +1040,16 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static zy* SetProxyLinkFromApiFirewallDeferred(zy* b, APIDropHandlerFirewall* ptr)
 	{
-		ReferenceableClass* ptr2;
-		bool flag = ptr != null;
-		bool flag2 = flag;
-		if (flag2)
+		ReferenceableClass* reference;
+		if (ptr != null)
 		{
-			ptr2 = pvx((ReferenceableClass*)ptr);
+			reference = pvx((ReferenceableClass*)ptr);
 		}
 		else
 		{
-			ptr2 = null;
+			reference = null;
 		}
-		pvy((ProxyLink*)b, ptr2);
+		pvy((ProxyLink*)b, reference);
 		return b;
 	}
 
@@ -1144,17 +1074,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Bit 1 of A_0 also frees the 40-byte storage after lnf runs.
+	/// Bit 1 of flags also frees the 40-byte storage after lnf runs.
 	/// </summary>
-	internal unsafe static void* DestroyXz(std.xz* b, uint A_0)
+	internal unsafe static void* DestroyXz(std.xz* b, uint flags)
 	{
 		lnf(b);
-		bool flag = (A_0 & 1U) > 0U;
-		if (flag)
+		if ((flags & 1U) > 0U)
 		{
-			std.xz* ptr = b;
-			ulong num2 = 1UL * 40UL;
-			delete((void*)ptr, num2);
+			delete((void*)b, 1UL * 40UL);
 		}
 		return (void*)b;
 	}
@@ -1165,9 +1092,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void ConvertDropHandlerToManaged(IDropHandler* nativeObj, ref Autodesk.Revit.UI.IDropHandler managedObj)
 	{
-		bool flag = pzj(nativeObj);
-		bool flag2 = flag;
-		if (flag2)
+		if (pzj(nativeObj))
 		{
 			managedObj = lhz((Autodesk.Revit.UI.IDropHandlerBridge*)nativeObj);
 		}
@@ -1214,9 +1139,9 @@ internal partial class Module1
 
 	internal unsafe static ExternalEvent* TakeExternalEvent(FixedRecord65* b)
 	{
-		long num = *(long*)b;
+		long previous = *(long*)b;
 		*(long*)b = 0L;
-		return (ExternalEvent*)num;
+		return (ExternalEvent*)previous;
 	}
 
 	internal unsafe static void FormatAStringExtended(AString* b, char* fmt, char* e, char* h, char* l, char* n, char* o)
@@ -1234,33 +1159,28 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static akf* SetExternalEventPointer(akf* b, ExternalEvent* ptr)
 	{
-		ReferenceableClass* ptr2;
-		bool flag = ptr != null;
-		bool flag2 = flag;
-		if (flag2)
+		ReferenceableClass* reference;
+		if (ptr != null)
 		{
-			ptr2 = pvx((ReferenceableClass*)ptr);
+			reference = pvx((ReferenceableClass*)ptr);
 		}
 		else
 		{
-			ptr2 = null;
+			reference = null;
 		}
-		pvy((ProxyLink*)b, ptr2);
+		pvy((ProxyLink*)b, reference);
 		return b;
 	}
 
 	/// <summary>
-	/// Bit 1 of A_0 also frees the 8-byte link storage after the link is released.
+	/// Bit 1 of flags also frees the 8-byte link storage after the link is released.
 	/// </summary>
-	internal unsafe static void* DestroyAkf(akf* b, uint A_0)
+	internal unsafe static void* DestroyAkf(akf* b, uint flags)
 	{
 		pyv((ProxyLink*)b);
-		bool flag = (A_0 & 1U) > 0U;
-		if (flag)
+		if ((flags & 1U) > 0U)
 		{
-			akf* ptr = b;
-			ulong num2 = 1UL * 8UL;
-			delete((void*)ptr, num2);
+			delete((void*)b, 1UL * 8UL);
 		}
 		return (void*)b;
 	}
@@ -1286,20 +1206,14 @@ internal partial class Module1
 	/// </summary>
 	internal static void ConvertApplicationExceptionViaMap(Autodesk.Revit.Proxy.Exceptions.ApplicationExceptionProxy pProxyObj, ref Autodesk.Revit.Exceptions.ApplicationException pPublicObj)
 	{
-		PublicAPICreator publicAPICreator;
-		bool flag = pProxyObj == null;
-		bool flag2 = flag;
-		if (flag2)
+		if (pProxyObj == null)
 		{
 			pPublicObj = null;
 		}
 		else
 		{
-			PublicAPICreator publicAPICreator2 = PublicAPIRuntimeMap.getPublicAPICreator(pProxyObj);
-			publicAPICreator = publicAPICreator2;
-			bool flag3 = publicAPICreator2 != null;
-			bool flag4 = flag3;
-			if (flag4)
+			PublicAPICreator publicAPICreator = PublicAPIRuntimeMap.getPublicAPICreator(pProxyObj);
+			if (publicAPICreator != null)
 			{
 				pPublicObj = (publicAPICreator.Invoke(pProxyObj) as Autodesk.Revit.Exceptions.ApplicationException);
 			}
@@ -1321,16 +1235,14 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void ConvertExternalEventToManaged(FixedRecord65* nativeObj, ref Autodesk.Revit.UI.ExternalEvent managedObj)
 	{
-		ulong num = (ulong)(*(long*)nativeObj);
-		bool flag = num == 0UL;
-		bool flag2 = flag;
-		if (flag2)
+		ulong eventAddress = (ulong)(*(long*)nativeObj);
+		if (eventAddress == 0UL)
 		{
 			managedObj = null;
 		}
 		else
 		{
-			ExternalEvent* value = (ExternalEvent*)num;
+			ExternalEvent* value = (ExternalEvent*)eventAddress;
 			*(long*)nativeObj = 0L;
 			managedObj = new Autodesk.Revit.UI.ExternalEvent(value, true);
 		}
@@ -1342,16 +1254,14 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void ConvertExternalEventNoOwnership(FixedRecord65* nativeObj, ref Autodesk.Revit.UI.ExternalEvent managedObj)
 	{
-		ulong num = (ulong)(*(long*)nativeObj);
-		bool flag = num == 0UL;
-		bool flag2 = flag;
-		if (flag2)
+		ulong eventAddress = (ulong)(*(long*)nativeObj);
+		if (eventAddress == 0UL)
 		{
 			managedObj = null;
 		}
 		else
 		{
-			ExternalEvent* value = (ExternalEvent*)num;
+			ExternalEvent* value = (ExternalEvent*)eventAddress;
 			managedObj = new Autodesk.Revit.UI.ExternalEvent(value, false);
 		}
 	}
@@ -1361,9 +1271,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void ConvertExternalEventPointerToManaged(ExternalEvent* nativeObj, ref Autodesk.Revit.UI.ExternalEvent managedObj)
 	{
-		bool flag = nativeObj == null;
-		bool flag2 = flag;
-		if (flag2)
+		if (nativeObj == null)
 		{
 			managedObj = null;
 		}
@@ -1379,22 +1287,19 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void ConvertExternalEventToNative(Autodesk.Revit.UI.ExternalEvent managedObj, ExternalEvent** nativeObj, ManagedToNativeParameter convParam)
 	{
-		bool flag = managedObj == null;
-		bool flag2 = flag;
-		if (flag2)
+		if (managedObj == null)
 		{
-			bool flag3;
+			bool mustThrow;
 			if (convParam != null)
 			{
 				ManagedToNativeOption option = convParam.Option;
-				flag3 = (option != ManagedToNativeOption.NoThrowNoNullChecking);
+				mustThrow = (option != ManagedToNativeOption.NoThrowNoNullChecking);
 			}
 			else
 			{
-				flag3 = false;
+				mustThrow = false;
 			}
-			bool flag4 = flag3;
-			if (flag4)
+			if (mustThrow)
 			{
 				string sourceFunc = "APIExternalEventTypeConverter::ManagedToNative";
 				throw new Autodesk.Revit.Exceptions.ArgumentNullException(new Autodesk.Revit.Exceptions.FunctionId("F:\\Ship_4_0\\2027_px64\\Source\\API\\RevitAPIUI\\Objects\\APIExternalEventTypeConverter.cpp", 70, sourceFunc), convParam.ArgName, convParam.ToString());
@@ -1426,9 +1331,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void ConvertExternalEventHandlerToManaged(IExternalEventHandler* nativeObj, ref Autodesk.Revit.UI.IExternalEventHandler managedObj)
 	{
-		bool flag = pzx(nativeObj);
-		bool flag2 = flag;
-		if (flag2)
+		if (pzx(nativeObj))
 		{
 			managedObj = lob((Autodesk.Revit.UI.IExternalEventHandlerBridge*)nativeObj);
 		}

@@ -21,9 +21,9 @@ namespace Autodesk.Revit.UI
         /// The disposing path releases managed state first, and the finally block still disposes
         /// the base class if that throws; the finalizer path skips managed state.
         /// </summary>
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -167,9 +167,9 @@ namespace Autodesk.Revit.UI
 
         private protected abstract Autodesk.Revit.UI.IExternalApplication fromIterator();
 
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -257,9 +257,9 @@ namespace Autodesk.Revit.UI
              (Autodesk.Revit.UI.ExternalApplicationArray pContainer) : base(pContainer)
         { m_pIterator = null; }
 
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -305,9 +305,9 @@ namespace Autodesk.Revit.UI
              (Autodesk.Revit.UI.ExternalApplicationArray pContainer) : base(pContainer)
         { m_pIterator = null; }
 
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -62,9 +62,9 @@ public class IFCExternalServiceUIData :  IDisposable
 		GC.KeepAlive(this);
 	}
 
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			ReleaseUnmanagedResources();
 			return;

@@ -121,9 +121,9 @@ namespace Autodesk.Revit.UI
             return getProxy();
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 DisposeManaged();
             }

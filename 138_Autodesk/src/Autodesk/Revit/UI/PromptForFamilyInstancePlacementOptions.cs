@@ -112,9 +112,9 @@ namespace Autodesk.Revit.UI
         /// <summary>
         /// True comes from Dispose(), false from the finalizer.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 DisposeManaged();
             }
@@ -231,9 +231,9 @@ namespace Autodesk.Revit.UI
             return getProxy();
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 DisposeManaged();
             }

@@ -76,9 +76,9 @@ internal class SyncWithScenarioData : IExternalData,  IDisposable
 		GC.KeepAlive(this);
 	}
 
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			ReleaseUnmanagedResources();
 			return;

@@ -6,4 +6,4 @@ namespace vc.cppcli.attributes.ad;
 /// Assembly-only, and repeatable on the same assembly.
 /// </summary>
 [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-internal class CppInlineNamespaceAttribute(string A_0) : Attribute;
+internal class CppInlineNamespaceAttribute(string namespaceName) : Attribute;

@@ -939,9 +939,9 @@ internal partial class Module1 {
         {
             // The result of the decrement is captured before NotifyAppExit, which always runs; pve
             // runs only for the caller that brought kya to zero.
-            bool flag2 = Interlocked.Decrement(ref Module1.kya) == 0;
+            bool reachedZero = Interlocked.Decrement(ref Module1.kya) == 0;
             NotifyAppExit();
-            if (flag2)
+            if (reachedZero)
             {
                 pve();
             }
@@ -957,9 +957,9 @@ internal partial class Module1 {
         {
             // Same release sequence as OnAppDomainUnloading, but without the once-only guard,
             // because it runs only on a failed load.
-            bool flag2 = Interlocked.Decrement(ref Module1.kya) == 0;
+            bool reachedZero = Interlocked.Decrement(ref Module1.kya) == 0;
             NotifyAppExit();
-            if (flag2)
+            if (reachedZero)
             {
                 pve();
             }
@@ -990,7 +990,7 @@ internal partial class Module1 {
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     internal static unsafe void InitializeModuleLoad(LanguageSupport* languageSupport)
     {
-        bool flag = false;
+        bool countRaised = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
@@ -1007,13 +1007,13 @@ internal partial class Module1 {
             finally
             {
                 Interlocked.Increment(ref Module1.kya);
-                flag = true;
+                countRaised = true;
             }
             pvb(languageSupport);
         }
         catch (Exception ex)
         {
-            if (flag)
+            if (countRaised)
             {
                 // Runs before the throw so the counter and the exit notification are released even
                 // though loading fails.

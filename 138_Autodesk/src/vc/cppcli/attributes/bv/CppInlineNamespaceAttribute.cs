@@ -6,4 +6,4 @@ namespace vc.cppcli.attributes.bv;
 /// Applies only to an assembly and may appear on it several times.
 /// </summary>
 [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-internal class CppInlineNamespaceAttribute(string A_0) : Attribute;
+internal class CppInlineNamespaceAttribute(string namespaceName) : Attribute;
