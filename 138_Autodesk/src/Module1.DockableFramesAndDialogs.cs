@@ -653,13 +653,13 @@ internal partial class Module1
 	}
 
 	internal unsafe static byte* nma(std.CharAllocator* _Al, ulong* _Count){
-		return nnw(_Al, (ulong)(*_Count));
+		return nnw(_Al, *_Count);
 	}
 
 	internal unsafe static byte* nmc(byte* _First, byte* _Last, byte* _Dest, std.CharAllocator* _Al){
 		nng(_First, _Last, _Dest);
 		// Returns one past the last byte written. Copying 10 bytes to Dest returns Dest+10.
-		return (byte*)(_Last - _First + _Dest);
+		return _Last - _First + _Dest;
 	}
 
 	internal unsafe static byte* nmd(byte** _It){

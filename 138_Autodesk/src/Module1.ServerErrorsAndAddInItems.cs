@@ -682,7 +682,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe APIUnmanagedBoxes.HandleBox* GetElementAt(BufferCursor* b, int n)
     {
-        return (APIUnmanagedBoxes.HandleBox*)((long)n * 8L + *(long*)b);
+        return (APIUnmanagedBoxes.HandleBox*)(n * 8L + *(long*)b);
     }
 
     internal static unsafe std.RawPointer* CopyBufferCursorToRawPointer(BufferCursor* b, std.RawPointer* e)

@@ -307,7 +307,7 @@ internal partial class Module1
 	/// </summary>
 	internal static void ExternalDataManagerCommandIdToProxy(ExternalDataManagerCommandId pPublicObj, ref ExternalDataManagerCommandIdProxy pProxyObj, _api_publictype_tag_commontype tag)
 	{
-		if (pPublicObj == (ExternalDataManagerCommandId)null)
+		if (pPublicObj == null)
 		{
 			pProxyObj = null;
 		}
@@ -401,7 +401,7 @@ internal partial class Module1
 			ExternalDataManagerCommandIdProxy proxyItem;
 			// The same == operator test as the single-item conversion, so list items and single
 			// values treat null alike.
-			if (item == (ExternalDataManagerCommandId)null)
+			if (item == null)
 			{
 				proxyItem = null;
 			}

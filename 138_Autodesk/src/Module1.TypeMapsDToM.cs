@@ -223,7 +223,7 @@ internal partial class Module1
                 // A null managed object skips the assignment, so pPublic keeps its incoming value.
                 if (null != managedIExternalDataManagerServer)
                     pPublic =
-                        managedIExternalDataManagerServer as UI.IExternalDataManagerServer;
+                        managedIExternalDataManagerServer;
             }
             else
             {
@@ -252,7 +252,7 @@ internal partial class Module1
             {
                 var managedIManageLinkServerBase = obj.getManagedIManageLinkServerBase();
                 if (null != managedIManageLinkServerBase)
-                    pPublic = managedIManageLinkServerBase as UI.IManageLinkServerBase;
+                    pPublic = managedIManageLinkServerBase;
             }
             else
             {
@@ -379,7 +379,7 @@ internal partial class Module1
             {
                 var managedIFormaUimlCallback = obj.getManagedIFormaUIMLCallback();
                 if (null != managedIFormaUimlCallback)
-                    pPublic = managedIFormaUimlCallback as UI.IFormaUIMLCallback;
+                    pPublic = managedIFormaUimlCallback;
             }
             else
             {
@@ -467,7 +467,7 @@ internal partial class Module1
                 var iformaNotificationManagerCallback = obj.getManagedIFormaNotificationManagerCallback();
                 if (null != iformaNotificationManagerCallback)
                     pPublic =
-                        iformaNotificationManagerCallback as UI.IFormaNotificationManagerCallback;
+                        iformaNotificationManagerCallback;
             }
             else
             {

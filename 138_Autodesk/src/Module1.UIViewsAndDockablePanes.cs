@@ -1055,7 +1055,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe DockablePaneProviderHandle* AllocateProviderDataHandle(DockablePaneProviderHandle* self, Autodesk.Revit.UI.DockablePaneProviderData t)
     {
-        *(long*)self = (long)GCHandle.ToIntPtr(GCHandle.Alloc(t));
+        *(long*)self = GCHandle.ToIntPtr(GCHandle.Alloc(t));
         return self;
     }
 

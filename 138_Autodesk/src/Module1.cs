@@ -1308,7 +1308,7 @@ internal partial class Module1
 		}
 		else
 		{
-			*(long*)nativeObj = (long)managedObj.getNativeObjectAsExternalEvent();
+			*(long*)nativeObj = managedObj.getNativeObjectAsExternalEvent();
 		}
 	}
 

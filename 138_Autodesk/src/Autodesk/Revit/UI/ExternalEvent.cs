@@ -26,7 +26,7 @@ namespace Autodesk.Revit.UI
     {
     }
 
-    internal long getNativeObjectAsExternalEvent() => (long)GCHandle.ToIntPtr(m_native);
+    internal long getNativeObjectAsExternalEvent() => GCHandle.ToIntPtr(m_native);
 
     public static ExternalEvent Create(IExternalEventHandler handler)
     {
