@@ -334,7 +334,7 @@ namespace TrimmerConnection
             // handlers below do not read this flag, so they still save and rebuild if a selection
             // changes here.
             m_IsInitialising = true;
-            ((IJoint)m_ThisRule.Joint).LoadData((IRule)m_ThisRule);
+            ((IJoint)m_ThisRule.Joint).LoadData(m_ThisRule);
             string MemberType;
             bool ShowBoltOptions = false;
 
@@ -417,7 +417,7 @@ namespace TrimmerConnection
                 // to the joint, then rebuild the joint's construction. Rebuilding before the save
                 // would use the old values.
                 m_ThisRule.AutoFormDirection = AutoformDirList.stringKey;
-                ((IJoint)m_ThisRule.Joint).SaveData((IRule)m_ThisRule);
+                ((IJoint)m_ThisRule.Joint).SaveData(m_ThisRule);
                 ((IJoint)m_ThisRule.Joint).UpdateDrivenConstruction();
                 // An empty message clears any error left on this list by an earlier failed change.
                 InvalidInputIndicator.SetError(AutoformDirList, "");
@@ -438,7 +438,7 @@ namespace TrimmerConnection
                 // The arrangement decides which TypeP or TypeW lists are usable, so this handler
                 // calls UpdateDisplay to refresh their enabled state.
                 m_ThisRule.BoltArrangement = BoltArrangementList.stringKey;
-                ((IJoint)m_ThisRule.Joint).SaveData((IRule)m_ThisRule);
+                ((IJoint)m_ThisRule.Joint).SaveData(m_ThisRule);
                 ((IJoint)m_ThisRule.Joint).UpdateDrivenConstruction();
                 UpdateDisplay();
                 InvalidInputIndicator.SetError(BoltArrangementList, "");
@@ -454,7 +454,7 @@ namespace TrimmerConnection
             try
             {
                 m_ThisRule.TypePBoltDiameter = TypePBoltDiaList.stringKey;
-                ((IJoint)m_ThisRule.Joint).SaveData((IRule)m_ThisRule);
+                ((IJoint)m_ThisRule.Joint).SaveData(m_ThisRule);
                 ((IJoint)m_ThisRule.Joint).UpdateDrivenConstruction();
                 InvalidInputIndicator.SetError(TypePBoltDiaList, "");
             }
@@ -469,7 +469,7 @@ namespace TrimmerConnection
             try
             {
                 m_ThisRule.TypePBoltCentres = TypePBoltCenList.stringKey;
-                ((IJoint)m_ThisRule.Joint).SaveData((IRule)m_ThisRule);
+                ((IJoint)m_ThisRule.Joint).SaveData(m_ThisRule);
                 ((IJoint)m_ThisRule.Joint).UpdateDrivenConstruction();
                 InvalidInputIndicator.SetError(TypePBoltCenList, "");
             }
@@ -484,7 +484,7 @@ namespace TrimmerConnection
             try
             {
                 m_ThisRule.TypeWNumberOfBolts = TypeWNoOfBoltsList.stringKey;
-                ((IJoint)m_ThisRule.Joint).SaveData((IRule)m_ThisRule);
+                ((IJoint)m_ThisRule.Joint).SaveData(m_ThisRule);
                 ((IJoint)m_ThisRule.Joint).UpdateDrivenConstruction();
                 InvalidInputIndicator.SetError(TypeWNoOfBoltsList, "");
             }

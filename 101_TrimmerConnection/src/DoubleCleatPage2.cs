@@ -78,7 +78,7 @@ namespace TrimmerConnection
             // While this flag is set, the change handlers ignore events, so control values written
             // below are not saved back or used to rebuild the joint partway through loading.
             m_IsInitialising = true;
-            ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).LoadData((AstSTEELAUTOMATIONLib.IRule)m_ThisRule);
+            ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).LoadData(m_ThisRule);
             // The class is set before the section, so the section is looked up within the rule's
             // stored class.
             CleatProfileList.CurrentClass = m_ThisRule.TrimmerCleatClass2;
@@ -123,7 +123,7 @@ namespace TrimmerConnection
             {
                 m_ThisRule.TrimmerCleatClass2 = CleatProfileList.CurrentClass;
                 m_ThisRule.TrimmerCleatSize2 = CleatProfileList.CurrentSection;
-                ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).SaveData((AstSTEELAUTOMATIONLib.IRule)m_ThisRule);
+                ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).SaveData(m_ThisRule);
                 ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).UpdateDrivenConstruction();
                 // Redisplaying after the rebuild refreshes the enabled state, since a new section
                 // can change whether the cleat is an equal angle.
@@ -143,7 +143,7 @@ namespace TrimmerConnection
                 if (m_ThisRule.SwapCleatOrient2 != SwapCleatOrientCheck.Value)
                 {
                     m_ThisRule.SwapCleatOrient2 = SwapCleatOrientCheck.Value;
-                    ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).SaveData((AstSTEELAUTOMATIONLib.IRule)m_ThisRule);
+                    ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).SaveData(m_ThisRule);
                     ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).UpdateDrivenConstruction();
                     UpdateDisplay();
                 }
@@ -162,7 +162,7 @@ namespace TrimmerConnection
                 if (m_ThisRule.BackMarkSecondary2 != BackMarkSecondaryText.DoubleValue)
                 {
                     m_ThisRule.BackMarkSecondary2 = BackMarkSecondaryText.DoubleValue;
-                    ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).SaveData((AstSTEELAUTOMATIONLib.IRule)m_ThisRule);
+                    ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).SaveData(m_ThisRule);
                     ((AstSTEELAUTOMATIONLib.IJoint)m_ThisRule.Joint).UpdateDrivenConstruction();
                     UpdateDisplay();
                 }

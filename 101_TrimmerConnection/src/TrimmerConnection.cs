@@ -1527,7 +1527,7 @@ namespace TrimmerConnection
                     ContourCS.Origin = testPoint6;
                     // The milling depth is the notch width along X. The notch depth across the
                     // member is fixed at 25.
-                    CreateContour(m_Secondary_Member, millingDepth, 25, ContourCS, (AstSTEELAUTOMATIONLib.eBeamEnd)tempEnd);
+                    CreateContour(m_Secondary_Member, millingDepth, 25, ContourCS, tempEnd);
 
 
                     // The second notch takes the opposite point to the first for every end and
@@ -1597,7 +1597,7 @@ namespace TrimmerConnection
                     // The half turn about X turns the notch toward the opposite flange.
                     ContourCS.RotateCSAroundX(System.Math.PI);
 
-                    CreateContour(m_Secondary_Member, millingDepth, 25, ContourCS, (AstSTEELAUTOMATIONLib.eBeamEnd)tempEnd);
+                    CreateContour(m_Secondary_Member, millingDepth, 25, ContourCS, tempEnd);
                 }
                 //设置连接点crosssetcs结束
                 else
@@ -2262,7 +2262,7 @@ namespace TrimmerConnection
             OdbcTable MRTable = new OdbcTableClass();
 
             MRTable.SetCurrent("AstorRules.UK_SPT_ColdRolled_Profiles");
-            MRTable.AddSearchCriteria(2, (Object)SecProfileName);
+            MRTable.AddSearchCriteria(2, SecProfileName);
             object Res = MRTable.Search();
             if (Operators.ConditionalCompareObjectLess(Res, 0, false))
             {

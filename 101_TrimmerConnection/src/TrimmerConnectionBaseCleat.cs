@@ -34,13 +34,11 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BoltInvert"].Value);
-                return Conversions.ToBoolean(objectValue);
+                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(base["BoltInvert"].Value));
             }
             set
             {
-                bool value2 = value;
-                base["BoltInvert"].Value = RuntimeHelpers.GetObjectValue(value2);
+                base["BoltInvert"].Value = RuntimeHelpers.GetObjectValue(value);
             }
         }
 
@@ -49,13 +47,11 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["equalAngle"].Value);
-                return Conversions.ToBoolean(objectValue);
+                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(base["equalAngle"].Value));
             }
             set
             {
-                bool value2 = value;
-                base["equalAngle"].Value = RuntimeHelpers.GetObjectValue(value2);
+                base["equalAngle"].Value = RuntimeHelpers.GetObjectValue(value);
             }
         }
 
@@ -64,13 +60,11 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["PackPlateTabExist"].Value);
-                return Conversions.ToBoolean(objectValue);
+                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(base["PackPlateTabExist"].Value));
             }
             set
             {
-                bool value2 = value;
-                base["PackPlateTabExist"].Value = RuntimeHelpers.GetObjectValue(value2);
+                base["PackPlateTabExist"].Value = RuntimeHelpers.GetObjectValue(value);
             }
         }
 
@@ -79,13 +73,11 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["UseRCR"].Value);
-                return Conversions.ToBoolean(objectValue);
+                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(base["UseRCR"].Value));
             }
             set
             {
-                bool value2 = value;
-                base["UseRCR"].Value = RuntimeHelpers.GetObjectValue(value2);
+                base["UseRCR"].Value = RuntimeHelpers.GetObjectValue(value);
             }
         }
 
@@ -94,8 +86,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["m_BeamEnd"].Value);
-                return Conversions.ToInteger(objectValue);
+                return Conversions.ToInteger(RuntimeHelpers.GetObjectValue(base["m_BeamEnd"].Value));
             }
             set
             {
@@ -108,8 +99,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["MainMember"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["MainMember"].Value));
             }
             set
             {
@@ -153,8 +143,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["SecEndSetout"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["SecEndSetout"].Value));
             }
             set
             {
@@ -167,8 +156,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["Clearance"].Value);
-                return Conversions.ToInteger(objectValue);
+                return Conversions.ToInteger(RuntimeHelpers.GetObjectValue(base["Clearance"].Value));
             }
             set
             {
@@ -181,8 +169,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["EndDist_Base"].Value);
-                return Conversions.ToInteger(objectValue);
+                return Conversions.ToInteger(RuntimeHelpers.GetObjectValue(base["EndDist_Base"].Value));
             }
             set
             {
@@ -195,13 +182,11 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["UseCSKBoltSec"].Value);
-                return Conversions.ToBoolean(objectValue);
+                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(base["UseCSKBoltSec"].Value));
             }
             set
             {
-                bool value2 = value;
-                base["UseCSKBoltSec"].Value = RuntimeHelpers.GetObjectValue(value2);
+                base["UseCSKBoltSec"].Value = RuntimeHelpers.GetObjectValue(value);
             }
         }
 
@@ -210,8 +195,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["AutoFormDirection"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["AutoFormDirection"].Value));
             }
             set
             {
@@ -224,8 +208,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BoltArrangement"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["BoltArrangement"].Value));
             }
             set
             {
@@ -238,8 +221,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["TypePBoltDiameter"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["TypePBoltDiameter"].Value));
             }
             set
             {
@@ -252,8 +234,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["TypePBoltCentres"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["TypePBoltCentres"].Value));
             }
             set
             {
@@ -266,8 +247,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["TypeWNumberOfBolts"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["TypeWNumberOfBolts"].Value));
             }
             set
             {
@@ -280,8 +260,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FixingBoltType"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["FixingBoltType"].Value));
             }
             set
             {
@@ -294,8 +273,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FixingBoltGrade"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["FixingBoltGrade"].Value));
             }
             set
             {
@@ -308,8 +286,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FixingBoltLength"].Value);
-                return Conversions.ToInteger(objectValue);
+                return Conversions.ToInteger(RuntimeHelpers.GetObjectValue(base["FixingBoltLength"].Value));
             }
             set
             {
@@ -322,8 +299,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["HPlateThickness"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["HPlateThickness"].Value));
             }
             set
             {
@@ -336,8 +312,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["HPlateWidth"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["HPlateWidth"].Value));
             }
             set
             {
@@ -350,8 +325,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["HPlateEndDistance"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["HPlateEndDistance"].Value));
             }
             set
             {
@@ -364,8 +338,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["HPlateHoleDia"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["HPlateHoleDia"].Value));
             }
             set
             {
@@ -378,8 +351,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatPrefix"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatPrefix"].Value));
             }
             set
             {
@@ -392,8 +364,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["PackPlatePrefix"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["PackPlatePrefix"].Value));
             }
             set
             {
@@ -406,8 +377,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["Lot_Phase"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["Lot_Phase"].Value));
             }
             set
             {
@@ -420,8 +390,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatMaterial"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatMaterial"].Value));
             }
             set
             {
@@ -434,8 +403,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatCoating"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatCoating"].Value));
             }
             set
             {
@@ -448,8 +416,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatName"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatName"].Value));
             }
             set
             {
@@ -462,8 +429,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatCommodity"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatCommodity"].Value));
             }
             set
             {
@@ -476,8 +442,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatModelRole"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatModelRole"].Value));
             }
             set
             {
@@ -490,8 +455,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatOthers"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatOthers"].Value));
             }
             set
             {
@@ -504,8 +468,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["SpecialPartMaterial"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["SpecialPartMaterial"].Value));
             }
             set
             {
@@ -518,8 +481,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["SpecialPartCoating"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["SpecialPartCoating"].Value));
             }
             set
             {
@@ -532,8 +494,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["SpecialPartName"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["SpecialPartName"].Value));
             }
             set
             {
@@ -546,8 +507,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["SpecialPartCommodity"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["SpecialPartCommodity"].Value));
             }
             set
             {
@@ -560,8 +520,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["SpecialPartModelRole"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["SpecialPartModelRole"].Value));
             }
             set
             {
@@ -574,8 +533,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["SpecialPartOthers"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["SpecialPartOthers"].Value));
             }
             set
             {
@@ -588,8 +546,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FormedEndMaterial"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["FormedEndMaterial"].Value));
             }
             set
             {
@@ -602,8 +559,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FormedEndCoating"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["FormedEndCoating"].Value));
             }
             set
             {
@@ -616,8 +572,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FormedEndName"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["FormedEndName"].Value));
             }
             set
             {
@@ -630,8 +585,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FormedEndCommodity"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["FormedEndCommodity"].Value));
             }
             set
             {
@@ -644,8 +598,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FormedEndModelRole"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["FormedEndModelRole"].Value));
             }
             set
             {
@@ -658,8 +611,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FormedEndOthers"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["FormedEndOthers"].Value));
             }
             set
             {
@@ -672,8 +624,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["PackPlateMaterial"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["PackPlateMaterial"].Value));
             }
             set
             {
@@ -686,8 +637,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["PackPlateCoating"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["PackPlateCoating"].Value));
             }
             set
             {
@@ -700,8 +650,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["PackPlateName"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["PackPlateName"].Value));
             }
             set
             {
@@ -714,8 +663,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["PackPlateCommodity"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["PackPlateCommodity"].Value));
             }
             set
             {
@@ -728,8 +676,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["PackPlateModelRole"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["PackPlateModelRole"].Value));
             }
             set
             {
@@ -742,8 +689,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["PackPlateOthers"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["PackPlateOthers"].Value));
             }
             set
             {
@@ -756,8 +702,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BoltType"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["BoltType"].Value));
             }
             set
             {
@@ -770,8 +715,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BoltGrade"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["BoltGrade"].Value));
             }
             set
             {
@@ -784,8 +728,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BoltAssembly"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["BoltAssembly"].Value));
             }
             set
             {
@@ -798,8 +741,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BoltCoating"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["BoltCoating"].Value));
             }
             set
             {
@@ -812,8 +754,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BoltModelRole"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["BoltModelRole"].Value));
             }
             set
             {
@@ -826,13 +767,11 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["MetsecExist"].Value);
-                return Conversions.ToBoolean(objectValue);
+                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(base["MetsecExist"].Value));
             }
             set
             {
-                bool value2 = value;
-                base["MetsecExist"].Value = RuntimeHelpers.GetObjectValue(value2);
+                base["MetsecExist"].Value = RuntimeHelpers.GetObjectValue(value);
             }
         }
 
@@ -841,8 +780,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["NSPackPlateMaterial"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["NSPackPlateMaterial"].Value));
             }
             set
             {
@@ -855,8 +793,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["NSPackPlateCoating"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["NSPackPlateCoating"].Value));
             }
             set
             {
@@ -869,8 +806,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["NSPackPlateName"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["NSPackPlateName"].Value));
             }
             set
             {
@@ -883,8 +819,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["NSPackPlateCommodity"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["NSPackPlateCommodity"].Value));
             }
             set
             {
@@ -897,8 +832,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["NSPackPlateModelRole"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["NSPackPlateModelRole"].Value));
             }
             set
             {
@@ -911,8 +845,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["NSPackPlateOthers"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["NSPackPlateOthers"].Value));
             }
             set
             {
@@ -925,8 +858,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["UW_WeldType"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["UW_WeldType"].Value));
             }
             set
             {
@@ -939,8 +871,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["UW_SurfaceShape"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["UW_SurfaceShape"].Value));
             }
             set
             {
@@ -953,8 +884,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["UW_WeldPreparation"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["UW_WeldPreparation"].Value));
             }
             set
             {
@@ -967,8 +897,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["UW_Thickness"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["UW_Thickness"].Value));
             }
             set
             {
@@ -981,8 +910,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["LW_WeldType"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["LW_WeldType"].Value));
             }
             set
             {
@@ -995,8 +923,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["LW_SurfaceShape"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["LW_SurfaceShape"].Value));
             }
             set
             {
@@ -1009,8 +936,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["LW_WeldPreparation"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["LW_WeldPreparation"].Value));
             }
             set
             {
@@ -1023,8 +949,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["LW_Thickness"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["LW_Thickness"].Value));
             }
             set
             {
@@ -1037,8 +962,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["LW_DistFromUpper"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["LW_DistFromUpper"].Value));
             }
             set
             {
@@ -1051,8 +975,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["WeldLocation"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["WeldLocation"].Value));
             }
             set
             {
@@ -1065,8 +988,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["WeldSingleLength"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["WeldSingleLength"].Value));
             }
             set
             {
@@ -1079,8 +1001,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["WeldContinuous"].Value);
-                return Conversions.ToInteger(objectValue);
+                return Conversions.ToInteger(RuntimeHelpers.GetObjectValue(base["WeldContinuous"].Value));
             }
             set
             {
@@ -1093,8 +1014,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["WeldText"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["WeldText"].Value));
             }
             set
             {
@@ -1107,8 +1027,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FixingBoltDiameter"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["FixingBoltDiameter"].Value));
             }
             set
             {
@@ -1121,8 +1040,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["FixingBoltCentres"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["FixingBoltCentres"].Value));
             }
             set
             {
@@ -1135,13 +1053,11 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["StandardCleat"].Value);
-                return Conversions.ToBoolean(objectValue);
+                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(base["StandardCleat"].Value));
             }
             set
             {
-                bool value2 = value;
-                base["StandardCleat"].Value = RuntimeHelpers.GetObjectValue(value2);
+                base["StandardCleat"].Value = RuntimeHelpers.GetObjectValue(value);
             }
         }
 
@@ -1150,8 +1066,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["TrimmerBaseCleatClass"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["TrimmerBaseCleatClass"].Value));
             }
             set
             {
@@ -1164,8 +1079,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["TrimmerBaseCleatSize"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["TrimmerBaseCleatSize"].Value));
             }
             set
             {
@@ -1178,8 +1092,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["EdgeDistance"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["EdgeDistance"].Value));
             }
             set
             {
@@ -1192,8 +1105,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["VerticalBackMark"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["VerticalBackMark"].Value));
             }
             set
             {
@@ -1206,8 +1118,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BackMark"].Value);
-                return Conversions.ToDouble(objectValue);
+                return Conversions.ToDouble(RuntimeHelpers.GetObjectValue(base["BackMark"].Value));
             }
             set
             {
@@ -1220,13 +1131,11 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["SwapCleatSide"].Value);
-                return Conversions.ToBoolean(objectValue);
+                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(base["SwapCleatSide"].Value));
             }
             set
             {
-                bool value2 = value;
-                base["SwapCleatSide"].Value = RuntimeHelpers.GetObjectValue(value2);
+                base["SwapCleatSide"].Value = RuntimeHelpers.GetObjectValue(value);
             }
         }
 
@@ -1235,13 +1144,11 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["SwapCleatOrient"].Value);
-                return Conversions.ToBoolean(objectValue);
+                return Conversions.ToBoolean(RuntimeHelpers.GetObjectValue(base["SwapCleatOrient"].Value));
             }
             set
             {
-                bool value2 = value;
-                base["SwapCleatOrient"].Value = RuntimeHelpers.GetObjectValue(value2);
+                base["SwapCleatOrient"].Value = RuntimeHelpers.GetObjectValue(value);
             }
         }
 
@@ -1250,8 +1157,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatAltMaterial"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatAltMaterial"].Value));
             }
             set
             {
@@ -1264,8 +1170,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatAltCoating"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatAltCoating"].Value));
             }
             set
             {
@@ -1278,8 +1183,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatAltName"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatAltName"].Value));
             }
             set
             {
@@ -1292,8 +1196,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatAltCommodity"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatAltCommodity"].Value));
             }
             set
             {
@@ -1306,8 +1209,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatAltModelRole"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatAltModelRole"].Value));
             }
             set
             {
@@ -1320,8 +1222,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["CleatAltOthers"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["CleatAltOthers"].Value));
             }
             set
             {
@@ -1334,8 +1235,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BoltFixingAssembly"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["BoltFixingAssembly"].Value));
             }
             set
             {
@@ -1348,8 +1248,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BoltFixingCoating"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["BoltFixingCoating"].Value));
             }
             set
             {
@@ -1362,8 +1261,7 @@ namespace TrimmerConnection
         {
             get
             {
-                object objectValue = RuntimeHelpers.GetObjectValue(base["BoltFixingModelRole"].Value);
-                return Conversions.ToString(objectValue);
+                return Conversions.ToString(RuntimeHelpers.GetObjectValue(base["BoltFixingModelRole"].Value));
             }
             set
             {
@@ -2289,7 +2187,7 @@ namespace TrimmerConnection
                     // The weld point is picked from the end and the mirrored state. The last test
                     // overrides the one before it, so mirrored at end 2 uses tempEnd and mirrored
                     // at end 1 uses TempPM.
-                    if (((int)m_BeamEnd) == 1)
+                    if (m_BeamEnd == 1)
                     {
                         TempP1.setFrom(tempEnd);
                     }
@@ -2301,7 +2199,7 @@ namespace TrimmerConnection
                     {
                         TempP1.setFrom(TempPM);
                     }
-                    if (m_Main_Member.CrossSectionMirrored == true & ((int)m_BeamEnd) == 2)
+                    if (m_Main_Member.CrossSectionMirrored == true & m_BeamEnd == 2)
                     {
                         TempP1.setFrom(tempEnd);
                     }
@@ -2375,7 +2273,7 @@ namespace TrimmerConnection
                     if (m_BeamEnd == 2) {
                         Wstrt.setFrom(tempStart);
                     }
-                    if (m_Main_Member.CrossSectionMirrored == true & ((int)m_BeamEnd) == 2) {
+                    if (m_Main_Member.CrossSectionMirrored == true & m_BeamEnd == 2) {
                         Wstrt.setFrom(tempEnd);
                     }
 
@@ -2398,14 +2296,14 @@ namespace TrimmerConnection
 
                     // This rule mirrors the one above. Mirrored or end 2 selects tempEnd, except
                     // end 2 mirrored, which returns to tempStart.
-                    if ((m_Main_Member.CrossSectionMirrored == true | ((int)m_BeamEnd) == 2)) {
+                    if ((m_Main_Member.CrossSectionMirrored == true | m_BeamEnd == 2)) {
                         Wstrt.setFrom(tempEnd);
                     }
                     else {
                         Wstrt.setFrom(tempStart);
                     }
 
-                    if (((int)m_BeamEnd) ==2 & m_Main_Member.CrossSectionMirrored == true) {
+                    if (m_BeamEnd ==2 & m_Main_Member.CrossSectionMirrored == true) {
                         Wstrt.setFrom(tempStart);
                     }
 
@@ -2477,7 +2375,7 @@ namespace TrimmerConnection
                                 TMP_p1.setFrom(TMP_p2);
                                 TMP_p2.setFrom(TempVar);
                             }
-                            if (((int)m_BeamEnd) == 1 & SwapCleatSide == true & SwapCleatOrient == true) {
+                            if (m_BeamEnd == 1 & SwapCleatSide == true & SwapCleatOrient == true) {
                                 tempG.RotateCSAroundX(Math.PI);
                                 tempG.RotateCSAroundX(Math.PI / 2d);
 
@@ -2487,7 +2385,7 @@ namespace TrimmerConnection
                                 TMP_p1.setFrom(TMP_p2);
                                 TMP_p2.setFrom(TempVar);
                             }
-                            if (((int)m_BeamEnd) == 2 & !SwapCleatSide & SwapCleatOrient == true) {
+                            if (m_BeamEnd == 2 & !SwapCleatSide & SwapCleatOrient == true) {
                                 tempG.RotateCSAroundX(Math.PI);
                                 tempG.RotateCSAroundX(Math.PI / 2d);
 
@@ -2497,7 +2395,7 @@ namespace TrimmerConnection
                                 TMP_p1.setFrom(TMP_p2);
                                 TMP_p2.setFrom(TempVar);
                             }
-                            if (((int)m_BeamEnd) == 2 & SwapCleatSide & SwapCleatOrient == true) {
+                            if (m_BeamEnd == 2 & SwapCleatSide & SwapCleatOrient == true) {
                                 tempG.RotateCSAroundX(Math.PI / 2d);
 
                                 Point3d TempVar = new Point3dClass();
@@ -2560,9 +2458,9 @@ namespace TrimmerConnection
 
                     if (StandardCleat == true)
                     {
-                        if (((int)m_BeamEnd) == 1)
+                        if (m_BeamEnd == 1)
                         {
-                            tStCutVec.Multiply((Double)(-1) * CleatMatch.CltGuageLineWeb);
+                            tStCutVec.Multiply(-1 * CleatMatch.CltGuageLineWeb);
                         }
                         else
                         {
@@ -2571,7 +2469,7 @@ namespace TrimmerConnection
                     }
                     else
                     {
-                        if (((int)m_BeamEnd) == 1)
+                        if (m_BeamEnd == 1)
                         {
                             tStCutVec.Multiply(-VerticalBackMark);
                         }
@@ -2615,7 +2513,7 @@ namespace TrimmerConnection
 
                         tCVec.Normalize();
 
-                        if (((int)m_BeamEnd) == 1)
+                        if (m_BeamEnd == 1)
                         {
                             // At end 1 the clearance is applied toward -X. This mirrors the sign
                             // rule for the gauge line.
@@ -2666,9 +2564,9 @@ namespace TrimmerConnection
                         double TMPGLW;
                         if (StandardCleat == true)
                         {
-                            if (((int)m_BeamEnd) == 1)
+                            if (m_BeamEnd == 1)
                             {
-                                TMPGLW = (Double)(-1) * CleatMatch.CltGuageLineWeb;
+                                TMPGLW = -1 * CleatMatch.CltGuageLineWeb;
                             }
                             else
                             {
@@ -2677,9 +2575,9 @@ namespace TrimmerConnection
                         }
                         else
                         {
-                            if (((int)m_BeamEnd) == 1)
+                            if (m_BeamEnd == 1)
                             {
-                                TMPGLW = (Double)(-1) * VerticalBackMark;
+                                TMPGLW = -1 * VerticalBackMark;
                             }
                             else
                             {
@@ -2774,7 +2672,7 @@ namespace TrimmerConnection
                         {
                             if (m_Main_Member.CrossSectionMirrored == true)
                             {
-                                p3.Multiply((Double)(-1) * CleatMatch.CleatHeight);
+                                p3.Multiply(-1 * CleatMatch.CleatHeight);
                             }
                             else
                             {
@@ -2789,7 +2687,7 @@ namespace TrimmerConnection
                             }
                             else
                             {
-                                p3.Multiply((Double)(-1) * CleatMatch.CleatHeight);
+                                p3.Multiply(-1 * CleatMatch.CleatHeight);
                             }
                         }
 
@@ -2805,7 +2703,7 @@ namespace TrimmerConnection
                         }
                         else
                         {
-                            p3.Multiply((Double)(-1) * CleatMatch.SecMemThick);
+                            p3.Multiply(-1 * CleatMatch.SecMemThick);
                         }
                         temp_Weld_Origin.Add(p3);
 
@@ -2869,14 +2767,14 @@ namespace TrimmerConnection
                             }
                             else
                             {
-                                p3.Multiply((Double)(-1) * CleatMatch.CltGuageLineFlang);
+                                p3.Multiply(-1 * CleatMatch.CltGuageLineFlang);
                             }
                         }
                         else
                         {
                             if (SwapCleatSide == true)
                             {
-                                p3.Multiply((Double)(-1) * CleatMatch.CltGuageLineFlang);
+                                p3.Multiply(-1 * CleatMatch.CltGuageLineFlang);
                             }
                             else
                             {

@@ -19,126 +19,126 @@ namespace TrimmerConnection
 
             // The three member slots are stored with the joint and take part in template matching.
             // Every other property here passes no matching argument.
-            jointProperties.Add("MainMember", "", ePersistency.kSaveWithJoint, (int)1, null, false, true, eTemplateMatching.kPrimaryMatch);
-            jointProperties.Add("SecondaryMember1", "", ePersistency.kSaveWithJoint, (int)1, null, false, true, eTemplateMatching.kSecondaryMatch);
-            jointProperties.Add("SecondaryMember2", "", ePersistency.kSaveWithJoint, (int)1, null, false, true, eTemplateMatching.kTertiaryMatch);
+            jointProperties.Add("MainMember", "", ePersistency.kSaveWithJoint, 1, null, false, true, eTemplateMatching.kPrimaryMatch);
+            jointProperties.Add("SecondaryMember1", "", ePersistency.kSaveWithJoint, 1, null, false, true, eTemplateMatching.kSecondaryMatch);
+            jointProperties.Add("SecondaryMember2", "", ePersistency.kSaveWithJoint, 1, null, false, true, eTemplateMatching.kTertiaryMatch);
 
 
             // Flags derived from the selected members during Query, not from user settings.
-            jointProperties.Add("HotRolledExist", 0, ePersistency.kSaveWithJoint, (int)1, null, false, false);
-            jointProperties.Add("WCPExist1", 0, ePersistency.kSaveWithJoint, (int)1, null, false, false);
-            jointProperties.Add("WCPExist2", 0, ePersistency.kSaveWithJoint, (int)1, null, false, false);
+            jointProperties.Add("HotRolledExist", 0, ePersistency.kSaveWithJoint, 1, null, false, false);
+            jointProperties.Add("WCPExist1", 0, ePersistency.kSaveWithJoint, 1, null, false, false);
+            jointProperties.Add("WCPExist2", 0, ePersistency.kSaveWithJoint, 1, null, false, false);
 
             // Settings for the first secondary. The same names with a trailing 2 hold the second
             // secondary's values.
-            jointProperties.Add("SecEndSetout", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("Clearance", 0, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("EndDist", 0, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("UseCSKBoltSec", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("UseRCR", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("BoltInvertMain1", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("BoltInvertSec1", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("SecEndSetout2", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("Clearance2", 0, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("EndDist2", 0, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("UseCSKBoltSec2", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("BoltInvertMain2", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("BoltInvertSec2", false, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("HPlateThickness", 0d, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("HPlateWidth", 0d, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("HPlateEndDistance", 0d, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("HPlateHoleDia", 0d, ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("AutoFormDirection", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("BoltArrangement", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("TypePBoltDiameter", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("TypePBoltCentres", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
-            jointProperties.Add("TypeWNumberOfBolts", "", ePersistency.kSaveWithJoint, (int)1, null, true, true);
+            jointProperties.Add("SecEndSetout", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("Clearance", 0, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("EndDist", 0, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("UseCSKBoltSec", false, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("UseRCR", false, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("BoltInvertMain1", false, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("BoltInvertSec1", false, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("SecEndSetout2", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("Clearance2", 0, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("EndDist2", 0, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("UseCSKBoltSec2", false, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("BoltInvertMain2", false, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("BoltInvertSec2", false, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("HPlateThickness", 0d, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("HPlateWidth", 0d, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("HPlateEndDistance", 0d, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("HPlateHoleDia", 0d, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("AutoFormDirection", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("BoltArrangement", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("TypePBoltDiameter", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("TypePBoltCentres", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("TypeWNumberOfBolts", "", ePersistency.kSaveWithJoint, 1, null, true, true);
 
-            jointProperties.Add("StandardCleat", false, ePersistency.kSaveWithJoint, (int)2, null, true, true);
-            jointProperties.Add("TrimmerCleatClass", "", ePersistency.kSaveWithJoint, (int)4, null, true, true);
-            jointProperties.Add("TrimmerCleatSize", "", ePersistency.kSaveWithJoint, (int)4, null, true, true);
-            jointProperties.Add("SwapCleatSide", false, ePersistency.kSaveWithJoint, (int)2, null, true, true);
-            jointProperties.Add("SwapCleatOrient", false, ePersistency.kSaveWithJoint, (int)2, null, true, true);
-            jointProperties.Add("FixingBoltCentres", 0d, ePersistency.kSaveWithJoint, (int)2, null, true, true);
-            jointProperties.Add("BackMarkMain", 0d, ePersistency.kSaveWithJoint, (int)3, null, true, true);
-            jointProperties.Add("BackMarkSecondary", 0d, ePersistency.kSaveWithJoint, (int)3, null, true, true);
-            jointProperties.Add("EdgeDistanceTop", 0d, ePersistency.kSaveWithJoint, (int)3, null, true, true);
-            jointProperties.Add("EdgeDistanceBottom", 0d, ePersistency.kSaveWithJoint, (int)3, null, true, true);
-            jointProperties.Add("OffsetCleat", 0d, ePersistency.kSaveWithJoint, (int)3, null, true, true);
-            jointProperties.Add("IsEqualAngle", false, ePersistency.kSaveWithJoint, (int)2, null, false, false);
+            jointProperties.Add("StandardCleat", false, ePersistency.kSaveWithJoint, 2, null, true, true);
+            jointProperties.Add("TrimmerCleatClass", "", ePersistency.kSaveWithJoint, 4, null, true, true);
+            jointProperties.Add("TrimmerCleatSize", "", ePersistency.kSaveWithJoint, 4, null, true, true);
+            jointProperties.Add("SwapCleatSide", false, ePersistency.kSaveWithJoint, 2, null, true, true);
+            jointProperties.Add("SwapCleatOrient", false, ePersistency.kSaveWithJoint, 2, null, true, true);
+            jointProperties.Add("FixingBoltCentres", 0d, ePersistency.kSaveWithJoint, 2, null, true, true);
+            jointProperties.Add("BackMarkMain", 0d, ePersistency.kSaveWithJoint, 3, null, true, true);
+            jointProperties.Add("BackMarkSecondary", 0d, ePersistency.kSaveWithJoint, 3, null, true, true);
+            jointProperties.Add("EdgeDistanceTop", 0d, ePersistency.kSaveWithJoint, 3, null, true, true);
+            jointProperties.Add("EdgeDistanceBottom", 0d, ePersistency.kSaveWithJoint, 3, null, true, true);
+            jointProperties.Add("OffsetCleat", 0d, ePersistency.kSaveWithJoint, 3, null, true, true);
+            jointProperties.Add("IsEqualAngle", false, ePersistency.kSaveWithJoint, 2, null, false, false);
 
             // Second-secondary cleat values, refreshed from the first secondary's at the start of
             // every Query.
-            jointProperties.Add("TrimmerCleatClass2", "", ePersistency.kSaveWithJoint, (int)5, null, false, true);
-            jointProperties.Add("TrimmerCleatSize2", "", ePersistency.kSaveWithJoint, (int)5, null, false, true);
-            jointProperties.Add("SwapCleatOrient2", false, ePersistency.kSaveWithJoint, (int)5, null, false, true);
-            jointProperties.Add("BackMarkSecondary2", 0d, ePersistency.kSaveWithJoint, (int)5, null, false, true);
-            jointProperties.Add("IsEqualAngle2", false, ePersistency.kSaveWithJoint, (int)5, null, false, false);
+            jointProperties.Add("TrimmerCleatClass2", "", ePersistency.kSaveWithJoint, 5, null, false, true);
+            jointProperties.Add("TrimmerCleatSize2", "", ePersistency.kSaveWithJoint, 5, null, false, true);
+            jointProperties.Add("SwapCleatOrient2", false, ePersistency.kSaveWithJoint, 5, null, false, true);
+            jointProperties.Add("BackMarkSecondary2", 0d, ePersistency.kSaveWithJoint, 5, null, false, true);
+            jointProperties.Add("IsEqualAngle2", false, ePersistency.kSaveWithJoint, 5, null, false, false);
 
             // Transient entries are not stored with the joint. They carry material, coating,
             // naming, bolt and weld settings only while the rule runs.
-            jointProperties.Add("CleatAltMaterial", "", ePersistency.kDontSave, (int)2, null, true, false);
-            jointProperties.Add("CleatAltCoating", "", ePersistency.kDontSave, (int)2, null, true, false);
-            jointProperties.Add("CleatAltName", "", ePersistency.kDontSave, (int)2, null, true, false);
-            jointProperties.Add("CleatAltCommodity", "", ePersistency.kDontSave, (int)2, null, true, false);
-            jointProperties.Add("CleatAltModelRole", "", ePersistency.kDontSave, (int)2, null, true, false);
-            jointProperties.Add("CleatAltOthers", "", ePersistency.kDontSave, (int)2, null, true, false);
+            jointProperties.Add("CleatAltMaterial", "", ePersistency.kDontSave, 2, null, true, false);
+            jointProperties.Add("CleatAltCoating", "", ePersistency.kDontSave, 2, null, true, false);
+            jointProperties.Add("CleatAltName", "", ePersistency.kDontSave, 2, null, true, false);
+            jointProperties.Add("CleatAltCommodity", "", ePersistency.kDontSave, 2, null, true, false);
+            jointProperties.Add("CleatAltModelRole", "", ePersistency.kDontSave, 2, null, true, false);
+            jointProperties.Add("CleatAltOthers", "", ePersistency.kDontSave, 2, null, true, false);
 
-            jointProperties.Add("CleatPrefix", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("PackPlatePrefix", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("Lot_Phase", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("CleatMaterial", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("CleatCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("CleatName", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("CleatCommodity", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("CleatModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("CleatOthers", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("SpecialPartMaterial", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("SpecialPartCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("SpecialPartName", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("SpecialPartCommodity", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("SpecialPartModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("SpecialPartOthers", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("FormedEndMaterial", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("FormedEndCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("FormedEndName", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("FormedEndCommodity", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("FormedEndModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("FormedEndOthers", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("PackPlateMaterial", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("PackPlateCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("PackPlateName", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("PackPlateCommodity", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("PackPlateModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("PackPlateOthers", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("BoltType", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("BoltGrade", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("BoltAssembly", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("BoltCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("BoltModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("NSPackPlateMaterial", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("NSPackPlateCoating", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("NSPackPlateName", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("NSPackPlateCommodity", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("NSPackPlateModelRole", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("NSPackPlateOthers", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("UW_WeldType", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("UW_SurfaceShape", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("UW_WeldPreparation", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("UW_Thickness", 0d, ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("LW_WeldType", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("LW_SurfaceShape", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("LW_WeldPreparation", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("LW_Thickness", 0d, ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("LW_DistFromUpper", 0d, ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("WeldLocation", "", ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("WeldSingleLength", 0d, ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("WeldContinuous", 0, ePersistency.kDontSave, (int)1, null, true, false);
-            jointProperties.Add("WeldText", "", ePersistency.kDontSave, (int)1, null, true, false);
+            jointProperties.Add("CleatPrefix", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("PackPlatePrefix", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("Lot_Phase", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("CleatMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("CleatCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("CleatName", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("CleatCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("CleatModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("CleatOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("SpecialPartMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("SpecialPartCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("SpecialPartName", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("SpecialPartCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("SpecialPartModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("SpecialPartOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("FormedEndMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("FormedEndCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("FormedEndName", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("FormedEndCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("FormedEndModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("FormedEndOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("PackPlateMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("PackPlateCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("PackPlateName", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("PackPlateCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("PackPlateModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("PackPlateOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("BoltType", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("BoltGrade", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("BoltAssembly", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("BoltCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("BoltModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("NSPackPlateMaterial", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("NSPackPlateCoating", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("NSPackPlateName", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("NSPackPlateCommodity", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("NSPackPlateModelRole", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("NSPackPlateOthers", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("UW_WeldType", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("UW_SurfaceShape", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("UW_WeldPreparation", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("UW_Thickness", 0d, ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("LW_WeldType", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("LW_SurfaceShape", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("LW_WeldPreparation", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("LW_Thickness", 0d, ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("LW_DistFromUpper", 0d, ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("WeldLocation", "", ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("WeldSingleLength", 0d, ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("WeldContinuous", 0, ePersistency.kDontSave, 1, null, true, false);
+            jointProperties.Add("WeldText", "", ePersistency.kDontSave, 1, null, true, false);
             // Flags kept with the joint, like the other stored flags above, but without the
             // editable or matching options.
-            jointProperties.Add("MetsecExist", false, ePersistency.kSaveWithJoint, (int)1, null, false, false);
-            jointProperties.Add("PackPlateTabExist", false, ePersistency.kSaveWithJoint, (int)1, null, false, false);
+            jointProperties.Add("MetsecExist", false, ePersistency.kSaveWithJoint, 1, null, false, false);
+            jointProperties.Add("PackPlateTabExist", false, ePersistency.kSaveWithJoint, 1, null, false, false);
         }
 
         public override void Query(AstUI pAstUI)
