@@ -255,7 +255,7 @@ namespace AnalyticalAutomation.AnalyticalAdjustment
               {
                 topAndBottomNeedPull = true;
                 var basePlane = Plane.ByOriginNormal(Point.ByCoordinates(0, 0, topElevation), Vector.ZAxis());
-                analytics[rvtElemAnaPair.Key] = (Geometry)curve.PullGeometryOntoPlane(basePlane);
+                analytics[rvtElemAnaPair.Key] = curve.PullGeometryOntoPlane(basePlane);
               }
               else
               {

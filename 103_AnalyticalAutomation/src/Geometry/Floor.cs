@@ -53,7 +53,7 @@ namespace AnalyticalAutomation.Geometry
             if (surface.PerimeterCurves().Any(curveDyn => curveDyn is EllipseArc))
                 throw new NotSupportedException(Resources.SurfacesContainingEllipseArcsNotSupported);
 
-            SurfaceSuppsDynCore surfaceSuppsDynCore = (SurfaceSuppsDynCore)surface.SuppsDynCore();
+            SurfaceSuppsDynCore surfaceSuppsDynCore = surface.SuppsDynCore();
             IReadOnlyList<Autodesk.DesignScript.Geometry.PolyCurve> outerPolyCurves = surfaceSuppsDynCore.GetOuterPolyCurves();
             IReadOnlyList<List<Autodesk.DesignScript.Geometry.PolyCurve>> innerPolyCurves = surfaceSuppsDynCore.GetInnerPolyCurves();
 
