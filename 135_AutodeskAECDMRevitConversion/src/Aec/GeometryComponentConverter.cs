@@ -115,7 +115,7 @@ internal class GeometryComponentConverter : IConverter
         var serializer = new GeometrySerializer(sourceElements.Where(CanConvert), _resultsCache);
         foreach (var result in serializer.Serialize())
         {
-            var proxy = result.Datum?.element as IElementProxy;
+            var proxy = result.Datum?.element;
 
             // Results carrying no component produce no entity for their element.
             if (result.ExtractComponentForDispatch() is GeometryComponent component)

@@ -136,7 +136,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
             out CrsEncodingSet crsEncondingSet)
         {
             IDictionary<CrsEncodingType, string> revitCrsEncodingMap = convertingCrsEncodingMap.From;
-            AECDMContext context = ((HasAECDMContext)convertingCrsEncodingMap).Context;
+            AECDMContext context = convertingCrsEncodingMap.Context;
 
             var crsEncondingSetMap =
                 new Dictionary<string, AECDMCoordinateReferenceSystem>(
@@ -177,7 +177,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
             out BoundingBox3d extent)
         {
             RevitGeolocationBoundingBox revitExtent = convertingBoundingBox.From;
-            AECDMContext context = ((HasAECDMContext)convertingBoundingBox).Context;
+            AECDMContext context = convertingBoundingBox.Context;
 
             // Min and max go through the shared point conversion, so the extent uses the context's
             // length units.
@@ -207,7 +207,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
             out GeolocationData geolocationData)
         {
             GeolocationBase revitGeolocationBase = convertingGeolocationBase.From;
-            AECDMContext context = ((HasAECDMContext)convertingGeolocationBase).Context;
+            AECDMContext context = convertingGeolocationBase.Context;
 
             To(context.Convert(revitGeolocationBase.GetPrimaryCrsMap()), out CrsEncodingSet crsEncondingSet);
             To(context.Convert(revitGeolocationBase.GetExtent()), out BoundingBox3d extent);
@@ -260,7 +260,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
                     throw new InvalidOperationException("Invalid geolocation data");
                 }
 
-                AECDMContext context = ((HasAECDMContext)siteLocationConverting).Context;
+                AECDMContext context = siteLocationConverting.Context;
 
                 Application? application = ((Autodesk.Revit.DB.Element)revitSiteLocation).Document?.Application;
                 if (application is null)
@@ -549,7 +549,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
                 newBBox);
 
             Converting<GeolocationBase> converting =
-                ((HasAECDMContext)projectLocationConverting).Context.Convert(
+                projectLocationConverting.Context.Convert(
                     (GeolocationBase)derivedGeolocation);
 
             To(
@@ -557,7 +557,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
                 out GeolocationData geolocationData);
 
             AECDMContext context =
-                ((HasAECDMContext)projectLocationConverting).Context;
+                projectLocationConverting.Context;
 
             Autodesk.AECDM.RevitConversion.Math.Conversion.To(
                 context.Convert(projectLocationTransform),
@@ -582,7 +582,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
             if (converting.From is SiteLocation siteLocation)
             {
                 Converting<Autodesk.Revit.DB.SiteLocation> siteLocationConverting =
-                    ((HasAECDMContext)converting).Context.Convert(siteLocation);
+                    converting.Context.Convert(siteLocation);
 
                 To(siteLocationConverting, out result);
                 return;
@@ -591,7 +591,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
             if (converting.From is ProjectLocation projectLocation)
             {
                 Converting<Autodesk.Revit.DB.ProjectLocation> projectLocationConverting =
-                    ((HasAECDMContext)converting).Context.Convert(projectLocation);
+                    converting.Context.Convert(projectLocation);
 
                 To(projectLocationConverting, out result);
                 return;
@@ -614,7 +614,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
                 throw new InvalidOperationException("Invalid operation on non-survey point");
             }
 
-            AECDMContext context = ((HasAECDMContext)surveyPointConverting).Context;
+            AECDMContext context = surveyPointConverting.Context;
 
             SiteLocation? revitSiteLocation = revitSurveyPoint.Document?.SiteLocation;
             if ((object?)revitSiteLocation == null)
@@ -668,7 +668,7 @@ namespace Autodesk.AECDM.RevitConversion.Aec.Geospatial
             }
 
             Converting<BasePoint> surveyPointConverting =
-                ((HasAECDMContext)converting).Context.Convert(basePoint);
+                converting.Context.Convert(basePoint);
 
             To(surveyPointConverting, out result);
         }
