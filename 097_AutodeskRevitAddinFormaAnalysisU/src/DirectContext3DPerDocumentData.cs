@@ -289,9 +289,9 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI
                 : 0.0;
             var c0 = colorData.Colors[band];
             var c1 = colorData.Colors[band + 1];
-            uint r = (uint)LerpChannel(c0.Red, c1.Red, t);
-            uint g = (uint)LerpChannel(c0.Green, c1.Green, t);
-            uint b = (uint)LerpChannel(c0.Blue, c1.Blue, t);
+            uint r = LerpChannel(c0.Red, c1.Red, t);
+            uint g = LerpChannel(c0.Green, c1.Green, t);
+            uint b = LerpChannel(c0.Blue, c1.Blue, t);
             return new ColorWithTransparency(r, g, b, mask);
         }
 

@@ -179,7 +179,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.Connections
             public void SetupMicroAppHosts()
             {
                 Autodesk.Revit.UI.UIApplication uiApp = NativeUIApplication;
-                OuiStandardHost.SetupStandardHost(_browser, (OuiStandardHostConfig) null, true);
+                OuiStandardHost.SetupStandardHost(_browser, null, true);
                 SettingsHost.SetupSettingsHost(uiApp, _browser, true, false);
                 _host = SiteAnalysisPanelHost.SetupSiteAnalysisPanelHost(this);
                 

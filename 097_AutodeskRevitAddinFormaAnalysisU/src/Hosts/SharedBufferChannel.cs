@@ -146,7 +146,7 @@ internal sealed class SharedBufferChannel
       SharedBuffer buffer = null;
       try
       {
-        buffer = browser.CreateSharedBuffer((long)size);
+        buffer = browser.CreateSharedBuffer(size);
         if (buffer is null)
         {
           Reject(requestId, "the shared buffer channel is unavailable");

@@ -34,7 +34,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.UI
 
         public void SetupDockablePane(DockablePaneProviderData data)
         {
-            data.FrameworkElement = this as System.Windows.FrameworkElement;
+            data.FrameworkElement = this;
             // The pane stays hidden until it is shown explicitly.
             data.VisibleByDefault = false;
 

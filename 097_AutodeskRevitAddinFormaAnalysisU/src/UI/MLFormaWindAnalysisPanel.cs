@@ -64,7 +64,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.UI
             UserObserver.Instance.UserLoggedOut += UserLoggedOut;
             // The pane is registered under BuiltInDockablePanes.FormaWindAnalysisML, while every
             // lookup in this class uses MLFormaWindAnalysisPaneId; both must name the same pane.
-            uiApplication.RegisterDockablePane(BuiltInDockablePanes.FormaWindAnalysisML,Properties.Resource.String_WindAIEstimatePanel_Title+" "+Properties.Resource.String_TechPreview, (IDockablePaneProvider)this);
+            uiApplication.RegisterDockablePane(BuiltInDockablePanes.FormaWindAnalysisML,Properties.Resource.String_WindAIEstimatePanel_Title+" "+Properties.Resource.String_TechPreview, this);
             DockableFrameVisibilityChanged = (sender, e) =>
             {
                 // The frame visibility event fires for every dockable pane in the application, so

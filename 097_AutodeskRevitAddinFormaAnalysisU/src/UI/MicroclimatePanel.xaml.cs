@@ -30,7 +30,7 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.UI
 
         public void SetupDockablePane(Autodesk.Revit.UI.DockablePaneProviderData data)
         {
-            data.FrameworkElement = this as System.Windows.FrameworkElement;
+            data.FrameworkElement = this;
             // The pane starts hidden and is only shown on request. 260 and 431 are the minimum
             // width and height the frame may be resized to.
             data.VisibleByDefault = false;
