@@ -1,4 +1,0 @@
-using EbInstanceModel;
-
-namespace IFC2X3 {
-}
