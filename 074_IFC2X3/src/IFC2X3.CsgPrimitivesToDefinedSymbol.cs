@@ -29,7 +29,7 @@ namespace IFC2X3
 			// The record name comes from the runtime type, so a subclass that inherits this writer
 			// would still emit its own name. The surrounding "#n=" prefix and ";" terminator are
 			// not written here.
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			// Position is inherited from IfcCsgPrimitive3D and therefore comes first, before
 			// XLength. Casting to object before comparing with null gives a plain reference test
@@ -107,7 +107,7 @@ namespace IFC2X3
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.Position == null)
 			{
@@ -162,7 +162,7 @@ namespace IFC2X3
 		}
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.Position == null)
 			{
@@ -219,7 +219,7 @@ namespace IFC2X3
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.Position == null)
 			{
@@ -259,7 +259,7 @@ namespace IFC2X3
 		}
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			// TreeRootExpression is a select. The empty and derived checks look at the selected
 			// value inside it, but the select itself does the writing, so the select writer
@@ -291,7 +291,7 @@ namespace IFC2X3
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			p21File.Write(")");
 		}
@@ -318,7 +318,7 @@ namespace IFC2X3
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.RelatingMonetaryUnit == null)
 			{
@@ -399,7 +399,7 @@ namespace IFC2X3
 		}
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			// The Pnt value is written as a reference "#n". Dir is written the same way.
 			if (this.Pnt == null)
@@ -448,7 +448,7 @@ namespace IFC2X3
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.BasisCurve == null)
 			{
@@ -511,7 +511,7 @@ namespace IFC2X3
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.BasisCurve == null)
 			{
@@ -585,7 +585,7 @@ namespace IFC2X3
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.Name == null)
 			{
@@ -657,7 +657,7 @@ namespace IFC2X3
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.Name == null)
 			{
@@ -686,7 +686,7 @@ namespace IFC2X3
 		}
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.Name == null)
 			{
@@ -721,7 +721,7 @@ namespace IFC2X3
 		}
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.Name == null)
 			{
@@ -778,7 +778,7 @@ namespace IFC2X3
 		}
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			// VisibleSegmentLength and InvisibleSegmentLength are both inline measures, giving a
 			// two-value record such as IFCCURVESTYLEFONTPATTERN(<visible>,<invisible>).
@@ -826,7 +826,7 @@ namespace IFC2X3
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.GlobalId == null)
 			{
@@ -960,7 +960,7 @@ namespace IFC2X3
 		/// </summary>
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			if ((object)this.DateComponent == null)
 			{
@@ -1002,7 +1002,7 @@ namespace IFC2X3
 		}
 		public override void WriteToP21(StreamWriter p21File)
 		{
-			p21File.Write(((System.Reflection.MemberInfo)this.GetType()).Name.ToUpper());
+			p21File.Write(this.GetType().Name.ToUpper());
 			p21File.Write("(");
 			// Definition is a select checked through its Value. Target is a plain entity
 			// reference, written as "#n" or "$".

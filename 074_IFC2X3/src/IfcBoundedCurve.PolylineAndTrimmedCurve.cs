@@ -47,7 +47,7 @@ namespace IFC2X3 {
             else {
                 // Referenced entities are written by their instance number EIN, never inline. The
                 // curve must therefore be given its number before this record is written.
-                p21File.Write("#" + ((IfcCurve)(this.BasisCurve)).EIN.ToString());
+                p21File.Write("#" + this.BasisCurve.EIN.ToString());
             }
             p21File.Write(",");
             // Trim1 and Trim2 have no null guard, unlike the scalar fields around them.

@@ -42,13 +42,13 @@ namespace IFC2X3 {
             else {
                 // The value is written as "#" plus the instance number, so the plane needs an
                 // assigned EIN before this record is written.
-                p21File.Write("#" + ((IfcPlane)(this.BasisSurface)).EIN.ToString());
+                p21File.Write("#" + this.BasisSurface.EIN.ToString());
             }
             p21File.Write(",");
             if (this.OuterBoundary == null) { p21File.Write("$"); }
             else if (((P21Base)this.OuterBoundary).IsDerived) { p21File.Write("*"); }
             else {
-                p21File.Write("#" + ((IfcCurve)(this.OuterBoundary)).EIN.ToString());
+                p21File.Write("#" + this.OuterBoundary.EIN.ToString());
             }
             p21File.Write(",");
             // InnerBoundaries is not checked for null before its list writer is called.
@@ -88,7 +88,7 @@ namespace IFC2X3 {
             else {
                 // BasisSurface is written by reference, for example "#7", and the remaining fields
                 // are inline values.
-                p21File.Write("#" + ((IfcSurface)(this.BasisSurface)).EIN.ToString());
+                p21File.Write("#" + this.BasisSurface.EIN.ToString());
             }
             p21File.Write(",");
             if (this.U1 == null) { p21File.Write("$"); }

@@ -25,7 +25,7 @@ namespace IFC2X3 {
             if (this.Corner == null) { p21File.Write("$"); }
             else if (((P21Base)this.Corner).IsDerived) { p21File.Write("*"); }
             else {
-                p21File.Write("#" + ((IfcCartesianPoint)(this.Corner)).EIN.ToString());
+                p21File.Write("#" + this.Corner.EIN.ToString());
             }
             p21File.Write(",");
             if (this.XDim == null) { p21File.Write("$"); }
@@ -67,7 +67,7 @@ namespace IFC2X3 {
             if (this.BaseSurface == null) { p21File.Write("$"); }
             else if (((P21Base)this.BaseSurface).IsDerived) { p21File.Write("*"); }
             else {
-                p21File.Write("#" + ((IfcSurface)(this.BaseSurface)).EIN.ToString());
+                p21File.Write("#" + this.BaseSurface.EIN.ToString());
             }
             p21File.Write(",");
             if (this.AgreementFlag == null) { p21File.Write("$"); }
@@ -81,7 +81,7 @@ namespace IFC2X3 {
             else {
                 // Enclosure is written by instance number, so the bounding box must have an EIN
                 // before this record is written.
-                p21File.Write("#" + ((IfcBoundingBox)(this.Enclosure)).EIN.ToString());
+                p21File.Write("#" + this.Enclosure.EIN.ToString());
             }
             p21File.Write(")");
         }
@@ -106,7 +106,7 @@ namespace IFC2X3 {
             if (this.BaseSurface == null) { p21File.Write("$"); }
             else if (((P21Base)this.BaseSurface).IsDerived) { p21File.Write("*"); }
             else {
-                p21File.Write("#" + ((IfcSurface)(this.BaseSurface)).EIN.ToString());
+                p21File.Write("#" + this.BaseSurface.EIN.ToString());
             }
             p21File.Write(",");
             if (this.AgreementFlag == null) { p21File.Write("$"); }
