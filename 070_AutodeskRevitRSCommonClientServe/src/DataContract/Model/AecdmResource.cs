@@ -35,7 +35,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
         {
             if (resourceObject == null)
                 throw new ArgumentNullException("resourceObject");
-            ResourceObject = ((ICloneable)resourceObject).Clone() as string;
+            ResourceObject = resourceObject.Clone() as string;
             Size = size;
             ResourceType = resourceType;
         }
@@ -44,7 +44,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
         {
             if (rhs == null)
                 throw new ArgumentNullException("rhs");
-            ResourceObject = ((ICloneable)rhs.ResourceObject).Clone() as string;
+            ResourceObject = rhs.ResourceObject.Clone() as string;
             Size = rhs.Size;
             ResourceType = rhs.ResourceType;
         }

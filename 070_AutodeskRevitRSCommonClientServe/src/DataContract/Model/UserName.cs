@@ -91,7 +91,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 			if (count > 0)
 			{
 				// Reads 2 bytes per character; "Bob" needs 6 bytes after its length byte of 3.
-				Byte[] bytes = reader.ReadBytes(2*(int)count);
+				Byte[] bytes = reader.ReadBytes(2*count);
 				Char[] chars = global::System.Text.Encoding.Unicode.GetChars(bytes);
 				// A short read gives fewer characters, reported as end of stream.
 				if (chars == null || chars.Length!=count)

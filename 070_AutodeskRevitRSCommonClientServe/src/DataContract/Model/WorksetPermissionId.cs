@@ -52,7 +52,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 			{
 				return 1;
 			}
-			return base.CompareTo((PermissionId)other);
+			return base.CompareTo(other);
 		}
 
 		/// <summary>

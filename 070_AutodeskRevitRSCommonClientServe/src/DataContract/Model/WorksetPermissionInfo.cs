@@ -39,7 +39,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.DataContract.Model
 			{
 				return 1;
 			}
-			return base.CompareTo((PermissionInfo)other);
+			return base.CompareTo(other);
 		}
 
 		/// <summary>

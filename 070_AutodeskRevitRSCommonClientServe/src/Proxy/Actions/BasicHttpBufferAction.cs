@@ -30,7 +30,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Proxy.Actions
             // rejected by the default quota.
             foreach (OperationDescription operationDescription in channelFactory.Endpoint.Contract.Operations)
             {
-                DataContractSerializerOperationBehavior dataContractBehavior = operationDescription.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+                DataContractSerializerOperationBehavior dataContractBehavior = operationDescription.Behaviors.Find<DataContractSerializerOperationBehavior>();
                 if (dataContractBehavior != null)
                 {
                     dataContractBehavior.MaxItemsInObjectGraph = int.MaxValue;
@@ -97,7 +97,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Proxy.Actions
             base.CustomizeChannelFactory(channelFactory);
             foreach (OperationDescription operationDescription in channelFactory.Endpoint.Contract.Operations)
             {
-                DataContractSerializerOperationBehavior dataContractBehavior = operationDescription.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+                DataContractSerializerOperationBehavior dataContractBehavior = operationDescription.Behaviors.Find<DataContractSerializerOperationBehavior>();
                 if (dataContractBehavior != null)
                 {
                     dataContractBehavior.MaxItemsInObjectGraph = int.MaxValue;
@@ -136,7 +136,7 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Proxy.Actions
             base.CustomizeChannelFactory(channelFactory);
             foreach (OperationDescription operationDescription in channelFactory.Endpoint.Contract.Operations)
             {
-                DataContractSerializerOperationBehavior dataContractBehavior = operationDescription.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+                DataContractSerializerOperationBehavior dataContractBehavior = operationDescription.Behaviors.Find<DataContractSerializerOperationBehavior>();
                 if (dataContractBehavior != null)
                 {
                     dataContractBehavior.MaxItemsInObjectGraph = int.MaxValue;
