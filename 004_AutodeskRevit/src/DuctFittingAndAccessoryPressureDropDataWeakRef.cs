@@ -23,10 +23,10 @@ internal class DuctFittingAndAccessoryPressureDropDataWeakRef : IDisposable
 	internal unsafe global::DuctFittingAndAccessoryPressureDropData* getValidPtr()
 	{
 		Module1.validateManagedInstance(m_weakPtr);
-		global::DuctFittingAndAccessoryPressureDropData* ptr = (global::DuctFittingAndAccessoryPressureDropData*)Module1.getObject(m_weakPtr);
-		Module1.validateNativeInstance(ptr);
+		global::DuctFittingAndAccessoryPressureDropData* target = (global::DuctFittingAndAccessoryPressureDropData*)Module1.getObject(m_weakPtr);
+		Module1.validateNativeInstance(target);
 		GC.KeepAlive(this);
-		return ptr;
+		return target;
 	}
 
 	private unsafe void deleteWeakPointer()

@@ -26,10 +26,10 @@ namespace Autodesk.Revit
 		internal unsafe global::DuctPressureDropData* getValidPtr()
 		{
 			Module1.validateManagedInstance(m_weakPtr);
-			global::DuctPressureDropData* ptr = (global::DuctPressureDropData*)Module1.tsp((global::ProxyLink*)m_weakPtr);
-			Module1.validateNativeInstance(ptr);
+			global::DuctPressureDropData* target = (global::DuctPressureDropData*)Module1.tsp((global::ProxyLink*)m_weakPtr);
+			Module1.validateNativeInstance(target);
 			GC.KeepAlive(this);
-			return ptr;
+			return target;
 		}
 
 		/// <summary>

@@ -26,10 +26,10 @@ namespace Autodesk.Revit
 		internal unsafe global::ElectricalDemandPowerCalculationDetailsData* getValidPtr()
 		{
 			Module1.validateManagedInstance(m_weakPtr);
-			global::ElectricalDemandPowerCalculationDetailsData* ptr = (global::ElectricalDemandPowerCalculationDetailsData*)Module1.tsp((global::ProxyLink*)m_weakPtr);
-			Module1.validateNativeInstance(ptr);
+			global::ElectricalDemandPowerCalculationDetailsData* target = (global::ElectricalDemandPowerCalculationDetailsData*)Module1.tsp((global::ProxyLink*)m_weakPtr);
+			Module1.validateNativeInstance(target);
 			GC.KeepAlive(this);
-			return ptr;
+			return target;
 		}
 
 		/// <summary>

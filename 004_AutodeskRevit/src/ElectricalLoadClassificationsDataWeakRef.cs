@@ -26,10 +26,10 @@ namespace Autodesk.Revit
 		internal unsafe global::ElectricalLoadClassificationsData* getValidPtr()
 		{
 			Module1.validateManagedInstance(m_weakPtr);
-			global::ElectricalLoadClassificationsData* ptr = (global::ElectricalLoadClassificationsData*)Module1.getObject((ProxyLink*)m_weakPtr);
-			Module1.validateNativeInstance(ptr);
+			global::ElectricalLoadClassificationsData* target = (global::ElectricalLoadClassificationsData*)Module1.getObject((ProxyLink*)m_weakPtr);
+			Module1.validateNativeInstance(target);
 			GC.KeepAlive(this);
-			return ptr;
+			return target;
 		}
 
 		/// <summary>

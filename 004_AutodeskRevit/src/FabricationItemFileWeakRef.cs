@@ -26,10 +26,10 @@ namespace Autodesk.Revit
 		internal unsafe global::FabricationItemFile* getValidPtr()
 		{
 			Module1.validateManagedInstance(m_weakPtr);
-			global::FabricationItemFile* ptr = (global::FabricationItemFile*)Module1.tsp((global::ProxyLink*)m_weakPtr);
-			Module1.validateNativeInstance(ptr);
+			global::FabricationItemFile* target = (global::FabricationItemFile*)Module1.tsp((global::ProxyLink*)m_weakPtr);
+			Module1.validateNativeInstance(target);
 			GC.KeepAlive(this);
-			return ptr;
+			return target;
 		}
 
 		/// <summary>

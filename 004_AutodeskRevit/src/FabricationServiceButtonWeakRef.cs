@@ -26,10 +26,10 @@ internal class FabricationServiceButtonWeakRef : IDisposable
 	internal unsafe FabricationServiceButton* getValidPtr()
 	{
 		Module1.validateManagedInstance(m_weakPtr);
-		FabricationServiceButton* ptr = (FabricationServiceButton*)Module1.tsp((ProxyLink*)m_weakPtr);
-		Module1.validateNativeInstance(ptr);
+		FabricationServiceButton* target = (FabricationServiceButton*)Module1.tsp((ProxyLink*)m_weakPtr);
+		Module1.validateNativeInstance(target);
 		GC.KeepAlive(this);
-		return ptr;
+		return target;
 	}
 
 	private unsafe void deleteWeakPointer()

@@ -26,10 +26,10 @@ internal class MEPAnalyticalSegmentWeakRef : IDisposable
 	internal unsafe MEPAnalyticalSegment* getValidPtr()
 	{
 		Module1.validateManagedInstance(m_weakPtr);
-		MEPAnalyticalSegment* ptr = (MEPAnalyticalSegment*)Module1.getObject((ProxyLink*)m_weakPtr);
-		Module1.validateNativeInstance(ptr);
+		MEPAnalyticalSegment* target = (MEPAnalyticalSegment*)Module1.getObject((ProxyLink*)m_weakPtr);
+		Module1.validateNativeInstance(target);
 		GC.KeepAlive(this);
-		return ptr;
+		return target;
 	}
 
 	private unsafe void deleteWeakPointer()

@@ -48,14 +48,14 @@ internal partial class Module1
 		}
 		*(long*)nativeObj = (long)managedObj.getNativeObjectAsFabricationPartSizeMap();
 	}
-	internal unsafe static void* DeleteNetworkChangeService(FabricationNetworkChangeService* h, uint A_0)
+	internal unsafe static void* DeleteNetworkChangeService(FabricationNetworkChangeService* h, uint deleteFlags)
 	{
 		// The cleanup call runs before any release, so the object is torn down even when its
 		// memory is not freed.
 		vyq(h);
-		// Bit 1 of A_0 decides whether storage is released after the cleanup call on h. When the
+		// Bit 1 of deleteFlags decides whether storage is released after the cleanup call on h. When the
 		// bit is clear, only the cleanup runs and the memory stays with the caller.
-		if ((A_0 & 1) != 0)
+		if ((deleteFlags & 1) != 0)
 		{
 			delete((void*)h, 320uL);
 		}
@@ -72,15 +72,15 @@ internal partial class Module1
 	{
 		// The record's first 8 bytes hold the native pointer. A zero there yields a null proxy and
 		// leaves the record untouched.
-		nuint num = (nuint)(*(long*)nativeObj);
-		if (num == 0)
+		nuint address = (nuint)(*(long*)nativeObj);
+		if (address == 0)
 		{
 			managedObj = null;
 			return;
 		}
-		FabricationPartRouteEnd* nativeObj2 = (FabricationPartRouteEnd*)num;
+		FabricationPartRouteEnd* takenObject = (FabricationPartRouteEnd*)address;
 		*(long*)nativeObj = 0L;
-		managedObj = new FabricationPartRouteEndProxy(nativeObj2);
+		managedObj = new FabricationPartRouteEndProxy(takenObject);
 	}
 	internal unsafe static void ManagedToNativePartRouteEnd(FabricationPartRouteEndProxy managedObj, FabricationPartRouteEnd** nativeObj, ManagedProxyToNativeParameter convParam)
 	{
@@ -118,15 +118,15 @@ internal partial class Module1
 	}
 	internal unsafe static void NativeToManagedServiceButton(NativeRecord085* nativeObj, ref FabricationServiceButtonProxy managedObj)
 	{
-		nuint num = (nuint)(*(long*)nativeObj);
-		if (num == 0)
+		nuint address = (nuint)(*(long*)nativeObj);
+		if (address == 0)
 		{
 			managedObj = null;
 			return;
 		}
-		FabricationServiceButton* nativeObj2 = (FabricationServiceButton*)num;
+		FabricationServiceButton* takenObject = (FabricationServiceButton*)address;
 		*(long*)nativeObj = 0L;
-		managedObj = new FabricationServiceButtonProxy(nativeObj2, true);
+		managedObj = new FabricationServiceButtonProxy(takenObject, true);
 	}
 	internal unsafe static void ManagedToNativeServiceButton(FabricationServiceButtonProxy managedObj, FabricationServiceButton** nativeObj, ManagedProxyToNativeParameter convParam)
 	{
@@ -147,15 +147,15 @@ internal partial class Module1
 	}
 	internal unsafe static void NativeToManagedVersionInfo(NativeRecord087* nativeObj, ref FabricationVersionInfoProxy managedObj)
 	{
-		nuint num = (nuint)(*(long*)nativeObj);
-		if (num == 0)
+		nuint address = (nuint)(*(long*)nativeObj);
+		if (address == 0)
 		{
 			managedObj = null;
 			return;
 		}
-		FabricationVersionInfo* nativeObj2 = (FabricationVersionInfo*)num;
+		FabricationVersionInfo* takenObject = (FabricationVersionInfo*)address;
 		*(long*)nativeObj = 0L;
-		managedObj = new FabricationVersionInfoProxy(nativeObj2, true);
+		managedObj = new FabricationVersionInfoProxy(takenObject, true);
 	}
 	internal unsafe static bme* ClearHandleBme(bme* h)
 	{
@@ -183,12 +183,12 @@ internal partial class Module1
 		}
 		*(long*)nativeObj = (long)managedObj.getNativeObjectAsElement();
 	}
-	internal unsafe static void* DeletePartRouteEnd(FabricationPartRouteEnd* h, uint A_0)
+	internal unsafe static void* DeletePartRouteEnd(FabricationPartRouteEnd* h, uint deleteFlags)
 	{
 		// Only bit 1 is checked here. There is no alternate release path, so any set bit 1 always
 		// ends in the sized delete.
 		ucx(h);
-		if ((A_0 & 1) != 0)
+		if ((deleteFlags & 1) != 0)
 		{
 			delete((void*)h, 64uL);
 		}
@@ -215,16 +215,16 @@ internal partial class Module1
 	{
 		return new FabricationPartTypeProxy(pNativeObj, owned);
 	}
-	internal unsafe static void* DeleteRodInfo(FabricationRodInfo* h, uint A_0)
+	internal unsafe static void* DeleteRodInfo(FabricationRodInfo* h, uint deleteFlags)
 	{
 		// The cleanup of h always runs first. Bit 1 then requests release, and bit 4 picks between
 		// a sized delete and the other release routine. With bit 1 clear, bit 4 is ignored.
 		ucy(h);
-		if ((A_0 & 1) != 0)
+		if ((deleteFlags & 1) != 0)
 		{
 			// The release paths differ: with bit 4 clear, ucw releases h; with bit 4 set, the
 			// sized delete is used instead.
-			if ((A_0 & 4) == 0)
+			if ((deleteFlags & 4) == 0)
 			{
 				ucw((void*)h);
 			}
@@ -499,14 +499,14 @@ internal partial class Module1
 		}
 		*(long*)nativeObj = (long)managedObj.getNativeObjectAsNetworkSegmentData();
 	}
-	internal unsafe static void* DeleteAnalysisModelCell(MEPAnalyticalModelCell* h, uint A_0)
+	internal unsafe static void* DeleteAnalysisModelCell(MEPAnalyticalModelCell* h, uint deleteFlags)
 	{
 		// This follows the same flag rules as DeleteRodInfo. Bit 1 requests release, bit 4 selects
 		// the sized delete, and the cleanup always comes first.
 		ugu(h);
-		if ((A_0 & 1) != 0)
+		if ((deleteFlags & 1) != 0)
 		{
-			if ((A_0 & 4) == 0)
+			if ((deleteFlags & 4) == 0)
 			{
 				ugt((void*)h);
 			}
@@ -523,14 +523,14 @@ internal partial class Module1
 		// them.
 		return new MEPAnalyticalModelDataProxy(pNativeObj, owned);
 	}
-	internal unsafe static void* DeleteAnalysisNode(MEPAnalyticalNode* h, uint A_0)
+	internal unsafe static void* DeleteAnalysisNode(MEPAnalyticalNode* h, uint deleteFlags)
 	{
 		// Same flag scheme: the cleanup runs unconditionally, and release happens only when bit 1
 		// is set, by udb or the sized delete depending on bit 4.
 		ugv(h);
-		if ((A_0 & 1) != 0)
+		if ((deleteFlags & 1) != 0)
 		{
-			if ((A_0 & 4) == 0)
+			if ((deleteFlags & 4) == 0)
 			{
 				udb((void*)h);
 			}
@@ -545,14 +545,14 @@ internal partial class Module1
 	{
 		return new MEPAnalyticalNodeProxy(pNativeObj, owned);
 	}
-	internal unsafe static void* DeleteAnalysisSegment(MEPAnalyticalSegment* h, uint A_0)
+	internal unsafe static void* DeleteAnalysisSegment(MEPAnalyticalSegment* h, uint deleteFlags)
 	{
 		// Same flag scheme: cleanup first, and release only with bit 1, by udf or the sized delete
 		// depending on bit 4.
 		ugw(h);
-		if ((A_0 & 1) != 0)
+		if ((deleteFlags & 1) != 0)
 		{
-			if ((A_0 & 4) == 0)
+			if ((deleteFlags & 4) == 0)
 			{
 				udf((void*)h);
 			}
@@ -569,15 +569,15 @@ internal partial class Module1
 	}
 	internal unsafe static void NativeToManagedCalculationServerInfo(NativeRecord020* nativeObj, ref MEPCalculationServerInfoProxy managedObj)
 	{
-		nuint num = (nuint)(*(long*)nativeObj);
-		if (num == 0)
+		nuint address = (nuint)(*(long*)nativeObj);
+		if (address == 0)
 		{
 			managedObj = null;
 			return;
 		}
-		MEPCalculationServerInfo* nativeObj2 = (MEPCalculationServerInfo*)num;
+		MEPCalculationServerInfo* takenObject = (MEPCalculationServerInfo*)address;
 		*(long*)nativeObj = 0L;
-		managedObj = new MEPCalculationServerInfoProxy(nativeObj2);
+		managedObj = new MEPCalculationServerInfoProxy(takenObject);
 	}
 	internal unsafe static void ManagedToNativeCalculationServerInfo(MEPCalculationServerInfoProxy managedObj, MEPCalculationServerInfo** nativeObj, ManagedProxyToNativeParameter convParam)
 	{
@@ -596,14 +596,14 @@ internal partial class Module1
 		}
 		*(long*)nativeObj = (long)managedObj.getNativeObjectAsMEPCalculationServerInfo();
 	}
-	internal unsafe static void* DeleteCalculationServerInfo(MEPCalculationServerInfo* h, uint A_0)
+	internal unsafe static void* DeleteCalculationServerInfo(MEPCalculationServerInfo* h, uint deleteFlags)
 	{
 		// Same flag scheme: cleanup first, and release only with bit 1, by uda or the sized delete
 		// depending on bit 4.
 		vml(h);
-		if ((A_0 & 1) != 0)
+		if ((deleteFlags & 1) != 0)
 		{
-			if ((A_0 & 4) == 0)
+			if ((deleteFlags & 4) == 0)
 			{
 				uda((void*)h);
 			}
@@ -622,19 +622,19 @@ internal partial class Module1
 	{
 		return new MEPModelProxy(pNativeObj, owned);
 	}
-	internal unsafe static void* DeleteNetworkIterator(MEPNetworkIterator* h, uint A_0)
+	internal unsafe static void* DeleteNetworkIterator(MEPNetworkIterator* h, uint deleteFlags)
 	{
 		// Only bit 1 matters. The cleanup always runs, and the memory is freed only when that bit
 		// is set.
 		ugy(h);
-		if ((A_0 & 1) != 0)
+		if ((deleteFlags & 1) != 0)
 		{
 			delete((void*)h, 192uL);
 		}
 		return (void*)h;
 	}
 	[SpecialName]
-	internal unsafe static CurveLoopOpenFlagSettingAccessor* AssignCurveLoopOpenFlag(CurveLoopOpenFlagSettingAccessor* h, CurveLoopOpenFlagSettingAccessor* A_0)
+	internal unsafe static CurveLoopOpenFlagSettingAccessor* AssignCurveLoopOpenFlag(CurveLoopOpenFlagSettingAccessor* h, CurveLoopOpenFlagSettingAccessor* other)
 	{
 		return h;
 	}

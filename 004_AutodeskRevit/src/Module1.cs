@@ -34,17 +34,17 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The first call always runs; A_0 then decides what happens to the storage. With bit 1 clear
+    /// The first call always runs; deleteFlags then decides what happens to the storage. With bit 1 clear
     /// the object is destroyed in place and its 24 bytes are kept. With bit 1 set they are released
-    /// too: by sized delete when bit 4 is set, otherwise by tyu. For example, A_0 = 5 takes the
-    /// sized-delete path, A_0 = 1 takes the tyu path, and A_0 = 0 releases nothing.
+    /// too: by sized delete when bit 4 is set, otherwise by tyu. For example, deleteFlags = 5 takes the
+    /// sized-delete path, deleteFlags = 1 takes the tyu path, and deleteFlags = 0 releases nothing.
     /// </summary>
-    internal static unsafe void* DestroyNetworkSegmentId(NetworkSegmentId* h, uint A_0)
+    internal static unsafe void* DestroyNetworkSegmentId(NetworkSegmentId* h, uint deleteFlags)
     {
         tzk(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
-            if ((A_0 & 4u) == 0u)
+            if ((deleteFlags & 4u) == 0u)
             {
                 tyu((void*)h);
             }
@@ -95,10 +95,10 @@ internal partial class Module1
     /// Has no bit 4 choice: bit 1 alone decides whether the 40 bytes are released by sized delete
     /// after tzl runs.
     /// </summary>
-    internal static unsafe void* DestroyCriticalPathIterator(CriticalPathIterator* h, uint A_0)
+    internal static unsafe void* DestroyCriticalPathIterator(CriticalPathIterator* h, uint deleteFlags)
     {
         tzl(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 40UL);
         }
@@ -106,12 +106,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 48 bytes after tzn runs.
+    /// Bit 1 of deleteFlags releases 48 bytes after tzn runs.
     /// </summary>
-    internal static unsafe void* DestroyCriticalPathCollector(CriticalPathCollector* h, uint A_0)
+    internal static unsafe void* DestroyCriticalPathCollector(CriticalPathCollector* h, uint deleteFlags)
     {
         tzn(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 48UL);
         }
@@ -119,12 +119,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 88 bytes after wjg runs.
+    /// Bit 1 of deleteFlags releases 88 bytes after wjg runs.
     /// </summary>
-    internal static unsafe void* DestroyDesignToFabricationConverter(DesignToFabricationConverter* h, uint A_0)
+    internal static unsafe void* DestroyDesignToFabricationConverter(DesignToFabricationConverter* h, uint deleteFlags)
     {
         wjg(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 88UL);
         }
@@ -145,11 +145,11 @@ internal partial class Module1
         }
         else
         {
-            DuctFittingAndAccessoryConnectorData* ptr = (DuctFittingAndAccessoryConnectorData*)(*(long*)nativeObj);
+            DuctFittingAndAccessoryConnectorData* takenObject = (DuctFittingAndAccessoryConnectorData*)(*(long*)nativeObj);
             *(long*)nativeObj = 0L;
             // owned is true here, unlike in the Wrap helpers, because the record above no longer
             // refers to the object.
-            managedObj = new DuctFittingAndAccessoryConnectorDataProxy(ptr, true);
+            managedObj = new DuctFittingAndAccessoryConnectorDataProxy(takenObject, true);
         }
     }
 
@@ -198,12 +198,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 208 bytes after uaf runs.
+    /// Bit 1 of deleteFlags releases 208 bytes after uaf runs.
     /// </summary>
-    internal static unsafe void* DestroyDuctFittingConnectorData(DuctFittingAndAccessoryConnectorData* h, uint A_0)
+    internal static unsafe void* DestroyDuctFittingConnectorData(DuctFittingAndAccessoryConnectorData* h, uint deleteFlags)
     {
         uaf(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 208UL);
         }
@@ -211,12 +211,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 96 bytes after uag runs.
+    /// Bit 1 of deleteFlags releases 96 bytes after uag runs.
     /// </summary>
-    internal static unsafe void* DestroyDuctFittingData(DuctFittingAndAccessoryData* h, uint A_0)
+    internal static unsafe void* DestroyDuctFittingData(DuctFittingAndAccessoryData* h, uint deleteFlags)
     {
         uag(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 96UL);
         }
@@ -235,9 +235,9 @@ internal partial class Module1
         }
         else
         {
-            DuctFittingAndAccessoryData* ptr = (DuctFittingAndAccessoryData*)(*(long*)nativeObj);
+            DuctFittingAndAccessoryData* takenObject = (DuctFittingAndAccessoryData*)(*(long*)nativeObj);
             *(long*)nativeObj = 0L;
-            managedObj = new DuctFittingAndAccessoryDataProxy(ptr, true);
+            managedObj = new DuctFittingAndAccessoryDataProxy(takenObject, true);
         }
     }
 
@@ -279,12 +279,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 40 bytes after uap runs.
+    /// Bit 1 of deleteFlags releases 40 bytes after uap runs.
     /// </summary>
-    internal static unsafe void* DestroyDuctFittingPressureDropItem(DuctFittingAndAccessoryPressureDropItem* h, uint A_0)
+    internal static unsafe void* DestroyDuctFittingPressureDropItem(DuctFittingAndAccessoryPressureDropItem* h, uint deleteFlags)
     {
         uap(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 40UL);
         }
@@ -292,12 +292,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 56 bytes after uaq runs.
+    /// Bit 1 of deleteFlags releases 56 bytes after uaq runs.
     /// </summary>
-    internal static unsafe void* DestroyDuctFittingPressureDropData(DuctFittingAndAccessoryPressureDropData* h, uint A_0)
+    internal static unsafe void* DestroyDuctFittingPressureDropData(DuctFittingAndAccessoryPressureDropData* h, uint deleteFlags)
     {
         uaq(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 56UL);
         }
@@ -342,12 +342,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 152 bytes after ubo runs.
+    /// Bit 1 of deleteFlags releases 152 bytes after ubo runs.
     /// </summary>
-    internal static unsafe void* DestroyDuctPressureDropData(DuctPressureDropData* h, uint A_0)
+    internal static unsafe void* DestroyDuctPressureDropData(DuctPressureDropData* h, uint deleteFlags)
     {
         ubo(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 152UL);
         }
@@ -436,12 +436,12 @@ internal partial class Module1
     /// Uses the bit 1 and bit 4 rules of DestroyNetworkSegmentId. The sized path releases 24 bytes,
     /// the other path calls ubr.
     /// </summary>
-    internal static unsafe void* DestroyDemandFactorValue(ElectricalDemandFactorValue* h, uint A_0)
+    internal static unsafe void* DestroyDemandFactorValue(ElectricalDemandFactorValue* h, uint deleteFlags)
     {
         whj(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
-            if ((A_0 & 4u) == 0u)
+            if ((deleteFlags & 4u) == 0u)
             {
                 ubr((void*)h);
             }
@@ -465,9 +465,9 @@ internal partial class Module1
         }
         else
         {
-            ElectricalDemandPowerCalculationDetailsData* ptr = (ElectricalDemandPowerCalculationDetailsData*)(*(long*)nativeObj);
+            ElectricalDemandPowerCalculationDetailsData* takenObject = (ElectricalDemandPowerCalculationDetailsData*)(*(long*)nativeObj);
             *(long*)nativeObj = 0L;
-            managedObj = new ElectricalDemandPowerCalculationDetailsDataProxy(ptr, true);
+            managedObj = new ElectricalDemandPowerCalculationDetailsDataProxy(takenObject, true);
         }
     }
 
@@ -504,12 +504,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 96 bytes after ucg runs.
+    /// Bit 1 of deleteFlags releases 96 bytes after ucg runs.
     /// </summary>
-    internal static unsafe void* DestroyDemandDetailsData(ElectricalDemandPowerCalculationDetailsData* h, uint A_0)
+    internal static unsafe void* DestroyDemandDetailsData(ElectricalDemandPowerCalculationDetailsData* h, uint deleteFlags)
     {
         ucg(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 96UL);
         }
@@ -530,12 +530,12 @@ internal partial class Module1
     /// Uses the bit 1 and bit 4 rules of DestroyNetworkSegmentId. The sized path releases 72 bytes,
     /// the other path calls uce.
     /// </summary>
-    internal static unsafe void* DestroyLoadClassificationsData(ElectricalLoadClassificationsData* h, uint A_0)
+    internal static unsafe void* DestroyLoadClassificationsData(ElectricalLoadClassificationsData* h, uint deleteFlags)
     {
         uch(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
-            if ((A_0 & 4u) == 0u)
+            if ((deleteFlags & 4u) == 0u)
             {
                 uce((void*)h);
             }
@@ -565,12 +565,12 @@ internal partial class Module1
     /// Uses the bit 1 and bit 4 rules of DestroyNetworkSegmentId. The sized path releases 128
     /// bytes, the other path calls twe.
     /// </summary>
-    internal static unsafe void* DestroyPerPhaseData(ElectricalPerPhaseData* h, uint A_0)
+    internal static unsafe void* DestroyPerPhaseData(ElectricalPerPhaseData* h, uint deleteFlags)
     {
         tws(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
-            if ((A_0 & 4u) == 0u)
+            if ((deleteFlags & 4u) == 0u)
             {
                 twe((void*)h);
             }
@@ -588,12 +588,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 56 bytes after wei runs.
+    /// Bit 1 of deleteFlags releases 56 bytes after wei runs.
     /// </summary>
-    internal static unsafe void* DestroyAncillaryUsage(FabricationAncillaryUsage* h, uint A_0)
+    internal static unsafe void* DestroyAncillaryUsage(FabricationAncillaryUsage* h, uint deleteFlags)
     {
         wei(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 56UL);
         }
@@ -612,9 +612,9 @@ internal partial class Module1
         }
         else
         {
-            FabricationAncillaryUsage* ptr = (FabricationAncillaryUsage*)(*(long*)nativeObj);
+            FabricationAncillaryUsage* takenObject = (FabricationAncillaryUsage*)(*(long*)nativeObj);
             *(long*)nativeObj = 0L;
-            managedObj = new FabricationAncillaryUsageProxy(ptr);
+            managedObj = new FabricationAncillaryUsageProxy(takenObject);
         }
     }
 
@@ -657,9 +657,9 @@ internal partial class Module1
         }
         else
         {
-            FabricationItemFile* ptr = (FabricationItemFile*)(*(long*)nativeObj);
+            FabricationItemFile* takenObject = (FabricationItemFile*)(*(long*)nativeObj);
             *(long*)nativeObj = 0L;
-            managedObj = new FabricationItemFileProxy(ptr, true);
+            managedObj = new FabricationItemFileProxy(takenObject, true);
         }
     }
 
@@ -713,9 +713,9 @@ internal partial class Module1
         }
         else
         {
-            FabricationItemFolder* ptr = (FabricationItemFolder*)(*(long*)nativeObj);
+            FabricationItemFolder* takenObject = (FabricationItemFolder*)(*(long*)nativeObj);
             *(long*)nativeObj = 0L;
-            managedObj = new FabricationItemFolderProxy(ptr, true);
+            managedObj = new FabricationItemFolderProxy(takenObject, true);
         }
     }
 
@@ -753,9 +753,9 @@ internal partial class Module1
     /// Both slots are viewed as NativeProxyLinkA for pbk. The left-hand slot h is returned so the
     /// call can be used like an assignment.
     /// </summary>
-    internal static unsafe NativeProxyLinkB* AssignProxyLink(NativeProxyLinkB* h, NativeProxyLinkB* A_0)
+    internal static unsafe NativeProxyLinkB* AssignProxyLink(NativeProxyLinkB* h, NativeProxyLinkB* other)
     {
-        pbk((NativeProxyLinkA*)h, (NativeProxyLinkA*)A_0);
+        pbk((NativeProxyLinkA*)h, (NativeProxyLinkA*)other);
         return h;
     }
 
@@ -798,9 +798,9 @@ internal partial class Module1
         }
         else
         {
-            FabricationService* ptr = (FabricationService*)(*(long*)nativeObj);
+            FabricationService* takenObject = (FabricationService*)(*(long*)nativeObj);
             *(long*)nativeObj = 0L;
-            managedObj = new FabricationServiceProxy(ptr, true);
+            managedObj = new FabricationServiceProxy(takenObject, true);
         }
     }
 
@@ -845,12 +845,12 @@ internal partial class Module1
     /// Uses the bit 1 and bit 4 rules of DestroyNetworkSegmentId. The sized path releases 152
     /// bytes, the other path calls tyf.
     /// </summary>
-    internal static unsafe void* DestroyFabricationConfigurationInfo(FabricationConfigurationInfo* h, uint A_0)
+    internal static unsafe void* DestroyFabricationConfigurationInfo(FabricationConfigurationInfo* h, uint deleteFlags)
     {
         wed(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
-            if ((A_0 & 4u) == 0u)
+            if ((deleteFlags & 4u) == 0u)
             {
                 tyf((void*)h);
             }
@@ -863,12 +863,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 32 bytes after ucp runs.
+    /// Bit 1 of deleteFlags releases 32 bytes after ucp runs.
     /// </summary>
-    internal static unsafe void* DestroyConnectionValidationWarning(ConnectionValidationWarning* h, uint A_0)
+    internal static unsafe void* DestroyConnectionValidationWarning(ConnectionValidationWarning* h, uint deleteFlags)
     {
         ucp(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 32UL);
         }
@@ -876,12 +876,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 24 bytes after ucq runs.
+    /// Bit 1 of deleteFlags releases 24 bytes after ucq runs.
     /// </summary>
-    internal static unsafe void* DestroyConnectionValidationInfo(ConnectionValidationInfo* h, uint A_0)
+    internal static unsafe void* DestroyConnectionValidationInfo(ConnectionValidationInfo* h, uint deleteFlags)
     {
         ucq(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 24UL);
         }
@@ -889,12 +889,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 32 bytes after ucr runs.
+    /// Bit 1 of deleteFlags releases 32 bytes after ucr runs.
     /// </summary>
-    internal static unsafe void* DestroyFabricationVersionInfo(FabricationVersionInfo* h, uint A_0)
+    internal static unsafe void* DestroyFabricationVersionInfo(FabricationVersionInfo* h, uint deleteFlags)
     {
         ucr(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 32UL);
         }
@@ -902,12 +902,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 40 bytes after ucs runs.
+    /// Bit 1 of deleteFlags releases 40 bytes after ucs runs.
     /// </summary>
-    internal static unsafe void* DestroyReloadSwapOutInfo(ReloadSwapOutInfo* h, uint A_0)
+    internal static unsafe void* DestroyReloadSwapOutInfo(ReloadSwapOutInfo* h, uint deleteFlags)
     {
         ucs(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 40UL);
         }
@@ -915,12 +915,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 releases 80 bytes after wde runs.
+    /// Bit 1 of deleteFlags releases 80 bytes after wde runs.
     /// </summary>
-    internal static unsafe void* DestroyConfigurationReloadInfo(ConfigurationReloadInfo* h, uint A_0)
+    internal static unsafe void* DestroyConfigurationReloadInfo(ConfigurationReloadInfo* h, uint deleteFlags)
     {
         wde(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
             delete((void*)h, 80UL);
         }
@@ -963,12 +963,12 @@ internal partial class Module1
     /// Uses the bit 1 and bit 4 rules of DestroyNetworkSegmentId. The sized path releases 104
     /// bytes, the other path calls ucj.
     /// </summary>
-    internal static unsafe void* DestroyFabricationDim(FabricationDim* h, uint A_0)
+    internal static unsafe void* DestroyFabricationDim(FabricationDim* h, uint deleteFlags)
     {
         vzl(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
-            if ((A_0 & 4u) == 0u)
+            if ((deleteFlags & 4u) == 0u)
             {
                 ucj((void*)h);
             }
@@ -1034,12 +1034,12 @@ internal partial class Module1
     /// Uses the bit 1 and bit 4 rules of DestroyNetworkSegmentId. The sized path releases 96 bytes,
     /// the other path calls ucu.
     /// </summary>
-    internal static unsafe void* DestroyFabricationHostedInfo(FabricationHostedInfo* h, uint A_0)
+    internal static unsafe void* DestroyFabricationHostedInfo(FabricationHostedInfo* h, uint deleteFlags)
     {
         ucv(h);
-        if ((A_0 & 1u) != 0u)
+        if ((deleteFlags & 1u) != 0u)
         {
-            if ((A_0 & 4u) == 0u)
+            if ((deleteFlags & 4u) == 0u)
             {
                 ucu((void*)h);
             }

@@ -38,10 +38,10 @@ private   void   finalize()
     internal unsafe ConduitSizeSet*  getValidPtr()
 {
     Module1.validateManagedInstance(m_weakPtr);
-    var ptr = (ConduitSizeSet*)Module1.getObject((ProxyLink*)m_weakPtr);
-    Module1.validateNativeInstance(ptr);
+    var target = (ConduitSizeSet*)Module1.getObject((ProxyLink*)m_weakPtr);
+    Module1.validateNativeInstance(target);
     System.GC.KeepAlive(this);
-    return ptr;
+    return target;
 }
 
 

@@ -38,7 +38,7 @@ private   void   finalize()
 {
     deleteWeakPointer();
     var pSmartPointer = (ConnectionValidationWarningWeakPtr*)Module1.@new((ulong)8);
-    var flag = false;
+    var succeeded = false;
     try
     {
         if (pSmartPointer != null)
@@ -52,17 +52,17 @@ private   void   finalize()
             {
                 m_weakPtr = pSmartPointer;
             }
-            flag = true;
+            succeeded = true;
             return;
         }
         // Reached only when allocation returns null; the handle is then left empty.
         m_weakPtr = null;
-    flag = true;
+    succeeded = true;
     }
     finally
     {
         // Frees the new link if setObject threw before ownership moved to m_weakPtr.
-        if (!flag)
+        if (!succeeded)
         {
             Module1.delete(pSmartPointer, 8ul);
         }
@@ -76,10 +76,10 @@ private   void   finalize()
     internal unsafe ConnectionValidationWarning*  getValidPtr()
 {
     Module1.validateManagedInstance(m_weakPtr);
-    var ptr = (ConnectionValidationWarning*)Module1.getObject((ProxyLink*)m_weakPtr);
-    Module1.validateNativeInstance(ptr);
+    var target = (ConnectionValidationWarning*)Module1.getObject((ProxyLink*)m_weakPtr);
+    Module1.validateNativeInstance(target);
     System.GC.KeepAlive(this);
-    return ptr;
+    return target;
 }
 
 

@@ -31,10 +31,10 @@ private unsafe FabricationConfigurationInfoWeakPtr*  m_weakPtr;
     internal unsafe FabricationConfigurationInfo* getValidPtr()
     {
     	Module1.validateManagedInstance(m_weakPtr);
-    	FabricationConfigurationInfo* ptr = (FabricationConfigurationInfo*)Module1.getObject((ProxyLink*)m_weakPtr);
-    	Module1.validateNativeInstance(ptr);
+    	FabricationConfigurationInfo* target = (FabricationConfigurationInfo*)Module1.getObject((ProxyLink*)m_weakPtr);
+    	Module1.validateNativeInstance(target);
     	GC.KeepAlive(this);
-    	return ptr;
+    	return target;
     }
 
 private   void dispose()

@@ -23,10 +23,10 @@ internal class WeakObjectRef : IDisposable
 	internal unsafe FabricationRodInfo* getValidPtr()
 	{
 		Module1.validateManagedInstance(m_weakPtr);
-		FabricationRodInfo* ptr = (FabricationRodInfo*)Module1.getObject(m_weakPtr);
-		Module1.validateNativeInstance(ptr);
+		FabricationRodInfo* target = (FabricationRodInfo*)Module1.getObject(m_weakPtr);
+		Module1.validateNativeInstance(target);
 		GC.KeepAlive(this);
-		return ptr;
+		return target;
 	}
 
 	private unsafe void deleteWeakPointer()

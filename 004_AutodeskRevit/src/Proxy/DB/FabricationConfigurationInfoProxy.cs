@@ -121,22 +121,22 @@ public unsafe   bool IsValidObject
 /// </summary>
 protected unsafe FabricationConfigurationInfo*  getValidObject()
 {
-    var ptr = default(FabricationConfigurationInfo*);
+    var validObject = default(FabricationConfigurationInfo*);
     var @object = m_pOwnedObject;
     if (@object != null)
     {
-        ptr = @object;
+        validObject = @object;
     }
     else
     {
-        ptr = m_wpRefObject.getValidPtr();
+        validObject = m_wpRefObject.getValidPtr();
     }
-    if (ptr == null)
+    if (validObject == null)
     {
         throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIFabricationConfigurationProxy.cpp", 475, "Autodesk::Revit::Proxy::DB::FabricationConfigurationInfoProxy::getValidObject"), "Cannot access disposed object of type FabricationConfigurationInfo.");
     }
     System.GC.KeepAlive(this);
-    return ptr;
+    return validObject;
 }
 
 

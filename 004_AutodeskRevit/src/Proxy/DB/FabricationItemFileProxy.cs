@@ -36,22 +36,22 @@ namespace Autodesk.Revit.Proxy.DB
 		/// </summary>
 		internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			global::FabricationItemFile* ptr = m_pOwnedObject;
-			if (ptr == null)
+			global::FabricationItemFile* ownedObject = m_pOwnedObject;
+			if (ownedObject == null)
 			{
 				return;
 			}
 			if (disposing)
 			{
-				Module1.FabricationItemFile_Delete(ptr);
+				Module1.FabricationItemFile_Delete(ownedObject);
 			}
 			else if (Module1.wrr() != null)
 			{
-				Module1.DiscardedObjectsHospice_scheduleDelete_FabricationItemFile(Module1.twb(Module1.wrr()), ptr);
+				Module1.DiscardedObjectsHospice_scheduleDelete_FabricationItemFile(Module1.twb(Module1.wrr()), ownedObject);
 			}
 			else if (Module1.wrq())
 			{
-				Module1.FabricationItemFile_Delete(ptr);
+				Module1.FabricationItemFile_Delete(ownedObject);
 			}
 			m_pOwnedObject = null;
 		}
@@ -84,22 +84,22 @@ namespace Autodesk.Revit.Proxy.DB
 		/// </summary>
 		protected unsafe global::FabricationItemFile* getValidObject()
 		{
-			global::FabricationItemFile* ptr;
-			global::FabricationItemFile* ptr2 = m_pOwnedObject;
-			if (ptr2 != null)
+			global::FabricationItemFile* validObject;
+			global::FabricationItemFile* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
-				ptr = ptr2;
+				validObject = ownedObject;
 			}
 			else
 			{
-				ptr = m_wpRefObject.getValidPtr();
+				validObject = m_wpRefObject.getValidPtr();
 			}
-			if (ptr == null)
+			if (validObject == null)
 			{
 				throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIFabricationItemFileProxy.cpp", 162, "Autodesk::Revit::Proxy::DB::FabricationItemFileProxy::getValidObject"), "Cannot access disposed object of type FabricationItemFile.");
 			}
 			GC.KeepAlive(this);
-			return ptr;
+			return validObject;
 		}
 
 		internal unsafe global::FabricationItemFile* getNativeObjectAsFabricationItemFile()

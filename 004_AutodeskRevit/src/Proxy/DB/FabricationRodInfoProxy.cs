@@ -33,8 +33,8 @@ internal class FabricationRodInfoProxy : IDisposable
 
 	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		FabricationRodInfo* ptr = m_pOwnedObject;
-		if (ptr == null)
+		FabricationRodInfo* ownedObject = m_pOwnedObject;
+		if (ownedObject == null)
 		{
 			return;
 		}
@@ -43,24 +43,24 @@ internal class FabricationRodInfoProxy : IDisposable
 		// and otherwise left alone.
 		if (disposing)
 		{
-			FabricationRodInfo* ptr2 = ptr;
-			Module1.ucy(ptr2);
-			Module1.ucw(ptr2);
+			FabricationRodInfo* disposedObject = ownedObject;
+			Module1.ucy(disposedObject);
+			Module1.ucw(disposedObject);
 		}
 		else if (Module1.wrr() != null)
 		{
 			DiscardedObjectsHospice* hospice = Module1.twb(Module1.wrr());
-			ptr = m_pOwnedObject;
-			Module1.qjq(hospice, ptr);
+			ownedObject = m_pOwnedObject;
+			Module1.qjq(hospice, ownedObject);
 		}
 		else if (Module1.wrq())
 		{
-			ptr = m_pOwnedObject;
-			FabricationRodInfo* ptr3 = ptr;
-			if (ptr3 != null)
+			ownedObject = m_pOwnedObject;
+			FabricationRodInfo* finalizedObject = ownedObject;
+			if (finalizedObject != null)
 			{
-				Module1.ucy(ptr3);
-				Module1.ucw(ptr3);
+				Module1.ucy(finalizedObject);
+				Module1.ucw(finalizedObject);
 			}
 		}
 		// Cleared on every path, so a second release returns early and never frees the same
@@ -73,26 +73,26 @@ internal class FabricationRodInfoProxy : IDisposable
 		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
-			bool flag = ((m_pOwnedObject != null) ? true : (m_wpRefObject.isValid() ? true : false));
+			bool valid = ((m_pOwnedObject != null) ? true : (m_wpRefObject.isValid() ? true : false));
 			// Keeps this proxy reachable until the check is done, so the finalizer cannot release
 			// the pointer being tested.
 			GC.KeepAlive(this);
-			return flag;
+			return valid;
 		}
 	}
 
 	protected unsafe FabricationRodInfo* getValidObject()
 	{
-		FabricationRodInfo* ptr = m_pOwnedObject;
+		FabricationRodInfo* ownedObject = m_pOwnedObject;
 		// Falls back to the weak reference only when nothing is owned; a null from either path
 		// means the object is gone.
-		FabricationRodInfo* ptr2 = ((ptr != null) ? ptr : m_wpRefObject.getValidPtr());
-		if (ptr2 == null)
+		FabricationRodInfo* validObject = ((ownedObject != null) ? ownedObject : m_wpRefObject.getValidPtr());
+		if (validObject == null)
 		{
 			throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIFabricationRodInfoProxy.cpp", 406, "Autodesk::Revit::Proxy::DB::FabricationRodInfoProxy::getValidObject"), "Cannot access disposed object of type FabricationRodInfo.");
 		}
 		GC.KeepAlive(this);
-		return ptr2;
+		return validObject;
 	}
 
 	internal unsafe FabricationRodInfo* getNativeObjectAsFabricationRodInfo()

@@ -37,22 +37,22 @@ internal partial class FabricationServiceButtonProxy : IDisposable
 	/// </summary>
 	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		FabricationServiceButton* ptr = m_pOwnedObject;
-		if (ptr == null)
+		FabricationServiceButton* ownedObject = m_pOwnedObject;
+		if (ownedObject == null)
 		{
 			return;
 		}
 		if (disposing)
 		{
-			Module1.FabricationServiceButton_Delete(ptr);
+			Module1.FabricationServiceButton_Delete(ownedObject);
 		}
 		else if (Module1.wrr() != null)
 		{
-			Module1.DiscardedObjectsHospice_scheduleDelete_FabricationServiceButton(Module1.twb(Module1.wrr()), ptr);
+			Module1.DiscardedObjectsHospice_scheduleDelete_FabricationServiceButton(Module1.twb(Module1.wrr()), ownedObject);
 		}
 		else if (Module1.wrq())
 		{
-			Module1.FabricationServiceButton_Delete(ptr);
+			Module1.FabricationServiceButton_Delete(ownedObject);
 		}
 		m_pOwnedObject = null;
 	}
@@ -62,26 +62,26 @@ internal partial class FabricationServiceButtonProxy : IDisposable
 		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
-			bool flag = ((m_pOwnedObject != null) ? true : (m_wpRefObject.isValid() ? true : false));
+			bool valid = ((m_pOwnedObject != null) ? true : (m_wpRefObject.isValid() ? true : false));
 			GC.KeepAlive(this);
-			return flag;
+			return valid;
 		}
 	}
 
 	protected unsafe FabricationServiceButton* getValidObject()
 	{
-		FabricationServiceButton* ptr = m_pOwnedObject;
+		FabricationServiceButton* ownedObject = m_pOwnedObject;
 		// With no owned object the weak reference decides; a null result ends in
 		// InvalidObjectExceptionProxy rather than a null dereference.
-		FabricationServiceButton* ptr2 = ((ptr != null) ? ptr : m_wpRefObject.getValidPtr());
-		if (ptr2 == null)
+		FabricationServiceButton* validObject = ((ownedObject != null) ? ownedObject : m_wpRefObject.getValidPtr());
+		if (validObject == null)
 		{
 			throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIFabricationServiceButtonProxy.cpp", 519, "Autodesk::Revit::Proxy::DB::FabricationServiceButtonProxy::getValidObject"), "Cannot access disposed object of type FabricationServiceButton.");
 		}
 		// Keeps the proxy alive until the pointer has been read, so a finalizer cannot run
 		// mid-call.
 		GC.KeepAlive(this);
-		return ptr2;
+		return validObject;
 	}
 
 	internal unsafe FabricationServiceButton* getNativeObjectAsFabricationServiceButton()

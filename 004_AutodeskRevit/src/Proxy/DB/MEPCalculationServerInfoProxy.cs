@@ -44,8 +44,8 @@ internal class MEPCalculationServerInfoProxy : IDisposable
 
 	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		MEPCalculationServerInfo* ptr = m_pOwnedObject;
-		if (ptr == null)
+		MEPCalculationServerInfo* ownedObject = m_pOwnedObject;
+		if (ownedObject == null)
 		{
 			return;
 		}
@@ -53,24 +53,24 @@ internal class MEPCalculationServerInfoProxy : IDisposable
 		// later cleanup instead.
 		if (disposing)
 		{
-			MEPCalculationServerInfo* ptr2 = ptr;
-			Module1.vml(ptr2);
-			Module1.uda(ptr2);
+			MEPCalculationServerInfo* disposedObject = ownedObject;
+			Module1.vml(disposedObject);
+			Module1.uda(disposedObject);
 		}
 		else if (Module1.wrr() != null)
 		{
 			DiscardedObjectsHospice* hospice = Module1.twb(Module1.wrr());
-			ptr = m_pOwnedObject;
-			Module1.qmd(hospice, ptr);
+			ownedObject = m_pOwnedObject;
+			Module1.qmd(hospice, ownedObject);
 		}
 		else if (Module1.wrq())
 		{
-			ptr = m_pOwnedObject;
-			MEPCalculationServerInfo* ptr3 = ptr;
-			if (ptr3 != null)
+			ownedObject = m_pOwnedObject;
+			MEPCalculationServerInfo* finalizedObject = ownedObject;
+			if (finalizedObject != null)
 			{
-				Module1.vml(ptr3);
-				Module1.uda(ptr3);
+				Module1.vml(finalizedObject);
+				Module1.uda(finalizedObject);
 			}
 		}
 		// Makes a repeated release a no-op.
@@ -79,13 +79,13 @@ internal class MEPCalculationServerInfoProxy : IDisposable
 
 	protected unsafe MEPCalculationServerInfo* getValidObject()
 	{
-		MEPCalculationServerInfo* ptr = m_pOwnedObject;
+		MEPCalculationServerInfo* ownedObject = m_pOwnedObject;
 		// No fallback exists here, so disposal makes every later access throw.
-		if (ptr == null)
+		if (ownedObject == null)
 		{
 			throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIMEPCalculationEnumsProxy.cpp", 254, "Autodesk::Revit::Proxy::DB::MEPCalculationServerInfoProxy::getValidObject"), "Cannot access disposed object of type MEPCalculationServerInfo.");
 		}
-		return ptr;
+		return ownedObject;
 	}
 
 	internal unsafe MEPCalculationServerInfo* getNativeObjectAsMEPCalculationServerInfo()

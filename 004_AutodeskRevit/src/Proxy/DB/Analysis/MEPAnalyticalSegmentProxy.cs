@@ -32,8 +32,8 @@ internal class MEPAnalyticalSegmentProxy : IDisposable
 
 	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		MEPAnalyticalSegment* ptr = m_pOwnedObject;
-		if (ptr == null)
+		MEPAnalyticalSegment* ownedObject = m_pOwnedObject;
+		if (ownedObject == null)
 		{
 			return;
 		}
@@ -41,24 +41,24 @@ internal class MEPAnalyticalSegmentProxy : IDisposable
 		// hospice or the Module1.wrq() check.
 		if (disposing)
 		{
-			MEPAnalyticalSegment* ptr2 = ptr;
-			Module1.ugw(ptr2);
-			Module1.udf(ptr2);
+			MEPAnalyticalSegment* disposedObject = ownedObject;
+			Module1.ugw(disposedObject);
+			Module1.udf(disposedObject);
 		}
 		else if (Module1.wrr() != null)
 		{
 			DiscardedObjectsHospice* hospice = Module1.twb(Module1.wrr());
-			ptr = m_pOwnedObject;
-			Module1.qlu(hospice, ptr);
+			ownedObject = m_pOwnedObject;
+			Module1.qlu(hospice, ownedObject);
 		}
 		else if (Module1.wrq())
 		{
-			ptr = m_pOwnedObject;
-			MEPAnalyticalSegment* ptr3 = ptr;
-			if (ptr3 != null)
+			ownedObject = m_pOwnedObject;
+			MEPAnalyticalSegment* finalizedObject = ownedObject;
+			if (finalizedObject != null)
 			{
-				Module1.ugw(ptr3);
-				Module1.udf(ptr3);
+				Module1.ugw(finalizedObject);
+				Module1.udf(finalizedObject);
 			}
 		}
 		// Nulling here keeps IsValidObject accurate and stops a double free.
@@ -70,24 +70,24 @@ internal class MEPAnalyticalSegmentProxy : IDisposable
 		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
-			bool flag = ((m_pOwnedObject != null) ? true : (m_wpRefObject.isValid() ? true : false));
+			bool valid = ((m_pOwnedObject != null) ? true : (m_wpRefObject.isValid() ? true : false));
 			GC.KeepAlive(this);
-			return flag;
+			return valid;
 		}
 	}
 
 	protected unsafe MEPAnalyticalSegment* getValidObject()
 	{
-		MEPAnalyticalSegment* ptr = m_pOwnedObject;
+		MEPAnalyticalSegment* ownedObject = m_pOwnedObject;
 		// A disposed owned pointer falls back to the weak reference, so the proxy can stay valid
 		// after release.
-		MEPAnalyticalSegment* ptr2 = ((ptr != null) ? ptr : m_wpRefObject.getValidPtr());
-		if (ptr2 == null)
+		MEPAnalyticalSegment* validObject = ((ownedObject != null) ? ownedObject : m_wpRefObject.getValidPtr());
+		if (validObject == null)
 		{
 			throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIMEPAnalyticalSegmentProxy.cpp", 484, "Autodesk::Revit::Proxy::DB::Analysis::MEPAnalyticalSegmentProxy::getValidObject"), "Cannot access disposed object of type MEPAnalyticalSegment.");
 		}
 		GC.KeepAlive(this);
-		return ptr2;
+		return validObject;
 	}
 
 	internal unsafe MEPAnalyticalSegment* getNativeObjectAsMEPAnalyticalSegment()

@@ -100,22 +100,22 @@ public unsafe   bool IsValidObject
 /// </summary>
 protected unsafe  ConduitSizeSet* getValidObject()
 {
-    var ptr = default(ConduitSizeSet*);
+    var validObject = default(ConduitSizeSet*);
     var @object = m_pOwnedObject;
     if (@object != null)
     {
-        ptr = @object;
+        validObject = @object;
     }
     else
     {
-        ptr = m_wpRefObject.getValidPtr();
+        validObject = m_wpRefObject.getValidPtr();
     }
-    if (ptr == null)
+    if (validObject == null)
     {
         throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIConduitSizesProxy.cpp", 463, "Autodesk::Revit::Proxy::DB::Electrical::ConduitSizesProxy::getValidObject"), "Cannot access disposed object of type ConduitSizeSet.");
     }
     System.GC.KeepAlive(this);
-    return ptr;
+    return validObject;
 }
 
 

@@ -51,30 +51,30 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 		/// </summary>
 		internal unsafe virtual void ReleaseUnmanagedResources(bool disposing)
 		{
-			global::ElectricalDemandFactorValue* ptr = m_pOwnedObject;
-			if (ptr != null)
+			global::ElectricalDemandFactorValue* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
-				global::ElectricalDemandFactorValue* ptr2;
+				global::ElectricalDemandFactorValue* finalizedObject;
 				if (disposing)
 				{
-					global::ElectricalDemandFactorValue* ptr3 = ptr;
-					Module1.whj(ptr3);
-					Module1.ubr(ptr3);
+					global::ElectricalDemandFactorValue* disposedObject = ownedObject;
+					Module1.whj(disposedObject);
+					Module1.ubr(disposedObject);
 				}
 				else if (Module1.wrr() != null)
 				{
 					global::DiscardedObjectsHospice* ownerHospice = Module1.twb(Module1.wrr());
-					ptr = m_pOwnedObject;
-					Module1.qeo(ownerHospice, ptr);
+					ownedObject = m_pOwnedObject;
+					Module1.qeo(ownerHospice, ownedObject);
 				}
 				else if (Module1.wrq())
 				{
-					ptr = m_pOwnedObject;
-					ptr2 = ptr;
-					if (ptr2 != null)
+					ownedObject = m_pOwnedObject;
+					finalizedObject = ownedObject;
+					if (finalizedObject != null)
 					{
-						Module1.whj(ptr2);
-						Module1.ubr(ptr2);
+						Module1.whj(finalizedObject);
+						Module1.ubr(finalizedObject);
 					}
 				}
 				m_pOwnedObject = null;
@@ -86,12 +86,12 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 		/// </summary>
 		protected unsafe global::ElectricalDemandFactorValue* getValidObject()
 		{
-			global::ElectricalDemandFactorValue* ptr = m_pOwnedObject;
-			if (ptr == null)
+			global::ElectricalDemandFactorValue* ownedObject = m_pOwnedObject;
+			if (ownedObject == null)
 			{
 				throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIElectricalDemandFactorValueProxy.cpp", 220, "Autodesk::Revit::Proxy::DB::Electrical::ElectricalDemandFactorValueProxy::getValidObject"), "Cannot access disposed object of type ElectricalDemandFactorValue.");
 			}
-			return ptr;
+			return ownedObject;
 		}
 
 		internal unsafe global::ElectricalDemandFactorValue* getNativeObjectAsElectricalDemandFactorValue()

@@ -43,30 +43,30 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 		/// </summary>
 		internal unsafe virtual void ReleaseUnmanagedResources(bool disposing)
 		{
-			global::ElectricalDemandPowerCalculationDetailsData* ptr = m_pOwnedObject;
-			if (ptr != null)
+			global::ElectricalDemandPowerCalculationDetailsData* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
-				global::ElectricalDemandPowerCalculationDetailsData* ptr2;
+				global::ElectricalDemandPowerCalculationDetailsData* finalizedObject;
 				if (disposing)
 				{
-					global::ElectricalDemandPowerCalculationDetailsData* ptr3 = ptr;
-					Module1.ucg(ptr3);
-					Module1.delete(ptr3, 96uL);
+					global::ElectricalDemandPowerCalculationDetailsData* disposedObject = ownedObject;
+					Module1.ucg(disposedObject);
+					Module1.delete(disposedObject, 96uL);
 				}
 				else if (Module1.wrr() != null)
 				{
 					global::DiscardedObjectsHospice* ownerHospice = Module1.twb(Module1.wrr());
-					ptr = m_pOwnedObject;
-					Module1.qez(ownerHospice, ptr);
+					ownedObject = m_pOwnedObject;
+					Module1.qez(ownerHospice, ownedObject);
 				}
 				else if (Module1.wrq())
 				{
-					ptr = m_pOwnedObject;
-					ptr2 = ptr;
-					if (ptr2 != null)
+					ownedObject = m_pOwnedObject;
+					finalizedObject = ownedObject;
+					if (finalizedObject != null)
 					{
-						Module1.ucg(ptr2);
-						Module1.delete(ptr2, 96uL);
+						Module1.ucg(finalizedObject);
+						Module1.delete(finalizedObject, 96uL);
 					}
 				}
 				m_pOwnedObject = null;
@@ -100,22 +100,22 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 		/// </summary>
 		protected unsafe global::ElectricalDemandPowerCalculationDetailsData* getValidObject()
 		{
-			global::ElectricalDemandPowerCalculationDetailsData* ptr;
-			global::ElectricalDemandPowerCalculationDetailsData* ptr2 = m_pOwnedObject;
-			if (ptr2 != null)
+			global::ElectricalDemandPowerCalculationDetailsData* validObject;
+			global::ElectricalDemandPowerCalculationDetailsData* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
-				ptr = ptr2;
+				validObject = ownedObject;
 			}
 			else
 			{
-				ptr = m_wpRefObject.getValidPtr();
+				validObject = m_wpRefObject.getValidPtr();
 			}
-			if (ptr == null)
+			if (validObject == null)
 			{
 				throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIElectricalDemandPowerCalculationDetailsDataProxy.cpp", 163, "Autodesk::Revit::Proxy::DB::Electrical::ElectricalDemandPowerCalculationDetailsDataProxy::getValidObject"), "Cannot access disposed object of type ElectricalDemandPowerCalculationDetailsData.");
 			}
 			GC.KeepAlive(this);
-			return ptr;
+			return validObject;
 		}
 
 		internal unsafe global::ElectricalDemandPowerCalculationDetailsData* getNativeObjectAsElectricalDemandPowerCalculationDetailsData()

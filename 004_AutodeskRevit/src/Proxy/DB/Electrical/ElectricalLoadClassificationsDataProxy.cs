@@ -42,30 +42,30 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 		/// </summary>
 		internal unsafe virtual void ReleaseUnmanagedResources(bool disposing)
 		{
-			global::ElectricalLoadClassificationsData* ptr = m_pOwnedObject;
-			if (ptr != null)
+			global::ElectricalLoadClassificationsData* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
-				global::ElectricalLoadClassificationsData* ptr2;
+				global::ElectricalLoadClassificationsData* finalizedObject;
 				if (disposing)
 				{
-					global::ElectricalLoadClassificationsData* ptr3 = ptr;
-					Module1.uch(ptr3);
-					Module1.uce(ptr3);
+					global::ElectricalLoadClassificationsData* disposedObject = ownedObject;
+					Module1.uch(disposedObject);
+					Module1.uce(disposedObject);
 				}
 				else if (Module1.wrr() != null)
 				{
 					global::DiscardedObjectsHospice* ownerHospice = Module1.twb(Module1.wrr());
-					ptr = m_pOwnedObject;
-					Module1.qfc(ownerHospice, ptr);
+					ownedObject = m_pOwnedObject;
+					Module1.qfc(ownerHospice, ownedObject);
 				}
 				else if (Module1.wrq())
 				{
-					ptr = m_pOwnedObject;
-					ptr2 = ptr;
-					if (ptr2 != null)
+					ownedObject = m_pOwnedObject;
+					finalizedObject = ownedObject;
+					if (finalizedObject != null)
 					{
-						Module1.uch(ptr2);
-						Module1.uce(ptr2);
+						Module1.uch(finalizedObject);
+						Module1.uce(finalizedObject);
 					}
 				}
 				m_pOwnedObject = null;
@@ -100,22 +100,22 @@ namespace Autodesk.Revit.Proxy.DB.Electrical
 		/// </summary>
 		protected unsafe global::ElectricalLoadClassificationsData* getValidObject()
 		{
-			global::ElectricalLoadClassificationsData* ptr;
-			global::ElectricalLoadClassificationsData* ptr2 = m_pOwnedObject;
-			if (ptr2 != null)
+			global::ElectricalLoadClassificationsData* validObject;
+			global::ElectricalLoadClassificationsData* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
-				ptr = ptr2;
+				validObject = ownedObject;
 			}
 			else
 			{
-				ptr = m_wpRefObject.getValidPtr();
+				validObject = m_wpRefObject.getValidPtr();
 			}
-			if (ptr == null)
+			if (validObject == null)
 			{
 				throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIElectricalLoadClassificationsDataProxy.cpp", 371, "Autodesk::Revit::Proxy::DB::Electrical::ElectricalLoadClassificationsDataProxy::getValidObject"), "Cannot access disposed object of type ElectricalLoadClassificationsData.");
 			}
 			GC.KeepAlive(this);
-			return ptr;
+			return validObject;
 		}
 
 		internal unsafe global::ElectricalLoadClassificationsData* getNativeObjectAsElectricalLoadClassificationsData()

@@ -44,32 +44,32 @@ namespace Autodesk.Revit.Proxy.DB.Mechanical
 		/// </summary>
 		internal unsafe virtual void ReleaseUnmanagedResources(bool disposing)
 		{
-			global::DuctFittingAndAccessoryPressureDropData* ptr = m_pOwnedObject;
-			if (ptr != null)
+			global::DuctFittingAndAccessoryPressureDropData* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
-				global::DuctFittingAndAccessoryPressureDropData* ptr2;
+				global::DuctFittingAndAccessoryPressureDropData* finalizedObject;
 				if (disposing)
 				{
-					global::DuctFittingAndAccessoryPressureDropData* ptr3 = ptr;
-					Module1.uaq(ptr3);
-					Module1.delete(ptr3, 56uL);
+					global::DuctFittingAndAccessoryPressureDropData* disposedObject = ownedObject;
+					Module1.uaq(disposedObject);
+					Module1.delete(disposedObject, 56uL);
 				}
 				else if (Module1.wrr() != null)
 				{
 					// The pointer is reread from the field here instead of reusing the local copy,
 					// and it is the field's current value that is handed over.
 					global::DiscardedObjectsHospice* ownerHospice = Module1.twb(Module1.wrr());
-					ptr = m_pOwnedObject;
-					Module1.qdy(ownerHospice, ptr);
+					ownedObject = m_pOwnedObject;
+					Module1.qdy(ownerHospice, ownedObject);
 				}
 				else if (Module1.wrq())
 				{
-					ptr = m_pOwnedObject;
-					ptr2 = ptr;
-					if (ptr2 != null)
+					ownedObject = m_pOwnedObject;
+					finalizedObject = ownedObject;
+					if (finalizedObject != null)
 					{
-						Module1.uaq(ptr2);
-						Module1.delete(ptr2, 56uL);
+						Module1.uaq(finalizedObject);
+						Module1.delete(finalizedObject, 56uL);
 					}
 				}
 				m_pOwnedObject = null;
@@ -107,22 +107,22 @@ namespace Autodesk.Revit.Proxy.DB.Mechanical
 		/// </summary>
 		protected unsafe global::DuctFittingAndAccessoryPressureDropData* getValidObject()
 		{
-			global::DuctFittingAndAccessoryPressureDropData* ptr;
-			global::DuctFittingAndAccessoryPressureDropData* ptr2 = m_pOwnedObject;
-			if (ptr2 != null)
+			global::DuctFittingAndAccessoryPressureDropData* validObject;
+			global::DuctFittingAndAccessoryPressureDropData* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
-				ptr = ptr2;
+				validObject = ownedObject;
 			}
 			else
 			{
-				ptr = m_wpRefObject.getValidPtr();
+				validObject = m_wpRefObject.getValidPtr();
 			}
-			if (ptr == null)
+			if (validObject == null)
 			{
 				throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIDuctFittingAndAccessoryPressureDropDataProxy.cpp", 357, "Autodesk::Revit::Proxy::DB::Mechanical::DuctFittingAndAccessoryPressureDropDataProxy::getValidObject"), "Cannot access disposed object of type DuctFittingAndAccessoryPressureDropData.");
 			}
 			GC.KeepAlive(this);
-			return ptr;
+			return validObject;
 		}
 
 		internal unsafe global::DuctFittingAndAccessoryPressureDropData* getNativeObjectAsDuctFittingAndAccessoryPressureDropData()

@@ -42,30 +42,30 @@ namespace Autodesk.Revit.Proxy.DB.Mechanical
 		/// </summary>
 		internal unsafe virtual void ReleaseUnmanagedResources(bool disposing)
 		{
-			global::DuctPressureDropData* ptr = m_pOwnedObject;
-			if (ptr != null)
+			global::DuctPressureDropData* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
-				global::DuctPressureDropData* ptr2;
+				global::DuctPressureDropData* finalizedObject;
 				if (disposing)
 				{
-					global::DuctPressureDropData* ptr3 = ptr;
-					Module1.ubo(ptr3);
-					Module1.delete(ptr3, 152uL);
+					global::DuctPressureDropData* disposedObject = ownedObject;
+					Module1.ubo(disposedObject);
+					Module1.delete(disposedObject, 152uL);
 				}
 				else if (Module1.wrr() != null)
 				{
 					global::DiscardedObjectsHospice* ownerHospice = Module1.twb(Module1.wrr());
-					ptr = m_pOwnedObject;
-					Module1.qed(ownerHospice, ptr);
+					ownedObject = m_pOwnedObject;
+					Module1.qed(ownerHospice, ownedObject);
 				}
 				else if (Module1.wrq())
 				{
-					ptr = m_pOwnedObject;
-					ptr2 = ptr;
-					if (ptr2 != null)
+					ownedObject = m_pOwnedObject;
+					finalizedObject = ownedObject;
+					if (finalizedObject != null)
 					{
-						Module1.ubo(ptr2);
-						Module1.delete(ptr2, 152uL);
+						Module1.ubo(finalizedObject);
+						Module1.delete(finalizedObject, 152uL);
 					}
 				}
 				m_pOwnedObject = null;
@@ -100,22 +100,22 @@ namespace Autodesk.Revit.Proxy.DB.Mechanical
 		/// </summary>
 		protected unsafe global::DuctPressureDropData* getValidObject()
 		{
-			global::DuctPressureDropData* ptr;
-			global::DuctPressureDropData* ptr2 = m_pOwnedObject;
-			if (ptr2 != null)
+			global::DuctPressureDropData* validObject;
+			global::DuctPressureDropData* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
-				ptr = ptr2;
+				validObject = ownedObject;
 			}
 			else
 			{
-				ptr = m_wpRefObject.getValidPtr();
+				validObject = m_wpRefObject.getValidPtr();
 			}
-			if (ptr == null)
+			if (validObject == null)
 			{
 				throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIDuctPressureDropDataProxy.cpp", 501, "Autodesk::Revit::Proxy::DB::Mechanical::DuctPressureDropDataProxy::getValidObject"), "Cannot access disposed object of type DuctPressureDropData.");
 			}
 			GC.KeepAlive(this);
-			return ptr;
+			return validObject;
 		}
 
 		internal unsafe global::DuctPressureDropData* getNativeObjectAsDuctPressureDropData()

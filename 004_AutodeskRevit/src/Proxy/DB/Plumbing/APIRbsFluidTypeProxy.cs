@@ -24,34 +24,34 @@ internal class FluidTemperatureSetIteratorProxy : IDisposable
 
 	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		FluidTemperatureSetIterator* ptr = m_pOwnedObject;
-		if (ptr == null)
+		FluidTemperatureSetIterator* ownedObject = m_pOwnedObject;
+		if (ownedObject == null)
 		{
 			return;
 		}
 		if (disposing)
 		{
-			FluidTemperatureSetIterator* ptr2 = ptr;
-			Module1.uiz(ptr2);
+			FluidTemperatureSetIterator* disposedObject = ownedObject;
+			Module1.uiz(disposedObject);
 			// The size passed must match the native object's allocation size; change both
 			// together.
-			Module1.delete(ptr2, 32uL);
+			Module1.delete(disposedObject, 32uL);
 		}
 		else if (Module1.wrr() != null)
 		{
 			DiscardedObjectsHospice* hospice = Module1.twb(Module1.wrr());
-			ptr = m_pOwnedObject;
+			ownedObject = m_pOwnedObject;
 			// Finalizer path: the hospice takes ownership, so the iterator is not deleted here.
-			Module1.qrj(hospice, ptr);
+			Module1.qrj(hospice, ownedObject);
 		}
 		else if (Module1.wrq())
 		{
-			ptr = m_pOwnedObject;
-			FluidTemperatureSetIterator* ptr3 = ptr;
-			if (ptr3 != null)
+			ownedObject = m_pOwnedObject;
+			FluidTemperatureSetIterator* finalizedObject = ownedObject;
+			if (finalizedObject != null)
 			{
-				Module1.uiz(ptr3);
-				Module1.delete(ptr3, 32uL);
+				Module1.uiz(finalizedObject);
+				Module1.delete(finalizedObject, 32uL);
 			}
 		}
 		// Cleared on every path, so release runs at most once.
@@ -60,12 +60,12 @@ internal class FluidTemperatureSetIteratorProxy : IDisposable
 
 	protected unsafe FluidTemperatureSetIterator* getValidObject()
 	{
-		FluidTemperatureSetIterator* ptr = m_pOwnedObject;
-		if (ptr == null)
+		FluidTemperatureSetIterator* ownedObject = m_pOwnedObject;
+		if (ownedObject == null)
 		{
 			throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIRbsFluidTypeProxy.cpp", 138, "Autodesk::Revit::Proxy::DB::Plumbing::FluidTemperatureSetIteratorProxy::getValidObject"), "Cannot access disposed object of type FluidTemperatureSetIterator.");
 		}
-		return ptr;
+		return ownedObject;
 	}
 
 	internal unsafe FluidTemperatureSetIterator* getNativeObjectAsFluidTemperatureSetIterator()
@@ -116,8 +116,8 @@ internal class FluidTemperatureProxy : IDisposable
 
 	internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		RbsFluidTemperature* ptr = m_pOwnedObject;
-		if (ptr == null)
+		RbsFluidTemperature* ownedObject = m_pOwnedObject;
+		if (ownedObject == null)
 		{
 			return;
 		}
@@ -125,24 +125,24 @@ internal class FluidTemperatureProxy : IDisposable
 		// is freed only when Module1.wrq() allows.
 		if (disposing)
 		{
-			RbsFluidTemperature* ptr2 = ptr;
-			Module1.utk(ptr2);
-			Module1.udq(ptr2);
+			RbsFluidTemperature* disposedObject = ownedObject;
+			Module1.utk(disposedObject);
+			Module1.udq(disposedObject);
 		}
 		else if (Module1.wrr() != null)
 		{
 			DiscardedObjectsHospice* hospice = Module1.twb(Module1.wrr());
-			ptr = m_pOwnedObject;
-			Module1.qrl(hospice, ptr);
+			ownedObject = m_pOwnedObject;
+			Module1.qrl(hospice, ownedObject);
 		}
 		else if (Module1.wrq())
 		{
-			ptr = m_pOwnedObject;
-			RbsFluidTemperature* ptr3 = ptr;
-			if (ptr3 != null)
+			ownedObject = m_pOwnedObject;
+			RbsFluidTemperature* finalizedObject = ownedObject;
+			if (finalizedObject != null)
 			{
-				Module1.utk(ptr3);
-				Module1.udq(ptr3);
+				Module1.utk(finalizedObject);
+				Module1.udq(finalizedObject);
 			}
 		}
 		// Later getValidObject calls throw instead of using a freed pointer.
@@ -151,14 +151,14 @@ internal class FluidTemperatureProxy : IDisposable
 
 	protected unsafe RbsFluidTemperature* getValidObject()
 	{
-		RbsFluidTemperature* ptr = m_pOwnedObject;
+		RbsFluidTemperature* ownedObject = m_pOwnedObject;
 		// No weak fallback, so a null pointer here always means the object was released or never
 		// set.
-		if (ptr == null)
+		if (ownedObject == null)
 		{
 			throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\BuildingSystems\\BuildingSystemsDBAPI\\gensrc\\APIRbsFluidTypeProxy.cpp", 320, "Autodesk::Revit::Proxy::DB::Plumbing::FluidTemperatureProxy::getValidObject"), "Cannot access disposed object of type RbsFluidTemperature.");
 		}
-		return ptr;
+		return ownedObject;
 	}
 
 	internal unsafe RbsFluidTemperature* getNativeObjectAsRbsFluidTemperature()
