@@ -52,10 +52,10 @@ namespace Autodesk.Revit.Proxy.DB
         // Free the heap memory associated with this object
         public override unsafe void ReleaseUnmanagedResources()
         {
-            global::FamilyPointPlacementReference* ptr = m_pData;
-            if (ptr != null)
+            global::FamilyPointPlacementReference* data = m_pData;
+            if (data != null)
             {
-                global::FamilyPointPlacementReference* pNative = ptr;
+                global::FamilyPointPlacementReference* pNative = data;
                 // The native cleanup call runs before the memory is freed; 168 is the size handed
                 // to the sized delete.
                 global::Module1.ivi(pNative);

@@ -29,11 +29,11 @@ namespace Autodesk.Revit
             try
             {
                 // Read into a local so the release acts on one fixed value.
-                bzi* ptr = m_weakPtr;
-                if (ptr != null)
+                bzi* link = m_weakPtr;
+                if (link != null)
                 {
                     // The second argument is passed as 1 for every release.
-                    Module1.ibw(ptr, 1u);
+                    Module1.ibw(link, 1u);
                 }
             }
             finally
@@ -100,27 +100,27 @@ namespace Autodesk.Revit.Proxy.DB
         {
             // Only the owned copy is freed; an object reached through m_wpRefObject belongs to
             // someone else.
-            global::ColumnAttachment* ptr = m_pOwnedObject;
-            if (ptr != null)
+            global::ColumnAttachment* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
                 // On explicit dispose, the native object is cleaned up and deleted right away on
                 // the calling thread.
                 if (disposing)
                 {
-                    global::ColumnAttachment* pObject = ptr;
+                    global::ColumnAttachment* pObject = ownedObject;
                     global::Module1.iyp(pObject);
                     global::Module1.iyk(pObject);
                 }
                 else if (global::Module1.ivc() != null)
                 {
                     global::DiscardedObjectsHospice* pHospice = global::Module1.iuk(global::Module1.ivc());
-                    ptr = m_pOwnedObject;
-                    global::Module1.idi(pHospice, ptr);
+                    ownedObject = m_pOwnedObject;
+                    global::Module1.idi(pHospice, ownedObject);
                 }
                 else if (global::Module1.iur())
                 {
-                    ptr = m_pOwnedObject;
-                    global::ColumnAttachment* pObject = ptr;
+                    ownedObject = m_pOwnedObject;
+                    global::ColumnAttachment* pObject = ownedObject;
                     if (pObject != null)
                     {
                         global::Module1.iyp(pObject);
