@@ -28,15 +28,15 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation
 		/// </summary>
 		internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			global::GeographicalCoordinate* ptr = m_pOwnedObject;
-			if (ptr != null)
+			global::GeographicalCoordinate* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
 				// On explicit dispose the object is freed directly on the calling thread.
 				if (disposing)
 				{
-					global::GeographicalCoordinate* ptr2 = ptr;
-					Module1.fqv(ptr2);
-					Module1.fqr(ptr2);
+					global::GeographicalCoordinate* disposedObject = ownedObject;
+					Module1.fqv(disposedObject);
+					Module1.fqr(disposedObject);
 				}
 				else if (Module1.fuy() != null)
 				{
@@ -44,11 +44,11 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation
 				}
 				else if (Module1.fux())
 				{
-					global::GeographicalCoordinate* ptr3 = m_pOwnedObject;
-					if (ptr3 != null)
+					global::GeographicalCoordinate* finalizedObject = m_pOwnedObject;
+					if (finalizedObject != null)
 					{
-						Module1.fqv(ptr3);
-						Module1.fqr(ptr3);
+						Module1.fqv(finalizedObject);
+						Module1.fqr(finalizedObject);
 					}
 				}
 				// Cleared on every branch, so a later call never frees the same object twice.
@@ -75,15 +75,15 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation
 		{
 			// The null check here only applies to the owned branch's race; getValidPtr already
 			// throws on failure.
-			global::GeographicalCoordinate* num = ((m_pOwnedObject == null) ? m_wpRefObject.getValidPtr() : m_pOwnedObject);
-			if (num == null)
+			global::GeographicalCoordinate* validObject = ((m_pOwnedObject == null) ? m_wpRefObject.getValidPtr() : m_pOwnedObject);
+			if (validObject == null)
 			{
 				string msg = "Cannot access disposed object of type GeographicalCoordinate.";
 				throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\GeolocationServices\\GeolocationServicesDBAPI\\gensrc\\APIGeographicalCoordinateProxy.cpp", 141, "Autodesk::Revit::Proxy::DB::Geolocation::GeographicalCoordinateProxy::getValidObject"), msg);
 			}
 			// Keeps this proxy alive while the caller uses the native pointer.
 			GC.KeepAlive(this);
-			return num;
+			return validObject;
 		}
 
 		internal unsafe global::GeographicalCoordinate* getNativeObjectAsGeographicalCoordinate()

@@ -27,15 +27,15 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation
 		/// </summary>
 		internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			global::GeolocationBoundingBox* ptr = m_pOwnedObject;
-			if (ptr != null)
+			global::GeolocationBoundingBox* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
 				// The explicit dispose path frees the object immediately.
 				if (disposing)
 				{
-					global::GeolocationBoundingBox* ptr2 = ptr;
-					Module1.fqj(ptr2);
-					Module1.fqi(ptr2);
+					global::GeolocationBoundingBox* disposedObject = ownedObject;
+					Module1.fqj(disposedObject);
+					Module1.fqi(disposedObject);
 				}
 				else if (Module1.fuy() != null)
 				{
@@ -43,11 +43,11 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation
 				}
 				else if (Module1.fux())
 				{
-					global::GeolocationBoundingBox* ptr3 = m_pOwnedObject;
-					if (ptr3 != null)
+					global::GeolocationBoundingBox* finalizedObject = m_pOwnedObject;
+					if (finalizedObject != null)
 					{
-						Module1.fqj(ptr3);
-						Module1.fqi(ptr3);
+						Module1.fqj(finalizedObject);
+						Module1.fqi(finalizedObject);
 					}
 				}
 				// Cleared on all paths to prevent a double free.
@@ -74,15 +74,15 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation
 		{
 			// Owned pointers take precedence; a borrowed target that is gone makes getValidPtr
 			// throw.
-			global::GeolocationBoundingBox* num = ((m_pOwnedObject == null) ? m_wpRefObject.getValidPtr() : m_pOwnedObject);
-			if (num == null)
+			global::GeolocationBoundingBox* validObject = ((m_pOwnedObject == null) ? m_wpRefObject.getValidPtr() : m_pOwnedObject);
+			if (validObject == null)
 			{
 				string msg = "Cannot access disposed object of type GeolocationBoundingBox.";
 				throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\GeolocationServices\\GeolocationServicesDBAPI\\gensrc\\APIGeolocationBoundingBoxProxy.cpp", 172, "Autodesk::Revit::Proxy::DB::Geolocation::GeolocationBoundingBoxProxy::getValidObject"), msg);
 			}
 			// Prevents this proxy from being finalized while the returned pointer is still in use.
 			GC.KeepAlive(this);
-			return num;
+			return validObject;
 		}
 
 		internal unsafe global::GeolocationBoundingBox* getNativeObjectAsGeolocationBoundingBox()

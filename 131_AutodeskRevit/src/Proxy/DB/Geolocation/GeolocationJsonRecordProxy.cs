@@ -27,15 +27,15 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation
 		/// </summary>
 		internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			global::GeolocationJsonRecord* ptr = m_pOwnedObject;
-			if (ptr != null)
+			global::GeolocationJsonRecord* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
 				// The explicit dispose path frees the record synchronously.
 				if (disposing)
 				{
-					global::GeolocationJsonRecord* ptr2 = ptr;
-					Module1.fpv(ptr2);
-					Module1.fpu(ptr2);
+					global::GeolocationJsonRecord* disposedObject = ownedObject;
+					Module1.fpv(disposedObject);
+					Module1.fpu(disposedObject);
 				}
 				else if (Module1.fuy() != null)
 				{
@@ -43,11 +43,11 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation
 				}
 				else if (Module1.fux())
 				{
-					global::GeolocationJsonRecord* ptr3 = m_pOwnedObject;
-					if (ptr3 != null)
+					global::GeolocationJsonRecord* finalizedObject = m_pOwnedObject;
+					if (finalizedObject != null)
 					{
-						Module1.fpv(ptr3);
-						Module1.fpu(ptr3);
+						Module1.fpv(finalizedObject);
+						Module1.fpu(finalizedObject);
 					}
 				}
 				// Cleared on every path so a later call never frees the same record twice.
@@ -74,15 +74,15 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation
 		{
 			// An owned record is used directly; a borrowed one is checked through the weak link,
 			// which throws if the record is gone.
-			global::GeolocationJsonRecord* num = ((m_pOwnedObject == null) ? m_wpRefObject.getValidPtr() : m_pOwnedObject);
-			if (num == null)
+			global::GeolocationJsonRecord* validObject = ((m_pOwnedObject == null) ? m_wpRefObject.getValidPtr() : m_pOwnedObject);
+			if (validObject == null)
 			{
 				string msg = "Cannot access disposed object of type GeolocationJsonRecord.";
 				throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\GeolocationServices\\GeolocationServicesDBAPI\\gensrc\\APIGeolocationJsonRecordProxy.cpp", 190, "Autodesk::Revit::Proxy::DB::Geolocation::GeolocationJsonRecordProxy::getValidObject"), msg);
 			}
 			// Keeps this proxy from being finalized while the pointer is still in use.
 			GC.KeepAlive(this);
-			return num;
+			return validObject;
 		}
 
 		internal unsafe global::GeolocationJsonRecord* getNativeObjectAsGeolocationJsonRecord()

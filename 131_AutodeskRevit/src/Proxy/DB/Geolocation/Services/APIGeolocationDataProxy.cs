@@ -45,17 +45,17 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation.Services
 
 		protected unsafe global::GeolocationData* getValidObject()
 		{
-			global::GeolocationData* num;
+			global::GeolocationData* validObject;
 			// Owned objects skip the weak-link lookup; borrowed ones throw from getValidPtr if the
 			// target was deleted.
 			if (m_pOwnedObject != null)
 			{
-				num = m_pOwnedObject;
+				validObject = m_pOwnedObject;
 			}
 			else
 			{
-				num = m_wpRefObject.getValidPtr();
-				if (num == null)
+				validObject = m_wpRefObject.getValidPtr();
+				if (validObject == null)
 				{
 					string msg = "Cannot access disposed object of type GeolocationData.";
 					throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\GeolocationServices\\GeolocationServicesDBAPI\\gensrc\\APIGeolocationDataProxy.cpp", 113, "Autodesk::Revit::Proxy::DB::Geolocation::Services::GeolocationDataProxy::getValidObject"), msg);
@@ -64,7 +64,7 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation.Services
 			// Prevents collection of this proxy while the caller is still using the returned
 			// pointer.
 			GC.KeepAlive(this);
-			return num;
+			return validObject;
 		}
 
 		internal unsafe global::GeolocationData* getNativeObjectAsGeolocationData()

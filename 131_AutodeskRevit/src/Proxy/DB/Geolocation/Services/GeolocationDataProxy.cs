@@ -30,22 +30,22 @@ namespace Autodesk.Revit.Proxy.DB.Geolocation.Services
 		/// </summary>
 		internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			global::GeolocationData* ptr = m_pOwnedObject;
-			if (ptr != null)
+			global::GeolocationData* ownedObject = m_pOwnedObject;
+			if (ownedObject != null)
 			{
 				if (disposing)
 				{
-					Module1.GeolocationData_destruct(ptr);
-					Module1.GeolocationData_delete(ptr);
+					Module1.GeolocationData_destruct(ownedObject);
+					Module1.GeolocationData_delete(ownedObject);
 				}
 				else if (Module1.fuy() != null)
 				{
-					Module1.GeolocationData_discard(Module1.frl(Module1.fuy()), ptr);
+					Module1.GeolocationData_discard(Module1.frl(Module1.fuy()), ownedObject);
 				}
 				else if (Module1.fux())
 				{
-					Module1.GeolocationData_destruct(ptr);
-					Module1.GeolocationData_delete(ptr);
+					Module1.GeolocationData_destruct(ownedObject);
+					Module1.GeolocationData_delete(ownedObject);
 				}
 				m_pOwnedObject = null;
 			}
