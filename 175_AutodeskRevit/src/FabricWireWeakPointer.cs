@@ -70,9 +70,9 @@ namespace Autodesk.Revit
         /// <summary>
         ///      Explicit dispose
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) {
+            if (disposing) {
                 this.deleteWeakPointer();
             }
             else {

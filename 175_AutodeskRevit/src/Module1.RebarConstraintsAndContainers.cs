@@ -341,13 +341,13 @@ internal partial class Module1
     /// <summary>
     /// Destroys the RebarConstraint and frees its memory when requested.
     /// </summary>
-    internal unsafe static void* DestroyRebarConstraint(RebarConstraint* h, uint A_0)
+    internal unsafe static void* DestroyRebarConstraint(RebarConstraint* h, uint deleteFlags)
     {
         // Teardown always runs first, whatever the flags are; memory is released only afterwards.
         nuq(h);
-        // Bit 1 of A_0 asks for the memory to be freed as well; without it the object is torn down
+        // Bit 1 of deleteFlags asks for the memory to be freed as well; without it the object is torn down
         // but its storage is kept.
-        if (((A_0 & 1) 
+        if (((deleteFlags & 1) 
                     != 0))
         {
             delete(((void*)(h)), ((ulong)(40L)));
@@ -369,12 +369,12 @@ internal partial class Module1
     /// <summary>
     /// Destroys the RebarConstraintsManager and frees its memory when requested.
     /// </summary>
-    internal unsafe static void* DestroyRebarConstraintsManager(RebarConstraintsManager* h, uint A_0)
+    internal unsafe static void* DestroyRebarConstraintsManager(RebarConstraintsManager* h, uint deleteFlags)
     {
         // Teardown always runs before any freeing.
         nsu(h);
-        // Bit 1 of A_0 decides whether the storage is released after teardown.
-        if (((A_0 & 1) 
+        // Bit 1 of deleteFlags decides whether the storage is released after teardown.
+        if (((deleteFlags & 1) 
                     != 0))
         {
             delete(((void*)(h)), ((ulong)(48L)));
@@ -496,17 +496,17 @@ internal partial class Module1
     /// <summary>
     /// Destroys the RebarContainerItem and frees its memory when requested.
     /// </summary>
-    internal unsafe static void* DestroyRebarContainerItem(RebarContainerItem* h, uint A_0)
+    internal unsafe static void* DestroyRebarContainerItem(RebarContainerItem* h, uint deleteFlags)
     {
         // Teardown always happens before either release path below.
         nsc(h);
-        // Bit 1 of A_0 requests freeing; with it clear, the object is only torn down.
-        if (((A_0 & 1) 
+        // Bit 1 of deleteFlags requests freeing; with it clear, the object is only torn down.
+        if (((deleteFlags & 1) 
                     != 0))
         {
             // When freeing, bit 4 picks the release routine: clear uses miy, set uses delete with
             // an explicit size.
-            if (((A_0 & 4) 
+            if (((deleteFlags & 4) 
                         == 0))
             {
                 miy(((void*)(h)));
@@ -560,17 +560,17 @@ internal partial class Module1
     /// <summary>
     /// Destroys the RebarContainerParameterManager and frees its memory when requested.
     /// </summary>
-    internal unsafe static void* DestroyRebarContainerParameterManager(RebarContainerParameterManager* h, uint A_0)
+    internal unsafe static void* DestroyRebarContainerParameterManager(RebarContainerParameterManager* h, uint deleteFlags)
     {
         // Teardown runs first, independent of the flags.
         npq(h);
-        // Bit 1 of A_0 requests freeing the storage after teardown.
-        if (((A_0 & 1) 
+        // Bit 1 of deleteFlags requests freeing the storage after teardown.
+        if (((deleteFlags & 1) 
                     != 0))
         {
             // Bit 4 chooses the release routine: clear calls miz, set calls delete with an
             // explicit size.
-            if (((A_0 & 4) 
+            if (((deleteFlags & 4) 
                         == 0))
             {
                 miz(((void*)(h)));
@@ -653,12 +653,12 @@ internal partial class Module1
     /// <summary>
     /// Destroys the RebarCrankOverridableParameters and frees its memory when requested.
     /// </summary>
-    internal unsafe static void* DestroyRebarCrankOverridableParameters(RebarCrankOverridableParameters* h, uint A_0)
+    internal unsafe static void* DestroyRebarCrankOverridableParameters(RebarCrankOverridableParameters* h, uint deleteFlags)
     {
         // Teardown always runs; freeing depends on bit 1 below.
         mjg(h);
-        // Only with bit 1 of A_0 set is the storage released.
-        if (((A_0 & 1) 
+        // Only with bit 1 of deleteFlags set is the storage released.
+        if (((deleteFlags & 1) 
                     != 0))
         {
             delete(((void*)(h)), ((ulong)(80L)));
@@ -669,12 +669,12 @@ internal partial class Module1
     /// <summary>
     /// Destroys the RebarFreeFormAccessor and frees its memory when requested.
     /// </summary>
-    internal unsafe static void* DestroyRebarFreeFormAccessor(RebarFreeFormAccessor* h, uint A_0)
+    internal unsafe static void* DestroyRebarFreeFormAccessor(RebarFreeFormAccessor* h, uint deleteFlags)
     {
         // Teardown always runs; freeing depends on bit 1 below.
         mjh(h);
-        // Only with bit 1 of A_0 set is the storage released.
-        if (((A_0 & 1) 
+        // Only with bit 1 of deleteFlags set is the storage released.
+        if (((deleteFlags & 1) 
                     != 0))
         {
             delete(((void*)(h)), ((ulong)(24L)));
@@ -745,17 +745,17 @@ internal partial class Module1
     /// <summary>
     /// Destroys the RebarHostData and frees its memory when requested.
     /// </summary>
-    internal unsafe static void* DestroyRebarHostData(RebarHostData* h, uint A_0)
+    internal unsafe static void* DestroyRebarHostData(RebarHostData* h, uint deleteFlags)
     {
         // Teardown always runs before any release.
         nkm(h);
-        // Bit 1 of A_0 requests freeing the storage.
-        if (((A_0 & 1) 
+        // Bit 1 of deleteFlags requests freeing the storage.
+        if (((deleteFlags & 1) 
                     != 0))
         {
             // Bit 4 picks the release routine: clear calls mji, set calls delete with an explicit
             // size.
-            if (((A_0 & 4) 
+            if (((deleteFlags & 4) 
                         == 0))
             {
                 mji(((void*)(h)));

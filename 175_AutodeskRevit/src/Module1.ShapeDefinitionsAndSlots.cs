@@ -134,15 +134,15 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Runs the destructor, then frees the memory only when bit 1 of A_0 is set. With bit 1 clear
+    /// Runs the destructor, then frees the memory only when bit 1 of deleteFlags is set. With bit 1 clear
     /// the object is only destroyed in place, for storage the caller still owns. The pointer is
     /// returned either way.
     /// </summary>
-    internal static unsafe void* ReleaseRebarShapeDrivenAccessor( RebarShapeDrivenAccessor* h, uint A_0)
+    internal static unsafe void* ReleaseRebarShapeDrivenAccessor( RebarShapeDrivenAccessor* h, uint deleteFlags)
     {
         RebarShapeDrivenAccessor_RebarShapeDrivenAccessor_Destructor(h);
         
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
             delete((void*)h, 24);
         }
@@ -151,16 +151,16 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 1 of A_0 selects freeing the memory after the destructor. Bit 4 then picks the route:
-    /// clear calls SafeDelete, set calls delete with a fixed size. For example, A_0 = 1 destroys
-    /// and then calls SafeDelete; A_0 = 5 destroys and then calls delete; A_0 = 0 only destroys.
+    /// Bit 1 of deleteFlags selects freeing the memory after the destructor. Bit 4 then picks the route:
+    /// clear calls SafeDelete, set calls delete with a fixed size. For example, deleteFlags = 1 destroys
+    /// and then calls SafeDelete; deleteFlags = 5 destroys and then calls delete; deleteFlags = 0 only destroys.
     /// </summary>
-    internal static unsafe void* ReleaseRebarShapeEdge( RebarShapeEdge* h, uint A_0)
+    internal static unsafe void* ReleaseRebarShapeEdge( RebarShapeEdge* h, uint deleteFlags)
     {
         RebarShapeEdge_RebarShapeEdge_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
-            if (((int)(A_0) & 4) == 0)
+            if (((int)(deleteFlags) & 4) == 0)
             {
                 SafeDeleteRebarShapeEdge((void*)h);
             }
@@ -181,12 +181,12 @@ internal partial class Module1
     /// Same flag rules as ReleaseRebarShapeEdge: bit 1 frees the memory, and bit 4 chooses sized
     /// delete over SafeDelete.
     /// </summary>
-    internal static unsafe void* ReleaseRebarShapeMultiplanarDefinition( RebarShapeMultiplanarDefinition* h, uint A_0)
+    internal static unsafe void* ReleaseRebarShapeMultiplanarDefinition( RebarShapeMultiplanarDefinition* h, uint deleteFlags)
     {
         RebarShapeMultiplanarDefinition_RebarShapeMultiplanarDefinition_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
-            if (((int)(A_0) & 4) == 0)
+            if (((int)(deleteFlags) & 4) == 0)
             {
                 SafeDeleteRebarShapeMultiplanarDefinition((void*)h);
             }
@@ -236,12 +236,12 @@ internal partial class Module1
     /// Same flag rules as ReleaseRebarShapeEdge: bit 1 frees the memory, and bit 4 chooses sized
     /// delete over SafeDelete.
     /// </summary>
-    internal static unsafe void* ReleaseRebarShapeVertex( RebarShapeVertex* h, uint A_0)
+    internal static unsafe void* ReleaseRebarShapeVertex( RebarShapeVertex* h, uint deleteFlags)
     {
         RebarShapeVertex_RebarShapeVertex_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
-            if (((int)(A_0) & 4) == 0)
+            if (((int)(deleteFlags) & 4) == 0)
             {
                 SafeDeleteRebarShapeVertex((void*)h);
             }
@@ -276,12 +276,12 @@ internal partial class Module1
     /// Same flag rules as ReleaseRebarShapeEdge: bit 1 frees the memory, and bit 4 chooses sized
     /// delete over SafeDelete.
     /// </summary>
-    internal static unsafe void* ReleaseRebarSpliceGeometry( RebarSpliceGeometry* h, uint A_0)
+    internal static unsafe void* ReleaseRebarSpliceGeometry( RebarSpliceGeometry* h, uint deleteFlags)
     {
         RebarSpliceGeometry_RebarSpliceGeometry_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
-            if (((int)(A_0) & 4) == 0)
+            if (((int)(deleteFlags) & 4) == 0)
             {
                 SafeDeleteRebarSpliceGeometry((void*)h);
             }
@@ -297,12 +297,12 @@ internal partial class Module1
     /// Same flag rules as ReleaseRebarShapeEdge: bit 1 frees the memory, and bit 4 chooses sized
     /// delete over SafeDelete.
     /// </summary>
-    internal static unsafe void* ReleaseRebarSpliceOptions( RebarSpliceOptions* h, uint A_0)
+    internal static unsafe void* ReleaseRebarSpliceOptions( RebarSpliceOptions* h, uint deleteFlags)
     {
         RebarSpliceOptions_RebarSpliceOptions_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
-            if (((int)(A_0) & 4) == 0)
+            if (((int)(deleteFlags) & 4) == 0)
             {
                 SafeDeleteRebarSpliceOptions((void*)h);
             }
@@ -342,12 +342,12 @@ internal partial class Module1
     /// Same flag rules as ReleaseRebarShapeEdge: bit 1 frees the memory, and bit 4 chooses sized
     /// delete over SafeDelete.
     /// </summary>
-    internal static unsafe void* ReleaseRebarSpliceRules( RebarSpliceRules* h, uint A_0)
+    internal static unsafe void* ReleaseRebarSpliceRules( RebarSpliceRules* h, uint deleteFlags)
     {
         RebarSpliceRules_RebarSpliceRules_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
-            if (((int)(A_0) & 4) == 0)
+            if (((int)(deleteFlags) & 4) == 0)
             {
                 SafeDeleteRebarSpliceRules((void*)h);
             }
@@ -389,13 +389,13 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Only bit 1 of A_0 matters here. When it is set, the destructor is followed by a sized
+    /// Only bit 1 of deleteFlags matters here. When it is set, the destructor is followed by a sized
     /// delete; otherwise the object is only destroyed.
     /// </summary>
-    internal static unsafe void* ReleaseRebarSpliceByRulesResult( RebarSpliceByRulesResult* h, uint A_0)
+    internal static unsafe void* ReleaseRebarSpliceByRulesResult( RebarSpliceByRulesResult* h, uint deleteFlags)
     {
         RebarSpliceByRulesResult_RebarSpliceByRulesResult_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
             delete((void*)h, 16);
         }
@@ -447,12 +447,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Only bit 1 of A_0 matters: set means destroy and then delete, clear means destroy only.
+    /// Only bit 1 of deleteFlags matters: set means destroy and then delete, clear means destroy only.
     /// </summary>
-    internal static unsafe void* ReleaseRebarHandlesData( RebarHandlesData* h, uint A_0)
+    internal static unsafe void* ReleaseRebarHandlesData( RebarHandlesData* h, uint deleteFlags)
     {
         RebarHandlesData_RebarHandlesData_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
             delete((void*)h, 40);
         }
@@ -460,12 +460,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Only bit 1 of A_0 matters: set means destroy and then delete, clear means destroy only.
+    /// Only bit 1 of deleteFlags matters: set means destroy and then delete, clear means destroy only.
     /// </summary>
-    internal static unsafe void* ReleaseRebarHandleNameData( RebarHandleNameData* h, uint A_0)
+    internal static unsafe void* ReleaseRebarHandleNameData( RebarHandleNameData* h, uint deleteFlags)
     {
         RebarHandleNameData_RebarHandleNameData_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
             delete((void*)h, 40);
         }
@@ -491,12 +491,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Only bit 1 of A_0 matters: set means destroy and then delete, clear means destroy only.
+    /// Only bit 1 of deleteFlags matters: set means destroy and then delete, clear means destroy only.
     /// </summary>
-    internal static unsafe void* ReleaseRebarTrimExtendData( RebarTrimExtendData* h, uint A_0)
+    internal static unsafe void* ReleaseRebarTrimExtendData( RebarTrimExtendData* h, uint deleteFlags)
     {
         RebarTrimExtendData_RebarTrimExtendData_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
             delete((void*)h, 96);
         }
@@ -504,12 +504,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Only bit 1 of A_0 matters: set means destroy and then delete, clear means destroy only.
+    /// Only bit 1 of deleteFlags matters: set means destroy and then delete, clear means destroy only.
     /// </summary>
-    internal static unsafe void* ReleaseRebarHandlePositionData( RebarHandlePositionData* h, uint A_0)
+    internal static unsafe void* ReleaseRebarHandlePositionData( RebarHandlePositionData* h, uint deleteFlags)
     {
         RebarHandlePositionData_RebarHandlePositionData_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
             delete((void*)h, 40);
         }
@@ -594,12 +594,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Only bit 1 of A_0 matters: set means destroy and then delete, clear means destroy only.
+    /// Only bit 1 of deleteFlags matters: set means destroy and then delete, clear means destroy only.
     /// </summary>
-    internal static unsafe void* ReleaseReinforcementAbbreviationTag( ReinforcementAbbreviationTag* h, uint A_0)
+    internal static unsafe void* ReleaseReinforcementAbbreviationTag( ReinforcementAbbreviationTag* h, uint deleteFlags)
     {
         ReinforcementAbbreviationTag_ReinforcementAbbreviationTag_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
             delete((void*)h, 32);
         }
@@ -653,12 +653,12 @@ internal partial class Module1
     /// Same flag rules as ReleaseRebarShapeEdge: bit 1 frees the memory, and bit 4 chooses sized
     /// delete over SafeDelete.
     /// </summary>
-    internal static unsafe void* ReleaseSpliceInfo( SpliceInfo* h, uint A_0)
+    internal static unsafe void* ReleaseSpliceInfo( SpliceInfo* h, uint deleteFlags)
     {
         SpliceInfo_SpliceInfo_Destructor(h);
-        if (((int)(A_0) & 1) != 0)
+        if (((int)(deleteFlags) & 1) != 0)
         {
-            if (((int)(A_0) & 4) == 0)
+            if (((int)(deleteFlags) & 4) == 0)
             {
                 SafeDeleteSpliceInfo((void*)h);
             }

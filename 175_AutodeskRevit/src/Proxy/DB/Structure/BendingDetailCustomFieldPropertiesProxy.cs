@@ -31,11 +31,11 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             BendingDetailCustomFieldProperties* pOwnedObject = this.m_pOwnedObject;
             if (pOwnedObject != null) {
                 if (disposing) {
-                    BendingDetailCustomFieldProperties* ptr = pOwnedObject;
+                    BendingDetailCustomFieldProperties* disposedObject = pOwnedObject;
                     // oiu is called on the object before the 168-byte sized delete; the same order
                     // is used on the ojq path.
-                    global::Module1.oiu(ptr);
-                    global::Module1.delete((void*)ptr, 168ul);
+                    global::Module1.oiu(disposedObject);
+                    global::Module1.delete((void*)disposedObject, 168ul);
                 }
                 else if (global::Module1.ojr() != null) {
                     DiscardedObjectsHospice* pDiscardedObjectsHospice = global::Module1.mdq(global::Module1.ojr());
@@ -62,15 +62,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                bool flag;
+                bool valid;
                 if (this.m_pOwnedObject != null) {
-                    flag = true;
+                    valid = true;
                 }
                 else {
-                    flag = this.m_wpRefObject.isValid();
+                    valid = this.m_wpRefObject.isValid();
                 }
                 GC.KeepAlive(this);
-                return flag;
+                return valid;
             }
         }
 
@@ -80,20 +80,20 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// </summary>
         protected unsafe BendingDetailCustomFieldProperties* getValidObject()
         {
-            BendingDetailCustomFieldProperties* ptr = this.m_pOwnedObject;
-            BendingDetailCustomFieldProperties* ptr3;
-            if (ptr != null) {
-                ptr3 = ptr;
+            BendingDetailCustomFieldProperties* ownedObject = this.m_pOwnedObject;
+            BendingDetailCustomFieldProperties* validObject;
+            if (ownedObject != null) {
+                validObject = ownedObject;
             }
             else {
-                ptr3 = this.m_wpRefObject.getValidPtr();
+                validObject = this.m_wpRefObject.getValidPtr();
             }
-            if (ptr3 == null) {
+            if (validObject == null) {
                 var _pFunctionId = new global::Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Rebar\\RebarDBAPI\\gensrc\\APIBendingDetailCustomFieldPropertiesProxy.cpp", 1098, "Autodesk::Revit::Proxy::DB::Structure::BendingDetailCustomFieldPropertiesProxy::getValidObject");
                 throw new global::Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(_pFunctionId, "Cannot access disposed object of type BendingDetailCustomFieldProperties.");
             }
             GC.KeepAlive(this);
-            return ptr3;
+            return validObject;
         }
 
         internal unsafe BendingDetailCustomFieldProperties* getNativeObjectAsBendingDetailCustomFieldProperties()
@@ -104,11 +104,11 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// <summary>
         ///      Explicit dispose
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // The weak pointer is disposed in finally, so it is released even if releasing the
             // owned object throws.
-            if (A_0) {
+            if (disposing) {
                 try {
                     this.ReleaseUnmanagedResources(true);
                 }

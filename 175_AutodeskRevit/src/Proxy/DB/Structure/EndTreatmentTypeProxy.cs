@@ -28,9 +28,9 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// <summary>
         /// The base Dispose runs in finally, even when the local step throws.
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) {
+            if (disposing) {
                 try {
                     WrapperFinalizer();
                 }

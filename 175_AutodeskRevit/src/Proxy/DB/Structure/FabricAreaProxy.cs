@@ -36,9 +36,9 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// <summary>
         /// The base Dispose sits in finally, so ElementProxy always gets its release call.
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) {
+            if (disposing) {
                 try {
                     WrapperFinalizer();
                 }

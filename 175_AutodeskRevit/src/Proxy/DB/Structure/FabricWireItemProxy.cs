@@ -41,9 +41,9 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             FabricWireItem* pOwnedObject = this.m_pOwnedObject;
             if (pOwnedObject != null) {
                 if (disposing) {
-                    FabricWireItem* ptr = pOwnedObject;
-                    global::Module1.ocw(ptr);
-                    global::Module1.mhl((void*)ptr);
+                    FabricWireItem* disposedObject = pOwnedObject;
+                    global::Module1.ocw(disposedObject);
+                    global::Module1.mhl((void*)disposedObject);
                 }
                 else if (global::Module1.ojr() != null) {
                     DiscardedObjectsHospice* pDiscardedObjectsHospice = global::Module1.mdq(global::Module1.ojr());
@@ -67,15 +67,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                bool flag;
+                bool valid;
                 if (this.m_pOwnedObject != null) {
-                    flag = true;
+                    valid = true;
                 }
                 else {
-                    flag = this.m_wpRefObject.isValid();
+                    valid = this.m_wpRefObject.isValid();
                 }
                 GC.KeepAlive(this);
-                return flag;
+                return valid;
             }
         }
 
@@ -85,20 +85,20 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// </summary>
         protected unsafe FabricWireItem* getValidObject()
         {
-            FabricWireItem* ptr = this.m_pOwnedObject;
-            FabricWireItem* ptr3;
-            if (ptr != null) {
-                ptr3 = ptr;
+            FabricWireItem* ownedObject = this.m_pOwnedObject;
+            FabricWireItem* validObject;
+            if (ownedObject != null) {
+                validObject = ownedObject;
             }
             else {
-                ptr3 = this.m_wpRefObject.getValidPtr();
+                validObject = this.m_wpRefObject.getValidPtr();
             }
-            if (ptr3 == null) {
+            if (validObject == null) {
                 var _pFunctionId = new global::Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Rebar\\RebarDBAPI\\gensrc\\APIFabricWireItemProxy.cpp", 237, "Autodesk::Revit::Proxy::DB::Structure::FabricWireItemProxy::getValidObject");
                 throw new global::Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(_pFunctionId, "Cannot access disposed object of type FabricWireItem.");
             }
             GC.KeepAlive(this);
-            return ptr3;
+            return validObject;
         }
 
         internal unsafe FabricWireItem* getNativeObjectAsFabricWireItem()
@@ -109,11 +109,11 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// <summary>
         ///      Explicit dispose
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // The weak pointer is disposed in finally, so it is released even if releasing the
             // owned item throws.
-            if (A_0) {
+            if (disposing) {
                 try {
                     this.ReleaseUnmanagedResources(true);
                 }

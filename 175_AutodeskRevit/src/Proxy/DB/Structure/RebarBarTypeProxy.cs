@@ -34,9 +34,9 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// The base Dispose runs in finally, so the base class still releases even if the local
         /// step throws.
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) {
+            if (disposing) {
                 try {
                     WrapperFinalizer();
                 }

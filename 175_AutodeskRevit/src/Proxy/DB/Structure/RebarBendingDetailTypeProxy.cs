@@ -34,9 +34,9 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// Each local step runs in try, with the base Dispose in finally, so the base release
         /// cannot be skipped.
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) {
+            if (disposing) {
                 try {
                     WrapperFinalizer();
                 }

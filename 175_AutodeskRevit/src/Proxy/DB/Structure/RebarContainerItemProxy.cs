@@ -39,13 +39,13 @@ internal class RebarContainerItemProxy : System.IDisposable
 	{
 		unsafe
 		{
-			global::RebarContainerItem* pNativeList = m_pOwnedObject;
-			if (null != pNativeList)
+			global::RebarContainerItem* pNativeObject = m_pOwnedObject;
+			if (null != pNativeObject)
 			{
 				if(disposing)
 				{
 					// Dispose method call: delete owned object now.
-					global::RebarContainerItem* pNativeLoc = pNativeList;
+					global::RebarContainerItem* pNativeLoc = pNativeObject;
 					Module1.deleteRebarContainerItem((global::RebarContainerItem*)pNativeLoc);
 					Module1.freeRebarContainerItem((void*)pNativeLoc);
 				}
@@ -56,15 +56,15 @@ internal class RebarContainerItemProxy : System.IDisposable
 					if (Module1.hospiceForCurrentAPIContext() != null)
 					{
 						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
-						pNativeList = m_pOwnedObject;
-						Module1.addNativeObjectToHospice(pHospice, (global::RebarContainerItem*)pNativeList);
+						pNativeObject = m_pOwnedObject;
+						Module1.addNativeObjectToHospice(pHospice, (global::RebarContainerItem*)pNativeObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
 						// We're in context with no hospice, but we're still being invoked from the destructor
 						// so go ahead and free the underlying resources:
-						pNativeList = m_pOwnedObject;
-						global::RebarContainerItem* pNativeLoc = pNativeList;
+						pNativeObject = m_pOwnedObject;
+						global::RebarContainerItem* pNativeLoc = pNativeObject;
 						if (null != pNativeLoc)
 						{
 							Module1.deleteRebarContainerItem((global::RebarContainerItem*)pNativeLoc);

@@ -39,13 +39,13 @@ internal class RebarContainerParameterManagerProxy : System.IDisposable
 	{
 		unsafe
 		{
-			global::RebarContainerParameterManager* pNativeList = m_pOwnedObject;
-			if (null != pNativeList)
+			global::RebarContainerParameterManager* pNativeObject = m_pOwnedObject;
+			if (null != pNativeObject)
 			{
 				if(disposing)
 				{
 					// Dispose method call: delete owned object now.
-					global::RebarContainerParameterManager* pNativeLoc = pNativeList;
+					global::RebarContainerParameterManager* pNativeLoc = pNativeObject;
 					Module1.deleteRebarContainerParameterManager((global::RebarContainerParameterManager*)pNativeLoc);
 					Module1.freeRebarContainerParameterManager((void*)pNativeLoc);
 				}
@@ -56,15 +56,15 @@ internal class RebarContainerParameterManagerProxy : System.IDisposable
 					if (Module1.hospiceForCurrentAPIContext() != null)
 					{
 						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
-						pNativeList = m_pOwnedObject;
-						Module1.addNativeObjectToHospice(pHospice, (global::RebarContainerParameterManager*)pNativeList);
+						pNativeObject = m_pOwnedObject;
+						Module1.addNativeObjectToHospice(pHospice, (global::RebarContainerParameterManager*)pNativeObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
 						// We're in context with no hospice, but we're still being invoked from the destructor
 						// so go ahead and free the underlying resources:
-						pNativeList = m_pOwnedObject;
-						global::RebarContainerParameterManager* pNativeLoc = pNativeList;
+						pNativeObject = m_pOwnedObject;
+						global::RebarContainerParameterManager* pNativeLoc = pNativeObject;
 						if (null != pNativeLoc)
 						{
 							Module1.deleteRebarContainerParameterManager((global::RebarContainerParameterManager*)pNativeLoc);

@@ -36,13 +36,13 @@ internal class RebarCrankOverridableParametersProxy : System.IDisposable
 	{
 		unsafe
 		{
-			global::RebarCrankOverridableParameters* pNativeList = m_pOwnedObject;
-			if (null != pNativeList)
+			global::RebarCrankOverridableParameters* pNativeObject = m_pOwnedObject;
+			if (null != pNativeObject)
 			{
 				if(disposing)
 				{
 					// Dispose method call: delete owned object now.
-					global::RebarCrankOverridableParameters* pNativeLoc = pNativeList;
+					global::RebarCrankOverridableParameters* pNativeLoc = pNativeObject;
 					Module1.deleteAllocsInRebarCrankOverridableParameters((global::RebarCrankOverridableParameters*)pNativeLoc);
 					Module1.@delete((void*)pNativeLoc, (ulong) 80);
 				}
@@ -53,15 +53,15 @@ internal class RebarCrankOverridableParametersProxy : System.IDisposable
 					if (Module1.hospiceForCurrentAPIContext() != null)
 					{
 						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
-						pNativeList = m_pOwnedObject;
-						Module1.addNativeObjectToHospice(pHospice, (global::RebarCrankOverridableParameters*)pNativeList);
+						pNativeObject = m_pOwnedObject;
+						Module1.addNativeObjectToHospice(pHospice, (global::RebarCrankOverridableParameters*)pNativeObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
 						// We're in context with no hospice, but we're still being invoked from the destructor
 						// so go ahead and free the underlying resources:
-							pNativeList = m_pOwnedObject;
-							global::RebarCrankOverridableParameters* pNativeLoc = pNativeList;
+							pNativeObject = m_pOwnedObject;
+							global::RebarCrankOverridableParameters* pNativeLoc = pNativeObject;
 							if (null != pNativeLoc)
 							{
 								Module1.deleteAllocsInRebarCrankOverridableParameters((global::RebarCrankOverridableParameters*)pNativeLoc);

@@ -39,13 +39,13 @@ internal class RebarFreeFormAccessorProxy : System.IDisposable
 	{
 		unsafe
 		{
-			global::RebarFreeFormAccessor* pNativeList = m_pOwnedObject;
-			if (null != pNativeList)
+			global::RebarFreeFormAccessor* pNativeObject = m_pOwnedObject;
+			if (null != pNativeObject)
 			{
 				if(disposing)
 				{
 					// Dispose method call: delete owned object now.
-					global::RebarFreeFormAccessor* pNativeLoc = pNativeList;
+					global::RebarFreeFormAccessor* pNativeLoc = pNativeObject;
 					Module1.deleteRebarFreeFormAccessor((global::RebarFreeFormAccessor*)pNativeLoc);
 					Module1.@delete((void*)pNativeLoc, (ulong) 24);
 				}
@@ -56,15 +56,15 @@ internal class RebarFreeFormAccessorProxy : System.IDisposable
 					if (Module1.hospiceForCurrentAPIContext() != null)
 					{
 						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
-						pNativeList = m_pOwnedObject;
-						Module1.addNativeObjectToHospice(pHospice, (global::RebarFreeFormAccessor*)pNativeList);
+						pNativeObject = m_pOwnedObject;
+						Module1.addNativeObjectToHospice(pHospice, (global::RebarFreeFormAccessor*)pNativeObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
 						// We're in context with no hospice, but we're still being invoked from the destructor
 						// so go ahead and free the underlying resources:
-						pNativeList = m_pOwnedObject;
-						global::RebarFreeFormAccessor* pNativeLoc = pNativeList;
+						pNativeObject = m_pOwnedObject;
+						global::RebarFreeFormAccessor* pNativeLoc = pNativeObject;
 						if (null != pNativeLoc)
 						{
 							Module1.deleteRebarFreeFormAccessor((global::RebarFreeFormAccessor*)pNativeLoc);

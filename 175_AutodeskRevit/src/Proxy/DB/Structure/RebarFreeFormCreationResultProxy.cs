@@ -36,8 +36,8 @@ internal class RebarFreeFormCreationResultProxy : System.IDisposable
 	{
 		unsafe
 		{
-			global::RebarFreeFormCreationResult* pNativeList = m_pOwnedObject;
-			if (null != pNativeList)
+			global::RebarFreeFormCreationResult* pNativeObject = m_pOwnedObject;
+			if (null != pNativeObject)
 			{
 				if(disposing)
 				{

@@ -39,13 +39,13 @@ internal class RebarHostDataProxy : System.IDisposable
 	{
 		unsafe
 		{
-			global::RebarHostData* pNativeList = m_pOwnedObject;
-			if (null != pNativeList)
+			global::RebarHostData* pNativeObject = m_pOwnedObject;
+			if (null != pNativeObject)
 			{
 				if(disposing)
 				{
 					// Dispose method call: delete owned object now.
-					global::RebarHostData* pNativeLoc = pNativeList;
+					global::RebarHostData* pNativeLoc = pNativeObject;
 					Module1.deleteRebarHostData((global::RebarHostData*)pNativeLoc);
 					Module1.freeRebarHostData((void*)pNativeLoc);
 				}
@@ -56,15 +56,15 @@ internal class RebarHostDataProxy : System.IDisposable
 					if (Module1.hospiceForCurrentAPIContext() != null)
 					{
 						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
-						pNativeList = m_pOwnedObject;
-						Module1.addNativeObjectToHospice(pHospice, (global::RebarHostData*)pNativeList);
+						pNativeObject = m_pOwnedObject;
+						Module1.addNativeObjectToHospice(pHospice, (global::RebarHostData*)pNativeObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
 						// We're in context with no hospice, but we're still being invoked from the destructor
 						// so go ahead and free the underlying resources:
-						pNativeList = m_pOwnedObject;
-						global::RebarHostData* pNativeLoc = pNativeList;
+						pNativeObject = m_pOwnedObject;
+						global::RebarHostData* pNativeLoc = pNativeObject;
 						if (null != pNativeLoc)
 						{
 							Module1.deleteRebarHostData((global::RebarHostData*)pNativeLoc);

@@ -89,9 +89,9 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// <summary>
         ///      Explicit dispose
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) {
+            if (disposing) {
                 this.ReleaseUnmanagedResources(true);
             }
             else {

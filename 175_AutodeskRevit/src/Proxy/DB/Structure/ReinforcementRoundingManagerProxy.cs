@@ -41,15 +41,15 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                bool flag;
+                bool valid;
                 if (this.m_pOwnedObject != null) {
-                    flag = true;
+                    valid = true;
                 }
                 else {
-                    flag = this.m_wpRefObject.isValid();
+                    valid = this.m_wpRefObject.isValid();
                 }
                 GC.KeepAlive(this);
-                return flag;
+                return valid;
             }
         }
 
@@ -59,20 +59,20 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// </summary>
         protected unsafe ReinforcementRoundingManager* getValidObject()
         {
-            ReinforcementRoundingManager* ptr = this.m_pOwnedObject;
-            ReinforcementRoundingManager* ptr3;
-            if (ptr != null) {
-                ptr3 = ptr;
+            ReinforcementRoundingManager* ownedObject = this.m_pOwnedObject;
+            ReinforcementRoundingManager* validObject;
+            if (ownedObject != null) {
+                validObject = ownedObject;
             }
             else {
-                ptr3 = this.m_wpRefObject.getValidPtr();
+                validObject = this.m_wpRefObject.getValidPtr();
             }
-            if (ptr3 == null) {
+            if (validObject == null) {
                 var _pFunctionId = new global::Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Rebar\\RebarDBAPI\\gensrc\\APIReinforcementRoundingManagerProxy.cpp", 151, "Autodesk::Revit::Proxy::DB::Structure::ReinforcementRoundingManagerProxy::getValidObject");
                 throw new global::Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(_pFunctionId, "Cannot access disposed object of type ReinforcementRoundingManager.");
             }
             GC.KeepAlive(this);
-            return ptr3;
+            return validObject;
         }
 
         internal unsafe ReinforcementRoundingManager* getNativeObjectAsReinforcementRoundingManager()
@@ -83,11 +83,11 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// <summary>
         ///      Explicit dispose
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // The weak pointer is disposed in finally, so it is released even if releasing the
             // owned object throws.
-            if (A_0) {
+            if (disposing) {
                 try {
                     this.ReleaseUnmanagedResources(true);
                 }
