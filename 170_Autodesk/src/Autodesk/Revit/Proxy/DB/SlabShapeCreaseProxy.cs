@@ -27,14 +27,14 @@ namespace Autodesk.Revit.Proxy.DB
             global::SlabShapeCrease* pUnmanagedObject = m_pOwnedObject;
             if (pUnmanagedObject != null)
             {
-                global::SlabShapeCrease* pUnmanagedObject1;
+                global::SlabShapeCrease* pObjectToDelete;
                 if (disposing)
                 {
-                    pUnmanagedObject1 = (global::SlabShapeCrease*) pUnmanagedObject;
-                    global::SlabShapeCrease* pUnmanagedObject2 = pUnmanagedObject1;
+                    pObjectToDelete = (global::SlabShapeCrease*) pUnmanagedObject;
+                    global::SlabShapeCrease* pDisposedObject = pObjectToDelete;
                     // Must stay ahead of delete, which frees the object this call is given.
-                    global::Module1.SlabShapeCrease_NullOutSlabShapeRefInRevitDb(pUnmanagedObject2);
-                    global::Module1.delete(pUnmanagedObject2, 32ul);
+                    global::Module1.SlabShapeCrease_NullOutSlabShapeRefInRevitDb(pDisposedObject);
+                    global::Module1.delete(pDisposedObject, 32ul);
                 }
                 else
                 {
@@ -57,11 +57,11 @@ namespace Autodesk.Revit.Proxy.DB
                        the managed instance, causing the managed instance to dangle. */
                     {
                         pUnmanagedObject = m_pOwnedObject;
-                        pUnmanagedObject1 = pUnmanagedObject;
-                        if (pUnmanagedObject1 != null)
+                        pObjectToDelete = pUnmanagedObject;
+                        if (pObjectToDelete != null)
                         {
-                            global::Module1.SlabShapeCrease_NullOutSlabShapeRefInRevitDb(pUnmanagedObject1);
-                            global::Module1.delete(pUnmanagedObject1, 32ul);
+                            global::Module1.SlabShapeCrease_NullOutSlabShapeRefInRevitDb(pObjectToDelete);
+                            global::Module1.delete(pObjectToDelete, 32ul);
                         }
                     }
                 }

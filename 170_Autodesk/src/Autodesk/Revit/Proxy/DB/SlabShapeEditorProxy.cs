@@ -27,14 +27,14 @@ namespace Autodesk.Revit.Proxy.DB
             global::SlabShapeEditor* pUnmanagedObject = m_pOwnedObject;
             if (pUnmanagedObject != null)
             {
-                global::SlabShapeEditor* pUnmanagedObject1;
+                global::SlabShapeEditor* pObjectToDelete;
                 if (disposing)
                 {
-                    pUnmanagedObject1 = (global::SlabShapeEditor*) pUnmanagedObject;
-                    global::SlabShapeEditor* pUnmanagedObject2 = pUnmanagedObject1;
+                    pObjectToDelete = (global::SlabShapeEditor*) pUnmanagedObject;
+                    global::SlabShapeEditor* pDisposedObject = pObjectToDelete;
                     // Must stay ahead of delete, which frees the object this call is given.
-                    global::Module1.SlabShapeEditor_NullOutSlabShapeRefInRevitDb(pUnmanagedObject2);
-                    global::Module1.delete(pUnmanagedObject2, 48ul);
+                    global::Module1.SlabShapeEditor_NullOutSlabShapeRefInRevitDb(pDisposedObject);
+                    global::Module1.delete(pDisposedObject, 48ul);
                 }
                 else
                 {
@@ -57,11 +57,11 @@ namespace Autodesk.Revit.Proxy.DB
                        the managed instance, causing the managed instance to dangle. */
                     {
                         pUnmanagedObject = m_pOwnedObject;
-                        pUnmanagedObject1 = pUnmanagedObject;
-                        if (pUnmanagedObject1 != null)
+                        pObjectToDelete = pUnmanagedObject;
+                        if (pObjectToDelete != null)
                         {
-                            global::Module1.SlabShapeEditor_NullOutSlabShapeRefInRevitDb(pUnmanagedObject1);
-                            global::Module1.delete(pUnmanagedObject1, 48ul);
+                            global::Module1.SlabShapeEditor_NullOutSlabShapeRefInRevitDb(pObjectToDelete);
+                            global::Module1.delete(pObjectToDelete, 48ul);
                         }
                     }
                 }

@@ -27,14 +27,14 @@ namespace Autodesk.Revit.Proxy.DB
             global::SlabShapeVertex* pUnmanagedObject = m_pOwnedObject;
             if (pUnmanagedObject != null)
             {
-                global::SlabShapeVertex* pUnmanagedObject1;
+                global::SlabShapeVertex* pObjectToDelete;
                 if (disposing)
                 {
-                    pUnmanagedObject1 = (global::SlabShapeVertex*) pUnmanagedObject;
-                    global::SlabShapeVertex* pUnmanagedObject2 = pUnmanagedObject1;
+                    pObjectToDelete = (global::SlabShapeVertex*) pUnmanagedObject;
+                    global::SlabShapeVertex* pDisposedObject = pObjectToDelete;
                     // Must stay ahead of delete, which frees the object this call is given.
-                    global::Module1.SlabShapeVertex_NullOutSlabShapeRefInRevitDb(pUnmanagedObject2);
-                    global::Module1.delete(pUnmanagedObject2, 32ul);
+                    global::Module1.SlabShapeVertex_NullOutSlabShapeRefInRevitDb(pDisposedObject);
+                    global::Module1.delete(pDisposedObject, 32ul);
                 }
                 else
                 {
@@ -57,11 +57,11 @@ namespace Autodesk.Revit.Proxy.DB
                        the managed instance, causing the managed instance to dangle. */
                     {
                         pUnmanagedObject = m_pOwnedObject;
-                        pUnmanagedObject1 = pUnmanagedObject;
-                        if (pUnmanagedObject1 != null)
+                        pObjectToDelete = pUnmanagedObject;
+                        if (pObjectToDelete != null)
                         {
-                            global::Module1.SlabShapeVertex_NullOutSlabShapeRefInRevitDb(pUnmanagedObject1);
-                            global::Module1.delete(pUnmanagedObject1, 32ul);
+                            global::Module1.SlabShapeVertex_NullOutSlabShapeRefInRevitDb(pObjectToDelete);
+                            global::Module1.delete(pObjectToDelete, 32ul);
                         }
                     }
                 }

@@ -26,14 +26,14 @@ namespace Autodesk.Revit.Proxy.DB
             global::AnalyticalPropertiesCell* pUnmanagedObject = m_pOwnedObject;
             if (pUnmanagedObject != null)
             {
-                global::AnalyticalPropertiesCell* pUnmanagedObject1;
+                global::AnalyticalPropertiesCell* pObjectToDelete;
                 if (disposing)
                 {
-                    pUnmanagedObject1 = (global::AnalyticalPropertiesCell*) pUnmanagedObject;
-                    global::AnalyticalPropertiesCell* pUnmanagedObject2 = pUnmanagedObject1;
+                    pObjectToDelete = (global::AnalyticalPropertiesCell*) pUnmanagedObject;
+                    global::AnalyticalPropertiesCell* pDisposedObject = pObjectToDelete;
                     // Must stay ahead of operator_delete, which frees the cell this call is given.
-                    global::Module1.AnalyticalPropertiesCell_NullOutCellRefInRevitDb(pUnmanagedObject2);
-                    global::Module1.operator_delete(pUnmanagedObject2);
+                    global::Module1.AnalyticalPropertiesCell_NullOutCellRefInRevitDb(pDisposedObject);
+                    global::Module1.operator_delete(pDisposedObject);
                 }
                 else
                 {
@@ -56,11 +56,11 @@ namespace Autodesk.Revit.Proxy.DB
                        the managed instance, causing the managed instance to dangle. */
                     {
                         pUnmanagedObject = m_pOwnedObject;
-                        pUnmanagedObject1 = pUnmanagedObject;
-                        if (pUnmanagedObject1 != null)
+                        pObjectToDelete = pUnmanagedObject;
+                        if (pObjectToDelete != null)
                         {
-                            global::Module1.AnalyticalPropertiesCell_NullOutCellRefInRevitDb(pUnmanagedObject1);
-                            global::Module1.operator_delete(pUnmanagedObject1);
+                            global::Module1.AnalyticalPropertiesCell_NullOutCellRefInRevitDb(pObjectToDelete);
+                            global::Module1.operator_delete(pObjectToDelete);
                         }
                     }
                 }
