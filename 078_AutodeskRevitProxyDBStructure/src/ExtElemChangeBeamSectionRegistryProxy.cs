@@ -23,16 +23,16 @@ namespace Autodesk.Revit.Proxy.DB.Structure
             // The finalizer path runs on the finalizer thread, where destroying a native object
             // directly may not be allowed, so the registry pointer is released differently
             // depending on who calls.
-            ExtElemChangeBeamSectionRegistry* p_local = m_pOwnedObject;
-            if (p_local != null)
+            ExtElemChangeBeamSectionRegistry* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
                 if (disposing)
                 {
-                    ExtElemChangeBeamSectionRegistry* p_local_2 = p_local;
-                    NativeModule.destruct(p_local_2);
+                    ExtElemChangeBeamSectionRegistry* disposedObject = ownedObject;
+                    NativeModule.destruct(disposedObject);
                     // The size given to the sized delete must stay equal to the size the registry
                     // was allocated with, or native memory is released with the wrong size.
-                    NativeModule.delete((void*)p_local_2, 32UL);
+                    NativeModule.delete((void*)disposedObject, 32UL);
                 }
                 else
                 {
@@ -41,9 +41,9 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                     // that hospice.
                     if (NativeModule.getDiscardedObjectsHospiceHolder() != null)
                     {
-                        DiscardedObjectsHospice* p_local_3 = NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder());
-                        ExtElemChangeBeamSectionRegistry* p_local_4 = m_pOwnedObject;
-                        NativeModule.addDiscardedPointer(p_local_3, p_local_4);
+                        DiscardedObjectsHospice* discardedObjectsHospice = NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder());
+                        ExtElemChangeBeamSectionRegistry* discardedObject = m_pOwnedObject;
+                        NativeModule.addDiscardedPointer(discardedObjectsHospice, discardedObject);
                     }
                     else
                     {
@@ -52,11 +52,11 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                         // destroying it on the wrong thread.
                         if (NativeModule.canReleaseOnFinalize())
                         {
-                            p_local = m_pOwnedObject;
-                            if (p_local != null)
+                            ownedObject = m_pOwnedObject;
+                            if (ownedObject != null)
                             {
-                                NativeModule.destruct(p_local);
-                                NativeModule.delete((void*)p_local, 32UL);
+                                NativeModule.destruct(ownedObject);
+                                NativeModule.delete((void*)ownedObject, 32UL);
                             }
                         }
                     }
@@ -96,26 +96,26 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// </summary>
         protected unsafe ExtElemChangeBeamSectionRegistry* getValidObject()
         {
-            ExtElemChangeBeamSectionRegistry* p_local;
-            ExtElemChangeBeamSectionRegistry* p_local_3 = m_pOwnedObject;
-            if (p_local_3 != null)
+            ExtElemChangeBeamSectionRegistry* resolvedObject;
+            ExtElemChangeBeamSectionRegistry* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
-                p_local = p_local_3;
+                resolvedObject = ownedObject;
             }
             else
             {
-                p_local = m_wpRefObject.getValidPtr();
+                resolvedObject = m_wpRefObject.getValidPtr();
             }
-            ExtElemChangeBeamSectionRegistry* p_local_4 = p_local;
-            if (p_local_4 == null)
+            ExtElemChangeBeamSectionRegistry* validObject = resolvedObject;
+            if (validObject == null)
             {
-                string s_local = "Cannot access disposed object of type ExtElemChangeBeamSectionRegistry.";
-                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIExtElemChangeBeamSectionRegistryProxy.cpp", 95, "Autodesk::Revit::Proxy::DB::Structure::ExtElemChangeBeamSectionRegistryProxy::getValidObject"), s_local);
+                string message = "Cannot access disposed object of type ExtElemChangeBeamSectionRegistry.";
+                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIExtElemChangeBeamSectionRegistryProxy.cpp", 95, "Autodesk::Revit::Proxy::DB::Structure::ExtElemChangeBeamSectionRegistryProxy::getValidObject"), message);
             }
             // Keeps the wrapper reachable until the pointer is returned, so the finalizer cannot
             // free the object the caller is about to use.
             GC.KeepAlive(this);
-            return p_local_4;
+            return validObject;
         }
 
         internal unsafe ExtElemChangeBeamSectionRegistry* getNativeObjectAsExtElemChangeBeamSectionRegistry()
@@ -217,10 +217,10 @@ namespace Autodesk.Revit
             // The weak pointer itself is checked before it is read, and the address it yields is
             // checked after, so a dead link is caught rather than dereferenced.
             NativeModule.validateManagedInstance((void*)m_weakPtr);
-            IExtElemChangeBeamSection* p_local = (IExtElemChangeBeamSection*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)p_local);
+            IExtElemChangeBeamSection* target = (IExtElemChangeBeamSection*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
+            NativeModule.validateNativeInstance((void*)target);
             GC.KeepAlive(this);
-            return p_local;
+            return target;
         }
 
         /// <summary>
@@ -298,24 +298,24 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// </summary>
         protected unsafe IExtElemChangeBeamSection* getValidObject()
         {
-            IExtElemChangeBeamSection *p_local;
-            IExtElemChangeBeamSection *p_local_3 = m_pOwnedObject;
-            if (p_local_3 != null)
+            IExtElemChangeBeamSection *resolvedObject;
+            IExtElemChangeBeamSection *ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
-                p_local = p_local_3;
+                resolvedObject = ownedObject;
             }
             else
             {
-                p_local = m_wpRefObject.getValidPtr();
+                resolvedObject = m_wpRefObject.getValidPtr();
             }
-            IExtElemChangeBeamSection *p_local_4 = p_local;
-            if (p_local_4 == null)
+            IExtElemChangeBeamSection *validObject = resolvedObject;
+            if (validObject == null)
             {
-                string s_local = "Cannot access disposed object of type IExtElemChangeBeamSection.";
-                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIIExtElemChangeBeamSectionProxy.cpp", 193, "Autodesk::Revit::Proxy::DB::Structure::IExtElemChangeBeamSectionNativeWrapper::getValidObject"), s_local);
+                string message = "Cannot access disposed object of type IExtElemChangeBeamSection.";
+                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIIExtElemChangeBeamSectionProxy.cpp", 193, "Autodesk::Revit::Proxy::DB::Structure::IExtElemChangeBeamSectionNativeWrapper::getValidObject"), message);
             }
             GC.KeepAlive(this);
-            return p_local_4;
+            return validObject;
         }
 
         internal unsafe IExtElemChangeBeamSection* getNativeObjectAsIExtElemChangeBeamSection()
@@ -364,10 +364,10 @@ namespace Autodesk.Revit
         internal unsafe FITManager * getValidPtr()
         {
             NativeModule.validateManagedInstance((void*)m_weakPtr);
-            FITManager *p_local = (FITManager*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)p_local);
+            FITManager *target = (FITManager*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
+            NativeModule.validateNativeInstance((void*)target);
             GC.KeepAlive(this);
-            return p_local;
+            return target;
         }
 
         private unsafe void deleteWeakPointer()
@@ -418,14 +418,14 @@ namespace Autodesk.Revit.Proxy.DB.Steel
         /// </summary>
         internal virtual unsafe void ReleaseUnmanagedResources(bool disposing)
         {
-            FITManager* p_local = m_pOwnedObject;
-            if (p_local != null)
+            FITManager* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
                 if (disposing)
                 {
-                    FITManager* p_local_2 = p_local;
-                    NativeModule.destruct(p_local_2);
-                    NativeModule.deallocate((void*)p_local_2);
+                    FITManager* disposedObject = ownedObject;
+                    NativeModule.destruct(disposedObject);
+                    NativeModule.deallocate((void*)disposedObject);
                 }
                 else
                 {
@@ -433,19 +433,19 @@ namespace Autodesk.Revit.Proxy.DB.Steel
                     // and is destroyed directly only when the native module permits it.
                     if (NativeModule.getDiscardedObjectsHospiceHolder() != null)
                     {
-                        DiscardedObjectsHospice* p_local_3 = NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder());
-                        FITManager* p_local_4 = m_pOwnedObject;
-                        NativeModule.addDiscardedPointer(p_local_3, p_local_4);
+                        DiscardedObjectsHospice* discardedObjectsHospice = NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder());
+                        FITManager* discardedObject = m_pOwnedObject;
+                        NativeModule.addDiscardedPointer(discardedObjectsHospice, discardedObject);
                     }
                     else
                     {
                         if (NativeModule.canReleaseOnFinalize())
                         {
-                            p_local = m_pOwnedObject;
-                            if (p_local != null)
+                            ownedObject = m_pOwnedObject;
+                            if (ownedObject != null)
                             {
-                                NativeModule.destruct(p_local);
-                                NativeModule.deallocate((void*)p_local);
+                                NativeModule.destruct(ownedObject);
+                                NativeModule.deallocate((void*)ownedObject);
                             }
                         }
                     }
@@ -481,24 +481,24 @@ namespace Autodesk.Revit.Proxy.DB.Steel
         /// </summary>
         protected unsafe FITManager* getValidObject()
         {
-            FITManager* p_local;
-            FITManager* p_local_3 = m_pOwnedObject;
-            if (p_local_3 != null)
+            FITManager* resolvedObject;
+            FITManager* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
-                p_local = p_local_3;
+                resolvedObject = ownedObject;
             }
             else
             {
-                p_local = m_wpRefObject.getValidPtr();
+                resolvedObject = m_wpRefObject.getValidPtr();
             }
-            FITManager* p_local_4 = p_local;
-            if (p_local_4 == null)
+            FITManager* validObject = resolvedObject;
+            if (validObject == null)
             {
-                string s_local = "Cannot access disposed object of type FITManager.";
-                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIFITManagerProxy.cpp", 160, "Autodesk::Revit::Proxy::DB::Steel::FITManagerProxy::getValidObject"), s_local);
+                string message = "Cannot access disposed object of type FITManager.";
+                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIFITManagerProxy.cpp", 160, "Autodesk::Revit::Proxy::DB::Steel::FITManagerProxy::getValidObject"), message);
             }
             GC.KeepAlive(this);
-            return p_local_4;
+            return validObject;
         }
 
         internal unsafe FITManager* getNativeObjectAsFITManager()
@@ -593,10 +593,10 @@ namespace Autodesk.Revit
         internal unsafe IFITRunner * getValidPtr()
         {
             NativeModule.validateManagedInstance((void*)m_weakPtr);
-            IFITRunner *p_local = (IFITRunner*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)p_local);
+            IFITRunner *target = (IFITRunner*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
+            NativeModule.validateNativeInstance((void*)target);
             GC.KeepAlive(this);
-            return p_local;
+            return target;
         }
 
         /// <summary>
@@ -669,24 +669,24 @@ namespace Autodesk.Revit.Proxy.DB.Steel
         /// </summary>
         protected unsafe IFITRunner* getValidObject()
         {
-            IFITRunner *p_local;
-            IFITRunner *p_local_3 = m_pOwnedObject;
-            if (p_local_3 != null)
+            IFITRunner *resolvedObject;
+            IFITRunner *ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
-                p_local = p_local_3;
+                resolvedObject = ownedObject;
             }
             else
             {
-                p_local = m_wpRefObject.getValidPtr();
+                resolvedObject = m_wpRefObject.getValidPtr();
             }
-            IFITRunner *p_local_4 = p_local;
-            if (p_local_4 == null)
+            IFITRunner *validObject = resolvedObject;
+            if (validObject == null)
             {
-                string s_local = "Cannot access disposed object of type IFITRunner.";
-                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIFITRunnerProxy.cpp", 189, "Autodesk::Revit::Proxy::DB::Steel::IFITRunnerNativeWrapper::getValidObject"), s_local);
+                string message = "Cannot access disposed object of type IFITRunner.";
+                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIFITRunnerProxy.cpp", 189, "Autodesk::Revit::Proxy::DB::Steel::IFITRunnerNativeWrapper::getValidObject"), message);
             }
             GC.KeepAlive(this);
-            return p_local_4;
+            return validObject;
         }
 
         internal unsafe IFITRunner* getNativeObjectAsIFITRunner()
@@ -735,10 +735,10 @@ namespace Autodesk.Revit
         internal unsafe FramingProfileServiceData * getValidPtr()
         {
             NativeModule.validateManagedInstance((void*)m_weakPtr);
-            FramingProfileServiceData *p_local = (FramingProfileServiceData*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)p_local);
+            FramingProfileServiceData *target = (FramingProfileServiceData*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
+            NativeModule.validateNativeInstance((void*)target);
             GC.KeepAlive(this);
-            return p_local;
+            return target;
         }
 
         private unsafe void deleteWeakPointer()
@@ -789,14 +789,14 @@ namespace Autodesk.Revit.Proxy.DB.Steel
         /// </summary>
         internal virtual unsafe void ReleaseUnmanagedResources(bool disposing)
         {
-            FramingProfileServiceData* p_local = m_pOwnedObject;
-            if (p_local != null)
+            FramingProfileServiceData* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
                 if (disposing)
                 {
-                    FramingProfileServiceData* p_local_2 = p_local;
-                    NativeModule.destruct(p_local_2);
-                    NativeModule.delete((void*)p_local_2, 56UL);
+                    FramingProfileServiceData* disposedObject = ownedObject;
+                    NativeModule.destruct(disposedObject);
+                    NativeModule.delete((void*)disposedObject, 56UL);
                 }
                 else
                 {
@@ -804,19 +804,19 @@ namespace Autodesk.Revit.Proxy.DB.Steel
                     // and destroyed directly only if the native module allows release on finalize.
                     if (NativeModule.getDiscardedObjectsHospiceHolder() != null)
                     {
-                        DiscardedObjectsHospice* p_local_3 = NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder());
-                        FramingProfileServiceData* p_local_4 = m_pOwnedObject;
-                        NativeModule.addDiscardedPointer(p_local_3, p_local_4);
+                        DiscardedObjectsHospice* discardedObjectsHospice = NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder());
+                        FramingProfileServiceData* discardedObject = m_pOwnedObject;
+                        NativeModule.addDiscardedPointer(discardedObjectsHospice, discardedObject);
                     }
                     else
                     {
                         if (NativeModule.canReleaseOnFinalize())
                         {
-                            p_local = m_pOwnedObject;
-                            if (p_local != null)
+                            ownedObject = m_pOwnedObject;
+                            if (ownedObject != null)
                             {
-                                NativeModule.destruct(p_local);
-                                NativeModule.delete((void*)p_local, 56UL);
+                                NativeModule.destruct(ownedObject);
+                                NativeModule.delete((void*)ownedObject, 56UL);
                             }
                         }
                     }
@@ -850,24 +850,24 @@ namespace Autodesk.Revit.Proxy.DB.Steel
         /// </summary>
         protected unsafe FramingProfileServiceData* getValidObject()
         {
-            FramingProfileServiceData* p_local;
-            FramingProfileServiceData* p_local_3 = m_pOwnedObject;
-            if (p_local_3 != null)
+            FramingProfileServiceData* resolvedObject;
+            FramingProfileServiceData* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
-                p_local = p_local_3;
+                resolvedObject = ownedObject;
             }
             else
             {
-                p_local = m_wpRefObject.getValidPtr();
+                resolvedObject = m_wpRefObject.getValidPtr();
             }
-            FramingProfileServiceData* p_local_4 = p_local;
-            if (p_local_4 == null)
+            FramingProfileServiceData* validObject = resolvedObject;
+            if (validObject == null)
             {
-                string s_local = "Cannot access disposed object of type FramingProfileServiceData.";
-                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIFramingProfileServiceDataProxy.cpp", 165, "Autodesk::Revit::Proxy::DB::Steel::FramingProfileServiceDataProxy::getValidObject"), s_local);
+                string message = "Cannot access disposed object of type FramingProfileServiceData.";
+                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIFramingProfileServiceDataProxy.cpp", 165, "Autodesk::Revit::Proxy::DB::Steel::FramingProfileServiceDataProxy::getValidObject"), message);
             }
             GC.KeepAlive(this);
-            return p_local_4;
+            return validObject;
         }
 
         internal unsafe FramingProfileServiceData* getNativeObjectAsFramingProfileServiceData()
@@ -935,10 +935,10 @@ namespace Autodesk.Revit
         internal unsafe HoleDefinitionServiceData * getValidPtr()
         {
             NativeModule.validateManagedInstance((void*)m_weakPtr);
-            HoleDefinitionServiceData *p_local = (HoleDefinitionServiceData*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)p_local);
+            HoleDefinitionServiceData *target = (HoleDefinitionServiceData*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
+            NativeModule.validateNativeInstance((void*)target);
             GC.KeepAlive(this);
-            return p_local;
+            return target;
         }
 
         private unsafe void deleteWeakPointer()
@@ -989,14 +989,14 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// </summary>
         internal virtual unsafe void ReleaseUnmanagedResources(bool disposing)
         {
-            HoleDefinitionServiceData* p_local = m_pOwnedObject;
-            if (p_local != null)
+            HoleDefinitionServiceData* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
                 if (disposing)
                 {
-                    HoleDefinitionServiceData* p_local_2 = p_local;
-                    NativeModule.destruct(p_local_2);
-                    NativeModule.delete((void*)p_local_2, 48UL);
+                    HoleDefinitionServiceData* disposedObject = ownedObject;
+                    NativeModule.destruct(disposedObject);
+                    NativeModule.delete((void*)disposedObject, 48UL);
                 }
                 else
                 {
@@ -1004,19 +1004,19 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                     // otherwise it is destroyed only if the native module permits it.
                     if (NativeModule.getDiscardedObjectsHospiceHolder() != null)
                     {
-                        DiscardedObjectsHospice* p_local_3 = NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder());
-                        HoleDefinitionServiceData* p_local_4 = m_pOwnedObject;
-                        NativeModule.addDiscardedPointer(p_local_3, p_local_4);
+                        DiscardedObjectsHospice* discardedObjectsHospice = NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder());
+                        HoleDefinitionServiceData* discardedObject = m_pOwnedObject;
+                        NativeModule.addDiscardedPointer(discardedObjectsHospice, discardedObject);
                     }
                     else
                     {
                         if (NativeModule.canReleaseOnFinalize())
                         {
-                            p_local = m_pOwnedObject;
-                            if (p_local != null)
+                            ownedObject = m_pOwnedObject;
+                            if (ownedObject != null)
                             {
-                                NativeModule.destruct(p_local);
-                                NativeModule.delete((void*)p_local, 48UL);
+                                NativeModule.destruct(ownedObject);
+                                NativeModule.delete((void*)ownedObject, 48UL);
                             }
                         }
                     }
@@ -1051,24 +1051,24 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// </summary>
         protected unsafe HoleDefinitionServiceData* getValidObject()
         {
-            HoleDefinitionServiceData* p_local;
-            HoleDefinitionServiceData* p_local_3 = m_pOwnedObject;
-            if (p_local_3 != null)
+            HoleDefinitionServiceData* resolvedObject;
+            HoleDefinitionServiceData* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
-                p_local = p_local_3;
+                resolvedObject = ownedObject;
             }
             else
             {
-                p_local = m_wpRefObject.getValidPtr();
+                resolvedObject = m_wpRefObject.getValidPtr();
             }
-            HoleDefinitionServiceData* p_local_4 = p_local;
-            if (p_local_4 == null)
+            HoleDefinitionServiceData* validObject = resolvedObject;
+            if (validObject == null)
             {
-                string s_local = "Cannot access disposed object of type HoleDefinitionServiceData.";
-                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIHoleDefinitionServiceDataProxy.cpp", 112, "Autodesk::Revit::Proxy::DB::Structure::HoleDefinitionServiceDataProxy::getValidObject"), s_local);
+                string message = "Cannot access disposed object of type HoleDefinitionServiceData.";
+                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Structural\\StructuralDBAPI\\gensrc\\APIHoleDefinitionServiceDataProxy.cpp", 112, "Autodesk::Revit::Proxy::DB::Structure::HoleDefinitionServiceDataProxy::getValidObject"), message);
             }
             GC.KeepAlive(this);
-            return p_local_4;
+            return validObject;
         }
 
         internal unsafe HoleDefinitionServiceData* getNativeObjectAsHoleDefinitionServiceData()

@@ -14,10 +14,10 @@ namespace Autodesk.Revit
         internal unsafe ExtElemChangeBeamSectionRegistry* getValidPtr()
         {
             NativeModule.validateManagedInstance((void*)m_weakPtr);
-            ExtElemChangeBeamSectionRegistry* p_local = (ExtElemChangeBeamSectionRegistry*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)p_local);
+            ExtElemChangeBeamSectionRegistry* target = (ExtElemChangeBeamSectionRegistry*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
+            NativeModule.validateNativeInstance((void*)target);
             GC.KeepAlive(this);
-            return p_local;
+            return target;
         }
 
         internal unsafe bool isValid()

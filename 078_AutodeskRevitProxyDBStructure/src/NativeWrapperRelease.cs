@@ -9,22 +9,22 @@ namespace Autodesk.Revit.Proxy.DB.Structure
         /// </summary>
         internal virtual unsafe void ReleaseUnmanagedResources(bool disposing)
         {
-            IExtElemChangeBeamSection* p_local = m_pOwnedObject;
-            if (p_local != null)
+            IExtElemChangeBeamSection* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
                 if (disposing)
                 {
-                    NativeModule.destruct(p_local);
-                    NativeModule.deallocate((void*)p_local);
+                    NativeModule.destruct(ownedObject);
+                    NativeModule.deallocate((void*)ownedObject);
                 }
                 else if (NativeModule.getDiscardedObjectsHospiceHolder() != null)
                 {
-                    NativeModule.addDiscardedPointer(NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder()), p_local);
+                    NativeModule.addDiscardedPointer(NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder()), ownedObject);
                 }
                 else if (NativeModule.canReleaseOnFinalize())
                 {
-                    NativeModule.destruct(p_local);
-                    NativeModule.deallocate((void*)p_local);
+                    NativeModule.destruct(ownedObject);
+                    NativeModule.deallocate((void*)ownedObject);
                 }
                 m_pOwnedObject = null;
             }
@@ -43,22 +43,22 @@ namespace Autodesk.Revit.Proxy.DB.Steel
         /// </summary>
         internal virtual unsafe void ReleaseUnmanagedResources(bool disposing)
         {
-            IFITRunner* p_local = m_pOwnedObject;
-            if (p_local != null)
+            IFITRunner* ownedObject = m_pOwnedObject;
+            if (ownedObject != null)
             {
                 if (disposing)
                 {
-                    NativeModule.destruct(p_local);
-                    NativeModule.deallocate((void*)p_local);
+                    NativeModule.destruct(ownedObject);
+                    NativeModule.deallocate((void*)ownedObject);
                 }
                 else if (NativeModule.getDiscardedObjectsHospiceHolder() != null)
                 {
-                    NativeModule.addDiscardedPointer(NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder()), p_local);
+                    NativeModule.addDiscardedPointer(NativeModule.getDiscardedObjectsHospice(NativeModule.getDiscardedObjectsHospiceHolder()), ownedObject);
                 }
                 else if (NativeModule.canReleaseOnFinalize())
                 {
-                    NativeModule.destruct(p_local);
-                    NativeModule.deallocate((void*)p_local);
+                    NativeModule.destruct(ownedObject);
+                    NativeModule.deallocate((void*)ownedObject);
                 }
                 m_pOwnedObject = null;
             }
