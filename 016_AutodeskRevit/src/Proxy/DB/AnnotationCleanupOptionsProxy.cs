@@ -105,26 +105,26 @@ return result??default;
 
 protected unsafe AnnotationCleanupOptions* getValidObject()
 {
-AnnotationCleanupOptions* ptr = null;
+AnnotationCleanupOptions* validObject = null;
 AnnotationCleanupOptions* rawPtr = m_pOwnedObject;
 if (rawPtr != null)
 {
-ptr = rawPtr;
+validObject = rawPtr;
 }
 else
 {
 // getValidPtr throws itself if the target is gone, before the null check below.
 AnnotationCleanupOptions* wrTemp = m_wpRefObject.getValidPtr();
-ptr = wrTemp;
+validObject = wrTemp;
 }
-if (ptr == null)
+if (validObject == null)
 {
 string exceptionMessage = "Cannot access disposed object of type AnnotationCleanupOptions.";
 InvalidObjectExceptionProxy managedException = new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Essentials\\EssentialsDBAPI\\gensrc\\APIAnnotationCleanupOptionsProxy.cpp", 350, "Autodesk::Revit::Proxy::DB::AnnotationCleanupOptionsProxy::getValidObject"), exceptionMessage);
 throw managedException;
 }
 global::System.GC.KeepAlive(this);
-return ptr;
+return validObject;
 }
 
 // internal member functions

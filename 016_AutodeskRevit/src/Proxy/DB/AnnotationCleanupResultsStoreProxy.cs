@@ -105,19 +105,19 @@ return result??default;
 
 protected unsafe AnnotationCleanupResultsStore* getValidObject()
 {
-AnnotationCleanupResultsStore* ptr = null;
+AnnotationCleanupResultsStore* validObject = null;
 AnnotationCleanupResultsStore* rawPtr = m_pOwnedObject;
 if (rawPtr != null)
 {
-ptr = rawPtr;
+validObject = rawPtr;
 }
 else
 {
 // Throws from inside getValidPtr when the weak target has gone.
 AnnotationCleanupResultsStore* wrTemp = m_wpRefObject.getValidPtr();
-ptr = wrTemp;
+validObject = wrTemp;
 }
-if (ptr == null)
+if (validObject == null)
 {
 string exceptionMessage = "Cannot access disposed object of type AnnotationCleanupResultsStore.";
 InvalidObjectExceptionProxy managedException = new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Essentials\\EssentialsDBAPI\\gensrc\\APIAnnotationCleanupResultsStoreProxy.cpp", 101, "Autodesk::Revit::Proxy::DB::AnnotationCleanupResultsStoreProxy::getValidObject"), exceptionMessage);
@@ -125,7 +125,7 @@ throw managedException;
 }
 // Keeps this wrapper alive until the pointer has been returned.
 global::System.GC.KeepAlive(this);
-return ptr;
+return validObject;
 }
 
 // internal member functions

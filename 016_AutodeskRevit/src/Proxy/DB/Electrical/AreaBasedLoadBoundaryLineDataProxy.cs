@@ -105,26 +105,26 @@ return result??default;
 
 protected unsafe AreaBasedLoadBoundaryLineDataAccessor* getValidObject()
 {
-AreaBasedLoadBoundaryLineDataAccessor* ptr = null;
+AreaBasedLoadBoundaryLineDataAccessor* validObject = null;
 AreaBasedLoadBoundaryLineDataAccessor* rawPtr = m_pOwnedObject;
 if (rawPtr != null)
 {
-ptr = rawPtr;
+validObject = rawPtr;
 }
 else
 {
 // getValidPtr throws when the target has gone, so the null check below guards only a null result.
 AreaBasedLoadBoundaryLineDataAccessor* wrTemp = m_wpRefObject.getValidPtr();
-ptr = wrTemp;
+validObject = wrTemp;
 }
-if (ptr == null)
+if (validObject == null)
 {
 string exceptionMessage = "Cannot access disposed object of type AreaBasedLoadBoundaryLineDataAccessor.";
 InvalidObjectExceptionProxy managedException = new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Essentials\\EssentialsDBAPI\\gensrc\\APIAreaBasedLoadBoundaryLineDataAccessorProxy.cpp", 204, "Autodesk::Revit::Proxy::DB::Electrical::AreaBasedLoadBoundaryLineDataProxy::getValidObject"), exceptionMessage);
 throw managedException;
 }
 global::System.GC.KeepAlive(this);
-return ptr;
+return validObject;
 }
 
 // internal member functions
