@@ -57,11 +57,11 @@ internal partial class Module1
 		// bit is clear, only the cleanup runs and the memory stays with the caller.
 		if ((deleteFlags & 1) != 0)
 		{
-			delete((void*)h, 320uL);
+			delete(h, 320uL);
 		}
 		// h is returned whether or not it was freed. After a release, callers must not dereference
 		// it.
-		return (void*)h;
+		return h;
 	}
 	internal unsafe static ulong GetWrapperValue(UInt64Wrapper* h)
 	{
@@ -190,9 +190,9 @@ internal partial class Module1
 		ucx(h);
 		if ((deleteFlags & 1) != 0)
 		{
-			delete((void*)h, 64uL);
+			delete(h, 64uL);
 		}
-		return (void*)h;
+		return h;
 	}
 	internal unsafe static void ManagedToNativePartType(FabricationPartTypeProxy managedObj, FabricationPartType** nativeObj, ManagedProxyToNativeParameter convParam)
 	{
@@ -226,14 +226,14 @@ internal partial class Module1
 			// sized delete is used instead.
 			if ((deleteFlags & 4) == 0)
 			{
-				ucw((void*)h);
+				ucw(h);
 			}
 			else
 			{
-				delete((void*)h, 56uL);
+				delete(h, 56uL);
 			}
 		}
-		return (void*)h;
+		return h;
 	}
 	internal unsafe static object FabricationRodInfoProxy_FabricationRodInfo_Creator(FabricationRodInfo* pNativeObj, [MarshalAs(UnmanagedType.U1)] bool owned)
 	{
@@ -508,14 +508,14 @@ internal partial class Module1
 		{
 			if ((deleteFlags & 4) == 0)
 			{
-				ugt((void*)h);
+				ugt(h);
 			}
 			else
 			{
-				delete((void*)h, 80uL);
+				delete(h, 80uL);
 			}
 		}
-		return (void*)h;
+		return h;
 	}
 	internal unsafe static object MEPAnalyticalModelDataProxy_MEPAnalyticalModelCell_Creator(MEPAnalyticalModelCell* pNativeObj, [MarshalAs(UnmanagedType.U1)] bool owned)
 	{
@@ -532,14 +532,14 @@ internal partial class Module1
 		{
 			if ((deleteFlags & 4) == 0)
 			{
-				udb((void*)h);
+				udb(h);
 			}
 			else
 			{
-				delete((void*)h, 72uL);
+				delete(h, 72uL);
 			}
 		}
-		return (void*)h;
+		return h;
 	}
 	internal unsafe static object MEPAnalyticalNodeProxy_MEPAnalyticalNode_Creator(MEPAnalyticalNode* pNativeObj, [MarshalAs(UnmanagedType.U1)] bool owned)
 	{
@@ -554,14 +554,14 @@ internal partial class Module1
 		{
 			if ((deleteFlags & 4) == 0)
 			{
-				udf((void*)h);
+				udf(h);
 			}
 			else
 			{
-				delete((void*)h, 128uL);
+				delete(h, 128uL);
 			}
 		}
-		return (void*)h;
+		return h;
 	}
 	internal unsafe static object MEPAnalyticalSegmentProxy_MEPAnalyticalSegment_Creator(MEPAnalyticalSegment* pNativeObj, [MarshalAs(UnmanagedType.U1)] bool owned)
 	{
@@ -605,14 +605,14 @@ internal partial class Module1
 		{
 			if ((deleteFlags & 4) == 0)
 			{
-				uda((void*)h);
+				uda(h);
 			}
 			else
 			{
-				delete((void*)h, 32uL);
+				delete(h, 32uL);
 			}
 		}
-		return (void*)h;
+		return h;
 	}
 	internal unsafe static object MEPHiddenLineSettingsProxy_MEPHiddenLineSettingsElem_Creator(MEPHiddenLineSettingsElem* pNativeObj, [MarshalAs(UnmanagedType.U1)] bool owned)
 	{
@@ -629,9 +629,9 @@ internal partial class Module1
 		ugy(h);
 		if ((deleteFlags & 1) != 0)
 		{
-			delete((void*)h, 192uL);
+			delete(h, 192uL);
 		}
-		return (void*)h;
+		return h;
 	}
 	[SpecialName]
 	internal unsafe static CurveLoopOpenFlagSettingAccessor* AssignCurveLoopOpenFlag(CurveLoopOpenFlagSettingAccessor* h, CurveLoopOpenFlagSettingAccessor* other)

@@ -46,13 +46,13 @@ internal partial class Module1
         {
             if ((deleteFlags & 4u) == 0u)
             {
-                tyu((void*)h);
+                tyu(h);
             }
             else
             {
                 // The size given to sized delete must equal the size the object was allocated
                 // with. If the native layout changes, this number has to change with it.
-                delete((void*)h, 24UL);
+                delete(h, 24UL);
             }
         }
         // h is returned unchanged even after its storage was released, so a caller that set bit 1
@@ -100,7 +100,7 @@ internal partial class Module1
         tzl(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 40UL);
+            delete(h, 40UL);
         }
         return h;
     }
@@ -113,7 +113,7 @@ internal partial class Module1
         tzn(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 48UL);
+            delete(h, 48UL);
         }
         return h;
     }
@@ -126,7 +126,7 @@ internal partial class Module1
         wjg(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 88UL);
+            delete(h, 88UL);
         }
         return h;
     }
@@ -205,7 +205,7 @@ internal partial class Module1
         uaf(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 208UL);
+            delete(h, 208UL);
         }
         return h;
     }
@@ -218,7 +218,7 @@ internal partial class Module1
         uag(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 96UL);
+            delete(h, 96UL);
         }
         return h;
     }
@@ -286,7 +286,7 @@ internal partial class Module1
         uap(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 40UL);
+            delete(h, 40UL);
         }
         return h;
     }
@@ -299,7 +299,7 @@ internal partial class Module1
         uaq(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 56UL);
+            delete(h, 56UL);
         }
         return h;
     }
@@ -349,7 +349,7 @@ internal partial class Module1
         ubo(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 152UL);
+            delete(h, 152UL);
         }
         return h;
     }
@@ -443,11 +443,11 @@ internal partial class Module1
         {
             if ((deleteFlags & 4u) == 0u)
             {
-                ubr((void*)h);
+                ubr(h);
             }
             else
             {
-                delete((void*)h, 24UL);
+                delete(h, 24UL);
             }
         }
         return h;
@@ -511,7 +511,7 @@ internal partial class Module1
         ucg(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 96UL);
+            delete(h, 96UL);
         }
         return h;
     }
@@ -537,11 +537,11 @@ internal partial class Module1
         {
             if ((deleteFlags & 4u) == 0u)
             {
-                uce((void*)h);
+                uce(h);
             }
             else
             {
-                delete((void*)h, 72UL);
+                delete(h, 72UL);
             }
         }
         return h;
@@ -572,11 +572,11 @@ internal partial class Module1
         {
             if ((deleteFlags & 4u) == 0u)
             {
-                twe((void*)h);
+                twe(h);
             }
             else
             {
-                delete((void*)h, 128UL);
+                delete(h, 128UL);
             }
         }
         return h;
@@ -595,7 +595,7 @@ internal partial class Module1
         wei(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 56UL);
+            delete(h, 56UL);
         }
         return h;
     }
@@ -852,11 +852,11 @@ internal partial class Module1
         {
             if ((deleteFlags & 4u) == 0u)
             {
-                tyf((void*)h);
+                tyf(h);
             }
             else
             {
-                delete((void*)h, 152UL);
+                delete(h, 152UL);
             }
         }
         return h;
@@ -870,7 +870,7 @@ internal partial class Module1
         ucp(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 32UL);
+            delete(h, 32UL);
         }
         return h;
     }
@@ -883,7 +883,7 @@ internal partial class Module1
         ucq(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 24UL);
+            delete(h, 24UL);
         }
         return h;
     }
@@ -896,7 +896,7 @@ internal partial class Module1
         ucr(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 32UL);
+            delete(h, 32UL);
         }
         return h;
     }
@@ -909,7 +909,7 @@ internal partial class Module1
         ucs(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 40UL);
+            delete(h, 40UL);
         }
         return h;
     }
@@ -922,7 +922,7 @@ internal partial class Module1
         wde(h);
         if ((deleteFlags & 1u) != 0u)
         {
-            delete((void*)h, 80UL);
+            delete(h, 80UL);
         }
         return h;
     }
@@ -970,11 +970,11 @@ internal partial class Module1
         {
             if ((deleteFlags & 4u) == 0u)
             {
-                ucj((void*)h);
+                ucj(h);
             }
             else
             {
-                delete((void*)h, 104UL);
+                delete(h, 104UL);
             }
         }
         return h;
@@ -1041,11 +1041,11 @@ internal partial class Module1
         {
             if ((deleteFlags & 4u) == 0u)
             {
-                ucu((void*)h);
+                ucu(h);
             }
             else
             {
-                delete((void*)h, 96UL);
+                delete(h, 96UL);
             }
         }
         return h;
