@@ -64,7 +64,7 @@ namespace Autodesk.Revit
             }
             finally {
                 if (!constructed) {
-                    Module1.delete((void*)pWeakPtr, 8ul);
+                    Module1.delete(pWeakPtr, 8ul);
                 }
             }
             this.m_weakPtr = pResult;
@@ -76,9 +76,9 @@ namespace Autodesk.Revit
         /// </summary>
         internal unsafe BendingDetailCustomFieldProperties* getValidPtr()
         {
-            Module1.validateManagedInstance((void*)this.m_weakPtr);
+            Module1.validateManagedInstance(m_weakPtr);
             BendingDetailCustomFieldProperties* pObject = (BendingDetailCustomFieldProperties*)Module1.mof((ProxyLink*)this.m_weakPtr);
-            Module1.validateNativeInstance((void*)pObject);
+            Module1.validateNativeInstance(pObject);
             GC.KeepAlive(this);
             return pObject;
         }

@@ -350,7 +350,7 @@ internal partial class Module1
         if (((deleteFlags & 1) 
                     != 0))
         {
-            delete(((void*)(h)), ((ulong)(40L)));
+            delete(h, ((ulong)(40L)));
         }
         // The original pointer is returned even when its memory was just freed, so callers must
         // not dereference it in that case.
@@ -377,7 +377,7 @@ internal partial class Module1
         if (((deleteFlags & 1) 
                     != 0))
         {
-            delete(((void*)(h)), ((ulong)(48L)));
+            delete(h, ((ulong)(48L)));
         }
         // The returned pointer may refer to freed memory when bit 1 was set.
         return h;
@@ -509,11 +509,11 @@ internal partial class Module1
             if (((deleteFlags & 4) 
                         == 0))
             {
-                miy(((void*)(h)));
+                miy(h);
             }
             else
             {
-                delete(((void*)(h)), ((ulong)(456L)));
+                delete(h, ((ulong)(456L)));
             }
         }
         // Returns the incoming pointer; after a free it must not be dereferenced.
@@ -573,11 +573,11 @@ internal partial class Module1
             if (((deleteFlags & 4) 
                         == 0))
             {
-                miz(((void*)(h)));
+                miz(h);
             }
             else
             {
-                delete(((void*)(h)), ((ulong)(88L)));
+                delete(h, ((ulong)(88L)));
             }
         }
         // Returns the incoming pointer even if it was freed.
@@ -661,7 +661,7 @@ internal partial class Module1
         if (((deleteFlags & 1) 
                     != 0))
         {
-            delete(((void*)(h)), ((ulong)(80L)));
+            delete(h, ((ulong)(80L)));
         }
         return h;
     }
@@ -677,7 +677,7 @@ internal partial class Module1
         if (((deleteFlags & 1) 
                     != 0))
         {
-            delete(((void*)(h)), ((ulong)(24L)));
+            delete(h, ((ulong)(24L)));
         }
         return h;
     }
@@ -758,11 +758,11 @@ internal partial class Module1
             if (((deleteFlags & 4) 
                         == 0))
             {
-                mji(((void*)(h)));
+                mji(h);
             }
             else
             {
-                delete(((void*)(h)), ((ulong)(64L)));
+                delete(h, ((ulong)(64L)));
             }
         }
         // Returns the incoming pointer even if it was freed.

@@ -144,10 +144,10 @@ internal partial class Module1
         
         if (((int)(deleteFlags) & 1) != 0)
         {
-            delete((void*)h, 24);
+            delete(h, 24);
         }
         
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -162,14 +162,14 @@ internal partial class Module1
         {
             if (((int)(deleteFlags) & 4) == 0)
             {
-                SafeDeleteRebarShapeEdge((void*)h);
+                SafeDeleteRebarShapeEdge(h);
             }
             else
             {
-                delete((void*)h, 48);
+                delete(h, 48);
             }
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe object RebarShapeListeningDimensionProxy_RebarShapeListeningDimension_Creator( RebarShapeListeningDimension* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
@@ -188,14 +188,14 @@ internal partial class Module1
         {
             if (((int)(deleteFlags) & 4) == 0)
             {
-                SafeDeleteRebarShapeMultiplanarDefinition((void*)h);
+                SafeDeleteRebarShapeMultiplanarDefinition(h);
             }
             else
             {
-                delete((void*)h, 56);
+                delete(h, 56);
             }
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe object RebarShapeMultiplanarDefinitionProxy_RebarShapeMultiplanarDefinition_Creator( RebarShapeMultiplanarDefinition* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
@@ -243,14 +243,14 @@ internal partial class Module1
         {
             if (((int)(deleteFlags) & 4) == 0)
             {
-                SafeDeleteRebarShapeVertex((void*)h);
+                SafeDeleteRebarShapeVertex(h);
             }
             else
             {
-                delete((void*)h, 32);
+                delete(h, 32);
             }
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -283,14 +283,14 @@ internal partial class Module1
         {
             if (((int)(deleteFlags) & 4) == 0)
             {
-                SafeDeleteRebarSpliceGeometry((void*)h);
+                SafeDeleteRebarSpliceGeometry(h);
             }
             else
             {
-                delete((void*)h, 56);
+                delete(h, 56);
             }
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -304,14 +304,14 @@ internal partial class Module1
         {
             if (((int)(deleteFlags) & 4) == 0)
             {
-                SafeDeleteRebarSpliceOptions((void*)h);
+                SafeDeleteRebarSpliceOptions(h);
             }
             else
             {
-                delete((void*)h, 32);
+                delete(h, 32);
             }
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe void ManagedToNativeRebarSpliceRules( global::Autodesk.Revit.Proxy.DB.Structure.RebarSpliceRulesProxy managedObj, RebarSpliceRules** nativeObj, ManagedProxyToNativeParameter convParam)
@@ -349,14 +349,14 @@ internal partial class Module1
         {
             if (((int)(deleteFlags) & 4) == 0)
             {
-                SafeDeleteRebarSpliceRules((void*)h);
+                SafeDeleteRebarSpliceRules(h);
             }
             else
             {
-                delete((void*)h, 48);
+                delete(h, 48);
             }
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe object RebarSpliceRulesProxy_RebarSpliceRules_Creator( RebarSpliceRules* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
@@ -397,9 +397,9 @@ internal partial class Module1
         RebarSpliceByRulesResult_RebarSpliceByRulesResult_Destructor(h);
         if (((int)(deleteFlags) & 1) != 0)
         {
-            delete((void*)h, 16);
+            delete(h, 16);
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe NativeFreeFormSlot* ResetFreeFormSlot( NativeFreeFormSlot* h)
@@ -454,9 +454,9 @@ internal partial class Module1
         RebarHandlesData_RebarHandlesData_Destructor(h);
         if (((int)(deleteFlags) & 1) != 0)
         {
-            delete((void*)h, 40);
+            delete(h, 40);
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -467,9 +467,9 @@ internal partial class Module1
         RebarHandleNameData_RebarHandleNameData_Destructor(h);
         if (((int)(deleteFlags) & 1) != 0)
         {
-            delete((void*)h, 40);
+            delete(h, 40);
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe NativeHandleDataSlot* ResetHandleDataSlot( NativeHandleDataSlot* h)
@@ -498,9 +498,9 @@ internal partial class Module1
         RebarTrimExtendData_RebarTrimExtendData_Destructor(h);
         if (((int)(deleteFlags) & 1) != 0)
         {
-            delete((void*)h, 96);
+            delete(h, 96);
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -511,9 +511,9 @@ internal partial class Module1
         RebarHandlePositionData_RebarHandlePositionData_Destructor(h);
         if (((int)(deleteFlags) & 1) != 0)
         {
-            delete((void*)h, 40);
+            delete(h, 40);
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -601,9 +601,9 @@ internal partial class Module1
         ReinforcementAbbreviationTag_ReinforcementAbbreviationTag_Destructor(h);
         if (((int)(deleteFlags) & 1) != 0)
         {
-            delete((void*)h, 32);
+            delete(h, 32);
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe object ReinforcementSettingsProxy_ReinforcementSettings_Creator( ReinforcementSettings* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
@@ -660,14 +660,14 @@ internal partial class Module1
         {
             if (((int)(deleteFlags) & 4) == 0)
             {
-                SafeDeleteSpliceInfo((void*)h);
+                SafeDeleteSpliceInfo(h);
             }
             else
             {
-                delete((void*)h, 56);
+                delete(h, 56);
             }
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -711,7 +711,7 @@ internal partial class Module1
         if (n != null)
         {
             RebarSpliceRules_RebarSpliceRules_Destructor(n);
-            SafeDeleteRebarSpliceRules((void*)n);
+            SafeDeleteRebarSpliceRules(n);
         }
         *(void**)h = null;
     }
@@ -733,7 +733,7 @@ internal partial class Module1
         if (n != null)
         {
             RebarSpliceByRulesResult_RebarSpliceByRulesResult_Destructor(n);
-            delete((void*)n, 16);
+            delete(n, 16);
         }
         *(void**)h = null;
     }
@@ -792,7 +792,7 @@ internal partial class Module1
         if (n != null)
         {
             RebarCrankOverridableParameters_RebarCrankOverridableParameters_Destructor(n);
-            delete((void*)n, 80);
+            delete(n, 80);
         }
         *(void**)h = null;
     }
@@ -872,7 +872,7 @@ internal partial class Module1
         if (n != null)
         {
             RebarConstraintsManager_RebarConstraintsManager_Destructor(n);
-            delete((void*)n, 48);
+            delete(n, 48);
         }
         *(void**)h = null;
     }
@@ -893,7 +893,7 @@ internal partial class Module1
         if (n != null)
         {
             RebarConstraint_RebarConstraint_Destructor(n);
-            delete((void*)n, 40);
+            delete(n, 40);
         }
         *(void**)h = null;
     }
@@ -928,7 +928,7 @@ internal partial class Module1
         if (n != null)
         {
             RebarRoundingManager_RebarRoundingManager_Destructor(n);
-            delete((void*)n, 32);
+            delete(n, 32);
         }
         *(void**)h = null;
     }
@@ -994,7 +994,7 @@ internal partial class Module1
         if (n != null)
         {
             RebarSpliceOptions_RebarSpliceOptions_Destructor(n);
-            SafeDeleteRebarSpliceOptions((void*)n);
+            SafeDeleteRebarSpliceOptions(n);
         }
         *(void**)h = null;
     }
@@ -1029,7 +1029,7 @@ internal partial class Module1
         if (n != null)
         {
             RebarSpliceGeometry_RebarSpliceGeometry_Destructor(n);
-            SafeDeleteRebarSpliceGeometry((void*)n);
+            SafeDeleteRebarSpliceGeometry(n);
         }
         *(void**)h = null;
     }
@@ -1064,7 +1064,7 @@ internal partial class Module1
         if (n != null)
         {
             FabricRoundingManager_FabricRoundingManager_Destructor(n);
-            delete((void*)n, 32);
+            delete(n, 32);
         }
         *(void**)h = null;
     }
@@ -1090,7 +1090,7 @@ internal partial class Module1
         if (n != null)
         {
             CurveLoop_CurveLoop_Destructor(n);
-            SafeDeleteCurveLoop((void*)n);
+            SafeDeleteCurveLoop(n);
         }
         *(void**)h = null;
     }

@@ -85,9 +85,9 @@ internal partial class Module1 {
     internal static unsafe void* DestroyBendingDetailCustomFieldProperties(BendingDetailCustomFieldProperties* properties, uint flags) {
         oiu(properties);
         if ((flags & 1) != 0) {
-            delete((void*)properties, 168ul);
+            delete(properties, 168ul);
         }
-        return (void*)properties;
+        return properties;
     }
     /// <summary>
     /// Unlike the other converters, this one never checks convParam for null, so a null color with
@@ -284,13 +284,13 @@ internal partial class Module1 {
         ocw(item);
         if ((flags & 1) != 0) {
             if ((flags & 4) == 0) {
-                mhl((void*)item);
+                mhl(item);
             }
             else {
-                delete((void*)item, 64ul);
+                delete(item, 64ul);
             }
         }
-        return (void*)item;
+        return item;
     }
     internal static unsafe object FabricWireItemProxy_FabricWireItem_Creator(FabricWireItem* pNativeObj, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool owned) {
         return new Autodesk.Revit.Proxy.DB.Structure.FabricWireItemProxy(pNativeObj, owned);

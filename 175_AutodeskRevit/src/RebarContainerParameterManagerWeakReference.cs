@@ -40,9 +40,9 @@ internal class RebarContainerParameterManagerWeakReference : System.IDisposable
 
 	internal unsafe global::RebarContainerParameterManager* getValidPtr()
 	{
-		Module1.validateManagedInstance((void*)m_weakPtr);
+		Module1.validateManagedInstance(m_weakPtr);
 		global::RebarContainerParameterManager* ret = (global::RebarContainerParameterManager*)Module1.mof((global::ProxyLink*)m_weakPtr);
-		Module1.validateNativeInstance((void*)ret);
+		Module1.validateNativeInstance(ret);
 		GC.KeepAlive(this);
 		return ret;
 	}

@@ -20,9 +20,9 @@ internal class RebarFreeFormAccessorWeakReference : System.IDisposable
 	{
 			unsafe
 			{
-				Module1.validateManagedInstance((void*)m_weakPtr);
+				Module1.validateManagedInstance(m_weakPtr);
 				RebarFreeFormAccessor* ret = (RebarFreeFormAccessor*)(Module1.getRealProxy((ProxyLink*)m_weakPtr));
-				Module1.validateNativeInstance((void*)ret);
+				Module1.validateNativeInstance(ret);
 				GC.KeepAlive(this);
 				return ret;
 			}

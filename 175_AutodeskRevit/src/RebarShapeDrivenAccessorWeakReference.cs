@@ -20,9 +20,9 @@ internal class RebarShapeDrivenAccessorWeakReference : System.IDisposable
 	{
 			unsafe
 			{
-				Module1.validateManagedInstance((void*)m_weakPtr);
+				Module1.validateManagedInstance(m_weakPtr);
 				RebarShapeDrivenAccessor* ret = (RebarShapeDrivenAccessor*)(Module1.getRealProxy((ProxyLink*)m_weakPtr));
-				Module1.validateNativeInstance((void*)ret);
+				Module1.validateNativeInstance(ret);
 				GC.KeepAlive(this);
 				return ret;
 			}

@@ -40,9 +40,9 @@ internal class ReinforcementDataWeakReference : System.IDisposable
 
 	internal unsafe global::ReinforcementData* getValidPtr()
 	{
-		Module1.validateManagedInstance((void*)m_weakPtr);
+		Module1.validateManagedInstance(m_weakPtr);
 		global::ReinforcementData* ret = (global::ReinforcementData*)Module1.mof((global::ProxyLink*)m_weakPtr);
-		Module1.validateNativeInstance((void*)ret);
+		Module1.validateNativeInstance(ret);
 		GC.KeepAlive(this);
 		return ret;
 	}

@@ -44,9 +44,9 @@ namespace Autodesk.Revit
 
         internal unsafe global::ReinforcementRoundingManager* getValidPtr()
         {
-            Module1.validateManagedInstance((void*)m_weakPtr);
+            Module1.validateManagedInstance(m_weakPtr);
             global::ReinforcementRoundingManager* ret = (global::ReinforcementRoundingManager*)Module1.mof((global::ProxyLink*)m_weakPtr);
-            Module1.validateNativeInstance((void*)ret);
+            Module1.validateNativeInstance(ret);
             GC.KeepAlive(this);
             return ret;
         }

@@ -45,13 +45,13 @@ namespace Autodesk.Revit.Proxy.DB
             if (pOwnedObject != null) {
                 if (disposing) {
                     // 40 is the size handed to the sized delete and must match the native type.
-                    global::Module1.delete((void*)pOwnedObject, 40ul);
+                    global::Module1.delete(pOwnedObject, 40ul);
                 }
                 else if (global::Module1.ojr() != null) {
                     global::Module1.kfp(global::Module1.mdq(global::Module1.ojr()), this.m_pOwnedObject);
                 }
                 else if (global::Module1.ojq()) {
-                    global::Module1.delete((void*)this.m_pOwnedObject, 40ul);
+                    global::Module1.delete(m_pOwnedObject, 40ul);
                 }
                 this.m_pOwnedObject = null;
             }

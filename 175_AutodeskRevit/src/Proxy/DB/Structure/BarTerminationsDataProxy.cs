@@ -55,13 +55,13 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                 if (disposing) {
                     // 80 is the byte size passed to the sized delete and must match the native
                     // type; each proxy class passes its own size.
-                    global::Module1.delete((void*)pOwnedObject, 80ul);
+                    global::Module1.delete(pOwnedObject, 80ul);
                 }
                 else if (global::Module1.ojr() != null) {
                     global::Module1.kaw(global::Module1.mdq(global::Module1.ojr()), this.m_pOwnedObject);
                 }
                 else if (global::Module1.ojq()) {
-                    global::Module1.delete((void*)this.m_pOwnedObject, 80ul);
+                    global::Module1.delete(m_pOwnedObject, 80ul);
                 }
                 // Cleared on every path, so a second Dispose or a later finalizer will not free
                 // the object twice.

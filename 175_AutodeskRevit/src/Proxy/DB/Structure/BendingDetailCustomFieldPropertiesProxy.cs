@@ -35,7 +35,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                     // oiu is called on the object before the 168-byte sized delete; the same order
                     // is used on the ojq path.
                     global::Module1.oiu(disposedObject);
-                    global::Module1.delete((void*)disposedObject, 168ul);
+                    global::Module1.delete(disposedObject, 168ul);
                 }
                 else if (global::Module1.ojr() != null) {
                     DiscardedObjectsHospice* pDiscardedObjectsHospice = global::Module1.mdq(global::Module1.ojr());
@@ -46,7 +46,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                     pOwnedObject = this.m_pOwnedObject;
                     if (pOwnedObject != null) {
                         global::Module1.oiu(pOwnedObject);
-                        global::Module1.delete((void*)pOwnedObject, 168ul);
+                        global::Module1.delete(pOwnedObject, 168ul);
                     }
                 }
                 this.m_pOwnedObject = null;

@@ -43,7 +43,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                 if (disposing) {
                     FabricWireItem* disposedObject = pOwnedObject;
                     global::Module1.ocw(disposedObject);
-                    global::Module1.mhl((void*)disposedObject);
+                    global::Module1.mhl(disposedObject);
                 }
                 else if (global::Module1.ojr() != null) {
                     DiscardedObjectsHospice* pDiscardedObjectsHospice = global::Module1.mdq(global::Module1.ojr());
@@ -54,7 +54,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                     pOwnedObject = this.m_pOwnedObject;
                     if (pOwnedObject != null) {
                         global::Module1.ocw(pOwnedObject);
-                        global::Module1.mhl((void*)pOwnedObject);
+                        global::Module1.mhl(pOwnedObject);
                     }
                 }
                 // Cleared on every branch, so any later access through getValidObject throws.

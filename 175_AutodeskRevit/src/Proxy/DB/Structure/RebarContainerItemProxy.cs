@@ -46,8 +46,8 @@ internal class RebarContainerItemProxy : System.IDisposable
 				{
 					// Dispose method call: delete owned object now.
 					global::RebarContainerItem* pNativeLoc = pNativeObject;
-					Module1.deleteRebarContainerItem((global::RebarContainerItem*)pNativeLoc);
-					Module1.freeRebarContainerItem((void*)pNativeLoc);
+					Module1.deleteRebarContainerItem(pNativeLoc);
+					Module1.freeRebarContainerItem(pNativeLoc);
 				}
 				else
 				{
@@ -57,7 +57,7 @@ internal class RebarContainerItemProxy : System.IDisposable
 					{
 						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
 						pNativeObject = m_pOwnedObject;
-						Module1.addNativeObjectToHospice(pHospice, (global::RebarContainerItem*)pNativeObject);
+						Module1.addNativeObjectToHospice(pHospice, pNativeObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
@@ -67,8 +67,8 @@ internal class RebarContainerItemProxy : System.IDisposable
 						global::RebarContainerItem* pNativeLoc = pNativeObject;
 						if (null != pNativeLoc)
 						{
-							Module1.deleteRebarContainerItem((global::RebarContainerItem*)pNativeLoc);
-							Module1.freeRebarContainerItem((void*)pNativeLoc);
+							Module1.deleteRebarContainerItem(pNativeLoc);
+							Module1.freeRebarContainerItem(pNativeLoc);
 						}
 					}
 				}
@@ -101,10 +101,10 @@ internal class RebarContainerItemProxy : System.IDisposable
 		global::RebarContainerItem* pTPtr = m_pOwnedObject;
 		if (null != pTPtr)
 		{
-			pRetPtr = (global::RebarContainerItem*)pTPtr;
+			pRetPtr = pTPtr;
 		}
 		else
-			pRetPtr = (global::RebarContainerItem*)m_wpRefObject.getValidPtr();
+			pRetPtr = m_wpRefObject.getValidPtr();
 		if (null == pRetPtr)
 		{
 			throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy(@"F:\Ship\2026_px64\Source\Rebar\RebarDBAPI\gensrc\APIRebarContainerItemProxy.cpp", 1435, "Autodesk::Revit::Proxy::DB::Structure::RebarContainerItemProxy::getValidObject"), "Cannot access disposed object of type RebarContainerItem.");

@@ -46,8 +46,8 @@ internal class RebarContainerParameterManagerProxy : System.IDisposable
 				{
 					// Dispose method call: delete owned object now.
 					global::RebarContainerParameterManager* pNativeLoc = pNativeObject;
-					Module1.deleteRebarContainerParameterManager((global::RebarContainerParameterManager*)pNativeLoc);
-					Module1.freeRebarContainerParameterManager((void*)pNativeLoc);
+					Module1.deleteRebarContainerParameterManager(pNativeLoc);
+					Module1.freeRebarContainerParameterManager(pNativeLoc);
 				}
 				else
 				{
@@ -57,7 +57,7 @@ internal class RebarContainerParameterManagerProxy : System.IDisposable
 					{
 						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
 						pNativeObject = m_pOwnedObject;
-						Module1.addNativeObjectToHospice(pHospice, (global::RebarContainerParameterManager*)pNativeObject);
+						Module1.addNativeObjectToHospice(pHospice, pNativeObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
@@ -67,8 +67,8 @@ internal class RebarContainerParameterManagerProxy : System.IDisposable
 						global::RebarContainerParameterManager* pNativeLoc = pNativeObject;
 						if (null != pNativeLoc)
 						{
-							Module1.deleteRebarContainerParameterManager((global::RebarContainerParameterManager*)pNativeLoc);
-							Module1.freeRebarContainerParameterManager((void*)pNativeLoc);
+							Module1.deleteRebarContainerParameterManager(pNativeLoc);
+							Module1.freeRebarContainerParameterManager(pNativeLoc);
 						}
 					}
 				}
@@ -101,10 +101,10 @@ internal class RebarContainerParameterManagerProxy : System.IDisposable
 		global::RebarContainerParameterManager* pTPtr = m_pOwnedObject;
 		if (null != pTPtr)
 		{
-			pRetPtr = (global::RebarContainerParameterManager*)pTPtr;
+			pRetPtr = pTPtr;
 		}
 		else
-			pRetPtr = (global::RebarContainerParameterManager*)m_wpRefObject.getValidPtr();
+			pRetPtr = m_wpRefObject.getValidPtr();
 		if (null == pRetPtr)
 		{
 			throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy(@"F:\Ship\2026_px64\Source\Rebar\RebarDBAPI\gensrc\APIRebarContainerParamManagerProxy.cpp", 388, "Autodesk::Revit::Proxy::DB::Structure::RebarContainerParameterManagerProxy::getValidObject"), "Cannot access disposed object of type RebarContainerParameterManager.");

@@ -43,8 +43,8 @@ internal class RebarCrankOverridableParametersProxy : System.IDisposable
 				{
 					// Dispose method call: delete owned object now.
 					global::RebarCrankOverridableParameters* pNativeLoc = pNativeObject;
-					Module1.deleteAllocsInRebarCrankOverridableParameters((global::RebarCrankOverridableParameters*)pNativeLoc);
-					Module1.@delete((void*)pNativeLoc, (ulong) 80);
+					Module1.deleteAllocsInRebarCrankOverridableParameters(pNativeLoc);
+					Module1.@delete(pNativeLoc, (ulong) 80);
 				}
 				else
 				{
@@ -54,7 +54,7 @@ internal class RebarCrankOverridableParametersProxy : System.IDisposable
 					{
 						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
 						pNativeObject = m_pOwnedObject;
-						Module1.addNativeObjectToHospice(pHospice, (global::RebarCrankOverridableParameters*)pNativeObject);
+						Module1.addNativeObjectToHospice(pHospice, pNativeObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
@@ -64,8 +64,8 @@ internal class RebarCrankOverridableParametersProxy : System.IDisposable
 							global::RebarCrankOverridableParameters* pNativeLoc = pNativeObject;
 							if (null != pNativeLoc)
 							{
-								Module1.deleteAllocsInRebarCrankOverridableParameters((global::RebarCrankOverridableParameters*)pNativeLoc);
-								Module1.@delete((void*)pNativeLoc, (ulong) 80);
+								Module1.deleteAllocsInRebarCrankOverridableParameters(pNativeLoc);
+								Module1.@delete(pNativeLoc, (ulong) 80);
 							}
 					}
 				}
@@ -78,7 +78,7 @@ internal class RebarCrankOverridableParametersProxy : System.IDisposable
 	{
 			unsafe
 			{
-				global::RebarCrankOverridableParameters* pWorkerPtr = (global::RebarCrankOverridableParameters*)m_pOwnedObject;
+				global::RebarCrankOverridableParameters* pWorkerPtr = m_pOwnedObject;
 				if (null == pWorkerPtr)
 				{
 					throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy(@"F:\Ship\2026_px64\Source\Rebar\RebarDBAPI\gensrc\APIRebarCrankUtilsProxy.cpp", 243, "Autodesk::Revit::Proxy::DB::Structure::RebarCrankOverridableParametersProxy::getValidObject"), "Cannot access disposed object of type RebarCrankOverridableParameters.");

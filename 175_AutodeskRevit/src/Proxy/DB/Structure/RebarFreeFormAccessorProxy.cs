@@ -46,8 +46,8 @@ internal class RebarFreeFormAccessorProxy : System.IDisposable
 				{
 					// Dispose method call: delete owned object now.
 					global::RebarFreeFormAccessor* pNativeLoc = pNativeObject;
-					Module1.deleteRebarFreeFormAccessor((global::RebarFreeFormAccessor*)pNativeLoc);
-					Module1.@delete((void*)pNativeLoc, (ulong) 24);
+					Module1.deleteRebarFreeFormAccessor(pNativeLoc);
+					Module1.@delete(pNativeLoc, (ulong) 24);
 				}
 				else
 				{
@@ -57,7 +57,7 @@ internal class RebarFreeFormAccessorProxy : System.IDisposable
 					{
 						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
 						pNativeObject = m_pOwnedObject;
-						Module1.addNativeObjectToHospice(pHospice, (global::RebarFreeFormAccessor*)pNativeObject);
+						Module1.addNativeObjectToHospice(pHospice, pNativeObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
@@ -67,8 +67,8 @@ internal class RebarFreeFormAccessorProxy : System.IDisposable
 						global::RebarFreeFormAccessor* pNativeLoc = pNativeObject;
 						if (null != pNativeLoc)
 						{
-							Module1.deleteRebarFreeFormAccessor((global::RebarFreeFormAccessor*)pNativeLoc);
-							Module1.@delete((void*)pNativeLoc, (ulong) 24);
+							Module1.deleteRebarFreeFormAccessor(pNativeLoc);
+							Module1.@delete(pNativeLoc, (ulong) 24);
 						}
 					}
 				}
@@ -101,10 +101,10 @@ internal class RebarFreeFormAccessorProxy : System.IDisposable
 		global::RebarFreeFormAccessor* pTPtr = m_pOwnedObject;
 		if (null != pTPtr)
 		{
-			pRetPtr = (global::RebarFreeFormAccessor*)pTPtr;
+			pRetPtr = pTPtr;
 		}
 		else
-			pRetPtr = (global::RebarFreeFormAccessor*)m_wpRefObject.getValidPtr();
+			pRetPtr = m_wpRefObject.getValidPtr();
 		if (null == pRetPtr)
 		{
 			throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy(@"F:\Ship\2026_px64\Source\Rebar\RebarDBAPI\gensrc\APIRebarFreeFormAccessorProxy.cpp", 963, "Autodesk::Revit::Proxy::DB::Structure::RebarFreeFormAccessorProxy::getValidObject"), "Cannot access disposed object of type RebarFreeFormAccessor.");

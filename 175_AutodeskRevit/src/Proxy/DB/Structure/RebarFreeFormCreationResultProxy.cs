@@ -42,7 +42,7 @@ internal class RebarFreeFormCreationResultProxy : System.IDisposable
 				if(disposing)
 				{
 					// Dispose method call: delete owned object now.
-					Module1.@delete((void*)m_pOwnedObject,(ulong) 16);
+					Module1.@delete(m_pOwnedObject,(ulong) 16);
 				}
 				else
 				{
@@ -50,13 +50,13 @@ internal class RebarFreeFormCreationResultProxy : System.IDisposable
 					// If not in API context, this will be True and object will be deleted.
 					if (Module1.hospiceForCurrentAPIContext() != null)
 					{
-						Module1.addNativeObjectToHospice(Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext()), (global::RebarFreeFormCreationResult*)m_pOwnedObject);
+						Module1.addNativeObjectToHospice(Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext()), m_pOwnedObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
 						// We're in context with no hospice, but we're still being invoked from the destructor
 						// so go ahead and free the underlying resources:
-							Module1.@delete((void*)m_pOwnedObject,(ulong) 16);
+							Module1.@delete(m_pOwnedObject,(ulong) 16);
 					}
 				}
 				m_pOwnedObject = null;
@@ -68,7 +68,7 @@ internal class RebarFreeFormCreationResultProxy : System.IDisposable
 	{
 			unsafe
 			{
-				global::RebarFreeFormCreationResult* pWorkerPtr = (global::RebarFreeFormCreationResult*)m_pOwnedObject;
+				global::RebarFreeFormCreationResult* pWorkerPtr = m_pOwnedObject;
 				if (null == pWorkerPtr)
 				{
 					throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy(@"F:\Ship\2026_px64\Source\Rebar\RebarDBAPI\gensrc\APIRebarProxy.cpp", 159, "Autodesk::Revit::Proxy::DB::Structure::RebarFreeFormCreationResultProxy::getValidObject"), "Cannot access disposed object of type RebarFreeFormCreationResult.");

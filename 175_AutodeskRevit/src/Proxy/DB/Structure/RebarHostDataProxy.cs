@@ -46,8 +46,8 @@ internal class RebarHostDataProxy : System.IDisposable
 				{
 					// Dispose method call: delete owned object now.
 					global::RebarHostData* pNativeLoc = pNativeObject;
-					Module1.deleteRebarHostData((global::RebarHostData*)pNativeLoc);
-					Module1.freeRebarHostData((void*)pNativeLoc);
+					Module1.deleteRebarHostData(pNativeLoc);
+					Module1.freeRebarHostData(pNativeLoc);
 				}
 				else
 				{
@@ -57,7 +57,7 @@ internal class RebarHostDataProxy : System.IDisposable
 					{
 						global::DiscardedObjectsHospice* pHospice = Module1.getDiscardedObjectsHospice(Module1.hospiceForCurrentAPIContext());
 						pNativeObject = m_pOwnedObject;
-						Module1.addNativeObjectToHospice(pHospice, (global::RebarHostData*)pNativeObject);
+						Module1.addNativeObjectToHospice(pHospice, pNativeObject);
 					}
 					else if (Module1.destructorIsForced())
 					{
@@ -67,8 +67,8 @@ internal class RebarHostDataProxy : System.IDisposable
 						global::RebarHostData* pNativeLoc = pNativeObject;
 						if (null != pNativeLoc)
 						{
-							Module1.deleteRebarHostData((global::RebarHostData*)pNativeLoc);
-							Module1.freeRebarHostData((void*)pNativeLoc);
+							Module1.deleteRebarHostData(pNativeLoc);
+							Module1.freeRebarHostData(pNativeLoc);
 						}
 					}
 				}
@@ -101,10 +101,10 @@ internal class RebarHostDataProxy : System.IDisposable
 		global::RebarHostData* pTPtr = m_pOwnedObject;
 		if (null != pTPtr)
 		{
-			pRetPtr = (global::RebarHostData*)pTPtr;
+			pRetPtr = pTPtr;
 		}
 		else
-			pRetPtr = (global::RebarHostData*)m_wpRefObject.getValidPtr();
+			pRetPtr = m_wpRefObject.getValidPtr();
 		if (null == pRetPtr)
 		{
 			throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy(@"F:\Ship\2026_px64\Source\Rebar\RebarDBAPI\gensrc\APIRebarHostDataProxy.cpp", 407, "Autodesk::Revit::Proxy::DB::Structure::RebarHostDataProxy::getValidObject"), "Cannot access disposed object of type RebarHostData.");

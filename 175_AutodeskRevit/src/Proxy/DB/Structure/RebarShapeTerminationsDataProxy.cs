@@ -53,13 +53,13 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                 if (disposing) {
                     // 64 must match the size of the native RebarShapeTerminationsData for this
                     // sized delete.
-                    global::Module1.delete((void*)pOwnedObject, 64ul);
+                    global::Module1.delete(pOwnedObject, 64ul);
                 }
                 else if (global::Module1.ojr() != null) {
                     global::Module1.kma(global::Module1.mdq(global::Module1.ojr()), this.m_pOwnedObject);
                 }
                 else if (global::Module1.ojq()) {
-                    global::Module1.delete((void*)this.m_pOwnedObject, 64ul);
+                    global::Module1.delete(m_pOwnedObject, 64ul);
                 }
                 // Cleared on every branch, including the one where nothing was freed, so the proxy
                 // reads as disposed from now on.

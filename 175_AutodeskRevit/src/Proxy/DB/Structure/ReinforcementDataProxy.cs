@@ -59,10 +59,10 @@ internal partial class ReinforcementDataProxy : System.IDisposable
 		global::ReinforcementData* pTPtr = m_pOwnedObject;
 		if (null != pTPtr)
 		{
-			pRetPtr = (global::ReinforcementData*)pTPtr;
+			pRetPtr = pTPtr;
 		}
 		else
-			pRetPtr = (global::ReinforcementData*)m_wpRefObject.getValidPtr();
+			pRetPtr = m_wpRefObject.getValidPtr();
 		if (null == pRetPtr)
 		{
 			throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy(@"F:\Ship\2026_px64\Source\Rebar\RebarDBAPI\gensrc\APIReinforcementDataProxy.cpp", 70, "Autodesk::Revit::Proxy::DB::Structure::ReinforcementDataProxy::getValidObject"), "Cannot access disposed object of type ReinforcementData.");
