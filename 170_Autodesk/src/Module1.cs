@@ -70,10 +70,10 @@ internal static unsafe void* ReleaseCompoundStructure(CompoundStructure* h, uint
 kwi(h);
 if ((flags & 1U) != 0U)
 {
-if ((flags & 4U) == 0U) { kwh((void*)h); }
-else { delete((void*)h, 72UL); }
+if ((flags & 4U) == 0U) { kwh(h); }
+else { delete(h, 72UL); }
 }
-return (void*)h;
+return h;
 }
 /// <summary>
 /// Clears the 64-bit handle slot and returns it, so it can be used in chained initialisation.
@@ -439,9 +439,9 @@ internal static unsafe void* DeleteSlabShapeCrease(SlabShapeCrease* h, uint flag
 kxb(h);
 if ((flags & 1U) != 0U)
 {
-delete((void*)h, 32UL);
+delete(h, 32UL);
 }
-return (void*)h;
+return h;
 }
 /// <summary>
 /// Moves ownership from the native handle to the proxy. The handle slot is cleared and the proxy is
@@ -512,9 +512,9 @@ internal static unsafe void* DeleteSlabShapeVertex(SlabShapeVertex* h, uint flag
 kxd(h);
 if ((flags & 1U) != 0U)
 {
-delete((void*)h, 32UL);
+delete(h, 32UL);
 }
-return (void*)h;
+return h;
 }
 internal static unsafe object StructuralWallUsageFilterProxy_StructuralWallUsageFilter_Creator(StructuralWallUsageFilter* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
 {
@@ -577,9 +577,9 @@ internal static unsafe void* DeleteWallPlacementData(WallPlacementPostProcessing
 kxe(h);
 if ((flags & 1U) != 0U)
 {
-delete((void*)h, 48UL);
+delete(h, 48UL);
 }
-return (void*)h;
+return h;
 }
 /// <summary>
 /// Bit 1 of flags frees the object. Bit 4 then picks the 80-byte sized delete instead of the other
@@ -590,10 +590,10 @@ internal static unsafe void* DeleteWallSweepInfo(WallSweepInfo* h, uint flags)
 kxf(h);
 if ((flags & 1U) != 0U)
 {
-if ((flags & 4U) == 0U) { kvb((void*)h); }
-else { delete((void*)h, 80UL); }
+if ((flags & 4U) == 0U) { kvb(h); }
+else { delete(h, 80UL); }
 }
-return (void*)h;
+return h;
 }
 internal static unsafe object WallSweepProxy_WallSweep_Creator(WallSweep* pNativeObj, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
 {
@@ -629,7 +629,7 @@ internal static unsafe void ReleaseSlabShapeVertex(SlabShapeVertexHandle* h)
 SlabShapeVertex* r = (SlabShapeVertex*)(*(long*)h);
 if (r != null) {
 kxd(r);
-delete((void*)r, 32UL);
+delete(r, 32UL);
 }
 *(long*)h = 0L;
 }

@@ -30,7 +30,7 @@ namespace Autodesk.Revit.Proxy.DB
                 global::SlabShapeCrease* pObjectToDelete;
                 if (disposing)
                 {
-                    pObjectToDelete = (global::SlabShapeCrease*) pUnmanagedObject;
+                    pObjectToDelete = pUnmanagedObject;
                     global::SlabShapeCrease* pDisposedObject = pObjectToDelete;
                     // Must stay ahead of delete, which frees the object this call is given.
                     global::Module1.SlabShapeCrease_NullOutSlabShapeRefInRevitDb(pDisposedObject);

@@ -30,7 +30,7 @@ namespace Autodesk.Revit.Proxy.DB
                 global::SlabShapeEditor* pObjectToDelete;
                 if (disposing)
                 {
-                    pObjectToDelete = (global::SlabShapeEditor*) pUnmanagedObject;
+                    pObjectToDelete = pUnmanagedObject;
                     global::SlabShapeEditor* pDisposedObject = pObjectToDelete;
                     // Must stay ahead of delete, which frees the object this call is given.
                     global::Module1.SlabShapeEditor_NullOutSlabShapeRefInRevitDb(pDisposedObject);

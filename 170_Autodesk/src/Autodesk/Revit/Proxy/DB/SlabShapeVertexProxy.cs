@@ -30,7 +30,7 @@ namespace Autodesk.Revit.Proxy.DB
                 global::SlabShapeVertex* pObjectToDelete;
                 if (disposing)
                 {
-                    pObjectToDelete = (global::SlabShapeVertex*) pUnmanagedObject;
+                    pObjectToDelete = pUnmanagedObject;
                     global::SlabShapeVertex* pDisposedObject = pObjectToDelete;
                     // Must stay ahead of delete, which frees the object this call is given.
                     global::Module1.SlabShapeVertex_NullOutSlabShapeRefInRevitDb(pDisposedObject);

@@ -29,7 +29,7 @@ namespace Autodesk.Revit.Proxy.DB
                 global::AnalyticalPropertiesCell* pObjectToDelete;
                 if (disposing)
                 {
-                    pObjectToDelete = (global::AnalyticalPropertiesCell*) pUnmanagedObject;
+                    pObjectToDelete = pUnmanagedObject;
                     global::AnalyticalPropertiesCell* pDisposedObject = pObjectToDelete;
                     // Must stay ahead of operator_delete, which frees the cell this call is given.
                     global::Module1.AnalyticalPropertiesCell_NullOutCellRefInRevitDb(pDisposedObject);
