@@ -45,9 +45,9 @@ internal partial class Module1
         if ((flags & 1u) != 0u)
         {
             // The size passed to delete must match the size used when the object was allocated.
-            delete((void*)h, 24ul);
+            delete(h, 24ul);
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -246,9 +246,9 @@ internal partial class Module1
         vhf(h);
         if ((flags & 1u) != 0u)
         {
-            delete((void*)h, 16ul);
+            delete(h, 16ul);
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -340,9 +340,9 @@ internal partial class Module1
         xei(h);
         if ((flags & 1u) != 0u)
         {
-            delete((void*)h, 56ul);
+            delete(h, 56ul);
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe void* FreeCustomFieldData(CustomFieldData* h, uint flags)
@@ -356,14 +356,14 @@ internal partial class Module1
             // delete. The two paths must pair with how the object was allocated.
             if ((flags & 4u) == 0u)
             {
-                vhx((void*)h);
+                vhx(h);
             }
             else
             {
-                delete((void*)h, 152ul);
+                delete(h, 152ul);
             }
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe void ConvertNativeToCustomFieldData(NativeCustomFieldDataHandle* nativeObj, ref Autodesk.Revit.Proxy.DB.CustomFieldDataProxy managedObj)
@@ -582,9 +582,9 @@ internal partial class Module1
         vhz(h);
         if ((flags & 1u) != 0u)
         {
-            delete((void*)h, 64ul);
+            delete(h, 64ul);
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -596,9 +596,9 @@ internal partial class Module1
         via(h);
         if ((flags & 1u) != 0u)
         {
-            delete((void*)h, 24ul);
+            delete(h, 24ul);
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe NativeHandleSix* ZeroNativeHandle(NativeHandleSix* h)
@@ -616,9 +616,9 @@ internal partial class Module1
         vib(h);
         if ((flags & 1u) != 0u)
         {
-            delete((void*)h, 24ul);
+            delete(h, 24ul);
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -630,9 +630,9 @@ internal partial class Module1
         vic(h);
         if ((flags & 1u) != 0u)
         {
-            delete((void*)h, 232ul);
+            delete(h, 232ul);
         }
-        return (void*)h;
+        return h;
     }
 
     /// <summary>
@@ -644,9 +644,9 @@ internal partial class Module1
         vid(h);
         if ((flags & 1u) != 0u)
         {
-            delete((void*)h, 16ul);
+            delete(h, 16ul);
         }
-        return (void*)h;
+        return h;
     }
 
     internal static unsafe NativeHandleSeven* ZeroNativeHandle(NativeHandleSeven* h)
