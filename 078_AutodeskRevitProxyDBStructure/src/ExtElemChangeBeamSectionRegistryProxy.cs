@@ -32,7 +32,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                     NativeModule.destruct(disposedObject);
                     // The size given to the sized delete must stay equal to the size the registry
                     // was allocated with, or native memory is released with the wrong size.
-                    NativeModule.delete((void*)disposedObject, 32UL);
+                    NativeModule.delete(disposedObject, 32UL);
                 }
                 else
                 {
@@ -56,7 +56,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                             if (ownedObject != null)
                             {
                                 NativeModule.destruct(ownedObject);
-                                NativeModule.delete((void*)ownedObject, 32UL);
+                                NativeModule.delete(ownedObject, 32UL);
                             }
                         }
                     }
@@ -216,9 +216,9 @@ namespace Autodesk.Revit
         {
             // The weak pointer itself is checked before it is read, and the address it yields is
             // checked after, so a dead link is caught rather than dereferenced.
-            NativeModule.validateManagedInstance((void*)m_weakPtr);
+            NativeModule.validateManagedInstance(m_weakPtr);
             IExtElemChangeBeamSection* target = (IExtElemChangeBeamSection*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)target);
+            NativeModule.validateNativeInstance(target);
             GC.KeepAlive(this);
             return target;
         }
@@ -363,9 +363,9 @@ namespace Autodesk.Revit
 
         internal unsafe FITManager * getValidPtr()
         {
-            NativeModule.validateManagedInstance((void*)m_weakPtr);
+            NativeModule.validateManagedInstance(m_weakPtr);
             FITManager *target = (FITManager*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)target);
+            NativeModule.validateNativeInstance(target);
             GC.KeepAlive(this);
             return target;
         }
@@ -425,7 +425,7 @@ namespace Autodesk.Revit.Proxy.DB.Steel
                 {
                     FITManager* disposedObject = ownedObject;
                     NativeModule.destruct(disposedObject);
-                    NativeModule.deallocate((void*)disposedObject);
+                    NativeModule.deallocate(disposedObject);
                 }
                 else
                 {
@@ -445,7 +445,7 @@ namespace Autodesk.Revit.Proxy.DB.Steel
                             if (ownedObject != null)
                             {
                                 NativeModule.destruct(ownedObject);
-                                NativeModule.deallocate((void*)ownedObject);
+                                NativeModule.deallocate(ownedObject);
                             }
                         }
                     }
@@ -592,9 +592,9 @@ namespace Autodesk.Revit
         /// </summary>
         internal unsafe IFITRunner * getValidPtr()
         {
-            NativeModule.validateManagedInstance((void*)m_weakPtr);
+            NativeModule.validateManagedInstance(m_weakPtr);
             IFITRunner *target = (IFITRunner*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)target);
+            NativeModule.validateNativeInstance(target);
             GC.KeepAlive(this);
             return target;
         }
@@ -734,9 +734,9 @@ namespace Autodesk.Revit
 
         internal unsafe FramingProfileServiceData * getValidPtr()
         {
-            NativeModule.validateManagedInstance((void*)m_weakPtr);
+            NativeModule.validateManagedInstance(m_weakPtr);
             FramingProfileServiceData *target = (FramingProfileServiceData*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)target);
+            NativeModule.validateNativeInstance(target);
             GC.KeepAlive(this);
             return target;
         }
@@ -796,7 +796,7 @@ namespace Autodesk.Revit.Proxy.DB.Steel
                 {
                     FramingProfileServiceData* disposedObject = ownedObject;
                     NativeModule.destruct(disposedObject);
-                    NativeModule.delete((void*)disposedObject, 56UL);
+                    NativeModule.delete(disposedObject, 56UL);
                 }
                 else
                 {
@@ -816,7 +816,7 @@ namespace Autodesk.Revit.Proxy.DB.Steel
                             if (ownedObject != null)
                             {
                                 NativeModule.destruct(ownedObject);
-                                NativeModule.delete((void*)ownedObject, 56UL);
+                                NativeModule.delete(ownedObject, 56UL);
                             }
                         }
                     }
@@ -934,9 +934,9 @@ namespace Autodesk.Revit
 
         internal unsafe HoleDefinitionServiceData * getValidPtr()
         {
-            NativeModule.validateManagedInstance((void*)m_weakPtr);
+            NativeModule.validateManagedInstance(m_weakPtr);
             HoleDefinitionServiceData *target = (HoleDefinitionServiceData*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)target);
+            NativeModule.validateNativeInstance(target);
             GC.KeepAlive(this);
             return target;
         }
@@ -996,7 +996,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                 {
                     HoleDefinitionServiceData* disposedObject = ownedObject;
                     NativeModule.destruct(disposedObject);
-                    NativeModule.delete((void*)disposedObject, 48UL);
+                    NativeModule.delete(disposedObject, 48UL);
                 }
                 else
                 {
@@ -1016,7 +1016,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                             if (ownedObject != null)
                             {
                                 NativeModule.destruct(ownedObject);
-                                NativeModule.delete((void*)ownedObject, 48UL);
+                                NativeModule.delete(ownedObject, 48UL);
                             }
                         }
                     }

@@ -13,9 +13,9 @@ namespace Autodesk.Revit
 
         internal unsafe ExtElemChangeBeamSectionRegistry* getValidPtr()
         {
-            NativeModule.validateManagedInstance((void*)m_weakPtr);
+            NativeModule.validateManagedInstance(m_weakPtr);
             ExtElemChangeBeamSectionRegistry* target = (ExtElemChangeBeamSectionRegistry*)NativeModule.getWeakAddress((ProxyLink*)m_weakPtr);
-            NativeModule.validateNativeInstance((void*)target);
+            NativeModule.validateNativeInstance(target);
             GC.KeepAlive(this);
             return target;
         }

@@ -15,7 +15,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                 if (disposing)
                 {
                     NativeModule.destruct(ownedObject);
-                    NativeModule.deallocate((void*)ownedObject);
+                    NativeModule.deallocate(ownedObject);
                 }
                 else if (NativeModule.getDiscardedObjectsHospiceHolder() != null)
                 {
@@ -24,7 +24,7 @@ namespace Autodesk.Revit.Proxy.DB.Structure
                 else if (NativeModule.canReleaseOnFinalize())
                 {
                     NativeModule.destruct(ownedObject);
-                    NativeModule.deallocate((void*)ownedObject);
+                    NativeModule.deallocate(ownedObject);
                 }
                 m_pOwnedObject = null;
             }
@@ -49,7 +49,7 @@ namespace Autodesk.Revit.Proxy.DB.Steel
                 if (disposing)
                 {
                     NativeModule.destruct(ownedObject);
-                    NativeModule.deallocate((void*)ownedObject);
+                    NativeModule.deallocate(ownedObject);
                 }
                 else if (NativeModule.getDiscardedObjectsHospiceHolder() != null)
                 {
@@ -58,7 +58,7 @@ namespace Autodesk.Revit.Proxy.DB.Steel
                 else if (NativeModule.canReleaseOnFinalize())
                 {
                     NativeModule.destruct(ownedObject);
-                    NativeModule.deallocate((void*)ownedObject);
+                    NativeModule.deallocate(ownedObject);
                 }
                 m_pOwnedObject = null;
             }
