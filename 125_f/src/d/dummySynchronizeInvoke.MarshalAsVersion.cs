@@ -10,17 +10,17 @@ namespace d
     /// </summary>
     public class dummySynchronizeInvoke : ISynchronizeInvoke
     {
-        public virtual IAsyncResult BeginInvoke(Delegate A_0, Object[] A_1)
+        public virtual IAsyncResult BeginInvoke(Delegate method, Object[] args)
         {
             return null;
         }
 
-        public virtual object EndInvoke(IAsyncResult A_0)
+        public virtual object EndInvoke(IAsyncResult result)
         {
             return null;
         }
 
-        public virtual object Invoke(Delegate A_0, Object[] A_1)
+        public virtual object Invoke(Delegate method, Object[] args)
         {
             return null;
         }

@@ -6,17 +6,17 @@ namespace d
     /// </summary>
     public class dummySynchronizeInvoke : global::System.ComponentModel.ISynchronizeInvoke
     {
-        public virtual global::System.IAsyncResult BeginInvoke(global::System.Delegate A_0, object[] A_1)
+        public virtual global::System.IAsyncResult BeginInvoke(global::System.Delegate method, object[] args)
         {
             return null;
         }
 
-        public virtual object EndInvoke(global::System.IAsyncResult A_0)
+        public virtual object EndInvoke(global::System.IAsyncResult result)
         {
             return null;
         }
 
-        public virtual object Invoke(global::System.Delegate A_0, object[] A_1)
+        public virtual object Invoke(global::System.Delegate method, object[] args)
         {
             return null;
         }

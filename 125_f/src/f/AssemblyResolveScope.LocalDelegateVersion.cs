@@ -16,10 +16,10 @@ namespace f
             GC.KeepAlive(this);
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Unhooks only when called from Dispose(), not from a finalizer path.
-            if (A_0)
+            if (disposing)
             {
                 RemoveResolveHandler();
             }

@@ -26,10 +26,10 @@ namespace f
             GC.KeepAlive(this);
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Unhooks only on explicit Dispose; there is no finalizer path.
-            if (A_0)
+            if (disposing)
             {
                 __Unregister();
             }
