@@ -704,15 +704,15 @@ internal partial class Module1 {
 	[SecurityCritical]
 	[PrePrepareMethod]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal static void cyz(object A_0, EventArgs A_1)
+	internal static void cyz(object sender, EventArgs e)
 	{
 		if (bnv != 0 && Interlocked.Exchange(ref bnm, 1) == 0)
 		{
 			// The decrement result is taken before cyw runs. cyy runs only for the caller that
 			// brought bnu to 0, and only after cyw.
-			bool flag = Interlocked.Decrement(ref bnu) == 0;
+			bool countReachedZero = Interlocked.Decrement(ref bnu) == 0;
 			cyw();
-			if (flag)
+			if (countReachedZero)
 			{
 				cyy();
 			}
@@ -730,9 +730,9 @@ internal partial class Module1 {
 	{
 		try
 		{
-			bool flag = Interlocked.Decrement(ref bnu) == 0;
+			bool countReachedZero = Interlocked.Decrement(ref bnu) == 0;
 			cyw();
-			if (flag)
+			if (countReachedZero)
 			{
 				cyy();
 			}
@@ -769,9 +769,9 @@ internal partial class Module1 {
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	internal unsafe static void czd(LanguageSupport* languageSupport)
 	{
-		// flag records whether bnu was incremented, so the catch blocks undo the count only in
+		// countIncremented records whether bnu was incremented, so the catch blocks undo the count only in
 		// that case.
-		bool flag = false;
+		bool countIncremented = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
@@ -785,13 +785,13 @@ internal partial class Module1 {
 			finally
 			{
 				Interlocked.Increment(ref bnu);
-				flag = true;
+				countIncremented = true;
 			}
 			cyv(languageSupport);
 		}
 		catch (Exception innerException)
 		{
-			if (flag)
+			if (countIncremented)
 			{
 				cza(languageSupport, innerException);
 			}
@@ -800,7 +800,7 @@ internal partial class Module1 {
 		}
 		catch
 		{
-			if (flag)
+			if (countIncremented)
 			{
 				cza(languageSupport, null);
 			}
