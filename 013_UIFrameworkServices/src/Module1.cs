@@ -86,7 +86,7 @@ internal partial class Module1 {
 	{
 		var gc_handle = GCHandle.Alloc(null);
 		var gc_handle_intptr = (IntPtr)gc_handle;
-		*(long*)root = (long)gc_handle_intptr;
+		*(long*)root = gc_handle_intptr;
 		return root;
 	}
 
@@ -137,7 +137,7 @@ internal partial class Module1 {
 	{
 		var gc_handle = GCHandle.Alloc(null);
 		var gc_handle_intptr = (IntPtr)gc_handle;
-		*(long*)root = (long)gc_handle_intptr;
+		*(long*)root = gc_handle_intptr;
 		return root;
 	}
 
@@ -226,7 +226,7 @@ internal partial class Module1 {
 	{
 		var gc_handle = GCHandle.Alloc(null);
 		var gc_handle_intptr = (IntPtr)gc_handle;
-		*(long*)root = (long)gc_handle_intptr;
+		*(long*)root = gc_handle_intptr;
 		return root;
 	}
 
@@ -268,7 +268,7 @@ internal partial class Module1 {
 	{
 		var gc_handle = GCHandle.Alloc(null);
 		var gc_handle_intptr = (IntPtr)gc_handle;
-		*(long*)root = (long)gc_handle_intptr;
+		*(long*)root = gc_handle_intptr;
 		return root;
 	}
 
@@ -312,7 +312,7 @@ internal partial class Module1 {
 		var handleToCopyFrom = (GCHandle)handleToObject;
 		var newGCHandle = GCHandle.Alloc(handleToCopyFrom.Target);
 		var gchandle_intptr = (IntPtr)newGCHandle;
-		*(long*)root = (long)gchandle_intptr;
+		*(long*)root = gchandle_intptr;
 		return root;
 	}
 
@@ -374,7 +374,7 @@ internal partial class Module1 {
 		if (bnj != null)
 		{
 			var handleToObject = new IntPtr(bnj);
-			return (ValueType)GCHandle.FromIntPtr(handleToObject);
+			return GCHandle.FromIntPtr(handleToObject);
 		}
 		return null;
 	}
