@@ -71,9 +71,9 @@ public class ForgeDataConnection : IDisposable
     /// Corrupted-state exceptions from native cleanup become catchable through this method.
     /// </summary>
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-      if (A_0)
+      if (disposing)
         this.ReleaseUnmanagedResources(true);
       else
       {

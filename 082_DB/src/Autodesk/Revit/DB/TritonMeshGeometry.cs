@@ -68,9 +68,9 @@ public class TritonMeshGeometry : IDisposable
     /// Allows native faults raised during release to be caught instead of ending the process.
     /// </summary>
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-      if (A_0)
+      if (disposing)
         this.ReleaseUnmanagedResources(true);
       else
       {
