@@ -95,7 +95,7 @@ public class ConnectionSettings : IDisposable
     {
       this.Dispose(true);
       // Suppressing finalization is harmless here since no finalizer is declared on this type.
-      GC.SuppressFinalize((object) this);
-      GC.KeepAlive((object) this);
+      GC.SuppressFinalize(this);
+      GC.KeepAlive(this);
     }
 }
