@@ -83,11 +83,11 @@ internal partial class CalculationsPanelItem : UIFramework.ParallelCalculationsP
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
         // An explicit Dispose call runs the managed cleanup and releases the native calculation;
         // the finalizer path releases only the native calculation.
-        if (A_0)
+        if (disposing)
         {
             this.releaseManaged();
             this.releaseNative();
