@@ -108,7 +108,7 @@ internal partial class CalculationsPanelItem : UIFramework.ParallelCalculationsP
         this.Dispose(true);
         // After explicit disposal the finalizer is suppressed, because the native calculation has
         // already been freed for this object.
-        System.GC.SuppressFinalize((object)this);
+        System.GC.SuppressFinalize(this);
     }
 }
 

@@ -141,11 +141,11 @@ public unsafe class Win32KeyBoardInputHandler : System.Windows.Interop.IKeyboard
         {
             // The virtual key is read from wParam, so only key messages carrying those codes
             // match.
-            if (msg.message == WM_KEYDOWN && (msg.wParam == (IntPtr)VK_ESCAPE || msg.wParam == (IntPtr)VK_RETURN))
+            if (msg.message == WM_KEYDOWN && (msg.wParam == VK_ESCAPE || msg.wParam == VK_RETURN))
             {
                 // Escape maps to IDCANCEL (2) and Enter to IDOK (1), sent as WM_COMMAND the way a
                 // default dialog button would.
-                int wParam = msg.wParam == (IntPtr)VK_ESCAPE ? IDCANCEL : IDOK;
+                int wParam = msg.wParam == VK_ESCAPE ? IDCANCEL : IDOK;
                 SendMessage(m_dlgWnd, WM_COMMAND, (nuint)wParam, 0);
                 System.GC.KeepAlive(this);
                 // Returning true marks the key as handled, so WPF does not process it again.
