@@ -722,8 +722,8 @@ internal partial class Module1
         // The byte count is worked out once and passed as both the destination size and the source
         // size, so the checked copy always copies exactly count * 8 bytes, for example 3 blocks
         // give 24 bytes.
-        ulong num = count * 8;
-        bsf(toObj, num, fromObj, num);
+        ulong byteCount = count * 8;
+        bsf(toObj, byteCount, fromObj, byteCount);
     }
 
     internal static unsafe ElementPermissionId ConvertNativeId(InvariantElementId* nativeInvElemId)

@@ -67,7 +67,7 @@ internal partial class Module1
 		if (InitExitTable() == flag)
 		{
 			hGlobal = Marshal.AllocHGlobal(256);
-			int num = 256 / 8;
+			int slotCount = 256 / 8;
 			// The buffer holds 256 / 8 = 32 function-pointer slots of 8 bytes each, and that count
 			// goes into ban. The stored pointer is encoded, so it must be decoded before it is
 			// dereferenced.
@@ -75,7 +75,7 @@ internal partial class Module1
 			// Setting the end equal to the start marks the list as empty. Entries are added
 			// between these two pointers and must not go past ban slots.
 			baq = bam;
-			ban = (ulong)num;
+			ban = (ulong)slotCount;
 			result = 1;
 		}
 		return result;
@@ -90,12 +90,12 @@ internal partial class Module1
 		if (InitExitTable() == flag)
 		{
 			hGlobal = Marshal.AllocHGlobal(256);
-			int num = 256 / 8;
+			int slotCount = 256 / 8;
 			// The same 32-slot layout as the per-module list. Begin and end start equal, so the
 			// list is empty until entries are added.
 			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(hGlobal.ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
-			__exit_list_size_app_domain = (ulong)num;
+			__exit_list_size_app_domain = (ulong)slotCount;
 		}
 		// Unlike _initatexit_m, this returns 1 even when InitExitTable fails. In that case the
 		// app-domain list fields are simply not set.
@@ -339,23 +339,23 @@ namespace b
 
 		public override string ToString()
 		{
-			string text;
+			string innerText;
 			if (base.InnerException != null)
 			{
-				text = base.InnerException.ToString();
+				innerText = base.InnerException.ToString();
 			}
 			else
 			{
-				text = string.Empty;
+				innerText = string.Empty;
 			}
-			string text2;
+			string nestedText;
 			if (NestedException != null)
 			{
-				text2 = NestedException.ToString();
+				nestedText = NestedException.ToString();
 			}
 			else
 			{
-				text2 = string.Empty;
+				nestedText = string.Empty;
 			}
 			// Null message, inner or nested text becomes empty, so the format always receives four
 			// non-null values. The type name comes first, followed by the message, then the
@@ -363,8 +363,8 @@ namespace b
 			object[] obj = new object[4];
 			obj[0] = GetType();
 			obj[1] = Message ?? string.Empty;
-			obj[2] = text ?? string.Empty;
-			obj[3] = text2 ?? string.Empty;
+			obj[2] = innerText ?? string.Empty;
+			obj[3] = nestedText ?? string.Empty;
 			string result = string.Format(formatString, obj);
 			GC.KeepAlive(this);
 			return result;
