@@ -118,8 +118,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 
 		private unsafe void ReleaseNative()
 		{
-			bool flag = m_bCreated;
-			if (flag)
+			if (m_bCreated)
 			{
 				// Never reached in shown code, since no path sets m_bCreated to true.
 				Module1.delete((void*)m_pImpl, 2664ul);
@@ -130,8 +129,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 		[HandleProcessCorruptedStateExceptions]
 		protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			bool flag = disposing;
-			if (flag)
+			if (disposing)
 			{
                 ReleaseNative();
 			}

@@ -14,32 +14,30 @@ namespace Autodesk.Ecotect.EcotectAPI
 			// 157296 bytes is the native model size, and the failure path frees it with the same
 			// size.
 			EModel* pi = (EModel*)Module1.@new(157296ul);
-			EModel* pi2;
-			bool flag = false;
+			EModel* impl;
+			bool constructed = false;
 			try
 			{
-				bool flag2 = pi != null;
-				if (flag2)
+				if (pi != null)
 				{
-					pi2 = Module1.bjj(pi);
-					flag = true;
+					impl = Module1.bjj(pi);
+					constructed = true;
 				}
 				else
 				{
-					pi2 = null;
-					flag = true;
+					impl = null;
+					constructed = true;
 				}
 			}
 			finally
 			{
 				// Frees the raw block only when the native constructor threw.
-				bool flag3 = !flag;
-				if (flag3)
+				if (!constructed)
 				{
                     Module1.delete((void*)pi, 157296ul);
 				}
 			}
-			m_pImpl = pi2;
+			m_pImpl = impl;
 			m_bAutoDelete = true;
 		}
 
@@ -51,8 +49,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			bool flag = disposing;
-			if (flag)
+			if (disposing)
 			{
 				ReleaseNative();
 			}

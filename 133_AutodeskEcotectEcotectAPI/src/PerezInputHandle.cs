@@ -13,34 +13,32 @@ namespace Autodesk.Ecotect.EcotectAPI
 		{
 			// Allocates 72 bytes of native memory before running the native constructor on it.
 			EPerezInput* pi = (EPerezInput*)Module1.@new(72ul);
-			EPerezInput* pi2;
-			bool flag = false;
+			EPerezInput* impl;
+			bool constructed = false;
 			try
 			{
-				bool flag2 = pi != null;
-				if (flag2)
+				if (pi != null)
 				{
-					pi2 = Module1.bii(pi);
-					flag = true;
+					impl = Module1.bii(pi);
+					constructed = true;
 				}
 				else
 				{
-					pi2 = null;
-					flag = true;
+					impl = null;
+					constructed = true;
 				}
 			}
 			finally
 			{
 				// The finally block frees the raw block only when the constructor call threw, so a
 				// failed construction does not leak it.
-				bool flag3 = !flag;
-				if (flag3)
+				if (!constructed)
 				{
                     Module1.delete((void*)pi, 72ul);
 				}
 			}
 			// Null allocation leaves m_pImpl null; later members dereference it without checking.
-			m_pImpl = pi2;
+			m_pImpl = impl;
             m_bAutoDelete = true;
 		}
 
@@ -59,8 +57,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 		{
 			// Both branches release native memory, so finalization and explicit disposal behave
 			// the same.
-			bool flag = disposing;
-			if (flag)
+			if (disposing)
 			{
                 ReleaseNative();
 			}

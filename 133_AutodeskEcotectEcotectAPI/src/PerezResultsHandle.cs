@@ -14,32 +14,30 @@ namespace Autodesk.Ecotect.EcotectAPI
 			// The native block is 56 bytes, and the same size is passed back to delete when
 			// construction fails.
 			EPerezResults* pr = (EPerezResults*)Module1.@new(56ul);
-			EPerezResults* pr2;
-			bool flag = false;
+			EPerezResults* impl;
+			bool constructed = false;
 			try
 			{
-				bool flag2 = pr != null;
-				if (flag2)
+				if (pr != null)
 				{
-					pr2 = Module1.bij(pr);
-					flag = true;
+					impl = Module1.bij(pr);
+					constructed = true;
 				}
 				else
 				{
-					pr2 = null;
-					flag = true;
+					impl = null;
+					constructed = true;
 				}
 			}
 			finally
 			{
 				// Frees the raw block only if the native constructor did not complete.
-				bool flag3 = !flag;
-				if (flag3)
+				if (!constructed)
 				{
                     Module1.delete((void*)pr, 56ul);
 				}
 			}
-			m_pImpl = pr2;
+			m_pImpl = impl;
             m_bAutoDelete = true;
 		}
 
@@ -57,8 +55,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// The disposing flag makes no difference here, because both paths call ReleaseNative.
-			bool flag = disposing;
-			if (flag)
+			if (disposing)
 			{
                 ReleaseNative();
 			}

@@ -29,33 +29,31 @@ namespace Autodesk.Ecotect.EcotectAPI
 			// 157256 bytes must match the size passed to delete in ReleaseNative and in the
 			// failure path below.
 			ESolarAnalysisController* pi = (ESolarAnalysisController*)Module1.@new(157256ul);
-			ESolarAnalysisController* pi2;
-			bool flag = false;
+			ESolarAnalysisController* impl;
+			bool constructed = false;
 			try
 			{
-				bool flag2 = pi != null;
-				if (flag2)
+				if (pi != null)
 				{
-                    pi2 = Module1.blk(pi);
-					flag = true;
+                    impl = Module1.blk(pi);
+					constructed = true;
 				}
 				else
 				{
-					pi2 = null;
-					flag = true;
+					impl = null;
+					constructed = true;
 				}
 			}
 			finally
 			{
 				// Frees the raw block only when the native constructor threw before setting the
 				// flag.
-				bool flag3 = !flag;
-				if (flag3)
+				if (!constructed)
 				{
                     Module1.delete((void*)pi, 157256ul);
 				}
 			}
-			m_pImpl = pi2;
+			m_pImpl = impl;
 			m_bCreated = true;
         }
 
@@ -148,8 +146,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 		private unsafe void ReleaseNative()
 		{
 			// Nulling the pointer after delete makes a second Dispose a no-op for owned instances.
-			bool flag = m_bCreated;
-			if (flag)
+			if (m_bCreated)
 			{
 				Module1.delete((void*)m_pImpl, 157256ul);
 				m_pImpl = default(ESolarAnalysisController*);
@@ -159,8 +156,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			bool flag = disposing;
-			if (flag)
+			if (disposing)
 			{
                 ReleaseNative();
 			}

@@ -37,8 +37,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// Both paths release the same way, whether disposing explicitly or from a finalizer.
-			bool flag = disposing;
-			if (flag)
+			if (disposing)
 			{
                 ReleaseNative();
 			}
