@@ -72,13 +72,13 @@ namespace Autodesk.Ecotect.EcotectAPI
 				// Frees the raw block only if the native constructor did not complete.
 				if (!constructed)
 				{
-					Module1.delete((void*)mem, 24ul);
+					Module1.delete(mem, 24ul);
 				}
 			}
 			// The callback pointer is handed over as its base type; it stays alive until bkl
 			// returns.
 			bool result = Module1.bkl(m_pImpl, (GetTransparencyValueOnRay*)ptr);
-			Module1.delete((void*)ptr, 24ul);
+			Module1.delete(ptr, 24ul);
 			return result;
 		}
 
@@ -121,7 +121,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 			if (m_bCreated)
 			{
 				// Never reached in shown code, since no path sets m_bCreated to true.
-				Module1.delete((void*)m_pImpl, 2664ul);
+				Module1.delete(m_pImpl, 2664ul);
 				m_pImpl = default(ECalculationPoint*);
 			}
 		}

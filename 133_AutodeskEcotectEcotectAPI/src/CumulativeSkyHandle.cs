@@ -33,7 +33,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 		{
 			if (m_bAutoDelete && m_pImpl != null)
 			{
-				Module1.delete((void*)m_pImpl, (ulong)sizeof(ECumulativeSky));
+				Module1.delete(m_pImpl, (ulong)sizeof(ECumulativeSky));
 				m_pImpl = null;
 			}
 		}

@@ -10,7 +10,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 		{
 			if (m_bAutoDelete && m_pImpl != null)
 			{
-				Module1.delete((void*)m_pImpl, 157296ul);
+				Module1.delete(m_pImpl, 157296ul);
 				m_pImpl = null;
 			}
 		}

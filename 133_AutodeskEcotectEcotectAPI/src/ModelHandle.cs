@@ -34,7 +34,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 				// Frees the raw block only when the native constructor threw.
 				if (!constructed)
 				{
-                    Module1.delete((void*)pi, 157296ul);
+                    Module1.delete(pi, 157296ul);
 				}
 			}
 			m_pImpl = impl;

@@ -34,7 +34,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 				// failed construction does not leak it.
 				if (!constructed)
 				{
-                    Module1.delete((void*)pi, 72ul);
+                    Module1.delete(pi, 72ul);
 				}
 			}
 			// Null allocation leaves m_pImpl null; later members dereference it without checking.

@@ -34,7 +34,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 				// Frees the raw block only if the native constructor did not complete.
 				if (!constructed)
 				{
-                    Module1.delete((void*)pr, 56ul);
+                    Module1.delete(pr, 56ul);
 				}
 			}
 			m_pImpl = impl;

@@ -27,7 +27,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 		{
 			if (m_bAutoDelete && m_pImpl != null)
 			{
-				Module1.delete((void*)m_pImpl, (ulong)sizeof(EShadingMask));
+				Module1.delete(m_pImpl, (ulong)sizeof(EShadingMask));
 				m_pImpl = null;
 			}
 		}

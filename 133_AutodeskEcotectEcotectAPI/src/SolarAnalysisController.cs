@@ -50,7 +50,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 				// flag.
 				if (!constructed)
 				{
-                    Module1.delete((void*)pi, 157256ul);
+                    Module1.delete(pi, 157256ul);
 				}
 			}
 			m_pImpl = impl;
@@ -148,7 +148,7 @@ namespace Autodesk.Ecotect.EcotectAPI
 			// Nulling the pointer after delete makes a second Dispose a no-op for owned instances.
 			if (m_bCreated)
 			{
-				Module1.delete((void*)m_pImpl, 157256ul);
+				Module1.delete(m_pImpl, 157256ul);
 				m_pImpl = default(ESolarAnalysisController*);
 			}
 		}
