@@ -72,7 +72,7 @@ namespace Autodesk.Precast.UI.Ribbon
     /// </summary>
     /// <param name="name">Name.</param>
     /// <param name="title">Title.</param>
-    public RpcaPulldownButton(string name, string title) : this(name, title, (ImageSource)null)
+    public RpcaPulldownButton(string name, string title) : this(name, title, null)
     {
       // empty
     }

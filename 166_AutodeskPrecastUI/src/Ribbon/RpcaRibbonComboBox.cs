@@ -144,7 +144,7 @@ namespace Autodesk.Precast.UI.Ribbon
     /// <param name="name">Name.</param>
     /// <param name="assemblyname">Assembly name.</param>
     /// <param name="classname">Class name.</param>
-    private RpcaRibbonComboBox(string name, string assemblyname, string classname) : this(name, (BitmapImage)null)
+    private RpcaRibbonComboBox(string name, string assemblyname, string classname) : this(name, null)
     {
       // empty
     }
