@@ -594,7 +594,7 @@ namespace Autodesk.CoordinationModelDB
             uint alpha = 255u << 24;
             uint red = (uint)r << 16;
             uint green = (uint)g << 8;
-            uint blue = (uint)b;
+            uint blue = b;
             uint packed = alpha | red | green | blue;
 
             // Reinterpret bits as float (like C++ reinterpret_cast)

@@ -70,9 +70,9 @@ internal static class LoaderUtils
       else if (avgBrightness < MinColorValue * 255.0f)
       {
          // Color too dark - brighten it
-         r = (byte)Math.Max(r, (byte)(MinColorValue * 255.0f * 3.0f));
-         g = (byte)Math.Max(g, (byte)(MinColorValue * 255.0f * 3.0f));
-         b = (byte)Math.Max(b, (byte)(MinColorValue * 255.0f * 3.0f));
+         r = Math.Max(r, (byte)(MinColorValue * 255.0f * 3.0f));
+         g = Math.Max(g, (byte)(MinColorValue * 255.0f * 3.0f));
+         b = Math.Max(b, (byte)(MinColorValue * 255.0f * 3.0f));
       }
 
       // Pack as 32-bit ARGB integer, then reinterpret bits as float.
