@@ -54,8 +54,8 @@ namespace IFCUnitTests
             {
                 // Silent mode keeps the queued commands from stopping on prompts during an
                 // unattended run.
-                DatabaseUtils.setDwgDataDefault("C0_SilentMode", (int)1); //suppress warning messages               
-                DatabaseUtils.setDwgDataDefault("C0_EPDMode", (int)2);
+                DatabaseUtils.setDwgDataDefault("C0_SilentMode", 1); //suppress warning messages               
+                DatabaseUtils.setDwgDataDefault("C0_EPDMode", 2);
             }
             DocumentManager.UnlockCurrentDocument();
         }

@@ -502,7 +502,7 @@ namespace IFCUnitTests
           Assert.IsTrue(dataByType.Values.First() is IFC2X3.IfcBuildingElement);
           IFC2X3.IfcBuildingElement buildingElement = dataByType.Values.First() as IFC2X3.IfcBuildingElement;
           // building product has object placement instead of it's own 3D world position
-          IFCUtilities.TestIFCLocalPlacement3D(_ptStart, (_ptEnd - _ptStart).Normalize(), _vNorm, (buildingElement as IFC2X3.IfcProduct).ObjectPlacement);
+          IFCUtilities.TestIFCLocalPlacement3D(_ptStart, (_ptEnd - _ptStart).Normalize(), _vNorm, buildingElement.ObjectPlacement);
           // The mirror does not change the length, so the expected length is the distance between
           // the transformed points. For type 0 this is 300.
           IFCUtilities.TestExtrusionLength(_ptStart.DistanceTo(_ptEnd), buildingElement);

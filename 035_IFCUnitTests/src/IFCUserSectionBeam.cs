@@ -168,7 +168,7 @@ namespace IFCUnitTests
 
                         // A profile with voids is also a closed profile, so its outer curve can be
                         // read through the base type.
-                        var pCompCurveOut = (pIfcArbitraryProf as IfcArbitraryClosedProfileDef).OuterCurve as IfcCompositeCurve;
+                        var pCompCurveOut = pIfcArbitraryProf.OuterCurve as IfcCompositeCurve;
                         Assert.IsTrue(pCompCurveOut != null);
                         if (pCompCurveOut != null)
                         {

@@ -236,7 +236,7 @@ namespace IFCUnitTests
                         // the opening fully cuts through the plate.
                         Assert.AreEqual(51.0, ifcEAS.Depth, 0.1);
                         Point3d expectedPt = new Point3d(0, 0, 0);
-                        IFCUtilities.TestIFCLocation(expectedPt, (ifcEAS.Position as IfcPlacement).Location);
+                        IFCUtilities.TestIFCLocation(expectedPt, ifcEAS.Position.Location);
                         IFCUtilities.TestIFCDirection(Vector3d.kZAxis, ifcEAS.ExtrudedDirection);
 
                         Assert.IsTrue(ifcEAS.SweptArea is IfcCircleProfileDef);
@@ -337,7 +337,7 @@ namespace IFCUnitTests
                         IfcExtrudedAreaSolid ifcEAS = (ifcRepr.Items[0] as IfcExtrudedAreaSolid);
                         Assert.AreEqual(51.0, ifcEAS.Depth, 0.1);
                         Point3d expectedPt = new Point3d(0, 0, 0);
-                        IFCUtilities.TestIFCLocation(expectedPt, (ifcEAS.Position as IfcPlacement).Location);
+                        IFCUtilities.TestIFCLocation(expectedPt, ifcEAS.Position.Location);
                         IFCUtilities.TestIFCDirection(Vector3d.kZAxis, ifcEAS.ExtrudedDirection);
 
                         Assert.IsTrue(ifcEAS.SweptArea is IfcCircleProfileDef);
@@ -364,8 +364,8 @@ namespace IFCUnitTests
         {
             // The profile location must be 2D; the x and y values are then compared exactly,
             // without a tolerance.
-            Assert.AreEqual((circProf.Position as IfcPlacement).Location.Coordinates.Count, 2);
-            List<IfcLengthMeasure> ifcCircleProfileCoords = (circProf.Position as IfcPlacement).Location.Coordinates;
+            Assert.AreEqual(circProf.Position.Location.Coordinates.Count, 2);
+            List<IfcLengthMeasure> ifcCircleProfileCoords = circProf.Position.Location.Coordinates;
             Assert.AreEqual(((REAL)ifcCircleProfileCoords[0]).Value, expectedPos.x);
             Assert.AreEqual(((REAL)ifcCircleProfileCoords[1]).Value, expectedPos.y);
             Assert.AreEqual(((REAL)circProf.Radius).Value, expectedRad, 0.01);

@@ -171,7 +171,7 @@ namespace IFCUnitTests
             filer.WriteItem("Default", "TypeName");
             // The per-section keys end in 1..NumberOfSections. Adding a section means raising this
             // count and writing a full key set with the next index.
-            filer.WriteItem((int)2, "NumberOfSections");
+            filer.WriteItem(2, "NumberOfSections");
             filer.WriteItem("Channels DIN18800-1#@§@#U100", "FullSectionName1");
             // The channels sit at X = -50 and X = +50, symmetric about the axis. Mirror1 = 1 and
             // Mirror2 = 0 turn them in opposite directions.
