@@ -213,10 +213,9 @@ public class AdapterFactory : IAdapterFactory
     {
         Check.IsNotNull(minimumPoint, "minimumPoint");
         Check.IsNotNull(maximumPoint, "maximumPoint");
-        // The casts assume each IXYZ is an adapter from this library. Any other implementation
-        // fails the IRevitAdapter cast.
-        global::Autodesk.Revit.DB.XYZ convertedMinimumPoint = ((IRevitAdapter)minimumPoint).ToRevit<global::Autodesk.Revit.DB.XYZ>();
-        global::Autodesk.Revit.DB.XYZ convertedMaximumPoint = ((IRevitAdapter)maximumPoint).ToRevit<global::Autodesk.Revit.DB.XYZ>();
+        // ToRevit assumes each IXYZ is an adapter from this library that wraps a Revit XYZ.
+        global::Autodesk.Revit.DB.XYZ convertedMinimumPoint = minimumPoint.ToRevit<global::Autodesk.Revit.DB.XYZ>();
+        global::Autodesk.Revit.DB.XYZ convertedMaximumPoint = maximumPoint.ToRevit<global::Autodesk.Revit.DB.XYZ>();
 
         // The order of minimum and maximum is not checked before the Revit constructor is called.
         return new OutlineAdapter(new global::Autodesk.Revit.DB.Outline(
@@ -285,7 +284,7 @@ public class AdapterFactory : IAdapterFactory
     {
         Check.IsNotNull(position, "position");
         return new VertexPositionAdapter(new global::Autodesk.Revit.DB.DirectContext3D.
-            VertexPosition(((IRevitAdapter)position).ToRevit<global::Autodesk.Revit.DB.XYZ>()));
+            VertexPosition(position.ToRevit<global::Autodesk.Revit.DB.XYZ>()));
     }
 
     /// <summary>
@@ -302,8 +301,8 @@ public class AdapterFactory : IAdapterFactory
 
         return new VertexPositionColoredAdapter(new global::Autodesk.Revit.DB.DirectContext3D.
             VertexPositionColored(
-            ((IRevitAdapter)position).ToRevit<global::Autodesk.Revit.DB.XYZ>(),
-            ((IRevitAdapter)color).ToRevit<global::Autodesk.Revit.DB.ColorWithTransparency>()));
+            position.ToRevit<global::Autodesk.Revit.DB.XYZ>(),
+            color.ToRevit<global::Autodesk.Revit.DB.ColorWithTransparency>()));
     }
 
     /// <summary>
@@ -324,9 +323,9 @@ public class AdapterFactory : IAdapterFactory
 
         global::Autodesk.Revit.DB.DirectContext3D.VertexPositionNormalColored vertexPositionNormalColored =
             new global::Autodesk.Revit.DB.DirectContext3D.VertexPositionNormalColored(
-                ((IRevitAdapter)position).ToRevit<global::Autodesk.Revit.DB.XYZ>(),
-                ((IRevitAdapter)normal).ToRevit<global::Autodesk.Revit.DB.XYZ>(),
-                ((IRevitAdapter)color).ToRevit<global::Autodesk.Revit.DB.ColorWithTransparency>());
+                position.ToRevit<global::Autodesk.Revit.DB.XYZ>(),
+                normal.ToRevit<global::Autodesk.Revit.DB.XYZ>(),
+                color.ToRevit<global::Autodesk.Revit.DB.ColorWithTransparency>());
 
         return new VertexPositionNormalColoredAdapter(vertexPositionNormalColored);
     }

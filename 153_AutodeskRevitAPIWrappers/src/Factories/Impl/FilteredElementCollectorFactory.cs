@@ -39,7 +39,7 @@ public class FilteredElementCollectorFactory : IFilteredElementCollectorFactory
         Check.IsNotNull(document, "document");
         // The cast requires the document to be an adapter from this library that wraps a Revit
         // Document.
-        FilteredElementCollector revitInstance = new(((IRevitAdapter)document).ToRevit<Document>());
+        FilteredElementCollector revitInstance = new(document.ToRevit<Document>());
         // Hands on the view factory so that views found by the collector get their concrete
         // adapters.
         return new FilteredElementCollectorAdapter(revitInstance, _viewFactory);

@@ -25,7 +25,7 @@ public class TemporaryGraphicsFactory : ITemporaryGraphicsFactory
         Check.IsNotNull(imagePath, "imagePath");
         Check.IsNotNull(xyz, "xyz");
         return new InCanvasControlDataAdapter(new InCanvasControlData(imagePath,
-            ((IRevitAdapter)xyz).ToRevit<XYZ>()));
+            xyz.ToRevit<XYZ>()));
     }
 
     public IMultiServerService CreateHandlerService()

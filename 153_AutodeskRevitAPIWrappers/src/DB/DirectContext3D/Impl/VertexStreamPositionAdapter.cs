@@ -16,6 +16,6 @@ public class VertexStreamPositionAdapter(VertexStreamPosition instance) : RevitA
         Check.IsNotNull(vertex);
 
         // The vertex must also implement IRevitAdapter, or the cast throws.
-        Instance.AddVertex(((IRevitAdapter)vertex).ToRevit<VertexPosition>());
+        Instance.AddVertex(vertex.ToRevit<VertexPosition>());
     }
 }

@@ -13,6 +13,6 @@ public class VertexStreamPositionColoredAdapter(VertexStreamPositionColored inst
     {
         // A null vertex throws NullReferenceException; one not implementing IRevitAdapter throws
         // InvalidCastException.
-        Instance.AddVertex(((IRevitAdapter)vertex).ToRevit<VertexPositionColored>());
+        Instance.AddVertex(vertex.ToRevit<VertexPositionColored>());
     }
 }

@@ -17,6 +17,6 @@ public class VertexStreamPositionNormalColoredAdapter(VertexStreamPositionNormal
 
         // Unwraps to the Revit vertex; implementations that are not adapters throw
         // InvalidCastException.
-        Instance.AddVertex(((IRevitAdapter)vertexPositionNormalColored).ToRevit<VertexPositionNormalColored>());
+        Instance.AddVertex(vertexPositionNormalColored.ToRevit<VertexPositionNormalColored>());
     }
 }
