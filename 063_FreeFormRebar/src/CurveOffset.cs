@@ -495,12 +495,12 @@ namespace FreeFormRebar
 
         /// <summary>
         /// First estimate of the offset point. Each face normal is flipped to match the sign of its
-        /// cover, the point is moved along each normal by the cover divided by num, and the two
+        /// cover, the point is moved along each normal by the cover divided by factor, and the two
         /// lines through those points, lying in the plane normal to the edge, are intersected. For
         /// perpendicular faces with normals X and Y and covers 0.1 and 0.2, the points are
         /// (0.1,0,0) and (0,0.2,0), the directions are -Y and X, and the result is (0.1,0.2,0).
         /// </summary>
-        private XYZ BasicManifoldPointOffset(XYZ pointTrf, IntersectionInfo intersection, out XYZ firstOffsetPointTrf, out XYZ secondOffsetPointTrf, out bool invalidOffset, out bool onBothFacesExtents, double num = 1)
+        private XYZ BasicManifoldPointOffset(XYZ pointTrf, IntersectionInfo intersection, out XYZ firstOffsetPointTrf, out XYZ secondOffsetPointTrf, out bool invalidOffset, out bool onBothFacesExtents, double factor = 1)
         {
             firstOffsetPointTrf = null;
             secondOffsetPointTrf = null;
@@ -531,7 +531,7 @@ namespace FreeFormRebar
 
             XYZ firstDir = GeomUtils.switchDirIfNegativeValue(normal1, FirstOffset);
 
-            firstOffsetPointTrf = FreeFormCurveUtils.OffsetPoint(pointTrf, firstDir, Math.Abs(FirstOffset / num));
+            firstOffsetPointTrf = FreeFormCurveUtils.OffsetPoint(pointTrf, firstDir, Math.Abs(FirstOffset / factor));
 
             XYZ normal2 = intersection.SecondFace.GetNormalForPoint(pointTrf, null);
 
@@ -542,7 +542,7 @@ namespace FreeFormRebar
 
             XYZ secondDir = GeomUtils.switchDirIfNegativeValue(normal2, SecondOffset);
 
-            secondOffsetPointTrf = FreeFormCurveUtils.OffsetPoint(pointTrf, secondDir, Math.Abs(SecondOffset / num));
+            secondOffsetPointTrf = FreeFormCurveUtils.OffsetPoint(pointTrf, secondDir, Math.Abs(SecondOffset / factor));
 
             double dotProduct = firstDir.DotProduct(secondDir);
 
@@ -1326,15 +1326,15 @@ namespace FreeFormRebar
         /// </summary>
         public static double getCurvatureRadius(XYZ firstDerivative, XYZ secondDerivative)
         {
-            double num1 = Math.Sqrt(Math.Pow(firstDerivative.X * firstDerivative.X + firstDerivative.Y * firstDerivative.Y, 3.0));
-            double num2 = Math.Abs(firstDerivative.X * secondDerivative.Y - secondDerivative.X * firstDerivative.Y);
+            double numerator = Math.Sqrt(Math.Pow(firstDerivative.X * firstDerivative.X + firstDerivative.Y * firstDerivative.Y, 3.0));
+            double denominator = Math.Abs(firstDerivative.X * secondDerivative.Y - secondDerivative.X * firstDerivative.Y);
             // A zero cross term means the projected curve is straight at this parameter. Returning
             // double.MaxValue lets callers treat that as an infinite radius.
-            if (DoubleUtils.IsZero(num2))
+            if (DoubleUtils.IsZero(denominator))
             {
                 return double.MaxValue;
             }
-            return num1 / num2;
+            return numerator / denominator;
         }
     }
 }

@@ -49,107 +49,107 @@ namespace FreeFormRebar
 		/// </summary>
 		private static List<Curve> SplitCurveOnColinearityCheck(IList<XYZ> controlPoints)
 		{
-			List<FreeFormCurve> list = new List<FreeFormCurve>();
-			List<bool> list2 = new List<bool>();
+			List<FreeFormCurve> segments = new List<FreeFormCurve>();
+			List<bool> isStraightSegment = new List<bool>();
 			FreeFormCurve freeFormCurve = FreeFormCurve.Create(new List<XYZ>
 			{
 				controlPoints[0],
 				controlPoints[1]
 			});
-			bool flag = false;
-			bool flag2 = false;
-			list2.Add(false);
+			bool skipPoint = false;
+			bool extendedStraight = false;
+			isStraightSegment.Add(false);
 			// Walks the middle points only; the loop looks ahead to i+2, so the last two points
 			// are handled after the loop.
 			for (int i = 2; i < controlPoints.Count - 2; i++) {
 				// The point just used to start a new segment was already taken as its second
 				// point, so it is skipped.
-				if (flag) {
-					flag = false;
+				if (skipPoint) {
+					skipPoint = false;
 				} else if (FreeFormCurveUtils.ArePointsColinear(freeFormCurve.ControlPoints[freeFormCurve.ControlPoints.Count - 2], freeFormCurve.ControlPoints[freeFormCurve.ControlPoints.Count - 1], controlPoints[i])) {
-					list2[list2.Count - 1] = true;
+					isStraightSegment[isStraightSegment.Count - 1] = true;
 					freeFormCurve.ControlPoints.Add(controlPoints[i]);
-					flag2 = true;
+					extendedStraight = true;
 				} else {
 					// Looks ahead to see whether a straight run starts here; either leaving or
 					// entering a straight run closes the current segment.
-					bool flag3 = FreeFormCurveUtils.ArePointsColinear(controlPoints[i], controlPoints[i + 1], controlPoints[i + 2]);
-					if (flag2 | flag3) {
-						list.Add(freeFormCurve);
+					bool startsStraight = FreeFormCurveUtils.ArePointsColinear(controlPoints[i], controlPoints[i + 1], controlPoints[i + 2]);
+					if (extendedStraight | startsStraight) {
+						segments.Add(freeFormCurve);
 						freeFormCurve = FreeFormCurve.Create(new List<XYZ>
 						{
 							controlPoints[i],
 							controlPoints[i + 1]
 						});
-						flag2 = false;
-						flag = true;
+						extendedStraight = false;
+						skipPoint = true;
 						// Records whether the new segment starts as straight; this list stays
 						// index-aligned with the segment list.
-						list2.Add(flag3);
+						isStraightSegment.Add(startsStraight);
 					} else {
 						freeFormCurve.ControlPoints.Add(controlPoints[i]);
-						flag2 = false;
+						extendedStraight = false;
 					}
 				}
 			}
 			// Each tail point that bends away from a straight segment closes it and starts a new
 			// straight segment from its end.
-			for (int k = flag ? controlPoints.Count - 1 : controlPoints.Count - 2; k < controlPoints.Count; k++) {
+			for (int k = skipPoint ? controlPoints.Count - 1 : controlPoints.Count - 2; k < controlPoints.Count; k++) {
 				var tailPoints = freeFormCurve.ControlPoints;
-				if (list2[list2.Count - 1] && !FreeFormCurveUtils.ArePointsColinear(tailPoints[tailPoints.Count - 2], tailPoints[tailPoints.Count - 1], controlPoints[k])) {
-					list.Add(freeFormCurve);
+				if (isStraightSegment[isStraightSegment.Count - 1] && !FreeFormCurveUtils.ArePointsColinear(tailPoints[tailPoints.Count - 2], tailPoints[tailPoints.Count - 1], controlPoints[k])) {
+					segments.Add(freeFormCurve);
 					freeFormCurve = FreeFormCurve.Create(new List<XYZ>
 					{
 						tailPoints[tailPoints.Count - 1],
 						controlPoints[k]
 					});
-					list2.Add(true);
+					isStraightSegment.Add(true);
 				} else {
 					freeFormCurve.ControlPoints.Add(controlPoints[k]);
 				}
 			}
-			list.Add(freeFormCurve);
-			List<Curve> list3 = new List<Curve>();
-			for (int j = 0; j < list.Count; j++) {
+			segments.Add(freeFormCurve);
+			List<Curve> curves = new List<Curve>();
+			for (int j = 0; j < segments.Count; j++) {
 				Curve curve = null;
 				// A segment marked straight becomes one line from its first to its last control
 				// point; its middle points are dropped.
-				if (list2[j]) {
-					curve = Line.CreateBound(list[j].ControlPoints[0], list[j].ControlPoints[list[j].ControlPoints.Count - 1]);
+				if (isStraightSegment[j]) {
+					curve = Line.CreateBound(segments[j].ControlPoints[0], segments[j].ControlPoints[segments[j].ControlPoints.Count - 1]);
 				} else {
-					curve = list[j].GetCurve();
+					curve = segments[j].GetCurve();
 				}
-				if (list3.Count == 0) {
-					list3.Add(curve);
-				} else if (list3[list3.Count - 1].GetEndPoint(1).IsAlmostEqualTo(curve.GetEndPoint(0))) {
-					list3.Add(curve);
+				if (curves.Count == 0) {
+					curves.Add(curve);
+				} else if (curves[curves.Count - 1].GetEndPoint(1).IsAlmostEqualTo(curve.GetEndPoint(0))) {
+					curves.Add(curve);
 				} else {
-					XYZ crossPoint = CurveOffset.getCrossPoint(list3[list3.Count - 1], curve, list3[list3.Count - 1].GetEndPoint(0), list3[list3.Count - 1].GetEndPoint(1), curve.GetEndPoint(0), curve.GetEndPoint(1), true);
-					bool flag4 = false;
+					XYZ crossPoint = CurveOffset.getCrossPoint(curves[curves.Count - 1], curve, curves[curves.Count - 1].GetEndPoint(0), curves[curves.Count - 1].GetEndPoint(1), curve.GetEndPoint(0), curve.GetEndPoint(1), true);
+					bool joined = false;
 					if (crossPoint != null) {
-						Curve curve2 = CurveOffset.adjustCurve(list3[list3.Count - 1], crossPoint, true);
-						Curve curve3 = CurveOffset.adjustCurve(curve, crossPoint, false);
-						if (curve2 != null && curve3 != null) {
-							flag4 = true;
-							list3.RemoveAt(list3.Count - 1);
-							list3.Add(curve2);
-							list3.Add(curve3);
+						Curve trimmedPrevious = CurveOffset.adjustCurve(curves[curves.Count - 1], crossPoint, true);
+						Curve trimmedCurve = CurveOffset.adjustCurve(curve, crossPoint, false);
+						if (trimmedPrevious != null && trimmedCurve != null) {
+							joined = true;
+							curves.RemoveAt(curves.Count - 1);
+							curves.Add(trimmedPrevious);
+							curves.Add(trimmedCurve);
 						}
 					}
 					// With no usable cross point, a short line bridges the gap; if even that line
 					// cannot be built, for example because the gap is too small, the piece is
 					// dropped.
-					if (!flag4) {
+					if (!joined) {
 						try {
-							Line line = Line.CreateBound(list3[list3.Count - 1].GetEndPoint(1), curve.GetEndPoint(0));
-							list3.Add(line);
-							list3.Add(curve);
+							Line line = Line.CreateBound(curves[curves.Count - 1].GetEndPoint(1), curve.GetEndPoint(0));
+							curves.Add(line);
+							curves.Add(curve);
 						} catch {
 						}
 					}
 				}
 			}
-			return list3;
+			return curves;
 		}
 		
 
@@ -186,26 +186,26 @@ namespace FreeFormRebar
 
 		public static XYZ? IntersectWithRay(this Plane? planetrf, Line? ray, double epsilon)
 		{
-			double num = planetrf.Normal.DotProduct(ray.Direction);
-			if (Math.Abs(num) < epsilon) {
+			double denominator = planetrf.Normal.DotProduct(ray.Direction);
+			if (Math.Abs(denominator) < epsilon) {
 				return null;
 			}
 			XYZ xyz = ray.Origin - planetrf.Origin;
 			// Ray parameter where the line meets the plane.
-			double num2 = -1.0 * planetrf.Normal.DotProduct(xyz) / num;
-			XYZ xyz2 = xyz + num2 * ray.Direction + planetrf.Origin;
+			double rayParameter = -1.0 * planetrf.Normal.DotProduct(xyz) / denominator;
+			XYZ hitPoint = xyz + rayParameter * ray.Direction + planetrf.Origin;
 			// A hit pointing back from the origin, opposite to the ray direction, is rejected, so
 			// only hits ahead of the origin count. A hit at the origin itself gives a zero vector.
-			if (DoubleUtils.AreEqual((xyz2 - ray.Origin).Normalize().DotProduct(ray.Direction.Normalize()), -1.0, 1E-09)) {
+			if (DoubleUtils.AreEqual((hitPoint - ray.Origin).Normalize().DotProduct(ray.Direction.Normalize()), -1.0, 1E-09)) {
 				return null;
 			}
-			return xyz2;
+			return hitPoint;
 		}
 		
 
 		public static List<XYZ>? IntersectWithCurve(this Plane? planeTrf, Curve? curveTrf, double epsilon, bool alwaysConsiderCurveEndsAsIntersectionPnts = false)
 		{
-			List<XYZ> list = new List<XYZ>();
+			List<XYZ> intersections = new List<XYZ>();
 			if (curveTrf == null) {
 				return null;
 			}
@@ -214,8 +214,8 @@ namespace FreeFormRebar
 				if (xyz == null) {
 					return null;
 				}
-				list.Add(xyz);
-				return list;
+				intersections.Add(xyz);
+				return intersections;
 			}
 			var curveSegmentPoint = new
 			{
@@ -227,46 +227,46 @@ namespace FreeFormRebar
 				PointTrf = curveSegmentPoint.PointTrf,
 				Side = curveSegmentPoint.PointTrf.GetPlaneSide(planeTrf)
 			};
-			double num = 0.0;
+			double sampleIndex = 0.0;
 			// Samples the curve at 11 even normalized parameters, 0 to 1 in steps of 0.1. Each
 			// side change brackets one crossing, so two crossings inside one step are missed.
-			while (num <= 10.0) {
-				var anon = new
+			while (sampleIndex <= 10.0) {
+				var samplePoint = new
 				{
-					PointTrf = curveTrf.Evaluate(num / 10.0, true),
+					PointTrf = curveTrf.Evaluate(sampleIndex / 10.0, true),
 					Side = false
 				};
-				anon = new
+				samplePoint = new
 				{
-					PointTrf = anon.PointTrf,
-					Side = anon.PointTrf.GetPlaneSide(planeTrf)
+					PointTrf = samplePoint.PointTrf,
+					Side = samplePoint.PointTrf.GetPlaneSide(planeTrf)
 				};
-				if (curveSegmentPoint.Side != anon.Side) {
-					list.Add(FreeFormCurveUtils.GetIntersectionPoint(planeTrf, curveTrf, curveSegmentPoint.PointTrf, curveSegmentPoint.Side, anon.PointTrf, epsilon));
+				if (curveSegmentPoint.Side != samplePoint.Side) {
+					intersections.Add(FreeFormCurveUtils.GetIntersectionPoint(planeTrf, curveTrf, curveSegmentPoint.PointTrf, curveSegmentPoint.Side, samplePoint.PointTrf, epsilon));
 				}
-				curveSegmentPoint = anon;
-				num += 1.0;
+				curveSegmentPoint = samplePoint;
+				sampleIndex += 1.0;
 			}
 			// Also reports end points lying on the plane, since a curve that touches the plane
 			// without crossing it shows no side change.
-			if (list.Count == 0 | alwaysConsiderCurveEndsAsIntersectionPnts) {
+			if (intersections.Count == 0 | alwaysConsiderCurveEndsAsIntersectionPnts) {
 				UV uv;
-				double num2;
-				planeTrf.Project(curveTrf.GetEndPoint(0), out uv, out num2);
-				if (DoubleUtils.IsZero(num2, 1E-09)) {
-					list.Add(curveTrf.GetEndPoint(0));
+				double startDistance;
+				planeTrf.Project(curveTrf.GetEndPoint(0), out uv, out startDistance);
+				if (DoubleUtils.IsZero(startDistance, 1E-09)) {
+					intersections.Add(curveTrf.GetEndPoint(0));
 				}
-				double num3;
-				planeTrf.Project(curveTrf.GetEndPoint(1), out uv, out num3);
-				if (DoubleUtils.IsZero(num3, 1E-09)) {
-					list.Add(curveTrf.GetEndPoint(1));
+				double endDistance;
+				planeTrf.Project(curveTrf.GetEndPoint(1), out uv, out endDistance);
+				if (DoubleUtils.IsZero(endDistance, 1E-09)) {
+					intersections.Add(curveTrf.GetEndPoint(1));
 				}
-				if (list.Count > 0) {
-					return list;
+				if (intersections.Count > 0) {
+					return intersections;
 				}
 				return null;
 			}
-			return list;
+			return intersections;
 		}
 		
 
@@ -317,28 +317,28 @@ namespace FreeFormRebar
 		public static XYZ? IntersectWithLine(this Plane? planeTrf, Line? lineTrf)
 		{
 			if (lineTrf.IsBound) {
-				double num = planeTrf.Normal.DotProduct(lineTrf.GetEndPoint(1) - lineTrf.GetEndPoint(0));
-				if (DoubleUtils.IsZero(num, 1E-09)) {
+				double denominator = planeTrf.Normal.DotProduct(lineTrf.GetEndPoint(1) - lineTrf.GetEndPoint(0));
+				if (DoubleUtils.IsZero(denominator, 1E-09)) {
 					return null;
 				}
-				double num2 = planeTrf.Normal.DotProduct(planeTrf.Origin - lineTrf.GetEndPoint(0)) / num;
+				double lineParameter = planeTrf.Normal.DotProduct(planeTrf.Origin - lineTrf.GetEndPoint(0)) / denominator;
 				// Accepts only a hit within the bound segment, parameter 0 to 1 with 1e-9 slack at
 				// both ends.
-				if (((num2 < 1.0 || DoubleUtils.AreEqual(num2, 1.0, 1E-09)) && num2 > 0.0) || DoubleUtils.AreEqual(num2, 0.0, 1E-09)) {
-					return lineTrf.GetEndPoint(0) + num2 * (lineTrf.GetEndPoint(1) - lineTrf.GetEndPoint(0));
+				if (((lineParameter < 1.0 || DoubleUtils.AreEqual(lineParameter, 1.0, 1E-09)) && lineParameter > 0.0) || DoubleUtils.AreEqual(lineParameter, 0.0, 1E-09)) {
+					return lineTrf.GetEndPoint(0) + lineParameter * (lineTrf.GetEndPoint(1) - lineTrf.GetEndPoint(0));
 				}
 				return null;
 			} else {
 				XYZ origin = planeTrf.Origin;
 				XYZ normal = planeTrf.Normal;
 				XYZ xyz = origin - lineTrf.Origin;
-				double num3 = normal.DotProduct(lineTrf.Direction);
-				double num4 = normal.DotProduct(xyz);
-				if (MathComparisonUtils.IsAlmostZero(num3)) {
+				double directionDotNormal = normal.DotProduct(lineTrf.Direction);
+				double offsetDotNormal = normal.DotProduct(xyz);
+				if (MathComparisonUtils.IsAlmostZero(directionDotNormal)) {
 					return null;
 				}
-				double num5 = num4 / num3;
-				XYZ xyz2 = lineTrf.Evaluate(num5, false);
+				double lineParameter = offsetDotNormal / directionDotNormal;
+				XYZ xyz2 = lineTrf.Evaluate(lineParameter, false);
 				return xyz2;
 			}
 		}
@@ -353,27 +353,27 @@ namespace FreeFormRebar
 			double totalLenght = curveList.GetTotalLenght();
 			// Step between samples; numberOfPoints must be at least 2, or the step is infinite or
 			// negative. Example: length 10 and 6 points give a step of 2.
-			double num = totalLenght / (double)(numberOfPoints - 1);
-			IList<XYZ> list = new List<XYZ>();
-			list.Add(curveList[0].GetEndPoint(0));
-			double num2 = 0.0;
-			double num3 = 0.0;
+			double sampleStep = totalLenght / (double)(numberOfPoints - 1);
+			IList<XYZ> samplePoints = new List<XYZ>();
+			samplePoints.Add(curveList[0].GetEndPoint(0));
+			double earlierCurvesLength = 0.0;
+			double sampleDistance = 0.0;
 			foreach (Curve curve in curveList) {
 				// Stops a tolerance short of the curve end so that a sample landing on a joint is
 				// not added twice; the final end point is appended after the loop instead.
-				while (num3 + num < curve.ApproximateLength + num2 - DoubleUtils.GetTolerance()) {
+				while (sampleDistance + sampleStep < curve.ApproximateLength + earlierCurvesLength - DoubleUtils.GetTolerance()) {
 					// Fraction along this curve of the next sample: (distance along the whole
 					// chain minus length of earlier curves) over this curve's length. Example:
 					// step 2, earlier curves 5, this curve 4, next sample at 6 gives 1 -
 					// (5+4-4-2)/4 = 0.25.
-					double num4 = 1.0 - (num2 + curve.ApproximateLength - num3 - num) / curve.ApproximateLength;
-					list.Add(curve.Evaluate(num4, true));
-					num3 += num;
+					double curveParameter = 1.0 - (earlierCurvesLength + curve.ApproximateLength - sampleDistance - sampleStep) / curve.ApproximateLength;
+					samplePoints.Add(curve.Evaluate(curveParameter, true));
+					sampleDistance += sampleStep;
 				}
-				num2 += curve.ApproximateLength;
+				earlierCurvesLength += curve.ApproximateLength;
 			}
-			list.Add(curveList[curveList.Count - 1].GetEndPoint(1));
-			return list;
+			samplePoints.Add(curveList[curveList.Count - 1].GetEndPoint(1));
+			return samplePoints;
 		}
 		
 
@@ -384,47 +384,47 @@ namespace FreeFormRebar
 		/// </summary>
 		public static XYZ? ProjectPoint(this IList<Curve?> curveList, XYZ? pnt)
 		{
-			double num = -1.0;
-			XYZ xyz = null;
+			double minDistance = -1.0;
+			XYZ closestPoint = null;
 			foreach (Curve curve in curveList) {
 				Curve curve2 = curve.Clone();
 				curve2.MakeUnbound();
 				IntersectionResult intersectionResult = curve2.Project(pnt);
-				if (intersectionResult != null && (MathComparisonUtils.IsAlmostEqual(num, -1.0) || MathComparisonUtils.IsLessThan(intersectionResult.Distance, num))) {
-					num = intersectionResult.Distance;
-					xyz = intersectionResult.XYZPoint;
+				if (intersectionResult != null && (MathComparisonUtils.IsAlmostEqual(minDistance, -1.0) || MathComparisonUtils.IsLessThan(intersectionResult.Distance, minDistance))) {
+					minDistance = intersectionResult.Distance;
+					closestPoint = intersectionResult.XYZPoint;
 				}
 			}
 			Line line = Line.CreateUnbound(curveList[0].GetEndPoint(0), -CurveUtils.getCurveTangent(curveList[0], 0.0));
 			IntersectionResult intersectionResult2 = line.Project(pnt);
-			if (intersectionResult2 != null && (MathComparisonUtils.IsAlmostEqual(num, -1.0) || MathComparisonUtils.IsLessThan(intersectionResult2.Distance, num))) {
-				num = intersectionResult2.Distance;
-				xyz = intersectionResult2.XYZPoint;
+			if (intersectionResult2 != null && (MathComparisonUtils.IsAlmostEqual(minDistance, -1.0) || MathComparisonUtils.IsLessThan(intersectionResult2.Distance, minDistance))) {
+				minDistance = intersectionResult2.Distance;
+				closestPoint = intersectionResult2.XYZPoint;
 			}
 			Line line2 = Line.CreateUnbound(curveList[curveList.Count - 1].GetEndPoint(1), CurveUtils.getCurveTangent(curveList[curveList.Count - 1], 1.0));
 			intersectionResult2 = line2.Project(pnt);
-			if (intersectionResult2 != null && (MathComparisonUtils.IsAlmostEqual(num, -1.0) || MathComparisonUtils.IsLessThan(intersectionResult2.Distance, num))) {
-				num = intersectionResult2.Distance;
-				xyz = intersectionResult2.XYZPoint;
+			if (intersectionResult2 != null && (MathComparisonUtils.IsAlmostEqual(minDistance, -1.0) || MathComparisonUtils.IsLessThan(intersectionResult2.Distance, minDistance))) {
+				minDistance = intersectionResult2.Distance;
+				closestPoint = intersectionResult2.XYZPoint;
 			}
-			return xyz;
+			return closestPoint;
 		}
 		
 
 		public static XYZ? Evaluate(this IList<Curve?> curveList, double parameter)
 		{
-			int num = -1;
-			double num2 = 0.0;
+			int curveIdx = -1;
+			double dfParamOnCurve = 0.0;
 			XYZ xyz = new XYZ();
-			return curveList.Evaluate(parameter, ref xyz, out num, out num2);
+			return curveList.Evaluate(parameter, ref xyz, out curveIdx, out dfParamOnCurve);
 		}
 		
 
 		public static XYZ? Evaluate(this IList<Curve?> curveList, double parameter, ref XYZ tangent)
 		{
-			int num = -1;
-			double num2 = 0.0;
-			return curveList.Evaluate(parameter, ref tangent, out num, out num2);
+			int curveIdx = -1;
+			double dfParamOnCurve = 0.0;
+			return curveList.Evaluate(parameter, ref tangent, out curveIdx, out dfParamOnCurve);
 		}
 		
 
@@ -438,33 +438,33 @@ namespace FreeFormRebar
 		{
 			curveIdx = -1;
 			dfParamOnCurve = 0.0;
-			double num;
-			num = curveList.Sum((Curve xx) => xx.ApproximateLength);
-			double num2 = num * parameter;
-			double num3 = 0.0;
+			double totalLength;
+			totalLength = curveList.Sum((Curve xx) => xx.ApproximateLength);
+			double targetLength = totalLength * parameter;
+			double lengthBefore = 0.0;
 			int i = 0;
 			while (i < curveList.Count) {
 				Curve curve = curveList[i];
 				if (curve != null) {
-					if (num3 + curve.ApproximateLength > num2) {
-						double num4 = num2 - num3;
-						double num5 = num4 / curve.ApproximateLength;
-						Transform transform = curve.ComputeDerivatives(num5, true);
+					if (lengthBefore + curve.ApproximateLength > targetLength) {
+						double lengthOnCurve = targetLength - lengthBefore;
+						double curveParameter = lengthOnCurve / curve.ApproximateLength;
+						Transform transform = curve.ComputeDerivatives(curveParameter, true);
 						tangent = transform.BasisX.Normalize();
 						curveIdx = i;
-						dfParamOnCurve = num5;
+						dfParamOnCurve = curveParameter;
 						return transform.Origin;
 					}
 					// A parameter landing exactly on the end of this curve returns that end, for
 					// example parameter 1.0 on the last curve.
-					if (DoubleUtils.AreEqual(num3 + curve.ApproximateLength, num2, 1E-09)) {
+					if (DoubleUtils.AreEqual(lengthBefore + curve.ApproximateLength, targetLength, 1E-09)) {
 						curveIdx = i;
 						dfParamOnCurve = 1.0;
 						Transform transform2 = curve.ComputeDerivatives(1.0, true);
 						tangent = transform2.BasisX.Normalize();
 						return transform2.Origin;
 					}
-					num3 += curve.ApproximateLength;
+					lengthBefore += curve.ApproximateLength;
 				}
 				i++;
 			}
@@ -480,31 +480,31 @@ namespace FreeFormRebar
 		{
 			try {
 				XYZ xyz = new XYZ();
-				int num = -1;
-				double num2 = 0.0;
-				if (curveList.Evaluate(parameter, ref xyz, out num, out num2) == null) {
+				int curveIdx = -1;
+				double dfParamOnCurve = 0.0;
+				if (curveList.Evaluate(parameter, ref xyz, out curveIdx, out dfParamOnCurve) == null) {
 					return null;
 				}
-				if (num == -1) {
+				if (curveIdx == -1) {
 					return null;
 				}
-				List<Curve> list = new List<Curve>();
+				List<Curve> trimmedCurves = new List<Curve>();
 				if (trimFromStart) {
-					Curve curve = curveList[num].Clone();
-					curve.MakeBound(curve.ComputeRawParameter(num2), curve.GetEndParameter(1));
-					list.Add(curve);
-					for (int i = num + 1; i < curveList.Count; i++) {
-						list.Add(curveList[i].Clone());
+					Curve curve = curveList[curveIdx].Clone();
+					curve.MakeBound(curve.ComputeRawParameter(dfParamOnCurve), curve.GetEndParameter(1));
+					trimmedCurves.Add(curve);
+					for (int i = curveIdx + 1; i < curveList.Count; i++) {
+						trimmedCurves.Add(curveList[i].Clone());
 					}
 				} else {
-					for (int j = 0; j < num; j++) {
-						list.Add(curveList[j].Clone());
+					for (int j = 0; j < curveIdx; j++) {
+						trimmedCurves.Add(curveList[j].Clone());
 					}
-					Curve curve2 = curveList[num].Clone();
-					curve2.MakeBound(curve2.GetEndParameter(0), curve2.ComputeRawParameter(num2));
-					list.Add(curve2);
+					Curve curve2 = curveList[curveIdx].Clone();
+					curve2.MakeBound(curve2.GetEndParameter(0), curve2.ComputeRawParameter(dfParamOnCurve));
+					trimmedCurves.Add(curve2);
 				}
-				return list;
+				return trimmedCurves;
 			} catch {
 			}
 			return null;
@@ -579,18 +579,18 @@ namespace FreeFormRebar
 
 		public static List<Curve>? GetSmartCurves(this FreeFormCurve thisCurve, double bendingRadius)
 		{
-			List<Curve> list = FreeFormCurveUtils.SplitCurveOnColinearityCheck(thisCurve.ControlPoints);
-			List<Curve> list2 = new List<Curve>();
-			foreach (Curve curve in list) {
+			List<Curve> splitCurves = FreeFormCurveUtils.SplitCurveOnColinearityCheck(thisCurve.ControlPoints);
+			List<Curve> smartCurves = new List<Curve>();
+			foreach (Curve curve in splitCurves) {
 				HermiteSpline? hermiteSpline;
 				if ((hermiteSpline = (curve as HermiteSpline)) == null) {
-					list2.Add(curve);
+					smartCurves.Add(curve);
 				} else {
-					List<XYZ> list3 = new List<XYZ>();
-					list3.Add(hermiteSpline.ControlPoints[0]);
+					List<XYZ> splinePoints = new List<XYZ>();
+					splinePoints.Add(hermiteSpline.ControlPoints[0]);
 					for (int i = 1; i < hermiteSpline.ControlPoints.Count - 1; i++) {
 						XYZ xyz = hermiteSpline.ControlPoints[i];
-						list3.Add(xyz);
+						splinePoints.Add(xyz);
 						IntersectionResult intersectionResult = hermiteSpline.Project(xyz);
 						Transform? transform = hermiteSpline.ComputeDerivatives(intersectionResult.Parameter, false);
 						if (transform.BasisY != null && !transform.BasisY.IsZeroLength()) {
@@ -599,29 +599,29 @@ namespace FreeFormRebar
 							// bending radius, the spline is split there, so each piece bends no
 							// tighter than the given radius.
 							if (!(curvatureRadius > bendingRadius)) {
-								HermiteSpline? hermiteSpline2 = FreeFormCurveUtils.CreateSpline(list3);
+								HermiteSpline? hermiteSpline2 = FreeFormCurveUtils.CreateSpline(splinePoints);
 								if (hermiteSpline2 != null) {
-									list2.Add(hermiteSpline2);
+									smartCurves.Add(hermiteSpline2);
 								}
-								list3.Clear();
-								list3.Add(xyz);
+								splinePoints.Clear();
+								splinePoints.Add(xyz);
 							}
 						}
 					}
-					list3.Add(hermiteSpline.ControlPoints[hermiteSpline.ControlPoints.Count - 1]);
-					HermiteSpline? hermiteSpline3 = FreeFormCurveUtils.CreateSpline(list3);
+					splinePoints.Add(hermiteSpline.ControlPoints[hermiteSpline.ControlPoints.Count - 1]);
+					HermiteSpline? hermiteSpline3 = FreeFormCurveUtils.CreateSpline(splinePoints);
 					if (hermiteSpline3 != null) {
-						list2.Add(hermiteSpline3);
+						smartCurves.Add(hermiteSpline3);
 					} else {
-						HermiteSpline? hermiteSpline4 = list2[list2.Count - 1] as HermiteSpline;
-						hermiteSpline4 = FreeFormCurveUtils.CreateSpline(list3);
+						HermiteSpline? hermiteSpline4 = smartCurves[smartCurves.Count - 1] as HermiteSpline;
+						hermiteSpline4 = FreeFormCurveUtils.CreateSpline(splinePoints);
 						if (hermiteSpline4 != null) {
-							list2[list2.Count - 1] = hermiteSpline4;
+							smartCurves[smartCurves.Count - 1] = hermiteSpline4;
 						}
 					}
 				}
 			}
-			return list2;
+			return smartCurves;
 		}
 		
 
