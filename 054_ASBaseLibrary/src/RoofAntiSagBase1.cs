@@ -576,21 +576,21 @@ namespace ASBaseLibrary
 
         /// <summary>
         /// Properties saved with kSaveWithJoint are stored with the joint, and kDontSave ones are
-        /// not saved. SettingOut1 defaults to 1000 and SettingOut2 to SettingOut4 to 0, because num
+        /// not saved. SettingOut1 defaults to 1000 and SettingOut2 to SettingOut4 to 0, because settingOut
         /// is reset between the adds.
         /// </summary>
         protected override void SupplyProperties()
         {
             JointPropertyList jointProps = this.JointProperties;
 
-            double num = 1000;
+            double settingOut = 1000;
             var _with = jointProps;
             _with.Add("RoofSystemType", "Standard", ePersistency.kSaveWithJoint, 1, null, true, true);
-            _with.Add("SettingOut1", num, ePersistency.kSaveWithJoint, 1, null, true, true);
-            num = 0;
-            _with.Add("SettingOut2", num, ePersistency.kSaveWithJoint, 1, null, true, true);
-            _with.Add("SettingOut3", num, ePersistency.kSaveWithJoint, 1, null, true, true);
-            _with.Add("SettingOut4", num, ePersistency.kSaveWithJoint, 1, null, false, false);
+            _with.Add("SettingOut1", settingOut, ePersistency.kSaveWithJoint, 1, null, true, true);
+            settingOut = 0;
+            _with.Add("SettingOut2", settingOut, ePersistency.kSaveWithJoint, 1, null, true, true);
+            _with.Add("SettingOut3", settingOut, ePersistency.kSaveWithJoint, 1, null, true, true);
+            _with.Add("SettingOut4", settingOut, ePersistency.kSaveWithJoint, 1, null, false, false);
             _with.Add("RoofCondition", "Standard", ePersistency.kSaveWithJoint, 1, null, true, true);
             _with.Add("CantileverPurlinRestraintPosition", "Left", ePersistency.kSaveWithJoint, 1, null, false, false);
             // Only the cantilever offset has a validator, which rejects negative values. The

@@ -256,10 +256,10 @@ namespace ASBaseLibrary
                     Support2 = (AstSTEELAUTOMATIONLib.StraightBeam)ThisJoint.InputObjects[(object)1];
                     RailSupports.Add(Support1);
                     RailSupports.Add(Support2);
-                    int num2 = NumberOfRails + 1;
-                    for (int num = 2; num <= num2; num++)
+                    int lastRailIndex = NumberOfRails + 1;
+                    for (int inputIndex = 2; inputIndex <= lastRailIndex; inputIndex++)
                     {
-                        SideRails.Add(ThisJoint.InputObjects[(object)num]);
+                        SideRails.Add(ThisJoint.InputObjects[(object)inputIndex]);
                     }
                     // The eaves beam is taken from the last input, which relies on IsEavesBeam
                     // being in step with the input count.
@@ -313,7 +313,7 @@ namespace ASBaseLibrary
                     // text collects the eaves lookup message and stays empty when the lookup
                     // succeeds or there is no eaves beam.
                     string text = new string(Conversions.ToCharArrayRankOne(""));
-                    string text2 = new string(Conversions.ToCharArrayRankOne(""));
+                    string eavesSectionName = new string(Conversions.ToCharArrayRankOne(""));
                     string item = new string(Conversions.ToCharArrayRankOne(""));
                     if (IsEavesBeam)
                     {
@@ -322,9 +322,9 @@ namespace ASBaseLibrary
                         string classType = new string(Conversions.ToCharArrayRankOne(""));
                         string className = new string(Conversions.ToCharArrayRankOne(""));
                         profType.getSectionClass(out classType, out className, out item);
-                        text2 = EavesBeam.getProfType().getSectionName();
+                        eavesSectionName = EavesBeam.getProfType().getSectionName();
                         table.AddSearchCriteria(1, (object)item);
-                        table.AddSearchCriteria(2, (object)text2);
+                        table.AddSearchCriteria(2, (object)eavesSectionName);
                         table.AddSearchCriteria(3, (object)ManufacturerName);
                         // Column 12 is the catalogue flag for sections allowed as eaves members,
                         // where rails use column 10 instead.
@@ -373,8 +373,8 @@ namespace ASBaseLibrary
             checked
             {
                 // Both arrays have one slot per member and are filled by index in the loop below.
-                AstSTEELAUTOMATIONLib.StraightBeam[] array = new AstSTEELAUTOMATIONLib.StraightBeam[Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1)) + 1];
-                double[] array2 = new double[Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1)) + 1];
+                AstSTEELAUTOMATIONLib.StraightBeam[] beams = new AstSTEELAUTOMATIONLib.StraightBeam[Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1)) + 1];
+                double[] zValues = new double[Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1)) + 1];
                 Matrix3d matrix3d = new DSCGEOMCOMLib.Matrix3dClass();
                 try
                 {
@@ -401,41 +401,41 @@ namespace ASBaseLibrary
                 }
                 matrix3d = (new DSCGEOMCOMLib.CS3dClass()).Matrix3d;
                 Point3d point3d = new DSCGEOMCOMLib.Point3dClass();
-                int num = Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1));
-                for (int i = 0; i <= num; i++)
+                int lastIndex = Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1));
+                for (int i = 0; i <= lastIndex; i++)
                 {
                     point3d = (Point3d)NewLateBinding.LateGet(NewLateBinding.LateGet((object)Members[(object)i], (Type)null, "getSysCSMid", new object[0], (string[])null, (Type[])null, (bool[])null), (Type)null, "Origin", new object[0], (string[])null, (Type[])null, (bool[])null);
                     // Each origin is moved into the local frame so its z value can be used as the
                     // sort key.
                     point3d.TransformBy(matrix3d.Inverse);
-                    array2[i] = point3d.z;
-                    array[i] = (AstSTEELAUTOMATIONLib.StraightBeam)Members[(object)i];
+                    zValues[i] = point3d.z;
+                    beams[i] = (AstSTEELAUTOMATIONLib.StraightBeam)Members[(object)i];
                 }
-                int num2 = Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)2));
-                int num3;
-                for (int i = 0; i <= num2; i++)
+                int outerLastIndex = Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)2));
+                int innerLastIndex;
+                for (int i = 0; i <= outerLastIndex; i++)
                 {
-                    num3 = Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1));
-                    for (int j = i + 1; j <= num3; j++)
+                    innerLastIndex = Conversions.ToInteger(Operators.SubtractObject((object)Members.Count, (object)1));
+                    for (int j = i + 1; j <= innerLastIndex; j++)
                     {
                         // The z value and its beam are swapped together, so the two arrays stay
                         // paired by index.
-                        if (array2[i] > array2[j])
+                        if (zValues[i] > zValues[j])
                         {
-                            array2[i] = array2[i] + array2[j];
-                            array2[j] = array2[i] - array2[j];
-                            array2[i] = array2[i] - array2[j];
-                            AstSTEELAUTOMATIONLib.StraightBeam straightBeam2 = array[i];
-                            array[i] = array[j];
-                            array[j] = straightBeam2;
+                            zValues[i] = zValues[i] + zValues[j];
+                            zValues[j] = zValues[i] - zValues[j];
+                            zValues[i] = zValues[i] - zValues[j];
+                            AstSTEELAUTOMATIONLib.StraightBeam swappedBeam = beams[i];
+                            beams[i] = beams[j];
+                            beams[j] = swappedBeam;
                         }
                     }
                 }
                 // The sorted beams are written into a fresh array in ascending z order.
                 Members = ThisJoint.CreateObjectsArray();
-                int num4 = array.Length - 1;
-                for (int i = 0; i <= num4; i++)
-                    Members.Add((object)array[i]);
+                int lastBeamIndex = beams.Length - 1;
+                for (int i = 0; i <= lastBeamIndex; i++)
+                    Members.Add((object)beams[i]);
             }
         }
 
@@ -447,7 +447,7 @@ namespace ASBaseLibrary
         /// </summary>
         protected virtual void SideRailsValidation(AstSTEELAUTOMATIONLib.AstObjectsArr Members, ref DSCODBCCOMLib.OdbcTable MembersTable, int MemberExistColumnNumber, int EavesMemberExistColumnNumber, bool IsMixingProfiles = false, string ProfileHint = "")
         {
-            string text = default;
+            string memberNumbers = default;
             IEnumerator enumerator = default;
             string item = new string(Conversions.ToCharArrayRankOne(""));
             string header = DatabaseUtilities.GetGUIString(83566);
@@ -457,9 +457,9 @@ namespace ASBaseLibrary
                 AstSTEELAUTOMATIONLib.IProfType profType = straightBeam.getProfType();
                 string className = new string(Conversions.ToCharArrayRankOne(""));
                 string classType = new string(Conversions.ToCharArrayRankOne(""));
-                profType.getSectionClass(out classType, out className, out string text2);
+                profType.getSectionClass(out classType, out className, out string typeName);
                 string sectionName = straightBeam.getProfType().getSectionName();
-                MembersTable.AddSearchCriteria(1, (object)text2);
+                MembersTable.AddSearchCriteria(1, (object)typeName);
                 MembersTable.AddSearchCriteria(2, (object)sectionName);
                 MembersTable.AddSearchCriteria(3, (object)ManufacturerName);
                 MembersTable.AddSearchCriteria(MemberExistColumnNumber, (object)1);
@@ -474,7 +474,7 @@ namespace ASBaseLibrary
                 {
                     // The first member's height becomes the reference value that every rail is
                     // compared against.
-                    double num = Conversions.ToDouble(MembersTable.GetAt(4));
+                    double firstHeight = Conversions.ToDouble(MembersTable.GetAt(4));
                     MembersTable.SetCurrentKey(obj);
                     RailData = new ColdRolledMember();
                     RailData.Height = Conversions.ToDouble(MembersTable.GetAt(4));
@@ -511,16 +511,16 @@ namespace ASBaseLibrary
                     point3d.setFrom(SystemCS.Origin);
                     vector3d.setFrom(SystemCS.ZAxis);
                     vector3d.Normalize();
-                    vector3d.Multiply(num);
+                    vector3d.Multiply(firstHeight);
                     point3d.Add(vector3d);
                     plane.CreateFromPointAndNormal(point3d, vector3d);
                     AstSTEELAUTOMATIONLib.StraightBeam straightBeam2 = null;
                     CS3d cS3 = new DSCGEOMCOMLib.CS3dClass();
-                    bool flag = false;
-                    bool flag2 = false;
-                    bool flag3 = false;
-                    bool flag4 = false;
-                    int num4 = 1;
+                    bool heightHeaderAdded = false;
+                    bool parallelHeaderAdded = false;
+                    bool alignmentHeaderAdded = false;
+                    bool planeHeaderAdded = false;
+                    int memberNumber = 1;
                     try
                     {
                         enumerator = Members.GetEnumerator();
@@ -530,19 +530,19 @@ namespace ASBaseLibrary
                             AstSTEELAUTOMATIONLib.IProfType profType2 = straightBeam3.getProfType();
                             className = new string(Conversions.ToCharArrayRankOne(""));
                             classType = new string(Conversions.ToCharArrayRankOne(""));
-                            profType2.getSectionClass(out classType, out className, out string text3);
-                            string text4 = straightBeam3.getProfType().getSectionName();
-                            MembersTable.AddSearchCriteria(1, (object)text3);
-                            MembersTable.AddSearchCriteria(2, (object)text4);
+                            profType2.getSectionClass(out classType, out className, out string memberTypeName);
+                            string memberSectionName = straightBeam3.getProfType().getSectionName();
+                            MembersTable.AddSearchCriteria(1, (object)memberTypeName);
+                            MembersTable.AddSearchCriteria(2, (object)memberSectionName);
                             MembersTable.AddSearchCriteria(3, (object)ManufacturerName);
                             MembersTable.AddSearchCriteria(MemberExistColumnNumber, (object)1);
                             obj = MembersTable.Search();
                             if (Operators.ConditionalCompareObjectLess(obj, 0, false))
                             {
-                                item = string.Format(DatabaseUtilities.GetGUIString(83550), (object)text4);
+                                item = string.Format(DatabaseUtilities.GetGUIString(83550), (object)memberSectionName);
                                 throw new COMException(item, 999999);
                             }
-                            double num5 = Conversions.ToDouble(MembersTable.GetAt(4));
+                            double memberHeight = Conversions.ToDouble(MembersTable.GetAt(4));
                             // When a hint is given, the gauge data and key come from the last
                             // member whose catalogue key starts with the hint. This overrides the
                             // values taken from the first member.
@@ -561,24 +561,24 @@ namespace ASBaseLibrary
                             // Sections are compared by the class text returned by getSectionClass,
                             // not by section name. This check applies only when mixing is not
                             // allowed.
-                            if (!IsMixingProfiles && Operators.CompareString(text2, text3, false) != 0)
+                            if (!IsMixingProfiles && Operators.CompareString(typeName, memberTypeName, false) != 0)
                             {
-                                item = string.Format(DatabaseUtilities.GetGUIString(83550), (object)text4);
+                                item = string.Format(DatabaseUtilities.GetGUIString(83550), (object)memberSectionName);
                                 throw new COMException(item, 999999);
                             }
                             // Heights are compared exactly, with no tolerance.
-                            if (num != num5)
+                            if (firstHeight != memberHeight)
                             {
                                 // Each kind of mismatch adds its heading line only once. The
-                                // member's 1-based position is still appended to text every time
+                                // member's 1-based position is still appended to memberNumbers every time
                                 // it fails a check.
-                                if (!flag)
+                                if (!heightHeaderAdded)
                                 {
-                                    flag = true;
+                                    heightHeaderAdded = true;
                                     item += "\r\n";
                                     item += DatabaseUtilities.GetGUIString(83551);
                                 }
-                                text = text + num4.ToString() + ",";
+                                memberNumbers = memberNumbers + memberNumber.ToString() + ",";
                             }
                             cS2 = (CS3d)straightBeam3.getSysCSStart();
                             GeometryHelpers.SetMirrCS(straightBeam3, ref cS2);
@@ -587,13 +587,13 @@ namespace ASBaseLibrary
                             // the line is accepted.
                             if (!cS.XAxis.IsParallelWith(cS3.XAxis))
                             {
-                                if (!flag2)
+                                if (!parallelHeaderAdded)
                                 {
-                                    flag2 = true;
+                                    parallelHeaderAdded = true;
                                     item += "\r\n";
                                     item += DatabaseUtilities.GetGUIString(83553);
                                 }
-                                text = text + num4.ToString() + ",";
+                                memberNumbers = memberNumbers + memberNumber.ToString() + ",";
                             }
                             // A Z axis pointing the opposite way still counts as aligned, so rails
                             // placed back to front are accepted. Only a Z axis that is neither the
@@ -605,13 +605,13 @@ namespace ASBaseLibrary
                                 vector3d2.Multiply(-1.0);
                                 if (!cS.ZAxis.IsCodirectionalWith(vector3d2))
                                 {
-                                    if (!flag3)
+                                    if (!alignmentHeaderAdded)
                                     {
-                                        flag3 = true;
+                                        alignmentHeaderAdded = true;
                                         item += "\r\n";
                                         item += DatabaseUtilities.GetGUIString(83552);
                                     }
-                                    text = text + num4.ToString() + ",";
+                                    memberNumbers = memberNumbers + memberNumber.ToString() + ",";
                                 }
                             }
                             // Each rail is tested with its own half height, so a deeper rail with
@@ -620,19 +620,19 @@ namespace ASBaseLibrary
                             Point3d point3d3 = GeometryHelpers.CrossSectionCentre(straightBeam3, AstSTEELAUTOMATIONLib.eBeamEnd.kBeamMiddle);
                             vector3d.setFrom(SystemCS.ZAxis);
                             vector3d.Normalize();
-                            vector3d.Multiply(num5 / 2.0);
+                            vector3d.Multiply(memberHeight / 2.0);
                             point3d3.Add(vector3d);
                             if (!IsPointOnPlane(point3d3, plane))
                             {
-                                if (!flag4)
+                                if (!planeHeaderAdded)
                                 {
-                                    flag4 = true;
+                                    planeHeaderAdded = true;
                                     item += "\r\n";
                                     item += DatabaseUtilities.GetGUIString(83554);
                                 }
-                                text = text + num4.ToString() + ",";
+                                memberNumbers = memberNumbers + memberNumber.ToString() + ",";
                             }
-                            num4++;
+                            memberNumber++;
                         }
                     }
                     finally
@@ -646,9 +646,9 @@ namespace ASBaseLibrary
                         AstSTEELAUTOMATIONLib.IProfType profType3 = eavesBeam.getProfType();
                         className = new string(Conversions.ToCharArrayRankOne(""));
                         classType = new string(Conversions.ToCharArrayRankOne(""));
-                        profType3.getSectionClass(out classType, out className, out text2);
+                        profType3.getSectionClass(out classType, out className, out typeName);
                         sectionName = eavesBeam.getProfType().getSectionName();
-                        MembersTable.AddSearchCriteria(1, (object)text2);
+                        MembersTable.AddSearchCriteria(1, (object)typeName);
                         MembersTable.AddSearchCriteria(2, (object)sectionName);
                         MembersTable.AddSearchCriteria(3, (object)ManufacturerName);
                         // The eaves section must carry the eaves existence flag, not the rail
@@ -666,15 +666,15 @@ namespace ASBaseLibrary
                         // The eaves beam must also run parallel to the first rail.
                         if (!cS.XAxis.IsParallelWith(cS3.XAxis))
                         {
-                            if (!flag2)
+                            if (!parallelHeaderAdded)
                             {
-                                flag2 = true;
+                                parallelHeaderAdded = true;
                                 item += "\r\n";
                                 item += DatabaseUtilities.GetGUIString(83553);
                             }
-                            // num4 has already moved past the last rail, so the eaves beam is
+                            // memberNumber has already moved past the last rail, so the eaves beam is
                             // reported as rail count plus one.
-                            text = text + num4.ToString() + ",";
+                            memberNumbers = memberNumbers + memberNumber.ToString() + ",";
                         }
                         straightBeam2 = eavesBeam;
                         // Reference axis 6 supplies the eaves point that is tested against the
@@ -685,22 +685,22 @@ namespace ASBaseLibrary
                         point3d = (Point3d)ipt;
                         if (!IsPointOnPlane(point3d, plane))
                         {
-                            if (!flag4)
+                            if (!planeHeaderAdded)
                             {
-                                flag4 = true;
+                                planeHeaderAdded = true;
                                 item += "\r\n";
                                 item += DatabaseUtilities.GetGUIString(83554);
                             }
-                            text = text + num4.ToString() + ",";
+                            memberNumbers = memberNumbers + memberNumber.ToString() + ",";
                         }
                     }
                     // The method returns quietly only when no message was built.
                     if (item.Length <= 0)
                         return;
                     // Removes the trailing comma from the list of member numbers.
-                    if (text.Length > 0)
+                    if (memberNumbers.Length > 0)
                     {
-                        text = text.Substring(0, text.Length - 1);
+                        memberNumbers = memberNumbers.Substring(0, memberNumbers.Length - 1);
                     }
                     item = header + item;
                 }
@@ -721,8 +721,8 @@ namespace ASBaseLibrary
             plane = SourcePlane;
             point3d.orthoProject(plane);
             // The tolerance is 0.5 in model units.
-            float num = 0.5F;
-            result = point3d.Subtract(ReferencePoint).Length < num;
+            float tolerance = 0.5F;
+            result = point3d.Subtract(ReferencePoint).Length < tolerance;
             return result;
         }
 
@@ -854,11 +854,11 @@ namespace ASBaseLibrary
             AstSTEELAUTOMATIONLib.IProfType profType = rail.getProfType();
             string className = new string(Conversions.ToCharArrayRankOne(""));
             string classType = new string(Conversions.ToCharArrayRankOne(""));
-            profType.getSectionClass(out classType, out className, out string text);
+            profType.getSectionClass(out classType, out className, out string typeName);
             string sectionName = rail.getProfType().getSectionName();
             DSCODBCCOMLib.OdbcTable table = new DSCODBCCOMLib.OdbcTableClass();
             table.SetCurrent("AstorRules.UK_SPT_CR_Accessories");
-            table.AddSearchCriteria(1, (object)text);
+            table.AddSearchCriteria(1, (object)typeName);
             table.AddSearchCriteria(2, (object)sectionName);
             table.AddSearchCriteria(3, (object)sManufacturerName);
             object value = table.Search();

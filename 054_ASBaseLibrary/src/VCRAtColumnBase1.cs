@@ -66,19 +66,19 @@ namespace ASBaseLibrary
         {
             get
             {
-                bool flag;
+                bool isEavesBeam;
                 // The stored value is compared as an object against 1, so any other stored value,
                 // 0 included, reads as false.
                 if (Operators.ConditionalCompareObjectEqual(this["IsEavesBeam"].Value, 1, false))
                 {
-                    flag = true;
+                    isEavesBeam = true;
                 }
                 else
                 {
-                    flag = false;
+                    isEavesBeam = false;
                 }
 
-                return flag;
+                return isEavesBeam;
             }
             set
             {
