@@ -504,9 +504,9 @@ namespace Autodesk.SteelConnectionsDB
                 _incrementId = new Guid(idbytes);
 
                 // read erased Ids first (required later)
-                int num = BitConverter.ToInt32(buff, idx);
+                int erasedCount = BitConverter.ToInt32(buff, idx);
                 idx += 4;
-                for (int i = 0; i < num; ++i)
+                for (int i = 0; i < erasedCount; ++i)
                 {
                     Array.Copy(buff, idx, idbytes, 0, 16);
                     idx += 16;
@@ -514,9 +514,9 @@ namespace Autodesk.SteelConnectionsDB
                 }
 
                 // read changed Ids secondly (affected by erased data)
-                int num1 = BitConverter.ToInt32(buff, idx);
+                int changedCount = BitConverter.ToInt32(buff, idx);
                 idx += 4;
-                for (int i = 0; i < num1; ++i)
+                for (int i = 0; i < changedCount; ++i)
                 {
                     Array.Copy(buff, idx, idbytes, 0, 16);
                     idx += 16;
@@ -524,9 +524,9 @@ namespace Autodesk.SteelConnectionsDB
                 }
 
                 // read new Ids 
-                int num2 = BitConverter.ToInt32(buff, idx);
+                int newCount = BitConverter.ToInt32(buff, idx);
                 idx += 4;
-                for (int i = 0; i < num2; ++i)
+                for (int i = 0; i < newCount; ++i)
                 {
                     Array.Copy(buff, idx, idbytes, 0, 16);
                     idx += 16;
@@ -534,15 +534,15 @@ namespace Autodesk.SteelConnectionsDB
                 }
 
                 // read object data
-                int num3 = BitConverter.ToInt32(buff, idx);
+                int objectCount = BitConverter.ToInt32(buff, idx);
                 idx += 4;
                 MemoryStream ms = new MemoryStream(buff, false);
                 // Descriptors and profiles report how many bytes they consumed, so idx is advanced
                 // by that count and the stream is positioned from idx, keeping both cursors in
                 // step.
                 ms.Position = idx;
-                _objectsData = new Dictionary<Guid, FilerObjectSaveDescriptor>(num3);
-                for (int i = 0; i < num3; ++i)
+                _objectsData = new Dictionary<Guid, FilerObjectSaveDescriptor>(objectCount);
+                for (int i = 0; i < objectCount; ++i)
                 {
                     FilerObjectSaveDescriptor fosd = new FilerObjectSaveDescriptor();
                     int read = 0;
@@ -749,8 +749,8 @@ namespace Autodesk.SteelConnectionsDB
                 dependencies.Add(objuid);
 
                 // cannot be plates or fasteners
-                int num = conn.NumberOfDrivenConObj;
-                for (int i = 0; i < num; ++i)
+                int drivenCount = conn.NumberOfDrivenConObj;
+                for (int i = 0; i < drivenCount; ++i)
                 {
                     PassiveConstructionObject pco = conn.GetDrivenConObj(i);
                     if (null != pco)
