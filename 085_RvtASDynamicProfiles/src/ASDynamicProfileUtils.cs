@@ -19,11 +19,11 @@ namespace RvtASDynamicProfiles
             ProfileType.eCommonData[] cases = new ProfileType.eCommonData[9] { ProfileType.eCommonData.PT_ALFA, ProfileType.eCommonData.PT_B, ProfileType.eCommonData.PT_B1, ProfileType.eCommonData.PT_B2, ProfileType.eCommonData.PT_H, ProfileType.eCommonData.PT_H1, ProfileType.eCommonData.PT_H2, ProfileType.eCommonData.PT_TF, ProfileType.eCommonData.PT_TW, };
             foreach (var geoData in cases)
             {
-                var val1 = asProfType.GetGeometricalData(geoData);
-                var val2 = rvtProfType.GetGeometricalData(geoData);
+                var asValue = asProfType.GetGeometricalData(geoData);
+                var rvtValue = rvtProfType.GetGeometricalData(geoData);
                 // Differences up to and including 0.1524 still match, so 10.0 against 10.1524
                 // passes while 10.0 against 10.2 fails.
-                if (Math.Abs(val1 - val2) > 0.1524)
+                if (Math.Abs(asValue - rvtValue) > 0.1524)
                     return false;
             }
                 // Switching on the model profile's type is equivalent to switching on the
@@ -32,48 +32,48 @@ namespace RvtASDynamicProfiles
                 {
                     case ProfileType.eProfType.PT_U:
                         {
-                            var tmpU1 = asProfType as ProfileTypeU;
-                            var tmpU2 = rvtProfType as ProfileTypeU;
+                            var asProfU = asProfType as ProfileTypeU;
+                            var rvtProfU = rvtProfType as ProfileTypeU;
                             // If either profile is not of the subclass its type implies, the extra
                             // dimension is skipped and the common checks alone decide.
-                            if (tmpU1 != null && tmpU2 != null)
+                            if (asProfU != null && rvtProfU != null)
                             {
-                                if (!areEqual(tmpU1.H3, tmpU2.H3, 0.1524))
+                                if (!areEqual(asProfU.H3, rvtProfU.H3, 0.1524))
                                     return false;
                             }
                             break;
                         }
                     case ProfileType.eProfType.PT_T:
                         {
-                            var tmpT1 = asProfType as ProfileTypeT;
-                            var tmpT2 = rvtProfType as ProfileTypeT;
-                            if (tmpT1 != null && tmpT2 != null)
+                            var asProfT = asProfType as ProfileTypeT;
+                            var rvtProfT = rvtProfType as ProfileTypeT;
+                            if (asProfT != null && rvtProfT != null)
                             {
-                                if (!areEqual(tmpT1.H3, tmpT2.H3, 0.1524))
+                                if (!areEqual(asProfT.H3, rvtProfT.H3, 0.1524))
                                     return false;
-                                if (!areEqual(tmpT1.H4, tmpT2.H4, 0.1524))
+                                if (!areEqual(asProfT.H4, rvtProfT.H4, 0.1524))
                                     return false;
                             }
                             break;
                         }
                     case ProfileType.eProfType.PT_I:
                         {
-                            var tmpI1 = asProfType as ProfileTypeI;
-                            var tmpI2 = rvtProfType as ProfileTypeI;
-                            if (tmpI1 != null && tmpI2 != null)
+                            var asProfI = asProfType as ProfileTypeI;
+                            var rvtProfI = rvtProfType as ProfileTypeI;
+                            if (asProfI != null && rvtProfI != null)
                             {
-                                if (!areEqual(tmpI1.H3, tmpI2.H3, 0.1524))
+                                if (!areEqual(asProfI.H3, rvtProfI.H3, 0.1524))
                                     return false;
                             }
                             break;
                         }
                     case ProfileType.eProfType.PT_W:
                         {
-                            var tmpW1 = asProfType as ProfileTypeW;
-                            var tmpW2 = rvtProfType as ProfileTypeW;
-                            if (tmpW1 != null && tmpW2 != null)
+                            var asProfW = asProfType as ProfileTypeW;
+                            var rvtProfW = rvtProfType as ProfileTypeW;
+                            if (asProfW != null && rvtProfW != null)
                             {
-                                if (!areEqual(tmpW1.R3, tmpW2.R3, 0.1524))
+                                if (!areEqual(asProfW.R3, rvtProfW.R3, 0.1524))
                                     return false;
                             }
                             break;
