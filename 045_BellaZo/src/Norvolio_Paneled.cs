@@ -935,7 +935,7 @@ namespace BellaZo
                                         railHeightsStored = true;
                                     }
 
-                                    bool flag = false;
+                                    bool created = false;
                                     M.SpecialPart com = null;
                                     G.Plane boltPlane = null;
                                     var planePoint = segData.VectorSegLength;
@@ -954,14 +954,14 @@ namespace BellaZo
                                         var tempca = G.Matrix3d.GetAlignCoordSys(segData.StartPoint_Seg, storedx, storedy, G.Vector3d.kZAxis, G.Point3d.kOrigin, G.Vector3d.kXAxis, G.Vector3d.kYAxis, G.Vector3d.kZAxis); // Coordinate System
                                         boltPlane = new G.Plane(segData.StartPoint_Seg, segData.VectorPerp);
                                         boltPlane.TransformBy(tempca);
-                                        createdEntity = myPostObj.Create(GeometryFunctions.GetPointInDirection(tempPt, segData.GetVectorOnBeamWorkPlane(), -segData.SegPostAdjustment), GeometryFunctions.GetVectorInverse(segData.GetSegmentVector, false), boltPlane, ref postCounter, ref com, ref flag);
+                                        createdEntity = myPostObj.Create(GeometryFunctions.GetPointInDirection(tempPt, segData.GetVectorOnBeamWorkPlane(), -segData.SegPostAdjustment), GeometryFunctions.GetVectorInverse(segData.GetSegmentVector, false), boltPlane, ref postCounter, ref com, ref created);
                                     }
                                     else if (Operators.ConditionalCompareObjectEqual(railTypeValue, 3, false)) // Melririx 3.0
                                     {
                                         if (segData.VectorSegSide.IsCodirectionalTo(segData.GetVectorOnBeamWorkPlane(), new G.Tol(0.0001d, 0.0001d)))
                                             planePoint = GeometryFunctions.GetVectorInverse(planePoint, false);
 
-                                        createdEntity = myPostObj.Create(GeometryFunctions.GetPointInDirection(tempPt, segData.GetVectorOnBeamWorkPlane(), -segData.SegPostAdjustment), planePoint, null, ref postCounter, ref com, ref flag);
+                                        createdEntity = myPostObj.Create(GeometryFunctions.GetPointInDirection(tempPt, segData.GetVectorOnBeamWorkPlane(), -segData.SegPostAdjustment), planePoint, null, ref postCounter, ref com, ref created);
                                         normalvec1 = segData.VectorSegSide;
                                         normalvec2 = GeometryFunctions.GetMatrixComponent(com.CS, Norvolio_Enums.norvalin_eMatrixVectors.norvalin_ZVector);
                                     }
@@ -970,18 +970,18 @@ namespace BellaZo
                                         if (segData.VectorSegSide.IsCodirectionalTo(segData.GetVectorOnBeamWorkPlane(), new G.Tol(0.0001d, 0.0001d)))
                                             planePoint = GeometryFunctions.GetVectorInverse(planePoint, false);
 
-                                        createdEntity = myPostObj.Create(GeometryFunctions.GetPointInDirection(tempPt, segData.GetVectorOnBeamWorkPlane(), -segData.SegPostAdjustment), planePoint, null, ref postCounter, ref com, ref flag);
+                                        createdEntity = myPostObj.Create(GeometryFunctions.GetPointInDirection(tempPt, segData.GetVectorOnBeamWorkPlane(), -segData.SegPostAdjustment), planePoint, null, ref postCounter, ref com, ref created);
                                         normalvec1 = segData.VectorSegSide;
                                         normalvec2 = GeometryFunctions.GetMatrixComponent(com.CS, Norvolio_Enums.norvalin_eMatrixVectors.norvalin_ZVector);
                                     }
                                     else
                                     {
-                                        createdEntity = myPostObj.Create(GeometryFunctions.GetPointInDirection(tempPt, segData.GetVectorOnBeamWorkPlane(), -segData.SegPostAdjustment), segData.KPFlip > 0 ? planePoint : GeometryFunctions.GetVectorInverse(planePoint, false), null, ref postCounter, ref com, ref flag);
+                                        createdEntity = myPostObj.Create(GeometryFunctions.GetPointInDirection(tempPt, segData.GetVectorOnBeamWorkPlane(), -segData.SegPostAdjustment), segData.KPFlip > 0 ? planePoint : GeometryFunctions.GetVectorInverse(planePoint, false), null, ref postCounter, ref com, ref created);
                                     }
 
                                     // Bolts and welds are added only when the post was actually
                                     // created.
-                                    if (flag)
+                                    if (created)
                                     {
                                         createdObjs.Add(com);
                                         CreatedEntityCollection.Add(createdEntity);
@@ -1559,7 +1559,7 @@ namespace BellaZo
                                                 boltConnectionFound = true;
                                             }
 
-                                            bool flag = false;
+                                            bool created = false;
                                             M.SpecialPart com = null;
                                             G.Plane boltPlane = null;
                                             var planePoint = spData.VectorSegLength;
@@ -1575,14 +1575,14 @@ namespace BellaZo
                                                 var tempca = G.Matrix3d.GetAlignCoordSys(spData.StartPoint_Seg, storedx, storedy, G.Vector3d.kZAxis, G.Point3d.kOrigin, G.Vector3d.kXAxis, G.Vector3d.kYAxis, G.Vector3d.kZAxis); // Coordinate System
                                                 boltPlane = new G.Plane(spData.StartPoint_Seg, spData.VectorPerp);
                                                 boltPlane.TransformBy(tempca);
-                                                createdEntityPerp = myPostObj.Create(GeometryFunctions.GetPointInDirection(spData.get_PostCnr(p, endORstart)[0], spData.GetVectorOnBeamWorkPlane(), -spData.SegPostAdjustment), GeometryFunctions.GetVectorInverse(spData.GetSegmentVector, false), boltPlane, ref postCounter, ref com, ref flag);
+                                                createdEntityPerp = myPostObj.Create(GeometryFunctions.GetPointInDirection(spData.get_PostCnr(p, endORstart)[0], spData.GetVectorOnBeamWorkPlane(), -spData.SegPostAdjustment), GeometryFunctions.GetVectorInverse(spData.GetSegmentVector, false), boltPlane, ref postCounter, ref com, ref created);
                                             }
                                             else if (Operators.ConditionalCompareObjectEqual(railTypeValue, 3, false)) // Melririx 3.0
                                             {
                                                 if (spData.VectorSegSide.IsCodirectionalTo(spData.GetVectorOnBeamWorkPlane(), new G.Tol(0.0001d, 0.0001d)))
                                                     planePoint = GeometryFunctions.GetVectorInverse(planePoint, false);
 
-                                                createdEntityPerp = myPostObj.Create(GeometryFunctions.GetPointInDirection(spData.get_PostCnr(p, endORstart)[0], spData.GetVectorOnBeamWorkPlane(), -spData.SegPostAdjustment), planePoint, null, ref postCounter, ref com, ref flag);
+                                                createdEntityPerp = myPostObj.Create(GeometryFunctions.GetPointInDirection(spData.get_PostCnr(p, endORstart)[0], spData.GetVectorOnBeamWorkPlane(), -spData.SegPostAdjustment), planePoint, null, ref postCounter, ref com, ref created);
                                                 normalvec1 = spData.VectorSegSide;
                                                 normalvec2 = GeometryFunctions.GetMatrixComponent(com.CS, Norvolio_Enums.norvalin_eMatrixVectors.norvalin_ZVector);
                                             }
@@ -1591,15 +1591,15 @@ namespace BellaZo
                                                 if (spData.VectorSegSide.IsCodirectionalTo(spData.GetVectorOnBeamWorkPlane(), new G.Tol(0.0001d, 0.0001d)))
                                                     planePoint = GeometryFunctions.GetVectorInverse(planePoint, false);
 
-                                                createdEntityPerp = myPostObj.Create(GeometryFunctions.GetPointInDirection(spData.get_PostCnr(p, endORstart)[0], spData.GetVectorOnBeamWorkPlane(), -spData.SegPostAdjustment), planePoint, null, ref postCounter, ref com, ref flag);
+                                                createdEntityPerp = myPostObj.Create(GeometryFunctions.GetPointInDirection(spData.get_PostCnr(p, endORstart)[0], spData.GetVectorOnBeamWorkPlane(), -spData.SegPostAdjustment), planePoint, null, ref postCounter, ref com, ref created);
                                                 normalvec1 = spData.VectorSegSide;
                                                 normalvec2 = GeometryFunctions.GetMatrixComponent(com.CS, Norvolio_Enums.norvalin_eMatrixVectors.norvalin_ZVector);
                                             }
                                             else
                                             {
-                                                createdEntityPerp = myPostObj.Create(GeometryFunctions.GetPointInDirection(spData.get_PostCnr(p, endORstart)[0], spData.GetVectorOnBeamWorkPlane(), -spData.SegPostAdjustment), spData.KPFlip > 0 ? planePoint : GeometryFunctions.GetVectorInverse(planePoint, false), null, ref postCounter, ref com, ref flag);
+                                                createdEntityPerp = myPostObj.Create(GeometryFunctions.GetPointInDirection(spData.get_PostCnr(p, endORstart)[0], spData.GetVectorOnBeamWorkPlane(), -spData.SegPostAdjustment), spData.KPFlip > 0 ? planePoint : GeometryFunctions.GetVectorInverse(planePoint, false), null, ref postCounter, ref com, ref created);
                                             }
-                                            if (flag)
+                                            if (created)
                                             {
                                                 createdObjsPerp.Add(com);
                                                 CreatedEntityCollection.Add(createdEntityPerp);
