@@ -353,7 +353,7 @@ namespace FreeFormRebar
 			double totalLenght = curveList.GetTotalLenght();
 			// Step between samples; numberOfPoints must be at least 2, or the step is infinite or
 			// negative. Example: length 10 and 6 points give a step of 2.
-			double sampleStep = totalLenght / (double)(numberOfPoints - 1);
+			double sampleStep = totalLenght / (numberOfPoints - 1);
 			IList<XYZ> samplePoints = new List<XYZ>();
 			samplePoints.Add(curveList[0].GetEndPoint(0));
 			double earlierCurvesLength = 0.0;
