@@ -16,7 +16,7 @@ namespace JointDesignUtils
         {
             object[] values = new object[args.Length];
             for (int i = 0; i < args.Length; i++)
-                values[i] = args[i] is double d ? (object)d.ToString("0.###", CultureInfo.InvariantCulture) : args[i];
+                values[i] = args[i] is double d ? d.ToString("0.###", CultureInfo.InvariantCulture) : args[i];
             return string.Format(CultureInfo.InvariantCulture, format, values);
         }
     }

@@ -315,8 +315,8 @@ namespace EC3JointDesign
                 g.DrawLine(mylinePen, new Point(pPhiPlNeg.X, pOrigin.Y), new Point(pPhiPlNeg.X, pTop.Y));
                 // Negative labels are shifted left by the measured width of the positive labels,
                 // so their right end sits near the marker.
-                g.DrawString(sPhiEl1Neg, iniFont, BlackBrush, (int)(pPhiElNeg.X) - (int)sizePhiEl1Pos + 4, pOrigin.Y + 4);
-                g.DrawString(sPhiElPlNeg, iniFont, BlackBrush, (int)(pPhiPlNeg.X) - (int)sizePhiElPlPos + 4, pOrigin.Y + (int)(g.MeasureString(sPhiEl1Neg, iniFont).Height) + 4);
+                g.DrawString(sPhiEl1Neg, iniFont, BlackBrush, pPhiElNeg.X - (int)sizePhiEl1Pos + 4, pOrigin.Y + 4);
+                g.DrawString(sPhiElPlNeg, iniFont, BlackBrush, pPhiPlNeg.X - (int)sizePhiElPlPos + 4, pOrigin.Y + (int)(g.MeasureString(sPhiEl1Neg, iniFont).Height) + 4);
 
                 // Stiffness values are reduced by powers of ten, like the rotations, so the bars
                 // fit the half-height of the plot. The branch stiffness is reduced by the same
@@ -410,30 +410,30 @@ namespace EC3JointDesign
                     multiplyValYNeg *= 2;
                 }
 
-                Pen myPenChain = new Pen(Color.Red, (float)m_nLineThickness);
+                Pen myPenChain = new Pen(Color.Red, m_nLineThickness);
 
                 // Math.Abs keeps the y coordinate non-negative if the scaled bar exceeds the space
                 // above the axis.
                 Point pPhiSjIni = new Point(pOrigin.X, (int)Math.Abs(pOrigin.Y - m_dSjIniPos * multiplyValY));
                 // The initial stiffness bar spans from the origin to the elastic rotation.
-                Point pPhiSjCustom = new Point((int)(pPhiSjIni.X + Math.Abs(pOrigin.X - pPhiElPos.X)), pPhiSjIni.Y);
+                Point pPhiSjCustom = new Point(pPhiSjIni.X + Math.Abs(pOrigin.X - pPhiElPos.X), pPhiSjIni.Y);
 
                 Point pPhiSjIniNeg = new Point(pOrigin.X, (int)Math.Abs(pOrigin.Y - m_dSjIniNeg * multiplyValYNeg));
-                Point pPhiSjCustomNeg = new Point((int)(pPhiSjIniNeg.X - Math.Abs(pOrigin.X - pPhiElNeg.X)), pPhiSjIniNeg.Y);
+                Point pPhiSjCustomNeg = new Point(pPhiSjIniNeg.X - Math.Abs(pOrigin.X - pPhiElNeg.X), pPhiSjIniNeg.Y);
 
                 g.DrawLine(myPenChain, pPhiSjIni, pPhiSjCustom);
                 g.DrawString(sSjIniPos, iniFont, BlackBrush, pPhiSjIni.X, (float)((pPhiSjIni.Y) - g.MeasureString(sSjIniPos, iniFont).Height - 1));
 
                 g.DrawLine(myPenChain, pPhiSjCustomNeg, pPhiSjIniNeg);
-                g.DrawString(sSjIniNeg, iniFont, BlackBrush, (int)pPhiSjIniNeg.X - g.MeasureString(sSjIniNeg, iniFont).Width + 5, (float)((pPhiSjIniNeg.Y) - g.MeasureString(sSjIniNeg, iniFont).Height - 1));
+                g.DrawString(sSjIniNeg, iniFont, BlackBrush, pPhiSjIniNeg.X - g.MeasureString(sSjIniNeg, iniFont).Width + 5, (float)((pPhiSjIniNeg.Y) - g.MeasureString(sSjIniNeg, iniFont).Height - 1));
 
-                Point pPhiSjPlCustom = new Point((int)(pPhiSjCustom.X), (int)Math.Abs(pOrigin.Y - m_dSjElPlPos * multiplyValY));
+                Point pPhiSjPlCustom = new Point(pPhiSjCustom.X, (int)Math.Abs(pOrigin.Y - m_dSjElPlPos * multiplyValY));
                 // The branch stiffness bar starts at the elastic rotation and spans to the plastic
                 // rotation.
-                Point pPhiSjPlIni = new Point((int)(pPhiSjPlCustom.X + Math.Abs(pPhiPlPos.X - pPhiElPos.X)), pPhiSjPlCustom.Y);
+                Point pPhiSjPlIni = new Point(pPhiSjPlCustom.X + Math.Abs(pPhiPlPos.X - pPhiElPos.X), pPhiSjPlCustom.Y);
 
-                Point pPhiSjPlCustomNeg = new Point((int)(pPhiSjCustomNeg.X), (int)Math.Abs(pOrigin.Y - m_dSjElPlNeg * multiplyValYNeg));
-                Point pPhiSjPlIniNeg = new Point((int)(pPhiSjPlCustomNeg.X - Math.Abs(pPhiPlNeg.X - pPhiElNeg.X)), pPhiSjPlCustomNeg.Y);
+                Point pPhiSjPlCustomNeg = new Point(pPhiSjCustomNeg.X, (int)Math.Abs(pOrigin.Y - m_dSjElPlNeg * multiplyValYNeg));
+                Point pPhiSjPlIniNeg = new Point(pPhiSjPlCustomNeg.X - Math.Abs(pPhiPlNeg.X - pPhiElNeg.X), pPhiSjPlCustomNeg.Y);
 
                 g.DrawLine(myPenChain, pPhiSjPlCustom, pPhiSjPlIni);
 
@@ -453,16 +453,16 @@ namespace EC3JointDesign
 
                 // After the plastic rotation, a zero-stiffness line runs halfway toward the axis
                 // end.
-                Point pPhiPlSjIni = new Point((int)(pPhiSjPlIni.X + ((pRight.X - pPhiSjPlIni.X) / 2)), pOrigin.Y);
+                Point pPhiPlSjIni = new Point(pPhiSjPlIni.X + ((pRight.X - pPhiSjPlIni.X) / 2), pOrigin.Y);
 
-                Point pPhiPlSjIniNeg = new Point((int)(pPhiSjPlIniNeg.X - ((pPhiSjPlIniNeg.X - pLeft.X) / 2)), pOrigin.Y);
+                Point pPhiPlSjIniNeg = new Point(pPhiSjPlIniNeg.X - ((pPhiSjPlIniNeg.X - pLeft.X) / 2), pOrigin.Y);
 
                 g.DrawLine(myPenChain, new Point(pPhiSjPlIni.X, pOrigin.Y), pPhiPlSjIni);
 
                 g.DrawLine(myPenChain, pPhiPlSjIniNeg, new Point(pPhiSjPlIniNeg.X, pOrigin.Y));
 
                 AdjustableArrowCap myarrow = new AdjustableArrowCap(5, 5, false);
-                Pen myPenArrow = new Pen(Color.Black, (float)m_nLineThickness);
+                Pen myPenArrow = new Pen(Color.Black, m_nLineThickness);
                 myPenArrow.StartCap = LineCap.Square;
                 myPenArrow.CustomEndCap = myarrow;
 

@@ -349,12 +349,12 @@ namespace EC3JointDesign
 
             if (m_dMEd > 0)
             {
-                float x = (float)pSSlabElPl1.X;
+                float x = pSSlabElPl1.X;
                 // The two labels share a row only when both steps have the same height. In that
                 // case the second label is moved past the end of the first.
                 if (IsOverlap(pSSlabIni1, pSSlabElPl1, gr, sfont1, sSjIni, sSjElPl, true))
                 {
-                    x = (float)pSSlabIni1.X + gr.MeasureString(sSjIni, sfont1).Width + 5;
+                    x = pSSlabIni1.X + gr.MeasureString(sSjIni, sfont1).Width + 5;
                 }
                 gr.DrawLine(pRedArrow, pSSlabElPl1, pSSlabElPl2);
                 // When both scaled stiffnesses are zero, both steps lie on the axis, so this label
