@@ -950,7 +950,7 @@ namespace Autodesk.SteelConnectionsDB
                     // replaced change object is put back.
                     if (null != uiit.MergedChangeTrf)
                     {
-                        ChangeInfo_Transform cit = _changes[(int)uiit.MergedChangePos] as ChangeInfo_Transform;
+                        ChangeInfo_Transform cit = _changes[uiit.MergedChangePos] as ChangeInfo_Transform;
                         if (null != cit)
                         {
                             cit.Transform = uiit.MergedChangeTrf;
@@ -958,7 +958,7 @@ namespace Autodesk.SteelConnectionsDB
                     }
                     else
                     {
-                        _changes[(int)uiit.MergedChangePos] = uiit.MergedChangeOld;
+                        _changes[uiit.MergedChangePos] = uiit.MergedChangeOld;
                     }
                 }
             }
@@ -1057,7 +1057,7 @@ namespace Autodesk.SteelConnectionsDB
                         {
                             uiit.MergedChange = true;
                             uiit.MergedChangePos = pos;
-                            uiit.MergedChangeOld = _changes[(int)pos];
+                            uiit.MergedChangeOld = _changes[pos];
                         }
                         _changes[pos] = newChange;
                         bMergeSucess = true;
@@ -1070,7 +1070,7 @@ namespace Autodesk.SteelConnectionsDB
                         {
                             uiit.MergedChange = true;
                             uiit.MergedChangePos = pos;
-                            uiit.MergedChangeOld = _changes[(int)pos];
+                            uiit.MergedChangeOld = _changes[pos];
                         }
                         _changes[pos] = newChange;
                         bMergeSucess = true;
@@ -1084,7 +1084,7 @@ namespace Autodesk.SteelConnectionsDB
                         {
                             uiit.MergedChange = true;
                             uiit.MergedChangePos = pos;
-                            uiit.MergedChangeOld = _changes[(int)pos];
+                            uiit.MergedChangeOld = _changes[pos];
                         }
                         _changes[pos] = newChange;
                         bMergeSucess = true;
@@ -1106,7 +1106,7 @@ namespace Autodesk.SteelConnectionsDB
                             {
                                 uiit.MergedChange = true;
                                 uiit.MergedChangePos = pos;
-                                uiit.MergedChangeOld = _changes[(int)pos];
+                                uiit.MergedChangeOld = _changes[pos];
                             }
 
                             _changes[pos] = newChange;
@@ -1141,7 +1141,7 @@ namespace Autodesk.SteelConnectionsDB
                         {
                             uiit.MergedChange = true;
                             uiit.MergedChangePos = pos;
-                            uiit.MergedChangeOld = _changes[(int)pos];
+                            uiit.MergedChangeOld = _changes[pos];
                         }
                         bMergeSucess = true;
                         _changes[pos] = newChange;
@@ -1154,7 +1154,7 @@ namespace Autodesk.SteelConnectionsDB
                         {
                             uiit.MergedChange = true;
                             uiit.MergedChangePos = pos;
-                            uiit.MergedChangeOld = _changes[(int)pos];
+                            uiit.MergedChangeOld = _changes[pos];
                         }
                         _changes[pos] = newChange;
                         bMergeSucess = true;

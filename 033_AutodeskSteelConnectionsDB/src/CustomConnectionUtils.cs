@@ -20,7 +20,7 @@ namespace Autodesk.SteelConnectionsDB
     internal static void cleanupDbAndFile(SteelAttDocument att, Guid templateUid)
     {
       att.CustomConnectionTemplateUids.Remove(templateUid);
-      Autodesk.AdvanceSteel.DocumentManagement.Document doc = att.ASDoc as Autodesk.AdvanceSteel.DocumentManagement.Document;
+      Autodesk.AdvanceSteel.DocumentManagement.Document doc = att.ASDoc;
       string file = Path.Combine(Path.GetTempPath(), templateUid + ".dwg");
       OpenDatabase odb = doc?.Databases.FirstOrDefault(d => string.Equals(d.CADDatabase?.FileName, file, StringComparison.OrdinalIgnoreCase));
       if (odb != null)

@@ -786,7 +786,7 @@ namespace Autodesk.SteelConnectionsDB.Utils
             // autoObj is already the result of an "as" cast, so this test is simply a null check.
             if (autoObj is UserAutoConstructionObject)
             {
-               var driverObj = autoObj as UserAutoConstructionObject;
+               var driverObj = autoObj;
                if (driverObj.HasDrivingPassiveConstructionObject)
                {
                   owningRule = driverObj.DrivingPassiveConstructionObject;
