@@ -48,8 +48,8 @@ namespace ZalviRo
                     // The first leg sits half the width along Xvec from USBP, and the shape is
                     // built back toward -Xvec. This keeps the U centred on USBP. For example, a
                     // width of 200 puts the legs at +100 and -100.
-                    Point3d HalfPoint = USBP.GetPointInDirection(Xvec, BoltDets.Width_Extension / (double)2);
-                    for (int i = 0; i <= Verts - 1; i++, toolPercent += (double)5)
+                    Point3d HalfPoint = USBP.GetPointInDirection(Xvec, BoltDets.Width_Extension / 2);
+                    for (int i = 0; i <= Verts - 1; i++, toolPercent += 5)
                     {
                         switch (i)
                         {
@@ -81,7 +81,7 @@ namespace ZalviRo
                                 {
                                     // The straight bottom run is the width minus both bend radii.
                                     // For example, a width of 200 with a radius of 30 gives 140.
-                                    Vertexes[i] = Vertexes[i - 1].GetPointInDirection(Xvec.GetVectorInverse(), BoltDets.Width_Extension - BoltDets.Radius * (double)2);
+                                    Vertexes[i] = Vertexes[i - 1].GetPointInDirection(Xvec.GetVectorInverse(), BoltDets.Width_Extension - BoltDets.Radius * 2);
                                     VertexIfs[i] = new VertexInfo(BoltDets.Radius, Vertexes[i].GetPointInDirection(YVec, BoltDets.Radius), YVec.CrossProduct(Xvec));
                                     break;
                                 }
@@ -106,8 +106,8 @@ namespace ZalviRo
                 case 1:
                     // This is the single-arc case. The bend centre sits exactly at USBP, so the
                     // arc end at vertex 2 lands on the second leg.
-                    var Point = USBP.GetPointInDirection(Xvec, BoltDets.Width_Extension / (double)2);
-                    for (int i = 0, l = Verts - 1; i <= l; i++, toolPercent += (double)5)
+                    var Point = USBP.GetPointInDirection(Xvec, BoltDets.Width_Extension / 2);
+                    for (int i = 0, l = Verts - 1; i <= l; i++, toolPercent += 5)
                     {
                         switch (i)
                         {
@@ -184,7 +184,7 @@ namespace ZalviRo
 
             double toolPercent = 5;
             var Point = USBP;
-            for (int i = 0, l = Verts - 1; i <= l; i++, toolPercent += (double)5)
+            for (int i = 0, l = Verts - 1; i <= l; i++, toolPercent += 5)
             {
                 switch (i)
                 {
@@ -211,7 +211,7 @@ namespace ZalviRo
                         {
                             // The foot is Width_Extension minus twice the radius, measured from
                             // the end of the bend.
-                            Vertexes[i] = Vertexes[i - 1].GetPointInDirection(Xvec.GetVectorInverse(), BoltDets.Width_Extension - BoltDets.Radius * (double)2);
+                            Vertexes[i] = Vertexes[i - 1].GetPointInDirection(Xvec.GetVectorInverse(), BoltDets.Width_Extension - BoltDets.Radius * 2);
                             break;
                         }
                 }
@@ -240,7 +240,7 @@ namespace ZalviRo
 
             double toolPercent = 5;
             var Point = USBP;
-            for (int i = 0, l = Verts - 1; i <= l; i++, toolPercent += (double)5)
+            for (int i = 0, l = Verts - 1; i <= l; i++, toolPercent += 5)
             {
                 switch (i)
                 {
@@ -295,7 +295,7 @@ namespace ZalviRo
 
             double toolPercent = 5;
             var Point = USBP;
-            for (int i = 0, l = Verts - 1; i <= l; i++, toolPercent += (double)5)
+            for (int i = 0, l = Verts - 1; i <= l; i++, toolPercent += 5)
             {
                 switch (i)
                 {
@@ -320,7 +320,7 @@ namespace ZalviRo
 
                     case 3:
                         {
-                            Vertexes[i] = Vertexes[i - 1].GetPointInDirection(Xvec.GetVectorInverse(), BoltDets.Width_Extension - BoltDets.Radius * (double)2);
+                            Vertexes[i] = Vertexes[i - 1].GetPointInDirection(Xvec.GetVectorInverse(), BoltDets.Width_Extension - BoltDets.Radius * 2);
                             VertexIfs[i] = new VertexInfo(BoltDets.Radius, Vertexes[i].GetPointInDirection(YVec, BoltDets.Radius), YVec.CrossProduct(Xvec)); ;
                             break;
                         }
