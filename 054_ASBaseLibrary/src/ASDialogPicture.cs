@@ -69,7 +69,7 @@ namespace ASBaseLibrary
                     .LoadImageString(hInst, ref ID_KEY, IMAGE_BITMAP, 0, 0, 0);
                 // FromHbitmap copies the pixels into a managed bitmap, which is why the library
                 // can be freed on the next line.
-                this.Image = (Image)Image.FromHbitmap(loaded);
+                this.Image = Image.FromHbitmap(loaded);
                 ASBaseLibrary.ASDialogPicture.DeleteObject(loaded);
                 // Runs only when the steps above succeed; an exception skips it and the library
                 // stays loaded.
@@ -95,7 +95,7 @@ namespace ASBaseLibrary
                     Bitmap new_bitmap = new Bitmap(stream_pic);
                     if (new_bitmap != null)
                     {
-                        this.Image = (Image)new_bitmap;
+                        this.Image = new_bitmap;
                     }
                 }
                 else

@@ -23,7 +23,7 @@ namespace ASBaseLibrary
                 // strictly above zero is rejected.
                 if (Microsoft.VisualBasic.CompilerServices.Conversions.ToBoolean(
                     Microsoft.VisualBasic.CompilerServices.Operators.NotObject(
-                        Microsoft.VisualBasic.CompilerServices.Operators.CompareObjectGreater(Value, (object)(double)0, false))))
+                        Microsoft.VisualBasic.CompilerServices.Operators.CompareObjectGreater(Value, (double)0, false))))
                 {
                     // Value not > 0
                     throw new Exception(GeneralHelpers.DatabaseUtilities.GetGUIString(83253));

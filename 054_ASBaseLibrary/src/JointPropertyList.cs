@@ -101,7 +101,7 @@ namespace ASBaseLibrary
 			// missing key is not skipped silently.
 			if ((m_Collection[vntIndexKey] != null))
 			{
-				m_Collection.GetType().InvokeMember("Remove", System.Reflection.BindingFlags.InvokeMethod, (Binder)null, (object)m_Collection, new object[] { vntIndexKey });
+				m_Collection.GetType().InvokeMember("Remove", System.Reflection.BindingFlags.InvokeMethod, null, m_Collection, new object[] { vntIndexKey });
 			}
 		}
 

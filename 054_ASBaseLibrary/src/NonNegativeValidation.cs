@@ -20,7 +20,7 @@ namespace ASBaseLibrary
 
                 // The comparison uses Visual Basic object rules, so a numeric string such as "-2"
                 // is converted and compared as a number.
-                if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectLess(Value, (object)(double)0, false))
+                if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectLess(Value, (double)0, false))
                 {
                     // Value not >= 0
                     throw new Exception(GeneralHelpers.DatabaseUtilities.GetGUIString(83252));

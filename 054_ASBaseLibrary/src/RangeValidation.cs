@@ -37,8 +37,8 @@ namespace ASBaseLibrary
                 // With Lower 0 and Upper 10, the values 0 and 10 pass while -0.1 and 10.5 fail.
                 if (Microsoft.VisualBasic.CompilerServices.Conversions.ToBoolean(
                     Microsoft.VisualBasic.CompilerServices.Operators.OrObject(
-                        Microsoft.VisualBasic.CompilerServices.Operators.CompareObjectLess(Value, (object)this.m_Lower, false),
-                        Microsoft.VisualBasic.CompilerServices.Operators.CompareObjectGreater(Value, (object)this.m_Upper, false))))
+                        Microsoft.VisualBasic.CompilerServices.Operators.CompareObjectLess(Value, this.m_Lower, false),
+                        Microsoft.VisualBasic.CompilerServices.Operators.CompareObjectGreater(Value, this.m_Upper, false))))
                 {
                     // Value is out of range
                     throw new Exception("Value is outside the range " +

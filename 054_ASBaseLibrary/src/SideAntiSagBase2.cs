@@ -154,31 +154,31 @@ namespace ASBaseLibrary
         public string FirstColumnName
         {
             get => Conversions.ToString(this["FirstRailSupport"].Value);
-            set => this["FirstRailSupport"].Value = (object)value;
+            set => this["FirstRailSupport"].Value = value;
         }
 
         public string SecondColumnName
         {
             get => Conversions.ToString(this["SecondRailSupport"].Value);
-            set => this["SecondRailSupport"].Value = (object)value;
+            set => this["SecondRailSupport"].Value = value;
         }
 
         public string SideRailName
         {
             get => Conversions.ToString(this["SideRail"].Value);
-            set => this["SideRail"].Value = (object)value;
+            set => this["SideRail"].Value = value;
         }
 
         public string TemplateType
         {
             get => Conversions.ToString(this["Type"].Value);
-            set => this["Type"].Value = (object)value;
+            set => this["Type"].Value = value;
         }
 
         public string SideRailSystemType
         {
             get => Conversions.ToString(this["SideRailSystemType"].Value);
-            set => this["SideRailSystemType"].Value = (object)value;
+            set => this["SideRailSystemType"].Value = value;
         }
 
         public double SettingOut1
@@ -213,21 +213,21 @@ namespace ASBaseLibrary
         {
             base.SupplyProperties();
             JointPropertyList jointProperties = JointProperties;
-            jointProperties.Add("SideRailSystemType", (object)"", ePersistency.kSaveWithJoint, 1, (BaseValidation)null, true, true);
-            jointProperties.Add("SettingOut1", (object)1000.0, ePersistency.kSaveWithJoint, 1, (BaseValidation)null, true, true);
-            jointProperties.Add("SettingOut2", (object)0.0, ePersistency.kSaveWithJoint, 1, (BaseValidation)null, true, true);
-            jointProperties.Add("SettingOut3", (object)0.0, ePersistency.kSaveWithJoint, 1, (BaseValidation)null, true, true);
+            jointProperties.Add("SideRailSystemType", "", ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("SettingOut1", 1000.0, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("SettingOut2", 0.0, ePersistency.kSaveWithJoint, 1, null, true, true);
+            jointProperties.Add("SettingOut3", 0.0, ePersistency.kSaveWithJoint, 1, null, true, true);
             // SettingOut4 is given different flags from the first three, since in user-defined
             // mode it is always worked out from them.
-            jointProperties.Add("SettingOut4", (object)0.0, ePersistency.kSaveWithJoint, 1, (BaseValidation)null, false, false);
-            jointProperties.Add("FirstRailSupport", (object)"", ePersistency.kSaveWithJoint, 1, (BaseValidation)null, false, true, eTemplateMatching.kPrimaryMatch);
-            jointProperties.Add("SecondRailSupport", (object)"", ePersistency.kSaveWithJoint, 1, (BaseValidation)null, false, true, eTemplateMatching.kPrimaryMatch);
-            jointProperties.Add("SideRail", (object)"", ePersistency.kSaveWithJoint, 1, (BaseValidation)null, false, true, eTemplateMatching.kSecondaryMatch);
-            jointProperties.Add("Type", (object)"", ePersistency.kSaveWithJoint, 1, (BaseValidation)null, false, false);
-            jointProperties.Add("SideBaySpan", (object)0.0, ePersistency.kSaveWithJoint, 1, (BaseValidation)null, false, false);
-            jointProperties.Add("NumberOfRails", (object)0, ePersistency.kSaveWithJoint, 1, (BaseValidation)null, false, false);
-            jointProperties.Add("IsEavesBeam", (object)0, ePersistency.kSaveWithJoint, 1, (BaseValidation)null, false, false);
-            jointProperties.Add("NumberOfRows", (object)0, ePersistency.kSaveWithJoint, 1, (BaseValidation)null, false, false);
+            jointProperties.Add("SettingOut4", 0.0, ePersistency.kSaveWithJoint, 1, null, false, false);
+            jointProperties.Add("FirstRailSupport", "", ePersistency.kSaveWithJoint, 1, null, false, true, eTemplateMatching.kPrimaryMatch);
+            jointProperties.Add("SecondRailSupport", "", ePersistency.kSaveWithJoint, 1, null, false, true, eTemplateMatching.kPrimaryMatch);
+            jointProperties.Add("SideRail", "", ePersistency.kSaveWithJoint, 1, null, false, true, eTemplateMatching.kSecondaryMatch);
+            jointProperties.Add("Type", "", ePersistency.kSaveWithJoint, 1, null, false, false);
+            jointProperties.Add("SideBaySpan", 0.0, ePersistency.kSaveWithJoint, 1, null, false, false);
+            jointProperties.Add("NumberOfRails", 0, ePersistency.kSaveWithJoint, 1, null, false, false);
+            jointProperties.Add("IsEavesBeam", 0, ePersistency.kSaveWithJoint, 1, null, false, false);
+            jointProperties.Add("NumberOfRows", 0, ePersistency.kSaveWithJoint, 1, null, false, false);
         }
 
         public override void CreateObjects()
@@ -468,7 +468,7 @@ namespace ASBaseLibrary
                 // goes straight to the throw at the end, and no coordinate system is built.
                 if (Operators.ConditionalCompareObjectLess(obj, 0, false))
                 {
-                    item = string.Format(DatabaseUtilities.GetGUIString(83550), (object)sectionName);
+                    item = string.Format(DatabaseUtilities.GetGUIString(83550), sectionName);
                 }
                 else
                 {
@@ -539,7 +539,7 @@ namespace ASBaseLibrary
                             obj = MembersTable.Search();
                             if (Operators.ConditionalCompareObjectLess(obj, 0, false))
                             {
-                                item = string.Format(DatabaseUtilities.GetGUIString(83550), (object)memberSectionName);
+                                item = string.Format(DatabaseUtilities.GetGUIString(83550), memberSectionName);
                                 throw new COMException(item, 999999);
                             }
                             double memberHeight = Conversions.ToDouble(MembersTable.GetAt(4));
@@ -563,7 +563,7 @@ namespace ASBaseLibrary
                             // allowed.
                             if (!IsMixingProfiles && Operators.CompareString(typeName, memberTypeName, false) != 0)
                             {
-                                item = string.Format(DatabaseUtilities.GetGUIString(83550), (object)memberSectionName);
+                                item = string.Format(DatabaseUtilities.GetGUIString(83550), memberSectionName);
                                 throw new COMException(item, 999999);
                             }
                             // Heights are compared exactly, with no tolerance.
@@ -657,7 +657,7 @@ namespace ASBaseLibrary
                         obj = MembersTable.Search();
                         if (Operators.ConditionalCompareObjectLess(obj, 0, false))
                         {
-                            item = string.Format(DatabaseUtilities.GetGUIString(83550), (object)sectionName);
+                            item = string.Format(DatabaseUtilities.GetGUIString(83550), sectionName);
                             throw new COMException(item, 999999);
                         }
                         cS2 = (CS3d)eavesBeam.getSysCSStart();
