@@ -98,8 +98,8 @@ namespace BellaZo
 			// end offsets and the current spacing and bend radius.
 			HandRail_linear_SegmentData DefaultSeg = new HandRail_linear_SegmentData(300.0, 300.0, m_dMaxSpacing, m_dStandardBendRadius);
 			int SegmentIndex = -1;
-			m_iNoOfBeams = checked((int)selectedObjects.Count());
-			int lastIndex = checked((int)selectedObjects.Count() - 1);
+			m_iNoOfBeams = checked(selectedObjects.Count());
+			int lastIndex = checked(selectedObjects.Count() - 1);
 			// Segments are split as beams arrive in pick order. A poly beam always opens a new
 			// segment. A straight beam opens one after a bent beam, or when it is not axis-aligned
 			// with the segment's last straight beam. Otherwise the straight beam joins the current
@@ -248,30 +248,30 @@ namespace BellaZo
 			foreach (HandRail_linear_SegmentData objLineSeg in m_objLineSegs)
 			{
 				string prefix = "Seg_" + SEG + "_";
-				Filer.WriteItem((object)objLineSeg.PanelName, (string)(prefix + "PanelName"));
-				Filer.WriteItem((object)objLineSeg.ManualGauge, (string)(prefix + "SegManualGauge"));
-				Filer.WriteItem((object)objLineSeg.SegmentLength, (string)(prefix + "SegmentLength"));
-				Filer.WriteItem((object)objLineSeg.PreviousSegmentLength, (string)(prefix + "PrevSegmentLength"));
-				Filer.WriteItem((object)objLineSeg.StartOffset, (string)(prefix + "StartOffset"));
-				Filer.WriteItem((object)objLineSeg.EndOffset, (string)(prefix + "EndOffset"));
-				Filer.WriteItem((object)objLineSeg.BendRadius, (string)(prefix + "BendRadius"));
-				Filer.WriteItem((object)objLineSeg.MaxSpacing, (string)(prefix + "MaxSpace"));
-				Filer.WriteItem((object)objLineSeg.BendLengthPrevious, (string)(prefix + "BendLength1"));
-				Filer.WriteItem((object)objLineSeg.BendLengthNext, (string)(prefix + "BendLength2"));
-				Filer.WriteItem((object)objLineSeg.PostHaveBeenMoved, (string)(prefix + "ManualMoved"));
-				Filer.WriteItem((object)objLineSeg.WhichBeam, (string)(prefix + "WhichBeam"));
-				Filer.WriteItem((object)objLineSeg.HRLocation, (string)(prefix + "HRLocation"));
-				Filer.WriteItem((object)objLineSeg.HRPostType, (string)(prefix + "HRPostType"));
-				Filer.WriteItem((object)objLineSeg.HRKPType, (string)(prefix + "HRKPType"));
-				Filer.WriteItem((object)objLineSeg.PostsPerpendicular, (string)(prefix + "PostPerp"));
-				Filer.WriteItem((object)objLineSeg.KPStartOffset, (string)(prefix + "KPStOffset"));
-				Filer.WriteItem((object)objLineSeg.KPEndOffset, (string)(prefix + "KPEdOffset"));
-				Filer.WriteItem((object)objLineSeg.KPVertOffset, (string)(prefix + "KPVertOffset"));
-				Filer.WriteItem((object)objLineSeg.KPFlip, (string)(prefix + "KPFlip"));
-				Filer.WriteItem((object)objLineSeg.KPWeld, (string)(prefix + "KPWeld"));
-				Filer.WriteItem((object)objLineSeg.HRKPProfile, (string)(prefix + "KPProfile"));
-				Filer.WriteItem((object)objLineSeg.PostCount, (string)(prefix + "PostCount"));
-				Filer.WriteItem((object)postIndex, (string)(prefix + "PostIndexStart"));
+				Filer.WriteItem((object)objLineSeg.PanelName, prefix + "PanelName");
+				Filer.WriteItem((object)objLineSeg.ManualGauge, prefix + "SegManualGauge");
+				Filer.WriteItem((object)objLineSeg.SegmentLength, prefix + "SegmentLength");
+				Filer.WriteItem((object)objLineSeg.PreviousSegmentLength, prefix + "PrevSegmentLength");
+				Filer.WriteItem((object)objLineSeg.StartOffset, prefix + "StartOffset");
+				Filer.WriteItem((object)objLineSeg.EndOffset, prefix + "EndOffset");
+				Filer.WriteItem((object)objLineSeg.BendRadius, prefix + "BendRadius");
+				Filer.WriteItem((object)objLineSeg.MaxSpacing, prefix + "MaxSpace");
+				Filer.WriteItem((object)objLineSeg.BendLengthPrevious, prefix + "BendLength1");
+				Filer.WriteItem((object)objLineSeg.BendLengthNext, prefix + "BendLength2");
+				Filer.WriteItem((object)objLineSeg.PostHaveBeenMoved, prefix + "ManualMoved");
+				Filer.WriteItem((object)objLineSeg.WhichBeam, prefix + "WhichBeam");
+				Filer.WriteItem((object)objLineSeg.HRLocation, prefix + "HRLocation");
+				Filer.WriteItem((object)objLineSeg.HRPostType, prefix + "HRPostType");
+				Filer.WriteItem((object)objLineSeg.HRKPType, prefix + "HRKPType");
+				Filer.WriteItem((object)objLineSeg.PostsPerpendicular, prefix + "PostPerp");
+				Filer.WriteItem((object)objLineSeg.KPStartOffset, prefix + "KPStOffset");
+				Filer.WriteItem((object)objLineSeg.KPEndOffset, prefix + "KPEdOffset");
+				Filer.WriteItem((object)objLineSeg.KPVertOffset, prefix + "KPVertOffset");
+				Filer.WriteItem((object)objLineSeg.KPFlip, prefix + "KPFlip");
+				Filer.WriteItem((object)objLineSeg.KPWeld, prefix + "KPWeld");
+				Filer.WriteItem((object)objLineSeg.HRKPProfile, prefix + "KPProfile");
+				Filer.WriteItem((object)objLineSeg.PostCount, prefix + "PostCount");
+				Filer.WriteItem((object)postIndex, prefix + "PostIndexStart");
 				int lastPost = checked(objLineSeg.PostCount - 1);
 				// Post distances go out as "Seg_<n>_Post-<k>_Distance". Load reads them back only
 				// for segments flagged as manually moved.
@@ -280,12 +280,12 @@ namespace BellaZo
 					double Output = 0.0;
 					string postPrefix = prefix + "Post-" + k + "_";
 					objLineSeg.GetPostData(k, ref Output);
-					Filer.WriteItem((object)Output, (string)(postPrefix + "Distance"));
+					Filer.WriteItem((object)Output, postPrefix + "Distance");
 				}
-				Filer.WriteItem((object)postIndex, (string)(prefix + "PostIndexEnd"));
+				Filer.WriteItem((object)postIndex, prefix + "PostIndexEnd");
 				// This count drives how Load splits the input list among segments. It must include
 				// every support beam kind.
-				Filer.WriteItem((object)objLineSeg.get_SupportBeamCount(Norvolio_Enums.eMW_SupportBeamCountType.AllBeamCount), (string)(prefix + "SupportBeamCount"));
+				Filer.WriteItem((object)objLineSeg.get_SupportBeamCount(Norvolio_Enums.eMW_SupportBeamCountType.AllBeamCount), prefix + "SupportBeamCount");
 				SEG = checked(SEG + 1);
 			}
 		}
@@ -1081,7 +1081,7 @@ namespace BellaZo
 							height += heights[k];
 							if (k == checked(heights.Count - 1))
 							{
-								Common.CreateWeldAt(ref createdObjects, m_iWeld, m_dWeldSize, rails[checked((int)Math.Round((double)rails.Count / 2.0))], segmentPost, GeometryFunctions.GetPointInDirection(GeometryFunctions.GetMatrixOrigin(((ActiveConstructionElement)segmentPost).CS), postUp, height), Vector3d.kXAxis, Vector3d.kYAxis, ref weldNo);
+								Common.CreateWeldAt(ref createdObjects, m_iWeld, m_dWeldSize, rails[checked((int)Math.Round(rails.Count / 2.0))], segmentPost, GeometryFunctions.GetPointInDirection(GeometryFunctions.GetMatrixOrigin(((ActiveConstructionElement)segmentPost).CS), postUp, height), Vector3d.kXAxis, Vector3d.kYAxis, ref weldNo);
 							}
 							else
 							{
@@ -1504,7 +1504,7 @@ namespace BellaZo
 			if (AstorRules.Instance.TableExist("RULE_Norvolio_HandrailType"))
 			{
 				table = AstorRules.Instance.ReadTable("RULE_Norvolio_HandrailType");
-				if (!Information.IsNothing((object)table))
+				if (!Information.IsNothing(table))
 				{
 					DataRow[] array = table.Select("Key = " + HandrailKey);
 					if (array.Length > 0)
