@@ -162,8 +162,7 @@ namespace ASBaseLibrary
 
         public static double GetDefaultDouble(AstSTEELAUTOMATIONLib.eClassType DefaultClass, string DefaultName)
         {
-            double result = DatabaseUtilities.GetDefaultDouble((int)DefaultClass, DefaultName);
-            return result;
+            return DatabaseUtilities.GetDefaultDouble((int)DefaultClass, DefaultName);
         }
 
         /// <summary>
@@ -190,8 +189,7 @@ namespace ASBaseLibrary
 
         public static int GetDefaultInteger(AstSTEELAUTOMATIONLib.eClassType DefaultClass, string DefaultName)
         {
-            int result = DatabaseUtilities.GetDefaultInt((int)DefaultClass, DefaultName);
-            return result;
+            return DatabaseUtilities.GetDefaultInt((int)DefaultClass, DefaultName);
         }
 
         public static int GetDefaultInteger(string ColumnKey)
@@ -215,8 +213,7 @@ namespace ASBaseLibrary
 
         public static string GetDefaultString(AstSTEELAUTOMATIONLib.eClassType DefaultClass, string DefaultName)
         {
-            string result = DatabaseUtilities.GetDefaultString((int)DefaultClass, DefaultName);
-            return result;
+            return DatabaseUtilities.GetDefaultString((int)DefaultClass, DefaultName);
         }
 
         public static string GetDefaultString(string ColumnKey)

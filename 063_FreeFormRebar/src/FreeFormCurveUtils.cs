@@ -338,8 +338,7 @@ namespace FreeFormRebar
 					return null;
 				}
 				double lineParameter = offsetDotNormal / directionDotNormal;
-				XYZ xyz2 = lineTrf.Evaluate(lineParameter, false);
-				return xyz2;
+				return lineTrf.Evaluate(lineParameter, false);
 			}
 		}
 		

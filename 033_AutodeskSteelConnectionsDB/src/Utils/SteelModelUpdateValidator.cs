@@ -13,8 +13,7 @@ namespace Autodesk.SteelConnectionsDB.Utils
     {
         public bool isConstructionUpdateAllowed(OpenDatabase asdb, PassiveConstructionObject passConObj)
         {
-            var result = true;
-            return result;
+            return true;
         }
 
         /// <summary>
