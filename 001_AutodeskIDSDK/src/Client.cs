@@ -336,7 +336,7 @@ namespace Autodesk.IDSDK
                 userName = success ? userNameHolder.Value : "";
                 password = success ? passwordHolder.Value : "";
                 server = success ? serverHolder.Value : "";
-                port = (uint)(success ? proxyInfo.port : 0);
+                port = success ? proxyInfo.port : 0;
 
                 return proxyInfoId;
             }
