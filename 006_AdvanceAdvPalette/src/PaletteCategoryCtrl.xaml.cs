@@ -67,9 +67,9 @@ namespace Advance.AdvPalette
                     bRaw = false;
                 }
 
-                m_ImageActive = new ImageBrush((ImageSource)(m_PaletteWindow.BitmapUtils.GetImage(m_PaletteCategory.Image, m_PaletteWindow.PaletteData.ResourceDll, bRaw)));
-                m_ImageInactive = new ImageBrush((ImageSource)(m_PaletteWindow.BitmapUtils.GetImage(m_PaletteCategory.ImageInactive, m_PaletteWindow.PaletteData.ResourceDll, bRaw)));
-                m_ImageForbiden = new ImageBrush((ImageSource)(BitmapUtils.GetImageFromAppResources("Forbiden.png")));
+                m_ImageActive = new ImageBrush(m_PaletteWindow.BitmapUtils.GetImage(m_PaletteCategory.Image, m_PaletteWindow.PaletteData.ResourceDll, bRaw));
+                m_ImageInactive = new ImageBrush(m_PaletteWindow.BitmapUtils.GetImage(m_PaletteCategory.ImageInactive, m_PaletteWindow.PaletteData.ResourceDll, bRaw));
+                m_ImageForbiden = new ImageBrush(BitmapUtils.GetImageFromAppResources("Forbiden.png"));
 
                 // IsActive is forced true first so that Activate(false) sees a change and actually
                 // assigns the inactive image to rcImage.
@@ -304,7 +304,7 @@ namespace Advance.AdvPalette
                 this.Dispatcher.Invoke
                 (
                     DispatcherPriority.Normal,
-                    (Action)(() =>
+                    () =>
                     {
 
                         // The first tick opens the tooltip and retimes the timer to the show
@@ -334,7 +334,7 @@ namespace Advance.AdvPalette
 
 
 
-                    })
+                    }
                 );
 
 
@@ -375,11 +375,11 @@ namespace Advance.AdvPalette
                 m_TimerRightMouseDown.Stop();
             }
 
-            this.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() =>
+            this.Dispatcher.Invoke(DispatcherPriority.Normal, () =>
             {
                 m_PaletteWindow.StartPaletteCategoryAnimation(sender, e);
 
-            }));
+            });
         }
         /// <summary>
         /// On an inactive tile a left click only selects the category; dragging begins only on an

@@ -377,7 +377,7 @@ namespace Advance.AdvPalette
 			try
 			{
 				//set state
-				if (m_PaletteItem.IsStateButton && m_arrBitmaps.Count > 1 && (int)m_arrBitmaps.Count > nState)
+				if (m_PaletteItem.IsStateButton && m_arrBitmaps.Count > 1 && m_arrBitmaps.Count > nState)
 				{
 					m_nBitmapIndex = nState;
 					this.rcImage.Fill = new ImageBrush(m_PaletteWindow.BitmapUtils.GetImage(m_PaletteItem.Images[m_nBitmapIndex], m_PaletteWindow.PaletteData.ResourceDll, true));

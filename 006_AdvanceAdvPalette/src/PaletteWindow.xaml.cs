@@ -677,11 +677,11 @@ namespace Advance.AdvPalette
                     }
                     if (this.PaletteData.PaletteDisplayStyle == (int)PaletteDisplayStyle.PickList)
                     {
-                        ((PaletteListItemCtrl)(Temp as PaletteListItemCtrl)).Margin = new Thickness(LeftMargin, RightMargin, TopMargin, BottomMargin);
+                        (Temp as PaletteListItemCtrl).Margin = new Thickness(LeftMargin, RightMargin, TopMargin, BottomMargin);
                     }
                     else
                     {
-                        ((PaletteItemCtrl)(Temp as PaletteItemCtrl)).Margin = new Thickness(LeftMargin, RightMargin, TopMargin, BottomMargin);
+                        (Temp as PaletteItemCtrl).Margin = new Thickness(LeftMargin, RightMargin, TopMargin, BottomMargin);
                     }
                     if (pi.AddSeparator)
                     {

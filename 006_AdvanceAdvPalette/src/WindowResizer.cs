@@ -62,7 +62,7 @@ namespace Advance.AdvPalette
             if (direction == null)
                 return;
             IntPtr hWnd = new WindowInteropHelper(m_Window).Handle;
-            NativeMethods.SendMessage(hWnd, WM_SYSCOMMAND, (IntPtr)(SC_SIZE + (int)direction.Value), IntPtr.Zero);
+            NativeMethods.SendMessage(hWnd, WM_SYSCOMMAND, SC_SIZE + (int)direction.Value, IntPtr.Zero);
         }
     }
 }
