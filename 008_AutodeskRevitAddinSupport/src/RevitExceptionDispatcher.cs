@@ -18,6 +18,6 @@ public class RevitExceptionDispatcher : IRevitExceptionDispatcher
         Check.IsNotNull(e, nameof(e));
         // This rethrows on the dispatcher of the calling thread, at input priority, keeping the
         // original stack trace.
-        Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Input, (Action)e.Throw);
+        Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Input, e.Throw);
     }
 }

@@ -178,14 +178,14 @@ public static class RevitAddinSupportServiceCollectionExtensions
             // GetService plus the as-cast make a missing context and a value of another type both
             // end at the null check below.
             var contextData = sp.GetService<IRevitCurrentCommandData>();
-            var existingCommandData = contextData?.Current as IExternalCommandData;
+            var existingCommandData = contextData?.Current;
             Check.IsNotNull(existingCommandData, nameof(existingCommandData));
             return existingCommandData;
         });
         services.TryAddScoped<IUIControlledApplication>(sp =>
         {
             var contextData = sp.GetService<IRevitCurrentUIControlledApplication>();
-            var currentApp = contextData?.ControlledApplication as IUIControlledApplication;
+            var currentApp = contextData?.ControlledApplication;
             Check.IsNotNull(currentApp, nameof(currentApp));
             return currentApp;
         });
