@@ -428,7 +428,7 @@ namespace Autodesk.LCASUIClient
         /// </summary>
         public void SetupDockablePane(DockablePaneProviderData data)
         {
-            data.FrameworkElement = this as System.Windows.FrameworkElement;
+            data.FrameworkElement = this;
             data.InitialState = new DockablePaneState();
             data.InitialState.DockPosition = Autodesk.Revit.UI.DockPosition.Right;
             data.InitialState.MinimumWidth = 300;
