@@ -43,7 +43,7 @@ public class Util
                 // Integers within the int range come back as int; larger ones keep their wider
                 // type, for example 3000000000 as long.
                 var integerValue = ((JValue)token).Value;
-                return integerValue is long l && l >= int.MinValue && l <= int.MaxValue ? (object)(int)l : integerValue;
+                return integerValue is long l && l >= int.MinValue && l <= int.MaxValue ? (int)l : integerValue;
             case JTokenType.Float:
                 return token.Value<double>();
             case JTokenType.Boolean:
