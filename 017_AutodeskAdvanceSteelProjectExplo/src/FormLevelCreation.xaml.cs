@@ -103,9 +103,9 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             InitializeGUI();
 
             if (CreateAbove)
-                this.ImageLevelCreation.Source = (System.Windows.Media.ImageSource)Utils.GetImageFromResource("CreateLevelAboveForm", this);
+                this.ImageLevelCreation.Source = Utils.GetImageFromResource("CreateLevelAboveForm", this);
             else
-                this.ImageLevelCreation.Source = (System.Windows.Media.ImageSource)Utils.GetImageFromResource("CreateLevelBelowForm", this);
+                this.ImageLevelCreation.Source = Utils.GetImageFromResource("CreateLevelBelowForm", this);
 
             // DefaultLevelName is filled in InitializeGUI, so that call must come first. Because
             // the field is static, it also keeps the prompt text from an earlier dialog.
@@ -354,7 +354,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             // list. It also stops RadioLevelBelow's Checked handler when that button is unchecked.
             ChangingSelection = true;
             RadioLevelBelow.IsChecked = new bool?(false);
-            this.ImageLevelCreation.Source = (System.Windows.Media.ImageSource)Utils.GetImageFromResource("CreateLevelAboveForm", this);
+            this.ImageLevelCreation.Source = Utils.GetImageFromResource("CreateLevelAboveForm", this);
             CreateAbove = true;
             ControlReferenceLevelText.Text = Utils.ReadPrompt(Strings.StringBaseLevel, "3. Base level");
             List<string> list = new List<string>();
@@ -396,7 +396,7 @@ namespace Autodesk.AdvanceSteel.ProjectExplorer
             LocalTransactionManager.BeginSafeCode();
             ChangingSelection = true;
             RadioLevelAbove.IsChecked = new bool?(false);
-            this.ImageLevelCreation.Source = (System.Windows.Media.ImageSource)Utils.GetImageFromResource("CreateLevelBelowForm", this);
+            this.ImageLevelCreation.Source = Utils.GetImageFromResource("CreateLevelBelowForm", this);
             CreateAbove = false;
             ControlReferenceLevelText.Text = Utils.ReadPrompt(Strings.StringTopLevel, "3. Top level");
             List<string> list = new List<string>();
