@@ -29,7 +29,7 @@ namespace Autodesk.AECDM.DataTransmitter.Abstractions
             _buf = data;
             // Size starts at the full length of the data, so the initial bytes count as written
             // and Write appends after them.
-            Size = (int)data.Length;
+            Size = data.Length;
 
             if (data.Length > int.MaxValue)
             {
@@ -38,7 +38,7 @@ namespace Autodesk.AECDM.DataTransmitter.Abstractions
 
             // The cap is at least the initial length, so a blob built from data larger than the
             // default limit still satisfies Size <= MaxSize.
-            _maxSize = Math.Max((int)data.Length, BinaryStorageSettings.Default.MaxBlobSize);
+            _maxSize = Math.Max(data.Length, BinaryStorageSettings.Default.MaxBlobSize);
         }
 
         /// <summary>
