@@ -49,7 +49,7 @@ namespace Autodesk.AECDM.DataConverter.Composer
                 if (metadataProxy != null)
                 {
                     // serialize the component pointed to by the current dotnet proxy into a JSON object, without a binary store
-                    JToken jsonComponent = ComponentSerializer.Serialize((IComplexValue)metadataProxy, null);
+                    JToken jsonComponent = ComponentSerializer.Serialize(metadataProxy, null);
                     // Components that cannot be serialized are dropped, so the map may be empty,
                     // but unlike elements a revision always returns an object.
                     if (jsonComponent == null)
