@@ -43,7 +43,7 @@ public sealed class BinaryDataStore : IBinaryDataStore, IBlobSource
                 _blobs.Add(Blob.NewBlob(data.ToArray()));
                 // The range is inclusive: 10 bytes give offsets 0 to 9.
                 return new BinaryReference(_blobs.Last().Id.ToString(),
-                    (uint)0,
+                    0,
                     (uint)(data.Count - 1)
                 );
             }
