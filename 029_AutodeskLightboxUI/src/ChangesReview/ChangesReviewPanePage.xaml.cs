@@ -149,7 +149,7 @@ namespace Autodesk.LightboxUI.ChangesReview
       public void SetupDockablePane(DockablePaneProviderData data)
       {
          //// UI
-         data.FrameworkElement = this as System.Windows.FrameworkElement;
+         data.FrameworkElement = this;
          data.InitialState = new DockablePaneState();
          data.InitialState.DockPosition = DockPosition.Right;
          data.InitialState.MinimumWidth = 300;
