@@ -169,7 +169,7 @@ namespace Autodesk.Revit.DB.SharpGLTFWrapper
             {
                 // Without an index accessor every three consecutive vertices form one triangle,
                 // e.g. 6 points give indices 0..5, which is two triangles.
-                indices = new List<uint>((int)pointsArray.Count);
+                indices = new List<uint>(pointsArray.Count);
                 for (uint i = 0; i < pointsArray.Count; ++i)
                     indices.Add(i);
             }
@@ -185,7 +185,7 @@ namespace Autodesk.Revit.DB.SharpGLTFWrapper
 
             // Normals are null when not requested or when the file's NORMAL data does not match
             // the position count, so callers must check for null even with wantNormals set.
-            List<XYZ> normals = wantNormals ? GetNormals(prim, (int)posAccessor.Count, worldMatrix) : null;
+            List<XYZ> normals = wantNormals ? GetNormals(prim, posAccessor.Count, worldMatrix) : null;
 
             return (points, normals, indices, null);
         }
