@@ -270,7 +270,7 @@ namespace EnergyAnalysis
                                 }
                                 else
                                 {
-                                    issueGroups.Add(((string)$"issue: {eamProperty.Why} ({eamProperty.TODO})", regressions.ToList()));
+                                    issueGroups.Add(($"issue: {eamProperty.Why} ({eamProperty.TODO})", regressions.ToList()));
                                 }
                             }
                         }
@@ -310,7 +310,7 @@ namespace EnergyAnalysis
                                     }
                                     else
                                     {
-                                        issueGroups.Add(((string)$"ATF issue: {prop.Why} ({prop.TODO_ATF})", regressions.ToList()));
+                                        issueGroups.Add(($"ATF issue: {prop.Why} ({prop.TODO_ATF})", regressions.ToList()));
                                     }
                                 }
                             }
@@ -350,7 +350,7 @@ namespace EnergyAnalysis
                                     }
                                     else
                                     {
-                                        issueGroups.Add(((string)$"AIM (legacy) issue: {prop.Why} ({prop.TODO_AIM})", regressions.ToList()));
+                                        issueGroups.Add(($"AIM (legacy) issue: {prop.Why} ({prop.TODO_AIM})", regressions.ToList()));
                                     }
                                 }
                             }
