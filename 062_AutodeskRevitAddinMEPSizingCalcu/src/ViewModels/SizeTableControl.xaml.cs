@@ -113,7 +113,7 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.ViewModels
          {
             (var dir, _) when dir is not null           => (_colWidth, _colHeight),
             (_, var dir) when dir is not null           => (_colHeight, _colWidth),
-            _                                           => ((DataGridTextColumn?)null, (DataGridTextColumn?)null)
+            _                                           => (null, null)
          };
 
          if (source is null || target is null) return;
