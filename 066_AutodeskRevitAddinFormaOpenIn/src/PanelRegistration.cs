@@ -52,7 +52,7 @@ public class PanelRegistration
         // Any builder that is neither of the two specialised types is cast here, so it must derive
         // from MicroAppEndpointUriBuilder or this throws InvalidCastException.
         var urlTuple =
-            await ((MicroAppEndpointUriBuilder)OuiBuilder).GetCloudConfiguredUriAsync(application);
+            await OuiBuilder.GetCloudConfiguredUriAsync(application);
 
         // An empty or null first element means no cloud address is configured, so the builder's
         // local default is used instead.
