@@ -822,7 +822,7 @@ namespace Autodesk.Revit.DB.SPD
                     // ActiveFrameTime is converted to local machine time before the hour and
                     // minute are taken. Time is in decimal hours, e.g. 14:30 becomes 14.5.
                     var dateTimeValue = sunAsettings.ActiveFrameTime.ToLocalTime();
-                    var timeValue = (float)dateTimeValue.Hour + (float)dateTimeValue.Minute / 60.0f;
+                    var timeValue = dateTimeValue.Hour + dateTimeValue.Minute / 60.0f;
                     environment.addParameter("Time", new SPDParameterValue(timeValue));
                 }
                 return internalSystemTexturePath;
@@ -944,13 +944,13 @@ namespace Autodesk.Revit.DB.SPD
                 spdElem.addParameter("start_year", new SPDParameterValue(dateTimeValue.Year));
                 spdElem.addParameter("start_month", new SPDParameterValue(dateTimeValue.Month));
                 spdElem.addParameter("start_day", new SPDParameterValue(dateTimeValue.Day));
-                var timeValue = (float)dateTimeValue.Hour + (float)dateTimeValue.Minute / 60.0f;
+                var timeValue = dateTimeValue.Hour + dateTimeValue.Minute / 60.0f;
                 spdElem.addParameter("start_time", new SPDParameterValue(timeValue));
                 dateTimeValue = sunSetting.EndDateAndTime.ToLocalTime();
                 spdElem.addParameter("end_year", new SPDParameterValue(dateTimeValue.Year));
                 spdElem.addParameter("end_month", new SPDParameterValue(dateTimeValue.Month));
                 spdElem.addParameter("end_day", new SPDParameterValue(dateTimeValue.Day));
-                timeValue = (float)dateTimeValue.Hour + (float)dateTimeValue.Minute / 60.0f;
+                timeValue = dateTimeValue.Hour + dateTimeValue.Minute / 60.0f;
                 spdElem.addParameter("end_time", new SPDParameterValue(timeValue));
                 if (sunSetting.UsesGroundPlane)
                 {
@@ -1187,7 +1187,7 @@ namespace Autodesk.Revit.DB.SPD
 
                     if (GetAssetCategory(pDecalChildAsset) == "DecalAppearance")
                     {
-                        translateDecal(materialId, pDecalChildAsset, decalElement as SPDDecalElement, spdScene);
+                        translateDecal(materialId, pDecalChildAsset, decalElement, spdScene);
                     }
                     else
                     {

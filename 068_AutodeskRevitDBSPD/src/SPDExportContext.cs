@@ -586,7 +586,7 @@ namespace Autodesk.Revit.DB.SPD
                 }
             }
             ExportMissedContext missedContext = new ExportMissedContext(m_missedData, m_scene, m_spdWriter);
-            CustomExporter missedExporter = new CustomExporter(this.m_doc, (IExportContext)missedContext);
+            CustomExporter missedExporter = new CustomExporter(this.m_doc, missedContext);
             // Only the recorded data is needed, so the exporter does not traverse geometry again.
             missedExporter.IncludeGeometricObjects = false;
 
