@@ -885,7 +885,7 @@ namespace ExternalDataMgrUI
                 // repeat.
                 if (prop.Value != null && (JToken)prop.Value != null)
                 {
-                    attributes[prop.Key] = ((JToken)prop.Value).ToString();
+                    attributes[prop.Key] = prop.Value.ToString();
                 }
             }
 
