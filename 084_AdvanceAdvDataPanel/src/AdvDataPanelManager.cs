@@ -72,7 +72,7 @@ namespace Advance.AdvDataPanel
 						}));
 					}
 
-					nPanelId = (int) nId;
+					nPanelId = nId;
 				}
 			}
 			catch	( System.Exception )
@@ -100,7 +100,7 @@ namespace Advance.AdvDataPanel
 						}));
 					}
 
-					nCommandId = (int) nId;
+					nCommandId = nId;
 				}
 
 			}
@@ -118,7 +118,7 @@ namespace Advance.AdvDataPanel
 			{
 				if ( m_DataPanelManagerProxy != null )
 				{
-					m_DataPanelManagerProxy.IssueCommand( nPanelId, nCommandId, (string)strCommand );
+					m_DataPanelManagerProxy.IssueCommand( nPanelId, nCommandId, strCommand );
 				}
 			}
 			catch	( System.Exception )

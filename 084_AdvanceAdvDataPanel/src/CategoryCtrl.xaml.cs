@@ -124,7 +124,7 @@ namespace Advance.AdvDataPanel
 			e.Handled = true;
 			// A new timer is made on every enter, with the initial delay as its interval. Leave
 			// stops it and drops it.
-			m_Timer = new System.Timers.Timer( (double) m_DataPanelWindow.GeneralSettings.ToolTipInitialDelay );
+			m_Timer = new System.Timers.Timer( m_DataPanelWindow.GeneralSettings.ToolTipInitialDelay );
 			m_Timer.Elapsed += new ElapsedEventHandler( Timer_Elapsed);
 			m_Timer.Start();
 		}
@@ -171,7 +171,7 @@ namespace Advance.AdvDataPanel
 
 						if ( m_Timer != null )
 						{
-							m_Timer.Interval = (double) m_DataPanelWindow.GeneralSettings.ToolTipShowDuration;
+							m_Timer.Interval = m_DataPanelWindow.GeneralSettings.ToolTipShowDuration;
 						}
 					}
 					else
