@@ -103,7 +103,7 @@ namespace Autodesk.AECDM.Revit.RevitAPIProxy
                     // negative ids.
                     if (id.Value > 0 && !map.ContainsKey(id.Value)) // Filter our all negative ids and duplications by ids
                     {
-                        map[id.Value] = (IInternalDefinitionProxy)DefinitionProxyFactory.CreateDefinitionProxy(definition);
+                        map[id.Value] = DefinitionProxyFactory.CreateDefinitionProxy(definition);
                     }
                 }
 
@@ -126,7 +126,7 @@ namespace Autodesk.AECDM.Revit.RevitAPIProxy
                     ElementId id = definition.Id;
                     if (id.Value > 0 && !map.ContainsKey(id.Value)) // Filter our all negative ids and duplications by ids
                     {
-                        map[id.Value] = (IInternalDefinitionProxy)DefinitionProxyFactory.CreateDefinitionProxy(definition);
+                        map[id.Value] = DefinitionProxyFactory.CreateDefinitionProxy(definition);
                     }
                 }
 
