@@ -410,7 +410,7 @@ namespace InventorToRFA.Utils
                     // the loss branches below.
                     var v2 = GetRevitPipeLossMethodOption(bimPipeConnector.LossMethod);
                     Logger.Log($"Setting {p.Definition.Name} to {v2}");
-                    p.Set((int)v2);
+                    p.Set(v2);
                     // loss
                     switch (bimPipeConnector.LossMethod)
                     {
