@@ -610,7 +610,7 @@ internal class WebView2BrowserImplementation : IBrowserImplementation
 
         m_parent.RaiseFrameLoaded(
             new FrameLoadedEventArgs(false,
-                (int)e.HttpStatusCode,
+                e.HttpStatusCode,
                 e.IsSuccess));
     }
 
@@ -659,7 +659,7 @@ internal class WebView2BrowserImplementation : IBrowserImplementation
         m_parent.RaiseFrameLoaded(
             new FrameLoadedEventArgs(
                 true,
-                (int)e.HttpStatusCode,
+                e.HttpStatusCode,
                 e.IsSuccess));
     }
 
