@@ -119,7 +119,7 @@ namespace IFCPlugin
                 ContextIFC.Instance.m_MapObjAStoIFC.Add(Extensions.ToLongID(assemblyObjId), ifcElementAssembly);
 
             // aggregate the parts into the assembly
-            RelAggregatesIFC.AddRelAggregates((IfcObjectDefinition)ifcElementAssembly, ifcAssemblyParts);
+            RelAggregatesIFC.AddRelAggregates(ifcElementAssembly, ifcAssemblyParts);
 
             AddProperties(ifcElementAssembly);
 

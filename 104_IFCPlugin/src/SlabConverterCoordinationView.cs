@@ -60,7 +60,7 @@ namespace IFCPlugin
                 propSetDef = PropertiesUtils.CreatePropertySet("Pset_SlabCommon", null, listProp);
 
                 var listIfcObj = new System.Collections.Generic.List<IfcObject>();
-                listIfcObj.Add((IfcObject)ifcElem);
+                listIfcObj.Add(ifcElem);
 
                 // Links the slab to its common property set; without it the properties are
                 // exported but attached to nothing.

@@ -66,7 +66,7 @@ namespace IFCPlugin
                 Pset_WallCommon = PropertiesUtils.CreatePropertySet("Pset_WallCommon", null, ifcWallProperties);
 
                 List<IfcObject> toBind = new List<IfcObject>();
-                toBind.Add((IfcObject)ifcElem);
+                toBind.Add(ifcElem);
                 // Binds the property set to this single element through its own relationship.
                 RelDefinesByPropertiesIFC.SetRelDefinesByProperties(null, null, toBind, Pset_WallCommon);
             }

@@ -25,7 +25,7 @@ namespace IFCPlugin
             IfcUnit ifcUnit = new IfcUnit();
 
             List<IfcObject> ifcObjectToBind = new List<IfcObject>();
-            ifcObjectToBind.Add(ifcElem as IfcObject);
+            ifcObjectToBind.Add(ifcElem);
             // The cast to IfcObject yields null for a product that is not an IfcObject, and the
             // null is then bound.
             RelDefinesByPropertiesIFC.SetRelDefinesByProperties(null, null, ifcObjectToBind, AISC_EM11_Psets.Weld(weldPat, ifcUnit));
