@@ -20,7 +20,7 @@ namespace Autodesk.AECDM.TraversalAPI
                     // Int64 is read as an int and widened, so the proxy must supply an
                     // int-compatible value; values outside int range cannot arrive through this
                     // path.
-                    return new PrimitiveSingle<long>((long)value.AsValue<int>());
+                    return new PrimitiveSingle<long>(value.AsValue<int>());
                 case PrimitiveDataType.Uint32:
                     return new PrimitiveSingle<uint>(value.AsValue<uint>());
                 case PrimitiveDataType.Float64:
