@@ -252,16 +252,16 @@ namespace Autodesk.AdvanceSteel.ASContentSwitch
                 // The AutoCAD assembly is reached through reflection. Any failure leaves the root
                 // empty.
                 System.Reflection.Assembly assemb = System.Reflection.Assembly.Load("acdbmgd");
-                if ((System.Reflection.Assembly)null != assemb)
+                if (null != assemb)
                 {
                     System.Type typeServices = assemb.GetType("Autodesk.AutoCAD.DatabaseServices.HostApplicationServices");
-                    if ((System.Type)null != typeServices)
+                    if (null != typeServices)
                     {
                         // "Current" names the static HostApplicationServices.Current property. The
                         // root property is then read from that instance.
                         object appServices = typeServices.GetProperty(CURRENT_CONTENT_KEY).GetValue(null, null);
                         System.Reflection.PropertyInfo rootProperty = typeServices.GetProperty(property);
-                        if (rootProperty != (System.Reflection.PropertyInfo)null)
+                        if (rootProperty != null)
                         {
                             strProductRoot = (string)rootProperty.GetValue(appServices, null);
                         }
