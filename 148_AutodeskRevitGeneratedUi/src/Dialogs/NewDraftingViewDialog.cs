@@ -162,13 +162,13 @@ internal class NewDraftingViewDialog : Dialog
             _okButton.IsEnabled = !string.IsNullOrWhiteSpace(_viewScaleValueInput.GetEditingText()) || !string.IsNullOrWhiteSpace(_nameInput.Value);
         };
         // All three fields share one size group, so their labels line up in a single column.
-        _contentRoot.AddItem((Item)new Field(Resource.NewDraftingViewDialog_String_Name, _nameInput, SharedSizeGroup));
-        _contentRoot.AddItem((Item)new Field(Resource.NewDraftingViewDialog_String_Scale, _viewScaleChoiceInput, SharedSizeGroup));
-        _contentRoot.AddItem((Item)new Field(Resource.NewDraftingViewDialog_String_ScaleValue, _viewScaleValueInput, SharedSizeGroup));
-        _actionContentRoot.AddItem((Item)_okButton);
-        _actionContentRoot.AddItem((Item)_cancelButton);
-        Content = (Item)_contentRoot;
-        ActionContent = (Item)_actionContentRoot;
+        _contentRoot.AddItem(new Field(Resource.NewDraftingViewDialog_String_Name, _nameInput, SharedSizeGroup));
+        _contentRoot.AddItem(new Field(Resource.NewDraftingViewDialog_String_Scale, _viewScaleChoiceInput, SharedSizeGroup));
+        _contentRoot.AddItem(new Field(Resource.NewDraftingViewDialog_String_ScaleValue, _viewScaleValueInput, SharedSizeGroup));
+        _actionContentRoot.AddItem(_okButton);
+        _actionContentRoot.AddItem(_cancelButton);
+        Content = _contentRoot;
+        ActionContent = _actionContentRoot;
         ContentRendered += delegate
         {
             // Focus is set after rendering, since the control has to exist before it can take

@@ -50,7 +50,7 @@ namespace Autodesk.Revit.GeneratedUi.Dialogs {
             _worksharingOptions.LevelsGridsViewsName = _levelsGridsViewsNameInput.Value;
             _worksharingOptions.OtherName = _otherNameInput.Value;
             if (_worksharingOptions.IsValid()) {
-                Close((int)DialogResult.Ok);
+                Close(DialogResult.Ok);
             }
         }
 
