@@ -149,7 +149,7 @@ namespace Autodesk.Assistant.Application.UserInterface
                 GetClientRect(m_hostWindow, out rect);
                 FillRect(wParam, ref rect, m_brush);
                 handled = true;
-                return (IntPtr)1;
+                return 1;
             }
 
             return base.WndProc(hwnd, msg, wParam, lParam, ref handled);

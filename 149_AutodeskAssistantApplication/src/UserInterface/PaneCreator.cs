@@ -15,7 +15,7 @@ namespace Autodesk.Assistant.Application.UserInterface
         {
             // Panel to hold control for PaneCreator
             m_pane = new Pane();
-            data.FrameworkElement = m_pane as System.Windows.FrameworkElement;
+            data.FrameworkElement = m_pane;
 
             // Initial state: dock position, minimum width
             data.InitialState = new DockablePaneState();
