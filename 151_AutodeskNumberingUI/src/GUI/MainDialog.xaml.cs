@@ -380,7 +380,7 @@ namespace Autodesk.NumberingUI.GUI
             }
             else
             {
-                ScopeDiagNumberingFilterComboBox.SelectedItem = (object)null;
+                ScopeDiagNumberingFilterComboBox.SelectedItem = null;
             }
 
             // The parameter list is rebuilt even when the filter is unchanged, because it depends
