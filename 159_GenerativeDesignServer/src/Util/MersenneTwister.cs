@@ -22,8 +22,8 @@ internal class MersenneTwister(uint[] stateArray, int stateIndex) : IRandom
         _stateArray[0] = x;
         for (uint i = 1; i < n; i++)
         {
-            var prev = (uint)(f * (x ^ (x >> (w - 2))) + i);
-            _stateArray[i] = (uint)(f * (x ^ (x >> (w - 2))) + i);
+            var prev = f * (x ^ (x >> (w - 2))) + i;
+            _stateArray[i] = f * (x ^ (x >> (w - 2))) + i;
             x = prev;
         }
     }
