@@ -237,7 +237,7 @@ namespace Autodesk.AdvanceSteel.AstBomReport
 						// The counter is raised before use, so the first bolt gets 1 when the
 						// counter starts at 0.
 						BomDstvGlobalItemTracker.BoltSiteNumber++;
-						nBoltSiteNum = (Int64)(BomDstvGlobalItemTracker.BoltSiteNumber);
+						nBoltSiteNum = BomDstvGlobalItemTracker.BoltSiteNumber;
 						bConnStruc.nNumber = nBoltSiteNum;
 						BomDstvGlobalItemTracker.AddUsedBoltSite(bConnStruc);
 
@@ -258,7 +258,7 @@ namespace Autodesk.AdvanceSteel.AstBomReport
 					if (-1 == nBoltNum)
 					{
 						BomDstvGlobalItemTracker.BoltNumber++;
-						nBoltNum = (Int64)(BomDstvGlobalItemTracker.BoltNumber);
+						nBoltNum = BomDstvGlobalItemTracker.BoltNumber;
 						bConnStruc.nNumber = nBoltNum;
 						BomDstvGlobalItemTracker.AddUsedBolt(bConnStruc);
 

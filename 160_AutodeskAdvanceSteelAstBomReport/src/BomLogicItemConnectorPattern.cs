@@ -241,7 +241,7 @@ namespace Autodesk.AdvanceSteel.AstBomReport
 					// The counter goes up before use, so numbers follow in the order connectors
 					// are first seen.
 					BomDstvGlobalItemTracker.ConnectorNumber++;
-					nConnNum = (Int64)(BomDstvGlobalItemTracker.ConnectorNumber);
+					nConnNum = BomDstvGlobalItemTracker.ConnectorNumber;
 					bConnStruc.nNumber = nConnNum;
 					BomDstvGlobalItemTracker.AddUsedConnector(bConnStruc);
 
