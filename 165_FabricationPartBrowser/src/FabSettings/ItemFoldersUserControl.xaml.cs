@@ -94,7 +94,7 @@ namespace FabSettings
 
     private void ListBoxItem_DoubleClick(object sender, MouseButtonEventArgs e)
     {
-      if (!(((sender as System.Windows.Controls.ListBoxItem) as System.Windows.Controls.ContentControl).Content is Item item))
+      if (!((sender as System.Windows.Controls.ListBoxItem).Content is Item item))
       { return; }
 
       // Double-clicking a file adds it. Double-clicking any other item navigates to it instead.

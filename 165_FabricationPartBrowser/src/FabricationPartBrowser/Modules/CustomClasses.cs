@@ -576,7 +576,7 @@ namespace FabricationPartBrowser.Modules
                             BitmapSource source = FabPartUtility.ChangeBitmapToImageSource(bitmap) as BitmapSource;
                             if (source != null)
                             {
-                                return (ImageSource)source;
+                                return source;
                             }
                         }
                     }

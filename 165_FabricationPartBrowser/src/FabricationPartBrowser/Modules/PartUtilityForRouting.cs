@@ -45,7 +45,7 @@ namespace FabricationPartBrowser.Modules
                     SelectedSwapOut = partTypeSwap;
                 if (defaultElemId == ElementId.InvalidElementId && elemType.Id == swapOut.Id)
                     SelectedSwapOut = partTypeSwap;
-                list.Add((FabricationPartTypeInfo)partTypeSwap);
+                list.Add(partTypeSwap);
             }
             // With no swap-outs and mapping state off, the part's own type becomes the only,
             // selected choice. In mapping state the list stays empty.
@@ -53,7 +53,7 @@ namespace FabricationPartBrowser.Modules
             {
                 var partTypeSwap = new PartTypeSwap(elemType, index);
                 SelectedSwapOut = partTypeSwap;
-                list.Add((FabricationPartTypeInfo)partTypeSwap);
+                list.Add(partTypeSwap);
             }
             // Sorted by Description; SelectedSwapOut is one of these same objects.
             SwapOuts = new ObservableCollection<FabricationPartTypeInfo>(list.OrderBy(x => x.Description));

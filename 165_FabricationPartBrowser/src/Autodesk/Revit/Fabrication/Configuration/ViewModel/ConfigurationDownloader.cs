@@ -180,7 +180,7 @@ namespace Autodesk.Revit.Fabrication.Configuration.ViewModel
             set
             {
                 if (View != null)
-                    View.MaxProgressValue = (int)value;
+                    View.MaxProgressValue = value;
             }
         }
         public int CurrentFile
