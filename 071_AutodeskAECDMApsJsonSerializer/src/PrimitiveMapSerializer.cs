@@ -122,9 +122,9 @@ public class PrimitiveMapSerializer : IAECDMSerializer
     {
         foreach (var item in values)
         {
-            var item2 = PrimitiveSerializer.SerializeValue(item.Value, type, altTypeId);
+            var serializedValue = PrimitiveSerializer.SerializeValue(item.Value, type, altTypeId);
             // JObject.Add throws if the same key is added twice.
-            result.Add(item.Key, item2);
+            result.Add(item.Key, serializedValue);
         }
     }
 }
