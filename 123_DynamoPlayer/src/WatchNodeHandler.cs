@@ -340,10 +340,10 @@ namespace DynamoPlayer
                         {
                             // Values are plain objects, not mirrors, so the object-based walker is
                             // used from here down.
-                            var (item1, item2) = GetValueObject(dict.ValueAtKey(key), options, ref acumulatorIndex);
-                            if (item2 == false)
+                            var (item, skip) = GetValueObject(dict.ValueAtKey(key), options, ref acumulatorIndex);
+                            if (skip == false)
                             {
-                                dictTuple.Item1.Add(key, item1);
+                                dictTuple.Item1.Add(key, item);
                             }
                         }
                         break;
@@ -354,10 +354,10 @@ namespace DynamoPlayer
                                 isDictionary = true;
                                 foreach (var key in sysDict.Keys)
                                 {
-                                    var (item1, item2) = GetValueObject(sysDict[key], options, ref acumulatorIndex);
-                                    if (item2 == false)
+                                    var (item, skip) = GetValueObject(sysDict[key], options, ref acumulatorIndex);
+                                    if (skip == false)
                                     {
-                                        dictTuple.Item1.Add(key.ToString(),item1);
+                                        dictTuple.Item1.Add(key.ToString(),item);
                                     }
                                 }
                                 break;
@@ -406,10 +406,10 @@ namespace DynamoPlayer
                 var listResult = new List<object>();
                 foreach(var item in col)
                 {
-                    var (data2, skip) = GetValueObject(item, options, ref acumulatorIndex);
+                    var (itemValue, skip) = GetValueObject(item, options, ref acumulatorIndex);
                     if (skip == false)
                     {
-                        listResult.Add(data2);
+                        listResult.Add(itemValue);
                     }
                 }
                 //Should avoid empty lists on last items
