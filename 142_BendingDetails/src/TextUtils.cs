@@ -242,17 +242,17 @@ internal partial class TextUtils
                 // An unbound line usually meets the reference circle twice. The hit nearest the
                 // original arc end is kept, and if there is no hit the plain end point is
                 // returned.
-                double num = double.MaxValue;
+                double nearestDistance = double.MaxValue;
                 CurveIntersectResult results = dimArcCenterLine.Intersect(infiniteRefArc, CurveIntersectResultOption.Detailed);
                 if (results != null && results.Result == SetComparisonResult.Overlap)
                 {
                     foreach (CurveOverlapPoint overlapPoint in results.GetOverlaps())
                     {
-                        XYZ xyz3 = overlapPoint.Point;
-                        if (xyz3.DistanceTo(refArc.GetEndPoint(iEnd)) < num)
+                        XYZ hitPoint = overlapPoint.Point;
+                        if (hitPoint.DistanceTo(refArc.GetEndPoint(iEnd)) < nearestDistance)
                         {
-                            endPoint = xyz3;
-                            num = xyz3.DistanceTo(refArc.GetEndPoint(iEnd));
+                            endPoint = hitPoint;
+                            nearestDistance = hitPoint.DistanceTo(refArc.GetEndPoint(iEnd));
                         }
                     }
                 }
