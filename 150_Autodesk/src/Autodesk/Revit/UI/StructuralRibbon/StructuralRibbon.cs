@@ -609,9 +609,9 @@ namespace Autodesk.Revit.UI.StructuralRibbon
         return root;
       }
       StructuralRibbonItem item = null;
-      foreach (var item2 in root)
+      foreach (var child in root)
       {
-        item = FindItem(name, item2);
+        item = FindItem(name, child);
         if (item != null)
         {
           return item;
