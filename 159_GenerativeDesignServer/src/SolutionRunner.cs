@@ -237,9 +237,9 @@ public class SolutionRunner(IDynamoRestService dynamoRestService, ILogger<Soluti
                 try
                 {
                     var result = await execution;
-                    var result2 = new SolutionGraphResult(info, result, _stopwatch.Elapsed - start);
-                    message = result2;
-                    results.Add(result2);
+                    var graphResult = new SolutionGraphResult(info, result, _stopwatch.Elapsed - start);
+                    message = graphResult;
+                    results.Add(graphResult);
                 }
                 catch (OperationCanceledException)
                 {
