@@ -1096,8 +1096,7 @@ namespace BellaZo
 				// Errors are only logged so that SetCreatedObjects below still records whatever
 				// was built.
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
-				DebugUtilities.PrintMessage(ex2.Message, true);
+				DebugUtilities.PrintMessage(ex.Message, true);
 				ProjectData.ClearProjectError();
 			}
 			joint.SetCreatedObjects((IEnumerable<CreatedObjectInformation>)createdObjects, true);
