@@ -179,11 +179,11 @@ namespace ResultsExplorer.Sdx
 
                 SdxMeasureUnits sdxMeasureUnits = SdxMeasureUnits.Create(Measure);
                 sdxMeasureUnits.Measure = key;
-                foreach (string key2 in SdxData.Units[key].Keys)
+                foreach (string unitName in SdxData.Units[key].Keys)
                 {
                     SdxUnitInfo item = SdxUnitInfo.Create(sdxMeasureUnits);
-                    item.Name = key2;
-                    item.Multiplier = SdxData.Units[key][key2];
+                    item.Name = unitName;
+                    item.Multiplier = SdxData.Units[key][unitName];
                     sdxMeasureUnits.Add(item);
                 }
 
@@ -191,21 +191,21 @@ namespace ResultsExplorer.Sdx
             }
 
             // These are the same extreme rules as the other overload, limited to codes below 4000.
-            foreach (KeyValuePair<int, SdxResultInfo> item2 in Result)
+            foreach (KeyValuePair<int, SdxResultInfo> resultEntry in Result)
             {
-                foreach (SdxExtreme value in item2.Value.LoadCaseExtremes.Values)
+                foreach (SdxExtreme value in resultEntry.Value.LoadCaseExtremes.Values)
                 {
                     if (!double.IsInfinity(value.Max))
                     {
-                        if (item2.Value.MeasureType < 4000)
+                        if (resultEntry.Value.MeasureType < 4000)
                         {
-                            Measure[item2.Value.MeasureType].MaxValue = Math.Max(Measure[item2.Value.MeasureType].MaxValue, value.Max);
+                            Measure[resultEntry.Value.MeasureType].MaxValue = Math.Max(Measure[resultEntry.Value.MeasureType].MaxValue, value.Max);
                         }
                     }
 
-                    if (!double.IsInfinity(value.MinValue) && item2.Value.MeasureType < 4000)
+                    if (!double.IsInfinity(value.MinValue) && resultEntry.Value.MeasureType < 4000)
                     {
-                        Measure[item2.Value.MeasureType].MinValue = Math.Min(Measure[item2.Value.MeasureType].MinValue, value.MinValue);
+                        Measure[resultEntry.Value.MeasureType].MinValue = Math.Min(Measure[resultEntry.Value.MeasureType].MinValue, value.MinValue);
                     }
                 }
             }
