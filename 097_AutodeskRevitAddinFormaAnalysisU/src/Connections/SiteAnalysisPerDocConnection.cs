@@ -154,13 +154,13 @@ namespace Autodesk.Revit.Addin.FormaAnalysisUI.Connections
             /// </summary>
             public void CalculateStatus()
             {
-                bool val1 = Utilities.ShouldDisableMicroApp(NativeDocument);
-                if (cachedState == val1)
+                bool shouldDisable = Utilities.ShouldDisableMicroApp(NativeDocument);
+                if (cachedState == shouldDisable)
                     return;
-                cachedState = val1;
+                cachedState = shouldDisable;
                 // Skipped until SetupMicroAppHosts has created the management host; the cached
                 // state is still updated.
-                ManagementHost?.FireDisablePanelEvent(val1);
+                ManagementHost?.FireDisablePanelEvent(shouldDisable);
             }
             public void FireScenarioChangedEvent()
             {
