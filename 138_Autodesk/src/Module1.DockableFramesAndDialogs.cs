@@ -204,8 +204,7 @@ internal partial class Module1
 		// manager from taking Tab, Enter and arrow keys away from the hosted WPF content.
 		if(msg == 135){
 			handled = true;
-			var intPtr = new IntPtr(4);
-			return intPtr;
+			return new IntPtr(4);
 		}
 
 		return IntPtr.Zero;
@@ -584,12 +583,10 @@ internal partial class Module1
 		// used for dialog navigation.
 		if(msg == 135){
 			handled = true;
-			var intPtr = new IntPtr(4);
-			return intPtr;
+			return new IntPtr(4);
 		}
 
-		var intPtr2 = new IntPtr(0);
-		return intPtr2;
+		return new IntPtr(0);
 	}
 
 	internal unsafe static APIUIUnmanaged.DialogTemplate* nln(FixedRecord07* b){
