@@ -294,8 +294,8 @@ public class WebBrowserControl : UserControl
 	/// </summary>
 	internal string GetUserFolderPath()
 	{
-		string str = UserDataFolderRoot ?? GetDefaultUserDataRoot();
-		string str2 = ProfileName ?? defaultProfileName;
-		return str + "\\" + str2;
+		string root = UserDataFolderRoot ?? GetDefaultUserDataRoot();
+		string profileName = ProfileName ?? defaultProfileName;
+		return root + "\\" + profileName;
 	}
 }
