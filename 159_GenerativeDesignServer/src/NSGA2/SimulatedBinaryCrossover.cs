@@ -34,8 +34,7 @@ public class SimulatedBinaryCrossover : ICrossover
         double realB1 = u <= 1 / c ? Math.Pow(u * c, _inverseDenom) : Math.Pow(1 / (2 - u * c), _inverseDenom);
 
         // The child below the parents' mean; the one above is its mirror image about the mean.
-        double velleFdp1 = 0.5 * (min + max - realB1 * range);
-        return velleFdp1;
+        return 0.5 * (min + max - realB1 * range);
     }
 
     private bool TryCrossoverGene(IRandom random, Gene gene, double v1, double v2, out double o1, out double o2)
