@@ -293,8 +293,7 @@ continue_Label:
 
             // The summed length along the bar is taken off the offset; a negative result means a
             // trim inward.
-            var par2 = ConstraintOffset - additionalOffset;
-            return par2;
+            return ConstraintOffset - additionalOffset;
         }
     }
 
