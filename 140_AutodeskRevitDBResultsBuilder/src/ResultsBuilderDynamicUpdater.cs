@@ -66,29 +66,29 @@ namespace Autodesk.Revit.DB.ResultsBuilder
             // below and then gates both package and descriptor invalidation.
             bool justAddedSome = addModifiedElementIds.Count > 0 && deleteModifiedElementIds.Count == 0 && modifiedElementIds.Count == 0;
 
+            // If the results builder need to update the results, the state of updater must be as follows
+            if (justAddedSome)
+            //strictly it should be a check of the added elements to be hosted by the ResultsRepresentation
+            //if the results plugin doesn't have this API, just check for elements that are not DataStorage to ignore the trivial cases like curtainwall grids, dimensions, isolated/error elements
+            {
+                // Added elements that are all DataStorage, or no longer resolvable, keep the
+                // flag set. Any other added element clears it and invalidates results.
+                foreach (ElementId elemId in data.GetAddedElementIds())
+                {
+                    Element elem = document.GetElement(elemId);
+                    if (((elem != null) && !(elem is DataStorage)))
+                    {
+                        justAddedSome = false;
+                        break;
+                    }
+                }
+            }
+
             // Update the status need if resultsBuilder has related package
             if (packages.Count > 0)
             {
                 List<Guid> outOfDatePackages = new List<Guid>();
                 List<Guid> outOfDatePackagesWithInOriginalPackageList = new List<Guid>();
-
-                // If the results builder need to update the results, the state of updater must be as follows
-                if (justAddedSome)
-                //strictly it should be a check of the added elements to be hosted by the ResultsRepresentation
-                //if the results plugin doesn't have this API, just check for elements that are not DataStorage to ignore the trivial cases like curtainwall grids, dimensions, isolated/error elements
-                {
-                    // Added elements that are all DataStorage, or no longer resolvable, keep the
-                    // flag set. Any other added element clears it and invalidates results.
-                    foreach (ElementId elemId in data.GetAddedElementIds())
-                    {
-                        Element elem = document.GetElement(elemId);
-                        if (((elem != null) && !(elem is DataStorage)))
-                        {
-                            justAddedSome = false;
-                            break;
-                        }
-                    }
-                }
 
                 // The same packages list drives every per-package decision in this pass.
                 foreach (ResultsPackage package in packages)

@@ -5,6 +5,7 @@ using System.Linq;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ResultsBuilder;
+using Autodesk.Revit.DB.ResultsBuilder.RemoteResults;
 using Autodesk.Revit.DB.ResultsBuilder.Storage;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
@@ -158,5 +159,41 @@ public class ResultsBuilderTests
         // 1.35 × dead + 1.5 × live at each station.
         IList<BarNodeResult> results = package.GetBarNodeResults(new[] { Beam }, new[] { Uls }, new[] { LinearResultType.Fx });
         Assert.Equal(new[] { 19.5, 39.0 }, results.Select(r => Math.Round(r.Value, 6)));
+    }
+
+    /// <summary>A reachable provider that keeps its packages remote and gives no answer to actions.</summary>
+    private class RemoteProvider : IResultsProvider
+    {
+        public Guid GUID { get; } = Guid.NewGuid();
+        public string Name => "Remote";
+        public string VendorId => "VENDOR";
+        public string VendorDescription => "";
+        public ProviderStatus Status => ProviderStatus.Accessible;
+        public IList<ResultsPackageDescriptor> Get(Autodesk.Revit.DB.ResultsBuilder.RemoteResults.GetType type, Document document, ControlType controlType) => null;
+        public void Load(IList<ResultsPackage> packages, Document document, ControlType controlType) { }
+        public void Query<T>(ResultsPackage package, ICollection<ElementId> elementIds, ICollection<ElementId> loadCases, ICollection<T> resultTypes, Document document, ControlType controlType) { }
+        public void Update(UpdateType type, Document document, IList<ResultsPackageDescriptor> descriptors, ControlType controlType) { }
+        public object Action(ProviderAction action, object arguments) => null;
+        public event ResultsChanged ResultsPackageChanged { add { } remove { } }
+    }
+
+    [Fact]
+    public void TheUpdaterMarksRemoteDescriptorsOutOfDateWhenAnElementIsAddedToADocumentWithoutPackages()
+    {
+        var application = new Application();
+        Document document = Open(application);
+        ResultsBuilderApplication.RegisterResultsBuilderUpdater();
+        var descriptor = new ResultsPackageDescriptor(new RemoteProvider(), Guid.NewGuid(), "Remote analysis") { ResultsStatus = ResultsStatus.Succeeded };
+        RemoteResultsAccess.AddDescriptors(document, new[] { descriptor }, null);
+
+        using (var transaction = new Transaction(document, "Add level"))
+        {
+            transaction.Start();
+            Level.Create(document, 10.0);
+            transaction.Commit();
+        }
+
+        Assert.Empty(ResultsAccess.CreateResultsAccess(document).ResultsPackages);
+        Assert.Equal(ResultsStatus.OutOfDate, descriptor.ResultsStatus);
     }
 }
