@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using Autodesk.Http;
 using Autodesk.Revit.CloudWorksharing.Shared;
 using Microsoft.Extensions.DependencyInjection;
@@ -11,7 +11,7 @@ namespace Autodesk.Revit.CloudWorksharing.Clients.Shared
     public abstract class CloudWorksharingClientProviderBase<T> : ICloudWorksharingClientProvider<T>
     {
         private readonly object _lockObject = new object();
-        private readonly Dictionary<string, T> _clients = new Dictionary<string, T>();
+        private readonly ConcurrentDictionary<string, T> _clients = new ConcurrentDictionary<string, T>();
 
         protected abstract UriFragment GetHostUri(string region);
 
