@@ -62,10 +62,12 @@ namespace Autodesk.Revit.Addin.Support.View
             var newValue = (bool?)e.NewValue;
 
             // Null after false subscribes to Closed, so the result the window closes with is
-            // written back into Result.
+            // written back into the target's Result.
             if (!newValue.HasValue && oldValue == false)
             {
-                window.Closed += WindowClosed;
+                EventHandler closed = null;
+                closed = (sender, args) => WindowClosed(target, sender, closed);
+                window.Closed += closed;
             }
 
             // Equal values are skipped, so the write-back from WindowClosed does not set
@@ -77,16 +79,16 @@ namespace Autodesk.Revit.Addin.Support.View
         }
 
         /// <summary>
-        /// Copies the closing DialogResult into Result, then unsubscribes so that each subscription
-        /// fires once.
+        /// Copies the closing DialogResult into the target's Result, then unsubscribes so that each
+        /// subscription fires once.
         /// </summary>
-        private static void WindowClosed(object sender, EventArgs e)
+        private static void WindowClosed(DependencyObject target, object sender, EventHandler handler)
         {
             Check.IsNotNull(sender, nameof(sender));
 
             var window = (Window)sender;
-            SetResult(window, window.DialogResult);
-            window.Closed -= WindowClosed;
+            SetResult(target, window.DialogResult);
+            window.Closed -= handler;
         }
 
         #endregion
