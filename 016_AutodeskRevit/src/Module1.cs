@@ -901,8 +901,8 @@ internal partial class Module1
     {
         if (managedObj == null)
         {
-            // Unlike the pointer converters, this one has no separate branch for a null convParam.
-            if (convParam.Option != ManagedProxyToNativeOption.ReplaceWithNullPtr)
+            // As in the pointer converters, a null convParam leaves the target value unchanged.
+            if (convParam != null && convParam.Option != ManagedProxyToNativeOption.ReplaceWithNullPtr)
             {
                 string fnName = "APIAColorProxyTypeConverter::ManagedToNative";
                 throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(

@@ -44,6 +44,14 @@ public unsafe class ConverterRulesTests
     }
 
     [Fact]
+    public void A_missing_colour_without_a_parameter_leaves_the_target_as_it_was()
+    {
+        uint target = 7;
+        Module1.ConvertColorToNative(null, &target, null);
+        Assert.Equal(7u, target);
+    }
+
+    [Fact]
     public void Custom_field_data_moves_out_of_its_slot_while_row_data_is_only_viewed()
     {
         var data = Module1.@new(152);
