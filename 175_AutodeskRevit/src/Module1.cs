@@ -90,14 +90,13 @@ internal partial class Module1 {
         return properties;
     }
     /// <summary>
-    /// Unlike the other converters, this one never checks convParam for null, so a null color with
-    /// a null convParam throws NullReferenceException on the Option read. Under NullAllowed the
-    /// target color slot is left unchanged instead of being zeroed, because a packed uint color has
-    /// no null value.
+    /// As in the other converters, a null color with a null convParam leaves the target as it is.
+    /// Under NullAllowed the target color slot is left unchanged instead of being zeroed, because a
+    /// packed uint color has no null value.
     /// </summary>
     internal static unsafe void ConvertColorToNative(Autodesk.Revit.Proxy.DB.ColorProxy managedObj, uint* nativeObj, ManagedProxyToNativeParameter convParam) {
         if (managedObj is null) {
-            if (convParam.Option != ManagedProxyToNativeOption.NullAllowed) {
+            if (!(convParam is null) && convParam.Option != ManagedProxyToNativeOption.NullAllowed) {
                 throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship\\2026_px64\\Source\\Foundation\\UtilityAPI\\Source\\APIAColorProxyTypeConverter.h", 40, "APIAColorProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
             }
         }

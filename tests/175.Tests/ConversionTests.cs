@@ -24,6 +24,14 @@ public class ConversionTests
     }
 
     [Fact]
+    public unsafe void ManagedToNative_AMissingColorWithoutAParameter_LeavesTheTargetAsItWas()
+    {
+        uint target = 7;
+        Module1.ConvertColorToNative(null, &target, null);
+        Assert.Equal(7u, target);
+    }
+
+    [Fact]
     public unsafe void NativeToManaged_FromASlot_TakesOwnershipAndEmptiesTheSlot()
     {
         var geometry = Module1.@new(56);
