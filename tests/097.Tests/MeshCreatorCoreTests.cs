@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Autodesk.FCC.Abstractions;
 using Autodesk.FCC.RevitAdapter;
 using Autodesk.Revit.Addin.FormaAnalysisUI.Core;
@@ -27,6 +29,24 @@ namespace FormaAnalysisUI.Tests
             public IMesh Transformed(ITransform transform) => this;
             public IList<IXYZ> GetTriangleVertices(int i) => i == 0 ? new[] { Vertices[0], Vertices[1], Vertices[2] } : new[] { Vertices[2], Vertices[1], Vertices[3] };
             private static IXYZ P(double x, double y) => new XYZAdapter(new XYZ(x, y, 0));
+        }
+
+        // A link turned 45 degrees about the vertical axis.
+        private sealed class Turn45 : ITransform
+        {
+            public IXYZ OfPoint(IXYZ p) => new SimpleXYZ((p.X - p.Y) / Math.Sqrt(2), (p.X + p.Y) / Math.Sqrt(2), p.Z);
+        }
+
+        [Fact]
+        public void ALinksOutlineTurnedByFortyFiveDegreesHoldsAllItsTurnedCorners()
+        {
+            MethodInfo transformOutline = typeof(MeshCreatorCore).GetMethod("TransformOutline", BindingFlags.NonPublic | BindingFlags.Static);
+            var turn = new Turn45();
+
+            var outline = (SimpleOutline)transformOutline.Invoke(null, new object[] { new SimpleOutline(0, 0, 0, 1, 1, 1), turn });
+
+            foreach (var corner in new[] { new SimpleXYZ(1, 0, 0), new SimpleXYZ(0, 1, 1) })
+                Assert.True(outline.Contains(turn.OfPoint(corner), 1e-9), $"{turn.OfPoint(corner)} is outside");
         }
 
         [Fact]
