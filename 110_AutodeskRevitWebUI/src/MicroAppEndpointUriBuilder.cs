@@ -165,9 +165,9 @@ namespace Autodesk.Revit.WebUI
                else
                {
                   var basePath = uriBuilder.Path;
-                  // If the base path already ends with "/", this produces a double slash, e.g.
-                  // "/api/" + "app" gives "/api//app".
-                  uriBuilder.Path = string.IsNullOrEmpty(basePath) ? pathComponentString : basePath + "/" + pathComponentString;
+                  // A trailing "/" of the base path is dropped first, so "/" + "app" gives "/app"
+                  // and "/api/" + "app" gives "/api/app".
+                  uriBuilder.Path = string.IsNullOrEmpty(basePath) ? pathComponentString : basePath.TrimEnd('/') + "/" + pathComponentString;
                }
             }
 

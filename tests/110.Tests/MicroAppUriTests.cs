@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.CloudConfiguration;
 using Autodesk.Revit.UI;
+using Autodesk.Revit.WebUI;
 using Autodesk.Revit.WebUI.Oui;
 using CloudConfiguration.Tests;
 using VendorClients.Tests;
@@ -80,6 +81,25 @@ namespace WebUI.Tests
 
             Assert.Null(baseUri);
             Assert.Null(fullUri);
+        }
+    }
+
+    public class MicroAppPathTests
+    {
+        // A micro app whose path goes after the endpoint's own path.
+        sealed class AppPathBuilder : MicroAppEndpointUriBuilder
+        {
+            public AppPathBuilder() : base("app") { }
+            protected override string GetPath(Application application) => "app";
+            public string Build(string baseUri) => BuildUri(baseUri, null, OuiHostEnv.None);
+        }
+
+        [Theory]
+        [InlineData("https://host.example", "https://host.example:443/app")]
+        [InlineData("https://host.example/api/", "https://host.example:443/api/app")]
+        public void TheAppsPathFollowsTheEndpointsPathAfterOneSlash(string endpoint, string uri)
+        {
+            Assert.Equal(uri, new AppPathBuilder().Build(endpoint));
         }
     }
 }
