@@ -40,6 +40,10 @@ public class ComplexSingleSerializer : ComplexValueSerializer
             {
                 serializer = new PrimitiveArraySerializer();
             }
+            else if (element is PrimitiveMapBase)
+            {
+                serializer = new PrimitiveMapSerializer();
+            }
             else if (element is IPrimitiveValue)
             {
                 serializer = new PrimitiveSerializer();

@@ -71,6 +71,19 @@ public class SerializerTests
     }
 
     [Fact]
+    public void PrimitiveMapProperty_IsWrittenAsAMap()
+    {
+        var root = new GenericComplexSingle("t:root-1.0.0", new Dictionary<string, IValue>
+        {
+            ["sizes"] = new PrimitiveMap<int>(new Dictionary<string, int> { ["a"] = 1, ["b"] = 2 }),
+        });
+
+        var json = ComponentSerializer.Serialize(root, null);
+
+        Assert.Equal("""{"a":1,"b":2}""", json["$value"]!["sizes"]!["$value"]!.ToString(Formatting.None));
+    }
+
+    [Fact]
     public void InvalidInputs_AreRejected()
     {
         var open = Item("t:open-1.0.0", 1);
