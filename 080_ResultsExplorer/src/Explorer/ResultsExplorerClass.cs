@@ -560,7 +560,6 @@ namespace ResultsExplorer.Explorer
                 return Result.Failed;
             }
 
-            RevitDocument = document;
             Dialog_ResultsForm.RevitDocument = document;
 
             GuidFromResultsManger = analysisFromManager;
@@ -571,6 +570,9 @@ namespace ResultsExplorer.Explorer
             Dialog_ResultsForm.Focus();
 
             Dialog_OnChangedDocumentView(document, view);
+            // Set only after the call, which compares the previous document with this one to
+            // detect a project change.
+            RevitDocument = document;
 
             return Result.Succeeded;
         }
