@@ -32,7 +32,7 @@ namespace OrderData.Utils
                 var doc = uiApp.ActiveUIDocument.Document;
                 switch (modelType)
                 {
-                    case SupportedDataType.Parcels:
+                    case SupportedDataType.Terrain:
                         CreateTerrainFromSelection(doc, context.SelectedMeshes, curveLoopPoints);
                         break;
                     case SupportedDataType.Buildings:
