@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using Advance.AdvTranslations;
+using Autodesk.AdvanceSteel.ConstructionTypes;
+using Autodesk.Revit.DB.Structure;
 using Autodesk.SteelConnectionsDB.Utils;
 using Xunit;
 
@@ -26,5 +28,13 @@ public class CodeCheckUtilsTests
         {
             Directory.Delete(folder, true);
         }
+    }
+
+    [Fact]
+    public void ACalculationStatusMapsToTheCodeCheckingStatusOfTheSameName()
+    {
+        Assert.Equal(StructuralConnectionCodeCheckingStatus.Failed, CodeCheckUtils.CalculationStatusMap[UserAutoConstructionObject.NodeStatus.Failed]);
+        Assert.Equal(StructuralConnectionCodeCheckingStatus.Warning, CodeCheckUtils.CalculationStatusMap[UserAutoConstructionObject.NodeStatus.Warning]);
+        Assert.Equal(StructuralConnectionCodeCheckingStatus.OK, CodeCheckUtils.CalculationStatusMap[UserAutoConstructionObject.NodeStatus.OK]);
     }
 }

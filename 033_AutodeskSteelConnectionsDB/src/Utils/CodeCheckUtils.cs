@@ -62,15 +62,14 @@ namespace Autodesk.SteelConnectionsDB.Utils
 
     #region #calculationResultsMap
     /// <summary>
-    /// Maps a node calculation status to the Revit code-checking status; NoIntact and OK both map
-    /// to NoCheck.
+    /// Maps a node calculation status to the Revit code-checking status; NoIntact maps to NoCheck.
     /// </summary>
     public static Dictionary<UserAutoConstructionObject.NodeStatus, StructuralConnectionCodeCheckingStatus> CalculationStatusMap = new Dictionary<UserAutoConstructionObject.NodeStatus, StructuralConnectionCodeCheckingStatus>()
     {
       { UserAutoConstructionObject.NodeStatus.NoIntact, StructuralConnectionCodeCheckingStatus.NoCheck },
-      { UserAutoConstructionObject.NodeStatus.Failed, StructuralConnectionCodeCheckingStatus.Warning },
-      { UserAutoConstructionObject.NodeStatus.Warning, StructuralConnectionCodeCheckingStatus.Overdesigned },
-      { UserAutoConstructionObject.NodeStatus.OK, StructuralConnectionCodeCheckingStatus.NoCheck }
+      { UserAutoConstructionObject.NodeStatus.Failed, StructuralConnectionCodeCheckingStatus.Failed },
+      { UserAutoConstructionObject.NodeStatus.Warning, StructuralConnectionCodeCheckingStatus.Warning },
+      { UserAutoConstructionObject.NodeStatus.OK, StructuralConnectionCodeCheckingStatus.OK }
     };
     #endregion
   }
