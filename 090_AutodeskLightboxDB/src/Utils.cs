@@ -219,8 +219,12 @@ namespace Autodesk.LightboxDB
         {
             GetRvtReferences(doc, strLBProjectId, assoc.IsLocalGroup, assoc.LocalId!, ref localCounterparts);
             // Both sides of the association are resolved into the same list, so the caller gets
-            // local and external counterparts together.
-            GetRvtReferences(doc, strLBProjectId, assoc.IsExternalGroup, assoc.ExternalId!, ref localCounterparts);
+            // local and external counterparts together. The external side is an element of this
+            // document only under the local project reference; otherwise its id is in a linked model.
+            if (assoc.ReferenceId == LightboxCore.ReferencesRepoHelper.GetLocalProjectReferenceId(strLBProjectId))
+            {
+                GetRvtReferences(doc, strLBProjectId, assoc.IsExternalGroup, assoc.ExternalId!, ref localCounterparts);
+            }
         }
 
         internal static Reference? GetReferenceInHostDocForElementInRevitLinkedInstance(Document document, string linkPathName, ElementId linkedElemId)

@@ -78,6 +78,19 @@ public class AssociationRoundTripTests
     }
 
     [Fact]
+    public void TheExternalSideOfALinkedAssociationIsNoHostElement()
+    {
+        Associate();
+        // Element 31 of another model, under a reference that is not the local project's.
+        var linked = new LightboxCore.Model.Association("30", ReferencesRepoHelper.GetLocalProjectReferenceId(ProjectId) + 1, "31", -1, 0);
+        IList<Reference> refs = new List<Reference>();
+
+        Utils.GetRvtReferences(m_doc, ProjectId, linked, ref refs);
+
+        Assert.Equal(new[] { 30L }, refs.Select(r => r.ElementId.Value));
+    }
+
+    [Fact]
     public void AssociatingTwoPhysicalElementsIsRefused()
     {
         using (var t = new Transaction(m_doc, "Associate"))
