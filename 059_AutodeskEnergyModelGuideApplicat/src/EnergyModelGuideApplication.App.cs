@@ -127,8 +127,8 @@ public class EnergyModelGuideApplication : IExternalApplication
 
     private void OnThemeChanged(object sender, ThemeChangedEventArgs e)
     {
-        // Only changes of the SystemMode kind are acted on.
-        if (e.ThemeChangedType != ThemeType.System)
+        // Only changes of the UI theme, or of the system mode it may follow, are acted on.
+        if (e.ThemeChangedType is not (ThemeType.UITheme or ThemeType.System))
             return;
 
         // _mainPage is null until the pane has been registered.
