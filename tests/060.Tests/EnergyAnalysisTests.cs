@@ -155,6 +155,19 @@ public class EnergyAnalysisTests : IClassFixture<EnergyAnalysisTests.Session>
     }
 
     [Fact]
+    public void SelectingTheEnergySettingsWithNoDocumentOpenDoesNothing()
+    {
+        var empty = new UIApplication(new Application());
+        var args = (ExecutedEventArgs)Activator.CreateInstance(typeof(ExecutedEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null,
+            new object[] { new ExecutedEventArgsProxy() }, null);
+
+        foreach (EventHandler<ExecutedEventArgs> handler in m_session.Proxy.GetCommandHandlers("ID_SELECT_EAM_SETTINGS", 1))
+            handler(empty, args);
+
+        Assert.Null(empty.ActiveUIDocument);
+    }
+
+    [Fact]
     public void ASurfacesPolyLoopOffItsPlaneFailsThePlanarityCheck()
     {
         // A roof surface whose fourth vertex is a foot above the plane of the other three.

@@ -76,13 +76,13 @@ namespace EnergyAnalysis
             {
                 // The selection is replaced with just the settings element, dropping anything
                 // previously selected.
-                var settings = EnergyDataSettings.GetEnergyDataSettings(e.ActiveDocument);
                 Autodesk.Revit.UI.UIApplication app = sender as Autodesk.Revit.UI.UIApplication;
                 Autodesk.Revit.UI.UIDocument? doc = app?.ActiveUIDocument;
                 if (doc == null)
                 {
                     return;
                 }
+                var settings = EnergyDataSettings.GetEnergyDataSettings(e.ActiveDocument);
                 HashSet<Autodesk.Revit.DB.ElementId> list = new HashSet<Autodesk.Revit.DB.ElementId>
                 {
                     settings.Id
