@@ -92,7 +92,7 @@ namespace Autodesk.Revit.Addin.MEPSizingCalculator.RevitContext.ISizableElement
             {
                 return null;
             }    
-            // The system type is read through the duct system type parameter id; if it is absent
+            // The system type is read through the piping system type parameter id; if it is absent
             // or does not resolve to a piping system type, null is returned.
             if (pipe.get_Parameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM)?.AsElementId() is { } id)
             {
