@@ -38,8 +38,8 @@ internal static class NativeInterop
 
     /// <summary>
     /// Takes the queued picks from the front: the first one <paramref name="allow"/> lets through, or each one it lets
-    /// through when <paramref name="multiple"/>; the others the filter turns down. An empty queue is a cancel, and so
-    /// is a single pick that nothing in the queue passes.
+    /// through when <paramref name="multiple"/>, up to an invalid id (Finish); the others the filter turns down. An empty
+    /// queue is a cancel, and so is a single pick that nothing in the queue passes.
     /// </summary>
     private static List<Element> Pick(SelectionProxy scope, bool multiple, System.Func<Element, bool> allow)
     {
@@ -48,6 +48,8 @@ internal static class NativeInterop
         var picked = new List<Element>();
         while (queue.Count > 0 && (multiple || picked.Count == 0))
         {
+            // An invalid id is the user finishing a multiple pick: what follows goes to the next prompt.
+            if (multiple && queue[0] == ElementId.InvalidElementId) { queue.RemoveAt(0); break; }
             Element element = scope.Document.Document.GetElement(queue[0]);
             queue.RemoveAt(0);
             if (element != null && allow(element)) picked.Add(element);
