@@ -321,6 +321,27 @@ namespace TagByExample
           .OfType<IndependentTag>()
           .ToList();
       }
+      else
+      {
+        // With nothing selected, the user picks the example tags first.
+        try
+        {
+          independentTags = uiDoc.Selection.PickObjects(ObjectType.Element, new IndependentTagSelectionFilter(), Resources.String_SelectTagsPrompt)
+            .Select(r => doc.GetElement(r))
+            .OfType<IndependentTag>()
+            .ToList();
+        }
+        catch (OperationCanceledException)
+        {
+          return;
+        }
+
+        if (independentTags.Count == 0)
+        {
+          TaskDialog.Show(Resources.String_TagByExample, Resources.String_NoTagsSelected);
+          return;
+        }
+      }
 
       var allValidTags = independentTags.All(IndependentTagSelectionFilter.IsAllowedTag);
 

@@ -76,6 +76,17 @@ public class TagByExampleTests
     }
 
     [Fact]
+    public void WithNothingSelectedTheExampleTagsArePickedFirst()
+    {
+        // The user picks tags 20 and 22 and a door (which the tag prompt turns down), finishes (-1), then picks the targets.
+        UIDocument uiDocument = Open(out _, new long[0], 20, 22, 11, -1, 12, 15);
+
+        ReplicateTagsOnMatchingHosts.Execute(uiDocument);
+
+        Assert.Equal("Door Tag on 12 at 7.5,2; Window Tag on 15 at 24,1", NewTags(uiDocument.Document));
+    }
+
+    [Fact]
     public void AWallTagIsCopiedOntoAnotherPickedWall()
     {
         UIDocument uiDocument = Open(out _, new long[] { 5 }, 6);
