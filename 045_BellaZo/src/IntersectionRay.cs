@@ -93,15 +93,13 @@ namespace BellaZo
             var ln = new Line3d();
             ln.Set(NewMinPoint, NewMAXPoint);
             // Hit points are stored for the body at the chosen resolution; a body that has not
-            // been set makes this call fail.
+            // been set makes this call fail. Hits of an earlier ray are dropped first.
+            m_LstPoints.Clear();
             IsIntersecting = m_IntersectionObject.GetModeler(m_eResolution).IntersectWith(ln, out m_HitPoints);
             if (IsIntersecting == true)
             {
                 foreach (Point3d pt in m_HitPoints)
                 {
-                    // Results are appended rather than replacing what is there, so hits from
-                    // earlier calls on the same body stay in the list and are merged into the
-                    // sorted array.
                     m_LstPoints.Add(new MyPoint(pt, pt.DistanceTo(NewMinPoint)));
                 }
                 // Sorting by distance from the segment start puts the hits in order along the ray.
@@ -143,7 +141,7 @@ namespace BellaZo
         {
             get
             {
-                // Z order comes from the accumulated list, not the distance-ordered array; with no
+                // Z order comes from the list of hits, not the distance-ordered array; with no
                 // hits First throws.
                 return m_LstPoints.OrderByDescending(Ptx => Ptx.ZValue).ToList().First().Point;
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Autodesk.AdvanceSteel.ConstructionTypes;
+using Autodesk.AdvanceSteel.Geometry;
 using Autodesk.AdvanceSteel.Modelling;
 using SteelHost;
 using Xunit;
@@ -111,6 +112,22 @@ namespace BellaZo.Tests
 
             Assert.IsType<InvalidOperationException>(run.Exception);
             Assert.Empty(run.Joint.CreatedObjects);
+        }
+
+        [Fact]
+        public void ARayCastAgainAtTheSameBeamGivesOnlyItsOwnHits()
+        {
+            var beam = new StraightBeam("HEA#@§@#HEA200", new Point3d(0, 0, 3000), new Point3d(4000, 0, 3000), Vector3d.kZAxis);
+            var ray = new IntersectionRay(beam, 500.0, 500.0);
+            int hits = 0;
+
+            Assert.True(ray.IntersectWith(new Point3d(1000, 0, 3000), Vector3d.kZAxis, ref hits));
+            Assert.True(ray.IntersectWith(new Point3d(3000, 0, 3000), Vector3d.kZAxis, ref hits));
+
+            // The second ray enters the beam's bottom and leaves its top, both at x = 3000.
+            Assert.Equal(2, hits);
+            Assert.All(ray.GetHitPointArray, p => Assert.Equal(3000, p.x, 3));
+            Assert.Equal(3100, ray.GetHighestZPoint.z, 3);
         }
     }
 
