@@ -80,7 +80,8 @@ namespace BellaZo
             }
         }
         /// <summary>
-        /// Vector form, used only by the Tophat bend without Top or Btm in its name.
+        /// Vector form: the direction and drop of a closure or Tophat bend. One with Top or Btm in
+        /// its name takes only the drop from it, and its legs from the form below.
         /// </summary>
         public void SetBendSpecs(Vector3d Length_1_P, Vector3d Length_2_N, double Radius)
         {
@@ -134,6 +135,7 @@ namespace BellaZo
             List<Point3d> BendPoints = null;
             switch (m_BendType)
             {
+                case Norvolio_Enums.mwBendType.mwBendClosure:
                 case Norvolio_Enums.mwBendType.mwBendType_Tophat:
                     {
                         // "Top" is checked before "Btm", so a name containing both takes the Top

@@ -129,6 +129,30 @@ namespace BellaZo.Tests
             Assert.All(ray.GetHitPointArray, p => Assert.Equal(3000, p.x, 3));
             Assert.Equal(3100, ray.GetHighestZPoint.z, 3);
         }
+
+        [Fact]
+        public void AClosureBendBlockHoldsItsRail()
+        {
+            var made = new System.Collections.Generic.List<PolyBeam>();
+            EventHandler<Autodesk.AdvanceSteel.CADLink.Database.DatabaseEventArgs> appended = (s, e) => { if (e.Obj is PolyBeam p) made.Add(p); };
+            var drawing = Autodesk.AdvanceSteel.DocumentManagement.DocumentManager.GetCurrentDocument().CurrentDatabase;
+            drawing.ObjectAppended += appended;
+            try
+            {
+                var bend = new CreateBendBase("HB");
+                bend["CHS#@§@#CHS 42.4x3.2"] = Norvolio_Enums.mwBendType.mwBendClosure;
+                bend.SetBendSpecs(new Vector3d(1, 0, 0), new Vector3d(0, 457, 0), 140);
+                bend.CreateBendBlockDatabase();
+            }
+            finally
+            {
+                drawing.ObjectAppended -= appended;
+            }
+
+            // Down 457 and 40 along, 260 on, back up and 300 back to the start.
+            Assert.Equal(new[] { "40,0,-457", "300,0,-457", "300,0,0", "0,0,0" },
+                         Assert.Single(made).Polyline.Vertices.Select(v => FormattableString.Invariant($"{v.x:0.#},{v.y:0.#},{v.z:0.#}")));
+        }
     }
 
     internal static class MatrixExtensions
