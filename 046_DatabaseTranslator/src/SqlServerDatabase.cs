@@ -87,7 +87,7 @@ namespace DatabaseTranslator
                     type = "int";
                     break;
                 case "System.Decimal":
-                    type = "numeric";
+                    type = "numeric(18, 6)";
                     break;
                 case "System.Double":
                     type = "float";

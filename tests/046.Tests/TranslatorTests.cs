@@ -59,5 +59,13 @@ namespace DatabaseTranslator.Tests
             table.PrimaryKey = new[] { table.Columns["Code_de"] };
             Assert.Equal("SELECT [Name],[Code_de],[Weight] FROM [Profiles]", Info(table).buildSelectWithoutLanguageColumns(table));
         }
+
+        [Fact]
+        public void DecimalColumnsAreCreatedWithPlacesForTheFraction()
+        {
+            var table = new DataTable("Rates");
+            table.Columns.Add("Rate", typeof(decimal));
+            Assert.Equal("CREATE TABLE [Rates] ([Rate] numeric(18, 6) )", DatabaseUtilities.buildCreateTableSQL("Rates", table));
+        }
     }
 }
