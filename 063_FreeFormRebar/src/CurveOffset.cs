@@ -202,10 +202,9 @@ namespace FreeFormRebar
                     {
                         Curve offsetedPortion = curvePortions[j];
 
-                        // This is the input entry itself, not a copy. Assigning CurveTrf below
-                        // replaces the input's curve in place, and every portion of one
-                        // intersection reuses this same object.
-                        IntersectionInfo offsetedCurve = Intersections[i];
+                        // A copy of the input entry for each portion, so assigning CurveTrf below
+                        // leaves the input's curve as it was and each portion keeps its own curve.
+                        IntersectionInfo offsetedCurve = new IntersectionInfo(Intersections[i]);
 
                         bool invalidOffset = false;
 
