@@ -94,9 +94,9 @@ namespace Autodesk.Revit.WebUI.Oui.ScenarioMicroApps
 
         private static void OnThemeChanged(object? sender, ThemeChangedEventArgs args)
         {
-            // Only system-driven theme changes are forwarded; other theme change kinds are
-            // ignored.
-            if (args.ThemeChangedType != ThemeType.System)
+            // Only changes of the UI theme, or of the system mode it may follow, are forwarded;
+            // other theme change kinds are ignored.
+            if (args.ThemeChangedType is not (ThemeType.UITheme or ThemeType.System))
                 return;
             
             try
