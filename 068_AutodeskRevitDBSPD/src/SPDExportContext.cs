@@ -718,9 +718,10 @@ namespace Autodesk.Revit.DB.SPD
                     {
                         try
                         {
-                            groupEle.AddLink("Element", element.LinkageName);
-
+                            // The block goes first: on a name collision no link to the other block is left behind.
                             var tempGroup = m_spdWriter.AddBlock("Group", element.LinkageName);
+
+                            groupEle.AddLink("Element", element.LinkageName);
 
                             tempGroup.AddParameter("transform", "double16", element.Transform, null);
 

@@ -58,6 +58,30 @@ namespace Autodesk.Revit.DB.SPD.Tests
             }
         }
 
+        [Fact]
+        public void LinksSharingAName_ArePlacedOnceEach()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "068-" + Guid.NewGuid().ToString("N") + ".json");
+            try
+            {
+                var context = new SPDExportContext(new Document(), file);
+                var scene = (SPDScene)typeof(SPDExportContext).GetField("m_scene", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(context);
+                scene.addView("Scene");
+                scene.getCurrentView().LinkedElements.Add(new LinkedElement { GeometryName = "A", LinkageName = "X_link" });
+                scene.getCurrentView().LinkedElements.Add(new LinkedElement { GeometryName = "B", LinkageName = "X_link" });
+                Assert.True(context.saveToSPD());
+
+                JsonArray blocks = JsonNode.Parse(File.ReadAllText(file))["blocks"].AsArray();
+                JsonNode group = blocks.Single(b => (string)b["name"] == "Scene_camera_ObjectGroup");
+                Assert.Equal(new[] { "X_link", "X_link0" }, group["links"].AsArray().Select(l => (string)l["target"]));
+                Assert.Equal("B", (string)blocks.Single(b => (string)b["name"] == "X_link0")["links"][0]["target"]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         [Theory]
         [InlineData("Mats/metal/MetalUI.xml", "Metal")]
         [InlineData("WoodUI.xml", "__DEFAULT__")]
