@@ -155,18 +155,22 @@ namespace Advance.AdvPalette
         }
 
         /// <summary>
-        /// Any failure, including an unwritable path, is swallowed and leaves no error.
+        /// Writes a copy beside the file and puts it in place only once complete, so a failed save
+        /// leaves the previous file whole. Any failure, including an unwritable path, is swallowed
+        /// and leaves no error.
         /// </summary>
         public virtual void Serialize(string fileName)
         {
             try
             {
-                using (StreamWriter sw = new StreamWriter(File.Create(fileName)))
+                string tempFileName = fileName + ".tmp";
+                using (StreamWriter sw = new StreamWriter(File.Create(tempFileName)))
                 {
                     XmlSerializer xmlSerializer = new XmlSerializer(this.GetType());
                     xmlSerializer.Serialize(sw, this);
                     sw.Flush();
                 }
+                File.Move(tempFileName, fileName, true);
             }
             catch (Exception)
             {

@@ -10,6 +10,7 @@ public class PaletteDataTests : IDisposable
     public void Dispose()
     {
         if (File.Exists(m_file)) File.Delete(m_file);
+        if (File.Exists(m_file + ".tmp")) File.Delete(m_file + ".tmp");
     }
 
     [Fact]
@@ -48,5 +49,20 @@ public class PaletteDataTests : IDisposable
         again.Deserialize(m_file);
         Assert.Single(again.Groups);
         Assert.Equal(new[] { "_AstM4Beam", "", "_AstM4Column", "" }, again.Groups[0].Categories[0].Items.ConvertAll(i => i.Command));
+    }
+
+    [Fact]
+    public void FailedSaveKeepsTheSavedLayout()
+    {
+        var pd = new PaletteData { Name = "Structure" };
+        pd.Serialize(m_file);
+
+        // a character XML cannot hold makes the serializer fail partway through the save
+        pd.Name = "Beams\uD800";
+        pd.Serialize(m_file);
+
+        var loaded = new PaletteData();
+        loaded.Deserialize(m_file);
+        Assert.Equal("Structure", loaded.Name);
     }
 }
