@@ -71,14 +71,18 @@ namespace Advance.AdvPalette
         }
 
         /// <summary>
-        /// With grouping on, only the list changes; the element is not placed in any tab.
+        /// With grouping on, the element goes into the current tab, as Add places it.
         /// </summary>
         public void Insert(int nIndex, UIElement categ)
         {
             try 
             {
                 Categories.Insert(nIndex, categ);
-                if (!GroupCategories)
+                if (GroupCategories)
+                {
+                    GetCurrentTabCtrl().AddCategory(categ);
+                }
+                else
                 {
                     spCtrls.Children.Insert(nIndex, categ);
                 }
