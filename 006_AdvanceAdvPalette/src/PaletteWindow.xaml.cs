@@ -343,8 +343,8 @@ namespace Advance.AdvPalette
 
         /// <summary>
         /// On first run, default settings and palette files are copied to the user folder. After
-        /// that only the user copies are read and written. Any exception stops the rest of
-        /// initialization without being reported.
+        /// that only the user copies are read and written. Any exception releases what was set up
+        /// and is passed on, so the window is not created.
         /// </summary>
         private void InitializeControls()
         {
@@ -385,8 +385,7 @@ namespace Advance.AdvPalette
                 // m_Title does not exist yet, so the setter only stores the flag here.
                 AutoHide = m_PaletteData.AutoHide;
                 SolidColorBrush b = new SolidColorBrush();
-                // ConvertFromString throws on an unreadable colour, which ends initialization
-                // early.
+                // ConvertFromString throws on an unreadable colour, which fails initialization.
                 b.Color = (Color)ColorConverter.ConvertFromString(m_GeneralSettings.BkgColor);
                 rcBkgItemsColor.Fill = b;
                 BitmapImage bmp = null;
@@ -451,7 +450,7 @@ namespace Advance.AdvPalette
                 bk.RunWorkerCompleted += BackgroundWorkCompleted;
                 bk.RunWorkerAsync();
             }
-            catch (Exception e) { }
+            catch (Exception) { Dispose(); throw; }
         }
 
         private void BackgroundDoWork(object sender, DoWorkEventArgs e)
