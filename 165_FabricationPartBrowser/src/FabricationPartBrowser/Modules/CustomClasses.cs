@@ -230,12 +230,9 @@ namespace FabricationPartBrowser.Modules
 
                 if (bitmap != null)
                 {
-                    // This converts the GDI bitmap to a WPF source. The image is rebuilt on every
-                    // read.
-                    imageSource = Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(),
-                        IntPtr.Zero,
-                        System.Windows.Int32Rect.Empty,
-                        System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                    // This converts the GDI bitmap to a WPF source and frees its GDI handle. The
+                    // image is rebuilt on every read.
+                    imageSource = FabPartUtility.ChangeBitmapToImageSource(bitmap);
                 }
                 return imageSource;
             }
