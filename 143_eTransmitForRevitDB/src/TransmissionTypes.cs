@@ -43,7 +43,8 @@ namespace eTransmitForRevitDB
         UnableToDeleteSheets,
         UnableToDeleteViewsNotOnSheets,
         UnableToCloseDocument,
-        UnableToDeleteBackups
+        UnableToDeleteBackups,
+        UnableToSaveDocument
     }
 
     /// <summary>What a callback handler asks for after a failed file.</summary>

@@ -211,18 +211,20 @@ namespace eTransmitForRevitDB
                     options2.SetWorksharingOptions(wsOpt);
                 }
 
-                // A failed save is only journaled; the code still closes the file but leaves the
-                // original file in place.
+                // A failed save is journaled and returned as UnableToSaveDocument; the code still
+                // closes the file but leaves the original file in place.
                 doc.SaveAs(saveFileName, options2);
                 saved = true;
             }
             catch (Autodesk.Revit.Exceptions.InvalidOperationException e1)
             {
                 m_revitApp.WriteJournalComment("eTransmit - unable to save document " + fileName + " after upgrade. Extended message follows: " + e1.Message, true);
+                retVal = UpgradeFailureType.UnableToSaveDocument;
             }
             catch (Exception e1)
             {
                 m_revitApp.WriteJournalComment("eTransmit - unable to save document " + fileName + " after upgrade. Unexpected error occurred. Extended message follows: " + e1.Message, true);
+                retVal = UpgradeFailureType.UnableToSaveDocument;
             }
 
             // close the doc

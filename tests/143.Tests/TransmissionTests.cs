@@ -123,5 +123,18 @@ namespace eTransmitForRevitDB.Tests
             Assert.False(graph.FileIsDuplicate(PathOf("host.json"), PathOf("host.json"), app));
             Assert.True(graph.FileIsDuplicate(PathOf("host.json"), PathOf("links/host.json"), app));
         }
+
+        [Fact]
+        public void Upgrade_ReportsASaveThatFails()
+        {
+            File.WriteAllText(Path.Combine(m_dir, "plan.json"), "{\"title\": \"plan\", \"elements\": [{\"id\": 1, \"class\": \"ViewPlan\", \"name\": \"Level 1\", \"properties\": {\"ViewType\": \"FloorPlan\"}}]}");
+            var app = new Application();
+            // The model file is locked by another program when the upgrade saves it.
+            app.DocumentOpened += (s, e) => e.Document.DocumentSavingAs += (d, a) => throw new IOException("The file is in use by another process.");
+
+            UpgradeFailureType result = new eTransmitUpgradeOMatic(app).openUpgradeSave(PathOf("plan.json"), Options(m_dir));
+
+            Assert.Equal(UpgradeFailureType.UnableToSaveDocument, result);
+        }
     }
 }
