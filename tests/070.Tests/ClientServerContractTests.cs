@@ -56,5 +56,24 @@ namespace ClientServer.Tests
             Assert.Equal(new UserName("Bob"), bob);
             Assert.True(noOne.isNoOne());
         }
+
+        [Fact]
+        public void AtomWriteReportsABackupThatCannotBeMade()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "070-" + System.Guid.NewGuid().ToString("N"));
+            // A folder already holds the backup's name, so the backup file cannot be created.
+            Directory.CreateDirectory(Path.Combine(dir, "~3_459.rws.bak"));
+            try
+            {
+                using (var stream = new AtomFileStream(Path.Combine(dir, "3_459.rws"), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+                {
+                    Assert.False(stream.beginAtomWrite());
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }

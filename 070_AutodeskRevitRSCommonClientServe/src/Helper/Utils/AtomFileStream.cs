@@ -177,13 +177,13 @@ namespace Autodesk.Revit.RS.Common.ClientServer.Helper.Utils
         }
 
         /// <summary>
-        /// Begins the atomic write by creating a backup of the current content
+        /// Begins the atomic write by creating a backup of the current content, returns true if success, false otherwise
         /// </summary>
-        public void beginAtomWrite()
+        public bool beginAtomWrite()
         {
-            // The result of createBackup is not returned. After a failed backup there is no backup
-            // stream, so later failures cannot restore anything.
-            createBackup();
+            // After a failed backup there is no backup stream, so later failures cannot restore
+            // anything: the caller learns it from the false result.
+            return createBackup();
         }
 
 
