@@ -77,6 +77,19 @@ public class IssuesCloudTests : IClassFixture<CloudFixture>
     }
 
     [Fact]
+    public async Task Every_folder_that_is_not_deleted_is_kept_and_the_deleted_one_dropped()
+    {
+        const string files = "urn:adsk.wipprod:fs.folder:co.ProjectFiles158", old = "urn:adsk.wipprod:fs.folder:co.RecycleBin158", drawings = "urn:adsk.wipprod:fs.folder:co.Drawings158";
+        if (_cloud.Data.Find("folders", drawings) == null)
+            _cloud.Data.Root["folders"].AsArray().Add(new System.Text.Json.Nodes.JsonObject { ["id"] = drawings, ["path"] = "Drawings", ["deleted"] = false });
+
+        var kept = await _cloud.Services.GetRequiredService<IForgeClient>()
+            .FilterDeletedFolders("b." + ProjectId, new[] { files, old, drawings }, CancellationToken.None);
+
+        Assert.Equal(new[] { files, drawings }, kept);
+    }
+
+    [Fact]
     public async Task A_region_is_fetched_once_and_then_served_from_the_cache()
     {
         var cache = _cloud.Services.GetRequiredService<IRegionCache>();

@@ -134,13 +134,14 @@ public sealed class ForgeClient : IForgeClient
             .ProcessBatches(batch => _forgeDmClient.ExecuteCommand(CreateCommandRequest(batch), cancellationToken))
             .ConfigureAwait(false);
 
-        // Each batch response adds exactly one entry, read from data.isDeleted in its System
-        // attributes and converted to a string. A response without that path throws rather than
-        // being skipped.
-        result.AddRange(batchResponse.Select(r => r
+        // Each batch response lists the batch's folders that are not deleted, comma-separated, in
+        // data.isDeleted of its System attributes; each listed folder URN is one entry. A response
+        // without that path throws rather than being skipped.
+        result.AddRange(batchResponse.SelectMany(r => r
             .System
             .Attributes["data"]["isDeleted"]
-            .ToObject<string>()!));
+            .ToObject<string>()!
+            .Split(',', StringSplitOptions.RemoveEmptyEntries)));
 
         return result;
 
