@@ -1,4 +1,5 @@
 using Autodesk.Revit.Issues.Management.Caching;
+using Autodesk.Revit.Issues.Management.Helpers;
 using Autodesk.Revit.Issues.Management.ModelProvision;
 using Autodesk.Revit.Issues.Management.PushPins;
 using Xunit;
@@ -26,6 +27,12 @@ public class ModelInfoAndPinTests
 
         Assert.False(new PushPinConverter().TryCreatePushPinFromJson(pin, out var pushPin));
         Assert.Null(pushPin);
+    }
+
+    [Fact]
+    public void A_missing_document_is_not_metric()
+    {
+        Assert.False(new ModelUnitsProvider(null, null).IsMetric(null));
     }
 
     private sealed class Sequencer : IModelInfoLoadingSequencer

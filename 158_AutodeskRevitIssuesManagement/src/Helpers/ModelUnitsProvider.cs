@@ -18,13 +18,13 @@ public class ModelUnitsProvider : IModelUnitsProvider
 
     /// <summary>
     /// Treats the model as metric only when length uses one of the listed metric units; every other
-    /// unit counts as imperial.
+    /// unit counts as imperial, and so does a missing document.
     /// </summary>
-    public bool IsMetric(IDocument currentDocument)
+    public bool IsMetric(IDocument? currentDocument)
     {
         if (currentDocument == null)
         {
-            throw new ArgumentNullException(nameof(currentDocument));
+            return false;
         }
 
         // Only the length format is checked; other spec types may use different units.
