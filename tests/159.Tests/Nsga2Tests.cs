@@ -34,6 +34,16 @@ public class Nsga2Tests
     }
 
     [Fact]
+    public void AGoalTheWholeFrontSharesAddsNothingToTheCrowdingDistance()
+    {
+        List<Solution> front = [S(1, 1), S(1, 2), S(1, 3)];
+
+        Population.AssignCrowdingDistance(Minimize(), front);
+
+        Assert.Equal([double.PositiveInfinity, 1, double.PositiveInfinity], front.OrderBy(s => s.Results[1]).Select(s => s.Distance));
+    }
+
+    [Fact]
     public void SampleStaysOnTheStepGridWithinTheGene()
     {
         // 0.95 of [1, 3] rounds up to 3.25 on the 0.75 grid: the last grid value inside is 2.5.

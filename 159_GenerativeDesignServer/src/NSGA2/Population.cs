@@ -195,14 +195,14 @@ public class Population
             population.Sort((a, b) => goal.Compare(a.Results[index], b.Results[index]));
             var min = population[0];
             var max = population[^1];
-            // When all values of a goal are equal the range is zero, and inner distances become
-            // NaN.
+            // When all values of a goal are equal the range is zero, and the goal adds nothing to
+            // the inner distances.
             double range = max.Results[index] - min.Results[index];
 
             min.Distance = double.PositiveInfinity;
             max.Distance = double.PositiveInfinity;
             // Lists of one or two solutions have only end points, so every one gets infinity.
-            for (int i = 1; i < populationSize - 1; i++)
+            for (int i = 1; range != 0 && i < populationSize - 1; i++)
             {
                 population[i].Distance +=
                     (population[i + 1].Results[index] - population[i - 1].Results[index]) / range;
