@@ -44,6 +44,17 @@ public class Nsga2Tests
     }
 
     [Fact]
+    public async Task APopulationOfOneBreedsFromItsOnlySolution()
+    {
+        var population = new Population([new Solution(new SolveGeneration(0), [4], [1, 1])]);
+
+        var offspring = await Task.Run(() => population.CreateOffspring(new Genes([new Gene(0, 10)]), new Numbers(0.5), new SimulatedBinaryCrossover(20, 0), new PolynomialMutation(10, 0)).ToList())
+            .WaitAsync(TimeSpan.FromSeconds(10));
+
+        Assert.Equal([4d], Assert.Single(offspring));
+    }
+
+    [Fact]
     public void SampleStaysOnTheStepGridWithinTheGene()
     {
         // 0.95 of [1, 3] rounds up to 3.25 on the 0.75 grid: the last grid value inside is 2.5.

@@ -154,13 +154,14 @@ public class Population
 
         for (int i = 0; i < Size; i += 2)
         {
-            // Next includes both bounds, so any solution can be picked as a parent.
+            // Next includes both bounds, so any solution can be picked as a parent; a population of
+            // one pairs its only solution with itself.
             int p1 = random.Next(0, maxIdx);
             int p2;
             do
             {
                 p2 = random.Next(0, maxIdx);
-            } while (p1 == p2);
+            } while (p1 == p2 && maxIdx > 0);
 
             // Copies so crossover and mutation never touch the parents' genes.
             var o1 = Solutions[p1].GeneValues.ToArray();
