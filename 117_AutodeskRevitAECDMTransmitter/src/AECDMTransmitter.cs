@@ -173,8 +173,15 @@ namespace Autodesk.Revit.AECDMTransmitter
                         }
                     }
                 }
-                // Block current thread until all tasks cancelled successfully
-                Task.WhenAll(uploadTasks).Wait();
+                // Block current thread until all tasks end; the AggregateException thrown for a
+                // cancelled or failed upload is caught, so the sessions are cleared and the save aborted.
+                try
+                {
+                    Task.WhenAll(uploadTasks).Wait();
+                }
+                catch (AggregateException)
+                {
+                }
                 _sessions.Clear();
                 readyEvent.AbortSaveToCentral();
                 return;

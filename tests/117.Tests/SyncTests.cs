@@ -10,6 +10,7 @@ using Autodesk.Revit.CloudConfiguration;
 using Autodesk.Revit.CloudWorksharing.ModelData;
 using Autodesk.Revit.Config.Client;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Events;
 using CloudServer;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Hosting;
@@ -62,6 +63,46 @@ namespace Autodesk.Revit.AECDMTransmitter.Tests
 
                 Assert.Empty(cloud.Uploads);
                 Assert.Contains(application.Journal, line => line.Contains("GeneratePayloadFile failed"));
+            }
+            finally
+            {
+                addIn.OnShutdown(new ControlledApplication(application));
+                AdWebServicesBase.GetInstance().SignOut();
+                Application.DebugModes.Clear();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void FailedReadyToSaveCancelsThePendingUploadAndAbortsTheSave()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "aecdm-sync-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "tower.json"), Path.Combine(folder, "tower.json"));
+            foreach (string mode in new[] { "SkipDocsFccToggleCheck", "DisableAECDMCustomParameter" })
+                Application.DebugModes.Add(mode);
+            AdWebServicesBase.GetInstance().SignIn("tester", TimeSpan.FromHours(1));
+            var application = new Application { CurrentUsersDataFolderPath = folder };
+            application.AddInternalExtendedApiService<IModelDataWriteService, ModelDataWriteService>();
+            application.AddInternalExtendedApiService<ICloudConfigurationProvider, ICloudConfigurationProvider>(DispatchProxy.Create<ICloudConfigurationProvider, CloudConfiguration>());
+            var addIn = new AECDMTransmitterApplication();
+            // The host's raising of the sync events, one at a time: the failed event comes while the upload is under way.
+            void Raise(string name, object args) =>
+                typeof(Application).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(application, [args]);
+            try
+            {
+                addIn.OnStartup(new ControlledApplication(application));
+                Document document = application.OpenDocumentFile(Path.Combine(folder, "tower.json"));
+                DocumentVersion version = Document.GetDocumentVersion(document);
+                Raise("RaiseDocumentSynchronizingWithCentral", document);
+                var ready = new DocumentReadyToSaveToCentralEventArgs(document, SaveToCentralStage.PreTransferredToCloud, version.VersionGUID, version.NumberOfSaves);
+                Raise("RaiseDocumentReadyToSaveToCentral", ready);
+                Assert.False(ready.IsSaveToCentralAborted);
+
+                var failed = new DocumentReadyToSaveToCentralEventArgs(document, SaveToCentralStage.PreTransferredToCloud, version.VersionGUID, version.NumberOfSaves) { Status = RevitAPIEventStatus.Failed };
+                Raise("RaiseDocumentReadyToSaveToCentral", failed);
+
+                Assert.True(failed.IsSaveToCentralAborted);
             }
             finally
             {
