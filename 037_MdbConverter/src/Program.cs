@@ -156,10 +156,10 @@ namespace MdbConverter
                 }
             }
             // Without /format the output is SQLite. After this the list is never empty, so success
-            // depends only on the source file existing.
+            // depends only on the source file existing and being one a reader opens (.mdb or .mdf).
             if (formatSpec.Count == 0)
                 formatSpec.Add("sqlite");
-            return File.Exists(mdbPath) && formatSpec.Count > 0;
+            return File.Exists(mdbPath) && formatSpec.Count > 0 && DbReaderFactory.GetReader(mdbPath, skipObsolete) != null;
         }
         static void ExceptionHandler(object sender, UnhandledExceptionEventArgs args)
         {

@@ -24,6 +24,18 @@ namespace MdbConverter.Tests
             Assert.True(File.Exists(mdf));
         }
 
+        [Fact]
+        public void SourceThatIsNeitherMdbNorMdfIsRefusedAndLeavesTheOutputInPlace()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string source = Path.Combine(dir, "Db.txt");
+            File.WriteAllText(source, "data");
+            File.WriteAllText(Path.Combine(dir, "Db.sqlite"), "earlier output");
+            Assert.Equal(-1, Run("\"" + source + "\""));
+            Assert.True(File.Exists(Path.Combine(dir, "Db.sqlite")));
+        }
+
         static int Run(string args)
         {
             string dll = typeof(DbFactory).Assembly.Location;
