@@ -130,6 +130,26 @@ public class EnergyAnalysisTests : IClassFixture<EnergyAnalysisTests.Session>
     }
 
     [Fact]
+    public void GeneratingAgainForTheSameDocumentSendsItsStoredModelId()
+    {
+        Document document = Open();
+        var helper = new EnergyAnalysis.Helpers.RevitApiHelper(m_session.UIApplication);
+        helper.SaveModelName(document.Title);
+        helper.SaveModelId(42);
+        // The command uploads "<folder>\analysis.xml": the Windows path, a plain file name here.
+        File.WriteAllText(helper.GetInsight360AnalysisFolderPath() + "\\analysis.xml", "<gbXML/>");
+        string data = Directory.CreateTempSubdirectory().FullName;
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+        Directory.CreateDirectory(Path.Combine(data, "EnergyAnalysis"));
+        File.WriteAllText(Path.Combine(data, "EnergyAnalysis", "tou.accepted"), "");
+        Autodesk.Revit.AdWebServicesBase.GetInstance().SignIn("tester", TimeSpan.FromHours(1));
+        Task<Request> served = ServeOnce(200, "{\"ModelId\": 42}");
+
+        Assert.Equal(Result.Succeeded, new GenerateInsightCommand().sendToInsight(m_session.UIApplication));
+        Assert.Contains("name=ModelId\r\n\r\n42\r\n", served.Result.Body);
+    }
+
+    [Fact]
     public void AServerErrorThatIsNotJsonThrows()
     {
         string gbxml = ExportGbxml(Open());

@@ -98,7 +98,8 @@ namespace EnergyAnalysis
             string existingProjTitle = helper.GetModelName();
             string currentProjTitle = doc.Title;
             // A changed document title drops the stored model id, so oldModelId stays -1 and any
-            // returned id is saved.
+            // returned id is saved. Otherwise the stored id is sent with the upload ("-1", sent
+            // empty, when none is stored).
             if (currentProjTitle != existingProjTitle)
             {
                 helper.DeleteModelId();
@@ -107,6 +108,7 @@ namespace EnergyAnalysis
             else
             {
                 oldModelId = helper.GetModelId();
+                existingModelId = oldModelId.ToString();
             }
 
             GenerateInsight generateInsight = new GenerateInsight();
