@@ -244,6 +244,21 @@ namespace Autodesk.CoordinationModelDB
                 return objKey;
             }
 
+            // get the key for an object of a previous version, adding one if needed; no lmv id of
+            // the current drawing is mapped to it, so getLmvId(key) gives 0 for it
+            public int getOrAddObjectKey(string externalId)
+            {
+                int objKey = getObjectKey(externalId);
+                if (objKey < 0)
+                {
+                    objKey = getNextKey();
+                    if (objKey >= 0)
+                        objExternalId2objKey.Add(externalId, objKey);
+                }
+
+                return objKey;
+            }
+
             // get the nwc object key based on the original external id
             public int getObjectKey(string externalId)
             {
@@ -2545,8 +2560,11 @@ namespace Autodesk.CoordinationModelDB
                                 foreach (var kp in extIdsMapping)
                                 {
                                     // Objects from a previous version also get keys in the shared
-                                    // key space, so one key counter covers every version.
-                                    cd.getOrAddIdMapping(kp.Value, kp.Key);
+                                    // key space, so one key counter covers every version. Their
+                                    // lmv ids belong to that version's drawing and are kept with
+                                    // the version, apart from the current drawing's lmv ids.
+                                    cd.addExtId2LmvIdMapping(kp.Key, kp.Value, prevVersionLabel);
+                                    cd.getOrAddObjectKey(kp.Key);
                                 }
                             }
                         }
